@@ -1,0 +1,796 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+internal sealed class CommandSink
+{
+	private Document2 document;
+
+	private Stack frames;
+
+	private bool useElementState;
+
+	public CommandSink(Document2 A_0)
+	{
+		document = A_0;
+		useElementState = false;
+		frames = new Stack();
+	}
+
+	private StateFrame CurrentFrame()
+	{
+		return (!(frames.Count != 0)) ? null : ((StateFrame)frames.Peek());
+	}
+
+	public CharacterFormat CurrentColor()
+	{
+		return (CurrentFrame() != null) ? CurrentFrame().Color : null;
+	}
+
+	public DepthState CurrentDepth()
+	{
+		return (CurrentFrame() != null) ? CurrentFrame().Depth : null;
+	}
+
+	public ElementState CurrentBlend()
+	{
+		return (CurrentFrame() != null) ? CurrentFrame().Blend : null;
+	}
+
+	public TableRow CurrentRaster()
+	{
+		return (CurrentFrame() != null) ? CurrentFrame().Raster : null;
+	}
+
+	public ShaderBinding CurrentShader()
+	{
+		return (CurrentFrame() != null) ? CurrentFrame().Shader : null;
+	}
+
+	public Document2 Renderer()
+	{
+		return document;
+	}
+
+	public void PushFrame()
+	{
+		StateFrame frame = new StateFrame();
+		frame.Color.CopyFrom(CurrentColor());
+		frame.Depth.rqp(CurrentDepth());
+		frame.Blend.CopyFrom(CurrentBlend());
+		frame.Raster.CopyFrom(CurrentRaster());
+		// The shader binding is shared with the outer frame, not copied.
+		frame.Shader = CurrentShader();
+		frames.Push(frame);
+	}
+
+	public void PopFrame()
+	{
+		// The bottom frame is never popped, so once a frame exists the Current accessors always
+		// have one to read.
+		if (frames.Count > 1)
+		{
+			frames.Pop();
+		}
+	}
+
+	public void BindShader(ConfigOption A_0)
+	{
+		// Only color and depth are inherited. Blend and raster restart from defaults, so a shader
+		// frame does not see the enclosing element or table state.
+		StateFrame frame = new StateFrame();
+		frame.Color.CopyFrom(CurrentColor());
+		frame.Depth.rqp(CurrentDepth());
+		frames.Push(frame);
+		CurrentFrame().Shader = new ShaderBinding(A_0);
+	}
+
+	private void ApplyDocumentOption(ConfigOption A_0, int A_1)
+	{
+		if (A_0 == ConfigOption.qan)
+		{
+			document.ucg = A_1;
+		}
+		else if (A_0 == ConfigOption.qao)
+		{
+			document.uch = A_1;
+		}
+	}
+
+	public void Apply(ConfigOption A_0, int A_1)
+	{
+		// Apply needs at least one frame on the stack, since the Current accessors return null
+		// when it is empty.
+		switch (A_0.GetCategory())
+		{
+		case DataType.qyq:
+			CurrentColor().ApplyToken(this, A_0, A_1);
+			break;
+		case DataType.qyv:
+			// This category goes to whichever state qyr/qyx or qys/qyy selected last.
+			if (useElementState)
+			{
+				CurrentBlend().ApplyCommand(this, A_0, A_1);
+			}
+			else
+			{
+				CurrentDepth().rqp(this, A_0, A_1);
+			}
+			break;
+		case DataType.qyk:
+			CurrentDepth().ajgv().ype(this, A_0, A_1);
+			break;
+		case DataType.qyr:
+		case DataType.qyx:
+			useElementState = false;
+			CurrentDepth().rqp(this, A_0, A_1);
+			break;
+		case DataType.qys:
+		case DataType.qyy:
+			useElementState = true;
+			CurrentBlend().ApplyCommand(this, A_0, A_1);
+			break;
+		case DataType.qyn:
+		case DataType.qyo:
+			CurrentRaster().ApplyProperty(this, A_0, A_1);
+			break;
+		case DataType.qyp:
+			document.uct(this, A_0, A_1);
+			break;
+		case DataType.qzh:
+			ApplyDocumentOption(A_0, A_1);
+			break;
+		case DataType.qyt:
+		case DataType.qyu:
+		case DataType.qyw:
+		case DataType.qyz:
+		case DataType.qza:
+		case DataType.qzb:
+		case DataType.qzc:
+		case DataType.qzd:
+		case DataType.qze:
+		case DataType.qzf:
+			break;
+		}
+	}
+
+	private sealed class StateFrame
+	{
+		internal CharacterFormat Color;
+
+		internal DepthState Depth;
+
+		internal ElementState Blend;
+
+		internal TableRow Raster;
+
+		internal ShaderBinding Shader;
+
+		internal StateFrame()
+		{
+			Color = new CharacterFormat();
+			Depth = new DepthState();
+			Blend = new ElementState();
+			Raster = new TableRow();
+			Shader = null;
+		}
+	}
+}
+internal sealed class BufferWriter : ByteTransform
+{
+	private readonly IByteStreamReader reader;
+
+	private byte[] buffer;
+
+	private int position;
+
+	public BufferWriter(IByteStreamReader A_0)
+	{
+		reader = A_0;
+	}
+
+	internal int Position()
+	{
+		return position;
+	}
+
+	public override string ReadText()
+	{
+		return reader.GetName();
+	}
+
+	public override int GetBlockSize()
+	{
+		return reader.GetSize();
+	}
+
+	public override int GetOutputSize(int A_0)
+	{
+		return reader.GetPosition();
+	}
+
+	public override int GetInputSize(int A_0)
+	{
+		return 0;
+	}
+
+	public override void Initialize(bool A_0, Element A_1)
+	{
+		Reset();
+		reader.Initialize(A_0, A_1);
+		// The buffer holds one block, plus one extra byte when A_0 is true.
+		buffer = new byte[reader.GetSize() + (A_0 ? 1 : 0)];
+		position = 0;
+	}
+
+	public override byte[] ProcessByte(byte A_0)
+	{
+		if (position >= buffer.Length)
+		{
+			throw new BufferOverflowException(StringTable.GetString2(1267746278));
+		}
+		buffer[position++] = A_0;
+		return null;
+	}
+
+	public override byte[] ProcessBytes(byte[] A_0, int A_1, int A_2)
+	{
+		// A zero or negative count returns before the null check, so a null array with no bytes is
+		// accepted.
+		if (A_2 < 1)
+		{
+			return null;
+		}
+		if (A_0 == null)
+		{
+			throw new ArgumentNullException(StringTable.GetString2(1267746218));
+		}
+		if (position + A_2 > buffer.Length)
+		{
+			throw new BufferOverflowException(StringTable.GetString2(1267746278));
+		}
+		Array.Copy(A_0, A_1, buffer, position, A_2);
+		position += A_2;
+		return null;
+	}
+
+	public override byte[] FinishBytes()
+	{
+		// An empty buffer returns the shared empty result without calling the reader. Reset then
+		// zeroes the buffered bytes after the result is taken.
+		byte[] result = ((position <= 0) ? ByteTransform.EmptyBuffer : reader.ReadBytes(buffer, 0, position));
+		Reset();
+		return result;
+	}
+
+	public override byte[] FinishBytes(byte[] A_0, int A_1, int A_2)
+	{
+		ProcessBytes(A_0, A_1, A_2);
+		byte[] result = FinishBytes();
+		return result;
+	}
+
+	public override void Reset()
+	{
+		// Before Initialize there is no buffer, and Reset does nothing.
+		if (buffer != null)
+		{
+			Array.Clear(buffer, 0, buffer.Length);
+			position = 0;
+		}
+	}
+}
+internal sealed class VisualHost : System.Windows.FrameworkElement
+{
+	private System.Windows.Media.DrawingVisual visual;
+
+	public VisualHost(System.Windows.Media.DrawingVisual A_0)
+	{
+		visual = A_0;
+		// The child must be registered for WPF to render it, and VisualChildrenCount and
+		// GetVisualChild must report exactly this one child at index 0.
+		AddVisualChild(visual);
+	}
+
+	protected override System.Windows.Media.Visual GetVisualChild(int A_0)
+	{
+		if (A_0 == 0)
+		{
+			return visual;
+		}
+		throw new IndexOutOfRangeException();
+	}
+
+	protected override int VisualChildrenCount
+	{
+		get
+		{
+			return 1;
+		}
+	}
+}
+internal sealed class SegmentBuilder
+{
+	private int size;
+
+	private int certainty;
+
+	private EncryptionContext context;
+
+	public SegmentBuilder()
+	{
+	}
+
+	public void Initialize(int A_0, int A_1, EncryptionContext A_2)
+	{
+		size = A_0;
+		certainty = A_1;
+		context = A_2;
+	}
+
+	public ConfigSource Build()
+	{
+		BigNumber[] array = dox.adsa(size, certainty, context);
+		BigNumber first = array[0];
+		BigNumber second = array[1];
+		BigNumber third = dox.adsa(first, second, context);
+		return new ConfigSource(first, third, second, BigNumber.xjz, null);
+	}
+}
+internal sealed class BlockEncoder : IFormatSink
+{
+	private ResetMode bufferMode;
+
+	private DecodeContext context;
+
+	private int rowNumber;
+
+	private int columnOffset;
+
+	private int rowOffset;
+
+	private int rowsInGroup;
+
+	private Coefficient[][] blockBuffer = new Coefficient[10][];
+
+	private bqq<Coefficient>[] wholeImage = new bqq<Coefficient>[10];
+
+	public BlockEncoder(DecodeContext A_0, bool A_1)
+	{
+		context = A_0;
+		int i;
+		int num;
+		int num2;
+		Coefficient[] array;
+		if (A_1)
+		{
+			for (i = 0; i < A_0.aekn; i++)
+			{
+				wholeImage[i] = BufferFactory.ajpy(ScanOrder.qxx(A_0.alxl()[i].GetLimit(), A_0.alxl()[i].GetOffset()), ScanOrder.qxx(A_0.alxl()[i].Columns, A_0.alxl()[i].GetLength()));
+				wholeImage[i].trh(A_0);
+			}
+			return;
+		}
+		array = new Coefficient[10];
+		for (int j = 0; j < 10; j++)
+		{
+			array[j] = new Coefficient();
+		}
+		for (num = 0; num < 10; num++)
+		{
+			// Each blockBuffer[num] is a view starting at the shared coefficient num, so
+			// blockBuffer[num][k] is the same object as array[num + k]; for example
+			// blockBuffer[3][0] is blockBuffer[0][3]. Writing past a component's own blocks
+			// therefore fills the next slots of the same run.
+			blockBuffer[num] = new Coefficient[10 - num];
+			for (num2 = num; num2 < 10; num2++)
+			{
+				blockBuffer[num][num2 - num] = array[num2];
+			}
+		}
+		// A null first whole-image buffer marks the direct mode, and SetFormat checks this to
+		// accept or reject each mode.
+		wholeImage[0] = null;
+	}
+
+	public void SetFormat(ResetMode A_0)
+	{
+		rowNumber = 0;
+		StartRow();
+		switch (A_0)
+		{
+		case ResetMode.PassThrough:
+			if (wholeImage[0] != null)
+			{
+				context.tlv(ErrorCode2.BadBufferMode);
+			}
+			break;
+		case ResetMode.SaveAndPass:
+			if (wholeImage[0] == null)
+			{
+				context.tlv(ErrorCode2.BadBufferMode);
+			}
+			break;
+		case ResetMode.CrankDestination:
+			if (wholeImage[0] == null)
+			{
+				context.tlv(ErrorCode2.BadBufferMode);
+			}
+			break;
+		default:
+			context.tlv(ErrorCode2.BadBufferMode);
+			break;
+		}
+		// The mode is stored even after an error has been reported.
+		bufferMode = A_0;
+	}
+
+	public bool Validate(byte[][][] A_0)
+	{
+		switch (bufferMode)
+		{
+		case ResetMode.PassThrough:
+			return EncodeData(A_0);
+		case ResetMode.SaveAndPass:
+			return EncodeFirstPass(A_0);
+		case ResetMode.CrankDestination:
+			return EncodeOutput();
+		default:
+			return false;
+		}
+	}
+
+	private bool EncodeData(byte[][][] A_0)
+	{
+		int num = context.aelq - 1;
+		int num2 = context.aeln - 1;
+		for (int i = rowOffset; i < rowsInGroup; i++)
+		{
+			for (int j = columnOffset; j <= num; j++)
+			{
+				int num3 = 0;
+				for (int k = 0; k < context.aelo; k++)
+				{
+					CodecState state = context.alxl()[context.aelp[k]];
+					// The last column uses Scale blocks rather than Threshold; the remaining slots
+					// up to Threshold are padded below.
+					int num4 = ((j < num) ? state.Threshold : state.Scale);
+					int num5 = j * state.Bias;
+					int num6 = i * 8;
+					for (int l = 0; l < state.Quality; l++)
+					{
+						// Rows before the last block row are always real data; on the last row
+						// only rows below Tolerance are, and the rest become dummy blocks.
+						if (rowNumber < num2 || i + l < state.Tolerance)
+						{
+							context.aemf.__n2bd3a4e650f1c233ac21cc13(state.GetWeight(), A_0[state.GetPosition()], blockBuffer[num3], num6, num5, num4);
+							if (num4 < state.Threshold)
+							{
+								for (int m = 0; m < state.Threshold - num4; m++)
+								{
+									Array.Clear(blockBuffer[num3 + num4][m].kme, 0, blockBuffer[num3 + num4][m].kme.Length);
+								}
+								for (int n = num4; n < state.Threshold; n++)
+								{
+									blockBuffer[num3 + n][0][0] = blockBuffer[num3 + n - 1][0][0];
+								}
+							}
+						}
+						else
+						{
+							for (int num7 = 0; num7 < state.Threshold; num7++)
+							{
+								Array.Clear(blockBuffer[num3][num7].kme, 0, blockBuffer[num3][num7].kme.Length);
+							}
+							for (int num8 = 0; num8 < state.Threshold; num8++)
+							{
+								// A dummy block gets zero coefficients and the DC value of the
+								// block just before it.
+								blockBuffer[num3 + num8][0][0] = blockBuffer[num3 - 1][0][0];
+							}
+						}
+						num3 += state.Threshold;
+						num6 += 8;
+					}
+				}
+				if (!context.aemg.__nbba4abdf179abf43a6abfc59(blockBuffer))
+				{
+					// When the sink refuses a block row, the position is saved so the next call
+					// resumes at this same block instead of starting the row again.
+					rowOffset = i;
+					columnOffset = j;
+					return false;
+				}
+			}
+			columnOffset = 0;
+		}
+		rowNumber++;
+		StartRow();
+		return true;
+	}
+
+	private bool EncodeFirstPass(byte[][][] A_0)
+	{
+		int num = context.aeln - 1;
+		for (int i = 0; i < context.aekn; i++)
+		{
+			CodecState state = context.alxl()[i];
+			Coefficient[][] array = wholeImage[i].tri(rowNumber * state.GetLength(), state.GetLength());
+			int num2;
+			if (rowNumber < num)
+			{
+				num2 = state.GetLength();
+			}
+			else
+			{
+				// The last block row holds only the remainder, with zero meaning a full row; for
+				// example Columns = 10 and length 4 leaves 2 rows.
+				num2 = state.Columns % state.GetLength();
+				if (num2 == 0)
+				{
+					num2 = state.GetLength();
+				}
+			}
+			int num3 = state.GetLimit();
+			int num4 = state.GetOffset();
+			// num5 is how many padding blocks round num3 up to a multiple of num4; for example
+			// num3 = 10 and num4 = 4 gives 10 % 4 = 2, so num5 = 2.
+			int num5 = num3 % num4;
+			if (num5 > 0)
+			{
+				num5 = num4 - num5;
+			}
+			for (int j = 0; j < num2; j++)
+			{
+				context.aemf.__n2bd3a4e650f1c233ac21cc13(state.GetWeight(), A_0[i], array[j], j * 8, 0, num3);
+				if (num5 <= 0)
+				{
+					continue;
+				}
+				Array.Clear(array[j][num3].kme, 0, array[j][num3].kme.Length);
+				short num6 = array[j][num3 - 1][0];
+				for (int k = 0; k < num5; k++)
+				{
+					array[j][num3 + k][0] = num6;
+				}
+			}
+			if (rowNumber == num)
+			{
+				num3 += num5;
+				// After padding, num3 is a multiple of num4, so this division is exact; for
+				// example 12 / 4 = 3 groups.
+				int num7 = num3 / num4;
+				for (int l = num2; l < state.GetLength(); l++)
+				{
+					for (int m = 0; m < num3; m++)
+					{
+						Array.Clear(array[l][m].kme, 0, array[l][m].kme.Length);
+					}
+					int num8 = 0;
+					int num9 = 0;
+					for (int n = 0; n < num7; n++)
+					{
+						// Each dummy row copies, for every group of num4 blocks, the DC value of
+						// the last block in that group on the row above.
+						short num10 = array[l - 1][num9 + num4 - 1][0];
+						for (int num11 = 0; num11 < num4; num11++)
+						{
+							array[l][num8 + num11][0] = num10;
+						}
+						num8 += num4;
+						num9 += num4;
+					}
+				}
+			}
+		}
+		// The first pass stores the row and also emits it in the same call.
+		return EncodeOutput();
+	}
+
+	private bool EncodeOutput()
+	{
+		// A scan holds at most four components here.
+		Coefficient[][][] array = new Coefficient[4][][];
+		for (int i = 0; i < context.aelo; i++)
+		{
+			CodecState state = context.alxl()[context.aelp[i]];
+			array[i] = wholeImage[state.GetPosition()].tri(rowNumber * state.GetLength(), state.GetLength());
+		}
+		int num = rowOffset;
+		while (num < rowsInGroup)
+		{
+			int num2 = columnOffset;
+			while (true)
+			{
+				if (num2 < context.aelq)
+				{
+					int num3 = 0;
+					for (int j = 0; j < context.aelo; j++)
+					{
+						CodecState state2 = context.alxl()[context.aelp[j]];
+						int num4 = num2 * state2.Threshold;
+						for (int k = 0; k < state2.Quality; k++)
+						{
+							for (int l = 0; l < state2.Threshold; l++)
+							{
+								int num5 = array[j][k + num].Length;
+								int num6 = num4 + l;
+								// Each entry is a fresh array holding this block and the rest of
+								// its row.
+								blockBuffer[num3] = new Coefficient[num5 - num6];
+								for (int m = num6; m < num5; m++)
+								{
+									blockBuffer[num3][m - num6] = array[j][k + num][m];
+								}
+								num3++;
+							}
+						}
+					}
+					if (!context.aemg.__nbba4abdf179abf43a6abfc59(blockBuffer))
+					{
+						rowOffset = num;
+						columnOffset = num2;
+						return false;
+					}
+					num2++;
+					continue;
+				}
+				columnOffset = 0;
+				num++;
+				break;
+			}
+		}
+		rowNumber++;
+		StartRow();
+		return true;
+	}
+
+	private void StartRow()
+	{
+		// With more than one component in the scan, each group is one block row. A single
+		// component takes a whole row group, and only Tolerance rows on the last group.
+		if (context.aelo > 1)
+		{
+			rowsInGroup = 1;
+		}
+		else if (rowNumber < context.aeln - 1)
+		{
+			rowsInGroup = context.alxl()[context.aelp[0]].GetLength();
+		}
+		else
+		{
+			rowsInGroup = context.alxl()[context.aelp[0]].Tolerance;
+		}
+		columnOffset = 0;
+		rowOffset = 0;
+	}
+}
+public sealed class Segment
+{
+	private FaxConstants source;
+
+	private short x;
+
+	private short y;
+
+	private Territory format;
+
+	private short kind;
+
+	private bool isHidden;
+
+	private bool isLocked;
+
+	private string label;
+
+	public Segment(FaxConstants A_0, short A_1, short A_2, Territory A_3, short A_4, bool A_5, bool A_6, string A_7)
+	{
+		source = A_0;
+		x = A_1;
+		y = A_2;
+		format = A_3;
+		kind = A_4;
+		isHidden = A_5;
+		isLocked = A_6;
+		label = A_7;
+	}
+
+	public override string ToString()
+	{
+		// When kind is 65 the label must not be null, since its Length is read.
+		return (kind == 65 && label.Length != 0) ? label : source.ToString();
+	}
+
+	public FaxConstants Source()
+	{
+		return source;
+	}
+
+	public short X()
+	{
+		return x;
+	}
+
+	public short Y()
+	{
+		return y;
+	}
+
+	public Territory Format()
+	{
+		return format;
+	}
+
+	public short Kind()
+	{
+		return kind;
+	}
+
+	public bool IsHidden()
+	{
+		return isHidden;
+	}
+
+	public bool IsLocked()
+	{
+		return isLocked;
+	}
+
+	public string Label()
+	{
+		return label;
+	}
+
+	internal void SetLabel(string A_0)
+	{
+		label = A_0;
+	}
+}
+internal class ValueKey2 : HashAlgorithm
+{
+	private readonly dpa key;
+
+	protected ValueKey2(bool A_0, dpa A_1)
+		: base(A_0)
+	{
+		key = A_1;
+	}
+
+	public dpa Key()
+	{
+		return key;
+	}
+
+	public override bool Equals(object A_0)
+	{
+		bool result;
+		// Reference equality is checked first. Objects that are not ValueKey2 are never equal.
+		if (A_0 == this)
+		{
+			result = true;
+		}
+		else
+		{
+			ValueKey2 other = A_0 as ValueKey2;
+			result = ((other != null) ? KeyEquals(other) : false);
+		}
+		return result;
+	}
+
+	protected bool KeyEquals(ValueKey2 A_0)
+	{
+		// Two null keys compare equal here.
+		return object.Equals(key, A_0.key) && jyr(A_0);
+	}
+
+	public override int GetHashCode()
+	{
+		int num = base.GetHashCode();
+		// A null key leaves the base hash unchanged.
+		if (key != null)
+		{
+			num ^= key.GetHashCode();
+		}
+		return num;
+	}
+}

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Linq;
+
+internal abstract partial class ContainerNode : ContainerNodeBase
+{
+    /// <summary>
+    /// With includeSelf, yields only terminal fields, except that the last field of the last
+    /// element is replaced by the final node of its following chain when it is not terminal.
+    /// </summary>
+    internal IEnumerable<SequenceFieldNode> GetPath(bool includeSelf)
+    {
+        if (includeSelf)
+        {
+            foreach (ElementNode element in GetItems())
+            {
+                foreach (SequenceFieldNode field in element.GetItems())
+                {
+                    if (object.ReferenceEquals(element, Tail())
+                        && object.ReferenceEquals(field, element.Tail())
+                        && !field.IsTerminal())
+                    {
+                        // Last throws if Following yields nothing, and the cast throws if that
+                        // node is not a SequenceFieldNode.
+                        yield return (SequenceFieldNode)field.Following(false).Last();
+                    }
+                    else if (field.IsTerminal())
+                    {
+                        yield return field;
+                    }
+                }
+            }
+        }
+        else
+        {
+            // Without includeSelf, yields every field of every element with no filtering.
+            foreach (ElementNode element in GetItems())
+            {
+                foreach (SequenceFieldNode field in element.GetItems())
+                {
+                    yield return field;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,16 @@
+internal sealed class FixedValueProvider : Expression
+{
+	private readonly int length;
+	public FixedValueProvider(int len)
+	{
+		this.length = len;
+	}
+	/// <summary>
+	/// Each call builds a new FixedNode of the stored length.
+	/// </summary>
+	public override Node2 CreateBlock()
+	{
+		Node2 ba = new FixedNode(length);
+		return ba;
+	}
+}

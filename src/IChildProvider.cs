@@ -1,0 +1,6 @@
+/// <summary>
+/// GetChild returns IStreamProvider, so children can be walked through the same interface.
+/// </summary>
+internal interface IChildProvider : IStreamProvider {
+    IStreamProvider GetChild();
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Linq;
+
+internal sealed class LayoutInitializer : LayoutBuilder
+{
+    public LayoutInitializer(DocumentModel document, RenderOptions options) : base(document, options)
+    {
+    }
+
+    public override void Build()
+    {
+        base.Build();
+
+        AssignLines(Blocks, false);
+        AssignImageSources();
+        MainArea = ArrangeGroup(MainArea, 0f, 6f, false);
+        Container btn1 = BuildColumns(MainArea, true, 0);
+        MergeNestedBlocks(btn1);
+        btn1.Compute();
+        // Only the main area is clamped to the page.
+        ClampToPage(btn1);
+        PlaceBoxes(btn1, 0, float.MinValue);
+        ColumnGroup = ArrangeGroup(ColumnGroup, 0f, 6f, false);
+        Container btn2 = BuildColumns(ColumnGroup, false, 90);
+        MergeNestedBlocks(btn2);
+        btn2.Compute();
+        PlaceBoxes(btn2, 90, float.MinValue);
+        BottomArea = ArrangeGroup(BottomArea, 0f, 6f, false);
+        Container btn3 = BuildColumns(BottomArea, false, 270);
+        MergeNestedBlocks(btn3);
+        btn3.Compute();
+        PlaceBoxes(btn3, 270, float.MinValue);
+        // Append order sets output order: middle container, then blocks, then bottom container.
+        OutputPage.Append(MiddleContainer);
+        OutputPage.Append(Blocks);
+        OutputPage.Append(BottomContainer);
+        ReplaceRootBlock();
+
+        ElementGroup group;
+        List<ContainerNode2> shapes;
+        // The document must already hold at least one group for the new group to be added.
+        NodeGroup lastGroup = Document.GetGroups().LastOrDefault<NodeGroup>();
+        // The new group is attached even when no shapes are found, so the last group always gains
+        // one child, which may be empty.
+        group = new ElementGroup(Document);
+        lastGroup.GetChildren().Add(group);
+        shapes = CollectShapes(OutputPage, Options.GetCollectFlag());
+        var hasShapes = shapes.Count > 0;
+        if (hasShapes)
+        {
+            foreach (ContainerNode2 shape in shapes)
+            {
+                group.GetNodes().Add(shape);
+            }
+        }
+    }
+}

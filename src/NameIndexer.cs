@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+internal sealed partial class NameIndexer
+{
+    /// <summary>
+    /// Yields each node whose runtime type name was last stored for a different instance, keyed by
+    /// the simple type name only.
+    /// </summary>
+    internal IEnumerable<TreeNode> UniqueNames()
+    {
+        Dictionary<string, TreeNode> seenNames = new Dictionary<string, TreeNode>();
+        foreach (var entry in nodeSource.Tail(true))
+        {
+            if (!seenNames.ContainsKey(entry.GetNode().GetType().Name))
+            {
+                // A null placeholder ensures that the first node of each type name is yielded
+                // below.
+                seenNames.Add(entry.GetNode().GetType().Name, null);
+            }
+            if (seenNames.ContainsKey(entry.GetNode().GetType().Name)
+                && !object.ReferenceEquals(seenNames[entry.GetNode().GetType().Name], entry.GetNode()))
+            {
+                seenNames[entry.GetNode().GetType().Name] = entry.GetNode();
+                yield return entry.GetNode();
+            }
+        }
+    }
+}

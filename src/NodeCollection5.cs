@@ -1,0 +1,47 @@
+internal sealed class NodeCollection5 : Expression
+{
+    private readonly czj inner;
+
+    internal NodeCollection5(Expression expression)
+    {
+        // Wraps the given expression; the other constructors build the name and value pair
+        // themselves.
+        inner = czj.aamv(expression);
+    }
+
+    public NodeCollection5(string name, Expression value)
+    {
+        inner = new czj(new Expression2(name), new SetWrapper(value));
+    }
+
+    public NodeCollection5(string name, NodeCollection2 values)
+    {
+        inner = new czj(new Expression2(name), new SetWrapper(values));
+    }
+
+    public string Name()
+    {
+        string name = inner.aamv().jlx();
+        return name;
+    }
+
+    /// <summary>
+    /// Returns a new array on each call, so changing it does not alter the wrapped element list.
+    /// </summary>
+    public Expression[] Children()
+    {
+        Annotation annotation = inner.alcx();
+        Expression[] children = new Expression[annotation.ElementCount()];
+        for (int i = 0; i != annotation.ElementCount(); i++) {
+            children[i] = annotation[i];
+        }
+
+        return children;
+    }
+
+    public override Node2 Encode()
+    {
+        Node2 node = inner.Encode();
+        return node;
+    }
+}

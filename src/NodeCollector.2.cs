@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds no members beyond DocumentReaderBase.
+/// </summary>
+internal sealed class NodeCollector : DocumentReaderBase
+{
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Implementers must provide all three creators; each returns its own type.
+/// </summary>
+internal interface NodeKey {
+    Padding CreateParagraph();
+    Alignment2 CreateAlignment();
+    cod CreateList();
+}

@@ -1,0 +1,138 @@
+using System;
+using System.Threading;
+
+internal sealed class ResourcePool
+{
+	public ResourcePool(int A_1, int A_2, string A_3)
+	{
+	}
+
+	public int GetCapacity()
+	{
+		return this.items.Length;
+	}
+
+	public bool TrySubmit(IFlushable A_1, object A_2)
+	{
+		return this.TrySubmit(A_1, A_2, false, false);
+	}
+
+	public bool TrySubmit(IFlushable A_1, object A_2, bool A_3)
+	{
+		return this.TrySubmit(A_1, A_2, A_3, false);
+	}
+
+	/// <summary>
+	/// A_3 makes the call non-blocking, so it returns false at once when no item is free. A_4 is
+	/// passed to the item as its flush flag.
+	/// </summary>
+	public bool TrySubmit(IFlushable A_1, object A_2, bool A_3, bool A_4)
+	{
+		ResourcePool.PoolItem poolItem = this.TakeItem(A_3);
+		bool result;
+		if (poolItem == null)
+		{
+			result = false;
+		}
+		else
+		{
+			poolItem.Start(A_1, A_2, A_4);
+			result = true;
+		}
+		return result;
+	}
+
+	public void RethrowPending()
+	{
+		// The first error takes priority. Both errors stay set until ClearPending runs.
+		if (this.firstError != null)
+		{
+			throw this.firstError;
+		}
+		if (this.secondError != null)
+		{
+			throw this.secondError;
+		}
+	}
+
+	public void ClearPending()
+	{
+		this.firstError = null;
+		this.secondError = null;
+	}
+
+	private void ReturnItem(ResourcePool.PoolItem A_1)
+	{
+		lock (this.items)
+		{
+			this.items[this.count] = A_1;
+			this.count++;
+			// Waiters only sleep while count is 0, so a pulse is sent when the pool goes from
+			// empty to one item.
+			if (this.count == 1)
+			{
+				Monitor.Pulse(this.items);
+			}
+		}
+	}
+
+	private ResourcePool.PoolItem TakeItem(bool A_1)
+	{
+		ResourcePool.PoolItem result;
+		lock (this.items)
+		{
+			if (A_1)
+			{
+				if (this.count == 0)
+				{
+					return null;
+				}
+			}
+			else
+			{
+				// Items are taken last-in first-out. An exception while waiting gives null rather
+				// than propagating.
+				while (this.count == 0)
+				{
+					try
+					{
+						Monitor.Wait(this.items);
+					}
+					catch (Exception)
+					{
+						return null;
+					}
+				}
+			}
+			result = this.items[--this.count];
+		}
+		return result;
+	}
+
+	private ResourcePool.PoolItem[] items;
+
+	private int count;
+
+	private string name;
+
+	private int threadCount;
+
+	private volatile Exception firstError;
+
+	private volatile Exception secondError;
+
+	internal sealed class PoolItem : ByteConverter.Worker
+	{
+		public PoolItem(ResourcePool A_1, int A_2, string A_3) : base(A_3)
+		{
+		}
+
+		private ResourcePool owner;
+
+		private IFlushable target;
+
+		private object state;
+
+		private bool flush;
+	}
+}

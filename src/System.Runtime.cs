@@ -1,0 +1,970 @@
+internal sealed class EntryLookup
+{
+	private readonly System.Collections.IDictionary entries;
+
+	[System.Obsolete]
+	public EntryLookup(System.Collections.Hashtable table) : this((System.Collections.IDictionary)table)
+	{
+	}
+
+	public EntryLookup(System.Collections.IDictionary dictionary)
+	{
+		entries = Platform.aeva(dictionary);
+	}
+
+	public EntryLookup(NodeCollection2 collection)
+	{
+		entries = Platform.alzi(collection.aake());
+
+		foreach (Expression v in collection)
+		{
+			var entry = LookupEntry.nub(v);
+			AddEntry(entry);
+		}
+	}
+
+	public EntryLookup(Annotation annotation)
+	{
+		entries = Platform.alzi(annotation.ElementCount());
+
+		for (int i = 0; i != annotation.ElementCount(); i++)
+		{
+			var entry = LookupEntry.nub(annotation[i]);
+			AddEntry(entry);
+		}
+	}
+
+	/// <summary>
+	/// The first entry for a key is stored bare. A second turns the slot into a list, in insertion
+	/// order, so readers must handle both shapes.
+	/// </summary>
+	private void AddEntry(LookupEntry entry)
+	{
+		Expression2 key = entry.nub();
+		var el = entries[key];
+		if (el == null)
+		{
+			entries[key] = entry;
+		}
+		else
+		{
+			System.Collections.IList list;
+
+			if (el is LookupEntry)
+			{
+				list = Platform.alzf();
+				list.Add(el);
+				list.Add(entry);
+			}
+			else
+			{
+				list = (System.Collections.IList)el;
+				list.Add(entry);
+			}
+			entries[key] = list;
+		}
+	}
+
+	[System.Runtime.CompilerServices.IndexerName("agza")]
+	public LookupEntry this[Expression2 key]
+	{
+		get
+		{
+			// With duplicates, the first one added wins. A null slot casts to null.
+			var el = entries[key];
+
+			LookupEntry entry;
+
+			if (el is System.Collections.IList)
+			{
+				entry = (LookupEntry)((System.Collections.IList)el)[0];
+			}
+			else
+			{
+				entry = (LookupEntry)el;
+			}
+
+			return entry;
+		}
+	}
+
+	public LookupEntry GetFirst(Expression2 key)
+	{
+		LookupEntry entry = this[key];
+		return entry;
+	}
+
+	/// <summary>
+	/// A missing key gives an empty collection, not null.
+	/// </summary>
+	public NodeCollection2 GetValues(Expression2 key)
+	{
+		NodeCollection2 result = new NodeCollection2();
+
+		var el = entries[key];
+
+		if (el is System.Collections.IList)
+		{
+			foreach (LookupEntry entry in (System.Collections.IList)el)
+			{
+				result.aakd(entry);
+			}
+		}
+		else if (el != null)
+		{
+			result.aakd((LookupEntry)el);
+		}
+		return result;
+	}
+
+	public System.Collections.IDictionary AsDictionary()
+	{
+		System.Collections.IDictionary result = Platform.aeva(entries);
+
+		return result;
+	}
+
+	public System.Collections.Hashtable ToHashtable()
+	{
+		System.Collections.Hashtable result = new System.Collections.Hashtable(entries);
+		return result;
+	}
+
+	public NodeCollection2 AllValues()
+	{
+		NodeCollection2 result = new NodeCollection2();
+
+		foreach (object value in entries.Values)
+		{
+			if (value is System.Collections.IList)
+			{
+				foreach (object item in ((System.Collections.IList)value))
+				{
+					result.aakd(LookupEntry.nub(item));
+				}
+			}
+			else
+			{
+				result.aakd(LookupEntry.nub(value));
+			}
+		}
+
+		return result;
+	}
+
+	/// <summary>
+	/// Both this and Without build on what Platform.aeva makes of the current map, and AddEntry
+	/// keeps the bare-or-list layout.
+	/// </summary>
+	public EntryLookup WithEntry(Expression2 key, Expression value)
+	{
+		EntryLookup copy = new EntryLookup(entries);
+		copy.AddEntry(new LookupEntry(key, new SetWrapper(value)));
+		return copy;
+	}
+
+	/// <summary>
+	/// Removes every entry under the key, duplicates included.
+	/// </summary>
+	public EntryLookup Without(Expression2 key)
+	{
+		EntryLookup copy = new EntryLookup(entries);
+		copy.entries.Remove(key);
+		return copy;
+	}
+}
+
+internal sealed class BackgroundLoader
+{
+	private System.Collections.ObjectModel.ReadOnlyCollection<NameIndexer> results;
+
+	/// <summary>
+	/// The worker is joined at once, so the constructor blocks, and the collector is read only
+	/// after it has finished.
+	/// </summary>
+	internal BackgroundLoader(DocumentModel document, BuildOptions options, int flags)
+	{
+		ElementCollector collector = new ElementCollector(document, options, flags);
+		System.Threading.Thread thread = new System.Threading.Thread(collector.ajhq);
+		thread.Start();
+		thread.Join();
+		thread = null;
+		var temp = new System.Collections.Generic.List<NameIndexer>();
+		foreach (XmlElement2 item in collector.rrh())
+		{
+			temp.Add(new NameIndexer(item));
+		}
+
+		results = new System.Collections.ObjectModel.ReadOnlyCollection<NameIndexer>(temp);
+	}
+
+	public System.Collections.ObjectModel.ReadOnlyCollection<NameIndexer> GetResults()
+	{
+		System.Collections.ObjectModel.ReadOnlyCollection<NameIndexer> result = results;
+		return result;
+	}
+
+}
+
+internal sealed class SegmentList
+{
+	private SegmentRange bounds;
+
+	private System.Collections.ArrayList ranges;
+
+	private System.Collections.ArrayList blocks;
+
+	private ushort flags;
+
+	internal SegmentList()
+	{
+		bounds = null;
+		ranges = new System.Collections.ArrayList();
+		blocks = new System.Collections.ArrayList();
+	}
+
+	private void UpdateBounds()
+	{
+		bounds = null;
+
+		var len = ranges.Count;
+		if (len > 0)
+		{
+			for (int i = 0; i < len; i++)
+			{
+				if (bounds != null)
+				{
+					bounds.advk(this[i]);
+				}
+				else
+				{
+					bounds = new SegmentRange(this[i]);
+				}
+			}
+		}
+	}
+
+	public bool IsEmpty()
+	{
+		bool result = bounds == null;
+		return result;
+	}
+
+	[System.Runtime.CompilerServices.IndexerName("agzb")]
+	public SegmentRange this[int index]
+	{
+		get
+		{
+			return ranges[index] != null ? (SegmentRange)ranges[index] : null;
+		}
+	}
+
+	private void AddBlock(BlockInfo block)
+	{
+		blocks.Add(block);
+	}
+
+	private void AddRange(SegmentRange range)
+	{
+		ranges.Add(range);
+	}
+
+	/// <summary>
+	/// Cuts a range that meets the deleted region into up to four pieces lying outside it: above,
+	/// right, below, left. A negative bound leaves that side of the region open. Example: range
+	/// rows 0-9, cols 0-9, with region rows 3-5, cols 2-4, gives rows 0-2/cols 0-9, rows 3-9/cols
+	/// 5-9, rows 6-9/cols 0-4 and rows 3-5/cols 0-1. The overlap rows 3-5/cols 2-4 is dropped, and
+	/// no piece is shifted.
+	/// </summary>
+	private bool Split(
+		SegmentRange range,
+		int row_from,
+		int col_from,
+		int row_to,
+		int col_to,
+		ref System.Collections.ArrayList rest
+	)
+	{
+		bool cross = false;
+		rest = null;
+
+		int cross_from = 0;
+
+		if (range.alst(row_from, col_from, row_to, col_to))
+		{
+			cross = true;
+			rest = new System.Collections.ArrayList();
+
+			int row1, row2, col1, col2;
+
+			row1 = range.advk();
+			row2 = range.advl();
+			col1 = range.advm();
+			col2 = range.advn();
+
+			if (row_from >= 0 && row_from > row1)
+			{
+				rest.Add(new SegmentRange(row1, col1, row_from - 1, col2));
+				row1 = row_from;
+				cross_from++;
+			}
+
+			// Each cut narrows row1, col2 or row2 before the next check, so the pieces never
+			// overlap. Reordering these blocks would make them share cells.
+			if (col_to >= 0 && row1 <= row2 && col_to < col2)
+			{
+				rest.Add(new SegmentRange(row1, col_to + 1, row2, col2));
+				col2 = col_to;
+				cross_from++;
+			}
+
+			if (row_to >= 0 && row_to < row2 && row1 <= row2 && col1 <= col2)
+			{
+				rest.Add(new SegmentRange(row_to + 1, col1, row2, col2));
+				row2 = row_to;
+				cross_from++;
+			}
+
+			if (
+				col_from >= 0 &&
+				col_from >= col1 &&
+				row1 <= row2 &&
+				col1 <= col2
+			)
+			{
+				rest.Add(new SegmentRange(row1, col1, row2, col_from - 1));
+			}
+		}
+
+		return (cross);
+	}
+
+	/// <summary>
+	/// Same cut as above, but the overlap, clipped to the region, is also kept when part.advk(lr,
+	/// rb) is true. The corners are read first so the clip starts from the whole range.
+	/// </summary>
+	private bool Split(
+		SegmentRange range,
+		int row_from,
+		int col_from,
+		int row_to,
+		int col_to,
+		int lr,
+		int rb,
+		ref System.Collections.ArrayList rest
+	)
+	{
+		int row1 = range.advk();
+
+		int row2 = range.advl();
+
+		int col1 = range.advm();
+		int col2 = range.advn();
+
+		var cross = Split(range, row_from, col_from, row_to, col_to, ref rest);
+
+		if (cross)
+		{
+			if (row_from >= 0 && row1 < row_from)
+			{
+				row1 = row_from;
+			}
+
+			if (row_to >= 0 && row2 > row_to)
+			{
+				row2 = row_to;
+			}
+
+			if (col_from >= 0 && col1 < col_from)
+			{
+				col1 = col_from;
+			}
+
+			if (col_to >= 0 && col2 > col_to)
+			{
+				col2 = col_to;
+			}
+
+			if (col1 <= col2 && row1 <= row2)
+			{
+				SegmentRange part = new SegmentRange(row1, col1, row2, col2);
+
+				if (part.advk(lr, rb))
+				{
+					rest.Add(part);
+				}
+				else
+				{
+					part = null;
+				}
+			}
+		}
+
+		bool result = cross;
+		return result;
+	}
+
+	internal void DeleteColumn(int uic)
+	{
+		// Passes -1 as col_from and col_to, so only the first and third bounds limit the region.
+		DeleteRegion(uic, -1, uic, -1);
+	}
+
+	internal void DeleteRow(int sic)
+	{
+		DeleteRegion(-1, sic, -1, sic);
+	}
+
+	internal void DeleteRegion(
+		int row_from,
+		int col_from,
+		int row_to,
+		int col_to
+	)
+	{
+		System.Collections.ArrayList rest = null;
+		System.Collections.ArrayList bhb;
+
+		if (!IsEmpty())
+		{
+			// When the region misses the bounds, no range can meet it, and the list is left as is.
+			if (bounds.alst(row_from, col_from, row_to, col_to))
+			{
+				bhb = new System.Collections.ArrayList();
+				int vsc = ranges.Count;
+				// Walking from the end rebuilds the list in reverse order of the old one. A split
+				// range's pieces take its place in that order, and every range not cut is copied
+				// unchanged.
+				for (int i = vsc - 1; i >= 0; i--)
+				{
+					if (Split(this[i], row_from, col_from, row_to, col_to, ref rest))
+					{
+						int next_i = rest.Count;
+						if (next_i > 0)
+						{
+							for (int j = 0; j < next_i; j++)
+							{
+								bhb.Add(rest[j]);
+								rest[j] = null;
+							}
+						}
+						ranges[i] = null;
+						rest = null;
+					}
+					else
+					{
+						bhb.Add(ranges[i]);
+						ranges[i] = null;
+					}
+				}
+
+				ranges = null;
+				ranges = bhb;
+				// Pieces can be smaller than the old ranges, so bounds must be rebuilt from the
+				// new list.
+				UpdateBounds();
+			}
+		}
+	}
+
+	internal void DeleteRegionInSegments(
+		int row_from,
+		int col_from,
+		int row_to,
+		int col_to,
+		int lr,
+		int rb
+	)
+	{
+		System.Collections.ArrayList rest = null;
+		System.Collections.ArrayList bhb;
+
+		if (!IsEmpty())
+		{
+			if (bounds.alst(row_from, col_from, row_to, col_to))
+			{
+				bhb = new System.Collections.ArrayList();
+				int vsc = ranges.Count;
+				for (int i = vsc - 1; i >= 0; i--)
+				{
+					if (
+						Split(this[i], row_from, col_from, row_to, col_to, lr, rb, ref rest)
+					)
+					{
+						int next_i = rest.Count;
+						if (next_i > 0)
+						{
+							for (int j = 0; j < next_i; j++)
+							{
+								bhb.Add(rest[j]);
+								rest[j] = null;
+							}
+						}
+
+						ranges[i] = null;
+						rest = null;
+					}
+					else
+					{
+						bhb.Add(ranges[i]);
+						ranges[i] = null;
+					}
+				}
+
+				ranges = null;
+				ranges = bhb;
+				UpdateBounds();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Writes nothing and returns 0 unless there is at least one range and one block. tl is the
+	/// whole record, 18 bytes plus 8 per range. With 3 ranges, tl is 42 and the length field holds
+	/// 38, since the 4-byte header is not counted. Returns the bytes written, or -1 when a block
+	/// fails.
+	/// </summary>
+	internal int WriteTo(BiffVersion version, RecordWriter g, WriteContext start, int bp)
+	{
+		int tl = 18;
+		int z = 0;
+
+		int vsc = ranges.Count;
+		int blockCount = blocks.Count;
+
+		z = 0;
+
+		if (vsc <= 0)
+		{
+			tl = 0;
+		}
+
+		if (blockCount <= 0)
+		{
+			tl = 0;
+		}
+
+		if (tl > 0)
+		{
+			try
+			{
+				tl += (vsc * 8);
+				RecordBuilder v1 = new RecordBuilder(tl);
+
+				v1.aehp(432);
+				v1.aehq(tl - 4);
+				v1.aehq(blockCount);
+				v1.aehp(flags);
+				bounds.advk(v1);
+				v1.aehq(vsc);
+				int i;
+				for (i = 0; i < vsc; i++)
+				{
+					this[i].advk(v1);
+				}
+				g.ahmm(v1);
+
+				z += tl;
+				v1 = null;
+			}
+			finally
+			{
+			}
+
+			int written = WriteBlocks(version, g, start, bp);
+			if (written >= 0)
+			{
+				z += written;
+			}
+			else
+			{
+				z = -1;
+			}
+		}
+
+		int result = z;
+		return result;
+	}
+
+	/// <summary>
+	/// Offsets are from the start of the record data, after the header. Only bit 0 of the word at 2
+	/// is kept. Bytes 4-11 are not read, because bounds is rebuilt from the ranges. The count sits
+	/// at 12 and ranges start at 14, 8 bytes each. Always returns 1, and reads only when the group
+	/// holds exactly one record.
+	/// </summary>
+	internal int Read(RecordWriter group)
+	{
+		int v = 0;
+
+		if (group.hrm() == 1)
+		{
+			RecordBuilder g = group[0];
+
+			flags = (ushort)(g.alwn(2) & 1);
+			v = 12;
+			int count = g.alwn(v);
+			v += 2;
+			if (count > 0)
+			{
+				for (int i = 0; i < count; i++)
+				{
+					int rowFirst = g.alwn(v);
+					int rowLast = g.alwn(v + 2);
+					int colFirst = g.alwn(v + 4);
+					int colLast = g.alwn(v + 6);
+					// The file stores both row bounds, then both column bounds, while the
+					// constructor takes first row, first column, last row, last column.
+					SegmentRange range = new SegmentRange(rowFirst, colFirst, rowLast, colLast);
+					AddRange(range);
+					v += 8;
+				}
+			}
+			UpdateBounds();
+		}
+
+		return (1);
+	}
+
+	/// <summary>
+	/// result stays 1 as the success mark. The first negative block result stops the loop and is
+	/// returned in place of the byte sum. Null blocks are skipped.
+	/// </summary>
+	internal int WriteBlocks(BiffVersion version, RecordWriter g, WriteContext start, int bp)
+	{
+		int result = 1;
+
+		int bjm = 0;
+		int bjd = blocks.Count;
+
+		if (bjd > 0)
+		{
+			int i = 0;
+
+			for (i = 0; i < bjd; i++)
+			{
+				BlockInfo block = (BlockInfo)blocks[i];
+				if (block != null)
+				{
+					var mis = block.slp(version, g, start, bp);
+					if (mis >= 0)
+					{
+						bjm += mis;
+					}
+					else
+					{
+						result = mis;
+					}
+				}
+
+				if (result != 1)
+				{
+					break;
+				}
+			}
+		}
+		int total = result == 1 ? bjm : result;
+		return total;
+	}
+
+	/// <summary>
+	/// A block is kept only when slp returns exactly 1. Either way this returns 1.
+	/// </summary>
+	internal int ReadBlock(RecordWriter g, WriteContext bp)
+	{
+		if (g.hrm() == 1)
+		{
+			BlockInfo block = new BlockInfo();
+			int mis = block.slp(g, bp);
+			if (mis == 1)
+			{
+				AddBlock(block);
+			}
+			else
+			{
+				block = null;
+			}
+		}
+
+		return (1);
+	}
+
+}
+
+internal sealed class ContextBinding : Expression
+{
+	internal NameReference2 source;
+
+	internal ContextRef context;
+
+	internal Annotation key;
+
+	internal CountValue identifier = new CountValue(0);
+
+	public ContextBinding(NameReference2 reference, ContextRef info, Annotation attribs)
+	{
+		source = reference;
+		context = info;
+		key = attribs;
+		if (reference == null || identifier == null || context == null)
+		{
+			throw new System.ArgumentException(StringTable.GetString2(1267927906));
+		}
+	}
+
+	private ContextBinding(ArgumentList args)
+	{
+		identifier = (CountValue)args[0];
+		source = NameReference2.uby(args[1]);
+		context = ContextRef.zyk(args[2]);
+		// A fourth argument is optional. Without it, key stays null.
+		if (args.__n5f11ac809013dea17abdda5e() > 3)
+		{
+			Descriptor descriptor = (Descriptor)args[3];
+			key = Annotation.CreateSet(descriptor, false);
+		}
+
+		if (source == null || identifier == null || context == null)
+		{
+			throw new System.ArgumentException(StringTable.GetString2(1267927906));
+		}
+	}
+
+	/// <summary>
+	/// An existing binding is returned as is, not copied.
+	/// </summary>
+	public static ContextBinding Wrap(object value)
+	{
+		ContextBinding result;
+
+		if (value is ContextBinding)
+		{
+			result = (ContextBinding)value;
+		}
+		else if (value is ArgumentList)
+		{
+			result = new ContextBinding((ArgumentList)value);
+		}
+		else
+		{
+			throw new System.ArgumentException(
+				StringTable.GetString2(1267940969) + value.GetType().FullName,
+				StringTable.GetString2(1267927832));
+		}
+
+		return result;
+	}
+
+	public CountValue GetIdentifier()
+	{
+		CountValue result = identifier;
+		return result;
+	}
+
+	public NameReference2 GetSource()
+	{
+		NameReference2 result = source;
+		return result;
+	}
+
+	public ContextRef GetContext()
+	{
+		ContextRef result = context;
+		return result;
+	}
+
+	public Annotation GetKey()
+	{
+		Annotation result = key;
+		return result;
+	}
+
+	/// <summary>
+	/// The element order must match the ArgumentList constructor: identifier, source, context, then
+	/// an optional descriptor.
+	/// </summary>
+	public override Node2 ToSerialized()
+	{
+		NodeCollection2 qkf = new NodeCollection2(identifier, source, context);
+
+		if (key != null)
+		{
+			qkf.aakd(new Descriptor(false, 0, key));
+		}
+		Node2 result = new NodeWrapper(qkf);
+		return result;
+	}
+
+}
+
+internal sealed partial class BodyPart : TreeNode, IChildContainer
+{
+	private FooterKind kind;
+
+	public BodyPart(DocumentModel sd, FooterKind kind) : base(sd)
+	{
+		this.kind = kind;
+		// Only chain and cell children are accepted.
+		items = new GroupList(this, new ElementKind2[] { ElementKind2.Chain, ElementKind2.Cell });
+	}
+
+	public BodyPart(DocumentModel sd, FooterKind kind, params ChainNode[] variants) : this(sd, kind)
+	{
+		foreach (ChainNode variant in variants)
+		{
+			GetItems().Add(variant);
+		}
+	}
+
+	public BodyPart(DocumentModel sd, FooterKind kind,
+			   System.Collections.Generic.IEnumerable<ChainNode> variants)
+		: this(sd, kind)
+	{
+		foreach (ChainNode variant in variants)
+		{
+			GetItems().Add(variant);
+		}
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public override ElementKind2 Category()
+	{
+		return ElementKind2.Body;
+	}
+
+	public TypedNodeCollection AsTarget()
+	{
+		TypedNodeCollection it = sqs as TypedNodeCollection;
+		return it;
+	}
+
+	public GroupList GetItems()
+	{
+		GroupList result = items;
+		return result;
+	}
+
+	System.Collections.Generic.IEnumerable<NodeCollection> IChildContainer.
+		__n265d8b2c03dc1e3d292f9ce9()
+	{
+		System.Collections.Generic.IEnumerable<NodeCollection> result = new NodeCollection[] { items };
+		return result;
+	}
+
+	public FooterKind GetKind()
+	{
+		FooterKind result = kind;
+		return result;
+	}
+
+	/// <summary>
+	/// 0 counts as valid, alongside First and Even.
+	/// </summary>
+	private static bool IsValidKind(FooterKind value)
+	{
+		bool result = value == 0 || value == FooterKind.First || value == FooterKind.Even;
+		return result;
+	}
+
+	public bool HasValidKind()
+	{
+		bool result = IsValidKind(GetKind());
+		return result;
+	}
+
+	public NodeGroup AsParent()
+	{
+		NodeGroup it = ajnl() as NodeGroup;
+		return it;
+	}
+
+	/// <summary>
+	/// A shallow clone has the same kind but no items.
+	/// </summary>
+	protected override TreeNode CloneCore(bool deep)
+	{
+		BodyPart inst = new BodyPart(squ(), GetKind());
+		if (deep)
+		{
+			foreach (ChainNode variant in GetItems())
+			{
+				inst.GetItems().Add(variant.ToNode(true));
+			}
+		}
+		{
+			TreeNode result = inst;
+			return result;
+		}
+	}
+
+	public BodyPart Clone(bool deep)
+	{
+		BodyPart inst = (BodyPart)CloneCore(deep);
+		return inst;
+	}
+
+	/// <summary>
+	/// Deep-clones first, so this part keeps its own kind.
+	/// </summary>
+	public BodyPart WithKind(FooterKind type)
+	{
+		BodyPart result = this.Clone(true);
+		result.kind = type;
+		return result;
+	}
+
+	internal override TreeNode CloneInto(CloneContext ic, bool deep)
+	{
+		BodyPart inst = new BodyPart(ic.jyn(), GetKind());
+		if (deep)
+		{
+			foreach (ChainNode variant in GetItems())
+			{
+				inst.GetItems().Add((ChainNode)variant.__ne5aa651c5b7af1a1f44d3cd4(
+					ic, true));
+			}
+		}
+		{
+			TreeNode result = inst;
+			return result;
+		}
+	}
+
+	internal override ChainNode2 CreateWalker(ContainerNodeBase gs, ArrangeContext gd)
+	{
+		ChainNode2 result = new NodeWalker(gs, this);
+		return result;
+	}
+
+	/// <summary>
+	/// Another body part merges through the base class. Chains, containers and cells go into the
+	/// items, and any other node throws.
+	/// </summary>
+	internal override SyntaxQueryResult Merge
+		(TreeNode other, ReferenceResolver mors)
+	{
+		SyntaxQueryResult result;
+
+		if (other is BodyPart)
+		{
+			result = base.Merge(other, mors);
+		}
+		else if (other is ContainerNode2 ||
+				 other is ChainNode ||
+				 other is Cell5 ||
+				 other is CellElement)
+		{
+			result = GetItems().__n06b31eb3e27fffe0927e86ba
+				(other,
+				 mors
+				);
+		}
+		else
+		{
+			throw new System.InvalidOperationException(StringTable.GetString2
+				(1267805877));
+		}
+
+		return result;
+	}
+
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Collections;
+
+/// <summary>
+/// Describes the signer of a timestamp token; the signer name is resolved once, in the constructor.
+/// </summary>
+internal sealed class TimestampSignerInfo : SignerBase2
+{
+    private SourceHandle source;
+
+    private bool resolveSigner;
+
+    private NameReference2 defaultSigner;
+
+    private NameReference2 resolvedSigner;
+
+    public TimestampSignerInfo(SourceHandle source)
+    {
+        this.source = source;
+        resolvedSigner = ResolveSigner();
+    }
+
+    public TimestampSignerInfo(SourceHandle source, bool resolveSigner, NameReference2 defaultSigner)
+    {
+        this.source = source;
+        this.resolveSigner = resolveSigner;
+        this.defaultSigner = defaultSigner;
+        resolvedSigner = ResolveSigner();
+    }
+
+    private NameReference2 ResolveSigner()
+    {
+        // Resolution is off by default, so the one-argument constructor always leaves the resolved
+        // signer null.
+        if (!resolveSigner)
+        {
+            return null;
+        }
+        ByteSource value = __nac78a6e34e46d002ebd92d2e(axv.pht);
+        if (value == null)
+        {
+            // The default signer is used only when the extension is missing. When the extension
+            // exists but holds no matching name, or fails to parse, the result is null.
+            return defaultSigner;
+        }
+        try
+        {
+            Element3[] names = Literal.jqs((object)buz.urm(value)).jqs();
+            for (int i = 0; i < names.Length; i++)
+            {
+                // Only names of kind 4 are accepted.
+                if (names[i].fgw() == 4)
+                {
+                    return NameReference2.uby((object)names[i].ahgi());
+                }
+            }
+        }
+        catch (Exception)
+        {
+        }
+        return null;
+    }
+
+    public NameReference2 GetResolvedSigner()
+    {
+        NameReference2 result = resolvedSigner;
+        return result;
+    }
+
+    protected override axv ReadCertificate()
+    {
+        axv result = source.akrb();
+        return result;
+    }
+
+    public byte[] GetBytes()
+    {
+        try
+        {
+            return source.ttx();
+        }
+        catch (Exception e)
+        {
+            // Encoding failures are re-thrown as si with only the exception text; the original is
+            // not kept as an inner exception.
+            throw new si(e.ToString());
+        }
+    }
+
+    public BigNumber GetSubjectName()
+    {
+        BigNumber result = source.yie().abpk();
+        return result;
+    }
+
+    public System.DateTime GetSigningTime()
+    {
+        System.DateTime result = source.akra().ajqu();
+        return result;
+    }
+
+    public bool HasCertificate()
+    {
+        bool result = source.akrb() != null;
+        return result;
+    }
+
+    public override string ToString()
+    {
+        System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
+        string newLine = Platform.aeuz;
+        stringBuilder.Append(StringTable.GetString2(1267767282)).Append((object)GetSubjectName()).Append(newLine);
+        stringBuilder.Append(StringTable.GetString2(1267767250)).Append((object)GetSigningTime()).Append(newLine);
+        stringBuilder.Append(StringTable.GetString2(1267767218)).Append((object)GetResolvedSigner()).Append(newLine);
+        axv certificate = source.akrb();
+        if (certificate != null)
+        {
+            System.Collections.IEnumerator enumerator = certificate.ajau().GetEnumerator();
+            // The certificate extensions header is written only when at least one extension
+            // exists.
+            if (enumerator.MoveNext())
+            {
+                stringBuilder.Append(StringTable.GetString2(1267767186)).Append(newLine);
+                while (true)
+                {
+                    Expression2 oid = (Expression2)enumerator.Current;
+                    ags extension = certificate.pin(oid);
+                    if (extension.aifn() != null)
+                    {
+                        Node2 node = Node2.xlt(extension.aifn().__ne7e203003facc5fece71e611());
+                        stringBuilder.Append(StringTable.GetString2(1267766334)).Append(extension.lnj()).Append(StringTable.GetString2(1267915390));
+                        // If one extension fails to format, a placeholder is written for it and
+                        // the rest still get listed.
+                        try
+                        {
+                            if (oid.Equals((object)axv.pho))
+                            {
+                                stringBuilder.Append((object)new dz(TypeTag2.afvc((object)node)));
+                            }
+                            else if (oid.Equals((object)axv.pht))
+                            {
+                                stringBuilder.Append(StringTable.GetString2(1267767165)).Append((object)Literal.jqs((object)(ArgumentList)(object)node));
+                            }
+                            else
+                            {
+                                stringBuilder.Append(oid.jlx());
+                                stringBuilder.Append(StringTable.GetString2(1267766295)).Append(clf.xsu((Expression)node));
+                            }
+                            stringBuilder.Append(newLine);
+                        }
+                        catch (Exception)
+                        {
+                            stringBuilder.Append(oid.jlx());
+                            stringBuilder.Append(StringTable.GetString2(1267766295)).Append(StringTable.GetString2(1267766279)).Append(newLine);
+                        }
+                    }
+                    else
+                    {
+                        stringBuilder.Append(newLine);
+                    }
+                    if (!enumerator.MoveNext())
+                    {
+                        break;
+                    }
+                }
+            }
+        }
+        string result = stringBuilder.ToString();
+        return result;
+    }
+}

@@ -1,0 +1,191 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+/// <summary>
+/// Builds signed timestamp tokens from requests; the length fields stay out of the token while they
+/// are -1 or 0.
+/// </summary>
+internal sealed class TimestampTokenGenerator
+{
+    private string policy;
+
+    private HashAlgorithm hashAlgorithm;
+
+    private wr certificate;
+
+    private string digestAlgorithm;
+
+    private cby signedAttributes;
+
+    private cby unsignedAttributes;
+
+    private tz primaryChain;
+
+    private tz secondaryChain;
+
+    private int hashLength = -1;
+
+    private int nonceLength = -1;
+
+    private int policyLength = -1;
+
+    private bool requestCertificate;
+
+    private Element3 extensions;
+
+    public TimestampTokenGenerator(HashAlgorithm hashAlgorithm, wr certificate, string digestAlgorithm, string policy)
+        : this(hashAlgorithm, certificate, digestAlgorithm, policy, (cby)null, (cby)null)
+    {
+    }
+
+    public TimestampTokenGenerator(HashAlgorithm hashAlgorithm, wr certificate, string digestAlgorithm, string policy, cby signedAttributes, cby unsignedAttributes)
+    {
+        this.hashAlgorithm = hashAlgorithm;
+        this.certificate = certificate;
+        this.digestAlgorithm = digestAlgorithm;
+        this.policy = policy;
+        this.unsignedAttributes = unsignedAttributes;
+        // The certificate is checked before any attributes are built.
+        aoo.mzp((object)certificate);
+        System.Collections.IDictionary dictionary;
+        if (signedAttributes != null)
+        {
+            // Attributes passed in are copied into a dictionary, and the certificate-digest
+            // attribute is then added to it, replacing any entry under the same key.
+            dictionary = signedAttributes.vxy();
+        }
+        else
+        {
+            dictionary = Platform.alzg();
+        }
+        try
+        {
+            // The certificate's encoding is hashed with a fixed algorithm, and that digest becomes
+            // a signed attribute tying the token to this signer.
+            byte[] encoded = azq.prl(StringTable.GetString2(1267750762), certificate.__nb350063410ec169665f944ff());
+            adl digest = new adl(encoded);
+            aqx attribute = new aqx(AlgorithmIds.tbx, (Annotation)new wq((Expression)new cya(digest)));
+            dictionary[attribute.nub()] = attribute;
+        }
+        catch (ckt ex)
+        {
+            throw new xx(StringTable.GetString2(1267770285), (System.Exception)ex);
+        }
+        catch (alw ex2)
+        {
+            throw new xx(StringTable.GetString2(1267770245), (System.Exception)ex2);
+        }
+        this.signedAttributes = new cby(dictionary);
+    }
+
+    public void SetPrimaryChain(tz chain)
+    {
+        primaryChain = chain;
+    }
+
+    public void SetSecondaryChain(tz chain)
+    {
+        secondaryChain = chain;
+    }
+
+    public void SetHashLength(int length)
+    {
+        hashLength = length;
+    }
+
+    public void SetNonceLength(int length)
+    {
+        nonceLength = length;
+    }
+
+    public void SetPolicyLength(int length)
+    {
+        policyLength = length;
+    }
+
+    public void SetRequestCertificate(bool value)
+    {
+        requestCertificate = value;
+    }
+
+    public void SetExtensions(Element3 value)
+    {
+        extensions = value;
+    }
+
+    public bhz RequestTimestamp(ew request, BigNumber serialNumber, System.DateTime time)
+    {
+        Expression2 algorithmId = new Expression2(request.ahfk());
+        AlgorithmParameters algorithm = new AlgorithmParameters(algorithmId, (Expression)DescriptorDefaults.Empty2);
+        SignedBlob imprint = new SignedBlob(algorithm, request.ahfl());
+        daq lengths = null;
+        // The length block is sent only if at least one length is positive; a non-positive length
+        // is left out and not written as zero.
+        if (hashLength > 0 || nonceLength > 0 || policyLength > 0)
+        {
+            CountValue hashValue = null;
+            if (hashLength > 0)
+            {
+                hashValue = new CountValue(hashLength);
+            }
+            CountValue nonceValue = null;
+            if (nonceLength > 0)
+            {
+                nonceValue = new CountValue(nonceLength);
+            }
+            CountValue policyValue = null;
+            if (policyLength > 0)
+            {
+                policyValue = new CountValue(policyLength);
+            }
+            lengths = new daq(hashValue, nonceValue, policyValue);
+        }
+        del flag = null;
+        if (requestCertificate)
+        {
+            // The flag is written only when true, so false is shown by its absence.
+            flag = del.abhn(requestCertificate);
+        }
+        CountValue nonce = null;
+        if (request.ahfm() != null)
+        {
+            nonce = new CountValue(request.ahfm());
+        }
+        Expression2 policyId = new Expression2(policy);
+        // A policy named in the request overrides the policy given to the constructor.
+        if (request.feq() != null)
+        {
+            policyId = new Expression2(request.feq());
+        }
+        ayy info = new ayy(policyId, imprint, new CountValue(serialNumber), new bwn(time), lengths, flag, nonce, extensions, request.ahfo());
+        try
+        {
+            bqk builder = new bqk();
+            byte[] content = info.ttx();
+            avk token;
+            if (request.ahfn())
+            {
+                // The primary chain goes in only when the request asks for it; the secondary chain
+                // is always added.
+                builder.wvg(primaryChain);
+            }
+            builder.wvh(secondaryChain);
+            builder.tqh(hashAlgorithm, certificate, digestAlgorithm, signedAttributes, unsignedAttributes);
+            token = builder.tqh(AlgorithmIds.tbj.jlx(), (IStreamHolder)new dsp(content), true);
+            return new bhz(token);
+        }
+        catch (gs ex)
+        {
+            throw new xx(StringTable.GetString2(1267770204), ex);
+        }
+        catch (System.IO.IOException ex2)
+        {
+            throw new xx(StringTable.GetString2(1267770164), ex2);
+        }
+        catch (bwl ex3)
+        {
+            throw new xx(StringTable.GetString2(1267770134), ex3);
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+
+internal sealed class TypeConverters
+{
+	public TypeConverters()
+	{
+	}
+
+	/// <summary>
+	/// Any failure in reading is rethrown wrapped with a message, keeping the original as the inner
+	/// exception.
+	/// </summary>
+	public static NameReference2 ToBstFromHandle(wr handle)
+	{
+		try
+		{
+			cgk reader = cgk.wtv(Node2.xlt(handle.__nb8307d91194a38fb54331a00()));
+			return reader.aklh();
+		}
+		catch (Exception inner)
+		{
+			throw new ckt(StringTable.GetString2(1267771498), inner);
+		}
+	}
+
+	public static NameReference2 ToBstFromLookup(wr handle)
+	{
+		try
+		{
+			cgk reader = cgk.wtv(Node2.xlt(handle.__nb8307d91194a38fb54331a00()));
+			return reader.akln();
+		}
+		catch (Exception inner)
+		{
+			throw new ckt(StringTable.GetString2(1267771467), inner);
+		}
+	}
+
+	public static NameReference2 ToBstFromBid(bid item)
+	{
+		try
+		{
+			ave reader = ave.ome(Node2.xlt(item.__n5bf5d1aafe1891513ab0cb35()));
+			return reader.aiwp();
+		}
+		catch (Exception inner)
+		{
+			// Same message as the handle case but a different exception type.
+			throw new si(StringTable.GetString2(1267771498), inner);
+		}
+	}
+}

@@ -1,0 +1,301 @@
+using System;
+using System.Collections;
+using System.IO;
+
+internal interface IImageTransform
+{
+    byte[] Apply(ImageBuffer image, byte[] data, int offset, int count);
+    byte[] ApplyInverse(ImageBuffer image, byte[] data, int offset, int count);
+}
+internal interface IRecordSink
+{
+    void Store(Object record);
+}
+/// <summary>
+/// Handler taking two ints and returning a Cell5.
+/// </summary>
+internal delegate Cell5 IntPairHandler(int first, int second);
+/// <summary>
+/// Threshold is static readonly with no initializer shown here, so it reads as 0 unless a static
+/// constructor sets it.
+/// </summary>
+internal struct Constants
+{
+    public static readonly int Threshold;
+}
+/// <summary>
+/// Measure and Estimate each have an operand-taking overload that also receives position, level and
+/// parameters.
+/// </summary>
+internal interface IDualMetric : IMetricReader, IBaseMetric
+{
+    int Measure(int value);
+    int Estimate(int value);
+    IMatrixOperand MeasureWith(int x, int y, int level, ParameterSet parameters, IMatrixOperand operand);
+    IMatrixOperand EstimateWith(int x, int y, int level, ParameterSet parameters, IMatrixOperand operand);
+}
+internal interface IIndexedCollection
+{
+    /// <summary>
+    /// IndexerName fixes the indexer's metadata name as Item, which is also the default name.
+    /// </summary>
+    [System.Runtime.CompilerServices.IndexerName("Item")]
+    int this[int index]
+    {
+        get;
+    }
+    int Size();
+}
+internal interface IQueryExecutor
+{
+    DocumentModel Prepare();
+    /// <summary>
+    /// The generic overload and the Nullable&lt;bool&gt; overload share one name; a call with a
+    /// PropertyResolver&lt;Nullable&lt;bool&gt;&gt; binds to the non-generic one, since overload
+    /// resolution prefers it on an exact match.
+    /// </summary>
+    T1 Execute<T1>(FormatBase format, PropertyResolver<T1> resolver, Object[] arguments);
+    Nullable<bool> Execute(FormatBase format, PropertyResolver<Nullable<bool>> resolver, Object[] arguments);
+}
+/// <summary>
+/// Load is overloaded by source kind (import source, stream, path), with optional BiffVersion or
+/// password; the bool-returning overloads report success.
+/// </summary>
+internal interface IFileHandler
+{
+    void Load(ImportSource source);
+    void Reset();
+    void Clear();
+    bool Load(Stream stream);
+    bool Load(Stream stream, BiffVersion version);
+    bool Load(String path, BiffVersion version);
+    bool Load(String path, String password);
+    /// <summary>
+    /// Check takes a stream like Load but is a separate call in the contract.
+    /// </summary>
+    bool Check(Stream stream);
+    bool Load(Stream stream, String password);
+    void Finish();
+}
+internal interface IMetricSet
+{
+    int Width();
+    int Height();
+    int Depth();
+    int Stride();
+    int Offset();
+    int Length();
+    int Rank();
+    int Phase();
+    int Gain();
+    int Scale();
+    int Bias();
+    /// <summary>
+    /// Each setter returns an int, so callers get a value back from every change.
+    /// </summary>
+    int ShiftLeft(int amount);
+    int SetWidth(int width);
+    int SetSize(int width, int height);
+    int SetHeight(int height);
+    int SetDepth(int depth);
+    int SetStride(int stride);
+    Point2 ShiftLeftMatrix(Point2 point);
+    int SetOffset(int offset);
+    int SetLength(int length);
+    Point2 SetWidthMatrix(Point2 point);
+    int Level();
+}
+/// <summary>
+/// ScanValue comes in a plain int form and two forms that take and return an IMatrixOperand.
+/// </summary>
+internal interface IExtendedMetricSet : IMetricSet
+{
+    int ScanValue(int value);
+    IMatrixOperand ScanValue(IMatrixOperand operand, int value);
+    IMatrixOperand ScanValueAlt(IMatrixOperand operand, int value);
+}
+internal interface IMetricReader : IBaseMetric
+{
+    int Minimum();
+    int Maximum();
+}
+internal interface IBaseMetric
+{
+    int Total();
+    int Average();
+    int Variance();
+    int Deviation();
+    int Count();
+    int Accumulate(int value);
+    int AddTotal(int value);
+    int AddAverage(int value);
+    int AddVariance(int value);
+    int AddDeviation(int value);
+    int AddCount(int value);
+    int AccumulateRange(int first, int second, int third);
+    int AddTotalRange(int first, int second, int third);
+    int AddTotalPair(int first, int second);
+    Point2 AccumulateMatrix(Point2 point);
+    int AddAveragePair(int first, int second);
+    int AddVariancePair(int first, int second);
+    int Normalize(int value);
+    int Round(int value);
+    Point2 AddTotalMatrix(Point2 point);
+    int Normalized();
+}
+internal interface IBlockMetric : IMetricReader, IBaseMetric
+{
+    BlockResult ComputeBlock(int x, int y, int level, ParameterSet parameters, int start, int end, BlockResult result);
+}
+internal interface IStreamFilter
+{
+    Stream Filter(Stream input);
+    Stream Restore(Stream input);
+}
+/// <summary>
+/// Begin has a parameterless overload and a stream overload, paired with a single End.
+/// </summary>
+internal interface IRenderer
+{
+    void Render(Credential credential);
+    void Begin();
+    void RenderStream(Stream stream);
+    void RenderElement(ElementNode2 element);
+    void End();
+    void RenderResult(ISigner signer);
+    void Begin(Stream stream);
+}
+internal interface IBlockDecoder
+{
+    byte[] Decode(EncryptionContext context, HashAlgorithm algorithm, byte[] data);
+}
+/// <summary>
+/// Joins a frame sink with the metric set and adds two fragment clamps by index.
+/// </summary>
+internal interface IRangeMetricSet : IFrameSink, IMetricSet
+{
+    Fragment2 Clamp(int index, Fragment2 fragment);
+    Fragment2 ClampAll(int index, Fragment2 fragment);
+}
+internal interface IWriter
+{
+    void Write(int value);
+    void Write(byte[] buffer);
+    void Write(byte[] buffer, int offset, int count);
+}
+public delegate void ProgressCallback();
+internal interface IStreamReader
+{
+    int ReadInto(byte[] buffer, int offset, int count, Stream stream);
+    int ReadAhead(byte[] buffer, int offset, int count, Stream stream);
+    int ReadNamed(String name, Stream stream);
+}
+/// <summary>
+/// The block calls read count bytes from input at offset and write into output at outputOffset,
+/// returning an int.
+/// </summary>
+internal interface IChecksumCalculator
+{
+    int Crc();
+    int CrcBlock(byte[] input, int offset, int count, byte[] output, int outputOffset);
+    int Digest();
+    int DigestBlock(byte[] input, int offset, int count, byte[] output, int outputOffset);
+}
+/// <summary>
+/// Disposable so the underlying source can be released; reads are addressed by a long position.
+/// </summary>
+internal interface IBitReader : IDisposable
+{
+    int ReadBits(long position);
+    int ReadBitsInto(long position, byte[] buffer, int offset, int count);
+}
+/// <summary>
+/// Callback invoked with an item's index, the count and the item.
+/// </summary>
+internal delegate void ItemVisitor(int index, int count, Object item);
+internal interface IPropertyBag
+{
+    void SetText(String text);
+    ChildList GetChildren();
+    ChildList GetItems();
+    void SetFlag(bool value);
+    void SetInt(int value);
+    void SetStart(int value);
+    void SetEnd(int value);
+    void SetRequired(bool value);
+    void SetFraction(CellState state);
+    void SetDouble(double value);
+    void SetRatio(double value);
+    void SetVisible(bool value);
+    void SetLocked(bool value);
+    void SetLimit(double value);
+    void SetWeight(double value);
+    void SetSource(StringSource source);
+    void SetHidden(bool value);
+    void SetReadOnly(bool value);
+    void SetSelected(bool value);
+    void SetPair(Object key, Object value);
+    void SetTitle(String title);
+    void SetCaption(String caption);
+    /// <summary>
+    /// These two Try methods report failure through the bool instead of a void return.
+    /// </summary>
+    bool TrySetText(String text, BiffVersion version);
+    bool TrySetStream(Stream stream, BiffVersion version);
+    bool IsSelected();
+    void SetExpanded(bool value);
+    void SetLabel(Label2 label);
+}
+internal interface IToggle
+{
+    bool IsEnabled();
+    void SetEnabled(bool enabled);
+}
+/// <summary>
+/// Lookup is possible by position through the indexer, or by key, key and value, or key and index.
+/// </summary>
+internal interface IPropertyCollection : IEnumerable
+{
+    [System.Runtime.CompilerServices.IndexerName("Item")]
+    IPropertyBag this[int index]
+    {
+        get;
+    }
+    IPropertyBag Find(Object key, Object value, int index);
+    IPropertyBag FindPair(Object key, Object value);
+    IPropertyBag FindIndexed(Object key, int index);
+    IPropertyBag FindItem(Object key);
+    IPropertyBag Lookup(Object key, int index);
+    IPropertyBag LookupItem(Object key);
+    IEnumerator GetEnumerator();
+}
+internal interface IStreamHolder
+{
+    Stream GetStream();
+    void SetStream(Stream stream);
+    Object GetStreamObject();
+}
+internal interface IStreamSource
+{
+    Stream Open();
+}
+internal interface IItemSink
+{
+    void Accept(ColorSpace colorSpace);
+    void AcceptFormat(PathCommand command);
+    void AcceptHeader(ImageCommand command);
+    void AcceptBitmap(Bitmap2 bitmap);
+    void AcceptTarget(ExportTarget target);
+    void Emit(ExportTarget target);
+}
+/// <summary>
+/// Split breaks a byte array into BigNumber values; TryGetRange checks data against a start and end
+/// pair.
+/// </summary>
+internal interface IBufferTransform
+{
+    String Name();
+    void Configure(bool enabled, Element element);
+    BigNumber[] Split(byte[] data);
+    bool TryGetRange(byte[] data, BigNumber start, BigNumber end);
+}
