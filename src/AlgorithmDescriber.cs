@@ -38,12 +38,12 @@ internal sealed class AlgorithmDescriber
 			bool flag3 = algorithm.__n5cc03a4a7e5cb668b35e20a2().Equals(Encryptions.afxj);
 			if (flag3)
 			{
-				ArgumentList list = ArgumentList.xqy(parameters);
+				ArgumentList list = ArgumentList.GetInstance(parameters);
 				// The digest identifier is taken from the first list entry.
 				return AlgorithmDescriber.DescribeDigest((Expression2)(object)list[0]) + StringTable.GetString2(1267767116);
 			}
 		}
-		return algorithm.__n5cc03a4a7e5cb668b35e20a2().jlx();
+		return algorithm.__n5cc03a4a7e5cb668b35e20a2().GetId();
 	}
 
 	private static string DescribeDigest(Expression2 id)
@@ -89,6 +89,6 @@ internal sealed class AlgorithmDescriber
 		{
 			return StringTable.GetString2(1267750814);
 		}
-		return id.jlx();
+		return id.GetId();
 	}
 }

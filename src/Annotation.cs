@@ -159,8 +159,8 @@ internal abstract partial class Annotation : Node2, IEnumerable
 
         while (mine.MoveNext() && theirs.MoveNext())
         {
-            Node2 left = GetCurrentOrEmpty(mine).ToPrimitive();
-            Node2 right = GetCurrentOrEmpty(theirs).ToPrimitive();
+            Node2 left = GetCurrentOrEmpty(mine).ToAsn1Object();
+            Node2 right = GetCurrentOrEmpty(theirs).ToAsn1Object();
 
             if (!left.Equals(right))
                 return false;
@@ -259,6 +259,23 @@ internal abstract partial class Annotation : Node2, IEnumerable
         {
             this.set = set;
             this.max = set.ElementCount();
+        }
+
+        /// <summary>
+        /// The next element, or null after the last.
+        /// </summary>
+        public IStreamProvider GetParent()
+        {
+            if (index == max)
+            {
+                return null;
+            }
+            return set[index++];
+        }
+
+        public Node2 GetStreamSource()
+        {
+            return set;
         }
     }
 }

@@ -29,3 +29,5 @@ using System.Runtime.InteropServices;
 
 [assembly: AssemblyVersion("0.0.0.0")]
 [assembly: AssemblyFileVersion("1.0.2.0")]
+
+[assembly: InternalsVisibleTo("CalneVo.Tests")]

@@ -30,7 +30,7 @@ internal sealed class AttributeNode3 : Expression
         }
         else if (sequence.GetCount() == 1)
         {
-            if (sequence[0].BuildNode() is ArgumentList)
+            if (sequence[0].ToAsn1Object() is ArgumentList)
             {
                 this.Target = TermNode.FromObject(sequence[0]);
             }
@@ -45,7 +45,7 @@ internal sealed class AttributeNode3 : Expression
         }
     }
 
-    public override Node2 BuildNode()
+    public override Node2 ToAsn1Object()
     {
         // Only members that are set are emitted, target first, so the single-element forms rebuild
         // to the same shape.

@@ -7,7 +7,7 @@ using System;
 internal sealed class AuthenticatedCipher : StreamCipher {
 
     private CipherAdapter myCipherAlg;
-    private KeyParameter myKey;
+    private ParametersWithIV myKey;
     private bool myDesiredProcess;
     private EncryptionContext myContext;
 
@@ -23,13 +23,13 @@ internal sealed class AuthenticatedCipher : StreamCipher {
         myDesiredProcess = forEncryption;
         if (parameters is ElementWrapper2) {
             ElementWrapper2 param = (ElementWrapper2)parameters;
-            myContext = param.GetContext();
-            myKey = (KeyParameter)param.GetInner();
+            myContext = param.GetRandom();
+            myKey = (ParametersWithIV)param.GetInner();
         } else {
             if (forEncryption) {
                 myContext = new EncryptionContext();
             }
-            myKey = (KeyParameter)parameters;
+            myKey = (ParametersWithIV)parameters;
         }
     }
 
@@ -91,13 +91,13 @@ internal sealed class AuthenticatedCipher : StreamCipher {
         Array.Copy(input, inputOffset, blockBuf, 0, length);
         Array.Copy(input, inputOffset, iv, 0, iv.Length);
 
-        myCipherAlg.Begin(false, new KeyParameter(myKey.GetKey(), iv));
+        myCipherAlg.Begin(false, new ParametersWithIV(myKey.GetKey(), iv));
 
         for (int offset = blockSize; offset < blockBuf.Length; offset += blockSize) {
             myCipherAlg.Compute(blockBuf, offset, blockBuf, offset);
         }
         Array.Copy(blockBuf, blockBuf.Length - iv.Length, iv, 0, iv.Length);
-        myCipherAlg.Begin(false, new KeyParameter(myKey.GetKey(), iv));
+        myCipherAlg.Begin(false, new ParametersWithIV(myKey.GetKey(), iv));
 
         myCipherAlg.Compute(blockBuf, 0, blockBuf, 0);
         myCipherAlg.Begin(false, myKey);

@@ -27,7 +27,7 @@ internal sealed class BitStringValue : EncodableValue
 		}
 
 		// Negative numbers are rejected because only the sign-free magnitude is written.
-		if (@in.Sign() < 0)
+		if (@in.GetSign() < 0)
 		{
 			throw new System.ArgumentException(StringTable.GetString2(1267759520), StringTable.GetString2(1267759490));
 		}

@@ -17,7 +17,7 @@ internal sealed class BlockReference
 		// Tag 0 is read as an explicitly tagged sequence. Any tag other than 0 or 1 throws.
 		if (tagged.GetTagNo() == 0)
 		{
-			block = ArgumentList.FromTagged((ExternalRef)tagged, true);
+			block = ArgumentList.GetInstance((ExternalRef)tagged, true);
 		}
 		else if (tagged.GetTagNo() == 1)
 		{

@@ -5,24 +5,24 @@ internal sealed class ByteGroup : Expression
 {
     /// <summary>
     /// Reads the positional arguments in order: kind, parameters, pair list, then an extra spec
-    /// present only when the kind equals BigNumber.xjy.
+    /// present only when the kind equals BigNumber.One.
     /// </summary>
     private ByteGroup(ArgumentList arguments)
     {
         // An empty or null argument list is rejected before the enumerator is advanced. Other
         // MoveNext results are not checked.
-        if (arguments == null || arguments.__n5f11ac809013dea17abdda5e() == 0)
+        if (arguments == null || arguments.GetCount() == 0)
         {
             throw new ArgumentException(StringTable.GetString2(1267925745));
         }
         IEnumerator enumerator = arguments.GetEnumerator();
         enumerator.MoveNext();
-        this.kind = CountValue.abpk(enumerator.Current);
+        this.kind = CountValue.GetInstance(enumerator.Current);
         enumerator.MoveNext();
-        this.parameters = AlgorithmParameters.kkj(enumerator.Current);
+        this.parameters = AlgorithmParameters.GetInstance(enumerator.Current);
         enumerator.MoveNext();
-        ArgumentList pairList = ArgumentList.xqy(enumerator.Current);
-        bool flag = this.kind.abpk().Equals(BigNumber.xjy);
+        ArgumentList pairList = ArgumentList.GetInstance(enumerator.Current);
+        bool flag = this.kind.GetValue().Equals(BigNumber.One);
         if (flag)
         {
             enumerator.MoveNext();
@@ -30,10 +30,10 @@ internal sealed class ByteGroup : Expression
         }
         // The count is checked before the array is allocated, so lists outside the allowed range
         // never produce a partial object.
-        this.ValidateCount(pairList.__n5f11ac809013dea17abdda5e());
-        this.pairs = new ValuePair[pairList.__n5f11ac809013dea17abdda5e()];
+        this.ValidateCount(pairList.GetCount());
+        this.pairs = new ValuePair[pairList.GetCount()];
         int index = 0;
-        while (index < pairList.__n5f11ac809013dea17abdda5e())
+        while (index < pairList.GetCount())
         {
             this.pairs[index] = ValuePair.From(pairList[index]);
             index++;
@@ -75,7 +75,7 @@ internal sealed class ByteGroup : Expression
             {
                 throw new ArgumentException(StringTable.GetString2(1267925684));
             }
-            result = new ByteGroup(ArgumentList.xqy(obj));
+            result = new ByteGroup(ArgumentList.GetInstance(obj));
         }
         return result;
     }
@@ -94,7 +94,7 @@ internal sealed class ByteGroup : Expression
 
     public BigNumber GetKind()
     {
-        BigNumber value = this.kind.abpk();
+        BigNumber value = this.kind.GetValue();
         return value;
     }
 
@@ -116,7 +116,7 @@ internal sealed class ByteGroup : Expression
         return value;
     }
 
-    public override Node2 ToNode()
+    public override Node2 ToAsn1Object()
     {
         Expression[] items = this.pairs;
         NodeWrapper wrapper = new NodeWrapper(items);
@@ -131,7 +131,7 @@ internal sealed class ByteGroup : Expression
         bool flag = this.extra != null;
         if (flag)
         {
-            collection.aakd(new Expression[]
+            collection.Add(new Expression[]
             {
                 this.extra
             });

@@ -6,6 +6,10 @@ internal abstract partial class ByteTransform : BufferBase
     /// </summary>
     public abstract void Initialize(bool forEncryption, Element parameters);
 
+    public abstract string ReadText();
+
+    public abstract int GetBlockSize();
+
     public abstract int GetOutputSize(int inputLength);
 
     public abstract int GetInputSize(int inputLength);
@@ -15,6 +19,10 @@ internal abstract partial class ByteTransform : BufferBase
     public abstract byte[] ProcessBytes(byte[] input, int inOff, int length);
 
     public abstract byte[] FinishBytes(byte[] input, int inOff, int length);
+
+    public abstract byte[] FinishBytes();
+
+    public abstract void Reset();
 
     protected ByteTransform()
     {

@@ -54,28 +54,28 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
     public int GetKind()
     {
         SchemaDescriptor descriptor = this.Handle.GetTertiary();
-        int result = (descriptor == null) ? -1 : descriptor.GetTag().afvc().xkv();
+        int result = (descriptor == null) ? -1 : descriptor.GetTag().GetValue().xkv();
         return result;
     }
 
     public string GetName()
     {
         SchemaDescriptor descriptor = this.Handle.GetTertiary();
-        string result = (descriptor == null) ? null : descriptor.GetSchema().__n5cc03a4a7e5cb668b35e20a2().jlx();
+        string result = (descriptor == null) ? null : descriptor.GetSchema().__n5cc03a4a7e5cb668b35e20a2().GetId();
         return result;
     }
 
     public byte[] GetHash()
     {
         SchemaDescriptor descriptor = this.Handle.GetTertiary();
-        byte[] result = (descriptor == null) ? null : descriptor.GetPayload().scx();
+        byte[] result = (descriptor == null) ? null : descriptor.GetPayload().GetBytes();
         return result;
     }
 
     public string GetSubject()
     {
         SchemaDescriptor descriptor = this.Handle.GetTertiary();
-        string result = (descriptor == null) ? null : descriptor.GetName().jlx();
+        string result = (descriptor == null) ? null : descriptor.GetName().GetId();
         return result;
     }
 

@@ -334,7 +334,7 @@ internal sealed class SegmentBuilder
 		BigNumber first = array[0];
 		BigNumber second = array[1];
 		BigNumber third = dox.adsa(first, second, context);
-		return new ConfigSource(first, third, second, BigNumber.xjz, null);
+		return new ConfigSource(first, third, second, BigNumber.Two, null);
 	}
 }
 internal sealed class BlockEncoder : IFormatSink

@@ -31,11 +31,11 @@ internal sealed class Choice : Expression, IDescribable
         {
             return (Choice)obj;
         }
-        // A count value is narrowed with ToInt32 and then checked again by the int constructor.
+        // A count value is narrowed with xkv and then checked again by the int constructor.
         if (obj is CountValue)
         {
             CountValue number = CountValue.GetInstance(obj);
-            return new Choice(number.GetValue().ToInt32());
+            return new Choice(number.GetValue().xkv());
         }
         if (obj is Expression2)
         {
@@ -54,7 +54,7 @@ internal sealed class Choice : Expression, IDescribable
     /// </summary>
     public int GetIntegerValue()
     {
-        return ((CountValue)choice).GetValue().ToInt32();
+        return ((CountValue)choice).GetValue().xkv();
     }
 
     public Expression2 GetComplexValue()

@@ -13,9 +13,9 @@ internal sealed class ChoiceNode : Expression
     /// </summary>
     private ChoiceNode(ArgumentList sequence)
     {
-        if (sequence.__n5f11ac809013dea17abdda5e() > 3)
+        if (sequence.GetCount() > 3)
         {
-            throw new ArgumentException(StringTable.GetString2(1267941224) + sequence.__n5f11ac809013dea17abdda5e().ToString());
+            throw new ArgumentException(StringTable.GetString2(1267941224) + sequence.GetCount().ToString());
         }
         IEnumerator enumerator = sequence.GetEnumerator();
         enumerator.MoveNext();
@@ -23,7 +23,7 @@ internal sealed class ChoiceNode : Expression
         ExternalRef tagged = current as ExternalRef;
         if (tagged != null)
         {
-            switch (tagged.__nedf3ed1b09e7d76d713899ec())
+            switch (tagged.GetTagNo())
             {
                 case 0:
                     left = Element3.fgw(tagged, true);
@@ -32,7 +32,7 @@ internal sealed class ChoiceNode : Expression
                     right = TaggedName.FromToken(tagged, true);
                     break;
                 default:
-                    throw new ArgumentException(StringTable.GetString2(1267928248) + tagged.__nedf3ed1b09e7d76d713899ec().ToString());
+                    throw new ArgumentException(StringTable.GetString2(1267928248) + tagged.GetTagNo().ToString());
             }
             enumerator.MoveNext();
             current = (Expression)enumerator.Current;
@@ -43,15 +43,15 @@ internal sealed class ChoiceNode : Expression
         if (tagged != null)
         {
             // Once a tag-0 element has been read, the only tagged element allowed next is tag 1.
-            if (tagged.__nedf3ed1b09e7d76d713899ec() != 1)
+            if (tagged.GetTagNo() != 1)
             {
-                throw new ArgumentException(StringTable.GetString2(1267928248) + tagged.__nedf3ed1b09e7d76d713899ec().ToString());
+                throw new ArgumentException(StringTable.GetString2(1267928248) + tagged.GetTagNo().ToString());
             }
             right = TaggedName.FromToken(tagged, true);
             enumerator.MoveNext();
             current = (Expression)enumerator.Current;
         }
-        children = ArgumentList.xqy(current);
+        children = ArgumentList.GetInstance(current);
         if (enumerator.MoveNext())
         {
             throw new ArgumentException(StringTable.GetString2(1267928225) + enumerator.Current.GetType().Name);
@@ -95,7 +95,7 @@ internal sealed class ChoiceNode : Expression
 
     public ChildNode[] ToChildren()
     {
-        ChildNode[] result = new ChildNode[children.__n5f11ac809013dea17abdda5e()];
+        ChildNode[] result = new ChildNode[children.GetCount()];
         int index = 0;
         foreach (Expression item in children)
         {
@@ -108,18 +108,18 @@ internal sealed class ChoiceNode : Expression
     /// Optional parts are written only when present and keep their tags (0, then 1), followed by
     /// the children, so the output matches what the parsing constructor reads.
     /// </summary>
-    public override Node2 ToNode()
+    public override Node2 ToAsn1Object()
     {
         NodeCollection2 list = new NodeCollection2(Array.Empty<Expression>());
         if (left != null)
         {
-            list.aakd(new Expression[] { new Descriptor(true, 0, left) });
+            list.Add(new Expression[] { new Descriptor(true, 0, left) });
         }
         if (right != null)
         {
-            list.aakd(new Expression[] { new Descriptor(true, 1, right) });
+            list.Add(new Expression[] { new Descriptor(true, 1, right) });
         }
-        list.aakd(new Expression[] { children });
+        list.Add(new Expression[] { children });
         return new NodeWrapper(list);
     }
 }

@@ -11,7 +11,7 @@ internal sealed class ChoiceNode2 : Expression {
     /// Mode 0 marks this form for BuildSerial.
     /// </summary>
     public ChoiceNode2(ExternalRef source) {
-        switch (source.GetTagNumber()) {
+        switch (source.GetTagNo()) {
         case 0:
             primary = Handle.FromNode(source, false);
             break;
@@ -33,8 +33,8 @@ internal sealed class ChoiceNode2 : Expression {
             throw new ArgumentException(StringTable.GetString2(1267941224) + list.GetCount().ToString());
         }
         for (int i = 0; i != list.GetCount(); i++) {
-            ExternalRef item = ExternalRef.FromObject(list[i]);
-            switch (item.GetTagNumber()) {
+            ExternalRef item = ExternalRef.GetInstance(list[i]);
+            switch (item.GetTagNo()) {
             case 0:
                 primary = Handle.FromNode(item, false);
                 break;
@@ -110,7 +110,7 @@ internal sealed class ChoiceNode2 : Expression {
     /// <summary>
     /// Writes each present part as a tagged item in tag order 0, 1, 2, skipping absent parts.
     /// </summary>
-    public override Node2 BuildSerial() {
+    public override Node2 ToAsn1Object() {
         if (mode == 1) {
             NodeCollection2 collection = new NodeCollection2(Array.Empty<Expression>());
             if (primary != null) {

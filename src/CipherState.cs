@@ -104,7 +104,7 @@ internal class CipherState : OutputStreamBase
 		}
 		if (A_1 is Expression)
 		{
-			((Expression)A_1).Encode().EncodeTo(this);
+			((Expression)A_1).ToAsn1Object().EncodeTo(this);
 			return;
 		}
 		throw new IOException("value not supported to send to stage : ");
@@ -117,7 +117,7 @@ internal class CipherState : OutputStreamBase
 			this.WriteNull();
 			return;
 		}
-		A_1.Encode().EncodeTo(this);
+		A_1.ToAsn1Object().EncodeTo(this);
 	}
 
 	public virtual void WriteValue(Node2 A_1)

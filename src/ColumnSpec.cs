@@ -55,8 +55,8 @@ internal sealed class ColumnSpec : Expression, IDescribable, ColumnRef
         return text.GetLabel();
     }
 
-    public override Node2 ToPrimitive()
+    public override Node2 ToAsn1Object()
     {
-        return text.ToPrimitive();
+        return text.ToAsn1Object();
     }
 }

@@ -20,13 +20,13 @@ internal sealed class ComponentTriple : Expression
 			throw new ArgumentException(StringTable.GetString2(1267966549), StringTable.GetString2(1267966503));
 		}
 		relation = Relation.FromObject((object)str[0]);
-		parameters = AlgorithmParameters.FromObject((object)str[1]);
-		block = ByteBlock.FromObject((object)str[2]);
+		parameters = AlgorithmParameters.GetInstance((object)str[1]);
+		block = ByteBlock.GetInstance((object)str[2]);
 	}
 
 	public static ComponentTriple Create(ExternalRef reference, bool explicitly)
 	{
-		ComponentTriple triple = Create((object)ArgumentList.FromObject(reference, explicitly));
+		ComponentTriple triple = Create((object)ArgumentList.GetInstance(reference, explicitly));
 		return triple;
 	}
 
@@ -39,7 +39,7 @@ internal sealed class ComponentTriple : Expression
 		}
 		if (obj != null)
 		{
-			return new ComponentTriple(ArgumentList.FromObject(obj));
+			return new ComponentTriple(ArgumentList.GetInstance(obj));
 		}
 		throw new ArgumentException(StringTable.GetString2(1267988781), StringTable.GetString2(1267966492));
 	}
@@ -92,7 +92,7 @@ internal sealed class ComponentTriple : Expression
 		return relation.GetSummary();
 	}
 
-	public override Node2 ToNode()
+	public override Node2 ToAsn1Object()
 	{
 		// Emits the parts in the order the constructor reads them.
 		return new NodeWrapper(new Expression[] { relation, parameters, block });

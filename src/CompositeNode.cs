@@ -34,10 +34,10 @@ internal sealed class CompositeNode : Expression
     public CompositeNode(ArgumentList args)
     {
         m_left = (Expression2)args[0];
-        m_right = ((Descriptor)args[1]).ajdg();
+        m_right = ((Descriptor)args[1]).GetObject();
         // The extra item is taken only when exactly three arguments are given; otherwise it stays
         // null.
-        if (args.__n5f11ac809013dea17abdda5e() == 3)
+        if (args.GetCount() == 3)
         {
             m_extra = (Annotation)args[2];
         }
@@ -62,7 +62,7 @@ internal sealed class CompositeNode : Expression
         return m_extra;
     }
 
-    public override Node2 BuildExpression()
+    public override Node2 ToAsn1Object()
     {
         // The right item is wrapped in a Descriptor with 0 when built, the reverse of the
         // unwrapping in the argument list constructor.
@@ -70,7 +70,7 @@ internal sealed class CompositeNode : Expression
         // The extra item is added only when present, so a built node has two or three items.
         if (m_extra != null)
         {
-            items.aakd(new Expression[] { m_extra });
+            items.Add(new Expression[] { m_extra });
         }
 
         return new NodeWrapper(items);

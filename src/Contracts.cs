@@ -41,13 +41,6 @@ internal struct CellPosition
     public CellContent Content;
 }
 
-internal interface ITextStream
-{
-    void SetSource(EncryptionContext context);
-    string ReadText();
-    int ReadBytes(byte[] buffer, int count);
-    int ReadBuffer(byte[] buffer);
-}
 
 /// <summary>
 /// The handler must assign value even when it returns false.
@@ -531,10 +524,6 @@ internal interface ICharSource
 
 internal delegate bool IndexPredicate(int index);
 
-internal interface ColumnRef
-{
-    string GetLabel();
-}
 
 internal delegate int ComparisonHandler(int left, int right, object state);
 
@@ -591,26 +580,6 @@ internal interface DocumentSourceBase
     IStreamSource CreateSource(KeyMaterial key);
 }
 
-/// <summary>
-/// The literal 5 selects Encode(int length). Only a byte-typed argument reaches Encode(byte value).
-/// </summary>
-internal interface BufferBase
-{
-    void Encode(bool forEncryption, Element element);
-    int Encode(int length);
-    int Decode(int length);
-    byte[] Encode(byte value);
-    int Encode(byte value, byte[] output, int outputOffset);
-    byte[] Encode(byte[] input);
-    byte[] Encode(byte[] input, int offset, int count);
-    int Encode(byte[] input, byte[] output, int outputOffset);
-    int Encode(byte[] input, int offset, int count, byte[] output, int outputOffset);
-    byte[] Decode(byte[] input);
-    byte[] Decode(byte[] input, int offset, int count);
-    int Encode(byte[] output, int outputOffset);
-    int Decode(byte[] input, byte[] output, int outputOffset);
-    int Decode(byte[] input, int offset, int count, byte[] output, int outputOffset);
-}
 
 internal interface IStreamHolder2
 {

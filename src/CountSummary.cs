@@ -30,7 +30,7 @@ internal sealed class CountSummary
     /// </summary>
     private int CountOf(CountValue value)
     {
-        int count = ((value == null) ? 0 : value.abpk().xkv());
+        int count = ((value == null) ? 0 : value.GetValue().xkv());
         return count;
     }
 

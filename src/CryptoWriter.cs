@@ -22,7 +22,7 @@ internal sealed class CryptoWriter : IByteSink2
             string name = string.Concat(new string[]
             {
                 StringTable.GetString2(1267739011),
-                engine.Name,
+                engine.GetName(),
                 StringTable.GetString2(1267868138),
                 digest.Name,
                 StringTable.GetString2(1267861834)
@@ -79,7 +79,7 @@ internal sealed class CryptoWriter : IByteSink2
             throw new InvalidOperationException(StringTable.GetString2(1267738920));
         }
 
-        byte[] hash = new byte[digest.GetSize()];
+        byte[] hash = new byte[digest.Capacity()];
         digest.Read(hash, 0);
         byte[] result = engine.ReadBytes(hash, 0, hash.Length);
         return result;
@@ -92,7 +92,7 @@ internal sealed class CryptoWriter : IByteSink2
             throw new InvalidOperationException(StringTable.GetString2(1267739370));
         }
 
-        byte[] hash = new byte[digest.GetSize()];
+        byte[] hash = new byte[digest.Capacity()];
         digest.Read(hash, 0);
         // Any engine failure on a malformed signature counts as a failed check rather than an
         // exception.

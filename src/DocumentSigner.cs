@@ -22,7 +22,7 @@ internal sealed class DocumentSigner : SignerBase, ISigner
 		{
 			throw new ArgumentNullException(StringTable.GetString2(1267734392));
 		}
-		if (!algorithm.jyr())
+		if (!algorithm.IsPrivate())
 		{
 			throw new ArgumentException(StringTable.GetString2(1267734389), StringTable.GetString2(1267734367));
 		}
@@ -53,7 +53,7 @@ internal sealed class DocumentSigner : SignerBase, ISigner
 	{
 		Serializer.__ne55a0fce34753638f781418f((Element)Algorithm);
 		BigNumber signature = Serializer.__ne55a0fce34753638f781418f((Element)data);
-		byte[] result = BigNumberMath.zbg(signature);
+		byte[] result = signature.GetMagnitude();
 		return result;
 	}
 }

@@ -5,7 +5,7 @@ internal sealed class DualOperandNode : Expression {
         BigNumber count = ((CountValue)arguments[0]).GetValue();
         // The first argument must be a count of exactly 3, otherwise construction throws
         // ArgumentException.
-        bool invalid = !(count.ToInt32() == 3);
+        bool invalid = !(count.xkv() == 3);
         if (invalid) {
             throw new System.ArgumentException(StringTable.GetString2(1267987531));
         }
@@ -31,11 +31,11 @@ internal sealed class DualOperandNode : Expression {
     /// This writes the count 3 back first, mirroring the parsing constructor, and adds the right
     /// operand only when it is set.
     /// </summary>
-    public override Node2 BuildNode() {
+    public override Node2 ToAsn1Object() {
         NodeCollection2 nodes = new NodeCollection2(new Expression[]{new CountValue(3), leftOperand});
         bool hasRight = rightOperand != null;
         if (hasRight) {
-            nodes.AddRange(new Expression[]{rightOperand});
+            nodes.Add(new Expression[]{rightOperand});
         }
         Node2 group = new SyntaxGroup(nodes);
         return group;

@@ -54,7 +54,7 @@ internal sealed class EncryptionProvider
         byte[] arr = inputStream.rss();
 
         StreamCipher cipher = cipherRegistry.aibi(
-            encryptionAlgorithmIdentifier.__n5cc03a4a7e5cb668b35e20a2().jlx());
+            encryptionAlgorithmIdentifier.__n5cc03a4a7e5cb668b35e20a2().GetId());
 
         // The cipher must be initialised, with true and the key plus context, before data is
         // processed.

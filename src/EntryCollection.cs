@@ -44,7 +44,7 @@ internal sealed class EntryCollection : IEnumerable<ChartSeries>, IEnumerable
         series.tui(this.executor);
         // The key comes from the series itself, so adding a second series of the same kind
         // replaces the first.
-        this.entries[series.aixs()] = series;
+        this.entries[series.GetKind()] = series;
     }
     public void Clear()
     {

@@ -12,7 +12,7 @@ internal sealed class ExpressionVm : MappingBase
 
     public ExpressionVm(Host host) : base(host)
     {
-        ContentStream stream = (ContentStream)PageSource.uvm((ColorImage)fcr);
+        ContentStream stream = (ContentStream)PageSource.ResolveStream((ColorImage)fcr);
         byte[] data = PageSource.ajwn(stream);
         BitReader reader = new BitReader(data);
         Parse(reader);

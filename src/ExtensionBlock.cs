@@ -68,7 +68,7 @@ internal sealed class ExtensionBlock
 
 	public static ExtensionBlock FromTagged(ExternalRef obj, bool explicitly)
 	{
-		return From(ArgumentList.FromTagged(obj, explicitly));
+		return From(ArgumentList.GetInstance(obj, explicitly));
 	}
 
 	public static ExtensionBlock From(object obj)

@@ -54,10 +54,10 @@ internal sealed class IDataSource : Expression
 
         // A leading reference whose integer is 0 is read as options. It is marked explicit so
         // ToNode writes it back even when it equals the default.
-        if ((object)first is ExternalRef reference && reference.ToInt32() == 0)
+        if ((object)first is ExternalRef reference && reference.GetTagNo() == 0)
         {
             explicitOptions = true;
-            options = CountValue.Wrap(reference, true);
+            options = CountValue.GetInstance(reference, true);
             index++;
         }
         else
@@ -79,7 +79,7 @@ internal sealed class IDataSource : Expression
 
     public static IDataSource Wrap(ExternalRef reference, bool resolve)
     {
-        var result = From((object)ArgumentList.Resolve(reference, resolve));
+        var result = From((object)ArgumentList.GetInstance(reference, resolve));
         return result;
     }
 
@@ -132,7 +132,7 @@ internal sealed class IDataSource : Expression
         return extra;
     }
 
-    public override Node2 ToNode()
+    public override Node2 ToAsn1Object()
     {
         var collection = new NodeCollection2(Array.Empty<Expression>());
 
@@ -388,7 +388,7 @@ internal sealed class AlternativeGroup : Expression
         return names;
     }
 
-    public override Node2 ToNode()
+    public override Node2 ToAsn1Object()
     {
         var collection = new NodeCollection2(Array.Empty<Expression>());
 

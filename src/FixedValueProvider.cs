@@ -8,7 +8,7 @@ internal sealed class FixedValueProvider : Expression
 	/// <summary>
 	/// Each call builds a new FixedNode of the stored length.
 	/// </summary>
-	public override Node2 CreateBlock()
+	public override Node2 ToAsn1Object()
 	{
 		Node2 ba = new FixedNode(length);
 		return ba;

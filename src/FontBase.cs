@@ -59,7 +59,7 @@ internal abstract class FontBase
 
         ColorTables bthDictionary_PdfName = as_DictionaryBase.aiht(ColorTables.flp);
         if (null != bthDictionary_PdfName) {
-            this.RawName = ColorTables.ahgn(bthDictionary_PdfName.ToString());
+            this.RawName = ColorTables.DecodeName(bthDictionary_PdfName.ToString());
 
             index = this.RawName.IndexOf('+');
             if (index >= 0) {
@@ -130,10 +130,10 @@ internal abstract class FontBase
             } else {
                 mapped = 0;
             }
-        } else if (bthCOSBase.abel()) {
+        } else if (bthCOSBase.IsName()) {
             ColorTables bthCOSName = bthCOSBase as ColorTables;
 
-            int[] indexes = CodeMapping.zcx(ColorTables.ahgn(bthCOSName.ToString()));
+            int[] indexes = CodeMapping.FromGlyphName(ColorTables.DecodeName(bthCOSName.ToString()));
             if (null != indexes && indexes.Length > 0) {
                 mapped = indexes[0];
             } else {
@@ -202,8 +202,8 @@ internal abstract class FontBase
                         ColorImage bthCOSBase_Second = cOSArray.aiid();
                         if (bthCOSBase_Second.abem()) {
                             ArrayObject bthCOSArray = (ArrayObject) bthCOSBase_Second;
-                            for (int i = 0; i < bthCOSArray.__n0422ec29ee1977767a2adef4(); ++i, ++index) {
-                                int glyphCode = this.ReadCode(bthCOSArray.__n7afaea1c86ac93b566842bde(i));
+                            for (int i = 0; i < bthCOSArray.Count(); ++i, ++index) {
+                                int glyphCode = this.ReadCode(bthCOSArray[i]);
                                 as_Hashtable[index] = glyphCode;
                             }
                         } else {
@@ -221,7 +221,7 @@ internal abstract class FontBase
                         as_Int32 = Math.Min(as_Int32, bthCOSBase_Operands.alja());
                         int32 = Math.Max(int32, bthCOSBase_Operands.alja());
                         PdfNumber bthCOSNumber = cOSArray.aiid() as PdfNumber;
-                        as_Hashtable[index] = bthCOSNumber.__ndbef440660889f83327a787c();
+                        as_Hashtable[index] = bthCOSNumber.IntValue();
                     }
                 } else if (operands.ToString().Equals(StringTable.GetString2(1268145339))) {
                     while (true) {
@@ -233,7 +233,7 @@ internal abstract class FontBase
                         int32 = Math.Max(int32, bthCOSBase_Operands.alja());
                         int indexEnd = this.ReadCode((PdfStream) cOSArray.aiid());
                         PdfNumber bthCOSNumber = cOSArray.aiid() as PdfNumber;
-                        int glyphId = bthCOSNumber.__ndbef440660889f83327a787c();
+                        int glyphId = bthCOSNumber.IntValue();
                         for (int index = indexStart; index <= indexEnd; ++index, ++glyphId) {
                             as_Hashtable[index] = glyphId;
                         }
@@ -255,22 +255,22 @@ internal abstract class FontBase
 
         PdfNumber bthCOSNumber;
 
-        bthCOSNumber = as_DictionaryBase.aihs(ColorTables.fmu);
+        bthCOSNumber = as_DictionaryBase.GetNumber(ColorTables.fmu);
         if (null != bthCOSNumber) {
-            this.CapHeight = bthCOSNumber.__n91561cbcff43b832c8bee507() * scaling;
+            this.CapHeight = bthCOSNumber.FloatValue() * scaling;
         }
 
-        bthCOSNumber = as_DictionaryBase.aihs(ColorTables.fwa);
+        bthCOSNumber = as_DictionaryBase.GetNumber(ColorTables.fwa);
         if (null != bthCOSNumber) {
-            this.FontAngle = bthCOSNumber.__n91561cbcff43b832c8bee507();
+            this.FontAngle = bthCOSNumber.FloatValue();
         }
 
-        ArrayObject bthCOSArray = as_DictionaryBase.aihp(ColorTables.fsz);
+        ArrayObject bthCOSArray = as_DictionaryBase.GetArray(ColorTables.fsz);
         if (null != bthCOSArray) {
-            this.BBoxLeft = bthCOSArray.__n0422ec29ee1977767a2adef4(0).__n91561cbcff43b832c8bee507() * scaling;
-            this.BBoxBottom = bthCOSArray.__n0422ec29ee1977767a2adef4(1).__n91561cbcff43b832c8bee507() * scaling;
-            this.BBoxRight = bthCOSArray.__n0422ec29ee1977767a2adef4(2).__n91561cbcff43b832c8bee507() * scaling;
-            this.BBoxTop = bthCOSArray.__n0422ec29ee1977767a2adef4(3).__n91561cbcff43b832c8bee507() * scaling;
+            this.BBoxLeft = bthCOSArray.GetNumber(0).FloatValue() * scaling;
+            this.BBoxBottom = bthCOSArray.GetNumber(1).FloatValue() * scaling;
+            this.BBoxRight = bthCOSArray.GetNumber(2).FloatValue() * scaling;
+            this.BBoxTop = bthCOSArray.GetNumber(3).FloatValue() * scaling;
 
             if (this.BBoxLeft > this.BBoxRight) {
                 float swap = this.BBoxLeft;
@@ -285,23 +285,23 @@ internal abstract class FontBase
             }
         }
 
-        bthCOSNumber = as_DictionaryBase.aihs(ColorTables.fle);
-        if (null == bthCOSNumber || bthCOSNumber.__n91561cbcff43b832c8bee507() == 0) {
+        bthCOSNumber = as_DictionaryBase.GetNumber(ColorTables.fle);
+        if (null == bthCOSNumber || bthCOSNumber.FloatValue() == 0) {
             this.Ascent = (this.BBoxTop != 0f) ? this.BBoxTop : this.Ascent;
         } else {
-            this.Ascent = bthCOSNumber.__n91561cbcff43b832c8bee507() * scaling;
+            this.Ascent = bthCOSNumber.FloatValue() * scaling;
         }
 
-        bthCOSNumber = as_DictionaryBase.aihs(ColorTables.fpq);
-        if (null == bthCOSNumber || bthCOSNumber.__n91561cbcff43b832c8bee507() == 0) {
+        bthCOSNumber = as_DictionaryBase.GetNumber(ColorTables.fpq);
+        if (null == bthCOSNumber || bthCOSNumber.FloatValue() == 0) {
             this.Descent = (this.BBoxBottom != 0f) ? this.BBoxBottom : this.Descent;
         } else {
-            this.Descent = (-Math.Abs(bthCOSNumber.__n91561cbcff43b832c8bee507())) * scaling;
+            this.Descent = (-Math.Abs(bthCOSNumber.FloatValue())) * scaling;
         }
 
-        bthCOSNumber = as_DictionaryBase.aihs(ColorTables.fst);
+        bthCOSNumber = as_DictionaryBase.GetNumber(ColorTables.fst);
         if (null != bthCOSNumber) {
-            int flags = bthCOSNumber.__ndbef440660889f83327a787c();
+            int flags = bthCOSNumber.IntValue();
             this.IsItalic |= ((flags & 64) != 0);
             this.IsSymbolic |= ((flags & 4) != 0);
             this.IsSerif |= ((flags & 2) != 0);
@@ -338,7 +338,7 @@ internal abstract class FontBase
         }
 
         if (wid != null) {
-            int[] widths = this.GetProgram().__n1f52833ace0809e8f7d97ff1((int) wid);
+            int[] widths = this.GetProgram().CharacterWidths((int) wid);
             if (widths != null) {
                 return widths[1] / 1000f;
             }
@@ -406,10 +406,10 @@ internal abstract class FontBase
         }
 
         if (null != cNJ) {
-            cNJ.WidthScale = cNJ.GetProgram().__n8cf4e6bedfad93f1e8627a9c(SpaceCode) / 1000f;
+            cNJ.WidthScale = cNJ.GetProgram().GetCharacterWidth(SpaceCode) / 1000f;
             cNJ.AltWidthScale = cNJ.WidthScale;
 
-            if (!cNJ.IsSymbolic && cNJ.CharMap != null && cNJ.CharMap.adqu() > 0) {
+            if (!cNJ.IsSymbolic && cNJ.CharMap != null && cNJ.CharMap.GetCount() > 0) {
                 CharacterMap.CharacterMapEntry enumeration = cNJ.CharMap.alrq();
                 while (enumeration.adrf()) {
                     CharacterMap.CharacterMapCursor variant = enumeration.alrv();

@@ -7,17 +7,17 @@ internal sealed class FormulaBuilder
 
 	public void AddText(Expression2 text)
 	{
-		tokens.aakd(new NodeWrapper(text));
+		tokens.Add(new NodeWrapper(text));
 	}
 
 	public void AddTextAndNumber(Expression2 text, int value)
 	{
-		tokens.aakd(new NodeWrapper(text, new CountValue(value)));
+		tokens.Add(new NodeWrapper(text, new CountValue(value)));
 	}
 
 	public void AddTextAndToken(Expression2 text, Expression token)
 	{
-		tokens.aakd(new NodeWrapper(text, token));
+		tokens.Add(new NodeWrapper(text, token));
 	}
 
 	public NodeCollection2 GetTokens()

@@ -22,20 +22,20 @@ internal sealed class FourPartRecord : Expression
     private FourPartRecord(ArgumentList seq)
     {
         // Exactly four elements are required, otherwise an ArgumentException is thrown.
-        if (seq.__n5f11ac809013dea17abdda5e() != 4)
+        if (seq.GetCount() != 4)
         {
             throw new ArgumentException(StringTable.GetString2(1267934064), StringTable.GetString2(1267930186));
         }
         // The reason is stored as an int. The other three stay as CountValue.
-        this.reason = CountValue.abpk(seq[0]).abpk().xkv();
-        this.first = CountValue.abpk(seq[1]);
-        this.second = CountValue.abpk(seq[2]);
-        this.third = CountValue.abpk(seq[3]);
+        this.reason = CountValue.GetInstance(seq[0]).GetValue().xkv();
+        this.first = CountValue.GetInstance(seq[1]);
+        this.second = CountValue.GetInstance(seq[2]);
+        this.third = CountValue.GetInstance(seq[3]);
     }
 
     public static FourPartRecord FromHandle(ExternalRef obj, bool isExplicit)
     {
-        FourPartRecord result = FourPartRecord.FromObject(ArgumentList.xqy(obj, isExplicit));
+        FourPartRecord result = FourPartRecord.FromObject(ArgumentList.GetInstance(obj, isExplicit));
         return result;
     }
 
@@ -64,26 +64,26 @@ internal sealed class FourPartRecord : Expression
 
     public BigNumber GetFirst()
     {
-        BigNumber result = this.first.abpl();
+        BigNumber result = this.first.GetPositiveValue();
         return result;
     }
 
     public BigNumber GetSecond()
     {
-        BigNumber result = this.second.abpl();
+        BigNumber result = this.second.GetPositiveValue();
         return result;
     }
 
     public BigNumber GetThird()
     {
-        BigNumber result = this.third.abpl();
+        BigNumber result = this.third.GetPositiveValue();
         return result;
     }
 
     /// <summary>
     /// The element order must match the ArgumentList constructor.
     /// </summary>
-    public override Node2 Encode()
+    public override Node2 ToAsn1Object()
     {
         Node2 result = new NodeWrapper(new Expression[]
         {

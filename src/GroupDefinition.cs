@@ -213,7 +213,7 @@ internal sealed class GroupDefinition : Expression
         enumerator.MoveNext();
         target = ReferenceWrapper2.Wrap(enumerator.Current);
         enumerator.MoveNext();
-        left = AlgorithmParameters.kkj(enumerator.Current);
+        left = AlgorithmParameters.GetInstance(enumerator.Current);
         enumerator.MoveNext();
         object current = enumerator.Current;
         bool flag = current is ExternalRef;
@@ -221,15 +221,15 @@ internal sealed class GroupDefinition : Expression
         {
             leading = Annotation.CreateSet((ExternalRef)current, false);
             enumerator.MoveNext();
-            right = AlgorithmParameters.kkj(enumerator.Current);
+            right = AlgorithmParameters.GetInstance(enumerator.Current);
         }
         else
         {
             leading = null;
-            right = AlgorithmParameters.kkj(current);
+            right = AlgorithmParameters.GetInstance(current);
         }
         enumerator.MoveNext();
-        tail = ByteSource.aexx(enumerator.Current);
+        tail = ByteSource.GetInstance(enumerator.Current);
         bool flag2 = enumerator.MoveNext();
         if (flag2)
         {
@@ -322,7 +322,7 @@ internal sealed class GroupDefinition : Expression
     /// The write order matches the order the argument-list constructor reads. Annotations that are
     /// null are left out, and the descriptor tags 0 and 1 mark the leading and trailing ones.
     /// </summary>
-    public override Node2 ToNode()
+    public override Node2 ToAsn1Object()
     {
         NodeCollection2 collection = new NodeCollection2(new Expression[]
         {
@@ -333,12 +333,12 @@ internal sealed class GroupDefinition : Expression
         bool flag = leading != null;
         if (flag)
         {
-            collection.aakd(new Expression[]
+            collection.Add(new Expression[]
             {
                 new Descriptor(false, 0, (Expression)leading)
             });
         }
-        collection.aakd(new Expression[]
+        collection.Add(new Expression[]
         {
             right,
             tail
@@ -346,7 +346,7 @@ internal sealed class GroupDefinition : Expression
         bool flag2 = trailing != null;
         if (flag2)
         {
-            collection.aakd(new Expression[]
+            collection.Add(new Expression[]
             {
                 new Descriptor(false, 1, (Expression)trailing)
             });

@@ -41,8 +41,8 @@ internal sealed class ImageDecoder
 		interpolate = false;
 		isJpeg = false;
 		host = source;
-		width = source.aihs(ColorTables.gjq).__ndbef440660889f83327a787c();
-		height = source.aihs(ColorTables.fuo).__ndbef440660889f83327a787c();
+		width = source.GetNumber(ColorTables.gjq).IntValue();
+		height = source.GetNumber(ColorTables.fuo).IntValue();
 		int i;
 		int j;
 		ArrayObject decodeArray;
@@ -62,19 +62,19 @@ internal sealed class ImageDecoder
 		}
 		else
 		{
-			bitsPerComponent = source.aihs(ColorTables.fly).__ndbef440660889f83327a787c();
-			colorSpace = ColorSpace2.zuf(source.__n6cf18a63688c24320daef70f(ColorTables.fnu));
+			bitsPerComponent = source.GetNumber(ColorTables.fly).IntValue();
+			colorSpace = ColorSpace2.zuf(source.aihm(ColorTables.fnu));
 			componentCount = colorSpace.zuf();
 		}
-		decodeArray = source.aihp(ColorTables.fph);
+		decodeArray = source.GetArray(ColorTables.fph);
 		if (decodeArray != null)
 		{
 			defaultDecode = false;
 			decode = new float[componentCount, 2];
 			for (i = 0; i < componentCount; i++)
 			{
-				decode[i, 0] = decodeArray.__n0422ec29ee1977767a2adef4(i * 2).__n91561cbcff43b832c8bee507();
-				decode[i, 1] = decodeArray.__n0422ec29ee1977767a2adef4(i * 2 + 1).__n91561cbcff43b832c8bee507();
+				decode[i, 0] = decodeArray.GetNumber(i * 2).FloatValue();
+				decode[i, 1] = decodeArray.GetNumber(i * 2 + 1).FloatValue();
 			}
 		}
 		else if (colorSpace != null)
@@ -100,13 +100,13 @@ internal sealed class ImageDecoder
 			maxComponentValue = (1 << bitsPerComponent) - 1;
 		}
 		bytesPerRow = checked((width * bitsPerComponent * componentCount + 7) / 8);
-		matteArray = source.aihp(ColorTables.fxm);
+		matteArray = source.GetArray(ColorTables.fxm);
 		if (matteArray != null)
 		{
-			matte = new float[matteArray.__n0422ec29ee1977767a2adef4()];
+			matte = new float[matteArray.Count()];
 			for (j = 0; j < matte.Length; j++)
 			{
-				matte[j] = matteArray.__n0422ec29ee1977767a2adef4(j).__n91561cbcff43b832c8bee507();
+				matte[j] = matteArray.GetNumber(j).FloatValue();
 			}
 		}
 		data = PageSource.uvl(rawData, source);
@@ -274,7 +274,7 @@ internal sealed class ImageDecoder
 		System.Drawing.Image image;
 		if (softMask != null)
 		{
-			ImageDecoder maskDecoder = new ImageDecoder(PageSource.uvm(softMask));
+			ImageDecoder maskDecoder = new ImageDecoder(PageSource.ResolveStream(softMask));
 			int outWidth = Math.Max(width, maskDecoder.Width);
 			int outHeight = Math.Max(height, maskDecoder.Height);
 			byte[] pixels = new byte[checked(outHeight * outWidth * 4)];
@@ -345,8 +345,8 @@ internal sealed class ImageDecoder
 					int[,] ranges = new int[colorSpace.zuf(), 2];
 					for (int c = 0; c < colorSpace.zuf(); c++)
 					{
-						ranges[c, 0] = keyArray.__n0422ec29ee1977767a2adef4(c * 2).__ndbef440660889f83327a787c();
-						ranges[c, 1] = keyArray.__n0422ec29ee1977767a2adef4(c * 2 + 1).__ndbef440660889f83327a787c();
+						ranges[c, 0] = keyArray.GetNumber(c * 2).IntValue();
+						ranges[c, 1] = keyArray.GetNumber(c * 2 + 1).IntValue();
 					}
 					pixels = new byte[checked(height * width * 4)];
 					for (int y = 0; y < height; y++)
@@ -379,7 +379,7 @@ internal sealed class ImageDecoder
 				}
 				else
 				{
-					ImageDecoder maskDecoder = new ImageDecoder(PageSource.uvm(mask));
+					ImageDecoder maskDecoder = new ImageDecoder(PageSource.ResolveStream(mask));
 					bool maskDecodeDefault = true;
 					if (!maskDecoder.defaultDecode)
 					{
@@ -423,7 +423,7 @@ internal sealed class ImageDecoder
 			}
 			else if (isImageMask)
 			{
-				System.Drawing.Color fillColor = target.aesn();
+				System.Drawing.Color fillColor = target.GetFillColor();
 				byte[] pixels = new byte[checked(height * width * 4)];
 				bool maskDecodeDefault = true;
 				if (!defaultDecode)

@@ -44,10 +44,3 @@ internal interface ISequenceCollection : ICollection, IEnumerable
     void Add(Object item);
     void AddSequence(IEnumerable items);
 }
-internal interface IByteSink
-{
-    int Capacity();
-    void Write(byte value);
-    void WriteRange(byte[] buffer, int offset, int count);
-    int Read(byte[] buffer, int offset);
-}

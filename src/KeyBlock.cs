@@ -34,7 +34,7 @@ internal sealed class KeyBlock : Expression
         items.MoveNext();
         this.identifier = KeyValueEntry.FromObject(items.Current);
         items.MoveNext();
-        this.publicMaterial = AlgorithmParameters.FromObject(items.Current);
+        this.publicMaterial = AlgorithmParameters.GetInstance(items.Current);
         items.MoveNext();
         object next = items.Current;
         // The fourth element is the binding only if it is an ExternalRef. Otherwise there is no
@@ -43,16 +43,16 @@ internal sealed class KeyBlock : Expression
         {
             this.optionalBinding = Annotation.CreateSet((ExternalRef)next, false);
             items.MoveNext();
-            this.secondaryMaterial = AlgorithmParameters.FromObject(items.Current);
+            this.secondaryMaterial = AlgorithmParameters.GetInstance(items.Current);
         }
         else
         {
             this.optionalBinding = null;
-            this.secondaryMaterial = AlgorithmParameters.FromObject(next);
+            this.secondaryMaterial = AlgorithmParameters.GetInstance(next);
         }
 
         items.MoveNext();
-        this.trailer = ByteSource.FromObject(items.Current);
+        this.trailer = ByteSource.GetInstance(items.Current);
         // The tail is present only if one more element follows the trailer, and it must then be an
         // ExternalRef.
         if (items.MoveNext())
@@ -119,7 +119,7 @@ internal sealed class KeyBlock : Expression
         return this.optionalTail;
     }
 
-    public override Node2 BuildNode()
+    public override Node2 ToAsn1Object()
     {
         // Keeps the parse order. The two optional annotations are written as descriptors tagged 0
         // and 1, which tells them apart when read back.

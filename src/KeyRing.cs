@@ -12,7 +12,7 @@ internal sealed class KeyRing : AttributeParser
     private readonly IList extraPublicKeys;
 
     internal KeyRing(IList secretKeys)
-        : this(secretKeys, Platform.CreateList())
+        : this(secretKeys, Platform.CreateArrayList())
     {
     }
 
@@ -29,8 +29,8 @@ internal sealed class KeyRing : AttributeParser
 
     public KeyRing(Stream inputStream)
     {
-        this.secretKeys = Platform.CreateList();
-        this.extraPublicKeys = Platform.CreateList();
+        this.secretKeys = Platform.CreateArrayList();
+        this.extraPublicKeys = Platform.CreateArrayList();
         PictureSettings reader = PictureSettings.Create(inputStream);
         HashingConstants initialTag = reader.NextTag();
         // The first packet must be a secret key or a secret subkey, or reading fails with
@@ -152,7 +152,7 @@ internal sealed class KeyRing : AttributeParser
     /// </summary>
     public static KeyRing Transform(KeyRing ring, PublicKeyRing publicRing)
     {
-        IList keys = Platform.CreateList(ring.secretKeys.Count);
+        IList keys = Platform.CreateArrayList(ring.secretKeys.Count);
         foreach (SecretKey key in ring.secretKeys)
         {
             PublicKey publicKey = null;
@@ -177,7 +177,7 @@ internal sealed class KeyRing : AttributeParser
     /// </summary>
     public static KeyRing Encrypt(KeyRing ring, char[] oldPassPhrase, char[] newPassPhrase, CipherAlgorithm algorithm, EncryptionContext context)
     {
-        IList keys = Platform.CreateList(ring.secretKeys.Count);
+        IList keys = Platform.CreateArrayList(ring.secretKeys.Count);
         foreach (SecretKey key in ring.GetPackets())
         {
             keys.Add(SecretKey.CopyWithNewPassword(key, oldPassPhrase, newPassPhrase, algorithm, context));
@@ -188,7 +188,7 @@ internal sealed class KeyRing : AttributeParser
 
     public static KeyRing WithPacket(KeyRing ring, SecretKey key)
     {
-        IList keys = Platform.CreateList(ring.secretKeys);
+        IList keys = Platform.CreateArrayList(ring.secretKeys);
         bool replaced = false;
         bool hasMasterKey = false;
         for (int i = 0; i != keys.Count; i++)
@@ -232,7 +232,7 @@ internal sealed class KeyRing : AttributeParser
 
     public static KeyRing WithoutPacket(KeyRing ring, SecretKey key)
     {
-        IList keys = Platform.CreateList(ring.secretKeys);
+        IList keys = Platform.CreateArrayList(ring.secretKeys);
         bool removed = false;
         for (int i = 0; i < keys.Count; i++)
         {

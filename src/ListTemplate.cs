@@ -52,13 +52,13 @@ internal sealed class ListTemplate : IChart
 		this.levels = new LevelCollection(source.GetLevels(), this);
 		// A null or empty name falls back to the name of the built-in template this one is based
 		// on.
-		this.pez((!string.IsNullOrEmpty(name)) ? name : source.ajan());
+		this.SetName((!string.IsNullOrEmpty(name)) ? name : source.GetName());
 	}
 
 	internal ListTemplate(string name)
 	{
 		this.levels = new LevelCollection(this);
-		this.pez(name);
+		this.SetName(name);
 	}
 
 	//
@@ -280,15 +280,15 @@ internal sealed class ListTemplate : IChart
 	//
 	public ListTemplate GetParentTemplate()
 	{
-		return this.ajam() as ListTemplate;
+		return this.GetBaseElement() as ListTemplate;
 	}
 
 	public void SetParentTemplate(ListTemplate parent)
 	{
-		this.ajaq(parent);
+		this.SetBaseElement(parent);
 	}
 
-	public override TemplateKind GetKind()
+	public override TemplateKind GetItemType()
 	{
 		return TemplateKind.List;
 	}
@@ -355,7 +355,7 @@ internal sealed class ListTemplate : IChart
 		return result;
 	}
 
-	internal override bool TryGetLevelValue<T1>(FormatBase format, PropertyResolver<T1> resolver, out T1 value, params object[] args)
+	internal override bool TryResolveStyle<T1>(FormatBase format, PropertyResolver<T1> resolver, out T1 value, params object[] args)
 	{
 		// The value is cleared first, so when no template in the chain resolves it, the caller
 		// gets the default.
@@ -396,7 +396,7 @@ internal sealed class ListTemplate : IChart
 			bool hasParent = this.GetParentTemplate() != null;
 			if (hasParent)
 			{
-				result = this.GetParentTemplate().TryGetLevelValue<T1>(format, resolver, out value, args);
+				result = this.GetParentTemplate().TryResolveStyle<T1>(format, resolver, out value, args);
 			}
 			else
 			{
@@ -406,18 +406,18 @@ internal sealed class ListTemplate : IChart
 		return result;
 	}
 
-	internal override IChart CreateCopy()
+	internal override IChart Clone()
 	{
 		// The name-only constructor creates a fresh collection, which is then replaced by one
 		// built from this template's levels and owned by the copy. No parent is set here;
 		// CloneWithContext sets it.
-		ListTemplate copy = new ListTemplate(this.ajan());
+		ListTemplate copy = new ListTemplate(this.GetName());
 		copy.levels = new LevelCollection(this.GetLevels(), copy);
 		IChart result = copy;
 		return result;
 	}
 
-	internal override IChart CloneWithContext(CloneContext context)
+	internal override IChart DeepCopy(CloneContext context)
 	{
 		IChart parent = null;
 		bool hasParent = this.GetParentTemplate() != null;
@@ -427,9 +427,9 @@ internal sealed class ListTemplate : IChart
 			// cloned in this context is reused.
 			parent = context.jym(this.GetParentTemplate());
 		}
-		IChart clone = this.CreateCopy();
+		IChart clone = this.Clone();
 		context.jyn().alqm().adlo(clone, true);
-		clone.ajaq(parent);
+		clone.SetBaseElement(parent);
 		// The clone is recorded under the source template so later lookups in the same context map
 		// to it.
 		context.ahza()[this] = clone;
@@ -437,10 +437,10 @@ internal sealed class ListTemplate : IChart
 		return result;
 	}
 
-	internal override void ResetLevels()
+	internal override void Release()
 	{
 		// Base state is reset before the levels, and every one of the nine levels is reset.
-		base.ResetLevels();
+		base.Release();
 		foreach (ListLevel level in this.levels)
 		{
 			level.__nc589e28db2bff07aaaeabc74();

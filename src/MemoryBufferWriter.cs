@@ -18,7 +18,7 @@ internal sealed class MemoryBufferWriter : bev
     {
         // Each expression is encoded into the in-memory buffer, not into the stream given to the
         // constructor.
-        new CipherState(buffer).__n0585a4a318461b5cbc6ebfed(expression);
+        new CipherState(buffer).WriteObject(expression);
     }
 
     /// <summary>

@@ -59,7 +59,7 @@ internal sealed class NameReference : Expression, IDescribable
         this.Source = gseValue;
     }
 
-    public override Node2 AsNameToken()
+    public override Node2 ToAsn1Object()
     {
         Node2 node = (Node2)(object)this.Source;
         return node;
@@ -87,7 +87,7 @@ internal sealed class NameReference : Expression, IDescribable
 
     public string ToText()
     {
-        string text = this.Source.__n2e1eae2ee09c340891e189ab();
+        string text = this.Source.GetLabel();
         return text;
     }
 }

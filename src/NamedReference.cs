@@ -12,24 +12,24 @@ internal sealed class NamedReference : Expression
 
 	private NamedReference(ArgumentList seq)
 	{
-		if (seq.__n5f11ac809013dea17abdda5e() < 1 || seq.__n5f11ac809013dea17abdda5e() > 3)
+		if (seq.GetCount() < 1 || seq.GetCount() > 3)
 		{
-			throw new ArgumentException(StringTable.GetString2(1267941224) + seq.__n5f11ac809013dea17abdda5e());
+			throw new ArgumentException(StringTable.GetString2(1267941224) + seq.GetCount());
 		}
 		foreach (object item in seq)
 		{
-			ExternalRef tagged = ExternalRef.pxs(item);
-			switch (tagged.__nedf3ed1b09e7d76d713899ec())
+			ExternalRef tagged = ExternalRef.GetInstance(item);
+			switch (tagged.GetTagNo())
 			{
 			case 1:
-				label = StringLiteral.vdp(tagged, true).__n2e1eae2ee09c340891e189ab();
+				label = StringLiteral.GetInstance(tagged, true).GetLabel();
 				break;
 			case 2:
-				path = ColumnSpec.abbp(tagged, true);
+				path = ColumnSpec.WrapEncoded(tagged, true);
 				break;
 			case 3:
 			{
-				Node2 inner = tagged.ajdg();
+				Node2 inner = tagged.GetObject();
 				if (inner is ExternalRef)
 				{
 					element = Element3.fgw(inner);
@@ -41,7 +41,7 @@ internal sealed class NamedReference : Expression
 				break;
 			}
 			default:
-				throw new ArgumentException(StringTable.GetString2(1267928248) + tagged.__nedf3ed1b09e7d76d713899ec());
+				throw new ArgumentException(StringTable.GetString2(1267928248) + tagged.GetTagNo());
 			}
 		}
 	}
@@ -95,24 +95,24 @@ internal sealed class NamedReference : Expression
 		return handle;
 	}
 
-	public override Node2 ToSyntax()
+	public override Node2 ToAsn1Object()
 	{
 		NodeCollection2 items = new NodeCollection2();
 		if (label != null)
 		{
-			items.aakd(new Descriptor(true, 1, new StringLiteral(label, true)));
+			items.Add(new Descriptor(true, 1, new StringLiteral(label, true)));
 		}
 		if (path != null)
 		{
-			items.aakd(new Descriptor(true, 2, path));
+			items.Add(new Descriptor(true, 2, path));
 		}
 		if (element != null)
 		{
-			items.aakd(new Descriptor(true, 3, element));
+			items.Add(new Descriptor(true, 3, element));
 		}
 		else
 		{
-			items.aakd(new Descriptor(true, 3, handle));
+			items.Add(new Descriptor(true, 3, handle));
 		}
 		return new NodeWrapper(items);
 	}

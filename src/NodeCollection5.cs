@@ -39,7 +39,7 @@ internal sealed class NodeCollection5 : Expression
         return children;
     }
 
-    public override Node2 Encode()
+    public override Node2 ToAsn1Object()
     {
         Node2 node = inner.Encode();
         return node;

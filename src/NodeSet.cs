@@ -9,7 +9,7 @@ internal sealed class NodeSet : Expression
 {
     internal readonly ArgumentList Sequence;
 
-    internal readonly IDictionary Index = Platform.alzg();
+    internal readonly IDictionary Index = Platform.CreateHashtable();
 
     /// <summary>
     /// Every element must be an Expression2. The first element that is not stops construction with
@@ -50,13 +50,13 @@ internal sealed class NodeSet : Expression
 
     public NodeSet(IEnumerable aSeqOids)
     {
-        this.Index = Platform.alzg();
+        this.Index = Platform.CreateHashtable();
         NodeCollection2 collection = new NodeCollection2(Array.Empty<Expression>());
         // The foreach casts each element to Node2, so an element of any other type throws
         // InvalidCastException.
         foreach (Node2 node in aSeqOids)
         {
-            collection.aakd(new Expression[] { node });
+            collection.Add(new Expression[] { node });
             this.Index.Add(node, node);
         }
         this.Sequence = new NodeWrapper(collection);
@@ -64,7 +64,7 @@ internal sealed class NodeSet : Expression
 
     public static NodeSet Create(ExternalRef atO, bool isExplicit)
     {
-        NodeSet result = NodeSet.CreateFrom(ArgumentList.xqy(atO, isExplicit));
+        NodeSet result = NodeSet.CreateFrom(ArgumentList.GetInstance(atO, isExplicit));
         return result;
     }
 
@@ -120,7 +120,7 @@ internal sealed class NodeSet : Expression
 
     public IList GetItems()
     {
-        IList result = Platform.aeva(this.Index.Values);
+        IList result = Platform.CreateArrayList(this.Index.Values);
         return result;
     }
 
@@ -136,7 +136,7 @@ internal sealed class NodeSet : Expression
     /// <summary>
     /// Returns the sequence, not the index.
     /// </summary>
-    public override Node2 GetRootNode()
+    public override Node2 ToAsn1Object()
     {
         Node2 rootNode = this.Sequence;
         return rootNode;

@@ -13,25 +13,25 @@ internal sealed class OperandPair : Expression
     public OperandPair(ArgumentList arguments)
     {
         // A list form must have exactly two items.
-        bool flag = arguments.__n5f11ac809013dea17abdda5e() != 2;
+        bool flag = arguments.GetCount() != 2;
         if (flag)
         {
             throw new ArgumentException(string.Empty, "seq");
         }
-        this.First = CountValue.abpk(arguments[0]);
-        this.Second = CountValue.abpk(arguments[1]);
+        this.First = CountValue.GetInstance(arguments[0]);
+        this.Second = CountValue.GetInstance(arguments[1]);
     }
     public BigNumber GetFirstValue()
     {
-        BigNumber result = this.First.abpl();
+        BigNumber result = this.First.GetPositiveValue();
         return result;
     }
     public BigNumber GetSecondValue()
     {
-        BigNumber result = this.Second.abpl();
+        BigNumber result = this.Second.GetPositiveValue();
         return result;
     }
-    public override Node2 BuildSerial()
+    public override Node2 ToAsn1Object()
     {
         Node2 result = new NodeWrapper(new Expression[]
         {

@@ -19,7 +19,7 @@ internal sealed class PageRenderer : IItemSink
    private RectangleF mediaBox;
    private RectangleF cropBox;
    private int rotation;
-   private dbm.RenderOptions options;
+   private RegistrationApp.PdfConverter.RenderOptions options;
    private GraphicsPath currentPath;
    private PointF currentPoint;
    private GraphicsPath textClipPath;
@@ -27,7 +27,7 @@ internal sealed class PageRenderer : IItemSink
    private Clipper clipper;
 
    // Constructor
-   public PageRenderer(PageSource page, dbm.RenderOptions conversionParameter)
+   public PageRenderer(PageSource page, RegistrationApp.PdfConverter.RenderOptions conversionParameter)
    {
       pageSource = page;
       options = conversionParameter;
@@ -43,14 +43,15 @@ internal sealed class PageRenderer : IItemSink
       Bitmap bitmap;
       Bitmap printGraphics;
 
-      mediaBox = pageSource.uvl(pageIndex);
-      cropBox = pageSource.uvm(pageIndex);
-      rotation = pageSource.__nba74a9f64ecdeb15ed19d8cb(pageIndex);
+      mediaBox = pageSource.GetBounds(pageIndex);
+      cropBox = pageSource.GetPageBounds(pageIndex);
+      rotation = pageSource.GetRotation(pageIndex);
 
-      SizeF pageSize = pageSource.__nba74a9f64ecdeb15ed19d8cb(pageIndex);
+      SizeF pageSize = pageSource.GetPageSize(pageIndex);
 
       // Get resolution for converted image in Pixel Format (DPI)
-      int resolution = options.aazm();
+      int resolution = options.GetResolution();
+      RegistrationApp.ImageSizeOptions size = options.GetImageSize();
 
       // Define size of converted image
       Size docSize = new Size();
@@ -62,88 +63,88 @@ internal sealed class PageRenderer : IItemSink
       float posY = 0.0f;
 
 
-      if (options.aazf == dbm.RenderOptions.FitMode.Fit)
+      if (size.Mode == RegistrationApp.ImageSizeMode.Pixels)
       {
          // Scale mode
 
          // If scaling with height only
-         if (options.aazg.Width <= 0)
+         if (size.Width <= 0)
          {
             // Get max height of PDF page 
-            resolution = (int)(options.aazg.Height / (pageSize.Height / 72));
+            resolution = (int)(size.Height / (pageSize.Height / 72));
 
             // Get new size of output bitmap
-            docSize.Height = (int)options.aazg.Height;
+            docSize.Height = (int)size.Height;
             docSize.Width = (int)((pageSize.Width / 72) * resolution);
          }
 
          // If scaling with width only
-         else if (options.aazg.Height <= 0)
+         else if (size.Height <= 0)
          {
             // Get max width of PDF page
-            resolution = (int)(options.aazg.Width / (pageSize.Width / 72));
+            resolution = (int)(size.Width / (pageSize.Width / 72));
 
             // Get new size of output bitmap
             docSize.Height = (int)((pageSize.Height / 72) * resolution);
-            docSize.Width = (int)options.aazg.Width;
+            docSize.Width = (int)size.Width;
          }
          else
          {
-            float pageWidth = (options.aazg.Width / (pageSize.Width / 72));
-            float pageHeight = (options.aazg.Height / (pageSize.Height / 72));
+            float pageWidth = (size.Width / (pageSize.Width / 72));
+            float pageHeight = (size.Height / (pageSize.Height / 72));
             resolution = (int)Math.Min(pageWidth, pageHeight);
 
             // If not stretch page to fit size
-            if (!options.aazh)
+            if (!size.KeepAspectRatio)
             {
                if (pageWidth > pageHeight)
                {
-                  scaleWidth = ((options.aazg.Width * 72) / (pageSize.Width * resolution));
+                  scaleWidth = ((size.Width * 72) / (pageSize.Width * resolution));
                }
                else
                {
-                  scaleHeight = ((options.aazg.Height * 72) / (pageSize.Height * resolution));
+                  scaleHeight = ((size.Height * 72) / (pageSize.Height * resolution));
                }
             }
             else
             {
                if (pageWidth > pageHeight)
                {
-                  posX = ((options.aazg.Width * 72) / resolution - pageSize.Width) / 2;
+                  posX = ((size.Width * 72) / resolution - pageSize.Width) / 2;
                }
                else
                {
-                  posY = ((options.aazg.Height * 72) / resolution - pageSize.Height) / 2;
+                  posY = ((size.Height * 72) / resolution - pageSize.Height) / 2;
                }
             }
 
             // Get new size of bitmap
-            docSize.Width = (int)options.aazg.Width;
-            docSize.Height = (int)options.aazg.Height;
+            docSize.Width = (int)size.Width;
+            docSize.Height = (int)size.Height;
          }
       }
       else
       {
-         if (options.aazf == dbm.RenderOptions.FitMode.Zoom)
+         if (size.Mode == RegistrationApp.ImageSizeMode.Points)
          {
             // Zoom mode
 
             // Count the corresponding value to reduce size of PDF content
             // to fit the size of converted image
-            scaleWidth = options.aazg.Width / pageSize.Width;
-            scaleHeight = options.aazg.Height / pageSize.Height;
+            scaleWidth = size.Width / pageSize.Width;
+            scaleHeight = size.Height / pageSize.Height;
 
             // If want to keep image before converting
-            if (options.aazh)
+            if (size.KeepAspectRatio)
             {
                scaleWidth = scaleHeight = Math.Min(scaleWidth, scaleHeight);
             }
          }
-         else if (options.aazf == dbm.RenderOptions.FitMode.Scale)
+         else if (size.Mode == RegistrationApp.ImageSizeMode.Scale)
          {
             // If disable all mode
-            scaleWidth = options.aazg.Width;
-            scaleHeight = options.aazg.Height;
+            scaleWidth = size.Width;
+            scaleHeight = size.Height;
          }
 
          // Reset width, height of bitmap
@@ -161,7 +162,7 @@ internal sealed class PageRenderer : IItemSink
       bitmap = null;
       printGraphics = null;
 
-      if (options.alhm() == dbm.RenderOptions.OutputColorMode.Rgb32 || options.alhm() == dbm.RenderOptions.OutputColorMode.Argb32)
+      if (options.GetColorMode() == RegistrationApp.PdfConverter.RenderOptions.OutputColorMode.Color || options.GetColorMode() == RegistrationApp.PdfConverter.RenderOptions.OutputColorMode.ColorWithAlpha)
       {
          bitmap = new Bitmap(docSize.Width, docSize.Height, PixelFormat.Format32bppRgb);
          printGraphics = new Bitmap(printGraphicsSize.Width, printGraphicsSize.Height, PixelFormat.Format32bppRgb);
@@ -177,9 +178,9 @@ internal sealed class PageRenderer : IItemSink
 
       // Check whether use Fast Draw mode or not
       RenderOptions renderOptions = new RenderOptions();
-      renderOptions.xjp(false);
+      renderOptions.SetHandlePictures(false);
       LayerPainter renderer = new LayerPainter(this, null, renderOptions);
-      renderer.qym();
+      renderer.BeginPage();
 
       graphics = Graphics.FromImage(printGraphics);
       try
@@ -193,33 +194,33 @@ internal sealed class PageRenderer : IItemSink
          graphics.CompositingMode = CompositingMode.SourceOver;
 
          // Start drawing ...
-         renderer.qyo();
+         renderer.Prepare();
 
-         Host pageBox = pageSource.__nba74a9f64ecdeb15ed19d8cb(pageIndex);
+         Host pageBox = pageSource.GetHost(pageIndex);
 
-         Host pageRotation = pageBox.aiho(ColorTables.gdf);
+         Host pageRotation = pageBox.GetDictionary(ColorTables.gdf);
 
-         ExportTarget gstate = renderer.ajdp();
+         ExportTarget gstate = renderer.GetTarget();
 
          // Flips Y and moves the crop box origin to the top-left. PDF user space grows upward and
          // GDI+ grows downward, so every later transform composes onto this base.
-         gstate.aern = gstate.aern.pqc(new AffineMatrix(1, 0, 0, -1, -cropBox.X, cropBox.Height + cropBox.Y));
+         gstate.Transform = gstate.Transform.Multiply(new AffineMatrix(1, 0, 0, -1, -cropBox.X, cropBox.Height + cropBox.Y));
 
          System.Drawing.RectangleF printGraphicsRectangle = new System.Drawing.RectangleF(cropBox.X, cropBox.Y, cropBox.Width, cropBox.Height);
          gstate.aerx = new System.Drawing.Region(printGraphicsRectangle);
-         gstate.aerx.Transform(gstate.alza());
+         gstate.aerx.Transform(gstate.GetFlattenMatrix());
 
          GraphicsPath path = new GraphicsPath();
          path.AddRectangle(cropBox);
          path.Flatten();
-         path.Transform(gstate.alza());
+         path.Transform(gstate.GetFlattenMatrix());
          path.Reverse();
 
          // The crop box is kept in device space as fixed-point points so IntersectClip has an
          // initial clip polygon when no clip path exists yet.
          pageClipPolygon = ToScaledPoints(path.PathPoints);
 
-         renderer.qym(LayerFactory.ogj(pageSource, pageIndex), pageRotation);
+         renderer.Render(LayerFactory.GetPage(pageSource, pageIndex), pageRotation);
       }
       finally
       {
@@ -290,8 +291,8 @@ internal sealed class PageRenderer : IItemSink
       {
          // Inverse of ToScaledPoints. A value of 123456 becomes 12.3456, so a round trip loses
          // anything below the fourth decimal.
-         array[i].X = (float)list[i].gyy / 10000f;
-         array[i].Y = (float)list[i].gyz / 10000f;
+         array[i].X = (float)list[i].X / 10000f;
+         array[i].Y = (float)list[i].Y / 10000f;
       }
       return array;
    }
@@ -308,13 +309,13 @@ internal sealed class PageRenderer : IItemSink
          // clipper.
          if (path.PointCount <= 2) continue;
 
-         clipper.aasb(ToPoints(path.PathPoints), subPathFlag);
+         clipper.aasb(ToScaledPoints(path.PathPoints), subPathFlag);
       }
       iterator.Dispose();
    }
 
    /// <summary>
-   /// Replaces state.aery with the intersection of the current clip polygon and the given path. The
+   /// Replaces state.Path with the intersection of the current clip polygon and the given path. The
    /// path must already be in device space and flattened, because the clipper only takes straight
    /// edges.
    /// </summary>
@@ -338,9 +339,9 @@ internal sealed class PageRenderer : IItemSink
          clipper.__n0eeeb508002f4ede77608d2d();
 
          // Add PathCrop
-         if (state.aery.PointCount > 0)
+         if (state.Path.PointCount > 0)
          {
-            AddSubpaths(state.aery, FlattenMode.Clip);
+            AddSubpaths(state.Path, FlattenMode.Clip);
          }
          else
          {
@@ -356,29 +357,29 @@ internal sealed class PageRenderer : IItemSink
 
          // The old clip polygon has already been handed to the clipper, so it is safe to clear it
          // here and rebuild it from the result.
-         state.aery.Reset();
+         state.Path.Reset();
          foreach (PrintTitlesData current in edges)
          {
             // Repeats the first point at the end so the outer ring is explicitly closed before
             // conversion.
             current.rows.Add(current.rows[0]);
-            if (current.rnd.Count > 0)
+            if (current.holes.Count > 0)
             {
                PointF[] outer = ToPoints(current.rows);
-               array2 = new PointF[current.rnd.Count][];
-               for (int i = 0; i < current.rnd.Count; i++)
+               array2 = new PointF[current.holes.Count][];
+               for (int i = 0; i < current.holes.Count; i++)
                {
-                  array2[i] = ToPoints(current.rnd[i]);
+                  array2[i] = ToPoints(current.holes[i]);
                }
                // Outer rings that have holes are merged with them into one point array before
                // being added as a polygon.
-               points = PolygonBuilder.jzv(outer, array2);
+               points = PolygonBuilder.MergeHoles(outer, array2);
             }
             else
             {
                points = ToPoints(current.rows);
             }
-            state.aery.AddPolygon(points);
+            state.Path.AddPolygon(points);
          }
 
          return;
@@ -417,7 +418,7 @@ internal sealed class PageRenderer : IItemSink
    /// at output resolution, then draws that bitmap back into the bounds. Other shading types draw
    /// nothing.
    /// </summary>
-   private void FillShading(ExportTarget gstateCore, FillElement shading, GraphicsPath pathRectangle, Matrix transformMatrix)
+   private void FillShading(ExportTarget gstateCore, FillElement shading, GraphicsPath pathRectangle, System.Drawing.Drawing2D.Matrix transformMatrix)
    {
       if (shading is LinearFillElement)
       {
@@ -428,15 +429,15 @@ internal sealed class PageRenderer : IItemSink
          float cx = System.Math.Abs(boundsRect.Width);
          float cy = System.Math.Abs(boundsRect.Height);
 
-         int nWidth = (int)(cx / 72 * options.aazm());
-         int nHeight = (int)(cy / 72 * options.aazm());
+         int nWidth = (int)(cx / 72 * options.GetResolution());
+         int nHeight = (int)(cy / 72 * options.GetResolution());
 
          // A zero-pixel side would make the Bitmap constructor throw, so tiny areas are skipped.
          // For example, a 0.5 pt wide area at 72 dpi gives 0 pixels.
          if ((nWidth == 0) || (nHeight == 0)) return;
 
          Bitmap axialShadingBitmap = new Bitmap(nWidth, nHeight, PixelFormat.Format32bppArgb);
-         axialShadingBitmap.SetResolution(options.aazm(), options.aazm());
+         axialShadingBitmap.SetResolution(options.GetResolution(), options.GetResolution());
 
          Graphics axialShadingGraphics = Graphics.FromImage(axialShadingBitmap);
 
@@ -446,7 +447,7 @@ internal sealed class PageRenderer : IItemSink
             axialShadingGraphics.CompositingQuality = CompositingQuality.HighSpeed;
             axialShadingGraphics.CompositingMode = CompositingMode.SourceOver;
 
-            Matrix matrix = new Matrix();
+            System.Drawing.Drawing2D.Matrix matrix = new System.Drawing.Drawing2D.Matrix();
             // The path is moved so its bounds start at the temporary bitmap's origin. The same
             // translation is then extended with the shading and caller matrices to place the axis
             // and bounding box.
@@ -525,11 +526,11 @@ internal sealed class PageRenderer : IItemSink
          float cx = System.Math.Abs(boundsRect.Width);
          float cy = System.Math.Abs(boundsRect.Height);
 
-         int nWidth = (int)(cx / 72 * options.aazm());
-         int nHeight = (int)(cy / 72 * options.aazm());
+         int nWidth = (int)(cx / 72 * options.GetResolution());
+         int nHeight = (int)(cy / 72 * options.GetResolution());
          if ((nWidth == 0) || (nHeight == 0)) return;
          Bitmap radialShadingBitmap = new Bitmap(nWidth, nHeight, PixelFormat.Format32bppArgb);
-         radialShadingBitmap.SetResolution(options.aazm(), options.aazm());
+         radialShadingBitmap.SetResolution(options.GetResolution(), options.GetResolution());
 
          Graphics radialShadingGraphics = Graphics.FromImage(radialShadingBitmap);
 
@@ -539,7 +540,7 @@ internal sealed class PageRenderer : IItemSink
             radialShadingGraphics.CompositingQuality = CompositingQuality.HighSpeed;
             radialShadingGraphics.CompositingMode = CompositingMode.SourceOver;
 
-            Matrix matrix = new Matrix();
+            System.Drawing.Drawing2D.Matrix matrix = new System.Drawing.Drawing2D.Matrix();
             matrix.Translate(-boundsRect.Left, -boundsRect.Top);
             GraphicsPath pathRectCopy = new GraphicsPath();
             pathRectCopy.AddPath(pathRectangle, false);
@@ -622,14 +623,14 @@ internal sealed class PageRenderer : IItemSink
    /// Pattern fills copy the current path into device space and render its shading with an identity
    /// matrix, because the path is already transformed.
    /// </summary>
-   private void FillPatternPath(ExportTarget state, Matrix matrix)
+   private void FillPatternPath(ExportTarget state, System.Drawing.Drawing2D.Matrix matrix)
    {
 
       GraphicsPath graphicsPath = new GraphicsPath();
       graphicsPath.AddPath(this.currentPath, false);
       graphicsPath.Transform(matrix);
 
-      this.FillShading(state, ((object)state.aesa as PatternPaint).afzy, graphicsPath, new Matrix());
+      this.FillShading(state, ((object)state.Paint as PatternPaint).Pattern, graphicsPath, new System.Drawing.Drawing2D.Matrix());
 
       return;
    }
@@ -639,21 +640,21 @@ internal sealed class PageRenderer : IItemSink
       if (!this.options.alhl()) return;
 
       // Drawing a text
-      ExportTarget state = item.akwn();
-      AffineMatrix textMatrix = item.akwo();
+      ExportTarget state = item.GetState();
+      AffineMatrix textMatrix = item.GetMatrix();
 
       // A zero scale on either text axis would collapse the glyph, so nothing is drawn.
       if ((textMatrix.pqd() == 0.0f) || (textMatrix.pqe() == 0.0f)) return;
 
-      char glyph = (char)item.akwk();
+      char glyph = (char)item.GetCodePoint();
 
       // Text is skipped when there is no font, the render mode is 3 or the font size is 0.
-      if (((state.aers == null) || (state.aeru == 3)) || (state.aert == 0.0f)) return;
+      if (((state.Font == null) || (state.RenderMode == 3)) || (state.FontSize == 0.0f)) return;
 
-      Font font = state.aers.akqo().kcx();
+      Font font = state.Font.GetProgram().GetFont();
       if (font == null) return;
 
-      Color color = state.aesc;
+      Color color = state.GetFillColor();
 
       // Fill text with color default
       SolidBrush fillTextBrush;
@@ -671,7 +672,7 @@ internal sealed class PageRenderer : IItemSink
       //	can be done through transforms. In C# one can apply a number of 2D transform functions.
       //	The main thing to note is that Y (references from the bottom) axis in the PDF user space 
       //	is different from the one in the C# device space.
-      Matrix mat = new Matrix(textMatrix[0], textMatrix[1], -textMatrix[3], -textMatrix[4], textMatrix[6], textMatrix[7]);
+      System.Drawing.Drawing2D.Matrix mat = new System.Drawing.Drawing2D.Matrix(textMatrix[0], textMatrix[1], -textMatrix[3], -textMatrix[4], textMatrix[6], textMatrix[7]);
 
       int emHeight = font.FontFamily.GetEmHeight(font.Style);
       int cellDescent = font.FontFamily.GetCellDescent(font.Style);
@@ -679,21 +680,21 @@ internal sealed class PageRenderer : IItemSink
 
       // Converts font design units to text-space units. For example, size 12 with em height 2048
       // gives about 0.00586 per unit.
-      float factor = state.aert / emHeight;
+      float factor = state.FontSize / emHeight;
 
       float descent = cellDescent * factor;
       float ascent = lineSpace * factor;
 
       // Moves from GDI+'s top-of-cell drawing origin to the baseline and applies the state's
       // vertical offset (aerv).
-      mat.Translate(0.0f, -ascent + descent - state.aerv);
+      mat.Translate(0.0f, -ascent + descent - state.Rise);
 
-      float healdedGlySpacing = state.aers.akqo().__n8cf4e6bedfad93f1e8627a9c((int)glyph) / 1000.0f;
+      float healdedGlySpacing = state.Font.GetProgram().GetCharacterWidth((int)glyph) / 1000.0f;
 
-      float factorTrans = item.akwl();
+      float factorTrans = item.GetAdvance();
       // When the item gives no advance, it falls back to the glyph's own width or to akqp, both in
       // thousandths.
-      if (((double)factorTrans) == 0) factorTrans = ((healdedGlySpacing != 0.0) ? healdedGlySpacing : (state.aers.akqp() / 1000.0f));
+      if (((double)factorTrans) == 0) factorTrans = ((healdedGlySpacing != 0.0) ? healdedGlySpacing : (state.Font.GetDefaultWidth() / 1000.0f));
 
 
       // Stretches the glyph horizontally so its drawn width matches the advance. For example, an
@@ -702,29 +703,29 @@ internal sealed class PageRenderer : IItemSink
 
       // Modes above 3 also collect the glyph outline into textClipPath, and Emit later intersects
       // it into the clip.
-      if (state.aeru > 3)
+      if (state.RenderMode > 3)
       {
          GraphicsPath path = new GraphicsPath(FillMode.Winding);
          path.AddString(glyph.ToString(), font.FontFamily, (int)font.Style, 1.0f, new PointF(0.0f, 0.0f), StringFormat.GenericTypographic);
 
          //	apply transforms to path
-         Matrix matPath = new Matrix();
+         System.Drawing.Drawing2D.Matrix matPath = new System.Drawing.Drawing2D.Matrix();
          matPath.Multiply(mat);
-         matPath.Scale(sx * state.aert, state.aert);
+         matPath.Scale(sx * state.FontSize, state.FontSize);
          path.Transform(matPath);
 
          if (path.PointCount > 0)
             this.textClipPath.AddPath(path, false);
 
          // Mode 7 only adds to the clip and paints nothing.
-         if (state.aeru == 7) // Clip text
+         if (state.RenderMode == 7) // Clip text
          {
             return;
          }
       }
 
       this.graphics.Transform = mat;
-      this.graphics.ScaleTransform((sx * state.aert), state.aert);
+      this.graphics.ScaleTransform((sx * state.FontSize), state.FontSize);
       this.graphics.DrawString(glyph.ToString(), font, fillTextBrush, 0, 0, StringFormat.GenericTypographic);
       if (fillTextBrush != null) fillTextBrush.Dispose();
 
@@ -736,29 +737,29 @@ internal sealed class PageRenderer : IItemSink
    {
       ExportTarget state;
       Pen pen = new Pen(Color.Black);
-      Matrix matrix;
+      System.Drawing.Drawing2D.Matrix matrix;
       Brush brush = new SolidBrush(Color.White);
 
-      state = command.aain();
+      state = command.GetState();
 
-      pen = new Pen(state.aesm(), state.aesf);
+      pen = new Pen(state.GetStrokeColor(), state.LineWidth);
 
       // Two or more dash entries make a custom pattern, and a single entry falls back to dots.
-      if ((state.aesj == null) || (state.aesj.Length == 0))
+      if ((state.DashArray == null) || (state.DashArray.Length == 0))
       {
          pen.DashStyle = DashStyle.Solid;
       }
-      else if (state.aesj.Length > 1)
+      else if (state.DashArray.Length > 1)
       {
-         pen.DashOffset = state.aesk;
-         pen.DashPattern = ((float[])state.aesj.Clone());
+         pen.DashOffset = state.DashOffset;
+         pen.DashPattern = ((float[])state.DashArray.Clone());
       }
       else
       {
          pen.DashStyle = DashStyle.Dot;
       }
 
-      switch (state.aesg)
+      switch (state.LineCap)
       {
          case 1:
             pen.StartCap = LineCap.Round;
@@ -774,7 +775,7 @@ internal sealed class PageRenderer : IItemSink
       // GDI+ has separate start and end caps, and both get the one cap style from the state.
       pen.EndCap = pen.StartCap;
 
-      switch (state.aesh)
+      switch (state.LineJoin)
       {
          case 1:
             pen.LineJoin = LineJoin.Round;
@@ -786,27 +787,27 @@ internal sealed class PageRenderer : IItemSink
             pen.LineJoin = LineJoin.Miter;
             // The miter limit applies only to the miter join, so the other joins leave it at the
             // default.
-            pen.MiterLimit = state.aesi;
+            pen.MiterLimit = state.MiterLimit;
             break;
       }
 
-      brush = new SolidBrush(state.aesn());
+      brush = new SolidBrush(state.GetFillColor());
 
       // Set clipping
       Region clipRegion = state.aerx;
       this.graphics.Clip = clipRegion;
 
-      matrix = state.alza();
+      matrix = state.GetFlattenMatrix();
 
-      switch (command.albl())
+      switch (command.GetOperator())
       {
-         case (PathCommand.PathOp.MoveTo):
-            this.currentPoint = new PointF(command.albm()[0], command.albm()[1]);
+         case (PathCommand.PathOp.Move):
+            this.currentPoint = new PointF(command.GetOperands()[0], command.GetOperands()[1]);
             this.currentPath.StartFigure();
             break;
-         case (PathCommand.PathOp.LineTo):
+         case (PathCommand.PathOp.Line):
             {
-               PointF pointF = new PointF(command.albm()[0], command.albm()[1]);
+               PointF pointF = new PointF(command.GetOperands()[0], command.GetOperands()[1]);
                // A LineTo onto the current point is skipped, which avoids adding a zero-length
                // segment.
                if (pointF != this.currentPoint)
@@ -816,29 +817,29 @@ internal sealed class PageRenderer : IItemSink
                }
             }
             break;
-         case (PathCommand.PathOp.CurveTo):
+         case (PathCommand.PathOp.Curve):
             {
-               PointF point12 = new PointF(command.albm()[0], command.albm()[1]);
-               PointF point2 = new PointF(command.albm()[2], command.albm()[3]);
-               PointF t = new PointF(command.albm()[4], command.albm()[5]);
+               PointF point12 = new PointF(command.GetOperands()[0], command.GetOperands()[1]);
+               PointF point2 = new PointF(command.GetOperands()[2], command.GetOperands()[3]);
+               PointF t = new PointF(command.GetOperands()[4], command.GetOperands()[5]);
                this.currentPath.AddBezier(this.currentPoint, point12, point2, t);
                this.currentPoint = this.currentPath.GetLastPoint();
             }
             break;
-         case (PathCommand.PathOp.CurveToInitial):
+         case (PathCommand.PathOp.CurveFromCurrent):
             {
-               PointF point2 = new PointF(command.albm()[0], command.albm()[1]);
-               PointF t = new PointF(command.albm()[2], command.albm()[3]);
+               PointF point2 = new PointF(command.GetOperands()[0], command.GetOperands()[1]);
+               PointF t = new PointF(command.GetOperands()[2], command.GetOperands()[3]);
                // The first control point equals the start point, which is the curve form that
                // omits the first control point.
                this.currentPath.AddBezier(this.currentPoint, this.currentPoint, point2, t);
                this.currentPoint = this.currentPath.GetLastPoint();
             }
             break;
-         case (PathCommand.PathOp.CurveToFinal):
+         case (PathCommand.PathOp.CurveToEnd):
             {
-               PointF point12 = new PointF(command.albm()[0], command.albm()[1]);
-               PointF t = new PointF(command.albm()[2], command.albm()[3]);
+               PointF point12 = new PointF(command.GetOperands()[0], command.GetOperands()[1]);
+               PointF t = new PointF(command.GetOperands()[2], command.GetOperands()[3]);
                // The second control point equals the end point, which is the curve form that omits
                // the second control point.
                this.currentPath.AddBezier(this.currentPoint, point12, t, t);
@@ -847,14 +848,14 @@ internal sealed class PageRenderer : IItemSink
             break;
          case (PathCommand.PathOp.Rectangle):
             {
-               float x = command.albm()[0];
-               float y = command.albm()[1];
-               float cx = command.albm()[2];
+               float x = command.GetOperands()[0];
+               float y = command.GetOperands()[1];
+               float cx = command.GetOperands()[2];
                // A zero width or height is widened to half the line width so degenerate rectangles
                // still show when stroked. For example, with a line width of 2 it becomes 1.
                if (cx == 0.0f)
                {
-                  cx = state.aesf / 2.0f;
+                  cx = state.LineWidth / 2.0f;
                }
                // A negative extent is normalized by moving the origin, because GDI+ rectangles
                // need a positive size.
@@ -864,10 +865,10 @@ internal sealed class PageRenderer : IItemSink
                   cx = -cx;
                }
 
-               float cy = command.albm()[3];
+               float cy = command.GetOperands()[3];
                if (cy == 0.0f)
                {
-                  cy = state.aesf / 2.0f;
+                  cy = state.LineWidth / 2.0f;
                }
                if (cy < 0.0f)
                {
@@ -883,7 +884,7 @@ internal sealed class PageRenderer : IItemSink
                this.currentPoint = this.currentPath.GetLastPoint();
                break;
             }
-         case (PathCommand.PathOp.ClosePath):
+         case (PathCommand.PathOp.Close):
             this.currentPath.CloseFigure();
             break;
          case (PathCommand.PathOp.Stroke): //	Stroke path
@@ -899,7 +900,7 @@ internal sealed class PageRenderer : IItemSink
             this.currentPath.Reset();
             break;
          // Fill current path
-         case (PathCommand.PathOp.Fill):
+         case (PathCommand.PathOp.FillWinding):
             {
                this.currentPath.FillMode = FillMode.Alternate;
 
@@ -918,7 +919,7 @@ internal sealed class PageRenderer : IItemSink
             this.currentPath.Reset();
             break;
          // Fill current path, same as Fill
-         case (PathCommand.PathOp.FillAlt):
+         case (PathCommand.PathOp.FillAlternate):
             {
                this.currentPath.FillMode = FillMode.Alternate;
 
@@ -958,7 +959,7 @@ internal sealed class PageRenderer : IItemSink
                this.currentPath.Reset();
             }
             break;
-         case (PathCommand.PathOp.FillStrokeAlt):
+         case (PathCommand.PathOp.FillStrokeAlternate):
             {
                this.currentPath.FillMode = FillMode.Alternate;
 
@@ -1001,7 +1002,7 @@ internal sealed class PageRenderer : IItemSink
                this.currentPath.Reset();
             }
             break;
-         case (PathCommand.PathOp.CloseFillStrokeAlt):
+         case (PathCommand.PathOp.CloseFillStrokeAlternate):
             {
                this.currentPath.CloseFigure();
 
@@ -1024,7 +1025,7 @@ internal sealed class PageRenderer : IItemSink
             }
             break;
 
-         case (PathCommand.PathOp.ClipEvenOdd):     // Clip to current path
+         case (PathCommand.PathOp.ClipAlternate):     // Clip to current path
             {
                this.currentPath.FillMode = FillMode.Alternate;
                // Clipping paths are moved into device space and flattened here, so the GDI+ region
@@ -1041,7 +1042,7 @@ internal sealed class PageRenderer : IItemSink
 
             }
             break;
-         case (PathCommand.PathOp.ClipNonZero):
+         case (PathCommand.PathOp.ClipWinding):
             {
                this.currentPath.FillMode = FillMode.Winding;
                this.currentPath.Transform(matrix);
@@ -1079,7 +1080,7 @@ internal sealed class PageRenderer : IItemSink
       if (decoder == null)
          return;
 
-      ExportTarget state = command.ahuk();
+      ExportTarget state = command.GetTarget();
 
       Image image;
 
@@ -1096,7 +1097,7 @@ internal sealed class PageRenderer : IItemSink
 
       Region clipRegion = state.aerx;
       this.graphics.Clip = clipRegion;
-      this.graphics.Transform = state.alza();
+      this.graphics.Transform = state.GetFlattenMatrix();
 
       // The image is drawn into the unit square with a negative height. This flips it upright
       // under the page's Y-up matrix, with the image matrix mapping the square onto the page.
@@ -1112,6 +1113,6 @@ internal sealed class PageRenderer : IItemSink
       PatternInfo shading = item.ahjx();
       // The shading area is the state's current clip polygon, already in device space, with the
       // full state transform.
-      FillShading(state, (FillElement)shading, state.aery, state.alza());
+      FillShading(state, (FillElement)shading, state.Path, state.GetFlattenMatrix());
    }
 }

@@ -1159,9 +1159,3 @@ using System.Windows.Interop;
         public static readonly Expression2 SheetTitle = new Expression2(Sheet + StringTable.GetString2(1267925969));
     }
 
-    sealed class PrintTitlesData
-    {
-        public System.Collections.Generic.List<ScaledPoint> rows;
-
-        public System.Collections.Generic.List<System.Collections.Generic.List<ScaledPoint>> columns;
-    }

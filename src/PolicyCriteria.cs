@@ -241,7 +241,7 @@ internal sealed class PolicyCriteria : ICopyable, ICloneable
 
 	public void AddPermissionBytes(byte[] value)
 	{
-		this.AddPermission(Element3.fgw(Node2.xlt(value)));
+		this.AddPermission(Element3.fgw(Node2.FromBytes(value)));
 	}
 
 	/// <summary>
@@ -266,7 +266,7 @@ internal sealed class PolicyCriteria : ICopyable, ICloneable
 
 	public void AddRestrictionBytes(byte[] value)
 	{
-		this.AddRestriction(Element3.fgw(Node2.xlt(value)));
+		this.AddRestriction(Element3.fgw(Node2.FromBytes(value)));
 	}
 
 	public void SetRestrictions(IEnumerable values)
@@ -297,7 +297,7 @@ internal sealed class PolicyCriteria : ICopyable, ICloneable
 				}
 				else
 				{
-					result.__n1f8b28094aba84d6aa10d1fa(Element3.fgw(Node2.xlt((byte[])item)));
+					result.__n1f8b28094aba84d6aa10d1fa(Element3.fgw(Node2.FromBytes((byte[])item)));
 				}
 			}
 		}

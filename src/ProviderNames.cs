@@ -30,7 +30,7 @@ internal abstract class ProviderNames
 		// DefaultName is placed first, so Entries lists it ahead of the primary through nonary
 		// names, in that order.
 		string[] s = { DefaultName, PrimaryName, SecondaryName, TertiaryName, QuaternaryName, QuinaryName, SenaryName, SeptenaryName, OctonaryName, NonaryName };
-		Entries = Platform.CreateList();
+		Entries = Platform.CreateArrayList();
 		foreach (string t in s)
 		{
 			Entries.Add(t);

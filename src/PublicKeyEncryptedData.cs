@@ -138,7 +138,7 @@ sealed class PublicKeyEncryptedData : EncryptedData {
 		BigNumber[] array = keyData.GetEncSessionKey();
 
 		if (keyData.GetAlgorithm() == PublicKeyAlgorithm.RsaEncrypt || keyData.GetAlgorithm() == PublicKeyAlgorithm.RsaGeneral) {
-			cipher.Encode(array[0].ToUnsignedBytes());
+			cipher.Encode(array[0].GetMagnitude());
 		} else {
 			ElGamalPrivateKey elGamalKey = (ElGamalPrivateKey)privateKey.GetKey();
 

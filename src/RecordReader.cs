@@ -27,7 +27,7 @@ internal sealed class RecordReader : SignerBase2
 	{
 		ArgumentList list = this.source.ajir();
 		// One Item3 per list entry, in list order; an empty list yields an empty array.
-		Item3[] array = new Item3[list.__n5f11ac809013dea17abdda5e()];
+		Item3[] array = new Item3[list.GetCount()];
 		for (int i = 0; i < array.Length; i++)
 		{
 			array[i] = new Item3(Converter.jwz(list[i]));

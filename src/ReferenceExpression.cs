@@ -20,10 +20,10 @@ internal sealed class ReferenceExpression : Expression
 
 	public ReferenceExpression(ArgumentList sequence)
 	{
-		sheetRef = ByteSource.aexx(sequence[0]);
+		sheetRef = ByteSource.GetInstance(sequence[0]);
 		// The item count decides the layout: 1 is sheet only, 2 adds an area or a name depending
 		// on its type, and 3 is sheet, area, name. Any other count throws.
-		switch (sequence.__n5f11ac809013dea17abdda5e())
+		switch (sequence.GetCount())
 		{
 		case 1:
 			break;
@@ -48,7 +48,7 @@ internal sealed class ReferenceExpression : Expression
 
 	public static ReferenceExpression Create(ExternalRef source, bool explicitTagging)
 	{
-		return CreateFromObject(ArgumentList.xqy(source, explicitTagging));
+		return CreateFromObject(ArgumentList.GetInstance(source, explicitTagging));
 	}
 
 	public static ReferenceExpression CreateFromObject(object value)
@@ -81,18 +81,18 @@ internal sealed class ReferenceExpression : Expression
 		return nameRef;
 	}
 
-	public override Node2 BuildNode()
+	public override Node2 ToAsn1Object()
 	{
 		// Nodes follow the same sheet, area, name order that the list constructor reads, with
 		// absent parts omitted.
 		NodeCollection2 items = new NodeCollection2(sheetRef);
 		if (areaRef != null)
 		{
-			items.aakd(areaRef);
+			items.Add(areaRef);
 		}
 		if (nameRef != null)
 		{
-			items.aakd(nameRef);
+			items.Add(nameRef);
 		}
 		return new NodeWrapper(items);
 	}

@@ -76,7 +76,7 @@ internal sealed class ReferenceWrapper2 : Expression, IDescribable
 		bool isExternal = (object)target is ExternalRef;
 		if (isExternal)
 		{
-			result = ByteSource.aexx((ExternalRef)(object)target, false);
+			result = ByteSource.GetInstance((ExternalRef)(object)target, false);
 		}
 		else
 		{
@@ -86,9 +86,9 @@ internal sealed class ReferenceWrapper2 : Expression, IDescribable
 		return result;
 	}
 
-	public override Node2 ToToken()
+	public override Node2 ToAsn1Object()
 	{
-		Node2 token = target.ToToken();
+		Node2 token = target.ToAsn1Object();
 		return token;
 	}
 }

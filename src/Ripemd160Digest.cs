@@ -4,7 +4,7 @@ using System;
 /// Runs two parallel lines of four 16-step rounds over each 16-word block. The result is four
 /// 32-bit chaining words, so the output is always 16 bytes.
 /// </summary>
-internal sealed class Ripemd160Digest : DigestBase
+internal sealed class Ripemd128Digest : DigestBase
 {
 	private int h0;
 
@@ -353,7 +353,7 @@ internal sealed class Ripemd160Digest : DigestBase
 		}
 	}
 
-	public Ripemd160Digest()
+	public Ripemd128Digest()
 	{
 		wordBuffer = new int[16];
 		Reset();
@@ -363,7 +363,7 @@ internal sealed class Ripemd160Digest : DigestBase
 	/// Copies the chaining words, buffered words and position, so both instances can go on from the
 	/// same point.
 	/// </summary>
-	public Ripemd160Digest(Ripemd160Digest other)
+	public Ripemd128Digest(Ripemd128Digest other)
 		: base(other)
 	{
 		h0 = other.h0;

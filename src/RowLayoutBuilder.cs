@@ -13,7 +13,7 @@ internal class RowLayoutBuilder : Component
     {
         if (element is ElementWrapper2)
         {
-            element = ((ElementWrapper2)element).alae();
+            element = ((ElementWrapper2)element).GetInner();
         }
         Context = (LayoutContext)((object)element);
     }
@@ -28,9 +28,9 @@ internal class RowLayoutBuilder : Component
     private static LayoutResult CalculateLayout(Section2 section, Position position, Position basePosition, Offset rowOffset, Offset firstOffset, Offset secondOffset)
     {
         BigNumber scale = section.alpp();
-        // Half the section scale, rounded up: a scale of 5 gives 3, and 4 gives 2.
-        int halfScale = (scale.xku() + 1) / 2;
-        BigNumber rounding = BigNumber.xjy.aknx(halfScale);
+        // Half the bit length of the section scale, rounded up: 5 bits give 3, and 4 give 2.
+        int halfScale = (scale.BitLength() + 1) / 2;
+        BigNumber rounding = BigNumber.One.ShiftLeft(halfScale);
         LayoutResult baseLayout;
         // Without a row offset, the base layout comes from the section at the base position.
         if (rowOffset == null)
@@ -42,17 +42,17 @@ internal class RowLayoutBuilder : Component
             baseLayout = rowOffset.vwv();
         }
         BigNumber rawBase = baseLayout.ajup().__ndca2b2123f1f54afe0c7bf99();
-        BigNumber roundedBase = rawBase.xla(rounding);
-        BigNumber scaledBase = roundedBase.xkw(halfScale);
-        // Divides by scale twice, once after subtracting the scaled base and once after adding the
-        // base position.
-        BigNumber relative = position.nnu().xlc(scaledBase).xla(scale).xkt(basePosition.nnu()).xla(scale);
+        BigNumber roundedBase = rawBase.Mod(rounding);
+        BigNumber scaledBase = roundedBase.SetBit(halfScale);
+        // Reduces mod scale twice, once after multiplying by the scaled base and once after adding
+        // the base position.
+        BigNumber relative = position.nnu().Multiply(scaledBase).Mod(scale).Add(basePosition.nnu()).Mod(scale);
         BigNumber rawSecond = secondOffset.vwv().ajup().__ndca2b2123f1f54afe0c7bf99();
-        BigNumber roundedSecond = rawSecond.xla(rounding);
-        BigNumber scaledSecond = roundedSecond.xkw(halfScale);
-        // The space left in the section after the relative position, in scaled units.
-        BigNumber remaining = section.adlb().xlc(relative).xla(scale);
-        LayoutResult candidate = ArithmeticHelper.iql(firstOffset.vwv(), scaledSecond.xlc(remaining).xla(scale), secondOffset.vwv(), remaining);
+        BigNumber roundedSecond = rawSecond.Mod(rounding);
+        BigNumber scaledSecond = roundedSecond.SetBit(halfScale);
+        // The section's cofactor times the relative position, mod scale.
+        BigNumber remaining = section.adlb().Multiply(relative).Mod(scale);
+        LayoutResult candidate = ArithmeticHelper.iql(firstOffset.vwv(), scaledSecond.Multiply(remaining).Mod(scale), secondOffset.vwv(), remaining);
         // An invalid candidate throws instead of returning a layout.
         if (candidate.ajuq())
         {

@@ -21,21 +21,21 @@ internal sealed class SchemaDescriptor : Expression
     {
         // Three items means no name; with four, the second item is the name and the later indices
         // shift by one.
-        bool flag = arguments.__n5f11ac809013dea17abdda5e() > 4 || arguments.__n5f11ac809013dea17abdda5e() < 3;
+        bool flag = arguments.GetCount() > 4 || arguments.GetCount() < 3;
         if (flag)
         {
-            throw new ArgumentException("seq.Count: " + arguments.__n5f11ac809013dea17abdda5e().ToString());
+            throw new ArgumentException("seq.Count: " + arguments.GetCount().ToString());
         }
-        this.Tag = TypeTag2.afvc(arguments[0]);
+        this.Tag = TypeTag2.GetInstance(arguments[0]);
         int num = 0;
-        bool flag2 = arguments.__n5f11ac809013dea17abdda5e() == 4;
+        bool flag2 = arguments.GetCount() == 4;
         if (flag2)
         {
-            this.Name = Expression2.jlx(arguments[1]);
+            this.Name = Expression2.GetInstance(arguments[1]);
             num++;
         }
-        this.Schema = AlgorithmParameters.kkj(arguments[1 + num]);
-        this.Payload = ByteBlock.scx(arguments[2 + num]);
+        this.Schema = AlgorithmParameters.GetInstance(arguments[1 + num]);
+        this.Payload = ByteBlock.GetInstance(arguments[2 + num]);
     }
     /// <summary>
     /// Null is passed through as null; any type other than this class or an ArgumentList is
@@ -65,7 +65,7 @@ internal sealed class SchemaDescriptor : Expression
     }
     public static SchemaDescriptor FromSource(ExternalRef source, bool explicitly)
     {
-        SchemaDescriptor result = SchemaDescriptor.FromObject(ArgumentList.xqy(source, explicitly));
+        SchemaDescriptor result = SchemaDescriptor.FromObject(ArgumentList.GetInstance(source, explicitly));
         return result;
     }
     public TypeTag2 GetTag()
@@ -88,7 +88,7 @@ internal sealed class SchemaDescriptor : Expression
     /// Serialised order must match the parser: tag, then the name if present, then schema and
     /// payload.
     /// </summary>
-    public override Node2 BuildSerial()
+    public override Node2 ToAsn1Object()
     {
         NodeCollection2 nodes = new NodeCollection2(new Expression[]
         {
@@ -97,12 +97,12 @@ internal sealed class SchemaDescriptor : Expression
         bool flag = this.Name != null;
         if (flag)
         {
-            nodes.aakd(new Expression[]
+            nodes.Add(new Expression[]
             {
                 this.Name
             });
         }
-        nodes.aakd(new Expression[]
+        nodes.Add(new Expression[]
         {
             this.Schema,
             this.Payload

@@ -22,10 +22,10 @@ internal sealed class SignatureBlob : Expression
 
     private SignatureBlob(ArgumentList arguments)
     {
-        identifier = new FixedRecord(TypeTag2.afvc(arguments[0]));
+        identifier = new FixedRecord(TypeTag2.GetInstance(arguments[0]));
         // Parameters are read only when the list has exactly two elements; otherwise they stay
         // null.
-        bool hasParameters = arguments.__n5f11ac809013dea17abdda5e() == 2;
+        bool hasParameters = arguments.GetCount() == 2;
         if (hasParameters) {
             parameters = SignerHandle.FromNode((ExternalRef)(object)arguments[1], true);
         }
@@ -33,7 +33,7 @@ internal sealed class SignatureBlob : Expression
 
     public static SignatureBlob Parse(ExternalRef node, bool explicitTag)
     {
-        SignatureBlob blob = Parse(ArgumentList.xqy(node, explicitTag));
+        SignatureBlob blob = Parse(ArgumentList.GetInstance(node, explicitTag));
         return blob;
     }
 
@@ -70,7 +70,7 @@ internal sealed class SignatureBlob : Expression
         return result;
     }
 
-    public override Node2 Encode()
+    public override Node2 ToAsn1Object()
     {
         NodeCollection2 items = new NodeCollection2(new Expression[] {
             identifier
@@ -79,7 +79,7 @@ internal sealed class SignatureBlob : Expression
         if (hasParameters) {
             // Parameters go into a Descriptor flagged true with tag 0, matching the true flag
             // passed to FromNode when parsing.
-            items.aakd(new Expression[] {
+            items.Add(new Expression[] {
                 new Descriptor(true, 0, parameters)
             });
         }

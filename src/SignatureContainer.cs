@@ -60,7 +60,7 @@ internal sealed class SignatureContainer
         {
             try
             {
-                result = new ContentWrapper(dw.eya((object)Node2.xlt(handle.ajzb().__ne7e203003facc5fece71e611())));
+                result = new ContentWrapper(dw.eya((object)Node2.FromBytes(handle.ajzb().__ne7e203003facc5fece71e611())));
             }
             catch (System.Exception ex)
             {

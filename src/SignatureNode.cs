@@ -17,10 +17,10 @@ internal sealed class SignatureNode : Expression
             throw new ArgumentException(StringTable.GetString2(1267941224) + sequence.GetCount().ToString());
         }
 
-        this.primaryItems = ArgumentList.FromObject(sequence[0]);
+        this.primaryItems = ArgumentList.GetInstance(sequence[0]);
         if (sequence.GetCount() > 1)
         {
-            this.secondaryItems = ArgumentList.FromObject(sequence[1]);
+            this.secondaryItems = ArgumentList.GetInstance(sequence[1]);
         }
     }
 
@@ -77,7 +77,7 @@ internal sealed class SignatureNode : Expression
         return result;
     }
 
-    public override Node2 BuildNode()
+    public override Node2 ToAsn1Object()
     {
         // Emits the primary list and then the secondary list only if present, in the order the
         // sequence constructor reads them.

@@ -10,12 +10,12 @@ internal sealed class SignedBlob : Expression
     /// </summary>
     private SignedBlob(ArgumentList sequence)
     {
-        if (sequence.__n5f11ac809013dea17abdda5e() != 2)
+        if (sequence.GetCount() != 2)
         {
             throw new ArgumentException(StringTable.GetString2(1267934064), StringTable.GetString2(1267967367));
         }
-        algorithm = AlgorithmParameters.kkj(sequence[0]);
-        payload = ByteSource.aexx(sequence[1]).__ne7e203003facc5fece71e611();
+        algorithm = AlgorithmParameters.GetInstance(sequence[0]);
+        payload = ByteSource.GetInstance(sequence[1]).GetOctets();
     }
 
     public SignedBlob(AlgorithmParameters algorithm, byte[] payload)
@@ -51,7 +51,7 @@ internal sealed class SignedBlob : Expression
         return payload;
     }
 
-    public override Node2 ToNode()
+    public override Node2 ToAsn1Object()
     {
         // Writes the algorithm first and then the bytes, the same order the parsing constructor
         // expects.

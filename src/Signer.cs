@@ -26,7 +26,7 @@ internal sealed class Signer : IBufferTransform
 			{
 				ElementWrapper2 wrapper = (ElementWrapper2)A_1;
 				this.random = wrapper.GetRandom();
-				A_1 = wrapper.GetElement();
+				A_1 = wrapper.GetInner();
 			}
 			else
 			{

@@ -23,12 +23,12 @@ internal sealed class SignerHandle : Expression {
         if (list.GetCount() != 2) {
             throw new ArgumentException(StringTable.GetString2(1267934064), StringTable.GetString2(1267927326));
         }
-        first = Expression2.FromObject(list[0]);
-        second = ByteSource.FromObject(list[1]);
+        first = Expression2.GetInstance(list[0]);
+        second = ByteSource.GetInstance(list[1]);
     }
 
     public static SignerHandle FromNode(ExternalRef source, bool explicitly) {
-        return Parse(ArgumentList.FromNode(source, explicitly));
+        return Parse(ArgumentList.GetInstance(source, explicitly));
     }
 
     public static SignerHandle Parse(object obj) {
@@ -54,7 +54,7 @@ internal sealed class SignerHandle : Expression {
     /// Written as a two-item sequence, first then second, which is the shape the private
     /// constructor reads back.
     /// </summary>
-    public override Node2 BuildSerial() {
+    public override Node2 ToAsn1Object() {
         return new NodeWrapper(new Expression[] { first, second });
     }
 }

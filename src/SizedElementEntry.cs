@@ -11,10 +11,10 @@ internal sealed class SizedElementEntry : ElementEntryBase {
     }
 
     /// <summary>
-    /// A configured length of zero means the default's size is used instead.
+    /// A fixed private-value length of zero means the prime's bit length is used instead.
     /// </summary>
     static internal int ComputeElementSize(ConfigSource handler) {
-        int realKeyLength = handler.GetLength() != 0 ? handler.GetLength() : handler.GetDefault().GetSize();
+        int realKeyLength = handler.GetPrivateValueLength() != 0 ? handler.GetPrivateValueLength() : handler.GetPrime().BitLength();
         return realKeyLength;
     }
 }

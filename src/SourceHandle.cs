@@ -12,15 +12,15 @@ internal sealed class SourceHandle : Expression
 	{
 		// Only two or three elements are accepted, and the actual count is appended to the
 		// message.
-		if (seq.__n5f11ac809013dea17abdda5e() < 2 || seq.__n5f11ac809013dea17abdda5e() > 3)
+		if (seq.GetCount() < 2 || seq.GetCount() > 3)
 		{
-			throw new ArgumentException(StringTable.GetString2(1267941224) + seq.__n5f11ac809013dea17abdda5e());
+			throw new ArgumentException(StringTable.GetString2(1267941224) + seq.GetCount());
 		}
 
 		this.Elements = seq;
 
-		this.Identifier = CountValue.abpk(seq[0]);
-		this.Attributes = AttributeSet.tpv(seq[1]);
+		this.Identifier = CountValue.GetInstance(seq[0]);
+		this.Attributes = AttributeSet.GetInstance(seq[1]);
 	}
 
 	public CountValue GetIdentifier()
@@ -41,7 +41,7 @@ internal sealed class SourceHandle : Expression
 	/// </summary>
 	public ExtensionData GetExtension()
 	{
-		if (this.Extension == null && this.Elements.__n5f11ac809013dea17abdda5e() == 3)
+		if (this.Extension == null && this.Elements.GetCount() == 3)
 		{
 			this.Extension = ExtensionData.pin(this.Elements[2]);
 		}
@@ -53,7 +53,7 @@ internal sealed class SourceHandle : Expression
 	/// <summary>
 	/// Returns the sequence given to the constructor, not a rebuilt one.
 	/// </summary>
-	public override Node2 ToSequenceObject()
+	public override Node2 ToAsn1Object()
 	{
 		Node2 value = this.Elements;
 		return value;

@@ -36,7 +36,7 @@ internal sealed class StringValue : Expression
 		}
 		else if (value is ColumnRef)
 		{
-			result = new StringValue(ColumnSpec.abbp(value));
+			result = new StringValue(ColumnSpec.Wrap(value));
 		}
 		else
 		{
@@ -59,9 +59,9 @@ internal sealed class StringValue : Expression
 
 	#region Overridden Methods
 
-	public override Node2 ToToken()
+	public override Node2 ToAsn1Object()
 	{
-		Node2 token = value.ToToken();
+		Node2 token = value.ToAsn1Object();
 		return token;
 	}
 	#endregion

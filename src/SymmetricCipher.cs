@@ -95,25 +95,3 @@ public abstract class SymmetricCipher : System.Security.Cryptography.SymmetricAl
 	}
 
 }
-
-
-internal class CellRefHandle : ByteSource
-{
-	public CellRefHandle(byte[] data) : base(data)
-	{
-	}
-
-	public CellRefHandle(Expression source) : base(source)
-	{
-	}
-
-	internal override void ProcessBlock(CipherState state)
-	{
-		state.irp(4, this.aexw);
-	}
-
-	internal static void ProcessBytes(CipherState state, byte[] buffer, int offset, int length)
-	{
-		state.irp(4, buffer, offset, length);
-	}
-}

@@ -9,12 +9,12 @@ internal sealed class EntryLookup
 
 	public EntryLookup(System.Collections.IDictionary dictionary)
 	{
-		entries = Platform.aeva(dictionary);
+		entries = Platform.CreateHashtable(dictionary);
 	}
 
 	public EntryLookup(NodeCollection2 collection)
 	{
-		entries = Platform.alzi(collection.aake());
+		entries = Platform.CreateHashtable(collection.GetCount());
 
 		foreach (Expression v in collection)
 		{
@@ -25,7 +25,7 @@ internal sealed class EntryLookup
 
 	public EntryLookup(Annotation annotation)
 	{
-		entries = Platform.alzi(annotation.ElementCount());
+		entries = Platform.CreateHashtable(annotation.ElementCount());
 
 		for (int i = 0; i != annotation.ElementCount(); i++)
 		{
@@ -52,7 +52,7 @@ internal sealed class EntryLookup
 
 			if (el is LookupEntry)
 			{
-				list = Platform.alzf();
+				list = Platform.CreateArrayList();
 				list.Add(el);
 				list.Add(entry);
 			}
@@ -107,19 +107,19 @@ internal sealed class EntryLookup
 		{
 			foreach (LookupEntry entry in (System.Collections.IList)el)
 			{
-				result.aakd(entry);
+				result.Add(entry);
 			}
 		}
 		else if (el != null)
 		{
-			result.aakd((LookupEntry)el);
+			result.Add((LookupEntry)el);
 		}
 		return result;
 	}
 
 	public System.Collections.IDictionary AsDictionary()
 	{
-		System.Collections.IDictionary result = Platform.aeva(entries);
+		System.Collections.IDictionary result = Platform.CreateHashtable(entries);
 
 		return result;
 	}
@@ -140,12 +140,12 @@ internal sealed class EntryLookup
 			{
 				foreach (object item in ((System.Collections.IList)value))
 				{
-					result.aakd(LookupEntry.nub(item));
+					result.Add(LookupEntry.nub(item));
 				}
 			}
 			else
 			{
-				result.aakd(LookupEntry.nub(value));
+				result.Add(LookupEntry.nub(value));
 			}
 		}
 
@@ -153,7 +153,7 @@ internal sealed class EntryLookup
 	}
 
 	/// <summary>
-	/// Both this and Without build on what Platform.aeva makes of the current map, and AddEntry
+	/// Both this and Without build on what Platform.CreateHashtable makes of the current map, and AddEntry
 	/// keeps the bare-or-list layout.
 	/// </summary>
 	public EntryLookup WithEntry(Expression2 key, Expression value)
@@ -717,7 +717,7 @@ internal sealed class ContextBinding : Expression
 		source = NameReference2.uby(args[1]);
 		context = ContextRef.zyk(args[2]);
 		// A fourth argument is optional. Without it, key stays null.
-		if (args.__n5f11ac809013dea17abdda5e() > 3)
+		if (args.GetCount() > 3)
 		{
 			Descriptor descriptor = (Descriptor)args[3];
 			key = Annotation.CreateSet(descriptor, false);
@@ -782,13 +782,13 @@ internal sealed class ContextBinding : Expression
 	/// The element order must match the ArgumentList constructor: identifier, source, context, then
 	/// an optional descriptor.
 	/// </summary>
-	public override Node2 ToSerialized()
+	public override Node2 ToAsn1Object()
 	{
 		NodeCollection2 qkf = new NodeCollection2(identifier, source, context);
 
 		if (key != null)
 		{
-			qkf.aakd(new Descriptor(false, 0, key));
+			qkf.Add(new Descriptor(false, 0, key));
 		}
 		Node2 result = new NodeWrapper(qkf);
 		return result;

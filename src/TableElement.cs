@@ -62,8 +62,8 @@ internal sealed class TableElement : IChart, IQueryExecutor
         if (ReferenceEquals(format, tableFormat))
             return;
         if (tableFormat != null)
-            tableFormat.SetOwner(null);
-        format.SetOwner(this);
+            tableFormat.tui((IQueryExecutor)null);
+        format.tui(this);
         tableFormat = format;
     }
 
@@ -79,8 +79,8 @@ internal sealed class TableElement : IChart, IQueryExecutor
         if (ReferenceEquals(format, rowFormat))
             return;
         if (rowFormat != null)
-            rowFormat.SetOwner(null);
-        format.SetOwner(this);
+            rowFormat.tui((IQueryExecutor)null);
+        format.tui(this);
         rowFormat = format;
     }
 
@@ -96,8 +96,8 @@ internal sealed class TableElement : IChart, IQueryExecutor
         if (ReferenceEquals(format, borderFormat))
             return;
         if (borderFormat != null)
-            borderFormat.SetOwner(null);
-        format.SetOwner(this);
+            borderFormat.tui((IQueryExecutor)null);
+        format.tui(this);
         borderFormat = format;
     }
 
@@ -113,8 +113,8 @@ internal sealed class TableElement : IChart, IQueryExecutor
         if (ReferenceEquals(format, paragraphFormat))
             return;
         if (paragraphFormat != null)
-            paragraphFormat.SetOwner(null);
-        format.SetOwner(this);
+            paragraphFormat.tui((IQueryExecutor)null);
+        format.tui(this);
         paragraphFormat = format;
     }
 
@@ -130,8 +130,8 @@ internal sealed class TableElement : IChart, IQueryExecutor
         if (ReferenceEquals(format, shadingFormat))
             return;
         if (shadingFormat != null)
-            shadingFormat.SetOwner(null);
-        format.SetOwner(this);
+            shadingFormat.tui((IQueryExecutor)null);
+        format.tui(this);
         shadingFormat = format;
     }
 
@@ -200,30 +200,30 @@ internal sealed class TableElement : IChart, IQueryExecutor
     {
         IChart parentCopy = null;
         if (GetParent() != null)
-            parentCopy = context.GetCopy(GetParent());
+            parentCopy = context.jym(GetParent());
 
         TableElement copy = new TableElement(GetName());
-        context.GetTarget().GetElements().Add(copy, true);
-        copy.SetTableFormat((ViewSettings)GetTableFormat().DeepCopy(context));
-        copy.SetRowFormat((CharacterFormat2)GetRowFormat().DeepCopy(context));
-        copy.SetBorderFormat((BorderFormat)GetBorderFormat().DeepCopy(context));
-        copy.SetParagraphFormat((ListFormat)GetParagraphFormat().DeepCopy(context));
-        copy.SetShadingFormat((ImageGraphicsState)GetShadingFormat().DeepCopy(context));
+        context.jyn().alqm().adlo(copy, true);
+        copy.SetTableFormat((ViewSettings)GetTableFormat().__n369c87a471c32213af35e42d(context));
+        copy.SetRowFormat((CharacterFormat2)GetRowFormat().__n369c87a471c32213af35e42d(context));
+        copy.SetBorderFormat((BorderFormat)GetBorderFormat().__n369c87a471c32213af35e42d(context));
+        copy.SetParagraphFormat((ListFormat)GetParagraphFormat().__n369c87a471c32213af35e42d(context));
+        copy.SetShadingFormat((ImageGraphicsState)GetShadingFormat().__n369c87a471c32213af35e42d(context));
         foreach (ChartSeries series in GetCells())
             copy.GetCells().Add((ChartSeries)series.DeepCopy(context));
         copy.AddChild(parentCopy as TableElement);
-        context.GetCopies()[this] = copy;
+        context.ahza()[this] = copy;
         return copy;
     }
 
     internal override void Release()
     {
         base.Release();
-        tableFormat.Release();
-        rowFormat.Release();
-        borderFormat.Release();
-        paragraphFormat.Release();
-        shadingFormat.Release();
+        tableFormat.__nc589e28db2bff07aaaeabc74();
+        rowFormat.__nc589e28db2bff07aaaeabc74();
+        borderFormat.__nc589e28db2bff07aaaeabc74();
+        paragraphFormat.__nc589e28db2bff07aaaeabc74();
+        shadingFormat.__nc589e28db2bff07aaaeabc74();
         foreach (ChartSeries series in cells)
             series.Release();
     }
@@ -387,11 +387,11 @@ internal sealed class TableElement : IChart, IQueryExecutor
                 // gives position 3 % 4 = 3, which becomes even band position 1, the band's last
                 // column, so RightEdge is set.
                 int position = bandColumn % (bandSize * 2);
-                SeriesKind kind = SeriesKind.OddColumnBanding;
+                SeriesKind kind = SeriesKind.OddColumnBand;
                 if (position >= bandSize)
                 {
                     position -= bandSize;
-                    kind = SeriesKind.EvenColumnBanding;
+                    kind = SeriesKind.EvenColumnBand;
                 }
                 if (GetCells().Contains(kind))
                 {
@@ -406,11 +406,11 @@ internal sealed class TableElement : IChart, IQueryExecutor
             {
                 int bandSize = GetShadingFormat().GetRowBandSize();
                 int position = bandRow % (bandSize * 2);
-                SeriesKind kind = SeriesKind.OddRowBanding;
+                SeriesKind kind = SeriesKind.OddRowBand;
                 if (position >= bandSize)
                 {
                     position -= bandSize;
-                    kind = SeriesKind.EvenRowBanding;
+                    kind = SeriesKind.EvenRowBand;
                 }
                 if (GetCells().Contains(kind))
                 {

@@ -13,8 +13,8 @@ sealed class TaggedName : Expression
 	{
 		// At most three arguments are allowed. The order must be name, then label, then column,
 		// and each may be left out from the front.
-		if(arguments.__n5f11ac809013dea17abdda5e() > 3)
-			throw new System.ArgumentException(StringTable.GetString2(1267941224) + arguments.__n5f11ac809013dea17abdda5e().ToString());
+		if(arguments.GetCount() > 3)
+			throw new System.ArgumentException(StringTable.GetString2(1267941224) + arguments.GetCount().ToString());
 		System.Collections.IEnumerator enumerator = arguments.GetEnumerator();
 		if(enumerator.MoveNext()) 
 		{
@@ -23,9 +23,9 @@ sealed class TaggedName : Expression
 			if(first is Expression2 expression)
 				this.name = expression;
 			else if(first is PlainName)
-				this.label = PlainName.ygp(first).__n2e1eae2ee09c340891e189ab();
+				this.label = PlainName.GetInstance(first).GetLabel();
 			else if(first is ColumnRef)
-				this.descriptor = ColumnSpec.abbp(first);
+				this.descriptor = ColumnSpec.Wrap(first);
 			else
 				throw new System.ArgumentException(StringTable.GetString2(1267928225) + first.GetType().Name);
 		}
@@ -33,9 +33,9 @@ sealed class TaggedName : Expression
 		{
 			Expression second = (Expression)enumerator.Current;
 			if(second is PlainName)
-				this.label = PlainName.ygp(second).__n2e1eae2ee09c340891e189ab();
+				this.label = PlainName.GetInstance(second).GetLabel();
 			else if(second is ColumnRef)
-				this.descriptor = ColumnSpec.abbp(second);
+				this.descriptor = ColumnSpec.Wrap(second);
 			else
 				throw new System.ArgumentException(StringTable.GetString2(1267928225) + second.GetType().Name);
 		}
@@ -43,7 +43,7 @@ sealed class TaggedName : Expression
 		{
 			Expression third=(Expression)enumerator.Current; 
 			if(third is ColumnRef)
-				this.descriptor = ColumnSpec.abbp(third);
+				this.descriptor = ColumnSpec.Wrap(third);
 			else
 				throw new System.ArgumentException(StringTable.GetString2(1267928225) + third.GetType().Name);
 		}
@@ -71,7 +71,7 @@ sealed class TaggedName : Expression
 
 	public static TaggedName FromToken(ExternalRef reference, bool flag)
 	{
-		TaggedName result = FromObject(ArgumentList.xqy(reference, flag));
+		TaggedName result = FromObject(ArgumentList.GetInstance(reference, flag));
 		return result;
 	}
 
@@ -91,16 +91,16 @@ sealed class TaggedName : Expression
 		return result;
 	}
 
-	public override Node2 BuildContent()
+	public override Node2 ToAsn1Object()
 	{
 		// Parts are emitted in the fixed order name, label, descriptor. Null parts are skipped.
 		NodeCollection2 nodes = new NodeCollection2(System.Array.Empty<Expression>());
 		if(this.name != null)
-			nodes.aakd(new Expression[] {this.name});
+			nodes.Add(new Expression[] {this.name});
 		if(this.label != null)
-			nodes.aakd(new Expression[] {new PlainName(this.label, true)});
+			nodes.Add(new Expression[] {new PlainName(this.label, true)});
 		if(this.descriptor != null)
-			nodes.aakd(new Expression[] {this.descriptor});
+			nodes.Add(new Expression[] {this.descriptor});
 
 		Node2 content=new NodeWrapper(nodes); 
 		return content;

@@ -15,25 +15,25 @@ internal sealed class TaggedNotice : Expression
         {
             // The element's number picks the field. A repeated number overwrites the earlier
             // value, and a number outside 0 to 2 throws.
-            switch (element.__nedf3ed1b09e7d76d713899ec())
+            switch (element.GetTagNo())
             {
                 case 0:
                 {
-                    tagZero = Utf8Name.yux(element, true);
+                    tagZero = Utf8Name.GetInstance(element, true);
                     break;
                 }
                 case 1:
                 {
-                    tagOne = Utf8Name.yux(element, true);
+                    tagOne = Utf8Name.GetInstance(element, true);
                     break;
                 }
                 case 2:
                 {
-                    bool isExplicit = element.pxs();
-                    tagTwo = ArgumentList.xqy(element, isExplicit);
+                    bool isExplicit = element.IsExplicit();
+                    tagTwo = ArgumentList.GetInstance(element, isExplicit);
                     // Both constructors reject a part 2 whose __n5f11ac809013dea17abdda5e()
                     // exceeds 6.
-                    if (tagTwo != null && tagTwo.__n5f11ac809013dea17abdda5e() > 6)
+                    if (tagTwo != null && tagTwo.GetCount() > 6)
                     {
                         throw new System.ArgumentException(StringTable.GetString2(1267926486));
                     }
@@ -50,21 +50,21 @@ internal sealed class TaggedNotice : Expression
     public TaggedNotice(Utf8Name zero, Utf8Name one, ArgumentList two)
     {
         // Checked before any field is set.
-        if (two != null && two.__n5f11ac809013dea17abdda5e() > 6)
+        if (two != null && two.GetCount() > 6)
         {
             throw new System.ArgumentException(StringTable.GetString2(1267926486));
         }
         if (zero != null)
         {
-            tagZero = Utf8Name.yux(zero.ToSequence());
+            tagZero = Utf8Name.GetInstance(zero.ToAsn1Object());
         }
         if (one != null)
         {
-            tagOne = Utf8Name.yux(one.ToSequence());
+            tagOne = Utf8Name.GetInstance(one.ToAsn1Object());
         }
         if (two != null)
         {
-            tagTwo = (ArgumentList)two.ToSequence();
+            tagTwo = (ArgumentList)two.ToAsn1Object();
         }
     }
     
@@ -76,7 +76,7 @@ internal sealed class TaggedNotice : Expression
         {
             return (TaggedNotice)value;
         }
-        return new TaggedNotice(ArgumentList.xqy(value));
+        return new TaggedNotice(ArgumentList.GetInstance(value));
     }
     
     public Utf8Name GetTagZero()
@@ -98,26 +98,26 @@ internal sealed class TaggedNotice : Expression
     /// Only non-null parts are emitted, in the order 0, 1, 2, each in a Descriptor carrying its
     /// number. With all parts null the collection is empty.
     /// </summary>
-    public override Node2 ToSequence()
+    public override Node2 ToAsn1Object()
     {
         NodeCollection2 collection = new NodeCollection2(System.Array.Empty<Expression>());
         if (tagZero != null)
         {
-            collection.aakd(new Expression[]
+            collection.Add(new Expression[]
             {
                 new Descriptor(true, 0, (Expression)tagZero),
             });
         }
         if (tagOne != null)
         {
-            collection.aakd(new Expression[]
+            collection.Add(new Expression[]
             {
                 new Descriptor(true, 1, (Expression)tagOne),
             });
         }
         if (tagTwo != null)
         {
-            collection.aakd(new Expression[]
+            collection.Add(new Expression[]
             {
                 new Descriptor(true, 2, (Expression)tagTwo),
             });

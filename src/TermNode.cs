@@ -56,14 +56,14 @@ internal sealed class TermNode : Expression
     private TermNode(ArgumentList arguments)
     {
         // Requires exactly two arguments, the name and then the content.
-        if (arguments.Count() != 2)
+        if (arguments.GetCount() != 2)
         {
             throw new ArgumentException(StringTable.GetString2(1267941224) +
-              arguments.Count().ToString(),
+              arguments.GetCount().ToString(),
               StringTable.GetString2(1267968428));
         }
         Name = NameReference.From(arguments[0]);
-        Content = ArgumentList.From(arguments[1]);
+        Content = ArgumentList.GetInstance(arguments[1]);
     }
 
     /// <summary>
@@ -89,7 +89,7 @@ internal sealed class TermNode : Expression
         }
         return result;
     }
-    public override Node2 ToSequence()
+    public override Node2 ToAsn1Object()
     {
         Node2 node = new NodeWrapper(Name, Content);
         return node;

@@ -41,8 +41,8 @@ internal sealed class TextValue : Expression
         return value;
     }
 
-    public override Node2 ToPrimitive()
+    public override Node2 ToAsn1Object()
     {
-        return value.ToPrimitive();
+        return value.ToAsn1Object();
     }
 }

@@ -91,7 +91,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
 
     public BigNumber GetSubjectName()
     {
-        BigNumber result = source.yie().abpk();
+        BigNumber result = source.yie().GetValue();
         return result;
     }
 
@@ -110,7 +110,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
     public override string ToString()
     {
         System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-        string newLine = Platform.aeuz;
+        string newLine = Platform.NewLine;
         stringBuilder.Append(StringTable.GetString2(1267767282)).Append((object)GetSubjectName()).Append(newLine);
         stringBuilder.Append(StringTable.GetString2(1267767250)).Append((object)GetSigningTime()).Append(newLine);
         stringBuilder.Append(StringTable.GetString2(1267767218)).Append((object)GetResolvedSigner()).Append(newLine);
@@ -129,7 +129,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
                     ags extension = certificate.pin(oid);
                     if (extension.aifn() != null)
                     {
-                        Node2 node = Node2.xlt(extension.aifn().__ne7e203003facc5fece71e611());
+                        Node2 node = Node2.FromBytes(extension.aifn().GetOctets());
                         stringBuilder.Append(StringTable.GetString2(1267766334)).Append(extension.lnj()).Append(StringTable.GetString2(1267915390));
                         // If one extension fails to format, a placeholder is written for it and
                         // the rest still get listed.
@@ -137,7 +137,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
                         {
                             if (oid.Equals((object)axv.pho))
                             {
-                                stringBuilder.Append((object)new dz(TypeTag2.afvc((object)node)));
+                                stringBuilder.Append((object)new dz(TypeTag2.GetInstance((object)node)));
                             }
                             else if (oid.Equals((object)axv.pht))
                             {
@@ -145,14 +145,14 @@ internal sealed class TimestampSignerInfo : SignerBase2
                             }
                             else
                             {
-                                stringBuilder.Append(oid.jlx());
+                                stringBuilder.Append(oid.GetId());
                                 stringBuilder.Append(StringTable.GetString2(1267766295)).Append(clf.xsu((Expression)node));
                             }
                             stringBuilder.Append(newLine);
                         }
                         catch (Exception)
                         {
-                            stringBuilder.Append(oid.jlx());
+                            stringBuilder.Append(oid.GetId());
                             stringBuilder.Append(StringTable.GetString2(1267766295)).Append(StringTable.GetString2(1267766279)).Append(newLine);
                         }
                     }

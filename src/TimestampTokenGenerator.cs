@@ -57,7 +57,7 @@ internal sealed class TimestampTokenGenerator
         }
         else
         {
-            dictionary = Platform.alzg();
+            dictionary = Platform.CreateHashtable();
         }
         try
         {
@@ -145,7 +145,7 @@ internal sealed class TimestampTokenGenerator
         if (requestCertificate)
         {
             // The flag is written only when true, so false is shown by its absence.
-            flag = del.abhn(requestCertificate);
+            flag = del.GetInstance(requestCertificate);
         }
         CountValue nonce = null;
         if (request.ahfm() != null)

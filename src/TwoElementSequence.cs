@@ -46,7 +46,7 @@ internal sealed class TwoElementSequence : Expression
     /// <summary>
     /// Rebuilds both items in their original order.
     /// </summary>
-    public override Node2 ToPrimitive()
+    public override Node2 ToAsn1Object()
     {
         return new NodeWrapper(new Expression[] { byteSource, expression });
     }

@@ -14,7 +14,7 @@ internal sealed class TypeConverters
 	{
 		try
 		{
-			cgk reader = cgk.wtv(Node2.xlt(handle.__nb8307d91194a38fb54331a00()));
+			cgk reader = cgk.wtv(Node2.FromBytes(handle.__nb8307d91194a38fb54331a00()));
 			return reader.aklh();
 		}
 		catch (Exception inner)
@@ -27,7 +27,7 @@ internal sealed class TypeConverters
 	{
 		try
 		{
-			cgk reader = cgk.wtv(Node2.xlt(handle.__nb8307d91194a38fb54331a00()));
+			cgk reader = cgk.wtv(Node2.FromBytes(handle.__nb8307d91194a38fb54331a00()));
 			return reader.akln();
 		}
 		catch (Exception inner)
@@ -40,7 +40,7 @@ internal sealed class TypeConverters
 	{
 		try
 		{
-			ave reader = ave.ome(Node2.xlt(item.__n5bf5d1aafe1891513ab0cb35()));
+			ave reader = ave.ome(Node2.FromBytes(item.__n5bf5d1aafe1891513ab0cb35()));
 			return reader.aiwp();
 		}
 		catch (Exception inner)

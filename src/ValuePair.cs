@@ -13,7 +13,7 @@ internal sealed class ValuePair : Expression
         : base()
     {
         // Exactly two arguments are required: the index first, then the value.
-        if (arguments.Count != 2)
+        if (arguments.GetCount() != 2)
         {
             throw new ArgumentException(StringTable.GetString2(1267934064), StringTable.GetString2(1267925641));
         }
@@ -49,7 +49,7 @@ internal sealed class ValuePair : Expression
 
     public int Index()
     {
-        return this.index.GetValue().ToInt32();
+        return this.index.GetValue().xkv();
     }
 
     public ByteSource Value()
@@ -57,7 +57,7 @@ internal sealed class ValuePair : Expression
         return this.value;
     }
 
-    public override Node2 ToNode()
+    public override Node2 ToAsn1Object()
     {
         // Written in index, value order, the same order the list constructor reads.
         return new NodeWrapper(new Expression[] { this.index, this.value });

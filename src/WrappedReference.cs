@@ -72,7 +72,7 @@ internal sealed class WrappedReference : Expression, IDescribable
 	 *
 	 * @return the descriptor of the referenced source, or the empty descriptor
 	 */
-	public override Node2 GetDescriptor()
+	public override Node2 ToAsn1Object()
 	{
 		Node2 descriptor = source == null ? DescriptorDefaults.Empty2 : source.GetDescriptor( );
 		return descriptor;

@@ -164,16 +164,6 @@ internal interface ITextCursor
 }
 
 
-internal interface IByteStreamReader
-{
-	void Initialize(bool p0, Element p1);
-
-	int GetPosition();
-
-	byte[] ReadBytes(byte[] p0, int p1, int p2);
-}
-
-
 internal interface IStreamCipher
 {
 	void Begin(Element p0);
@@ -183,18 +173,6 @@ internal interface IStreamCipher
 	void WriteBytes(byte[] p0, int p1, int p2);
 
 	int WriteAt(byte[] p0, int p1);
-}
-
-
-internal interface IByteSink2
-{
-	void Open(bool p0, Element p1);
-
-	void Put(byte p0);
-
-	void PutBytes(byte[] p0, int p1, int p2);
-
-	bool PutAll(byte[] p0);
 }
 
 
@@ -212,12 +190,6 @@ public enum OutputWindow
 	CLEAN = 0,
 	REGENERATED = 1,
 	UNCLEAN = 2
-}
-
-
-internal interface IStreamProvider
-{
-	Node2 GetStreamSource();
 }
 
 
@@ -417,26 +389,6 @@ internal interface ShapeBase
 internal interface IPayloadFactory
 {
 	GroupDefinition Create(Expression2 p0, AlgorithmParameters p1, byte[] p2);
-}
-
-
-internal interface IDigestCalculator
-{
-	void Begin(bool p0, Element p1);
-
-	int Compute(byte[] p0, int p1, byte[] p2, int p3);
-}
-
-
-internal interface StreamCipher
-{
-	string GetText();
-
-	void Begin(bool p0, Element p1);
-
-	byte[] Transform(byte[] p0, int p1, int p2);
-
-	byte[] TransformBack(byte[] p0, int p1, int p2);
 }
 
 

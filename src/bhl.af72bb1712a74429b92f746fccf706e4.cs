@@ -59,14 +59,14 @@ internal sealed class ReferenceWrapper: Expression, IDescribable
                     external = (ExternalRef)value;
                     // Kind code 1 selects a name reference. Every other code becomes a byte-source
                     // reference.
-                    bool isName = external.__nedf3ed1b09e7d76d713899ec() == 1;
+                    bool isName = external.GetTagNo() == 1;
                     if (isName)
                     {
                         result = new ReferenceWrapper(NameReference2.uby(external, true));
                     }
                     else
                     {
-                        result = new ReferenceWrapper(ByteSource.aexx(external, true));
+                        result = new ReferenceWrapper(ByteSource.GetInstance(external, true));
                     }
                 }
                 else
@@ -83,7 +83,7 @@ internal sealed class ReferenceWrapper: Expression, IDescribable
     /// The descriptor kind depends only on which constructor set the target: 2 for a byte source, 1
     /// for a name reference.
     /// </summary>
-    public override Node2 CreateDescriptor()
+    public override Node2 ToAsn1Object()
     {
         bool isByteSource = target is ByteSource;
         Node2 result;

@@ -96,7 +96,7 @@ internal sealed class TaggedNode : Expression, IDescribable
         // The tag picks the payload type: 0 is read as a Literal, any other value as an
         // Annotation, matching how ToString labels 0 as "distributionPoint" and the rest as
         // "reasons".
-        tag = reference.GetTagNumber();
+        tag = reference.GetTagNo();
         bool isFirstTag = tag == 0;
         if (isFirstTag)
         {
@@ -104,14 +104,14 @@ internal sealed class TaggedNode : Expression, IDescribable
         }
         else
         {
-            inner = Annotation.FromRef(reference, false);
+            inner = Annotation.CreateSet(reference, false);
         }
     }
 
     public static TaggedNode FromToken(ExternalRef reference, bool isExplicit)
     {
         // The isExplicit argument is not used; the reference is always resolved with true.
-        TaggedNode node = FromObject(ExternalRef.Resolve(reference, true));
+        TaggedNode node = FromObject(ExternalRef.GetInstance(reference, true));
         return node;
     }
 
@@ -155,7 +155,7 @@ internal sealed class TaggedNode : Expression, IDescribable
         return result;
     }
 
-    public override Node2 CreateSnapshot()
+    public override Node2 ToAsn1Object()
     {
         // The snapshot keeps the same tag and inner expression, passing false as the first
         // argument.

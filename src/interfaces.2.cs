@@ -279,23 +279,3 @@ internal interface IStreamSource
 {
     Stream Open();
 }
-internal interface IItemSink
-{
-    void Accept(ColorSpace colorSpace);
-    void AcceptFormat(PathCommand command);
-    void AcceptHeader(ImageCommand command);
-    void AcceptBitmap(Bitmap2 bitmap);
-    void AcceptTarget(ExportTarget target);
-    void Emit(ExportTarget target);
-}
-/// <summary>
-/// Split breaks a byte array into BigNumber values; TryGetRange checks data against a start and end
-/// pair.
-/// </summary>
-internal interface IBufferTransform
-{
-    String Name();
-    void Configure(bool enabled, Element element);
-    BigNumber[] Split(byte[] data);
-    bool TryGetRange(byte[] data, BigNumber start, BigNumber end);
-}

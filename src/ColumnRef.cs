@@ -1,0 +1,4 @@
+internal interface ColumnRef
+{
+    string GetLabel();
+}

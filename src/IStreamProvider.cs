@@ -1,0 +1,4 @@
+internal interface IStreamProvider
+{
+	Node2 GetStreamSource();
+}

@@ -1,0 +1,123 @@
+using System;
+using System.Drawing;
+
+/// <summary>
+/// A glyph that the content shows: its character, its advance and the matrix from text space
+/// (without the font size) to device space.
+/// </summary>
+internal sealed class ColorSpace
+{
+    private readonly ExportTarget state;
+    private readonly AffineMatrix matrix;
+    private readonly int codePoint;
+    private readonly float advance;
+    private readonly int textIndex;
+
+    public ColorSpace(ExportTarget state, AffineMatrix matrix, int codePoint, float advance, int textIndex)
+    {
+        this.state = state;
+        this.matrix = matrix;
+        this.codePoint = codePoint;
+        this.advance = advance;
+        this.textIndex = textIndex;
+    }
+
+    public ExportTarget GetState() { return state; }
+
+    public AffineMatrix GetMatrix() { return matrix; }
+
+    public int GetCodePoint() { return codePoint; }
+
+    /// <summary>The advance of the glyph in text space units of one font size (the PDF width / 1000).</summary>
+    public float GetAdvance() { return advance; }
+
+    /// <summary>The number of the text object (BT … ET) on the page that shows the glyph.</summary>
+    public int GetTextIndex() { return textIndex; }
+}
+
+/// <summary>
+/// A path operator of the content, with its operands in user space.
+/// </summary>
+internal sealed class PathCommand
+{
+    public enum PathOp
+    {
+        Move,
+        Line,
+        Curve,
+        CurveFromCurrent,
+        CurveToEnd,
+        Rectangle,
+        Close,
+        Stroke,
+        CloseStroke,
+        FillWinding,
+        FillAlternate,
+        FillStroke,
+        FillStrokeAlternate,
+        CloseFillStroke,
+        CloseFillStrokeAlternate,
+        ClipWinding,
+        ClipAlternate,
+        /// <summary>Ends the path without painting it.</summary>
+        EndPath,
+    }
+
+    private readonly ExportTarget state;
+    private readonly PathOp op;
+    private readonly float[] operands;
+
+    public PathCommand(ExportTarget state, PathOp op, float[] operands)
+    {
+        this.state = state;
+        this.op = op;
+        this.operands = operands;
+    }
+
+    public ExportTarget GetState() { return state; }
+
+    public PathOp GetOperator() { return op; }
+
+    public float[] GetOperands() { return operands; }
+}
+
+/// <summary>
+/// An image that the content draws into the unit square of the current transform.
+/// </summary>
+internal sealed class ImageCommand
+{
+    private readonly ImageDecoder decoder;
+    private readonly ExportTarget state;
+
+    public ImageCommand(ImageDecoder decoder, ExportTarget state)
+    {
+        this.decoder = decoder;
+        this.state = state;
+    }
+
+    public ImageDecoder ahuj() { return decoder; }
+
+    public ExportTarget GetTarget() { return state; }
+
+    /// <summary>The image's size in samples.</summary>
+    public SizeF GetImageSize() { return new SizeF(decoder.Width, decoder.Height); }
+}
+
+/// <summary>
+/// A shading that the content paints over the current clip (the sh operator).
+/// </summary>
+internal sealed class Bitmap2
+{
+    private readonly ExportTarget state;
+    private readonly PatternInfo shading;
+
+    public Bitmap2(ExportTarget state, PatternInfo shading)
+    {
+        this.state = state;
+        this.shading = shading;
+    }
+
+    public ExportTarget hbj() { return state; }
+
+    public PatternInfo ahjx() { return shading; }
+}
