@@ -11,7 +11,7 @@ internal sealed class ArmorWriter : DocumentWriterBase
 		TextExportOptions options = (TextExportOptions)A_2;
 		// Flushes without disposing the writer, so the caller's stream stays open.
 		StreamWriter streamWriter = new StreamWriter(A_1, options.GetEncoding());
-		streamWriter.Write(A_0.GetRoot().ToText(options.GetFormat(), false, false, false, false));
+		streamWriter.Write(A_0.sqt().ToText(options.GetFormat(), false, false, false, false));
 		streamWriter.Flush();
 	}
 }

@@ -22,7 +22,7 @@ internal class AttributeSet : Expression, IDescribable
 		time = year < 1950 || year > 2049 ? (Node2)new bwn(date) : new UtcTimeValue(date);
 	}
 
-	public static AttributeSet GetInstance(object obj)
+	public static AttributeSet tpv(object obj)
 	{
 		if (obj == null || obj is AttributeSet)
 		{
@@ -38,9 +38,9 @@ internal class AttributeSet : Expression, IDescribable
 	/// <summary>
 	/// The time in UTC.
 	/// </summary>
-	public DateTime ToDateTime()
+	public DateTime ajqu()
 	{
-		return time is bwn ? ((bwn)time).ToDateTime() : ((UtcTimeValue)time).ToDateTime();
+		return time is bwn ? ((bwn)time).ajww() : ((UtcTimeValue)time).ToDateTime();
 	}
 
 	public override Node2 ToAsn1Object()

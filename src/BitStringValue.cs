@@ -1,6 +1,6 @@
 using System;
 
-internal sealed class BitStringValue : EncodableValue
+internal sealed class BitStringValue : Encodable
 {
 	private readonly BigNumber value;
 	public BitStringValue(PictureSettings @in)

@@ -33,7 +33,7 @@ internal sealed class BorderStyle : Shape
         SetEndOffset(Scale.Medium);
     }
 
-    internal BorderStyle() : this(Color2.lqu)
+    internal BorderStyle() : this(Color2.Black)
     {
     }
 

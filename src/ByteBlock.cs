@@ -51,7 +51,7 @@ internal class ByteBlock : Node2
 	/// <summary>
 	/// A copy of the bytes.
 	/// </summary>
-	public byte[] GetBytes()
+	public byte[] scx()
 	{
 		return ArrayCopier.ajjz(data);
 	}

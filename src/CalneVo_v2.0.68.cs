@@ -9,20 +9,20 @@ internal sealed class ElementList: TypedList<ShapeBase2>
     {
     }
 
-    protected override void __n06b31eb3e27fffe0927e86ba(int index, TreeNode node)
+    protected override void InsertItem(int index, TreeNode node)
     {
         // Only shapes whose anchor is not already a DocumentContext get a new one; an existing
         // DocumentContext is kept, so re-inserting a shape leaves its position alone.
-        var needsContext = (object)node is ShapeBase2 && !((object)((ShapeBase2)((object)node)).aigh() is DocumentContext);
+        var needsContext = (object)node is ShapeBase2 && !((object)((ShapeBase2)((object)node)).GetLayout() is DocumentContext);
         if (needsContext)
         {
             var shape = (ShapeBase2)((object)node);
             // The new context starts at the origin (0, 0) and carries over the value the old
             // anchor gives through alwr.
-            shape.lta((Anchor)new DocumentContext(new Point3(0d, 0d), shape.aigh().alwr()));
+            shape.lta((Anchor)new DocumentContext(new Point3(0d, 0d), shape.GetLayout().GetSize()));
         }
 
-        base.__n06b31eb3e27fffe0927e86ba(index, node);
+        base.InsertItem(index, node);
     }
 
     /// <summary>
@@ -51,7 +51,7 @@ internal sealed class ElementList: TypedList<ShapeBase2>
             else
             {
                 // Nodes that are not shapes are handed to the owner to place.
-                result = GetOwner().__n647b7ba2de8324b14aefcd75(node, resolver);
+                result = GetOwner().WrapInGroup(node, resolver);
             }
         }
 
@@ -59,7 +59,7 @@ internal sealed class ElementList: TypedList<ShapeBase2>
     }
 }
 
-internal abstract class ContainerNode2: TreeNode, IQueryExecutor
+internal abstract partial class ContainerNode2: TreeNode, IQueryExecutor
 {
 }
 
@@ -74,7 +74,7 @@ where T0: TreeNode
     }
 
     [System.Runtime.CompilerServices.SpecialName]
-    protected override System.Collections.IList __n06b31eb3e27fffe0927e86ba()
+    protected override System.Collections.IList GetItems()
     {
         System.Collections.IList list = items;
         return list;
@@ -130,7 +130,7 @@ where T0: TreeNode
     /// </summary>
     public void Insert(int index, T0 item)
     {
-        __n06b31eb3e27fffe0927e86ba(index, (TreeNode)item);
+        InsertItem(index, (TreeNode)item);
     }
 
     public int IndexOf(T0 item)
@@ -152,7 +152,7 @@ where T0: TreeNode
 
     public void Add(T0 item)
     {
-        __n06b31eb3e27fffe0927e86ba(Count, (TreeNode)item);
+        InsertItem(Count, (TreeNode)item);
     }
 
     public System.Collections.Generic.IEnumerator<T0> GetEnumerator()
@@ -162,7 +162,7 @@ where T0: TreeNode
     }
 }
 
-internal class CombinationSearcher
+internal partial class CombinationSearcher
 {
 }
 
@@ -199,12 +199,12 @@ internal sealed class CqnList: TypedList<NodeGroup>
                 {
                     group = new NodeGroup(node.squ());
                     Add(group);
-                    result = group.ResolveLink(node, group.sqt().ujg());
+                    result = group.WrapInGroup(node, group.sqt().ujg());
                 }
                 else
                 {
                     // Any other node kind is handed to the owner to place.
-                    result = GetOwner().__n647b7ba2de8324b14aefcd75(node, resolver);
+                    result = GetOwner().WrapInGroup(node, resolver);
                 }
             }
         }
@@ -272,7 +272,7 @@ internal sealed class GroupList: TypedList<ChainNode>
                         // The node is detached from its current collection before being added to
                         // the new wrapper, so it never belongs to two collections at once.
                         node.squ((NodeCollection)null);
-                        groupCopy.wbe().Add((object)node as ContainerNode2);
+                        groupCopy.GetInlines().Add((object)node as ContainerNode2);
                         Add(groupCopy);
                     }
                     else
@@ -350,7 +350,7 @@ internal sealed class GroupList: TypedList<ChainNode>
                         else
                         {
                             // Any other node kind is handed to the owner to place.
-                            result = GetOwner().__n647b7ba2de8324b14aefcd75(node, resolver);
+                            result = GetOwner().WrapInGroup(node, resolver);
                         }
                     }
                 }
@@ -386,7 +386,7 @@ internal sealed class GroupList: TypedList<ChainNode>
     /// A group that carries a note has that note entered in the document's note registry on insert,
     /// matching the removal in RemoveItem.
     /// </summary>
-    protected override void __n06b31eb3e27fffe0927e86ba(int index, TreeNode node)
+    protected override void InsertItem(int index, TreeNode node)
     {
         var isGroup = (object)node is ElementGroup;
         if (isGroup)
@@ -399,12 +399,8 @@ internal sealed class GroupList: TypedList<ChainNode>
             }
         }
 
-        base.__n06b31eb3e27fffe0927e86ba(index, node);
+        base.InsertItem(index, node);
     }
-}
-
-internal sealed class ArchiveEntry: FontMetrics
-{
 }
 
 internal sealed class RegexResults

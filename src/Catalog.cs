@@ -134,10 +134,10 @@ internal sealed class Catalog : Canvas {
     /// already lie in 0..255 for Color.FromArgb.
     /// </summary>
     private static Color ToColor(Color2 col, Color2 scolor) {
-        col = col.IsAutomatic() || col.IsInherited()
+        col = col.IsAuto() || col.IsEmpty()
             ? scolor
             : col;
-        Color output = Color.FromArgb((int)col.GetA(), (int)col.GetR(), (int)col.GetG(), (int)col.GetB());
+        Color output = Color.FromArgb(col.GetAlpha(), col.GetRed(), col.GetGreen(), col.GetBlue());
         return output;
     }
 
@@ -216,7 +216,7 @@ internal sealed class Catalog : Canvas {
         } else {
             ch = ((char)character).ToString();
         }
-        myGraphics.DrawString(ch, font.myFont.GetSystemFont(), new SolidBrush(ToColor(text.myColor.Value, Color2.DefaultStroke)), new PointF(0, 0), StringFormat.GenericTypographic);
+        myGraphics.DrawString(ch, font.myFont.GetSystemFont(), new SolidBrush(ToColor(text.myColor.Value, Color2.Black)), new PointF(0, 0), StringFormat.GenericTypographic);
         // Reset so this glyph's transform does not carry into later drawing calls.
         myGraphics.ResetTransform();
     }
@@ -225,10 +225,10 @@ internal sealed class Catalog : Canvas {
         pts = transform.TransformAll(pts);
         if (brush != null) {
             // Fill is done before stroke so the outline is drawn over the fill.
-            myGraphics.FillPolygon(ToBrush(brush, Color2.DefaultFill), ToPointFArray(pts));
+            myGraphics.FillPolygon(ToBrush(brush, Color2.Black), ToPointFArray(pts));
         }
         if (pen != null) {
-            myGraphics.DrawPolygon(ToPen(pen, ToBrush(pen.GetOwner(), Color2.DefaultStroke)), ToPointFArray(pts));
+            myGraphics.DrawPolygon(ToPen(pen, ToBrush(pen.GetOwner(), Color2.Black)), ToPointFArray(pts));
         }
     }
 
@@ -241,10 +241,10 @@ internal sealed class Catalog : Canvas {
         gp_path.Transform(ToMatrix(transform));
 
         if (brush != null) {
-            myGraphics.FillPath(ToBrush(brush, Color2.DefaultFill), gp_path);
+            myGraphics.FillPath(ToBrush(brush, Color2.Black), gp_path);
         }
         if (pen != null) {
-            myGraphics.DrawPath(ToPen(pen, ToBrush(pen.GetOwner(), Color2.DefaultStroke)), gp_path);
+            myGraphics.DrawPath(ToPen(pen, ToBrush(pen.GetOwner(), Color2.Black)), gp_path);
         }
     }
 

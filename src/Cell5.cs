@@ -5,6 +5,7 @@ using System.Windows.Media.Effects;
 
 internal sealed partial class Cell5 : TreeNode, IChildContainer, IQueryExecutor
 {
+    private readonly GroupList hhg;
     private BorderFormat fill;
     private int columnSpan;
     private int rowSpan;
@@ -15,7 +16,7 @@ internal sealed partial class Cell5 : TreeNode, IChildContainer, IQueryExecutor
         {
             ElementKind2.Paragraph,
             ElementKind2.Table,
-            ElementKind2.List
+            ElementKind2.ContentRun
         });
         this.SetFill(new BorderFormat());
         this.ColumnSpan = 1;
@@ -126,7 +127,7 @@ internal sealed partial class Cell5 : TreeNode, IChildContainer, IQueryExecutor
         }
     }
 
-    IEnumerable<NodeCollection> IChildContainer.__n265d8b2c03dc1e3d292f9ce9()
+    IEnumerable<NodeCollection> IChildContainer.GetChildCollections()
     {
         return new NodeCollection[]
         {
@@ -134,19 +135,13 @@ internal sealed partial class Cell5 : TreeNode, IChildContainer, IQueryExecutor
         };
     }
 
-    internal override ChainNode2 CreateView(ContainerNodeBase container, ArrangeContext context)
-    {
-        TextNodeCollector collector = new TextNodeCollector(container, this);
-        collector.rzb(1);
-        return collector;
-    }
 
-    internal override SyntaxQueryResult ResolveChild(TreeNode node, ReferenceResolver resolver)
+    internal override SyntaxQueryResult WrapInGroup(TreeNode node, ReferenceResolver resolver)
     {
         SyntaxQueryResult result;
         if (node is Cell5)
         {
-            result = base.ResolveChild(node, resolver);
+            result = base.WrapInGroup(node, resolver);
         }
         else if (node is ContainerNode2 || node is ChainNode || node is CellElement)
         {
@@ -180,7 +175,7 @@ internal sealed partial class Cell5 : TreeNode, IChildContainer, IQueryExecutor
         return (Cell5)this.CloneCore(deep);
     }
 
-    internal override TreeNode CloneWithContext(CloneContext context, bool deep)
+    internal override TreeNode __ne5aa651c5b7af1a1f44d3cd4(CloneContext context, bool deep)
     {
         Cell5 clone = new Cell5(context.jyn());
         clone.SetFill((BorderFormat)this.GetFill().__n369c87a471c32213af35e42d(context));
@@ -190,7 +185,7 @@ internal sealed partial class Cell5 : TreeNode, IChildContainer, IQueryExecutor
         {
             foreach (ChainNode item in this.GetChildren())
             {
-                clone.GetChildren().Add((ChainNode)item.CloneWithContext(context, true));
+                clone.GetChildren().Add((ChainNode)item.__ne5aa651c5b7af1a1f44d3cd4(context, true));
             }
         }
         return clone;

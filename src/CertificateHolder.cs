@@ -54,7 +54,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
     public int GetKind()
     {
         SchemaDescriptor descriptor = this.Handle.GetTertiary();
-        int result = (descriptor == null) ? -1 : descriptor.GetTag().GetValue().xkv();
+        int result = (descriptor == null) ? -1 : descriptor.GetTag().afvc().xkv();
         return result;
     }
 
@@ -68,7 +68,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
     public byte[] GetHash()
     {
         SchemaDescriptor descriptor = this.Handle.GetTertiary();
-        byte[] result = (descriptor == null) ? null : descriptor.GetPayload().GetBytes();
+        byte[] result = (descriptor == null) ? null : descriptor.GetPayload().scx();
         return result;
     }
 
@@ -92,7 +92,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
     /// </summary>
     private bool ContainsIssuer(NameReference2 issuer, Literal genNames)
     {
-        Element3[] names = genNames.jqs();
+        Element3[] names = genNames.GetNames();
         for (int i = 0; i != names.Length; i++)
         {
             Element3 genName = names[i];
@@ -100,7 +100,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
             {
                 try
                 {
-                    if (NameReference2.uby(genName.ahgi()).uby(issuer))
+                    if (NameReference2.GetInstance(genName.ahgi()).uby(issuer))
                     {
                         return true;
                     }
@@ -130,7 +130,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
         {
             if (names[k].fgw() == 4)
             {
-                results[j++] = NameReference2.uby(names[k].ahgi());
+                results[j++] = NameReference2.GetInstance(names[k].ahgi());
             }
         }
         return results;
@@ -138,7 +138,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
 
     private NameReference2[] GetNames(Literal names)
     {
-        object[] objects = this.CollectNames(names.jqs());
+        object[] objects = this.CollectNames(names.GetNames());
         int numNames = 0;
         for (int i = 0; i != objects.Length; i++)
         {

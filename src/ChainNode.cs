@@ -4,7 +4,7 @@ using System.Linq;
 /**
  * Base class for tree nodes that are linked in a chain of content runs.
  */
-internal abstract class ChainNode : TreeNode 
+internal abstract partial class ChainNode : TreeNode 
 { 
 	#region Constructors
 
@@ -30,7 +30,7 @@ internal abstract class ChainNode : TreeNode
 	 */
 	public ChainNode ToNode( bool cloneFlag )
 	{
-		ChainNode copy = (ChainNode)CloneGroup( cloneFlag );
+		ChainNode copy = (ChainNode)CloneCore( cloneFlag );
 		return copy;
 	}
 	
@@ -179,7 +179,7 @@ internal abstract class ChainNode : TreeNode
 				// The node is detached with squ(null) before being added to the new container, so
 				// it is never held by two collections at once.
 				node.squ( (NodeCollection)null );
-				group.wbe( ).Add( node as ContainerNode2 );
+				group.GetInlines( ).Add( node as ContainerNode2 );
 				base.WrapInGroup( group, resolver );
 			}
 			else

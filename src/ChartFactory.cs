@@ -9,10 +9,29 @@ internal static partial class ChartFactory
 
     /// <summary>
     /// Display names for the style kinds, kept apart from the factories. The constructor gives it
-    /// the same set of kinds as styleFactories, so a kind added to one table should be added to the
-    /// other.
+    /// every kind of styleFactories and the Extended kinds, which have no factory, so a kind added
+    /// to styleFactories should be added here too.
     /// </summary>
     public static System.Collections.Generic.Dictionary<ChartElementKind, string> layerNames;
+
+    /// <summary>
+    /// Builds one built-in style for the given document.
+    /// </summary>
+    internal delegate IChart StyleFactory(DocumentModel document);
+
+    /// <summary>
+    /// Builds the built-in style of the given kind for the document and gives it the kind's display
+    /// name. A kind with no factory gives null.
+    /// </summary>
+    internal static IChart CreateStyle(ChartElementKind kind, DocumentModel document)
+    {
+        ChartFactory.StyleFactory factory;
+        if (!ChartFactory.styleFactories.TryGetValue(kind, out factory))
+            return null;
+        IChart style = factory(document);
+        style.SetName(ChartFactory.layerNames[kind]);
+        return style;
+    }
 
     /// <summary>
     /// Runs once, before the first use of ChartFactory. Dictionary.Add throws ArgumentException on
@@ -124,35 +143,8 @@ internal static partial class ChartFactory
         ChartFactory.styleFactories.Add(ChartElementKind.TealChartStyle, new ChartFactory.StyleFactory(ChartFactory.CreateTealChartStyle));
         ChartFactory.styleFactories.Add(ChartElementKind.WarmAccentChartStyle, new ChartFactory.StyleFactory(ChartFactory.CreateWarmAccentChartStyle));
         ChartFactory.styleFactories.Add(ChartElementKind.PlainChartStyle, new ChartFactory.StyleFactory(ChartFactory.CreatePlainChartStyle));
-        // The Extended kinds are bound to the methods nrt to nst, one per kind, in the same order
-        // as the enum names.
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended01, new ChartFactory.StyleFactory(ChartFactory.nrt));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended02, new ChartFactory.StyleFactory(ChartFactory.nru));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended03, new ChartFactory.StyleFactory(ChartFactory.nrv));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended04, new ChartFactory.StyleFactory(ChartFactory.nrw));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended05, new ChartFactory.StyleFactory(ChartFactory.nrx));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended06, new ChartFactory.StyleFactory(ChartFactory.nry));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended07, new ChartFactory.StyleFactory(ChartFactory.nrz));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended08, new ChartFactory.StyleFactory(ChartFactory.nsa));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended09, new ChartFactory.StyleFactory(ChartFactory.nsb));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended10, new ChartFactory.StyleFactory(ChartFactory.nsc));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended11, new ChartFactory.StyleFactory(ChartFactory.nsd));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended12, new ChartFactory.StyleFactory(ChartFactory.nse));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended13, new ChartFactory.StyleFactory(ChartFactory.nsf));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended14, new ChartFactory.StyleFactory(ChartFactory.nsg));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended15, new ChartFactory.StyleFactory(ChartFactory.nsh));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended16, new ChartFactory.StyleFactory(ChartFactory.nsi));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended17, new ChartFactory.StyleFactory(ChartFactory.nsj));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended18, new ChartFactory.StyleFactory(ChartFactory.nsk));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended19, new ChartFactory.StyleFactory(ChartFactory.nsl));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended20, new ChartFactory.StyleFactory(ChartFactory.nsm));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended21, new ChartFactory.StyleFactory(ChartFactory.nsn));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended22, new ChartFactory.StyleFactory(ChartFactory.nso));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended23, new ChartFactory.StyleFactory(ChartFactory.nsp));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended24, new ChartFactory.StyleFactory(ChartFactory.nsq));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended25, new ChartFactory.StyleFactory(ChartFactory.nsr));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended26, new ChartFactory.StyleFactory(ChartFactory.nss));
-        ChartFactory.styleFactories.Add(ChartElementKind.Extended27, new ChartFactory.StyleFactory(ChartFactory.nst));
+        // The Extended kinds have display names below but no factory in this class, so
+        // CreateStyle builds nothing for them.
         // Every display name comes from StringTable.GetString2 with a fixed integer key. Each key
         // must resolve at startup, because a failure here also breaks the type initializer.
         ChartFactory.layerNames = new System.Collections.Generic.Dictionary<ChartElementKind, string>();
@@ -295,8 +287,8 @@ internal static partial class ChartFactory
     }
 
     /// <summary>
-    /// Derived from EmptyPolygon through xnc. It sets aakw to true and passes a fixed colour to
-    /// aakt.
+    /// Derived from EmptyPolygon through xnc. It sets italic and a fixed font
+    /// colour.
     /// </summary>
     private static IChart CreatePolygonOutlined(DocumentModel document)
     {
@@ -307,8 +299,8 @@ internal static partial class ChartFactory
         binding.xnc((OwnerBinding)document.alqm().adlo(ChartElementKind.EmptyPolygon));
         // akoj() is called again before each setter rather than kept in a local, so every setting
         // goes to whatever akoj() returns at that moment.
-        binding.akoj().aakw(true);
-        binding.akoj().aakt(new Color2(-8355712));
+        binding.akoj().SetItalic(true);
+        binding.akoj().SetForeColor(new Color2(-8355712));
         IChart chart = binding;
         return chart;
     }
@@ -317,22 +309,22 @@ internal static partial class ChartFactory
     {
         OwnerBinding binding = new OwnerBinding(StringTable.GetString2(1268186599));
         binding.xnc((OwnerBinding)document.alqm().adlo(ChartElementKind.EmptyPolygon));
-        binding.akoj().aakw(true);
+        binding.akoj().SetItalic(true);
         IChart chart = binding;
         return chart;
     }
 
     /// <summary>
-    /// aakt is called twice, first with a bool and then with a Color2. These are two different
+    /// SetBold and SetForeColor are both called, on the same character format. These are two different
     /// overloads, so the order between them does not matter to the compiler.
     /// </summary>
     private static IChart CreatePolygonBorderedAlt(DocumentModel document)
     {
         OwnerBinding binding = new OwnerBinding(StringTable.GetString2(1268186599));
         binding.xnc((OwnerBinding)document.alqm().adlo(ChartElementKind.EmptyPolygon));
-        binding.akoj().aakt(true);
-        binding.akoj().aakw(true);
-        binding.akoj().aakt(new Color2(-11566659));
+        binding.akoj().SetBold(true);
+        binding.akoj().SetItalic(true);
+        binding.akoj().SetForeColor(new Color2(-11566659));
         IChart chart = binding;
         return chart;
     }
@@ -341,38 +333,38 @@ internal static partial class ChartFactory
     {
         OwnerBinding binding = new OwnerBinding(StringTable.GetString2(1268186599));
         binding.xnc((OwnerBinding)document.alqm().adlo(ChartElementKind.EmptyPolygon));
-        binding.akoj().aakt(true);
+        binding.akoj().SetBold(true);
         IChart chart = binding;
         return chart;
     }
 
     /// <summary>
-    /// Dashed variant. It sets aakz, a fixed colour and FontHint.Secondary on top of the
+    /// Dashed variant. It sets small caps, a fixed colour and a single underline (FontHint.Single) on top of the
     /// EmptyPolygon base.
     /// </summary>
     private static IChart CreatePolygonDashed(DocumentModel document)
     {
         OwnerBinding binding = new OwnerBinding(StringTable.GetString2(1268186599));
         binding.xnc((OwnerBinding)document.alqm().adlo(ChartElementKind.EmptyPolygon));
-        binding.akoj().aakz(true);
-        binding.akoj().aakt(new Color2(-4173747));
-        binding.akoj().aaks(FontHint.Secondary);
+        binding.akoj().SetSmallCaps(true);
+        binding.akoj().SetForeColor(new Color2(-4173747));
+        binding.akoj().SetFontHint(FontHint.Single);
         IChart chart = binding;
         return chart;
     }
 
     /// <summary>
-    /// Same as PolygonDashed, plus aakt(true) and aakv(0.25).
+    /// Same as PolygonDashed, plus SetBold(true) and SetSpacing(0.25).
     /// </summary>
     private static IChart CreatePolygonDashedThick(DocumentModel document)
     {
         OwnerBinding binding = new OwnerBinding(StringTable.GetString2(1268186599));
         binding.xnc((OwnerBinding)document.alqm().adlo(ChartElementKind.EmptyPolygon));
-        binding.akoj().aakt(true);
-        binding.akoj().aakz(true);
-        binding.akoj().aakt(new Color2(-4173747));
-        binding.akoj().aakv(0.25);
-        binding.akoj().aaks(FontHint.Secondary);
+        binding.akoj().SetBold(true);
+        binding.akoj().SetSmallCaps(true);
+        binding.akoj().SetForeColor(new Color2(-4173747));
+        binding.akoj().SetSpacing(0.25);
+        binding.akoj().SetFontHint(FontHint.Single);
         IChart chart = binding;
         return chart;
     }
@@ -384,9 +376,9 @@ internal static partial class ChartFactory
     {
         OwnerBinding binding = new OwnerBinding(StringTable.GetString2(1268186599));
         binding.xnc((OwnerBinding)document.alqm().adlo(ChartElementKind.EmptyPolygon));
-        binding.akoj().aakt(true);
-        binding.akoj().aakz(true);
-        binding.akoj().aakv(0.25);
+        binding.akoj().SetBold(true);
+        binding.akoj().SetSmallCaps(true);
+        binding.akoj().SetSpacing(0.25);
         IChart chart = binding;
         return chart;
     }
@@ -404,8 +396,8 @@ internal static partial class ChartFactory
     }
 
     /// <summary>
-    /// The PointLabeled... factories share one shape. Each derives from PointEmpty, sets altg().snq
-    /// and ajmw to true, snt and sns, and then a distinct MarkerShape from Level1 to Level9. Each
+    /// The PointLabeled... factories share one shape. Each derives from PointEmpty, sets keep-with-next
+    /// and keep-lines-together, space before and after, and then a distinct MarkerShape from Level1 to Level9. Each
     /// MarkerShape level is used by exactly one factory.
     /// </summary>
     private static IChart CreatePointLabeled(DocumentModel document)
@@ -414,16 +406,16 @@ internal static partial class ChartFactory
         // The cast assumes adlo returns a ListLevelDefinition for PointEmpty, which
         // CreatePointEmpty builds. A different type throws InvalidCastException.
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakt(true);
-        level.altf().aakt(new Color2(-13213807));
-        level.altf().aaku(14.0);
-        level.altg().snq(true);
-        level.altg().ajmw(true);
-        // snt takes 24.0 here and 10.0 in the sibling factories that follow, so this level alone
+        level.altf().SetBold(true);
+        level.altf().SetForeColor(new Color2(-13213807));
+        level.altf().SetFontSize(14.0);
+        level.altg().SetKeepWithNext(true);
+        level.altg().SetKeepLinesTogether(true);
+        // Space before is 24.0 here and 10.0 in the sibling factories that follow, so this level alone
         // gets the larger value.
-        level.altg().snt(24.0);
-        level.altg().sns(0.0);
-        level.altg().snp(MarkerShape.Level1);
+        level.altg().SetSpaceBefore(24.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetOutlineLevel(MarkerShape.Level1);
         IChart chart = level;
         return chart;
     }
@@ -432,34 +424,34 @@ internal static partial class ChartFactory
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakt(true);
-        level.altf().aakt(new Color2(-11566659));
-        // aaku is set to 13.0 here, to 14.0 for PointLabeled, and is left as inherited in
+        level.altf().SetBold(true);
+        level.altf().SetForeColor(new Color2(-11566659));
+        // The font size is 13.0 here, to 14.0 for PointLabeled, and is left as inherited in
         // PointLabeledMedium.
-        level.altf().aaku(13.0);
-        level.altg().snq(true);
-        level.altg().ajmw(true);
-        level.altg().snt(10.0);
-        level.altg().sns(0.0);
-        level.altg().snp(MarkerShape.Level2);
+        level.altf().SetFontSize(13.0);
+        level.altg().SetKeepWithNext(true);
+        level.altg().SetKeepLinesTogether(true);
+        level.altg().SetSpaceBefore(10.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetOutlineLevel(MarkerShape.Level2);
         IChart chart = level;
         return chart;
     }
 
     /// <summary>
-    /// Differs from PointLabeledSmall only by leaving aaku unset and by using MarkerShape.Level3.
+    /// Differs from PointLabeledSmall only by leaving the font size unset and by using MarkerShape.Level3.
     /// </summary>
     private static IChart CreatePointLabeledMedium(DocumentModel document)
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakt(true);
-        level.altf().aakt(new Color2(-11566659));
-        level.altg().snq(true);
-        level.altg().ajmw(true);
-        level.altg().snt(10.0);
-        level.altg().sns(0.0);
-        level.altg().snp(MarkerShape.Level3);
+        level.altf().SetBold(true);
+        level.altf().SetForeColor(new Color2(-11566659));
+        level.altg().SetKeepWithNext(true);
+        level.altg().SetKeepLinesTogether(true);
+        level.altg().SetSpaceBefore(10.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetOutlineLevel(MarkerShape.Level3);
         IChart chart = level;
         return chart;
     }
@@ -468,14 +460,14 @@ internal static partial class ChartFactory
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakt(true);
-        level.altf().aakw(true);
-        level.altf().aakt(new Color2(-11566659));
-        level.altg().snq(true);
-        level.altg().ajmw(true);
-        level.altg().snt(10.0);
-        level.altg().sns(0.0);
-        level.altg().snp(MarkerShape.Level4);
+        level.altf().SetBold(true);
+        level.altf().SetItalic(true);
+        level.altf().SetForeColor(new Color2(-11566659));
+        level.altg().SetKeepWithNext(true);
+        level.altg().SetKeepLinesTogether(true);
+        level.altg().SetSpaceBefore(10.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetOutlineLevel(MarkerShape.Level4);
         IChart chart = level;
         return chart;
     }
@@ -484,12 +476,12 @@ internal static partial class ChartFactory
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakt(new Color2(-14401696));
-        level.altg().snq(true);
-        level.altg().ajmw(true);
-        level.altg().snt(10.0);
-        level.altg().sns(0.0);
-        level.altg().snp(MarkerShape.Level5);
+        level.altf().SetForeColor(new Color2(-14401696));
+        level.altg().SetKeepWithNext(true);
+        level.altg().SetKeepLinesTogether(true);
+        level.altg().SetSpaceBefore(10.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetOutlineLevel(MarkerShape.Level5);
         IChart chart = level;
         return chart;
     }
@@ -498,13 +490,13 @@ internal static partial class ChartFactory
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakw(true);
-        level.altf().aakt(new Color2(-14401696));
-        level.altg().snq(true);
-        level.altg().ajmw(true);
-        level.altg().snt(10.0);
-        level.altg().sns(0.0);
-        level.altg().snp(MarkerShape.Level6);
+        level.altf().SetItalic(true);
+        level.altf().SetForeColor(new Color2(-14401696));
+        level.altg().SetKeepWithNext(true);
+        level.altg().SetKeepLinesTogether(true);
+        level.altg().SetSpaceBefore(10.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetOutlineLevel(MarkerShape.Level6);
         IChart chart = level;
         return chart;
     }
@@ -513,32 +505,32 @@ internal static partial class ChartFactory
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakw(true);
-        level.altf().aakt(new Color2(-12566464));
-        level.altg().snq(true);
-        level.altg().ajmw(true);
-        level.altg().snt(10.0);
-        level.altg().sns(0.0);
-        level.altg().snp(MarkerShape.Level7);
+        level.altf().SetItalic(true);
+        level.altf().SetForeColor(new Color2(-12566464));
+        level.altg().SetKeepWithNext(true);
+        level.altg().SetKeepLinesTogether(true);
+        level.altg().SetSpaceBefore(10.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetOutlineLevel(MarkerShape.Level7);
         IChart chart = level;
         return chart;
     }
 
     /// <summary>
-    /// Despite the name, this factory has no aakw(true), while PointAccentBold adds it. The two
-    /// share the same colour and aaku of 10.0.
+    /// Despite the name, this factory has no SetItalic(true), while PointAccentBold adds it. The two
+    /// share the same colour and font size of 10.0.
     /// </summary>
     private static IChart CreatePointAccentLarge(DocumentModel document)
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakt(new Color2(-12566464));
-        level.altf().aaku(10.0);
-        level.altg().snq(true);
-        level.altg().ajmw(true);
-        level.altg().snt(10.0);
-        level.altg().sns(0.0);
-        level.altg().snp(MarkerShape.Level8);
+        level.altf().SetForeColor(new Color2(-12566464));
+        level.altf().SetFontSize(10.0);
+        level.altg().SetKeepWithNext(true);
+        level.altg().SetKeepLinesTogether(true);
+        level.altg().SetSpaceBefore(10.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetOutlineLevel(MarkerShape.Level8);
         IChart chart = level;
         return chart;
     }
@@ -547,39 +539,39 @@ internal static partial class ChartFactory
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakw(true);
-        level.altf().aakt(new Color2(-12566464));
-        level.altf().aaku(10.0);
-        level.altg().snq(true);
-        level.altg().ajmw(true);
-        level.altg().snt(10.0);
-        level.altg().sns(0.0);
-        level.altg().snp(MarkerShape.Level9);
+        level.altf().SetItalic(true);
+        level.altf().SetForeColor(new Color2(-12566464));
+        level.altf().SetFontSize(10.0);
+        level.altg().SetKeepWithNext(true);
+        level.altg().SetKeepLinesTogether(true);
+        level.altg().SetSpaceBefore(10.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetOutlineLevel(MarkerShape.Level9);
         IChart chart = level;
         return chart;
     }
 
     /// <summary>
-    /// The only point style that does not set a MarkerShape. Instead it sets altg().sns twice, once
+    /// The only point style that does not set a MarkerShape. Instead it sets the space after and contextual spacing, once
     /// with 15.0 and once with true. These are separate overloads.
     /// </summary>
     private static IChart CreatePointCallout(DocumentModel document)
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakt(new Color2(-15255971));
-        level.altf().aakv(0.25);
-        level.altf().aaks(14.0);
-        level.altf().aaku(26.0);
-        // The last two arguments to tqx are 1.0 and 4.0 here, while CreateLabeledMarker passes 0.5
+        level.altf().SetForeColor(new Color2(-15255971));
+        level.altf().SetSpacing(0.25);
+        level.altf().SetKerning(14.0);
+        level.altf().SetFontSize(26.0);
+        // The last two arguments to SetBorder are 1.0 and 4.0 here, while CreateLabeledMarker passes 0.5
         // and 4.0 with the same kind, dash style and colour.
-        level.altg().ajml().tqx(ElementKind3.Bottom, DashStyle3.Single, new Color2(-11566659), 1.0, 4.0);
-        level.altg().sns(15.0);
-        // Alignment.Center combined with snq(1.0) also appears in CreateTextMarker and in the row
+        level.altg().GetBorders().SetBorder(ElementKind3.Bottom, DashStyle3.Single, new Color2(-11566659), 1.0, 4.0);
+        level.altg().SetSpaceAfter(15.0);
+        // Alignment.Auto combined with SetLineSpacing(1.0) also appears in CreateTextMarker and in the row
         // format of the route factories.
-        level.altg().snp(Alignment.Center);
-        level.altg().snq(1.0);
-        level.altg().sns(true);
+        level.altg().SetLineSpacingRule(Alignment.Auto);
+        level.altg().SetLineSpacing(1.0);
+        level.altg().SetContextualSpacing(true);
         IChart chart = level;
         return chart;
     }
@@ -588,24 +580,24 @@ internal static partial class ChartFactory
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakw(true);
-        level.altf().aakt(new Color2(-11566659));
-        level.altf().aakv(0.75);
-        level.altf().aaku(12.0);
+        level.altf().SetItalic(true);
+        level.altf().SetForeColor(new Color2(-11566659));
+        level.altf().SetSpacing(0.75);
+        level.altf().SetFontSize(12.0);
         IChart chart = level;
         return chart;
     }
 
     /// <summary>
-    /// Does not call adxh, so this style does not derive from PointEmpty. It only sets sns(0.0),
-    /// Center alignment and snq(1.0).
+    /// Does not call adxh, so this style does not derive from PointEmpty. It only sets a space after of
+    /// 0.0, the Auto spacing rule and a line spacing of 1.0.
     /// </summary>
     private static IChart CreateTextMarker(DocumentModel document)
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
-        level.altg().sns(0.0);
-        level.altg().snp(Alignment.Center);
-        level.altg().snq(1.0);
+        level.altg().SetSpaceAfter(0.0);
+        level.altg().SetLineSpacingRule(Alignment.Auto);
+        level.altg().SetLineSpacing(1.0);
         IChart chart = level;
         return chart;
     }
@@ -614,41 +606,41 @@ internal static partial class ChartFactory
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakw(true);
-        // Uses the predefined value Color2.lqu rather than a numeric Color2.
-        level.altf().aakt(Color2.lqu);
+        level.altf().SetItalic(true);
+        // Uses the predefined value Color2.Black rather than a numeric Color2.
+        level.altf().SetForeColor(Color2.Black);
         IChart chart = level;
         return chart;
     }
 
     /// <summary>
-    /// Both snp and snr are given 46.8, so the two stay equal. Changing one alone breaks that
+    /// Both indents, left and right, are given 46.8, so the two stay equal. Changing one alone breaks that
     /// symmetry.
     /// </summary>
     private static IChart CreateLabeledMarker(DocumentModel document)
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
         level.adxh((ListLevelDefinition)document.alqm().adlo(ChartElementKind.PointEmpty));
-        level.altf().aakt(true);
-        level.altf().aakw(true);
-        level.altf().aakt(new Color2(-11566659));
-        level.altg().ajml().tqx(ElementKind3.Bottom, DashStyle3.Single, new Color2(-11566659), 0.5, 4.0);
-        level.altg().snt(20.0);
-        level.altg().sns(14.0);
-        level.altg().snp(46.8);
-        level.altg().snr(46.8);
+        level.altf().SetBold(true);
+        level.altf().SetItalic(true);
+        level.altf().SetForeColor(new Color2(-11566659));
+        level.altg().GetBorders().SetBorder(ElementKind3.Bottom, DashStyle3.Single, new Color2(-11566659), 0.5, 4.0);
+        level.altg().SetSpaceBefore(20.0);
+        level.altg().SetSpaceAfter(14.0);
+        level.altg().SetLeftIndent(46.8);
+        level.altg().SetRightIndent(46.8);
         IChart chart = level;
         return chart;
     }
 
     /// <summary>
-    /// Like CreateTextMarker, this style has no base. It sets only snp(36.0) and sns(true).
+    /// Like CreateTextMarker, this style has no base. It sets only a left indent of 36.0 and contextual spacing.
     /// </summary>
     private static IChart CreateMarkerPlain(DocumentModel document)
     {
         ListLevelDefinition level = new ListLevelDefinition(StringTable.GetString2(1268186599));
-        level.altg().snp(36.0);
-        level.altg().sns(true);
+        level.altg().SetLeftIndent(36.0);
+        level.altg().SetContextualSpacing(true);
         IChart chart = level;
         return chart;
     }
@@ -660,11 +652,11 @@ internal static partial class ChartFactory
     private static IChart CreateRouteEmpty(DocumentModel document)
     {
         TableElement table = new TableElement(StringTable.GetString2(1268186599));
-        table.GetShadingFormat().aegx(0.0);
+        table.GetShadingFormat().SetLeftIndent(0.0);
         // The Padding takes four nullable values, here 5.4, 0.0, 5.4 and 0.0. The same four are
         // repeated in every route factory, so a change here alone leaves the derived styles on the
         // old values.
-        table.GetShadingFormat().aegw(new Padding(new double?(5.4), new double?(0.0), new double?(5.4), new double?(0.0)));
+        table.GetShadingFormat().SetPadding(new Padding(new double?(5.4), new double?(0.0), new double?(5.4), new double?(0.0)));
         IChart chart = table;
         return chart;
     }
@@ -675,142 +667,142 @@ internal static partial class ChartFactory
         // The cast assumes adlo returns a TableElement for RouteEmpty, which CreateRouteEmpty
         // builds. A different type throws InvalidCastException.
         table.AddChild((TableElement)document.alqm().adlo(ChartElementKind.RouteEmpty));
-        table.GetRowFormat().sns(0.0);
-        table.GetRowFormat().snp(Alignment.Center);
-        table.GetRowFormat().snq(1.0);
-        table.GetShadingFormat().aegx(0.0);
+        table.GetRowFormat().SetSpaceAfter(0.0);
+        table.GetRowFormat().SetLineSpacingRule(Alignment.Auto);
+        table.GetRowFormat().SetLineSpacing(1.0);
+        table.GetShadingFormat().SetLeftIndent(0.0);
         // ElementKind3.All with a width of 0.5 gives every edge the same line. This is the only
         // route style that uses All instead of TopAndBottom.
-        table.GetShadingFormat().alvm().tqx(ElementKind3.All, DashStyle3.Single, Color2.lqu, 0.5, 0.0);
-        table.GetShadingFormat().aegw(new Padding(new double?(5.4), new double?(0.0), new double?(5.4), new double?(0.0)));
+        table.GetShadingFormat().BorderSet().SetBorder(ElementKind3.All, DashStyle3.Single, Color2.Black, 0.5, 0.0);
+        table.GetShadingFormat().SetPadding(new Padding(new double?(5.4), new double?(0.0), new double?(5.4), new double?(0.0)));
         IChart chart = table;
         return chart;
     }
 
     /// <summary>
     /// The first composite table style. It sets table-wide formats first, then adds one ChartSeries
-    /// per SeriesKind: FirstRow, LastRow, FirstColumn, LastColumn, BandedRows and BandedColumns.
+    /// per SeriesKind: FirstRow, LastRow, FirstColumn, LastColumn, OddRowBand and OddColumnBand.
     /// Each kind is added once.
     /// </summary>
     private static IChart CreateRouteComposite(DocumentModel document)
     {
         TableElement table = new TableElement(StringTable.GetString2(1268186599));
         table.AddChild((TableElement)document.alqm().adlo(ChartElementKind.RouteEmpty));
-        table.GetTableFormat().aakt(Color2.lqu);
-        table.GetRowFormat().sns(0.0);
-        table.GetRowFormat().snp(Alignment.Center);
-        table.GetRowFormat().snq(1.0);
-        // aegx and aegw are called with the integer 1 and then again with 0.0 and a Padding. These
+        table.GetTableFormat().SetForeColor(Color2.Black);
+        table.GetRowFormat().SetSpaceAfter(0.0);
+        table.GetRowFormat().SetLineSpacingRule(Alignment.Auto);
+        table.GetRowFormat().SetLineSpacing(1.0);
+        // The band sizes are set to 1, then the left indent to 0.0 and the padding. These
         // calls resolve to different overloads, and the later calls here run after the earlier
         // ones.
-        table.GetShadingFormat().aegx(1);
-        table.GetShadingFormat().aegw(1);
-        table.GetShadingFormat().aegx(0.0);
-        table.GetShadingFormat().alvm().tqx(ElementKind3.TopAndBottom, DashStyle3.Single, Color2.lqu, 1.0, 0.0);
-        table.GetShadingFormat().aegw(new Padding(new double?(5.4), new double?(0.0), new double?(5.4), new double?(0.0)));
+        table.GetShadingFormat().SetRowBandSize(1);
+        table.GetShadingFormat().SetColumnBandSize(1);
+        table.GetShadingFormat().SetLeftIndent(0.0);
+        table.GetShadingFormat().BorderSet().SetBorder(ElementKind3.TopAndBottom, DashStyle3.Single, Color2.Black, 1.0, 0.0);
+        table.GetShadingFormat().SetPadding(new Padding(new double?(5.4), new double?(0.0), new double?(5.4), new double?(0.0)));
         ChartSeries firstRow = new ChartSeries(SeriesKind.FirstRow);
-        // The series is passed to xap before its values are set. Every later setting therefore
+        // The series is passed to Add before its values are set. Every later setting therefore
         // goes to the same object that is already held by GetCells().
-        table.GetCells().xap(firstRow);
-        firstRow.oql().aakt(true);
-        firstRow.aixo().snt(0.0);
-        firstRow.aixo().sns(0.0);
-        firstRow.aixo().snp(Alignment.Center);
-        firstRow.aixo().snq(1.0);
+        table.GetCells().Add(firstRow);
+        firstRow.GetFont().SetBold(true);
+        firstRow.GetParagraphFormat().SetSpaceBefore(0.0);
+        firstRow.GetParagraphFormat().SetSpaceAfter(0.0);
+        firstRow.GetParagraphFormat().SetLineSpacingRule(Alignment.Auto);
+        firstRow.GetParagraphFormat().SetLineSpacing(1.0);
         // TopAndBottom is set first with a 1.0 line, and then InsideAndSides is set to
-        // DashStyle3.None with Color2.lrp. The two calls name different edge groups, so together
+        // DashStyle3.Nil with Color2.Empty. The two calls name different edge groups, so together
         // they leave only the top and bottom edges drawn for this row.
-        firstRow.aixp().aiuw().tqx(ElementKind3.TopAndBottom, DashStyle3.Single, Color2.lqu, 1.0, 0.0);
-        firstRow.aixp().aiuw().tqx(ElementKind3.InsideAndSides, DashStyle3.None, Color2.lrp, 0.0, 0.0);
+        firstRow.GetCellFormat().GetBorders().SetBorder(ElementKind3.TopAndBottom, DashStyle3.Single, Color2.Black, 1.0, 0.0);
+        firstRow.GetCellFormat().GetBorders().SetBorder(ElementKind3.InsideAndSides, DashStyle3.Nil, Color2.Empty, 0.0, 0.0);
         ChartSeries lastRow = new ChartSeries(SeriesKind.LastRow);
-        table.GetCells().xap(lastRow);
-        lastRow.oql().aakt(true);
-        lastRow.aixo().snt(0.0);
-        lastRow.aixo().sns(0.0);
-        lastRow.aixo().snp(Alignment.Center);
-        lastRow.aixo().snq(1.0);
-        lastRow.aixp().aiuw().tqx(ElementKind3.TopAndBottom, DashStyle3.Single, Color2.lqu, 1.0, 0.0);
-        lastRow.aixp().aiuw().tqx(ElementKind3.InsideAndSides, DashStyle3.None, Color2.lrp, 0.0, 0.0);
+        table.GetCells().Add(lastRow);
+        lastRow.GetFont().SetBold(true);
+        lastRow.GetParagraphFormat().SetSpaceBefore(0.0);
+        lastRow.GetParagraphFormat().SetSpaceAfter(0.0);
+        lastRow.GetParagraphFormat().SetLineSpacingRule(Alignment.Auto);
+        lastRow.GetParagraphFormat().SetLineSpacing(1.0);
+        lastRow.GetCellFormat().GetBorders().SetBorder(ElementKind3.TopAndBottom, DashStyle3.Single, Color2.Black, 1.0, 0.0);
+        lastRow.GetCellFormat().GetBorders().SetBorder(ElementKind3.InsideAndSides, DashStyle3.Nil, Color2.Empty, 0.0, 0.0);
         // bandedRows is declared here but only assigned after the column series are added. The
         // order in which series are added to GetCells() follows the statements, not the
         // declarations.
         ChartSeries bandedRows;
         ChartSeries firstColumn = new ChartSeries(SeriesKind.FirstColumn);
-        table.GetCells().xap(firstColumn);
-        firstColumn.oql().aakt(true);
+        table.GetCells().Add(firstColumn);
+        firstColumn.GetFont().SetBold(true);
         ChartSeries lastColumn = new ChartSeries(SeriesKind.LastColumn);
-        table.GetCells().xap(lastColumn);
-        lastColumn.oql().aakt(true);
-        bandedRows = new ChartSeries(SeriesKind.BandedRows);
-        table.GetCells().xap(bandedRows);
+        table.GetCells().Add(lastColumn);
+        lastColumn.GetFont().SetBold(true);
+        bandedRows = new ChartSeries(SeriesKind.OddRowBand);
+        table.GetCells().Add(bandedRows);
         // Banded rows and columns both clear the InsideAndSides edges and then pass the same fixed
-        // colour to ocw. The two bands keep one shade only while both values match.
-        bandedRows.aixp().aiuw().tqx(ElementKind3.InsideAndSides, DashStyle3.None, Color2.lrp, 0.0, 0.0);
-        bandedRows.aixp().ocw(new Color2(-4144960));
+        // colour to SetShading. The two bands keep one shade only while both values match.
+        bandedRows.GetCellFormat().GetBorders().SetBorder(ElementKind3.InsideAndSides, DashStyle3.Nil, Color2.Empty, 0.0, 0.0);
+        bandedRows.GetCellFormat().SetShading(new Color2(-4144960));
         ChartSeries bandedColumns;
-        bandedColumns = new ChartSeries(SeriesKind.BandedColumns);
-        table.GetCells().xap(bandedColumns);
-        bandedColumns.aixp().aiuw().tqx(ElementKind3.InsideAndSides, DashStyle3.None, Color2.lrp, 0.0, 0.0);
-        bandedColumns.aixp().ocw(new Color2(-4144960));
+        bandedColumns = new ChartSeries(SeriesKind.OddColumnBand);
+        table.GetCells().Add(bandedColumns);
+        bandedColumns.GetCellFormat().GetBorders().SetBorder(ElementKind3.InsideAndSides, DashStyle3.Nil, Color2.Empty, 0.0, 0.0);
+        bandedColumns.GetCellFormat().SetShading(new Color2(-4144960));
         IChart chart = table;
         return chart;
     }
 
     /// <summary>
     /// A copy of CreateRouteComposite with different colours: fixed Color2 values replace
-    /// Color2.lqu for the table format and the borders, and the band shade also differs. A
+    /// Color2.Black for the table format and the borders, and the band shade also differs. A
     /// structural change to one of these two factories usually needs the same change in the other.
     /// </summary>
     private static IChart CreateRouteCompositeAlt(DocumentModel document)
     {
         TableElement table = new TableElement(StringTable.GetString2(1268186599));
         table.AddChild((TableElement)document.alqm().adlo(ChartElementKind.RouteEmpty));
-        table.GetTableFormat().aakt(new Color2(-13213807));
-        table.GetRowFormat().sns(0.0);
-        table.GetRowFormat().snp(Alignment.Center);
-        table.GetRowFormat().snq(1.0);
-        table.GetShadingFormat().aegx(1);
-        table.GetShadingFormat().aegw(1);
-        table.GetShadingFormat().aegx(0.0);
-        table.GetShadingFormat().alvm().tqx(ElementKind3.TopAndBottom, DashStyle3.Single, new Color2(-11566659), 1.0, 0.0);
-        table.GetShadingFormat().aegw(new Padding(new double?(5.4), new double?(0.0), new double?(5.4), new double?(0.0)));
+        table.GetTableFormat().SetForeColor(new Color2(-13213807));
+        table.GetRowFormat().SetSpaceAfter(0.0);
+        table.GetRowFormat().SetLineSpacingRule(Alignment.Auto);
+        table.GetRowFormat().SetLineSpacing(1.0);
+        table.GetShadingFormat().SetRowBandSize(1);
+        table.GetShadingFormat().SetColumnBandSize(1);
+        table.GetShadingFormat().SetLeftIndent(0.0);
+        table.GetShadingFormat().BorderSet().SetBorder(ElementKind3.TopAndBottom, DashStyle3.Single, new Color2(-11566659), 1.0, 0.0);
+        table.GetShadingFormat().SetPadding(new Padding(new double?(5.4), new double?(0.0), new double?(5.4), new double?(0.0)));
         ChartSeries firstRow = new ChartSeries(SeriesKind.FirstRow);
-        table.GetCells().xap(firstRow);
-        firstRow.oql().aakt(true);
-        firstRow.aixo().snt(0.0);
-        firstRow.aixo().sns(0.0);
-        firstRow.aixo().snp(Alignment.Center);
-        firstRow.aixo().snq(1.0);
+        table.GetCells().Add(firstRow);
+        firstRow.GetFont().SetBold(true);
+        firstRow.GetParagraphFormat().SetSpaceBefore(0.0);
+        firstRow.GetParagraphFormat().SetSpaceAfter(0.0);
+        firstRow.GetParagraphFormat().SetLineSpacingRule(Alignment.Auto);
+        firstRow.GetParagraphFormat().SetLineSpacing(1.0);
         // The border colour here is the same value as the table border above. Keeping the two
         // equal makes the header and footer lines match the table edge.
-        firstRow.aixp().aiuw().tqx(ElementKind3.TopAndBottom, DashStyle3.Single, new Color2(-11566659), 1.0, 0.0);
-        firstRow.aixp().aiuw().tqx(ElementKind3.InsideAndSides, DashStyle3.None, Color2.lrp, 0.0, 0.0);
+        firstRow.GetCellFormat().GetBorders().SetBorder(ElementKind3.TopAndBottom, DashStyle3.Single, new Color2(-11566659), 1.0, 0.0);
+        firstRow.GetCellFormat().GetBorders().SetBorder(ElementKind3.InsideAndSides, DashStyle3.Nil, Color2.Empty, 0.0, 0.0);
         ChartSeries lastRow = new ChartSeries(SeriesKind.LastRow);
-        table.GetCells().xap(lastRow);
-        lastRow.oql().aakt(true);
-        lastRow.aixo().snt(0.0);
-        lastRow.aixo().sns(0.0);
-        lastRow.aixo().snp(Alignment.Center);
-        lastRow.aixo().snq(1.0);
-        lastRow.aixp().aiuw().tqx(ElementKind3.TopAndBottom, DashStyle3.Single, new Color2(-11566659), 1.0, 0.0);
-        lastRow.aixp().aiuw().tqx(ElementKind3.InsideAndSides, DashStyle3.None, Color2.lrp, 0.0, 0.0);
+        table.GetCells().Add(lastRow);
+        lastRow.GetFont().SetBold(true);
+        lastRow.GetParagraphFormat().SetSpaceBefore(0.0);
+        lastRow.GetParagraphFormat().SetSpaceAfter(0.0);
+        lastRow.GetParagraphFormat().SetLineSpacingRule(Alignment.Auto);
+        lastRow.GetParagraphFormat().SetLineSpacing(1.0);
+        lastRow.GetCellFormat().GetBorders().SetBorder(ElementKind3.TopAndBottom, DashStyle3.Single, new Color2(-11566659), 1.0, 0.0);
+        lastRow.GetCellFormat().GetBorders().SetBorder(ElementKind3.InsideAndSides, DashStyle3.Nil, Color2.Empty, 0.0, 0.0);
         ChartSeries bandedRows;
         ChartSeries firstColumn = new ChartSeries(SeriesKind.FirstColumn);
-        table.GetCells().xap(firstColumn);
-        firstColumn.oql().aakt(true);
+        table.GetCells().Add(firstColumn);
+        firstColumn.GetFont().SetBold(true);
         ChartSeries lastColumn = new ChartSeries(SeriesKind.LastColumn);
-        table.GetCells().xap(lastColumn);
-        lastColumn.oql().aakt(true);
-        bandedRows = new ChartSeries(SeriesKind.BandedRows);
-        table.GetCells().xap(bandedRows);
-        bandedRows.aixp().aiuw().tqx(ElementKind3.InsideAndSides, DashStyle3.None, Color2.lrp, 0.0, 0.0);
+        table.GetCells().Add(lastColumn);
+        lastColumn.GetFont().SetBold(true);
+        bandedRows = new ChartSeries(SeriesKind.OddRowBand);
+        table.GetCells().Add(bandedRows);
+        bandedRows.GetCellFormat().GetBorders().SetBorder(ElementKind3.InsideAndSides, DashStyle3.Nil, Color2.Empty, 0.0, 0.0);
         // The band shade here is lighter than in CreateRouteComposite. Both banded series use it.
-        bandedRows.aixp().ocw(new Color2(-2891794));
+        bandedRows.GetCellFormat().SetShading(new Color2(-2891794));
         ChartSeries bandedColumns;
-        bandedColumns = new ChartSeries(SeriesKind.BandedColumns);
-        table.GetCells().xap(bandedColumns);
-        bandedColumns.aixp().aiuw().tqx(ElementKind3.InsideAndSides, DashStyle3.None, Color2.lrp, 0.0, 0.0);
-        bandedColumns.aixp().ocw(new Color2(-2891794));
+        bandedColumns = new ChartSeries(SeriesKind.OddColumnBand);
+        table.GetCells().Add(bandedColumns);
+        bandedColumns.GetCellFormat().GetBorders().SetBorder(ElementKind3.InsideAndSides, DashStyle3.Nil, Color2.Empty, 0.0, 0.0);
+        bandedColumns.GetCellFormat().SetShading(new Color2(-2891794));
         IChart chart = table;
         return chart;
 

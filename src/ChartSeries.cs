@@ -108,11 +108,11 @@ internal sealed class ChartSeries : IQueryExecutor
     internal ChartSeries Clone()
     {
         ChartSeries copy = new ChartSeries(kind);
-        copy.SetFont(font.Clone());
-        copy.SetParagraphFormat(paragraphFormat.Clone());
-        copy.SetCellFormat(cellFormat.Clone());
+        copy.SetFont(font.alcc());
+        copy.SetParagraphFormat(paragraphFormat.ajmt());
+        copy.SetCellFormat(cellFormat.aivd());
         copy.SetTableFormat(tableFormat.Clone());
-        copy.SetRowFormat(rowFormat.Clone());
+        copy.SetRowFormat(rowFormat.ajqe());
         return copy;
     }
 

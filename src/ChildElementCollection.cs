@@ -1,5 +1,7 @@
 internal sealed partial class ChildElementCollection : TypedList<ContainerNode2>
 {
+    private static readonly ElementKind2[] defaultKinds;
+
     /// <summary>
     /// Kinds used when the constructor receives none.
     /// </summary>
@@ -7,17 +9,17 @@ internal sealed partial class ChildElementCollection : TypedList<ContainerNode2>
     {
         ChildElementCollection.defaultKinds = new ElementKind2[]
         {
-            ElementKind2.BLOCK,
-            ElementKind2.SETEXT,
-            ElementKind2.THEMATIC_BREAK,
-            ElementKind2.FENCED_CODE_BLOCK,
-            ElementKind2.INDENTED_CODE_BLOCK,
-            ElementKind2.LIST_BULLET,
-            ElementKind2.LIST_ORDERED,
-            ElementKind2.BLOCK_QUOTE,
-            ElementKind2.ATX_HEADER,
-            ElementKind2.REFERENCE_DEFINITION,
-            ElementKind2.HTML_BLOCK
+            ElementKind2.TextRange,
+            ElementKind2.BookmarkStart,
+            ElementKind2.BookmarkEnd,
+            ElementKind2.Field,
+            ElementKind2.Comment,
+            ElementKind2.Picture,
+            ElementKind2.CustomShape,
+            ElementKind2.ShapeGroup,
+            ElementKind2.Break,
+            ElementKind2.Note,
+            ElementKind2.PositionalTab
         };
     }
     /// <summary>
@@ -39,14 +41,14 @@ internal sealed partial class ChildElementCollection : TypedList<ContainerNode2>
         if (isBookmarkStart)
         {
             BookmarkElement start = (BookmarkElement)item;
-            document = this.GetOwner().GetDocument();
+            document = this.GetOwner().squ();
             // Lookup is by name. An unknown name leaves the registry unchanged.
             bookmark = document.GetBookmarks().Find(start.GetName());
             bool found = bookmark != null;
             if (found)
             {
                 bookmark.SetStart(null);
-                bool orphaned = bookmark.GetEnd() == null;
+                bool orphaned = bookmark.ahmq() == null;
                 if (orphaned)
                 {
                     document.GetBookmarks().Remove(bookmark);
@@ -59,13 +61,13 @@ internal sealed partial class ChildElementCollection : TypedList<ContainerNode2>
             if (isBookmarkEnd)
             {
                 BookmarkEnd end = (BookmarkEnd)item;
-                DocumentModel endDocument = this.GetOwner().GetDocument();
+                DocumentModel endDocument = this.GetOwner().squ();
                 Bookmark endBookmark = endDocument.GetBookmarks().Find(end.GetName());
                 bool found = endBookmark != null;
                 if (found)
                 {
                     endBookmark.SetEnd(null);
-                    bool orphaned = endBookmark.GetStart() == null;
+                    bool orphaned = endBookmark.ahmp() == null;
                     if (orphaned)
                     {
                         endDocument.GetBookmarks().Remove(endBookmark);
@@ -78,7 +80,7 @@ internal sealed partial class ChildElementCollection : TypedList<ContainerNode2>
         bool hasNote = item.GetNote() != null;
         if (hasNote)
         {
-            item.GetDocument().GetNotes().Unregister(item.GetNote());
+            item.squ().alqt().mmr(item.GetNote());
             item.SetNote(null);
         }
         // Base removal runs last so base[index] still names the item during cleanup.
@@ -95,7 +97,7 @@ internal sealed partial class ChildElementCollection : TypedList<ContainerNode2>
         if (isBookmarkStart)
         {
             BookmarkElement start = (BookmarkElement)item;
-            DocumentModel document = this.GetOwner().GetDocument();
+            DocumentModel document = this.GetOwner().squ();
             Bookmark bookmark = document.GetBookmarks().Find(start.GetName());
             bool missing = bookmark == null;
             if (missing)
@@ -111,7 +113,7 @@ internal sealed partial class ChildElementCollection : TypedList<ContainerNode2>
             if (isBookmarkEnd)
             {
                 BookmarkEnd end = (BookmarkEnd)item;
-                DocumentModel endDocument = this.GetOwner().GetDocument();
+                DocumentModel endDocument = this.GetOwner().squ();
                 Bookmark endBookmark = endDocument.GetBookmarks().Find(end.GetName());
                 bool missing = endBookmark == null;
                 if (missing)
@@ -125,18 +127,18 @@ internal sealed partial class ChildElementCollection : TypedList<ContainerNode2>
             {
                 // A shape whose source is a DocumentContext gets a new ImageSource built from that
                 // source's data.
-                bool hasDocumentSource = item is ShapeBase2 && ((item as ShapeBase2).GetSource() is DocumentContext);
+                bool hasDocumentSource = item is ShapeBase2 && ((item as ShapeBase2).GetLayout() is DocumentContext);
                 if (hasDocumentSource)
                 {
                     ShapeBase2 shape = (ShapeBase2)item;
-                    shape.SetSource(new ImageSource(shape.GetSource().GetData()));
+                    shape.lta(new ImageSource(shape.GetLayout().GetSize()));
                 }
             }
         }
         bool hasNote = item.GetNote() != null;
         if (hasNote)
         {
-            item.GetDocument().GetNotes().Register(item.GetNote());
+            item.squ().alqt().mmq(item.GetNote());
         }
         base.InsertItem(index, node);
     }
@@ -145,22 +147,22 @@ internal sealed partial class ChildElementCollection : TypedList<ContainerNode2>
     /// Other nodes go to the owner to be wrapped in a group. Once items exist, the base insertion
     /// is used.
     /// </summary>
-    internal override SyntaxQueryResult InsertNode(TreeNode node, ReferenceResolver position)
+    internal override SyntaxQueryResult __n06b31eb3e27fffe0927e86ba(TreeNode node, ReferenceResolver position)
     {
         bool hasItems = base.Count > 0;
         SyntaxQueryResult result;
         if (hasItems)
         {
-            result = base.InsertNode(node, position);
+            result = base.__n06b31eb3e27fffe0927e86ba(node, position);
         }
         else
         {
             bool isBlock = node is ContainerNode2;
             if (isBlock)
             {
-                node.SetOwner(null);
+                node.squ((NodeCollection)null);
                 base.Add((ContainerNode2)node);
-                result = node.GetRange();
+                result = node.sqt();
             }
             else
             {

@@ -13,10 +13,10 @@ internal sealed class ChoiceNode2 : Expression {
     public ChoiceNode2(ExternalRef source) {
         switch (source.GetTagNo()) {
         case 0:
-            primary = Handle.FromNode(source, false);
+            primary = Handle.GetInstance(source, false);
             break;
         case 1:
-            secondary = Literal.FromNode(source, false);
+            secondary = Literal.GetInstance(source, false);
             break;
         default:
             throw new ArgumentException(StringTable.GetString2(1267969614));
@@ -36,10 +36,10 @@ internal sealed class ChoiceNode2 : Expression {
             ExternalRef item = ExternalRef.GetInstance(list[i]);
             switch (item.GetTagNo()) {
             case 0:
-                primary = Handle.FromNode(item, false);
+                primary = Handle.GetInstance(item, false);
                 break;
             case 1:
-                secondary = Literal.FromNode(item, false);
+                secondary = Literal.GetInstance(item, false);
                 break;
             case 2:
                 tertiary = SchemaDescriptor.FromSource(item, false);

@@ -47,7 +47,7 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
         values = new int[9];
         for (int i = 0; i < 9; i++)
         {
-            values[i] = current[i] ?? template.GetLevels()[i].GetStartAt();
+            values[i] = current[i] ?? template.GetLevels()[i].aeed();
         }
 
         // Old and new labels are both shown only when revisions are shown and the two counter sets
@@ -57,27 +57,27 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
             int[] previousValues = new int[9];
             for (int i = 0; i < 9; i++)
             {
-                previousValues[i] = previous[i] ?? template.GetLevels()[i].GetStartAt();
+                previousValues[i] = previous[i] ?? template.GetLevels()[i].aeed();
             }
 
             Color2 revisionColor = new Color2(0, 120, 212);
 
             // Old label: revision color with strikeout. New label: revision color with single
             // underline.
-            ViewSettings deleted = level.GetSettings().Clone();
-            deleted.SetTextColor(revisionColor);
-            deleted.SetStrikeout(true);
+            ViewSettings deleted = level.aluw().alcc();
+            deleted.SetForeColor(revisionColor);
+            deleted.SetUnderline(true);
             AddLabel(previousValues, deleted, true);
 
-            ViewSettings inserted = level.GetSettings().Clone();
-            inserted.SetTextColor(revisionColor);
-            inserted.ApplyFormat(FontHint.Single);
+            ViewSettings inserted = level.aluw().alcc();
+            inserted.SetForeColor(revisionColor);
+            inserted.SetFontHint(FontHint.Single);
             inserted.SetUnderlineColor(revisionColor);
             AddLabel(values, inserted, false);
         }
         else
         {
-            AddLabel(values, level.GetSettings(), false);
+            AddLabel(values, level.aluw(), false);
         }
     }
 
@@ -98,7 +98,7 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
 
     DocumentModel IQueryExecutor.Prepare()
     {
-        return group.GetDocument();
+        return group.squ();
     }
 
     /// <summary>
@@ -121,7 +121,7 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
     private int?[] GetCounters(Dictionary<ListTemplate, int?[]> map)
     {
         ListTemplate template = group.GetListFormat().GetTemplate();
-        int levelIndex = group.GetListFormat().GetLevelIndex();
+        int levelIndex = group.GetListFormat().GetLevelNumber();
         ListLevel level = group.GetListFormat().GetLevel();
 
         int?[] counters;
@@ -137,13 +137,13 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
         {
             if (!counters[i].HasValue)
             {
-                counters[i] = template.GetLevels()[i].GetStartAt();
+                counters[i] = template.GetLevels()[i].aeed();
             }
         }
 
         for (int i = levelIndex + 1; i < 9; i++)
         {
-            int restartLevel = template.GetLevels()[i].GetRestartLevel();
+            int restartLevel = template.GetLevels()[i].aeee();
             // A deeper level restarts when its restart level lies from the current level up to
             // just above its own; 0 never restarts.
             if (restartLevel != 0 && restartLevel >= levelIndex + 1 && restartLevel < i + 1)
@@ -160,7 +160,7 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
         }
         else
         {
-            counters[levelIndex] = level.GetStartAt();
+            counters[levelIndex] = level.aeed();
         }
         return counters;
     }
@@ -168,15 +168,15 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
     private void AddLabel(int[] numbers, ViewSettings settings, bool isPrevious)
     {
         ListLevel level = group.GetListFormat().GetLevel();
-        ViewSettings format = settings.Clone();
-        BulletKind kind = level.GetBulletKind();
-        format.SetUnderlineColor(settings.GetUnderlineColor());
-        format.ApplyFormat(settings.GetUnderline());
-        format.ApplyFormat(settings.GetHighlight());
+        ViewSettings format = settings.alcc();
+        BulletKind kind = level.alvc();
+        format.SetUnderlineColor(settings.alcl());
+        format.SetFontHint(settings.alcb());
+        format.SetHighlightColor(settings.alcd());
         if (kind == BulletKind.Bullet || kind == BulletKind.None)
         {
-            format.SetTextColor(settings.GetTextColor());
-            format.SetFont(settings.GetFont());
+            format.SetForeColor(settings.albv());
+            format.SetFontName(settings.GetFontName());
         }
 
         bool legal = level.IsLegal();
@@ -185,14 +185,14 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
         switch (kind)
         {
             case BulletKind.Bullet:
-                text = level.GetPattern();
+                text = level.alva();
                 break;
-            case BulletKind.Arabic:
-                text = ReplacePlaceholders(level.GetPattern(), Array.ConvertAll(numbers, n => n.ToString()));
+            case BulletKind.Decimal:
+                text = ReplacePlaceholders(level.alva(), Array.ConvertAll(numbers, n => n.ToString()));
                 break;
             case BulletKind.UpperLetter:
             case BulletKind.LowerLetter:
-                text = ReplacePlaceholders(level.GetPattern(), Array.ConvertAll(numbers, n =>
+                text = ReplacePlaceholders(level.alva(), Array.ConvertAll(numbers, n =>
                 {
                     // 1 gives "a", 26 gives "z", 27 gives "aa", 28 gives "bb"; values below 1
                     // count as 1.
@@ -204,21 +204,21 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
             case BulletKind.UpperRoman:
             case BulletKind.LowerRoman:
                 // Legal numbering forces plain digits for roman and text styles.
-                text = ReplacePlaceholders(level.GetPattern(), Array.ConvertAll(numbers, n =>
+                text = ReplacePlaceholders(level.alva(), Array.ConvertAll(numbers, n =>
                     legal ? n.ToString()
-                    : kind == BulletKind.LowerRoman ? NumberText.ToLowerRoman(n) : NumberText.ToUpperRoman(n)));
+                    : kind == BulletKind.LowerRoman ? RomanNumerals.ToRomanAlternate(n) : RomanNumerals.ToRoman(n)));
                 break;
             case BulletKind.Ordinal:
-                text = ReplacePlaceholders(level.GetPattern(), Array.ConvertAll(numbers, n =>
-                    legal ? n.ToString() : NumberText.ToOrdinal(n)));
+                text = ReplacePlaceholders(level.alva(), Array.ConvertAll(numbers, n =>
+                    legal ? n.ToString() : RomanNumerals.ToOrdinalSuffixed(n)));
                 break;
             case BulletKind.OrdinalText:
-                text = ReplacePlaceholders(level.GetPattern(), Array.ConvertAll(numbers, n =>
-                    legal ? n.ToString() : NumberText.ToOrdinalText(n)));
+                text = ReplacePlaceholders(level.alva(), Array.ConvertAll(numbers, n =>
+                    legal ? n.ToString() : RomanNumerals.ToOrdinalWords(n)));
                 break;
             case BulletKind.CardinalText:
-                text = ReplacePlaceholders(level.GetPattern(), Array.ConvertAll(numbers, n =>
-                    legal ? n.ToString() : NumberText.ToCardinalText(n)));
+                text = ReplacePlaceholders(level.alva(), Array.ConvertAll(numbers, n =>
+                    legal ? n.ToString() : RomanNumerals.ToWords(n)));
                 break;
             // Unknown kinds add no label, but a suffix may still be added after earlier runs.
             default:
@@ -228,41 +228,41 @@ internal sealed partial class ColumnFormatter : IQueryExecutor
 
         if (hasLabel)
         {
-            Area label = new Area(group.GetDocument(), text);
-            label.ApplySettings(format);
-            label.SetSource(group.GetParagraph()?.GetCharacterFormat());
+            Area label = new Area(group.squ(), text);
+            label.SetSettings(format);
+            label.SetSource(group.GetParagraph()?.altf());
             GetFormatters().Add(label);
         }
 
-        format.SetQueryExecutor(null);
-        format.SetQueryExecutor(this);
+        format.tui(null);
+        format.tui(this);
 
         // The old label never gets a suffix, so the suffix follows the new label only once.
-        if (isPrevious || GetFormatters().Count == 0 || level.GetSuffix() == TabLeader.Nothing)
+        if (isPrevious || GetFormatters().Count == 0 || level.alvd() == TabLeader.Nothing)
         {
             return;
         }
 
-        format = format.Clone();
+        format = format.alcc();
         // The suffix keeps the settings' size and strikeout instead of those of the label format.
-        format.SetSize(settings.GetSize());
-        format.SetStrikeout(settings.GetStrikeout());
-        switch (level.GetSuffix())
+        format.SetFontSize(settings.albz());
+        format.SetUnderline(settings.IsUnderline());
+        switch (level.alvd())
         {
             case TabLeader.Space:
-                Area space = new Area(group.GetDocument(), ' ');
-                space.ApplySettings(format);
-                space.SetSource(group.GetParagraph()?.GetCharacterFormat());
+                Area space = new Area(group.squ(), ' ');
+                space.SetSettings(format);
+                space.SetSource(group.GetParagraph()?.altf());
                 GetFormatters().Add(space);
                 break;
             case TabLeader.Tab:
-                FrameElement tab = new FrameElement(group.GetDocument(), BreakKind2.Tab);
-                tab.ApplySettings(format);
-                tab.SetSource(group.GetParagraph()?.GetCharacterFormat());
+                FrameElement tab = new FrameElement(group.squ(), BreakKind2.Tab);
+                tab.adzv(format);
+                tab.SetSource(group.GetParagraph()?.altf());
                 GetFormatters().Add(tab);
                 break;
         }
-        format.SetQueryExecutor(null);
-        format.SetQueryExecutor(this);
+        format.tui(null);
+        format.tui(this);
     }
 }

@@ -13,34 +13,34 @@ internal sealed partial class ContentRunBuilder : ChainNode, IChildContainer
             ContainerNode2 copy;
             switch (item.GetKind())
             {
-                case ElementKind2.FENCED_CODE_BLOCK:
-                    foreach (ContainerNode2 inner in this.CloneContent(((ElementWrapper)item).GetContent(), replaceAllBreaks))
+                case ElementKind2.Field:
+                    foreach (ContainerNode2 inner in this.CloneContent(((ElementWrapper)item).GetResult(), replaceAllBreaks))
                     {
                         yield return inner;
                     }
                     continue;
-                case ElementKind2.INDENTED_CODE_BLOCK:
-                    foreach (ContainerNode2 inner in this.CloneContent(((Comment)item).GetContent(), replaceAllBreaks))
+                case ElementKind2.Comment:
+                    foreach (ContainerNode2 inner in this.CloneContent(((Comment)item).aiot(), replaceAllBreaks))
                     {
                         yield return inner;
                     }
                     continue;
-                case ElementKind2.ATX_HEADER:
+                case ElementKind2.Break:
                     // An ATX_HEADER item becomes a single-space Area unless it is a page break and
                     // replaceAllBreaks is false. In that case it is cloned.
-                    if (replaceAllBreaks || ((FrameElement)item).GetBreakKind() != BreakKind2.Page)
+                    if (replaceAllBreaks || ((FrameElement)item).GetBreakKind() != BreakKind2.PageBreak)
                     {
-                        copy = new Area(this.GetDocument(), ' ');
+                        copy = new Area(this.squ(), ' ');
                     }
                     else
                     {
                         copy = item.Clone(true);
                     }
                     break;
-                case ElementKind2.BLOCK:
-                case ElementKind2.LIST_BULLET:
-                case ElementKind2.LIST_ORDERED:
-                case ElementKind2.BLOCK_QUOTE:
+                case ElementKind2.TextRange:
+                case ElementKind2.Picture:
+                case ElementKind2.CustomShape:
+                case ElementKind2.ShapeGroup:
                     copy = item.Clone(true);
                     break;
                 default:
@@ -51,8 +51,8 @@ internal sealed partial class ContentRunBuilder : ChainNode, IChildContainer
             if (sourceFormatting != null)
             {
                 var targetFormatting = copy.GetFormatting();
-                targetFormatting.Clear();
-                targetFormatting.SetValues(sourceFormatting.GetValues());
+                targetFormatting.__n369c87a471c32213af35e42d();
+                targetFormatting.SetFormatting(sourceFormatting.GetFormatting().imv());
             }
             yield return copy;
         }

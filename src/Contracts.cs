@@ -91,17 +91,6 @@ internal delegate Color ColorProvider(int index);
 /// </summary>
 internal delegate void ConversionHandler(ushort left, ushort top, double width, double height, out ushort x1, out ushort y1, out ushort x2, out ushort y2, out ushort x3, out ushort y3, out ushort x4, out ushort y4);
 
-internal interface DocumentReaderBase
-{
-    DocumentModel ReadDocument(Stream input, ContentHandler handler);
-    IEnumerable<TreeNode> ReadEntries(DocumentModel document, string path, ContentHandler handler);
-}
-
-internal interface DocumentWriterBase
-{
-    void WriteDocument(DocumentModel document, Stream output, ExportOptions options);
-}
-
 internal interface IIndexMapper
 {
     int MapIndex(int index);

@@ -61,7 +61,7 @@ internal class CountValue : Node2
 	/// <summary>
 	/// The contents read as an unsigned magnitude, for values that are positive by definition.
 	/// </summary>
-	public BigNumber GetPositiveValue()
+	public BigNumber abpl()
 	{
 		return new BigNumber(1, bytes);
 	}

@@ -861,7 +861,7 @@ internal sealed class RtfExportOptions : ContentHandler
 		SetHeader(true);
 		SetCaption(StringTable.GetString2(1267805393));
 		SetPointSize(12f);
-		SetFontFamily(Color2.Default);
+		SetFontFamily(Color2.Black);
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]

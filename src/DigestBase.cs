@@ -97,6 +97,11 @@ internal abstract class DigestBase : IByteSink
 		Array.Clear(partialWord, 0, partialWord.Length);
 	}
 
+	public int GetByteLength()
+	{
+		return 64;
+	}
+
 	string IByteSink.Name
 	{
 		get { return AlgorithmName; }

@@ -444,7 +444,7 @@ sealed partial class DocumentBuilder
         bool found = section != null;
         if (found)
         {
-            TableElement2[] tables = section.squ(true, new ElementKind2[] { ElementKind2.Block }).Cast<TableElement2>().ToArray<TableElement2>();
+            TableElement2[] tables = section.squ(true, new ElementKind2[] { ElementKind2.Table }).Cast<TableElement2>().ToArray<TableElement2>();
             bool tableFromEnd = tableIndex < 0;
             if (tableFromEnd)
             {
@@ -1081,7 +1081,7 @@ sealed partial class DocumentBuilder
             return;
         }
 
-        TableElement2[] tables = section.squ(true, new ElementKind2[] { ElementKind2.Block }).Cast<TableElement2>().ToArray<TableElement2>();
+        TableElement2[] tables = section.squ(true, new ElementKind2[] { ElementKind2.Table }).Cast<TableElement2>().ToArray<TableElement2>();
         bool tableFromEnd = tableIndex < 0;
         if (tableFromEnd)
         {
@@ -1240,7 +1240,7 @@ sealed partial class DocumentBuilder
         // Paragraph indexes count over the blocks of the enclosing section or header/footer part,
         // and negative values count from the end.
         GroupList blocks = container is NodeGroup ? ((NodeGroup)container).GetChildren() : ((BodyPart)container).akez();
-        ElementGroup[] paragraphs = blocks.GetFilteredDescendants(true, new ElementKind2[] { ElementKind2.Block }).Cast<ElementGroup>().ToArray<ElementGroup>();
+        ElementGroup[] paragraphs = blocks.GetFilteredDescendants(true, new ElementKind2[] { ElementKind2.Paragraph }).Cast<ElementGroup>().ToArray<ElementGroup>();
         bool paragraphFromEnd = paragraphIndex < 0;
         if (paragraphFromEnd)
         {

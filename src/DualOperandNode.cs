@@ -1,5 +1,5 @@
 internal sealed class DualOperandNode : Expression {
-    private Operand leftOperand;
+    private DataSource leftOperand;
     private Rule rightOperand;
     public DualOperandNode(ArgumentList arguments) {
         BigNumber count = ((CountValue)arguments[0]).GetValue();
@@ -9,7 +9,7 @@ internal sealed class DualOperandNode : Expression {
         if (invalid) {
             throw new System.ArgumentException(StringTable.GetString2(1267987531));
         }
-        leftOperand = Operand.Parse(arguments[1]);
+        leftOperand = DataSource.GetInstance(arguments[1]);
         // The right operand is optional and is parsed only when exactly three arguments are
         // present; otherwise it stays null.
         bool hasRight = arguments.GetCount() == 3;
@@ -17,11 +17,11 @@ internal sealed class DualOperandNode : Expression {
             rightOperand = Rule.Parse(arguments[2]);
         }
     }
-    public DualOperandNode(Operand left, Rule right) {
+    public DualOperandNode(DataSource left, Rule right) {
         leftOperand = left;
         rightOperand = right;
     }
-    public Operand GetLeftOperand() {
+    public DataSource GetLeftOperand() {
         return leftOperand;
     }
     public Rule GetRightOperand() {

@@ -13,7 +13,7 @@ internal abstract class Encodable
 	{
 		MemoryStream stream = new MemoryStream();
 		DigestWriter writer = new DigestWriter(stream);
-		writer.abqk(this);
+		writer.WriteObject(this);
 		byte[] encoded = stream.ToArray();
 		return encoded;
 	}

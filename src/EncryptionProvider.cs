@@ -46,7 +46,7 @@ internal sealed class EncryptionProvider
         this.algorithmIdentifier = algorithmIdentifier;
     }
 
-    public EncryptedPayload Encrypt(
+    public EncryptedPayload CreateKey(
         KeyMaterial inputStream,
         EncryptionContext random)
     {
@@ -58,10 +58,10 @@ internal sealed class EncryptionProvider
 
         // The cipher must be initialised, with true and the key plus context, before data is
         // processed.
-        cipher.__n453e9de2a656b8284f921323(true, new ElementWrapper2(declarativeTable, random));
+        cipher.Begin(true, new ElementWrapper2(declarativeTable, random));
 
         ByteSource encryptingStream = new CellRefHandle(
-            cipher.__n453e9de2a656b8284f921323(arr, 0, arr.Length));
+            cipher.Transform(arr, 0, arr.Length));
 
         EncryptedPayload encryptingDevice = new EncryptedPayload(
             new CryptoResultBuilder(

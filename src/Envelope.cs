@@ -98,7 +98,7 @@ internal sealed class Envelope
 
 	public byte[] GetRawBytes()
 	{
-		return ArrayCopier.Copy(this.data);
+		return ArrayCopier.ajjz(this.data);
 	}
 
 	public override string ToString()

@@ -1244,7 +1244,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         // above 1 is moved entirely into the line gap: a factor of 1.5 keeps the glyph extents at
         // scale 1 and adds half of each item's line gap. The 0.06 floor stops a zero or negative
         // factor from collapsing the line.
-        double scale = line.LineSpacingRule != Alignment.Multiple ? 1 : Math.Max(0.06, line.LineSpacing.Value);
+        double scale = line.LineSpacingRule != Alignment.Auto ? 1 : Math.Max(0.06, line.LineSpacing.Value);
         double extraScale = 0;
         if (scale > 1)
         {

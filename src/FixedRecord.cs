@@ -7,7 +7,7 @@ internal sealed class FixedRecord : TypeTag2
     {
     }
 
-    public FixedRecord(TypeTag2 source) : base(source.GetValue().xkv())
+    public FixedRecord(TypeTag2 source) : base(source.afvc().xkv())
     {
     }
 }

@@ -18,7 +18,7 @@ internal sealed class FormulaWrapper : Child
 
 	public override ValueKind Kind()
 	{
-		return ValueKind.Formula;
+		return ValueKind.Move;
 	}
 	#endregion
 

@@ -64,19 +64,19 @@ internal sealed class FourPartRecord : Expression
 
     public BigNumber GetFirst()
     {
-        BigNumber result = this.first.GetPositiveValue();
+        BigNumber result = this.first.abpl();
         return result;
     }
 
     public BigNumber GetSecond()
     {
-        BigNumber result = this.second.GetPositiveValue();
+        BigNumber result = this.second.abpl();
         return result;
     }
 
     public BigNumber GetThird()
     {
-        BigNumber result = this.third.GetPositiveValue();
+        BigNumber result = this.third.abpl();
         return result;
     }
 

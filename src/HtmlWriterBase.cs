@@ -72,7 +72,7 @@ internal abstract class HtmlWriterBase
 		}
 		protected string FormatVector(Color2 color)
 		{
-			string text = StringTable.GetString2(1267908391) + color.lru().ToString(StringTable.GetString2(1267843798)) + color.lrv().ToString(StringTable.GetString2(1267843798)) + color.lrw().ToString(StringTable.GetString2(1267843798));
+			string text = StringTable.GetString2(1267908391) + color.GetRed().ToString(StringTable.GetString2(1267843798)) + color.GetGreen().ToString(StringTable.GetString2(1267843798)) + color.GetBlue().ToString(StringTable.GetString2(1267843798));
 			return text;
 		}
 		protected string FormatPoints(double points)

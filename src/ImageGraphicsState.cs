@@ -176,7 +176,7 @@ internal sealed partial class ImageGraphicsState : FormatBase, crl
         return ainRestrainedColdSpan.HasValue;
     }
 
-    public void SetColumnSpan(int ainRestrainedColdSpan)
+    public void SetRowBandSize(int ainRestrainedColdSpan)
     {
         // Spans below 1 are rejected before any state is touched.
         if (ainRestrainedColdSpan < 1)
@@ -233,7 +233,7 @@ internal sealed partial class ImageGraphicsState : FormatBase, crl
         return adAddedLeftIndent.HasValue;
     }
 
-    public void SetLineWidth(double adAddedLeftIndent)
+    public void SetLeftIndent(double adAddedLeftIndent)
     {
         if (this.state.aevf() == null)
         {
@@ -308,7 +308,7 @@ internal sealed partial class ImageGraphicsState : FormatBase, crl
         return airHotSpan.HasValue;
     }
 
-    public void SetRowSpan(int airHotSpan)
+    public void SetColumnBandSize(int airHotSpan)
     {
         if (airHotSpan < 1)
         {
@@ -410,10 +410,10 @@ internal sealed partial class ImageGraphicsState : FormatBase, crl
             return false;
         }
         // A border that is unset compares equal to one explicitly set to the default.
-        foreach (SautinSoft.Document.SingleBorderType borderType in this.borders.ajrg())
+        foreach (SautinSoft.Document.SingleBorderType borderType in this.borders.GetBorderTypes())
         {
-            Alignment4 border = this.borders.ajre(borderType).GetValueOrDefault(Alignment4.jtw);
-            if (!border.Equals(other.borders.ajre(borderType).GetValueOrDefault(Alignment4.jtw)))
+            Alignment4 border = this.borders.GetBorder(borderType).GetValueOrDefault(Alignment4.Empty);
+            if (!border.Equals(other.borders.GetBorder(borderType).GetValueOrDefault(Alignment4.Empty)))
             {
                 return false;
             }
@@ -453,7 +453,7 @@ internal sealed partial class ImageGraphicsState : FormatBase, crl
         ImageGraphicsState target = anTarget as ImageGraphicsState;
         aunBorder = target == null
             ? (Alignment4?)null
-            : target.BorderSet().ajre(SautinSoft.Document.SingleBorderType.Bottom);
+            : target.BorderSet().GetBorder(SautinSoft.Document.SingleBorderType.Bottom);
         return aunBorder.HasValue;
     }
 

@@ -267,7 +267,7 @@ internal partial class LayoutBuilder : IItemSink {
         else
         {
             typo = last.akfz().aaks().imv();
-            typo.ilu = Color2.lrp;
+            typo.ilu = Color2.Empty;
             typo.imc = false;
             typo.ilr = false;
             typo.imq = FontHint.None;

@@ -114,7 +114,7 @@ internal partial class LayoutBuilder : IItemSink
                     ElementGroup cc = new ElementGroup(Document);
 
                     target.Add(cc);
-                    cc.GetFormat().SetAlignment(Alignment.Center);
+                    cc.GetFormat().SetLineSpacingRule(Alignment.Auto);
                     cc.GetFormat().SetLineSpacing(1);
                     cc.GetFormat().SetSpaceBefore(0);
                     cc.GetFormat().SetSpaceAfter(0);

@@ -29,8 +29,8 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	{
 		this.revision = revision;
 		styles = new StyleValues();
-		this.SetLayout(new ViewSettings());
-		this.SetPalette(new CharacterFormat2());
+		this.aeec(new ViewSettings());
+		this.aeec(new CharacterFormat2());
 	}
 
 	internal StyleValues GetStyles()
@@ -42,7 +42,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	internal void SetStyles(StyleValues value)
 	{
 		styles = value;
-		Rebuild();
+		__nc589e28db2bff07aaaeabc74();
 	}
 
 	/// <summary>
@@ -71,7 +71,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 			@object = new StyleValues();
 		}
 		@object.kqf = aluy();
-		@object.kqg = IsBold();
+		@object.kqg = IsLegal();
 		@object.kqh = alva();
 		@object.kqi = alvb();
 		@object.kqj = alvc();
@@ -89,7 +89,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 		return result;
 	}
 
-	public ViewSettings GetLayout()
+	public ViewSettings aluw()
 	{
 		ViewSettings result = layout;
 		return result;
@@ -100,7 +100,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	/// attached again. A replaced instance is given a null executor before the new one is given
 	/// this level.
 	/// </summary>
-	public void SetLayout(ViewSettings value)
+	public void aeec(ViewSettings value)
 	{
 		bool flag = value == null;
 		if (flag)
@@ -120,7 +120,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 		}
 	}
 
-	public CharacterFormat2 GetPalette()
+	public CharacterFormat2 alux()
 	{
 		CharacterFormat2 result = palette;
 		return result;
@@ -129,7 +129,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	/// <summary>
 	/// Follows the same null, same-instance and detach-then-attach rules as SetLayout.
 	/// </summary>
-	public void SetPalette(CharacterFormat2 value)
+	public void aeec(CharacterFormat2 value)
 	{
 		bool flag = value == null;
 		if (flag)
@@ -166,7 +166,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	/// on the old node only at the end, because its aevf() is still read until then. Every setter
 	/// below keeps this order.
 	/// </summary>
-	public void SetFontFace(Alignment3 value)
+	public void aeec(Alignment3 value)
 	{
 		bool flag = styles.aevf() == null;
 		if (flag)
@@ -194,14 +194,14 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	/// <summary>
 	/// When no resolver supplies a value, bold reads as false.
 	/// </summary>
-	public bool IsBold()
+	public bool IsLegal()
 	{
 		bool? nullable = tui(new PropertyResolver<bool?>(TryGetBold), new object[0]);
 		bool result = nullable.GetValueOrDefault(false);
 		return result;
 	}
 
-	public void SetBold(bool value)
+	public void alvf(bool value)
 	{
 		bool flag = styles.aevf() == null;
 		if (flag)
@@ -244,7 +244,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	/// Null is stored as an empty string, which the getter then treats as not set. Any character
 	/// below U+0020, such as tab or newline, throws ArgumentException before anything is stored.
 	/// </summary>
-	public void SetFontName(string value)
+	public void aeec(string value)
 	{
 		string text = string.Empty;
 		bool flag = value == null;
@@ -299,7 +299,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 		return result;
 	}
 
-	public void SetSize(double value)
+	public void aeec(double value)
 	{
 		bool flag = styles.aevf() == null;
 		if (flag)
@@ -324,7 +324,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 		return result;
 	}
 
-	public void SetAlignment(BulletKind value)
+	public void aeec(BulletKind value)
 	{
 		bool flag = styles.aevf() == null;
 		if (flag)
@@ -352,7 +352,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	/// <summary>
 	/// Out-of-range values are clamped rather than rejected: -3 stores 0 and 12 stores 9.
 	/// </summary>
-	public void SetLevel(int value)
+	public void aeed(int value)
 	{
 		bool flag = value < 0;
 		if (flag)
@@ -387,7 +387,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 		return result;
 	}
 
-	public void SetWidth(int value)
+	public void aeec(int value)
 	{
 		bool flag = styles.aevf() == null;
 		if (flag)
@@ -412,7 +412,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 		return result;
 	}
 
-	public void SetSpacing(double value)
+	public void aeed(double value)
 	{
 		bool flag = styles.aevf() == null;
 		if (flag)
@@ -437,7 +437,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 		return result;
 	}
 
-	public void SetUnderline(TabLeader value)
+	public void aeec(TabLeader value)
 	{
 		bool flag = styles.aevf() == null;
 		if (flag)
@@ -462,7 +462,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 		return result;
 	}
 
-	internal void SetEnabled(bool value)
+	internal void aeed(bool value)
 	{
 		bool flag = styles.aevf() == null;
 		if (flag)
@@ -485,14 +485,14 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	/// a fresh empty node replaces it. Rebuild runs last, so the fresh node takes the same path as
 	/// any other.
 	/// </summary>
-	public override void Reset()
+	public override void __n369c87a471c32213af35e42d()
 	{
-		base.Reset();
-		GetLayout().Reset();
-		GetPalette().Reset();
+		base.__n369c87a471c32213af35e42d();
+		aluw().__n369c87a471c32213af35e42d();
+		alux().__n369c87a471c32213af35e42d();
 		styles.aevg();
 		styles = new StyleValues();
-		Rebuild();
+		__nc589e28db2bff07aaaeabc74();
 	}
 
 	/// <summary>
@@ -517,7 +517,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 			else
 			{
 				ListLevel other = (ListLevel)obj;
-				bool flag3 = revision != other.GetRevision() || !other.styles.Equals(styles) || !layout.Equals(other.GetLayout()) || !palette.Equals(other.GetPalette());
+				bool flag3 = revision != other.GetRevision() || !other.styles.Equals(styles) || !layout.Equals(other.aluw()) || !palette.Equals(other.alux());
 				result = (!flag3);
 			}
 		}
@@ -530,7 +530,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	/// With no model, aevg is called on the node and a clone replaces it. The children rebuild
 	/// last.
 	/// </summary>
-	internal override void Rebuild()
+	internal override void __nc589e28db2bff07aaaeabc74()
 	{
 		bool flag = ajro() != null;
 		if (flag)
@@ -555,8 +555,8 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 			styles.aevg();
 			styles = styles.aibk();
 		}
-		layout.Rebuild();
-		palette.Rebuild();
+		layout.__nc589e28db2bff07aaaeabc74();
+		palette.__nc589e28db2bff07aaaeabc74();
 	}
 
 	DocumentModel IQueryExecutor.Prepare()
@@ -565,7 +565,7 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 		return result;
 	}
 
-	bool? IQueryExecutor.Execute(FormatBase target, PropertyResolver<bool?> resolver, params object[] args)
+	bool? IQueryExecutor.Execute(FormatBase target, PropertyResolver<bool?> resolver, object[] args)
 	{
 		bool? result = tui().Execute(target, resolver, args);
 		return result;
@@ -579,8 +579,8 @@ internal sealed partial class ListLevel : FormatBase, IQueryExecutor
 	{
 		ListLevel clone = new ListLevel(GetRevision());
 		clone.styles = styles.aibk();
-		clone.SetLayout(GetLayout().alcc());
-		clone.SetPalette(GetPalette().ajmt());
+		clone.aeec(aluw().alcc());
+		clone.aeec(alux().ajmt());
 		return clone;
 	}
 

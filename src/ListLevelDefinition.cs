@@ -89,8 +89,8 @@ internal sealed class ListLevelDefinition : IChart
     internal override IChart Clone()
     {
         ListLevelDefinition clone = new ListLevelDefinition(GetName());
-        clone.adxh(characterFormat.Clone());
-        clone.adxh(paragraphFormat.Clone());
+        clone.adxh(characterFormat.alcc());
+        clone.adxh(paragraphFormat.ajmt());
         return clone;
     }
 

@@ -74,35 +74,35 @@ internal sealed class ListTemplate : IChart
 		{
 			level.aeec(BulletKind.Bullet);
 			level.aeec(Alignment3.Left);
-			level.aeec(TabLeader.None);
+			level.aeec(TabLeader.Nothing);
 			level.aeed(1);
 			level.aeec(18.0);
 			level.aeed(0.0);
 			level.alvf(false);
-			level.alux().snu(-18.0);
-			level.alux().snp(indent);
+			level.alux().SetFirstLineIndent(-18.0);
+			level.alux().SetLeftIndent(indent);
 			indent += 36.0;
 		}
 		// The symbols repeat in a cycle of three. Levels 0, 3 and 6 share one symbol and font,
 		// levels 1, 4 and 7 share another, and levels 2, 5 and 8 share a third.
 		template.GetLevels()[0].aeec(StringTable.GetString2(1267828788));
-		template.GetLevels()[0].aluw().aakw(StringTable.GetString2(1267802308));
+		template.GetLevels()[0].aluw().SetFontName(StringTable.GetString2(1267802308));
 		template.GetLevels()[3].aeec(StringTable.GetString2(1267828788));
-		template.GetLevels()[3].aluw().aakw(StringTable.GetString2(1267802308));
+		template.GetLevels()[3].aluw().SetFontName(StringTable.GetString2(1267802308));
 		template.GetLevels()[6].aeec(StringTable.GetString2(1267828788));
-		template.GetLevels()[6].aluw().aakw(StringTable.GetString2(1267802308));
+		template.GetLevels()[6].aluw().SetFontName(StringTable.GetString2(1267802308));
 		template.GetLevels()[1].aeec(StringTable.GetString2(1267921478));
-		template.GetLevels()[1].aluw().aakw(StringTable.GetString2(1267856760));
+		template.GetLevels()[1].aluw().SetFontName(StringTable.GetString2(1267856760));
 		template.GetLevels()[4].aeec(StringTable.GetString2(1267921478));
-		template.GetLevels()[4].aluw().aakw(StringTable.GetString2(1267856760));
+		template.GetLevels()[4].aluw().SetFontName(StringTable.GetString2(1267856760));
 		template.GetLevels()[7].aeec(StringTable.GetString2(1267921478));
-		template.GetLevels()[7].aluw().aakw(StringTable.GetString2(1267856760));
+		template.GetLevels()[7].aluw().SetFontName(StringTable.GetString2(1267856760));
 		template.GetLevels()[2].aeec(StringTable.GetString2(1267828771));
-		template.GetLevels()[2].aluw().aakw(StringTable.GetString2(1267856728));
+		template.GetLevels()[2].aluw().SetFontName(StringTable.GetString2(1267856728));
 		template.GetLevels()[5].aeec(StringTable.GetString2(1267828771));
-		template.GetLevels()[5].aluw().aakw(StringTable.GetString2(1267856728));
+		template.GetLevels()[5].aluw().SetFontName(StringTable.GetString2(1267856728));
 		template.GetLevels()[8].aeec(StringTable.GetString2(1267828771));
-		template.GetLevels()[8].aluw().aakw(StringTable.GetString2(1267856728));
+		template.GetLevels()[8].aluw().SetFontName(StringTable.GetString2(1267856728));
 		return template;
 	}
 
@@ -153,7 +153,7 @@ internal sealed class ListTemplate : IChart
 		ListTemplate template = new ListTemplate(StringTable.GetString2(1267829138));
 		template.GetLevels()[0].aeec(BulletKind.Decimal);
 		template.GetLevels()[0].aeec(Alignment3.Left);
-		template.GetLevels()[0].aeec(TabLeader.None);
+		template.GetLevels()[0].aeec(TabLeader.Nothing);
 		template.GetLevels()[0].aeed(1);
 		template.GetLevels()[0].aeec(0.0);
 		template.GetLevels()[0].aeed(0.0);
@@ -162,80 +162,80 @@ internal sealed class ListTemplate : IChart
 		// starts at 18 - 18 = 0, and level 1 starts at 39.6 - 21.6 = 18, which is level 0's text
 		// indent. Each later level steps by 18 (36, 54, ... 144), while the offset grows to leave
 		// room for longer multi-part numbers.
-		template.GetLevels()[0].alux().snu(-18.0);
-		template.GetLevels()[0].alux().snp(18.0);
+		template.GetLevels()[0].alux().SetFirstLineIndent(-18.0);
+		template.GetLevels()[0].alux().SetLeftIndent(18.0);
 		template.GetLevels()[1].aeec(BulletKind.Decimal);
 		template.GetLevels()[1].aeec(Alignment3.Left);
-		template.GetLevels()[1].aeec(TabLeader.None);
+		template.GetLevels()[1].aeec(TabLeader.Nothing);
 		template.GetLevels()[1].aeed(1);
 		template.GetLevels()[1].aeec(0.0);
 		template.GetLevels()[1].aeed(0.0);
 		template.GetLevels()[1].aeec(StringTable.GetString2(1267829106));
-		template.GetLevels()[1].alux().snu(-21.6);
-		template.GetLevels()[1].alux().snp(39.6);
+		template.GetLevels()[1].alux().SetFirstLineIndent(-21.6);
+		template.GetLevels()[1].alux().SetLeftIndent(39.6);
 		template.GetLevels()[2].aeec(BulletKind.Decimal);
 		template.GetLevels()[2].aeec(Alignment3.Left);
-		template.GetLevels()[2].aeec(TabLeader.None);
+		template.GetLevels()[2].aeec(TabLeader.Nothing);
 		template.GetLevels()[2].aeed(1);
 		template.GetLevels()[2].aeec(0.0);
 		template.GetLevels()[2].aeed(0.0);
 		template.GetLevels()[2].aeec(StringTable.GetString2(1267829101));
-		template.GetLevels()[2].alux().snu(-25.2);
-		template.GetLevels()[2].alux().snp(61.2);
+		template.GetLevels()[2].alux().SetFirstLineIndent(-25.2);
+		template.GetLevels()[2].alux().SetLeftIndent(61.2);
 		template.GetLevels()[3].aeec(BulletKind.Decimal);
 		template.GetLevels()[3].aeec(Alignment3.Left);
-		template.GetLevels()[3].aeec(TabLeader.None);
+		template.GetLevels()[3].aeec(TabLeader.Nothing);
 		template.GetLevels()[3].aeed(1);
 		template.GetLevels()[3].aeec(0.0);
 		template.GetLevels()[3].aeed(0.0);
 		template.GetLevels()[3].aeec(StringTable.GetString2(1267829085));
-		template.GetLevels()[3].alux().snu(-32.4);
-		template.GetLevels()[3].alux().snp(86.4);
+		template.GetLevels()[3].alux().SetFirstLineIndent(-32.4);
+		template.GetLevels()[3].alux().SetLeftIndent(86.4);
 		template.GetLevels()[4].aeec(BulletKind.Decimal);
 		template.GetLevels()[4].aeec(Alignment3.Left);
-		template.GetLevels()[4].aeec(TabLeader.None);
+		template.GetLevels()[4].aeec(TabLeader.Nothing);
 		template.GetLevels()[4].aeed(1);
 		template.GetLevels()[4].aeec(0.0);
 		template.GetLevels()[4].aeed(0.0);
 		template.GetLevels()[4].aeec(StringTable.GetString2(1267829058));
-		template.GetLevels()[4].alux().snu(-39.6);
-		template.GetLevels()[4].alux().snp(111.6);
+		template.GetLevels()[4].alux().SetFirstLineIndent(-39.6);
+		template.GetLevels()[4].alux().SetLeftIndent(111.6);
 		template.GetLevels()[5].aeec(BulletKind.Decimal);
 		template.GetLevels()[5].aeec(Alignment3.Left);
-		template.GetLevels()[5].aeec(TabLeader.None);
+		template.GetLevels()[5].aeec(TabLeader.Nothing);
 		template.GetLevels()[5].aeed(1);
 		template.GetLevels()[5].aeec(0.0);
 		template.GetLevels()[5].aeed(0.0);
 		template.GetLevels()[5].aeec(StringTable.GetString2(1267829044));
-		template.GetLevels()[5].alux().snu(-46.8);
-		template.GetLevels()[5].alux().snp(136.8);
+		template.GetLevels()[5].alux().SetFirstLineIndent(-46.8);
+		template.GetLevels()[5].alux().SetLeftIndent(136.8);
 		template.GetLevels()[6].aeec(BulletKind.Decimal);
 		template.GetLevels()[6].aeec(Alignment3.Left);
-		template.GetLevels()[6].aeec(TabLeader.None);
+		template.GetLevels()[6].aeec(TabLeader.Nothing);
 		template.GetLevels()[6].aeed(1);
 		template.GetLevels()[6].aeec(0.0);
 		template.GetLevels()[6].aeed(0.0);
 		template.GetLevels()[6].aeec(StringTable.GetString2(1267829011));
-		template.GetLevels()[6].alux().snu(-54.0);
-		template.GetLevels()[6].alux().snp(162.0);
+		template.GetLevels()[6].alux().SetFirstLineIndent(-54.0);
+		template.GetLevels()[6].alux().SetLeftIndent(162.0);
 		template.GetLevels()[7].aeec(BulletKind.Decimal);
 		template.GetLevels()[7].aeec(Alignment3.Left);
-		template.GetLevels()[7].aeec(TabLeader.None);
+		template.GetLevels()[7].aeec(TabLeader.Nothing);
 		template.GetLevels()[7].aeed(1);
 		template.GetLevels()[7].aeec(0.0);
 		template.GetLevels()[7].aeed(0.0);
 		template.GetLevels()[7].aeec(StringTable.GetString2(1267829503));
-		template.GetLevels()[7].alux().snu(-61.2);
-		template.GetLevels()[7].alux().snp(187.2);
+		template.GetLevels()[7].alux().SetFirstLineIndent(-61.2);
+		template.GetLevels()[7].alux().SetLeftIndent(187.2);
 		template.GetLevels()[8].aeec(BulletKind.Decimal);
 		template.GetLevels()[8].aeec(Alignment3.Left);
-		template.GetLevels()[8].aeec(TabLeader.None);
+		template.GetLevels()[8].aeec(TabLeader.Nothing);
 		template.GetLevels()[8].aeed(1);
 		template.GetLevels()[8].aeec(0.0);
 		template.GetLevels()[8].aeed(0.0);
 		template.GetLevels()[8].aeec(StringTable.GetString2(1267829464));
-		template.GetLevels()[8].alux().snu(-72.0);
-		template.GetLevels()[8].alux().snp(216.0);
+		template.GetLevels()[8].alux().SetFirstLineIndent(-72.0);
+		template.GetLevels()[8].alux().SetLeftIndent(216.0);
 		ListTemplate result = template;
 		return result;
 	}
@@ -410,7 +410,7 @@ internal sealed class ListTemplate : IChart
 	{
 		// The name-only constructor creates a fresh collection, which is then replaced by one
 		// built from this template's levels and owned by the copy. No parent is set here;
-		// CloneWithContext sets it.
+		// DeepCopy sets it.
 		ListTemplate copy = new ListTemplate(this.GetName());
 		copy.levels = new LevelCollection(this.GetLevels(), copy);
 		IChart result = copy;

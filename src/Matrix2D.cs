@@ -105,9 +105,9 @@ internal sealed class Matrix2D : IEquatable<Matrix2D>
     /// </summary>
     public void RotateAround(double angle, Point3 center)
     {
-        this.Translate(center.X(), center.Y());
+        this.Translate(center.GetX(), center.GetY());
         this.Rotate(angle);
-        this.Translate(-center.X(), -center.Y());
+        this.Translate(-center.GetX(), -center.GetY());
     }
 
     public void Translate(double offsetX, double offsetY)
@@ -126,8 +126,8 @@ internal sealed class Matrix2D : IEquatable<Matrix2D>
     public Point3 Transform(Point3 point)
     {
         return new Point3(
-            ((point.X() * this.elements[0]) + (point.Y() * this.elements[2])) + this.elements[4],
-            ((point.X() * this.elements[1]) + (point.Y() * this.elements[3])) + this.elements[5]);
+            ((point.GetX() * this.elements[0]) + (point.GetY() * this.elements[2])) + this.elements[4],
+            ((point.GetX() * this.elements[1]) + (point.GetY() * this.elements[3])) + this.elements[5]);
     }
 
     public Point3[] TransformAll(Point3[] points)

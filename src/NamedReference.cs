@@ -22,7 +22,7 @@ internal sealed class NamedReference : Expression
 			switch (tagged.GetTagNo())
 			{
 			case 1:
-				label = StringLiteral.GetInstance(tagged, true).GetLabel();
+				label = StringLiteral.vdp(tagged, true).GetLabel();
 				break;
 			case 2:
 				path = ColumnSpec.WrapEncoded(tagged, true);
@@ -36,7 +36,7 @@ internal sealed class NamedReference : Expression
 				}
 				else
 				{
-					handle = Handle.ywn(inner);
+					handle = Handle.GetInstance(inner);
 				}
 				break;
 			}

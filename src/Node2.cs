@@ -31,8 +31,8 @@ internal abstract class Node2 : Expression
 	/// </summary>
 	public static Node2 FromBytes(byte[] data)
 	{
-		NodeReader reader = new NodeReader(new MemoryStream(data, false));
-		Node2 result = reader.ReadObject();
+		BlobStream reader = new BlobStream(new MemoryStream(data, false));
+		Node2 result = reader.pav();
 		if (result == null || reader.Position != data.Length)
 		{
 			throw new IOException("extra data found after object");

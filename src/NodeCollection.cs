@@ -33,7 +33,7 @@ abstract partial class NodeCollection : IList
 
             // The replaced node loses its collection link, but the new node's collection and
             // sibling links are not set here.
-            this[index]?.SetCollection(null);
+            if (this[index] != null) this[index].sqs = null;
             GetItems()[index] = node;
         }
     }
@@ -76,13 +76,13 @@ abstract partial class NodeCollection : IList
     {
         var node = this[index];
 
-        if (node.GetPreviousSibling() is not null)
-            node.GetPreviousSibling()!.SetNextSibling(node.GetNextSibling());
+        if (node.ajnk() is not null)
+            node.ajnk()!.SetNextSibling(node.sqv());
 
-        if (node.GetNextSibling() is not null)
-            node.GetNextSibling()!.SetPreviousSibling(node.GetPreviousSibling());
+        if (node.sqv() is not null)
+            node.sqv()!.SetPreviousSibling(node.ajnk());
 
-        node.SetCollection(null);
+        node.sqs = null;
         node.SetPreviousSibling(null);
         node.SetNextSibling(null);
 
@@ -92,9 +92,9 @@ abstract partial class NodeCollection : IList
     protected virtual void InsertItem(int index, TreeNode node)
     {
         // A node can belong to one collection only; it must be removed from its old list first.
-        if (node.GetCollection() is not null) throw new ArgumentException(StringTable.GetString2(1267802729));
+        if (node.sqs is not null) throw new ArgumentException(StringTable.GetString2(1267802729));
         // When the collection has an owner, the node must come from the same document.
-        if (GetOwner() is not null && node.GetDocument() != GetOwner()!.GetDocument()) throw new ArgumentException(StringTable.GetString2(1267802693));
+        if (GetOwner() is not null && node.squ() != GetOwner()!.squ()) throw new ArgumentException(StringTable.GetString2(1267802693));
         if (!Accepts(node.GetKind())) throw new NotSupportedException(StringTable.GetString2(1267802645));
 
         // Inserting into an empty list needs no sibling links; the node starts with none.
@@ -106,11 +106,11 @@ abstract partial class NodeCollection : IList
 
                 // The new node takes over the previous link of the node it goes in front of, and
                 // must be set before that node's link is changed.
-                node.SetPreviousSibling(next!.GetPreviousSibling());
+                node.SetPreviousSibling(next!.ajnk());
                 node.SetNextSibling(next);
 
-                if (next!.GetPreviousSibling() != null)
-                    next!.GetPreviousSibling()!.SetNextSibling(node);
+                if (next!.ajnk() != null)
+                    next!.ajnk()!.SetNextSibling(node);
 
                 next!.SetPreviousSibling(node);
             }
@@ -123,11 +123,11 @@ abstract partial class NodeCollection : IList
             }
         }
 
-        node.SetCollection(this);
+        node.sqs = this;
         GetItems().Insert(index, node);
     }
 
-    internal virtual SyntaxQueryResult InsertAdjacent(TreeNode node, ReferenceResolver reference)
+    internal virtual SyntaxQueryResult __n06b31eb3e27fffe0927e86ba(TreeNode node, ReferenceResolver reference)
     {
         SyntaxQueryResult result;
 
@@ -136,12 +136,12 @@ abstract partial class NodeCollection : IList
         if (reference.GetRefMode() == MatchOutcome.Start)
         {
             var first = GetFirst()!;
-            result = first.ResolveLink(node, first.GetRange()!.GetStart());
+            result = first.WrapInGroup(node, first.sqt()!.ujg());
         }
         else
         {
             var last = GetLast()!;
-            result = last.ResolveLink(node, last.GetRange()!.GetEnd());
+            result = last.WrapInGroup(node, last.sqt()!.ujh());
         }
 
         return result;
@@ -159,7 +159,7 @@ abstract partial class NodeCollection : IList
 
             if (deep)
             {
-                foreach (var descendant in node.GetDescendants(deep))
+                foreach (var descendant in node.sqw(deep))
                     yield return descendant;
             }
         }
@@ -176,7 +176,7 @@ abstract partial class NodeCollection : IList
 
             if (deep)
             {
-                foreach (var descendant in node.GetFilteredDescendants(deep, kinds))
+                foreach (var descendant in node.squ(deep, kinds))
                     yield return descendant;
             }
         }

@@ -21,7 +21,7 @@ internal sealed class NodeCollection5 : Expression
 
     public string Name()
     {
-        string name = inner.aamv().jlx();
+        string name = inner.aamv().GetId();
         return name;
     }
 
@@ -41,7 +41,7 @@ internal sealed class NodeCollection5 : Expression
 
     public override Node2 ToAsn1Object()
     {
-        Node2 node = inner.Encode();
+        Node2 node = inner.ToAsn1Object();
         return node;
     }
 }

@@ -477,7 +477,7 @@ internal sealed partial class NodeCollector : DocumentReaderBase
                 continue;
 
             Alignment4 border = ReadBorder(child);
-            borders.AddBorder(kind, border.GetStyle(), border.GetColor(), border.Width, border.GetSpacing());
+            borders.SetBorder(kind, border.GetStyle(), border.GetColor(), border.GetWidth(), border.GetSpace());
         }
     }
 
@@ -492,7 +492,7 @@ internal sealed partial class NodeCollector : DocumentReaderBase
             string name = child.Name.LocalName;
             if (name == StringTable.GetString2(1267763607))
             {
-                ReadFieldBounds(child, style.GetCharacterFormat());
+                ReadFieldBounds(child, style.GetFont());
             }
             else if (name == StringTable.GetString2(1267763609))
             {
@@ -504,11 +504,11 @@ internal sealed partial class NodeCollector : DocumentReaderBase
                 ReadCellProperties(child, cellProperties);
                 // The cell properties are read into a temporary object, and only its format is
                 // kept on the style.
-                style.SetCharacterFormat(cellProperties.GetFormat());
+                style.SetCellFormat(cellProperties.GetFormat());
             }
             else if (name == StringTable.GetString2(1267763597))
             {
-                ReadFrameProperties(child, style.GetFrameFormat());
+                ReadFrameProperties(child, style.GetRowFormat());
             }
             else if (name == StringTable.GetString2(1267763537))
             {
@@ -831,7 +831,7 @@ internal sealed partial class NodeCollector : DocumentReaderBase
                             BorderCollection rowBorders = state.BorderSet();
                             BorderCollection cellBorders = cell.GetFormat().GetBorders();
                             // Row-level borders fill in only the sides the cell itself does not
-                            // set. Auto is turned into None.
+                            // set. Nil is turned into None.
                             foreach (SingleBorderType borderType in rowBorders.GetBorderTypes())
                             {
                                 Alignment4? border = rowBorders.GetBorder(borderType);
@@ -839,8 +839,8 @@ internal sealed partial class NodeCollector : DocumentReaderBase
                                     continue;
 
                                 Alignment4 value = border.Value;
-                                if (value.GetStyle() == DashStyle3.Auto)
-                                    border = new Alignment4(DashStyle3.None, value.GetColor(), value.Width, value.GetSpacing());
+                                if (value.GetStyle() == DashStyle3.Nil)
+                                    border = new Alignment4(DashStyle3.None, value.GetColor(), value.GetWidth(), value.GetSpace());
 
                                 cellBorders.SetBorder(borderType, border.Value);
                             }

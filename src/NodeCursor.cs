@@ -73,7 +73,7 @@ internal sealed class NodeCursor
                 return depth;
             }
 
-            TreeNode next = current.GetNextSibling();
+            TreeNode next = current.sqv();
             if (next != null)
             {
                 current = next;
@@ -81,7 +81,7 @@ internal sealed class NodeCursor
             }
 
             depth--;
-            current = current.GetParent();
+            current = current.ajnl();
         }
 
         // Climbing past the root without meeting end means end was not below start.
@@ -107,7 +107,7 @@ internal sealed class NodeCursor
                 return depth;
             }
 
-            TreeNode next = current.GetNextSibling();
+            TreeNode next = current.sqv();
             if (next != null)
             {
                 current = next;
@@ -115,7 +115,7 @@ internal sealed class NodeCursor
             }
 
             depth--;
-            current = current.GetParent();
+            current = current.ajnl();
         }
 
         if (current == null)
@@ -152,20 +152,20 @@ internal sealed class NodeCursor
                 return depth;
             }
 
-            TreeNode next = current.GetNextSibling();
+            TreeNode next = current.sqv();
             if (next != null)
             {
                 current = next;
                 break;
             }
 
-            TreeNode parent = current.GetParent();
+            TreeNode parent = current.ajnl();
             depth--;
 
             IChildContainer parentContainer = parent as IChildContainer;
             if (parentContainer.GetChildCollections().Count() > 1)
             {
-                NodeCollection owner = current.GetOwnerCollection();
+                NodeCollection owner = current.ajnm();
                 NodeCollection[] collections = parentContainer.GetChildCollections().ToArray();
 
                 int index = 0;

@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
 
-internal sealed class NodeGroup : TreeNode, IChildContainer
+internal sealed partial class NodeGroup : TreeNode, IChildContainer
 {
+	private readonly GroupList yta;
+
+	private readonly TypedNodeCollection yte;
+
 	private DocumentMetadata styleSheet;
 
 	private PageSetup sourceSet;
@@ -99,11 +103,11 @@ internal sealed class NodeGroup : TreeNode, IChildContainer
 		return result;
 	}
 
-	internal override SyntaxQueryResult ResolveLink(TreeNode node, ReferenceResolver resolver)
+	internal override SyntaxQueryResult WrapInGroup(TreeNode node, ReferenceResolver resolver)
 	{
 		if (node is NodeGroup)
 		{
-			return base.ResolveLink(node, resolver);
+			return base.WrapInGroup(node, resolver);
 		}
 		if (node is ContainerNode2 || node is ChainNode || node is Cell5 || node is CellElement)
 		{
@@ -112,7 +116,7 @@ internal sealed class NodeGroup : TreeNode, IChildContainer
 		return squ(node, resolver);
 	}
 
-	protected override TreeNode CloneGroup(bool deep)
+	protected override TreeNode CloneCore(bool deep)
 	{
 		NodeGroup clone = new NodeGroup(squ());
 		clone.SetStyleSheet(GetStyleSheet().amcf());
@@ -135,11 +139,11 @@ internal sealed class NodeGroup : TreeNode, IChildContainer
 
 	public NodeGroup CloneTyped(bool deep)
 	{
-		NodeGroup clone = (NodeGroup)CloneGroup(deep);
+		NodeGroup clone = (NodeGroup)CloneCore(deep);
 		return clone;
 	}
 
-	internal override TreeNode CloneGroupFor(CloneContext context, bool deep)
+	internal override TreeNode __ne5aa651c5b7af1a1f44d3cd4(CloneContext context, bool deep)
 	{
 		NodeGroup clone = new NodeGroup(context.jyn());
 		clone.SetStyleSheet(GetStyleSheet().amcf());
@@ -149,24 +153,19 @@ internal sealed class NodeGroup : TreeNode, IChildContainer
 		{
 			foreach (ChainNode node in GetChildren())
 			{
-				clone.GetChildren().Add((ChainNode)node.CloneGroupFor(context, true));
+				clone.GetChildren().Add((ChainNode)node.__ne5aa651c5b7af1a1f44d3cd4(context, true));
 			}
 			foreach (BodyPart part in GetAnchor())
 			{
-				clone.GetAnchor().Add((BodyPart)part.CloneGroupFor(context, true));
+				clone.GetAnchor().Add((BodyPart)part.__ne5aa651c5b7af1a1f44d3cd4(context, true));
 			}
 			return clone;
 		}
 		return clone;
 	}
 
-	internal override ChainNode2 CreateView(ContainerNodeBase container, ArrangeContext context)
-	{
-		ChainNode2 view = new GroupView(container, this);
-		return view;
-	}
 
-	IEnumerable<NodeCollection> IChildContainer.__n265d8b2c03dc1e3d292f9ce9()
+	IEnumerable<NodeCollection> IChildContainer.GetChildCollections()
 	{
 		IEnumerable<NodeCollection> result = new NodeCollection[2] { yta, yte };
 		return result;

@@ -5,6 +5,7 @@ internal static partial class NodePositionComparer
 {
     private sealed partial class PathStep
     {
+        public NodeCollection Collection;
         public int Index;
     }
 

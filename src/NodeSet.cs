@@ -9,7 +9,7 @@ internal sealed class NodeSet : Expression
 {
     internal readonly ArgumentList Sequence;
 
-    internal readonly IDictionary Index = Platform.CreateHashtable();
+    internal readonly IDictionary Index = Platform.alzg();
 
     /// <summary>
     /// Every element must be an Expression2. The first element that is not stops construction with
@@ -50,7 +50,7 @@ internal sealed class NodeSet : Expression
 
     public NodeSet(IEnumerable aSeqOids)
     {
-        this.Index = Platform.CreateHashtable();
+        this.Index = Platform.alzg();
         NodeCollection2 collection = new NodeCollection2(Array.Empty<Expression>());
         // The foreach casts each element to Node2, so an element of any other type throws
         // InvalidCastException.
@@ -86,12 +86,12 @@ internal sealed class NodeSet : Expression
             }
             else
             {
-                bool flag3 = ac_ob is Container;
+                bool flag3 = ac_ob is ags;
                 if (flag3)
                 {
-                    // A Container is unwrapped first, and its contents then pass through the same
+                    // An extension is unwrapped first, and its contents then pass through the same
                     // type checks.
-                    result = NodeSet.CreateFrom(Container.lnj((Container)ac_ob));
+                    result = NodeSet.CreateFrom(ags.lnj((ags)ac_ob));
                 }
                 else
                 {

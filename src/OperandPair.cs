@@ -23,12 +23,12 @@ internal sealed class OperandPair : Expression
     }
     public BigNumber GetFirstValue()
     {
-        BigNumber result = this.First.GetPositiveValue();
+        BigNumber result = this.First.abpl();
         return result;
     }
     public BigNumber GetSecondValue()
     {
-        BigNumber result = this.Second.GetPositiveValue();
+        BigNumber result = this.Second.abpl();
         return result;
     }
     public override Node2 ToAsn1Object()

@@ -66,7 +66,7 @@ internal sealed class OwnerBinding : IChart
     internal override IChart Clone()
     {
         OwnerBinding clone = new OwnerBinding(GetName());
-        clone.xnc(format.Clone());
+        clone.xnc(format.alcc());
         return clone;
     }
 

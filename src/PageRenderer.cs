@@ -260,7 +260,9 @@ internal sealed class PageRenderer : IItemSink
          // Draw interactive items
          graphics.TranslateTransform(posX, posY); // Lefting
          graphics.ScaleTransform(scaleWidth, scaleHeight); // Scaling
-         graphics.DrawImage(printGraphics, new PointF(0, 0));
+         // The page is drawn at its size in points, which GDI+ on Windows takes from the image's
+         // resolution by itself and libgdiplus does not.
+         graphics.DrawImage(printGraphics, new RectangleF(0, 0, printGraphics.Width * 72f / resolution, printGraphics.Height * 72f / resolution));
       }
       finally
       {

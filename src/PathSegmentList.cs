@@ -41,7 +41,7 @@ internal sealed class PathSegmentList : System.Collections.Generic.IEnumerable<C
 		segments = new System.Collections.Generic.List<Child>( );
 		// New lists start with auto close on and the mki line cap; Clone goes through this
 		// constructor, so a copy keeps these defaults, not the source's settings.
-		lineCap = ElementKind.mki;
+		lineCap = ElementKind.Normal;
 		autoClose = true;
 	}
 	

@@ -405,7 +405,7 @@ internal sealed class PdfContentWriter : Canvas
 			Color2 fillColor = (brush as GradientFill).GetColor();
 			// An auto color falls back to the default color.
 			if (fillColor.IsAuto())
-				fillColor = Color2.Default;
+				fillColor = Color2.Black;
 
 			// Color.
 			WriteLine(string.Format(StringTable.GetString2(1268131255), PdfWriter.FormatLongReal(fillColor.GetRed() / 255.0), PdfWriter.FormatLongReal(fillColor.GetGreen() / 255.0), PdfWriter.FormatLongReal(fillColor.GetBlue() / 255.0)));

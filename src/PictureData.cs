@@ -190,8 +190,8 @@ internal sealed class PictureData
                 t = (float)rect.Top;
                 // The right and bottom margins are taken off the full size in points, so the crop
                 // rectangle runs from the left/top margin to the far edges less those margins.
-                r = (float)(imgWidth - rect.udj());
-                b = (float)(imgHeight - rect.udk());
+                r = (float)(imgWidth - rect.GetRight());
+                b = (float)(imgHeight - rect.GetBottom());
 
 
                 // Margins that overlap clamp to zero width or height instead of going negative.

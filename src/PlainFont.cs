@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using UglyToad.PdfPig.Fonts.AdobeFontMetrics;
+using UglyToad.PdfPig.Fonts.Standard14Fonts;
 
 /// <summary>
 /// A simple Type 1 font (the standard 14 among them): one byte a character, its encoding (the
@@ -12,7 +15,37 @@ internal class PlainFont : FontGlyphMap
         ReadCharacters();
         ApplyMetrics(FallbackDictionary, 0.001f);
         ReadWidths(0.001f);
+        ReadStandardMetrics();
         Program = FontSearchPaths.FindInstalled(CleanName, IsBold, IsItalic, IsSerif, IsFixedPitch);
+    }
+
+    /// <summary>
+    /// A standard 14 font that gives no widths takes them, its weight and its slant from the
+    /// font's Adobe metrics, which PdfPig holds.
+    /// </summary>
+    private void ReadStandardMetrics()
+    {
+        if (WidthCache.Count > 0 || !Standard14.IsFontInStandard14(RawName))
+        {
+            return;
+        }
+        AdobeFontMetrics metrics = Standard14.GetAdobeFontMetrics(RawName);
+        Dictionary<int, float> widths = new Dictionary<int, float>();
+        foreach (AdobeFontMetricsIndividualCharacterMetric metric in metrics.CharacterMetrics.Values)
+        {
+            int[] values = CodeMapping.FromGlyphName(metric.Name);
+            if (values != null && values.Length == 1) widths[values[0]] = (float)metric.Width.X / 1000f;
+        }
+        foreach (int code in CharMap.GetKeys())
+        {
+            float width;
+            if (widths.TryGetValue(CharMap[code], out width)) WidthCache[code] = width;
+        }
+        IsBold |= metrics.Weight == "Bold";
+        IsItalic |= metrics.ItalicAngle != 0;
+        Ascent = (float)metrics.Ascender / 1000f;
+        Descent = (float)metrics.Descender / 1000f;
+        CapHeight = (float)metrics.CapHeight / 1000f;
     }
 
     protected virtual void ReadCharacters()

@@ -21,7 +21,7 @@ internal class PlainName : ITextStore
 	{
 	}
 
-	public static PlainName GetInstance(object obj)
+	public static PlainName ygp(object obj)
 	{
 		if (obj == null || obj is PlainName)
 		{
@@ -30,12 +30,12 @@ internal class PlainName : ITextStore
 		throw new ArgumentException("illegal object in GetInstance: " + obj.GetType().Name, "obj");
 	}
 
-	public static PlainName GetInstance(ExternalRef obj, bool explicitly)
+	public static PlainName ygp(ExternalRef obj, bool explicitly)
 	{
 		Node2 inner = obj.GetObject();
 		if (explicitly || inner is PlainName)
 		{
-			return GetInstance(inner);
+			return ygp(inner);
 		}
 		return new PlainName(TaggedContents(obj));
 	}

@@ -23,17 +23,17 @@ internal static class Platform
 		return new ArrayList(collection);
 	}
 
-	public static IDictionary CreateHashtable()
+	public static IDictionary alzg()
 	{
 		return new Hashtable();
 	}
 
-	public static IDictionary CreateHashtable(int capacity)
+	public static IDictionary alzi(int capacity)
 	{
 		return new Hashtable(capacity);
 	}
 
-	public static IDictionary CreateHashtable(IDictionary dictionary)
+	public static IDictionary aeva(IDictionary dictionary)
 	{
 		return new Hashtable(dictionary);
 	}

@@ -148,8 +148,8 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         if (formatting.Spacing.Value != 0d)
             buffer.Append(StringTable.GetString2(1267797059) + FormatPoints(formatting.Spacing.Value) + StringTable.GetString2(1267943136));
 
-        // None and Inherit both mean no border of the run's own, so nothing is written for them.
-        if (formatting.Border.Value.GetStyle() != DashStyle3.None && formatting.Border.Value.GetStyle() != DashStyle3.Inherit)
+        // None and Nil both mean no border of the run's own, so nothing is written for them.
+        if (formatting.Border.Value.GetStyle() != DashStyle3.None && formatting.Border.Value.GetStyle() != DashStyle3.Nil)
         {
             buffer.Append(StringTable.GetString2(1267797036));
             WriteBorder(buffer, formatting.Border.Value);
@@ -229,7 +229,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
     /// </summary>
     private void WriteBorder(TextBuffer buffer, Alignment4 border)
     {
-        buffer.Append(FormatPoints(border.Width));
+        buffer.Append(FormatPoints(border.GetWidth()));
         buffer.Append(' ');
         switch (border.GetStyle())
         {
@@ -293,7 +293,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
 
         switch (format.LineSpacingRule.Value)
         {
-            case Alignment.Multiple:
+            case Alignment.Auto:
                 if (format.LineSpacing != 1d)
                 {
                     // A multiple is written as a percent, and the cast truncates toward zero: 1.5
@@ -302,7 +302,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                     buffer.Append(StringTable.GetString2(1267797759) + percent.ToString() + StringTable.GetString2(1267797731));
                 }
                 break;
-            case Alignment.Exactly:
+            case Alignment.Exact:
                 buffer.Append(StringTable.GetString2(1267797759) + FormatPoints(format.LineSpacing.Value) + StringTable.GetString2(1267943136));
                 break;
             default:
@@ -888,25 +888,25 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                 }
 
                 Alignment4[] borders = cell.GetCellFormat().GetBorders(false);
-                if (borders[0].GetStyle() != DashStyle3.None && borders[0].GetStyle() != DashStyle3.Inherit)
+                if (borders[0].GetStyle() != DashStyle3.None && borders[0].GetStyle() != DashStyle3.Nil)
                 {
                     Header.Append(StringTable.GetString2(1267796342));
                     WriteBorder(Header, borders[0]);
                     Header.Append(';');
                 }
-                if (borders[1].GetStyle() != DashStyle3.None && borders[1].GetStyle() != DashStyle3.Inherit)
+                if (borders[1].GetStyle() != DashStyle3.None && borders[1].GetStyle() != DashStyle3.Nil)
                 {
                     Header.Append(StringTable.GetString2(1267796314));
                     WriteBorder(Header, borders[1]);
                     Header.Append(';');
                 }
-                if (borders[2].GetStyle() != DashStyle3.None && borders[2].GetStyle() != DashStyle3.Inherit)
+                if (borders[2].GetStyle() != DashStyle3.None && borders[2].GetStyle() != DashStyle3.Nil)
                 {
                     Header.Append(StringTable.GetString2(1267796303));
                     WriteBorder(Header, borders[2]);
                     Header.Append(';');
                 }
-                if (borders[3].GetStyle() != DashStyle3.None && borders[3].GetStyle() != DashStyle3.Inherit)
+                if (borders[3].GetStyle() != DashStyle3.None && borders[3].GetStyle() != DashStyle3.Nil)
                 {
                     Header.Append(StringTable.GetString2(1267796274));
                     WriteBorder(Header, borders[3]);

@@ -17,12 +17,12 @@ internal abstract class ProviderNames
 	/// </summary>
 	static ProviderNames()
 	{
-		PrimaryName = AlgorithmIds.Identifier.GetId();
+		PrimaryName = AlgorithmIds.LookupKey034.GetId();
 		SecondaryName = DigestOids.Identifier.GetId();
-		TertiaryName = AesOids.IdD.GetId();
-		QuaternaryName = AesOids.IdA.GetId();
-		QuinaryName = AesOids.IdB.GetId();
-		SenaryName = AesOids.IdC.GetId();
+		TertiaryName = AesOids.RootSubOid4.GetId();
+		QuaternaryName = AesOids.RootSubOid1.GetId();
+		QuinaryName = AesOids.RootSubOid2.GetId();
+		SenaryName = AesOids.RootSubOid3.GetId();
 		SeptenaryName = ResourceKeys.RootKeySecond.GetId();
 		OctonaryName = ResourceKeys.RootKeyFirst.GetId();
 		NonaryName = ResourceKeys.RootKeyThird.GetId();

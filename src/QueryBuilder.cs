@@ -10,12 +10,12 @@ internal sealed class QueryBuilder
     /// A null source gives a blob with only the identifier. A ContentWrapper adds a signer built
     /// from its content. Any other type throws.
     /// </summary>
-    public cqp CreateQuery(int id, object source)
+    public SignatureContainer CreateQuery(int id, object source)
     {
         bool noSource = source == null;
-        cqp query;
+        SignatureContainer query;
         if (noSource) {
-            query = new cqp(new SignatureBlob(new FixedRecord(id), null));
+            query = new SignatureContainer(new SignatureBlob(new FixedRecord(id), null));
         } else {
             bool isWrapper = source is ContentWrapper;
             if (isWrapper) {
@@ -31,7 +31,7 @@ internal sealed class QueryBuilder
                 }
 
                 signer = new SignerHandle(FormulaConstants.Book, data);
-                query = new cqp(new SignatureBlob(new FixedRecord(id), signer));
+                query = new SignatureContainer(new SignatureBlob(new FixedRecord(id), signer));
             } else {
                 throw new AppFailureException(StringTable.GetString2(1267735220));
             }

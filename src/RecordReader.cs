@@ -10,22 +10,22 @@ internal sealed class RecordReader : SignerBase2
 	public int NextSequence()
 	{
 		// Returns one more than the value read from the source; e.g. 7 there gives 8.
-		return this.source.rxi().abpk().xkv() + 1;
+		return this.source.GetOptions().GetValue().xkv() + 1;
 	}
 
 	public Record CreateRecord()
 	{
-		return new Record(this.source.ajip());
+		return new Record(this.source.GetKey());
 	}
 
 	public DateTime GetTimestamp()
 	{
-		return this.source.ajiq().ajww();
+		return this.source.GetValue().ajww();
 	}
 
 	public Item3[] GetItems()
 	{
-		ArgumentList list = this.source.ajir();
+		ArgumentList list = this.source.GetChildren();
 		// One Item3 per list entry, in list order; an empty list yields an empty array.
 		Item3[] array = new Item3[list.GetCount()];
 		for (int i = 0; i < array.Length; i++)
@@ -37,7 +37,7 @@ internal sealed class RecordReader : SignerBase2
 
 	public ExtensionData GetSettings()
 	{
-		return this.source.ajis();
+		return this.source.GetExtra();
 	}
 
 	/// <summary>

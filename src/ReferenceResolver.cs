@@ -25,7 +25,7 @@ sealed partial class ReferenceResolver
 	}
 	internal ReferenceResolver(Area area, int offset) : this((TreeNode)area)
 	{
-		this.refMode = MatchOutcome.Fixed; //fixed cell
+		this.refMode = MatchOutcome.InsideText; //fixed cell
 		this.offset = offset; //fixed row or fixed column
 	}
 
@@ -133,50 +133,12 @@ sealed partial class ReferenceResolver
 		return resolver;
 	}
 
-	//find cells by expression - default context
-	public ReferenceResolver ParseText(string text)
-	{
-		FormulaParser parser = new FormulaParser(this.ResolveAddress());
-		System.Collections.Generic.IEnumerable<TreeNode> nodes = parser.ParseText(this.GetTarget().squ(), text, new DefaultParseOptions());
-		ReferenceResolver resolver = this.ResolveAll(nodes).ujh();
-		return resolver;
-	}
-	//find cells by expression - custom context
-	public ReferenceResolver ParseTextWithAddress(string text, ViewSettings settings)
-	{
-		FormulaParser parser = new FormulaParser(settings);
-		System.Collections.Generic.IEnumerable<TreeNode> nodes = parser.ParseText(this.GetTarget().squ(), text, new DefaultParseOptions());
-		ReferenceResolver resolver = this.ResolveAll(nodes).ujh();
-		return resolver;
-	}
-	//find cells by expression
-	public ReferenceResolver ParseTextWithOptions(string text, DefaultParseOptions options)
-	{
-		FormulaParser parser = new FormulaParser(this.ResolveAddress());
-		System.Collections.Generic.IEnumerable<TreeNode> nodes = parser.ParseText(this.GetTarget().squ(), text, options);
-		ReferenceResolver resolver = this.ResolveAll(nodes).ujh();
-		return resolver;
-	}
-	public ReferenceResolver ParseTextLegacy(string text, LegacyParseOptions options)
-	{
-		RtfImporter importer = new RtfImporter();
-		System.Collections.Generic.IEnumerable<TreeNode> nodes = importer.ParseText(this.GetTarget().squ(), text, options);
-		ReferenceResolver resolver = this.ResolveAll(nodes).ujh();
-		return resolver;
-	}
-	public ReferenceResolver ParseTextWithSettings(string text, RtfExportOptions options)
-	{
-		DefaultExportSettings settings = new DefaultExportSettings();
-		System.Collections.Generic.IEnumerable<TreeNode> nodes = settings.ParseText(this.GetTarget().squ(), text, options);
-		ReferenceResolver resolver = this.ResolveAll(nodes).ujh();
-		return resolver;
-	}
 
 	internal ReferenceResolver CreateShifted()
 	{
 		ReferenceResolver copy;
 		// A fixed resolver is rebuilt from its area and offset. Any parent link is dropped.
-		if(this.GetRefMode() == MatchOutcome.Fixed) //relative fixed cell location
+		if(this.GetRefMode() == MatchOutcome.InsideText) //relative fixed cell location
 			copy = new ReferenceResolver((Area)this.GetTarget(), this.GetOffset());
 		else if(this.GetParent() != null)
 			copy = new ReferenceResolver(this.GetParent(), this.GetRefMode());
@@ -194,11 +156,11 @@ sealed partial class ReferenceResolver
 		while(true)
 		{
 			if(current is Area area)
-				settings = area.ajym().alcc();
+				settings = area.GetFormatting().alcc();
 			else if(current is FrameElement frame)
-				settings = frame.altv().alcc();
+				settings = frame.GetFormatting().alcc();
 			else if(current is ElementWrapper wrapper)
-				settings = wrapper.akrn().alcc();
+				settings = wrapper.GetFormatting().alcc();
 			else if(current is Comment comment)
 			{
 				// If a comment has no children, current becomes null and the next pass falls
@@ -207,15 +169,15 @@ sealed partial class ReferenceResolver
 				continue;
 			}
 			else if(current is ShapeBase2 shape)
-				settings = shape.lta().alcc();
+				settings = shape.GetFormatting().alcc();
 			else if(current is ElementGroup group)
 			{
-				if(group.wbe().Count > 0)
+				if(group.GetInlines().Count > 0)
 				{
-					if(GetRefMode() == MatchOutcome.Left) //left locator, starts from the first block
-						current = System.Linq.Enumerable.FirstOrDefault<ContainerNode2>(group.wbe());
+					if(GetRefMode() == MatchOutcome.Start) //left locator, starts from the first block
+						current = System.Linq.Enumerable.FirstOrDefault<ContainerNode2>(group.GetInlines());
 					else //right locator, begins from the end
-						current = System.Linq.Enumerable.LastOrDefault<ContainerNode2>(group.wbe());
+						current = System.Linq.Enumerable.LastOrDefault<ContainerNode2>(group.GetInlines());
 					continue;
 				}
 				else
@@ -238,18 +200,18 @@ sealed partial class ReferenceResolver
 			resolver = group.sqt().ujg();
 		else
 		{
-			foreach(ContainerNode2 item in group.wbe())
+			foreach(ContainerNode2 item in group.GetInlines())
 			{
 				if(item is Area area)
 				{
 					// Areas use up index units equal to their inner count. Each other item uses up
 					// nothing unless it is an anchor or a column break.
-					if(index < area.ajyn().lff())
+					if(index < area.GetText().Length)
 					{
 						resolver = new ReferenceResolver(area, index);
 						return resolver;
 					}
-                    index -= area.ajyn().lff();
+                    index -= area.GetText().Length;
                     continue;
                 }
                 if(index <= 0)
@@ -257,7 +219,7 @@ sealed partial class ReferenceResolver
 					resolver = item.sqt().ujg();
 					return resolver;
 				}
-				if(item is Anchor2 || item is FrameElement frame && frame.adzv() == BreakKind2.Column)
+				if(item is Anchor2 || item is FrameElement frame && frame.GetBreakKind() == BreakKind2.Column)
 					index--; //minus the column that was counted earlier
 			}
 			// An index past every item resolves to the end of the group.

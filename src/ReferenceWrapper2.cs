@@ -8,7 +8,7 @@ internal sealed class ReferenceWrapper2 : Expression, IDescribable
 	/// <summary>The wrapped element.</summary>
 	private Expression target;
 
-	public ReferenceWrapper2(NamedRange range)
+	public ReferenceWrapper2(KeyValueEntry range)
 	{
 		target = range;
 	}
@@ -38,9 +38,9 @@ internal sealed class ReferenceWrapper2 : Expression, IDescribable
 		{
 			result = (ReferenceWrapper2)value;
 		}
-		else if (value is NamedRange)
+		else if (value is KeyValueEntry)
 		{
-			result = new ReferenceWrapper2((NamedRange)value);
+			result = new ReferenceWrapper2((KeyValueEntry)value);
 		}
 		else if (value is ByteSource)
 		{

@@ -6,7 +6,7 @@ internal sealed class ResourceKey : Expression2
 	private ResourceKey(string name) : base(name)
 	{
 	}
-	public static readonly ResourceKey Kind00 = new ResourceKey(BaseKeys.Root.GetId() + StringTable.GetString2(1267968192));
+	public static readonly ResourceKey Kind00 = new ResourceKey(ExtensionData.ExtendedKeyUsage.GetId() + StringTable.GetString2(1267968192));
 	public static readonly ResourceKey Kind01 = new ResourceKey(StringTable.GetString2(1267968191));
 	public static readonly ResourceKey Kind02 = new ResourceKey(StringTable.GetString2(1267968167));
 	public static readonly ResourceKey Kind03 = new ResourceKey(StringTable.GetString2(1267968143));

@@ -700,6 +700,6 @@ internal sealed class KeyedDigest : SerializableElement
     /// <inheritdoc />
     public override void WriteTo(DigestWriter writer)
     {
-        writer.Append(HashingConstants.ModificationDetectionCode, _hash, false);
+        writer.WriteEntry(HashingConstants.ModificationDetectionCode, _hash, false);
     }
 }

@@ -164,7 +164,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
         this.highAnsiFont = new TextRun() { Name = string.Empty, Charset = 0 };
         this.complexFont = new TextRun() { Name = string.Empty, Charset = 0 };
         this.eastAsiaFont = new TextRun() { Name = string.Empty, Charset = 0 };
-        this.defaultColor = Color2.lqu;
+        this.defaultColor = Color2.Black;
         this.fonts = new System.Collections.Generic.Dictionary<int, TextRun>();
         this.colors = new System.Collections.Generic.Dictionary<int, Color2>();
         this.styleTable = new System.Collections.Generic.Dictionary<int, IChart>();
@@ -222,7 +222,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
         Color2 result;
         if (isAuto)
         {
-            result = Color2.lrq;
+            result = Color2.Auto;
         }
         else
         {
@@ -233,7 +233,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
             }
             else
             {
-                result = Color2.lrp;
+                result = Color2.Empty;
             }
         }
 
@@ -1093,8 +1093,8 @@ internal sealed partial class RtfImporter : DocumentReaderBase
         public override void Complete()
         {
             this.level.aeec(this.owner.CurrentState().acus(true));
-            this.level.aluw().aaks(Color2.lrp);
-            this.level.aluw().aaks(Alignment4.jtw);
+            this.level.aluw().aaks(Color2.Empty);
+            this.level.aluw().aaks(Alignment4.Empty);
 
             this.level.aeec(this.owner.CurrentState().ally(true));
             int index;
@@ -3872,33 +3872,33 @@ internal sealed partial class RtfImporter : DocumentReaderBase
                         if (hasCondition)
                         {
                             SeriesKind kind = state.section.conditionKind.Value;
-                            bool isNewCondition = !table.GetCells().akmo(kind);
+                            bool isNewCondition = !table.GetCells().Contains(kind);
                             ChartSeries series;
                             if (isNewCondition)
                             {
                                 series = new ChartSeries(kind);
-                                table.GetCells().xap(series);
+                                table.GetCells().Add(series);
                             }
                             else
                             {
                                 series = table.GetCells()[kind];
                             }
 
-                            series.oql(state.acus(false));
-                            series.oql(state.ally(false));
-                            series.oql(state.allz(false));
-                            series.oql(state.acus());
+                            series.SetFont(state.acus(false));
+                            series.SetParagraphFormat(state.ally(false));
+                            series.SetRowFormat(state.allz(false));
+                            series.SetTableFormat(state.acus());
                             bool hasBorder = state.border != null;
                             if (hasBorder)
                             {
-                                series.oql(state.border.acwh());
+                                series.SetCellFormat(state.border.acwh());
                             }
                         }
                         else
                         {
                             table.SetTableFormat(state.acus(false));
-                            table.SetParagraphFormat(state.ally(false));
-                            table.SetRowFormat(state.allz(false));
+                            table.SetRowFormat(state.ally(false));
+                            table.SetParagraphFormat(state.allz(false));
                             table.SetShadingFormat(state.acus());
                             bool hasBorder = state.border != null;
                             if (hasBorder)
@@ -3941,7 +3941,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
                         bool sameKind = style.GetItemType() == baseStyle.GetItemType();
                         if (sameKind)
                         {
-                            style.ajaq(baseStyle);
+                            style.SetBaseElement(baseStyle);
                         }
                     }
                 }
@@ -4081,7 +4081,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
                 this.cellProperties = new CellProperties();
                 this.borders = new BorderCollection((ElementKind3)255);
                 // A style of -1 in every edge marks the borders as not yet set.
-                this.borders.tqx((ElementKind3)255, (DashStyle3)(-1), Color2.lrp, 0.0d);
+                this.borders.SetBorder((ElementKind3)255, (DashStyle3)(-1), Color2.Empty, 0.0d);
             }
 
             public struct BorderFlags
@@ -4585,7 +4585,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
             bool isAuto = !this.red.HasValue && !this.green.HasValue && !this.blue.HasValue;
             if (isAuto)
             {
-                this.owner.colors[index] = Color2.lrq;
+                this.owner.colors[index] = Color2.Auto;
             }
             else
             {
@@ -4792,7 +4792,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
                 {
                     case 0:
                         BrushInfo lineBrush = outline.GetOwner();
-                        lineBrush.hje(this.properties.alme(StringTable.GetString2(1267837340)).GetValueOrDefault(Color2.lqu));
+                        lineBrush.hje(this.properties.alme(StringTable.GetString2(1267837340)).GetValueOrDefault(Color2.Black));
                         break;
                     case 3:
                         PictureData linePicture = this.properties.almb(StringTable.GetString2(1268124927)) as PictureData;
@@ -4824,7 +4824,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
                 switch (fillKind.GetValueOrDefault(-1))
                 {
                     case 0:
-                        fill.hje(this.properties.alme(StringTable.GetString2(1267836945)).GetValueOrDefault(Color2.lrn));
+                        fill.hje(this.properties.alme(StringTable.GetString2(1267836945)).GetValueOrDefault(Color2.White));
                         break;
                     case 1:
                         PictureData fillPicture = this.properties.almb(StringTable.GetString2(1267837397)) as PictureData;
@@ -5745,7 +5745,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
                     bool hasName = !string.IsNullOrWhiteSpace(name);
                     if (hasName)
                     {
-                        this.template.pez(name);
+                        this.template.SetName(name);
                     }
                 }
             }

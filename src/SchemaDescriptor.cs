@@ -26,7 +26,7 @@ internal sealed class SchemaDescriptor : Expression
         {
             throw new ArgumentException("seq.Count: " + arguments.GetCount().ToString());
         }
-        this.Tag = TypeTag2.GetInstance(arguments[0]);
+        this.Tag = TypeTag2.afvc(arguments[0]);
         int num = 0;
         bool flag2 = arguments.GetCount() == 4;
         if (flag2)

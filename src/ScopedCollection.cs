@@ -5,7 +5,7 @@ internal sealed class ScopedCollection : TypedList<CellElement>
 {
     internal ScopedCollection(TreeNode owner) : base(owner, new ElementKind2[]
     {
-        ElementKind2.INFO_STRING
+        ElementKind2.Row
     })
     {
     }
@@ -14,31 +14,31 @@ internal sealed class ScopedCollection : TypedList<CellElement>
     /// wrapped at its start, and other nodes go to the owner. Once items exist, the base insertion
     /// is used.
     /// </summary>
-    internal override SyntaxQueryResult InsertNode(TreeNode node, ReferenceResolver position)
+    internal override SyntaxQueryResult __n06b31eb3e27fffe0927e86ba(TreeNode node, ReferenceResolver position)
     {
         SyntaxQueryResult result;
         bool hasItems = base.Count > 0;
         if (hasItems)
         {
-            result = base.InsertNode(node, position);
+            result = base.__n06b31eb3e27fffe0927e86ba(node, position);
         }
         else
         {
             bool isCell = node is CellElement;
             if (isCell)
             {
-                node.SetOwner(null);
+                node.squ((NodeCollection)null);
                 base.Add((CellElement)node);
-                result = node.GetRange();
+                result = node.sqt();
             }
             else
             {
                 bool needsCell = node is ContainerNode2 || node is ChainNode || node is Cell5;
                 if (needsCell)
                 {
-                    CellElement cell = new CellElement(node.GetDocument());
+                    CellElement cell = new CellElement(node.squ());
                     this.Add(cell);
-                    result = cell.WrapInGroup(node, cell.GetRange().GetStart());
+                    result = cell.WrapInGroup(node, cell.sqt().ujg());
                 }
                 else
                 {

@@ -1,4 +1,4 @@
-class Shape2 : ShapeBase2, IChildContainer
+partial class Shape2 : ShapeBase2, IChildContainer
 {
 	private ElementBase fill;
 	private BorderStyle outline;
@@ -9,7 +9,7 @@ class Shape2 : ShapeBase2, IChildContainer
 		this.fill = new SolidFill(this, FillOrigin.Default);
 		this.outline = new BorderStyle();
 		// A new shape starts with a solid fill and a 1-unit outline in a fixed colour.
-		this.outline.GetOwner().hje(Color2.lqu);
+		this.outline.GetOwner().hje(Color2.Black);
 
 		this.outline.Width = 1;
 		this.geometry = new ContentStream2(this);
@@ -59,7 +59,7 @@ class Shape2 : ShapeBase2, IChildContainer
 		// A solid source fill copies only its colour value. Otherwise the target's segments are
 		// rebuilt as clones of the source's segments, so the two shapes share no path lists.
 		if(shape.GetFill().aiba())
-			this.GetFill().kon(((SolidFill)shape.GetFill()).ize());
+			this.GetFill().kon(((SolidFill)shape.GetFill()).GetFilter());
 
 		else
 		{
@@ -94,7 +94,7 @@ class Shape2 : ShapeBase2, IChildContainer
 
 		this.SetOutline(shape.GetOutline().Clone());
 		if(shape.GetFill().aiba())
-			this.GetFill().kon(((SolidFill)shape.GetFill()).ize());
+			this.GetFill().kon(((SolidFill)shape.GetFill()).GetFilter());
 		else
 		{
 			this.GetFill().aibb();
@@ -118,10 +118,10 @@ class Shape2 : ShapeBase2, IChildContainer
 		this.GetGeometry().abic(shape.GetGeometry().abic());
 	}
 
-	protected override TreeNode CloneShape(bool deep)
+	protected override TreeNode CloneCore(bool deep)
 	{
 		//create default instance
-		Shape2 clone = new Shape2(this.squ(), this.aigh().__n663f3f928fc334fc64570fc8());
+		Shape2 clone = new Shape2(this.squ(), this.GetLayout().__n663f3f928fc334fc64570fc8());
 		//clone the source object properties
 		clone.CopyFrom(this);
 		//clone the member blocks
@@ -135,20 +135,20 @@ class Shape2 : ShapeBase2, IChildContainer
 	}
 	public Shape2 Clone(bool deep)
 	{
-		Shape2 clone = (Shape2)this.CloneShape(deep);
+		Shape2 clone = (Shape2)this.CloneCore(deep);
 		return clone;
 	}
 
-	System.Collections.Generic.IEnumerable<NodeCollection> IChildContainer.__n265d8b2c03dc1e3d292f9ce9()
+	System.Collections.Generic.IEnumerable<NodeCollection> IChildContainer.GetChildCollections()
 	{
 		System.Collections.Generic.IEnumerable<NodeCollection> groups = new NodeCollection[] {this.geometry.alkf()};
 		return groups;
 	}
 
-	internal override TreeNode CloneTransformed(CloneContext context, bool deep)
+	internal override TreeNode __ne5aa651c5b7af1a1f44d3cd4(CloneContext context, bool deep)
 	{
 		//create default instance
-		Shape2 clone = new Shape2(context.jyn(), this.aigh().__n663f3f928fc334fc64570fc8());
+		Shape2 clone = new Shape2(context.jyn(), this.GetLayout().__n663f3f928fc334fc64570fc8());
 		//clone the source object properties
 		clone.CopyFromShifted(this, context);
 		//clone the member blocks
@@ -156,61 +156,9 @@ class Shape2 : ShapeBase2, IChildContainer
 		if(copyChildren)
 		{
 			foreach(ChainNode child in this.GetGeometry().alkf())
-				clone.GetGeometry().alkf().Add((ChainNode)child.CloneTransformed(context, true));
+				clone.GetGeometry().alkf().Add((ChainNode)child.__ne5aa651c5b7af1a1f44d3cd4(context, true));
 		}
 		return clone;
 	}
 
-	internal override void Render(Canvas canvas, PaintArgs args, Size2 size, Matrix2D matrix)
-	{
-		// Drawing changes the matrix, so a copy is used to keep the caller's matrix unchanged.
-		matrix = matrix.Clone();
-		Size2 baseSize;
-		if(!this.aigg())
-		{
-			// An explicit size of zero by zero falls back to the second size. A zero base
-			// dimension gives 0 scale instead of dividing by zero.
-			if(this.aigf().use().Width == 0 && this.aigf().use().Height == 0)
-				baseSize = this.aigf().usf();
-			else
-				baseSize = this.aigf().use();
-
-			DocumentContext context = (DocumentContext)this.aigh();
-			Matrix2D transform = matrix;
-			double dx = baseSize.Width == 0 ? 0 : size.Width * context.kuc().afri() / baseSize.Width;
-			double dy = baseSize.Height == 0 ? 0 : size.Height * context.kuc().afrj() / baseSize.Height;
-
-			transform.Translate(dx, dy);
-			double width = baseSize.Width == 0 ? 0 : size.Width * context.aibt().Width / baseSize.Width;
-			double height = baseSize.Height == 0 ? 0 : size.Height * context.aibt().Height / baseSize.Height;
-			size = new Size2(width, height);
-		}
-		else
-			canvas.__nb8ac1c62b3ae7fb265fe1909(this);
-
-		Group group = null;
-		if(this.GetGeometry().alkf().Count > 0)
-			group = this.GetGeometry().abib(args, ref size);
-
-		// Children are drawn with the matrix from before the shape's own transform.
-		Matrix2D saved = matrix.Clone();
-		this.lta(matrix, size, true, true);
-
-		Matrix2D scaled = matrix.Clone();
-
-		// The fill is drawn in unit space scaled up to the final size. A 40x20 size scales it by
-		// 40 and 20.
-		scaled.Scale(size.Width, size.Height);
-		this.GetFill().Render(canvas, scaled, false);
-
-		if(group != null)
-		{
-			if(this.GetGeometry().abic())
-				this.lta(saved, size, true, false);
-			this.GetGeometry().abib(canvas, args, group, size, saved);
-		}
-
-		if(this.aigg())
-			canvas.__nb8ac1c62b3ae7fb265fe1909(new LayoutRect(0, 0, size.Width, size.Height), matrix);
-	}
 }

@@ -22,7 +22,7 @@ internal sealed class SignatureBlob : Expression
 
     private SignatureBlob(ArgumentList arguments)
     {
-        identifier = new FixedRecord(TypeTag2.GetInstance(arguments[0]));
+        identifier = new FixedRecord(TypeTag2.afvc(arguments[0]));
         // Parameters are read only when the list has exactly two elements; otherwise they stay
         // null.
         bool hasParameters = arguments.GetCount() == 2;

@@ -30,7 +30,7 @@ internal sealed class SignatureContainer
     {
         try
         {
-            blob = SignatureBlob.adba(stream.pav());
+            blob = SignatureBlob.Parse(stream.pav());
         }
         catch (System.Exception ex)
         {
@@ -40,7 +40,7 @@ internal sealed class SignatureContainer
 
     public int GetVersion()
     {
-        int version = blob.adba().afvc().xkv();
+        int version = blob.Identifier().afvc().xkv();
         return version;
     }
 
@@ -51,16 +51,16 @@ internal sealed class SignatureContainer
     public object GetContent()
     {
         object result;
-        SignerHandle handle = blob.almq();
+        SignerHandle handle = blob.Parameters();
         if (handle == null)
         {
             result = null;
         }
-        else if (handle.vjn().Equals(FormulaConstants.Book))
+        else if (handle.GetFirst().Equals(FormulaConstants.Book))
         {
             try
             {
-                result = new ContentWrapper(dw.eya((object)Node2.FromBytes(handle.ajzb().__ne7e203003facc5fece71e611())));
+                result = new ContentWrapper(dw.eya((object)Node2.FromBytes(handle.GetSecond().GetOctets())));
             }
             catch (System.Exception ex)
             {
@@ -69,14 +69,14 @@ internal sealed class SignatureContainer
         }
         else
         {
-            result = handle.ajzb();
+            result = handle.GetSecond();
         }
         return result;
     }
 
     public byte[] GetRawBytes()
     {
-        byte[] result = blob.ttw();
+        byte[] result = blob.GetEncoded();
         return result;
     }
 

@@ -71,7 +71,7 @@ sealed class SlicePlanner :
         // clip window.
         Padding in_ = do_.CreateParagraph();
         double is_ = amhh - 
-            in_.udj();
+            in_.GetRight();
         double amhi = as_.lwe();
         in_ = do_.CreateParagraph();
         double on = amhi + 
@@ -80,7 +80,7 @@ sealed class SlicePlanner :
             as_.Top;
         in_ = do_.CreateParagraph();
         double for_ = amhj - 
-            in_.udk();
+            in_.GetBottom();
         double amhl = as_
             .lwf();
         in_ = do_.CreateParagraph();
@@ -122,7 +122,7 @@ sealed class SlicePlanner :
                     .CreateParagraph();
                 double srp_ = Math.Min(
                     amho, amhp + 
-                        in_.udj());
+                        in_.GetRight());
                 // Spans have y 0 and the line's height, while x stays in the same coordinates as
                 // the line's Left.
                 if_ = new LayoutRect[] { new 
@@ -212,7 +212,7 @@ sealed class SlicePlanner :
                         amhz, 
                         amia / 
                         Scale + 
-                            in_.udj());
+                            in_.GetRight());
                     if_[amht] = new 
                         LayoutRect(
                         amhy, 0.0, 

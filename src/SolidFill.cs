@@ -1,4 +1,4 @@
-internal sealed class SolidFill : ElementBase
+internal sealed partial class SolidFill : ElementBase
 {
     private FillOrigin filter;
 
@@ -13,15 +13,4 @@ internal sealed class SolidFill : ElementBase
         return result;
     }
 
-    internal override void Emit(Canvas builder, Matrix2D outer, bool isExplicit)
-    {
-        var geometry = new GeometryCollection(this.kol, this.kom);
-        var filter = this.filter;
-        // Geometry is rendered only when dbf.aavp accepts this fill origin for it. Otherwise
-        // nothing is emitted.
-        if (dbf.aavp(filter, geometry))
-        {
-            geometry.Render(builder, outer, isExplicit);
-        }
-    }
 }

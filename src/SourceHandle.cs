@@ -20,7 +20,7 @@ internal sealed class SourceHandle : Expression
 		this.Elements = seq;
 
 		this.Identifier = CountValue.GetInstance(seq[0]);
-		this.Attributes = AttributeSet.GetInstance(seq[1]);
+		this.Attributes = AttributeSet.tpv(seq[1]);
 	}
 
 	public CountValue GetIdentifier()

@@ -25,19 +25,19 @@ internal sealed class StreamEncryptor
     {
         // Nesting order is outer sequence, compressed data with tag 0, then content; the output
         // stream of each feeds the next.
-        SequenceGenerator outer = new SequenceGenerator(output);
-        outer.AddObject(ContentTypes.CompressedData);
+        BufferedPassthroughStream outer = new BufferedPassthroughStream(output);
+        outer.Write(ContentTypes.CompressedData);
 
-        SequenceGenerator compressed = new SequenceGenerator(outer.GetRawOutputStream(), 0, true);
+        BufferedPassthroughStream compressed = new BufferedPassthroughStream(outer.Contents(), 0, true);
         // Compressed-data version is always 0.
-        compressed.AddObject(new CountValue(0));
-        compressed.AddObject(new AlgorithmParameters(new Expression2(StringTable.GetString2(1267755513))));
+        compressed.Write(new CountValue(0));
+        compressed.Write(new AlgorithmParameters(new Expression2(StringTable.GetString2(1267755513))));
 
-        SequenceGenerator content = new SequenceGenerator(compressed.GetRawOutputStream());
-        content.AddObject(new Expression2(contentOid));
+        BufferedPassthroughStream content = new BufferedPassthroughStream(compressed.Contents());
+        content.Write(new Expression2(contentOid));
 
         // The octet stream uses the configured buffer size; 0 unless SetBufferSize was called.
-        Stream octets = DataAdapter.CreateOctetOutputStream(content.GetRawOutputStream(), 0, true, bufferSize);
+        Stream octets = DataAdapter.CreateOctetOutputStream(content.Contents(), 0, true, bufferSize);
         // Bytes go through deflate into the octet stream; the wrapper keeps the generators that
         // enclose it.
         return new EncryptingStream(new DeflaterStream(octets, -1), outer, compressed, content);
@@ -46,11 +46,11 @@ internal sealed class StreamEncryptor
     private sealed class EncryptingStream : BaseOutputStream
     {
         private DeflaterStream output;
-        private SequenceGenerator outer;
-        private SequenceGenerator compressed;
-        private SequenceGenerator content;
+        private BufferedPassthroughStream outer;
+        private BufferedPassthroughStream compressed;
+        private BufferedPassthroughStream content;
 
-        internal EncryptingStream(DeflaterStream output, SequenceGenerator outer, SequenceGenerator compressed, SequenceGenerator content)
+        internal EncryptingStream(DeflaterStream output, BufferedPassthroughStream outer, BufferedPassthroughStream compressed, BufferedPassthroughStream content)
         {
             this.output = output;
             this.outer = outer;
@@ -66,6 +66,22 @@ internal sealed class StreamEncryptor
         public override void Write(byte[] buffer, int offset, int count)
         {
             output.Write(buffer, offset, count);
+        }
+
+        /// <summary>
+        /// Finishes the compressed octets, then the generators from the inside out.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && output != null)
+            {
+                output.Dispose();
+                content.Finish();
+                compressed.Finish();
+                outer.Finish();
+                output = null;
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -21,7 +21,7 @@ internal sealed class StreamReaderAdapter : SignerBase2 {
 	/// <summary>
 	/// Asks the source again on every call; nothing is cached here.
 	/// </summary>
-	protected override ExtensionData GetReader() {
+	protected override ExtensionData GetSettingsCore() {
 		ExtensionData result = this.GetInnerReader();
 		return result;
 	}

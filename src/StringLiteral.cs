@@ -21,7 +21,7 @@ internal class StringLiteral : ITextStore
 	{
 	}
 
-	public static StringLiteral GetInstance(object obj)
+	public static StringLiteral vdp(object obj)
 	{
 		if (obj == null || obj is StringLiteral)
 		{
@@ -30,12 +30,12 @@ internal class StringLiteral : ITextStore
 		throw new ArgumentException("illegal object in GetInstance: " + obj.GetType().Name, "obj");
 	}
 
-	public static StringLiteral GetInstance(ExternalRef obj, bool explicitly)
+	public static StringLiteral vdp(ExternalRef obj, bool explicitly)
 	{
 		Node2 inner = obj.GetObject();
 		if (explicitly || inner is StringLiteral)
 		{
-			return GetInstance(inner);
+			return vdp(inner);
 		}
 		return new StringLiteral(TaggedContents(obj));
 	}

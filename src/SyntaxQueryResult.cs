@@ -25,23 +25,23 @@ internal sealed partial class SyntaxQueryResult
         // A range starting inside a text area emits only the tail from the start offset. If it
         // also ends in that area, it emits the slice between the offsets: start 3 and end 8 give 5
         // characters.
-        if (this.GetStart().GetRefMode() == MatchOutcome.InsideText)
+        if (this.ujg().GetRefMode() == MatchOutcome.InsideText)
         {
             Area area = (Area)startNode;
-            if (startNode == endNode && this.GetEnd().GetRefMode() == MatchOutcome.InsideText)
+            if (startNode == endNode && this.ujh().GetRefMode() == MatchOutcome.InsideText)
             {
                 yield return new object[]
                 {
-                    area.GetText().Substring(this.GetStart().GetOffset(), this.GetEnd().GetOffset() - this.GetStart().GetOffset()),
-                    this.GetStart()
+                    area.GetText().Substring(this.ujg().GetOffset(), this.ujh().GetOffset() - this.ujg().GetOffset()),
+                    this.ujg()
                 };
             }
             else
             {
                 yield return new object[]
                 {
-                    area.GetText().Substring(this.GetStart().GetOffset()),
-                    this.GetStart()
+                    area.GetText().Substring(this.ujg().GetOffset()),
+                    this.ujg()
                 };
             }
             node = startNode;
@@ -57,7 +57,7 @@ internal sealed partial class SyntaxQueryResult
             {
                 while (depth < 0 && node != null && !(node is ElementGroup))
                 {
-                    node = node.GetParent();
+                    node = node.ajnl();
                     depth++;
                 }
                 if (node is ElementGroup)
@@ -67,15 +67,15 @@ internal sealed partial class SyntaxQueryResult
                     yield return new object[]
                     {
                         separator,
-                        ((ElementGroup)node).GetItems().CreateView().GetEnd()
+                        ((ElementGroup)node).GetInlines().CreateView().ujh()
                     };
                     if (!skipShapes)
                     {
                         foreach (Shape2 shape in shapes)
                         {
-                            foreach (var element in shape.GetGeometry().GetElements())
+                            foreach (var element in shape.GetGeometry().alkf())
                             {
-                                foreach (object[] part in element.GetRange().GetTextParts(separator, skipAnchored, skipShapes, skipAttributes, maskAttributes))
+                                foreach (object[] part in element.sqt().GetTextParts(separator, skipAnchored, skipShapes, skipAttributes, maskAttributes))
                                 {
                                     yield return part;
                                 }
@@ -93,12 +93,12 @@ internal sealed partial class SyntaxQueryResult
             }
             // The end node in text mode yields only its prefix up to the end offset, then skips
             // the generic advance at the bottom of the loop.
-            if (node == endNode && this.GetEnd().GetRefMode() == MatchOutcome.InsideText)
+            if (node == endNode && this.ujh().GetRefMode() == MatchOutcome.InsideText)
             {
                 yield return new object[]
                 {
-                    ((Area)endNode).GetText().Substring(0, this.GetEnd().GetOffset()),
-                    endNode.GetRange().GetStart()
+                    ((Area)endNode).GetText().Substring(0, this.ujh().GetOffset()),
+                    endNode.sqt().ujg()
                 };
                 depth = cursor.AdvanceDepth();
                 continue;
@@ -109,8 +109,8 @@ internal sealed partial class SyntaxQueryResult
             {
                 yield return new object[]
                 {
-                    maskAttributes ? StringTable.GetString2(1267768510) : ((AttributeNode)node).GetContent().CreateView().ToString(),
-                    node.GetRange().GetStart()
+                    maskAttributes ? StringTable.GetString2(1267768510) : ((AttributeNode)node).GetResult().CreateView().ToString(),
+                    node.sqt().ujg()
                 };
                 attributes.Add((AttributeNode)node);
                 depth = cursor.AdvanceDepth();
@@ -128,7 +128,7 @@ internal sealed partial class SyntaxQueryResult
                 yield return new object[]
                 {
                     ((Area)node).GetText(),
-                    node.GetRange().GetStart()
+                    node.sqt().ujg()
                 };
             }
             else if (node is FrameElement)
@@ -138,33 +138,33 @@ internal sealed partial class SyntaxQueryResult
                 // nothing.
                 switch (breakKind)
                 {
-                    case BreakKind2.Line:
+                    case BreakKind2.LineBreak:
                     case BreakKind2.LineLeft:
                     case BreakKind2.LineRight:
                         yield return new object[]
                         {
                             StringTable.GetString2(1267883969),
-                            node.GetRange().GetStart()
+                            node.sqt().ujg()
                         };
                         break;
-                    case BreakKind2.Page:
+                    case BreakKind2.PageBreak:
                     case BreakKind2.Column:
                         yield return new object[]
                         {
                             StringTable.GetString2(1267768502),
-                            node.GetRange().GetStart()
+                            node.sqt().ujg()
                         };
                         break;
                     case BreakKind2.Custom:
                         // A custom break takes its text from its first attribute child. Without
                         // one, nothing is emitted.
-                        AttributeNode breakAttribute = node.GetChildren(false).FirstOrDefault(child => child is AttributeNode) as AttributeNode;
+                        AttributeNode breakAttribute = node.sqw(false).FirstOrDefault(child => child is AttributeNode) as AttributeNode;
                         if (breakAttribute != null)
                         {
                             yield return new object[]
                             {
-                                maskAttributes ? StringTable.GetString2(1267768510) : breakAttribute.GetContent().CreateView().ToString(),
-                                node.GetRange().GetStart()
+                                maskAttributes ? StringTable.GetString2(1267768510) : breakAttribute.GetResult().CreateView().ToString(),
+                                node.sqt().ujg()
                             };
                         }
                         break;
@@ -174,12 +174,12 @@ internal sealed partial class SyntaxQueryResult
             {
                 // Only an empty group emits its separator here. Non-empty groups get it when the
                 // walk leaves them.
-                if ((node as ElementGroup).GetItems().Count == 0)
+                if ((node as ElementGroup).GetInlines().Count == 0)
                 {
                     yield return new object[]
                     {
                         separator,
-                        ((ElementGroup)node).GetItems().CreateView().GetEnd()
+                        ((ElementGroup)node).GetInlines().CreateView().ujh()
                     };
                 }
             }
@@ -196,9 +196,9 @@ internal sealed partial class SyntaxQueryResult
         {
             foreach (Shape2 shape in shapes)
             {
-                foreach (var element in shape.GetGeometry().GetElements())
+                foreach (var element in shape.GetGeometry().alkf())
                 {
-                    foreach (object[] part in element.GetRange().GetTextParts(separator, skipAnchored, skipShapes, skipAttributes, maskAttributes))
+                    foreach (object[] part in element.sqt().GetTextParts(separator, skipAnchored, skipShapes, skipAttributes, maskAttributes))
                     {
                         yield return part;
                     }
@@ -211,9 +211,9 @@ internal sealed partial class SyntaxQueryResult
         {
             foreach (AttributeNode attribute in attributes)
             {
-                foreach (var bodyNode in attribute.GetBodyNodes())
+                foreach (var bodyNode in attribute.albj())
                 {
-                    foreach (object[] part in bodyNode.GetRange().GetTextParts(separator, skipAnchored, skipShapes, skipAttributes, maskAttributes))
+                    foreach (object[] part in bodyNode.sqt().GetTextParts(separator, skipAnchored, skipShapes, skipAttributes, maskAttributes))
                     {
                         yield return part;
                     }
@@ -227,9 +227,9 @@ internal sealed partial class SyntaxQueryResult
             {
                 foreach (var item in anchor)
                 {
-                    foreach (var anchoredNode in item.GetNodes())
+                    foreach (var anchoredNode in item.akez())
                     {
-                        foreach (object[] part in anchoredNode.GetRange().GetTextParts(separator, skipAnchored, skipShapes, skipAttributes, maskAttributes))
+                        foreach (object[] part in anchoredNode.sqt().GetTextParts(separator, skipAnchored, skipShapes, skipAttributes, maskAttributes))
                         {
                             yield return part;
                         }

@@ -182,10 +182,10 @@ internal sealed class TableElement : IChart, IQueryExecutor
     internal override IChart Clone()
     {
         TableElement clone = new TableElement(GetName());
-        clone.SetTableFormat(GetTableFormat().Clone());
-        clone.SetRowFormat(GetRowFormat().Clone());
-        clone.SetBorderFormat(GetBorderFormat().Clone());
-        clone.SetParagraphFormat(GetParagraphFormat().Clone());
+        clone.SetTableFormat(GetTableFormat().alcc());
+        clone.SetRowFormat(GetRowFormat().ajmt());
+        clone.SetBorderFormat(GetBorderFormat().aivd());
+        clone.SetParagraphFormat(GetParagraphFormat().ajqe());
         clone.SetShadingFormat(GetShadingFormat().Clone());
         foreach (ChartSeries series in GetCells())
             clone.GetCells().Add(series.Clone());
@@ -279,21 +279,21 @@ internal sealed class TableElement : IChart, IQueryExecutor
         value = default(T1);
         if (GetCells().Count() > 0)
         {
-            int rowIndex = table.GetRows().IndexOf(row);
-            int lastRowIndex = table.GetRows().Count - 1;
+            int rowIndex = table.altn().IndexOf(row);
+            int lastRowIndex = table.altn().Count - 1;
             // With no cell, cellIndex stays -1 and lastCellIndex 0, so the cell is neither first
             // nor last and only row-level rules can match.
             int cellIndex = -1;
             int lastCellIndex = 0;
             if (cell != null)
             {
-                cellIndex = row.GetCells().IndexOf(cell);
-                lastCellIndex = row.GetCells().Count - 1;
+                cellIndex = row.oir().IndexOf(cell);
+                lastCellIndex = row.oir().Count - 1;
             }
 
             int rowShift = 0;
             int columnShift = 0;
-            TableLook look = table.GetShadingFormat().GetLook();
+            TableLook look = table.GetFormat().GetLook();
             bool firstRowOn = (look & TableLook.FirstRow) == TableLook.FirstRow;
             bool lastRowOn = (look & TableLook.LastRow) == TableLook.LastRow;
             bool firstColumnOn = (look & TableLook.FirstColumn) == TableLook.FirstColumn;
@@ -382,7 +382,7 @@ internal sealed class TableElement : IChart, IQueryExecutor
 
             if (columnBandsOn && bandColumn >= 0)
             {
-                int bandSize = GetShadingFormat().GetColumnBandSize();
+                int bandSize = GetShadingFormat().alvy();
                 // Bands alternate odd and even every bandSize items. Example: with size 2, index 3
                 // gives position 3 % 4 = 3, which becomes even band position 1, the band's last
                 // column, so RightEdge is set.
@@ -404,7 +404,7 @@ internal sealed class TableElement : IChart, IQueryExecutor
 
             if (rowBandsOn && bandRow >= 0)
             {
-                int bandSize = GetShadingFormat().GetRowBandSize();
+                int bandSize = GetShadingFormat().alvq();
                 int position = bandRow % (bandSize * 2);
                 SeriesKind kind = SeriesKind.OddRowBand;
                 if (position >= bandSize)

@@ -43,7 +43,7 @@ internal sealed class TableFramer : ContainerNodeBase
       if (parentCell != null)
       {
         returnBounds = new Padding(returnBounds.Left + parentCell.ahld().ocw(true).wjr.Value.Left, 0,
-           returnBounds.udj(), 0);
+           returnBounds.GetRight(), 0);
       }
     }
 
@@ -196,7 +196,7 @@ internal sealed class TableFramer : ContainerNodeBase
     var autoColumns = new List<bool>();
 
     Padding cellMargins = this.GetTableLayout().hqg.Value;
-    double defaultMargins = cellMargins.Left + cellMargins.udj();
+    double defaultMargins = cellMargins.Left + cellMargins.GetRight();
     Group hostGroup = (Group)this.xuc(false).First(node => node is Group);
 
     double availableWidth = 0;
@@ -230,7 +230,7 @@ internal sealed class TableFramer : ContainerNodeBase
       if (firstCell != null)
       {
         availableWidth += firstCell.ahld().ocw(true).wjr.Value.Left;
-        availableWidth += lastCell.ahld().ocw(true).wjr.Value.udj();
+        availableWidth += lastCell.ahld().ocw(true).wjr.Value.GetRight();
       }
     }
 
@@ -326,10 +326,10 @@ internal sealed class TableFramer : ContainerNodeBase
           if (openColumns.Count == 0)
             openColumns.Add(lastEmptyColumn);
 
-          double rightInset = borders[2].jtx() == 0 ? 0.0 : borders[2].ahyf() * 0.5;
-          double leftInset = borders[0].jtx() == 0 ? 0.0 : borders[0].ahyf() * 0.5;
+          double rightInset = borders[2].GetStyle() == DashStyle3.None ? 0.0 : borders[2].GetWidth() * 0.5;
+          double leftInset = borders[0].GetStyle() == DashStyle3.None ? 0.0 : borders[0].GetWidth() * 0.5;
           // Each side's inset is the larger of half the border width and the cell margin.
-          double cellInsets = Math.Max(rightInset, properties.wjr.Value.udj()) + Math.Max(leftInset, properties.wjr.Value.Left);
+          double cellInsets = Math.Max(rightInset, properties.wjr.Value.GetRight()) + Math.Max(leftInset, properties.wjr.Value.Left);
 
           foreach (int index in openColumns)
           {
@@ -464,7 +464,7 @@ internal sealed class TableFramer : ContainerNodeBase
           {
             // Maximum content is the widest child plus the cell's left and right margins. Minimum
             // content is the widest child alone.
-            maximumContent = cellLayout.ajji().ajvp().Max(item => item.xuc().Width) + properties.wjr.Value.Left + properties.wjr.Value.udj();
+            maximumContent = cellLayout.ajji().ajvp().Max(item => item.xuc().Width) + properties.wjr.Value.Left + properties.wjr.Value.GetRight();
             minimumContent = cellLayout.ajji().ajvp().Max(item => item.xuc().Width);
           }
 
@@ -755,11 +755,11 @@ internal sealed class TableFramer : ContainerNodeBase
 
             if (cell.ajjh().ajjj().wju.Value != CellAlignment.Center)
             {
-              newTop = mergedBounds.Height - lastRowPadding.udk() - cell.ajji().xuc().Height;
+              newTop = mergedBounds.Height - lastRowPadding.GetBottom() - cell.ajji().xuc().Height;
             }
             else
             {
-              newTop = (mergedBounds.Height - lastRowPadding.udk() - cell.ajji().xuc().Height) / 2;
+              newTop = (mergedBounds.Height - lastRowPadding.GetBottom() - cell.ajji().xuc().Height) / 2;
             }
 
             // The top is clamped at 0, so content taller than the cell stays anchored at the top
@@ -775,12 +775,12 @@ internal sealed class TableFramer : ContainerNodeBase
             if (cell.ajjj().wju.Value != CellAlignment.Center)
             {
               Padding rowPadding = (cell.akps() as dnf).alpi();
-              newTop = cell.xuc().Height - rowPadding.udk() - cell.ajji().xuc().Height;
+              newTop = cell.xuc().Height - rowPadding.GetBottom() - cell.ajji().xuc().Height;
             }
             else
             {
               Padding rowPadding = (cell.akps() as dnf).alpi();
-              double insetHeight = cell.xuc().Height - rowPadding.udk() - rowPadding.Top;
+              double insetHeight = cell.xuc().Height - rowPadding.GetBottom() - rowPadding.Top;
               newTop = rowPadding.Top + (insetHeight - cell.ajji().xuc().Height) / 2;
             }
 
@@ -795,11 +795,11 @@ internal sealed class TableFramer : ContainerNodeBase
           double inset;
           if (cell.ajjj().wjt.Value != LabelSide.Left)
           {
-            inset = Math.Max(cell.ajjk()[2].ahyf() * 0.5, cell.ajjj().wjr.Value.udj());
+            inset = Math.Max(cell.ajjk()[2].GetWidth() * 0.5, cell.ajjj().wjr.Value.GetRight());
           }
           else
           {
-            inset = Math.Max(cell.ajjk()[0].ahyf() * 0.5, cell.ajjj().wjr.Value.Left);
+            inset = Math.Max(cell.ajjk()[0].GetWidth() * 0.5, cell.ajjj().wjr.Value.Left);
           }
 
           CellAlignment alignment = mergedIntoParent ? cell.ajjh().ajjj().wju.Value : cell.ajjj().wju.Value;
@@ -852,12 +852,12 @@ internal sealed class TableFramer : ContainerNodeBase
           LayoutRect mergedBounds;
           Padding lastRowPadding = (cell.rzb(out mergedBounds).akps() as dnf).alpi();
           Padding rowPadding = (cell.akps() as dnf).alpi();
-          content.xuc(new LayoutRect(position.Left, position.Top, position.Width, mergedBounds.Height - rowPadding.Top - lastRowPadding.udk()));
+          content.xuc(new LayoutRect(position.Left, position.Top, position.Width, mergedBounds.Height - rowPadding.Top - lastRowPadding.GetBottom()));
         }
         else
         {
           Padding rowPadding = (cell.akps() as dnf).alpi();
-          content.xuc(new LayoutRect(position.Left, position.Top, position.Width, cell.xuc().Height - rowPadding.Top - rowPadding.udk()));
+          content.xuc(new LayoutRect(position.Left, position.Top, position.Width, cell.xuc().Height - rowPadding.Top - rowPadding.GetBottom()));
         }
 
         cell.ajji().__nf63a52dccad22b1929cd42f6(cellContext);
@@ -1167,7 +1167,7 @@ internal sealed class TableFramer : ContainerNodeBase
     double lastRowPadding = 0.0;
     if (this.uoc() != null)
     {
-      lastRowPadding = (this.uoc() as dnf).alpi().udj();
+      lastRowPadding = (this.uoc() as dnf).alpi().GetRight();
     }
 
     LayoutRect contentBounds = this.ajvr();
@@ -1199,7 +1199,7 @@ internal sealed class TableFramer : ContainerNodeBase
             if (shape.aigh() is ImageLayout)
             {
               spacing = spacing - (shape.aigh() as ImageLayout).hsk().Left;
-              spacing = spacing - (shape.aigh() as ImageLayout).hsk().udj();
+              spacing = spacing - (shape.aigh() as ImageLayout).hsk().GetRight();
             }
           }
         }

@@ -3,7 +3,7 @@ sealed class TaggedName : Expression
 	/// <summary>
 	/// A null product value adds nothing, because concatenation treats null as empty.
 	/// </summary>
-	public static readonly Expression2 BaseName=new Expression2(ProductInfo.lla?.ToString() + StringTable.GetString2(1267937869));
+	public static readonly Expression2 BaseName=new Expression2(ProductInfo.PartTenth?.ToString() + StringTable.GetString2(1267937869));
 
 	private Expression2 name;
 	private string label;
@@ -23,7 +23,7 @@ sealed class TaggedName : Expression
 			if(first is Expression2 expression)
 				this.name = expression;
 			else if(first is PlainName)
-				this.label = PlainName.GetInstance(first).GetLabel();
+				this.label = PlainName.ygp(first).GetLabel();
 			else if(first is ColumnRef)
 				this.descriptor = ColumnSpec.Wrap(first);
 			else
@@ -33,7 +33,7 @@ sealed class TaggedName : Expression
 		{
 			Expression second = (Expression)enumerator.Current;
 			if(second is PlainName)
-				this.label = PlainName.GetInstance(second).GetLabel();
+				this.label = PlainName.ygp(second).GetLabel();
 			else if(second is ColumnRef)
 				this.descriptor = ColumnSpec.Wrap(second);
 			else

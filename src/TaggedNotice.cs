@@ -19,12 +19,12 @@ internal sealed class TaggedNotice : Expression
             {
                 case 0:
                 {
-                    tagZero = Utf8Name.GetInstance(element, true);
+                    tagZero = Utf8Name.yux(element, true);
                     break;
                 }
                 case 1:
                 {
-                    tagOne = Utf8Name.GetInstance(element, true);
+                    tagOne = Utf8Name.yux(element, true);
                     break;
                 }
                 case 2:
@@ -56,11 +56,11 @@ internal sealed class TaggedNotice : Expression
         }
         if (zero != null)
         {
-            tagZero = Utf8Name.GetInstance(zero.ToAsn1Object());
+            tagZero = Utf8Name.yux(zero.ToAsn1Object());
         }
         if (one != null)
         {
-            tagOne = Utf8Name.GetInstance(one.ToAsn1Object());
+            tagOne = Utf8Name.yux(one.ToAsn1Object());
         }
         if (two != null)
         {

@@ -35,16 +35,16 @@ internal sealed class Thickness : Child
         return value;
     }
 
-    public override ValueKind __nf403919f4f4a400fec96c32e()
+    public override ValueKind Kind()
     {
-        return ValueKind.Thickness;
+        return ValueKind.Arc;
     }
 
     /// <summary>
     /// The clone passes the fields through the getters in constructor order: left, top, right,
     /// bottom.
     /// </summary>
-    internal override Child __n67d876dc7bdc810250a20b49()
+    internal override Child Clone()
     {
         Child result = new Thickness(this.GetLeft(), this.GetTop(), this.GetRight(), this.GetBottom());
         return result;

@@ -38,7 +38,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
         {
             return null;
         }
-        ByteSource value = __nac78a6e34e46d002ebd92d2e(axv.pht);
+        ByteSource value = __nac78a6e34e46d002ebd92d2e(ExtensionData.CertificateIssuer);
         if (value == null)
         {
             // The default signer is used only when the extension is missing. When the extension
@@ -47,13 +47,13 @@ internal sealed class TimestampSignerInfo : SignerBase2
         }
         try
         {
-            Element3[] names = Literal.jqs((object)buz.urm(value)).jqs();
+            Element3[] names = Literal.GetInstance((object)buz.urm(value)).GetNames();
             for (int i = 0; i < names.Length; i++)
             {
                 // Only names of kind 4 are accepted.
                 if (names[i].fgw() == 4)
                 {
-                    return NameReference2.uby((object)names[i].ahgi());
+                    return NameReference2.GetInstance((object)names[i].ahgi());
                 }
             }
         }
@@ -69,9 +69,9 @@ internal sealed class TimestampSignerInfo : SignerBase2
         return result;
     }
 
-    protected override axv ReadCertificate()
+    protected override ExtensionData GetSettingsCore()
     {
-        axv result = source.akrb();
+        ExtensionData result = source.GetExtension();
         return result;
     }
 
@@ -79,7 +79,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
     {
         try
         {
-            return source.ttx();
+            return source.GetEncoded();
         }
         catch (Exception e)
         {
@@ -91,19 +91,19 @@ internal sealed class TimestampSignerInfo : SignerBase2
 
     public BigNumber GetSubjectName()
     {
-        BigNumber result = source.yie().GetValue();
+        BigNumber result = source.GetIdentifier().GetValue();
         return result;
     }
 
     public System.DateTime GetSigningTime()
     {
-        System.DateTime result = source.akra().ajqu();
+        System.DateTime result = source.GetAttributes().ajqu();
         return result;
     }
 
     public bool HasCertificate()
     {
-        bool result = source.akrb() != null;
+        bool result = source.GetExtension() != null;
         return result;
     }
 
@@ -114,7 +114,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
         stringBuilder.Append(StringTable.GetString2(1267767282)).Append((object)GetSubjectName()).Append(newLine);
         stringBuilder.Append(StringTable.GetString2(1267767250)).Append((object)GetSigningTime()).Append(newLine);
         stringBuilder.Append(StringTable.GetString2(1267767218)).Append((object)GetResolvedSigner()).Append(newLine);
-        axv certificate = source.akrb();
+        ExtensionData certificate = source.GetExtension();
         if (certificate != null)
         {
             System.Collections.IEnumerator enumerator = certificate.ajau().GetEnumerator();
@@ -135,13 +135,13 @@ internal sealed class TimestampSignerInfo : SignerBase2
                         // the rest still get listed.
                         try
                         {
-                            if (oid.Equals((object)axv.pho))
+                            if (oid.Equals((object)ExtensionData.ReasonCode))
                             {
-                                stringBuilder.Append((object)new dz(TypeTag2.GetInstance((object)node)));
+                                stringBuilder.Append((object)new FixedRecord(TypeTag2.afvc((object)node)));
                             }
-                            else if (oid.Equals((object)axv.pht))
+                            else if (oid.Equals((object)ExtensionData.CertificateIssuer))
                             {
-                                stringBuilder.Append(StringTable.GetString2(1267767165)).Append((object)Literal.jqs((object)(ArgumentList)(object)node));
+                                stringBuilder.Append(StringTable.GetString2(1267767165)).Append((object)Literal.GetInstance((object)(ArgumentList)(object)node));
                             }
                             else
                             {

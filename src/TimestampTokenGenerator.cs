@@ -57,7 +57,7 @@ internal sealed class TimestampTokenGenerator
         }
         else
         {
-            dictionary = Platform.CreateHashtable();
+            dictionary = Platform.alzg();
         }
         try
         {
@@ -145,7 +145,7 @@ internal sealed class TimestampTokenGenerator
         if (requestCertificate)
         {
             // The flag is written only when true, so false is shown by its absence.
-            flag = del.GetInstance(requestCertificate);
+            flag = del.abhn(requestCertificate);
         }
         CountValue nonce = null;
         if (request.ahfm() != null)

@@ -9,17 +9,17 @@ internal abstract partial class TreeNode : IQueryExecutor
     /// <summary>
     /// Walks upward through GetParent until it returns null; includeSelf puts this node first.
     /// </summary>
-    public IEnumerable<TreeNode> GetAncestors(bool includeSelf)
+    public IEnumerable<TreeNode> squ(bool includeSelf)
     {
         if (includeSelf)
             yield return this;
 
-        var ancestor = GetParent();
+        var ancestor = ajnl();
 
         while (ancestor is not null)
         {
             yield return ancestor;
-            ancestor = ancestor.GetParent();
+            ancestor = ancestor.ajnl();
         }
     }
 
@@ -27,7 +27,7 @@ internal abstract partial class TreeNode : IQueryExecutor
     /// Yields nothing when this node holds no child collections; otherwise each collection is
     /// walked in order.
     /// </summary>
-    public IEnumerable<TreeNode> GetDescendants(bool deep)
+    public IEnumerable<TreeNode> sqw(bool deep)
     {
         if (this is not IChildContainer container)
             yield break;
@@ -39,7 +39,7 @@ internal abstract partial class TreeNode : IQueryExecutor
         }
     }
 
-    public IEnumerable<TreeNode> GetFilteredDescendants(bool deep, ElementKind2[] kinds)
+    public IEnumerable<TreeNode> squ(bool deep, ElementKind2[] kinds)
     {
         if (this is not IChildContainer container)
             yield break;
@@ -57,23 +57,23 @@ internal abstract partial class TreeNode : IQueryExecutor
     /// </summary>
     public IEnumerable<TreeNode> GetPreviousSiblings(bool includeSelf)
     {
-        TreeNode? node = includeSelf ? this : PreviousNode;
+        TreeNode? node = includeSelf ? this : ajnk();
 
         while (node is not null)
         {
             yield return node;
-            node = node.PreviousNode;
+            node = node.ajnk();
         }
     }
 
     public IEnumerable<TreeNode> GetNextSiblings(bool includeSelf)
     {
-        TreeNode? node = includeSelf ? this : NextNode;
+        TreeNode? node = includeSelf ? this : sqv();
 
         while (node is not null)
         {
             yield return node;
-            node = node.NextNode;
+            node = node.sqv();
         }
     }
 }
@@ -100,7 +100,7 @@ internal sealed class ElementWalker : IEnumerable<ColumnFormatter>, IEnumerator<
 
         // Top-level groups of the whole document share one pair of template dictionaries, so list
         // state carries across groups.
-        foreach (NodeGroup group in document.GetGroups())
+        foreach (NodeGroup group in document.alqi())
         {
             Collect(group.GetChildren(), templates);
 
@@ -108,7 +108,7 @@ internal sealed class ElementWalker : IEnumerable<ColumnFormatter>, IEnumerator<
             {
                 // Each anchored body part gets its own fresh pair of dictionaries, so its list
                 // state is kept apart from the main flow and from other parts.
-                Collect(part.GetBody(), new Dictionary<ListTemplate, int?[]>[] {
+                Collect(part.akez(), new Dictionary<ListTemplate, int?[]>[] {
                     new Dictionary<ListTemplate, int?[]>(),
                     new Dictionary<ListTemplate, int?[]>() });
             }
@@ -143,7 +143,7 @@ internal sealed class ElementWalker : IEnumerable<ColumnFormatter>, IEnumerator<
                 formatter.GetFormatters().Clear();
                 // Detaches each formatter from its context so the context no longer holds it after
                 // disposal.
-                formatter.GetContext().SetFormatter(null);
+                formatter.GetContext().SetListLabel(null);
             }
 
         disposed = true;
@@ -164,15 +164,15 @@ internal sealed class ElementWalker : IEnumerable<ColumnFormatter>, IEnumerator<
 
     void Collect(GroupList list, Dictionary<ListTemplate, int?[]>[] templates)
     {
-        foreach (ElementGroup group in list.GetFilteredDescendants(true, new[] { ElementKind2.Group }).Where(static node => node is ElementGroup))
+        foreach (ElementGroup group in list.GetFilteredDescendants(true, new[] { ElementKind2.Paragraph }).Where(static node => node is ElementGroup))
         {
             // A formatter left on the group from an earlier walk has its child formatters cleared
             // before being replaced.
-            if (group.GetFormatter() is not null) group.GetFormatter()!.GetFormatters().Clear();
+            if (group.GetListLabel() is not null) group.GetListLabel()!.GetFormatters().Clear();
 
             var formatter = new ColumnFormatter(group, templates, flag);
 
-            group.SetFormatter(formatter);
+            group.SetListLabel(formatter);
             formatters.Add(formatter);
         }
     }

@@ -26,7 +26,7 @@ internal class TypeTag2 : Node2
 		bytes = contents;
 	}
 
-	public static TypeTag2 GetInstance(object obj)
+	public static TypeTag2 afvc(object obj)
 	{
 		if (obj == null || obj is TypeTag2)
 		{
@@ -35,7 +35,7 @@ internal class TypeTag2 : Node2
 		throw new ArgumentException("illegal object in GetInstance: " + obj.GetType().Name, "obj");
 	}
 
-	public BigNumber GetValue()
+	public BigNumber afvc()
 	{
 		return new BigNumber(bytes);
 	}
@@ -54,5 +54,10 @@ internal class TypeTag2 : Node2
 	protected override int ComputeHashCode()
 	{
 		return ArrayCopier.GetHashCode(bytes);
+	}
+
+	public override string ToString()
+	{
+		return afvc().ToString();
 	}
 }

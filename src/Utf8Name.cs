@@ -14,7 +14,7 @@ internal class Utf8Name : ITextStore
 	{
 	}
 
-	public static Utf8Name GetInstance(object obj)
+	public static Utf8Name yux(object obj)
 	{
 		if (obj == null || obj is Utf8Name)
 		{
@@ -23,12 +23,12 @@ internal class Utf8Name : ITextStore
 		throw new ArgumentException("illegal object in GetInstance: " + obj.GetType().Name, "obj");
 	}
 
-	public static Utf8Name GetInstance(ExternalRef obj, bool explicitly)
+	public static Utf8Name yux(ExternalRef obj, bool explicitly)
 	{
 		Node2 inner = obj.GetObject();
 		if (explicitly || inner is Utf8Name)
 		{
-			return GetInstance(inner);
+			return yux(inner);
 		}
 		return new Utf8Name(TaggedContents(obj));
 	}

@@ -789,7 +789,7 @@ internal static partial class ValueConverters
     {
       // Packs red, green and blue into 24 bits and drops the alpha channel. Example: red 255,
       // green 0, blue 0 gives 255 << 16 = 16711680.
-      int n = (color.Red() << 16) + (color.Green() << 8) + color.Blue();
+      int n = (color.GetRed() << 16) + (color.GetGreen() << 8) + color.GetBlue();
       return n.ToString(StringTable.GetString2(1267762507));
     }
   }
@@ -1390,33 +1390,33 @@ internal static partial class ValueConverters
   {
     if (val == StringTable.GetString2(1267762905))
     {
-      return TemplateKind.Left;
+      return TemplateKind.Character;
     }
     if (val == StringTable.GetString2(1267762823))
     {
-      return TemplateKind.Center;
+      return TemplateKind.Table;
     }
     if (val == StringTable.GetString2(1267762993))
     {
-      return TemplateKind.Right;
+      return TemplateKind.List;
     }
     if (val == StringTable.GetString2(1267942644))
     {
-      return TemplateKind.Auto;
+      return TemplateKind.Paragraph;
     }
-    // Unrecognised text gives null. Format writes null as Auto.
+    // Unrecognised text gives null. Format writes null as Paragraph.
     return null;
   }
 
   private static string Format(TemplateKind? val)
   {
-    switch (val.GetValueOrDefault(TemplateKind.Auto))
+    switch (val.GetValueOrDefault(TemplateKind.Paragraph))
     {
-      case TemplateKind.Left:
+      case TemplateKind.Character:
         return StringTable.GetString2(1267762905);
-      case TemplateKind.Center:
+      case TemplateKind.Table:
         return StringTable.GetString2(1267762823);
-      case TemplateKind.Right:
+      case TemplateKind.List:
         return StringTable.GetString2(1267762993);
     }
     return StringTable.GetString2(1267942644);
@@ -1426,51 +1426,51 @@ internal static partial class ValueConverters
   {
     if (type == StringTable.GetString2(1267762977))
     {
-      return SeriesKind.Line;
+      return SeriesKind.FirstRow;
     }
     if (type == StringTable.GetString2(1267762961))
     {
-      return SeriesKind.Column;
+      return SeriesKind.LastRow;
     }
     if (type == StringTable.GetString2(1267762945))
     {
-      return SeriesKind.Bar;
+      return SeriesKind.FirstColumn;
     }
     if (type == StringTable.GetString2(1267761393))
     {
-      return SeriesKind.Area;
+      return SeriesKind.LastColumn;
     }
     if (type == StringTable.GetString2(1267761377))
     {
-      return SeriesKind.Pie;
+      return SeriesKind.OddColumnBand;
     }
     if (type == StringTable.GetString2(1267761362))
     {
-      return SeriesKind.Bubble;
+      return SeriesKind.EvenColumnBand;
     }
     if (type == StringTable.GetString2(1267761347))
     {
-      return SeriesKind.Scatter;
+      return SeriesKind.OddRowBand;
     }
     if (type == StringTable.GetString2(1267761341))
     {
-      return SeriesKind.Radar;
+      return SeriesKind.EvenRowBand;
     }
     if (type == StringTable.GetString2(1267761327))
     {
-      return SeriesKind.Stock;
+      return SeriesKind.TopRightCell;
     }
     if (type == StringTable.GetString2(1267761306))
     {
-      return SeriesKind.Doughnut;
+      return SeriesKind.TopLeftCell;
     }
     if (type == StringTable.GetString2(1267761301))
     {
-      return SeriesKind.Combo;
+      return SeriesKind.BottomRightCell;
     }
     if (type == StringTable.GetString2(1267761280))
     {
-      return SeriesKind.Surface;
+      return SeriesKind.BottomLeftCell;
     }
     // Anything unrecognised gives None.
     return SeriesKind.None;
@@ -1480,29 +1480,29 @@ internal static partial class ValueConverters
   {
     switch (val)
     {
-      case SeriesKind.Line:
+      case SeriesKind.FirstRow:
         return StringTable.GetString2(1267762977);
-      case SeriesKind.Column:
+      case SeriesKind.LastRow:
         return StringTable.GetString2(1267762961);
-      case SeriesKind.Bar:
+      case SeriesKind.FirstColumn:
         return StringTable.GetString2(1267762945);
-      case SeriesKind.Area:
+      case SeriesKind.LastColumn:
         return StringTable.GetString2(1267761393);
-      case SeriesKind.Pie:
+      case SeriesKind.OddColumnBand:
         return StringTable.GetString2(1267761377);
-      case SeriesKind.Bubble:
+      case SeriesKind.EvenColumnBand:
         return StringTable.GetString2(1267761362);
-      case SeriesKind.Scatter:
+      case SeriesKind.OddRowBand:
         return StringTable.GetString2(1267761347);
-      case SeriesKind.Radar:
+      case SeriesKind.EvenRowBand:
         return StringTable.GetString2(1267761341);
-      case SeriesKind.Stock:
+      case SeriesKind.TopRightCell:
         return StringTable.GetString2(1267761327);
-      case SeriesKind.Doughnut:
+      case SeriesKind.TopLeftCell:
         return StringTable.GetString2(1267761306);
-      case SeriesKind.Combo:
+      case SeriesKind.BottomRightCell:
         return StringTable.GetString2(1267761301);
-      case SeriesKind.Surface:
+      case SeriesKind.BottomLeftCell:
         return StringTable.GetString2(1267761280);
     }
     return StringTable.GetString2(1267761267);
@@ -2579,7 +2579,7 @@ internal static partial class ValueConverters
       // becomes 12. All other styles write the width as it stands. Both casts truncate toward
       // zero. This test depends on the numeric order of the DashStyle3 members, so reordering that
       // enum changes which styles are scaled.
-      int size = border.GetStyle() >= DashStyle3.None && border.GetStyle() <= DashStyle3.Inset ? (int)(border.Width * 8.0) : (int)border.Width;
+      int size = border.GetStyle() >= DashStyle3.None && border.GetStyle() <= DashStyle3.Inset ? (int)(border.GetWidth() * 8.0) : (int)border.GetWidth();
       WriteAttribute<int>(element, ns, StringTable.GetString2(1267765162), size);
       WriteAttribute<int>(element, ns, StringTable.GetString2(1267761508), (int)border.GetSpace());
       WriteAttribute<Color2?>(element, ns, StringTable.GetString2(1267765153), border.GetColor());

@@ -984,7 +984,7 @@ internal sealed partial class ViewSettings : FormatBase
     /// <summary>
     /// The copy keeps the same owner reference and gets its own copy of the formatting values.
     /// </summary>
-    public ViewSettings Copy()
+    public ViewSettings alcc()
     {
         ViewSettings copy = new ViewSettings();
         copy.SetOwner(this.GetOwner());

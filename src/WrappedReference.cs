@@ -7,10 +7,10 @@ using System;
 internal sealed class WrappedReference : Expression, IDescribable
 { 
 	/// <summary>
-	/// Null only for a reference built by the parameterless constructor; GetDescriptor then falls
-	/// back to the empty descriptor.
+	/// Null only for a reference built by the parameterless constructor; ToAsn1Object then falls
+	/// back to NULL (DescriptorDefaults.Empty2).
 	/// </summary>
-	private readonly Source source;
+	private readonly PolicyIdentifier source;
 
 	/**
 	 * Constructor. Creates an empty reference.
@@ -25,7 +25,7 @@ internal sealed class WrappedReference : Expression, IDescribable
 	 *
 	 * @param source the referenced source.
 	 */
-	public WrappedReference( Source source )
+	public WrappedReference( PolicyIdentifier source )
 	{
 		if( source == null )
 			throw new ArgumentNullException(StringTable.GetString2(1267926151));
@@ -46,8 +46,8 @@ internal sealed class WrappedReference : Expression, IDescribable
 		// empty reference and any other type throws.
 		if( obj == null || obj is WrappedReference )
 			reference = (WrappedReference)obj;
-		else if( obj is Source )
-			reference = new WrappedReference( (Source)obj );
+		else if( obj is PolicyIdentifier )
+			reference = new WrappedReference( (PolicyIdentifier)obj );
 		else if( obj is bsh )
 			reference = new WrappedReference( );
 		else
@@ -61,20 +61,20 @@ internal sealed class WrappedReference : Expression, IDescribable
 	 *
 	 * @return the referenced source
 	 */
-	public Source GetReference()
+	public PolicyIdentifier GetReference()
 	{
-		Source reference = source;
+		PolicyIdentifier reference = source;
 		return reference;
 	}
 	
 	/**
 	 * Get the descriptor.
 	 *
-	 * @return the descriptor of the referenced source, or the empty descriptor
+	 * @return the descriptor of the referenced source, or NULL
 	 */
 	public override Node2 ToAsn1Object()
 	{
-		Node2 descriptor = source == null ? DescriptorDefaults.Empty2 : source.GetDescriptor( );
+		Node2 descriptor = source == null ? DescriptorDefaults.Empty2 : source.ToAsn1Object( );
 		return descriptor;
 	}
 }

@@ -143,12 +143,6 @@ internal interface IRowColumnInfo
 }
 
 
-internal interface Shape
-{
-	void HandleKey(BrushInfo p0);
-}
-
-
 internal delegate void RangeChangedHandler(int p0, int p1);
 
 

@@ -3,7 +3,7 @@ using System.Globalization;
 
 /// <summary>
 /// An ASN.1 GeneralizedTime: YYYYMMDDHH[MM[SS[.fff]]] then Z, an offset +HHMM or -HHMM, or
-/// nothing for local time. Written from a DateTime in UTC with milliseconds.
+/// nothing for local time. Written from a DateTime in UTC, with milliseconds when not zero.
 /// </summary>
 internal class bwn : Node2
 {
@@ -11,7 +11,7 @@ internal class bwn : Node2
 
 	public bwn(DateTime time)
 	{
-		this.time = time.ToUniversalTime().ToString(@"yyyyMMddHHmmss\.fff\Z", DateTimeFormatInfo.InvariantInfo);
+		this.time = time.ToUniversalTime().ToString(@"yyyyMMddHHmmss.FFF\Z", DateTimeFormatInfo.InvariantInfo);
 	}
 
 	internal bwn(byte[] contents)
@@ -35,7 +35,7 @@ internal class bwn : Node2
 		return time;
 	}
 
-	public DateTime ToDateTime()
+	public DateTime ajww()
 	{
 		return ParseTime(time, 4);
 	}

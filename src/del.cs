@@ -25,7 +25,7 @@ internal sealed class del : Node2
 		return contents[0] != 0 ? True : False;
 	}
 
-	public static del GetInstance(bool value)
+	public static del abhn(bool value)
 	{
 		return value ? True : False;
 	}

@@ -87,4 +87,22 @@ public class CryptoTests
         Assert.ThrowsAny<System.Exception>(() => wrapper.TransformBack(wrapped, 0, wrapped.Length));
         Assert.Throws<PaddingException>(() => wrapper.TransformBack(wrapped, 0, 8));
     }
+
+    [Fact]
+    public void HmacRipemd128MatchesRfc2286()
+    {
+        var mac = new RecordCipher(new Ripemd128Digest());
+        mac.Init(new KeyMaterial(Bytes("0b0b0b0b0b0b0b0b0b0b0b0b0b0b0b0b")));
+        byte[] data = Encoding.ASCII.GetBytes("Hi There");
+        mac.Update(data, 0, data.Length);
+        Assert.Equal("fbf61f9492aa4bbf81c172e84e0734db", Hex(CryptoUtil.DoFinal(mac)));
+        mac.Init(new KeyMaterial(Encoding.ASCII.GetBytes("Jefe")));
+        data = Encoding.ASCII.GetBytes("what do ya want for nothing?");
+        mac.Update(data, 0, data.Length);
+        Assert.Equal("875f828862b6b334b427c55f9f7ff09b", Hex(CryptoUtil.DoFinal(mac)));
+
+        // The record code covers a sequence number that rises per record, so a repeat differs.
+        var records = new RecordProtector(new Ripemd128Digest(), data, 0, 4);
+        Assert.NotEqual(Hex(records.Protect(ImageBuffer.ApplicationData, data, 0, 8)), Hex(records.Protect(ImageBuffer.ApplicationData, data, 0, 8)));
+    }
 }

@@ -5,15 +5,19 @@ using System.IO;
 /// constructed tagged object with one element is read as explicit; the reader of the structure
 /// reinterprets it where the tag is implicit.
 /// </summary>
-internal sealed class NodeReader
+internal class BlobStream
 {
 	private readonly Stream input;
 
 	private long position;
 
-	public NodeReader(Stream input)
+	public BlobStream(Stream input)
 	{
 		this.input = input;
+	}
+
+	public BlobStream(byte[] data) : this(new MemoryStream(data, false))
+	{
 	}
 
 	public long Position
@@ -24,7 +28,7 @@ internal sealed class NodeReader
 	/// <summary>
 	/// The next object, or null at the end of the stream or at an end-of-contents marker.
 	/// </summary>
-	public Node2 ReadObject()
+	public Node2 pav()
 	{
 		int tag = ReadByteOrEnd();
 		if (tag < 0)
@@ -53,17 +57,48 @@ internal sealed class NodeReader
 		byte[] contents = ReadFully(length);
 		if (constructed)
 		{
-			NodeReader inner = new NodeReader(new MemoryStream(contents, false));
-			return BuildConstructed(tag, tagNo, ReadAll(inner), false);
+			if (tag == 0x30)
+			{
+				return __nd0692596b55aa6abac9a4f6c(new cmi(contents));
+			}
+			if (tag == 0x31)
+			{
+				return __nb3312c907a16ae79dfc7acff(new cmi(contents));
+			}
+			return BuildConstructed(tag, tagNo, ReadAll(contents), false);
 		}
 		return BuildPrimitive(tag, tagNo, contents);
 	}
 
-	private static NodeCollection2 ReadAll(NodeReader reader)
+	/// <summary>
+	/// Builds a definite-length SEQUENCE from its contents; a subclass may build it otherwise.
+	/// </summary>
+	internal virtual NodeWrapper __nd0692596b55aa6abac9a4f6c(cmi contents)
+	{
+		return new NodeWrapper(ReadAll(contents.akpz()));
+	}
+
+	/// <summary>
+	/// Builds a definite-length SET from its contents, in the order read.
+	/// </summary>
+	internal virtual SetWrapper __nb3312c907a16ae79dfc7acff(cmi contents)
+	{
+		return new SetWrapper(ReadAll(contents.akpz()), false);
+	}
+
+	/// <summary>
+	/// The objects that the contents of a constructed encoding hold.
+	/// </summary>
+	internal static NodeCollection2 ReadAll(byte[] contents)
+	{
+		return ReadAll(new BlobStream(contents));
+	}
+
+	private static NodeCollection2 ReadAll(BlobStream reader)
 	{
 		NodeCollection2 items = new NodeCollection2();
 		Node2 item;
-		while ((item = reader.ReadObject()) != null)
+		while ((item = reader.pav()) != null)
 		{
 			items.Add(item);
 		}

@@ -1,0 +1,20 @@
+/// <summary>
+/// A basic OCSP response as SignatureContainer gives it out and QueryBuilder takes it in.
+/// </summary>
+internal sealed class ContentWrapper
+{
+	private readonly dw response;
+
+	public ContentWrapper(dw response)
+	{
+		this.response = response;
+	}
+
+	/// <summary>
+	/// The DER encoding of the response.
+	/// </summary>
+	public byte[] mne()
+	{
+		return response.GetEncoded();
+	}
+}

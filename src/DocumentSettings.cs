@@ -1,0 +1,57 @@
+/// <summary>
+/// Settings of a whole document (DocumentModel.alqp()): how its footnotes and endnotes are
+/// numbered where a section does not say, and the separators drawn above them.
+/// </summary>
+internal sealed class DocumentSettings
+{
+    private readonly PageSetup footnotes = new PageSetup(BulletKind.Decimal);
+    private readonly PageSetup endnotes = new PageSetup(BulletKind.LowerRoman);
+    private readonly GroupList footnoteSeparator;
+    private readonly GroupList footnoteContinuationSeparator;
+    private readonly GroupList endnoteSeparator;
+    private readonly GroupList endnoteContinuationSeparator;
+
+    internal DocumentSettings(DocumentModel document)
+    {
+        footnoteSeparator = new GroupList(document);
+        footnoteContinuationSeparator = new GroupList(document);
+        endnoteSeparator = new GroupList(document);
+        endnoteContinuationSeparator = new GroupList(document);
+    }
+
+    /// <summary>Endnote numbering.</summary>
+    public PageSetup alsl()
+    {
+        return endnotes;
+    }
+
+    /// <summary>Footnote numbering.</summary>
+    public PageSetup alsq()
+    {
+        return footnotes;
+    }
+
+    /// <summary>The paragraphs that separate the footnotes from the text.</summary>
+    public GroupList alsr()
+    {
+        return footnoteSeparator;
+    }
+
+    /// <summary>The separator of footnotes continued from the page before.</summary>
+    public GroupList alsm()
+    {
+        return footnoteContinuationSeparator;
+    }
+
+    /// <summary>The paragraphs that separate the endnotes from the text.</summary>
+    public GroupList alss()
+    {
+        return endnoteSeparator;
+    }
+
+    /// <summary>The separator of endnotes continued from the page before.</summary>
+    public GroupList alsp()
+    {
+        return endnoteContinuationSeparator;
+    }
+}

@@ -1,0 +1,6 @@
+using System.IO;
+
+internal interface DocumentWriterBase
+{
+    void WriteDocument(DocumentModel document, Stream output, ExportOptions options);
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A node that holds child nodes, in one or more collections.
+/// </summary>
+internal interface IChildContainer
+{
+    IEnumerable<NodeCollection> GetChildCollections();
+}

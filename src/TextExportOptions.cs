@@ -1,0 +1,35 @@
+using System;
+using System.Text;
+
+/// <summary>
+/// The options of the text writer: the encoding of the file and the text put after each
+/// paragraph.
+/// </summary>
+internal sealed class TextExportOptions : ExportOptions
+{
+    private Encoding encoding = Encoding.UTF8;
+    private string format = Environment.NewLine;
+
+    public Encoding GetEncoding()
+    {
+        return encoding;
+    }
+
+    public void SetEncoding(Encoding value)
+    {
+        encoding = value ?? throw new ArgumentNullException();
+    }
+
+    /// <summary>
+    /// The text put after each paragraph.
+    /// </summary>
+    public string GetFormat()
+    {
+        return format;
+    }
+
+    public void SetFormat(string value)
+    {
+        format = value ?? string.Empty;
+    }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Reads the structure that an extension's value holds.
+/// </summary>
+internal static class buz
+{
+	public static Node2 urm(ByteSource extensionValue)
+	{
+		return Node2.FromBytes(extensionValue.GetOctets());
+	}
+}

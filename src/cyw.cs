@@ -1,0 +1,9 @@
+/// <summary>
+/// Where the content of a table's cells sits between their top and bottom.
+/// </summary>
+internal enum cyw
+{
+    Top = 0,
+    Center = 1,
+    Bottom = 2,
+}

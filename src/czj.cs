@@ -1,0 +1,51 @@
+using System;
+
+/// <summary>
+/// An X.509 attribute: its type and a set of values.
+/// </summary>
+internal class czj : Expression
+{
+	private readonly Expression2 attrType;
+
+	private readonly Annotation attrValues;
+
+	public czj(Expression2 attrType, Annotation attrValues)
+	{
+		this.attrType = attrType;
+		this.attrValues = attrValues;
+	}
+
+	private czj(ArgumentList seq)
+	{
+		if (seq.GetCount() != 2)
+		{
+			throw new ArgumentException("Bad sequence size: " + seq.GetCount());
+		}
+		attrType = Expression2.GetInstance(seq[0]);
+		attrValues = Annotation.CastToSet(seq[1]);
+	}
+
+	public static czj aamv(object obj)
+	{
+		if (obj == null || obj is czj)
+		{
+			return (czj)obj;
+		}
+		return new czj(ArgumentList.GetInstance(obj));
+	}
+
+	public Expression2 aamv()
+	{
+		return attrType;
+	}
+
+	public Annotation alcx()
+	{
+		return attrValues;
+	}
+
+	public override Node2 ToAsn1Object()
+	{
+		return new NodeWrapper(attrType, attrValues);
+	}
+}
