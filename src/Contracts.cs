@@ -42,11 +42,6 @@ internal struct CellPosition
 }
 
 
-/// <summary>
-/// The handler must assign value even when it returns false.
-/// </summary>
-internal delegate bool PropertyResolver<T>(FormatBase format, out T value, object[] args);
-
 internal interface IFlushable
 {
     void Flush();

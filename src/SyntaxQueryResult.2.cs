@@ -33,7 +33,20 @@ internal sealed partial class SyntaxQueryResult
     internal TreeNode GetStartNode()
     {
         if (start.GetParent() == null)
-            return start.GetTarget();
+        {
+            TreeNode target = start.GetTarget();
+            // The root (the document) sits in no collection: its range starts at its first node.
+            if (target.ajnm() == null && target is IChildContainer)
+            {
+                foreach (NodeCollection children in ((IChildContainer)target).GetChildCollections())
+                {
+                    if (children.Count > 0)
+                        return children[0];
+                }
+                return null;
+            }
+            return target;
+        }
         NodeCollection collection = start.GetParent();
         if (collection.Count == 0)
             return null;
