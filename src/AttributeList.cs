@@ -1,4 +1,7 @@
 internal sealed partial class AttributeList : System.Collections.Generic.IList<AttributeNode2>, System.Collections.Generic.ICollection<AttributeNode2>, System.Collections.Generic.IEnumerable<AttributeNode2>, System.Collections.IEnumerable {
+    private readonly System.Collections.Generic.Dictionary<string, AttributeNode2> eqy;
+    private readonly System.Collections.Generic.List<AttributeNode2> era;
+    private readonly NavigableNode eqz;
     /// <summary>
     /// eqy maps each amfa() key to its node; era keeps the nodes in order. Name lookups lowercase
     /// first, so they find only lowercase keys.

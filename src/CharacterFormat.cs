@@ -802,7 +802,7 @@ internal sealed class CharacterFormat : FormatBase2
   /// Writes commands for every attribute that differs from the sink's previous format. It then
   /// copies this state into that previous format, so the next call sees only new changes.
   /// </summary>
-  internal override void WriteChanges(CommandSink current, StringBuilder writer)
+  internal override void WriteTo(CommandSink current, StringBuilder writer)
   {
     CharacterFormat previous = current.akve();
     // Equals compares references, so this check skips output only when the previous format is this
@@ -1148,7 +1148,7 @@ internal sealed class CharacterFormat : FormatBase2
         }
         else
         {
-          this.Effects().__n98b4fa318d01c050f975717d(current, writer);
+          this.Effects().WriteTo(current, writer);
         }
       }
       // Copying happens last, so every comparison above uses the state from before this call.

@@ -33,11 +33,11 @@ internal sealed class ChildReader
         }
         // Only an ICounted child whose parameterless call returns 0 is consumed. Anything else
         // stays in current for the next call, and null is returned.
-        if (current is ICounted && ((ICounted)current).__nedf3ed1b09e7d76d713899ec() == 0)
+        if (current is ICounted && ((ICounted)current).GetCount() == 0)
         {
-            IChildProvider entry = (IChildProvider)((ICounted)current).__nedf3ed1b09e7d76d713899ec(16, false);
+            IChildProvider entry = (IChildProvider)((ICounted)current).GetItem(16, false);
             current = null;
-            return HeaderSignature.icz(entry.__n7877ff2a5332815ac420781e());
+            return HeaderSignature.icz(entry.GetStreamSource());
         }
         return null;
     }
@@ -85,7 +85,7 @@ internal sealed class ChildReader
         {
             IStreamProvider taken = current;
             current = null;
-            return (IParentProvider)((ICounted)taken).__nedf3ed1b09e7d76d713899ec(17, false);
+            return (IParentProvider)((ICounted)taken).GetItem(17, false);
         }
         return null;
     }

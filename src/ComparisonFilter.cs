@@ -32,15 +32,15 @@ internal sealed class ComparisonFilter
 		{
 			try
 			{
-				int num = evaluator.Compare(ob, criteriaValue);
+				int num = evaluator.afws(ob, criteriaValue);
 				flag = criteriaOperator switch
 				{
 					CriteriaOperator.Equal => num == 0, 
 					CriteriaOperator.NotEqual => num != 0, 
-					CriteriaOperator.LessThan => num < 0, 
-					CriteriaOperator.GreaterThan => num > 0, 
-					CriteriaOperator.GreaterThanOrEqual => num >= 0, 
-					CriteriaOperator.LessThanOrEqual => num <= 0, 
+					CriteriaOperator.Less => num < 0, 
+					CriteriaOperator.Greater => num > 0, 
+					CriteriaOperator.GreaterOrEqual => num >= 0, 
+					CriteriaOperator.LessOrEqual => num <= 0, 
 					_ => flag, 
 				};
 			}
@@ -59,7 +59,7 @@ internal sealed class ComparisonFilter
 		criteriaOperator = CriteriaOperator.Equal;
 		criteriaValue = criteria;
 		string text = string.Empty;
-		if (ExpressionEvaluator.IsText(criteria))
+		if (ExpressionEvaluator.afwu(criteria))
 		{
 			text = criteria as string;
 			if (text.Length > 0)
@@ -70,24 +70,24 @@ internal sealed class ComparisonFilter
 					criteriaOperator = CriteriaOperator.Equal;
 					text = text.Substring(1, text.Length - 1);
 					break;
-				// Two-character prefixes are tested first, so ">=5" yields GreaterThanOrEqual with
-				// "5", not GreaterThan with "=5".
+				// Two-character prefixes are tested first, so ">=5" yields GreaterOrEqual with
+				// "5", not Greater with "=5".
 				case '>':
 					if (text.Length > 1 && text[1] == '=')
 					{
-						criteriaOperator = CriteriaOperator.GreaterThanOrEqual;
+						criteriaOperator = CriteriaOperator.GreaterOrEqual;
 						text = text.Substring(2, text.Length - 2);
 					}
 					else
 					{
-						criteriaOperator = CriteriaOperator.GreaterThan;
+						criteriaOperator = CriteriaOperator.Greater;
 						text = text.Substring(1, text.Length - 1);
 					}
 					break;
 				case '<':
 					if (text.Length > 1 && text[1] == '=')
 					{
-						criteriaOperator = CriteriaOperator.LessThanOrEqual;
+						criteriaOperator = CriteriaOperator.LessOrEqual;
 						text = text.Substring(2, text.Length - 2);
 					}
 					else if (text.Length > 1 && text[1] == '>')
@@ -97,7 +97,7 @@ internal sealed class ComparisonFilter
 					}
 					else
 					{
-						criteriaOperator = CriteriaOperator.LessThan;
+						criteriaOperator = CriteriaOperator.Less;
 						text = text.Substring(1, text.Length - 1);
 					}
 					break;
@@ -106,7 +106,7 @@ internal sealed class ComparisonFilter
 			// The remainder is used as a number when it converts, so ">=10" compares against 10;
 			// otherwise it stays text.
 			object obj = text;
-			EvalResult obj2 = evaluator.TryConvert(ref obj, ArgumentKind.Number);
+			EvalResult obj2 = evaluator.afws(ref obj, ArgumentKind.Number);
 			criteriaValue = (obj2 == EvalResult.Success ? obj : ((object)text));
 		}
 		return EvalResult.Success;

@@ -42,11 +42,6 @@ internal struct CellPosition
 }
 
 
-internal interface IFlushable
-{
-    void Flush();
-}
-
 /// <summary>
 /// These are bit values meant to be combined. For example, CData | Closed is 5.
 /// </summary>
@@ -162,27 +157,9 @@ internal interface IRangeProvider
     ByteSource FindRange(Expression2 expression);
 }
 
-internal enum NodeType : int
-{
-    Document = 0,
-    Element = 1,
-    Comment = 2,
-    Text = 3,
-}
-
 internal interface ISpaceWriter : IRangeChecker, IMetricSet
 {
     void WriteSpaces(int count);
-}
-
-/// <summary>
-/// An int argument goes to Write(int), never to the byte array forms.
-/// </summary>
-internal interface IBufferWriter2
-{
-    void Write(int value);
-    void Write(byte[] buffer);
-    void Write(byte[] buffer, int offset, int count);
 }
 
 internal delegate void GeometryCallback(ushort x1, ushort y1, ushort x2, ushort y2, double dx, double dy, bool relative, out ushort newX1, out ushort newY1, out ushort newX2, out ushort newY2);
@@ -511,35 +488,7 @@ internal delegate bool IndexPredicate(int index);
 
 internal delegate int ComparisonHandler(int left, int right, object state);
 
-internal delegate int TypeTag(int value, object state);
-
 internal delegate int ProgressCallback2(int progress, object state);
-
-internal enum TokenKind2 : byte
-{
-    LT_NONE = 0,
-    LT_IDENT = 1,
-    LT_NUMBER = 2,
-    LT_STRING = 3,
-    LT_LBR = 4,
-    LT_RBR = 5,
-    LT_LISTSEP = 6,
-    LT_PLUS = 7,
-    LT_MINUS = 8,
-    LT_MUL = 9,
-    LT_DIV = 10,
-    LT_RANGE = 11,
-    LT_CONCAT = 12,
-    LT_EQ = 13,
-    LT_NE = 14,
-    LT_GT = 15,
-    LT_LT = 16,
-    LT_GE = 17,
-    LT_LE = 18,
-    LT_POWER = 19,
-    LT_PERCENT = 20,
-    LT_3DRANGE = 21,
-}
 
 internal interface IResettable
 {

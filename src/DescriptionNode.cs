@@ -5,7 +5,7 @@ internal sealed class DescriptionNode : ElementBase2
 		this.wtx = StateFlag.wvk;
 	}
 
-	internal override void AppendDescription(CommandSink sink, System.Text.StringBuilder builder)
+	internal override void WriteTo(CommandSink sink, System.Text.StringBuilder builder)
 	{
 		// This call is paired with the one at the end, so everything appended to the builder falls
 		// between them.
@@ -14,7 +14,7 @@ internal sealed class DescriptionNode : ElementBase2
 		ConfigOption.qvk.AppendTo(builder);
 		ConfigOption.qtr.AppendTo(builder);
 		builder.Append(' ');
-		base.AppendDescription(sink, builder);
+		base.WriteTo(sink, builder);
 		ConfigOption.qvl.AppendTo(builder);
 		sink.zdi();
 	}

@@ -28,7 +28,7 @@ internal class ElementLayout : ElementBase2
 
     internal ElementLayout(ElementKind4 kind)
     {
-        state = StateFlag.Layout;
+        wtx = StateFlag.Layout;
         Kind = kind;
         Parent = null;
         Properties = new ArrayValue();
@@ -475,7 +475,7 @@ internal class ElementLayout : ElementBase2
     /// Writes the shape group, its instructions and properties, and then, for a group, a nested
     /// block holding its children.
     /// </summary>
-    internal override void Serialize(CommandSink sink, System.Text.StringBuilder builder)
+    internal override void WriteTo(CommandSink sink, System.Text.StringBuilder builder)
     {
         ConfigOption.GroupStart.AppendTo(builder);
         ConfigOption.Shape.AppendTo(builder);
@@ -499,7 +499,7 @@ internal class ElementLayout : ElementBase2
             {
                 System.Text.StringBuilder text = new System.Text.StringBuilder();
                 sink.BeginNested();
-                GetChildren().Serialize(sink, text);
+                GetChildren().WriteTo(sink, text);
                 GetProperties()[FieldIndex.Text].SetValue(text.ToString());
                 sink.EndNested();
             }
@@ -516,7 +516,7 @@ internal class ElementLayout : ElementBase2
             // The sink state is reset before the children are written, so they do not inherit
             // formatting left over from the enclosing content.
             sink.GetState().Reset();
-            GetChildren().Serialize(sink, builder);
+            GetChildren().WriteTo(sink, builder);
             sink.EndNested();
             ConfigOption.GroupEnd.AppendTo(builder);
         }

@@ -635,7 +635,7 @@ internal sealed class ElementState : FormatBase2
   /// Writes the reset keyword first, so reading the output back starts from defaults before any
   /// other value is applied.
   /// </summary>
-  internal override void Serialize(CommandSink sink, StringBuilder builder)
+  internal override void WriteTo(CommandSink sink, StringBuilder builder)
   {
     ConfigOption.qhu.AppendTo(builder);
     // The sink's state returned by akvg is reset before any row values are written.
@@ -744,32 +744,32 @@ internal sealed class ElementState : FormatBase2
     if (this.header.aepz() != 0)
     {
       ConfigOption.qij.AppendTo(builder);
-      this.header.__n98b4fa318d01c050f975717d(sink, builder);
+      this.header.WriteTo(sink, builder);
     }
     if (this.footer.aepz() != 0)
     {
       ConfigOption.qik.AppendTo(builder);
-      this.footer.__n98b4fa318d01c050f975717d(sink, builder);
+      this.footer.WriteTo(sink, builder);
     }
     if (this.body.aepz() != 0)
     {
       ConfigOption.qil.AppendTo(builder);
-      this.body.__n98b4fa318d01c050f975717d(sink, builder);
+      this.body.WriteTo(sink, builder);
     }
     if (this.leading.aepz() != 0)
     {
       ConfigOption.qim.AppendTo(builder);
-      this.leading.__n98b4fa318d01c050f975717d(sink, builder);
+      this.leading.WriteTo(sink, builder);
     }
     if (this.trailing.aepz() != 0)
     {
       ConfigOption.qin.AppendTo(builder);
-      this.trailing.__n98b4fa318d01c050f975717d(sink, builder);
+      this.trailing.WriteTo(sink, builder);
     }
     if (this.margin.aepz() != 0)
     {
       ConfigOption.qio.AppendTo(builder);
-      this.margin.__n98b4fa318d01c050f975717d(sink, builder);
+      this.margin.WriteTo(sink, builder);
     }
     ConfigOption.qip.AppendTo(builder, this.Column);
     ConfigOption.qiq.AppendTo(builder, this.Row);

@@ -112,6 +112,36 @@ abstract class FieldIndex {
 	public readonly static FieldIndex Setting100 = new IntSetting(StringTable.GetString2(1267837571), 2);
 	public readonly static FieldIndex Setting101 = new FixedSetting(StringTable.GetString2(1267837559), 524288);
 	public readonly static FieldIndex Setting102 = new IntSetting(StringTable.GetString2(1267837530), 65536);
+	// The settings above under the names their callers use. kyb to kye step with the fields, as the
+	// obfuscated names do; the readable names were matched by value kind and default, since the
+	// settings' own names are hidden. Being internal, they stay out of SettingsByName.
+	internal readonly static FieldIndex BorderStyle = Setting2;
+	internal readonly static FieldIndex LineStyle = Setting4;
+	internal readonly static FieldIndex LayoutInCell = Setting5;
+	internal readonly static FieldIndex Rotation = Setting6;
+	internal readonly static FieldIndex Alignment = Setting7;
+	internal readonly static FieldIndex AllowOverlap = Setting9;
+	internal readonly static FieldIndex MarginLeft = Setting15;
+	internal readonly static FieldIndex MarginTop = Setting16;
+	internal readonly static FieldIndex MarginRight = Setting17;
+	internal readonly static FieldIndex MarginBottom = Setting18;
+	internal readonly static FieldIndex LeftOffset = Setting19;
+	internal readonly static FieldIndex TopOffset = Setting20;
+	internal readonly static FieldIndex RightOffset = Setting21;
+	internal readonly static FieldIndex BottomOffset = Setting22;
+	internal readonly static FieldIndex ShapeType = Setting23;
+	internal readonly static FieldIndex Text = Setting30;
+	internal readonly static FieldIndex kyb = Setting54;
+	internal readonly static FieldIndex kyc = Setting55;
+	internal readonly static FieldIndex kyd = Setting56;
+	internal readonly static FieldIndex kye = Setting57;
+
+	/// <summary>
+	/// The settings by name, as the static constructor builds them.
+	/// </summary>
+	public static Dictionary<string, FieldIndex> ByName {
+		get { return SettingsByName; }
+	}
 	//Lookup
 	public static Dictionary<string, FieldIndex> SettingsByName;
 
@@ -149,7 +179,7 @@ abstract class FieldIndex {
 	/// <summary>
 	/// Equals dispatches on this value, so a subclass must set it for its values to be compared.
 	/// </summary>
-	protected ValueKind valueKind;
+	protected PropertyType valueKind;
 
 	protected FieldIndex(string name) {
 		this.name = name;
@@ -224,7 +254,7 @@ abstract class FieldIndex {
 	/// No public method forwards to this overload, so only subclasses and code in the same assembly
 	/// can call it.
 	/// </summary>
-	protected internal virtual void WriteCore(System.Text.StringBuilder builder) {
+	protected internal virtual void AppendValue(System.Text.StringBuilder builder) {
 	}
 
 	/// <summary>
@@ -235,7 +265,7 @@ abstract class FieldIndex {
 		return name;
 	}
 
-	public ValueKind GetValueKind() {
+	public PropertyType GetValueKind() {
 		return valueKind;
 	}
 
@@ -315,23 +345,23 @@ abstract class FieldIndex {
 			return false;
 
 		switch (GetValueKind()) {
-		case ValueKind.Bool:
+		case PropertyType.Boolean:
 			return other.ReadBool() == ReadBool();
 
-		case ValueKind.Int:
+		case PropertyType.Integer:
 			return other.ReadInt() == ReadInt();
 
 		// System.Drawing Color equality also compares how the color was made, so a named color and
 		// the same ARGB value built from numbers are not equal.
-		case ValueKind.Color:
+		case PropertyType.Color:
 			return other.ReadColor() == ReadColor();
 
-		case ValueKind.String:
+		case PropertyType.Text:
 			return other.ReadString() == ReadString();
 
 		// Blobs compare by reference, so two blobs with equal contents are unequal unless they are
 		// the same object.
-		case ValueKind.Blob:
+		case PropertyType.Picture:
 			return (object)other.ReadBlob() == (object)ReadBlob();
 
 		// Any kind not listed above lands here, so float, int array and point array values are
@@ -347,5 +377,60 @@ abstract class FieldIndex {
 	/// </summary>
 	public override int GetHashCode() {
 		return name.GetHashCode();
+	}
+	public PropertyType GetPropertyType() {
+		return valueKind;
+	}
+
+	/// <summary>
+	/// A setting of the same name and kind holding the same value, for a property table of its own.
+	/// </summary>
+	internal FieldIndex Copy() {
+		return (FieldIndex)MemberwiseClone();
+	}
+
+	// The value accessors as the property tables' callers name them.
+	public int GetInt() {
+		return ReadIntCore();
+	}
+
+	public int IntValue() {
+		return ReadIntCore();
+	}
+
+	public int aibz() {
+		return ReadIntCore();
+	}
+
+	public float GetFloat() {
+		return ReadFloatCore();
+	}
+
+	public void kzi(int value) {
+		WriteCore(value);
+	}
+
+	public void SetValue(int value) {
+		WriteCore(value);
+	}
+
+	public void SetValue(bool value) {
+		WriteCore(value);
+	}
+
+	public void SetValue(string value) {
+		WriteCore(value);
+	}
+
+	public void SetValue(int[] value) {
+		WriteCore(value);
+	}
+
+	public void SetValue(System.Drawing.Point[] value) {
+		WriteCore(value);
+	}
+
+	public void SetValue(Blob value) {
+		WriteCore(value);
 	}
 }

@@ -1,6 +1,6 @@
 using System.Text;
 
-internal sealed class FlagField : FieldIndex
+internal sealed class BoolSetting : FieldIndex
 {
     private bool flag;
 
@@ -8,18 +8,18 @@ internal sealed class FlagField : FieldIndex
     /// Given an initial value, the field is locked; the name-only form leaves it unlocked and
     /// false.
     /// </summary>
-    public FlagField(string name, bool flag)
+    public BoolSetting(string name, bool flag)
         : base(name)
     {
         this.flag = flag;
         this.isLocked = true;
-        this.valueKind = ValueKind.Boolean;
+        this.valueKind = PropertyType.Boolean;
     }
 
-    public FlagField(string name)
+    public BoolSetting(string name)
         : base(name)
     {
-        this.valueKind = ValueKind.Boolean;
+        this.valueKind = PropertyType.Boolean;
     }
 
     protected override bool ReadBoolCore()

@@ -23,7 +23,7 @@ internal sealed class FormulaNode {
         this.text = text;
     }
 
-    public FormulaNode Clone() {
+    public FormulaNode vka() {
         return CloneWith(0, 0);
     }
 
@@ -41,8 +41,8 @@ internal sealed class FormulaNode {
         copy.weight = weight;
         copy.number = number;
         // The indexer is 1-based, so the loop runs from 1 to the child count.
-        for (int i = 1; i <= GetChildCount(); i++) {
-            copy.AddChild(this[i].CloneWith(first, second));
+        for (int i = 1; i <= ajzf(); i++) {
+            copy.vkb(this[i].CloneWith(first, second));
         }
         return copy;
     }
@@ -56,8 +56,8 @@ internal sealed class FormulaNode {
         copy.text = text;
         copy.weight = weight;
         copy.number = number;
-        for (int i = 1; i <= GetChildCount(); i++) {
-            copy.AddChild(this[i].CloneWithSix(a, b, c, d, e, f));
+        for (int i = 1; i <= ajzf(); i++) {
+            copy.vkb(this[i].CloneWithSix(a, b, c, d, e, f));
         }
         return copy;
     }
@@ -76,7 +76,7 @@ internal sealed class FormulaNode {
         parent = value;
     }
 
-    public void AddChild(FormulaNode child) {
+    public void vkb(FormulaNode child) {
         if (children.Length <= childCount) {
             Grow();
         }
@@ -89,7 +89,7 @@ internal sealed class FormulaNode {
     /// <summary>
     /// This index is 0-based, unlike the indexer. Out-of-range values are ignored without error.
     /// </summary>
-    public void RemoveChildAt(int index) {
+    public void ajzl(int index) {
         if (index >= 0 && index < childCount) {
             for (int i = index + 1; i < childCount; i++) {
                 children[i - 1] = children[i];
@@ -101,10 +101,10 @@ internal sealed class FormulaNode {
     }
 
     /// <summary>
-    /// Inserts at the front, shifting existing children one place right. AddChild appends at the
+    /// Inserts at the front, shifting existing children one place right. vkb(child) appends at the
     /// end instead.
     /// </summary>
-    public void InsertChild(FormulaNode child) {
+    public void vkc(FormulaNode child) {
         if (children.Length <= childCount) {
             Grow();
         }
@@ -116,7 +116,7 @@ internal sealed class FormulaNode {
         childCount++;
     }
 
-    public int GetChildCount() {
+    public int ajzf() {
         return childCount;
     }
 
@@ -124,31 +124,31 @@ internal sealed class FormulaNode {
         return text;
     }
 
-    public void SetText(string value) {
+    public void vka(string value) {
         text = value;
     }
 
-    public int GetNumber() {
+    public int ajzk() {
         return number;
     }
 
-    public void SetNumber(int value) {
+    public void vkb(int value) {
         number = value;
     }
 
-    public ValueBuilder GetData() {
+    public ValueBuilder ajzh() {
         return data;
     }
 
-    public void SetData(ValueBuilder value) {
+    public void vka(ValueBuilder value) {
         data = value;
     }
 
-    public ElementType GetKind() {
+    public ElementType ajzi() {
         return kind;
     }
 
-    public void SetKind(ElementType value) {
+    public void vka(ElementType value) {
         kind = value;
     }
 
@@ -156,16 +156,16 @@ internal sealed class FormulaNode {
         return weight;
     }
 
-    public void SetWeight(double value) {
+    public void vka(double value) {
         weight = value;
     }
 
     /// <summary>
-    /// Valid indexes are 1 to GetChildCount(); 0, negatives or anything larger throw.
+    /// Valid indexes are 1 to ajzf(); 0, negatives or anything larger throw.
     /// </summary>
     public FormulaNode this[int index] {
         get {
-            if (index > 0 && !(index > GetChildCount())) {
+            if (index > 0 && !(index > ajzf())) {
                 return children[index - 1];
             }
             throw new Exception(StringTable.GetString2(1268162726));

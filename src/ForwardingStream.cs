@@ -34,12 +34,12 @@ internal sealed class ForwardingStream : IBitReader, IDisposable
 	/// Deliberately does nothing, so disposing this wrapper leaves the wrapped reader open for its
 	/// owner to close.
 	/// </summary>
-	public void Close()
+	public void ClearCache()
 	{
 	}
 
 	public void Dispose()
 	{
-		Close();
+		ClearCache();
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 
-internal sealed class HeaderRecord : RecordBase3 {
+internal sealed class HeaderRecord : RecordBase {
 
 	public long TimeStamp;
 	public long Flags;

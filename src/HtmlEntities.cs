@@ -8,6 +8,15 @@ using System.Text;
 internal sealed partial class HtmlEntities
 {
     /// <summary>
+    /// Where Decode is: in plain text, or inside a reference after '&amp;'.
+    /// </summary>
+    private enum ParseState
+    {
+        Text,
+        EntityStart,
+    }
+
+    /// <summary>
     /// Cap on the characters buffered after '&amp;' while decoding. Once the buffer grows past
     /// this, the text is taken to be no reference and is copied through unchanged.
     /// </summary>
@@ -831,7 +840,7 @@ internal sealed partial class HtmlEntities
             bool isText = result.aiik() == NodeType.Text;
             if (isText)
             {
-                ((TextNode)result).adaa(EncodeWithOptions(((TextNode)result).adaa(), true, true));
+                ((TextNode)result).Label(EncodeWithOptions(((TextNode)result).Label(), true, true));
             }
         }
 
@@ -991,7 +1000,7 @@ internal sealed partial class HtmlEntities
                 bool isText = node.aiik() == NodeType.Text;
                 if (isText)
                 {
-                    ((TextNode)node).adaa(EncodeWithOptions(((TextNode)node).adaa(), true, true));
+                    ((TextNode)node).Label(EncodeWithOptions(((TextNode)node).Label(), true, true));
                 }
             }
         }

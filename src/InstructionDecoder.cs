@@ -513,7 +513,7 @@ internal sealed class InstructionDecoder
                     // range lookup, and an unknown entry fails the token.
                     command.ajzh().adhm(sheetIndex + 1);
                     int first, second, third;
-                    if (!(rangeIndex.__nd6b9da5b197b4f69f48c83c1(command.ajzh().adhm(), out first, out second, out third)))
+                    if (!(rangeIndex.TryGetSpanInfo(command.ajzh().adhm(), out first, out second, out third)))
                     {
                         return -1;
                     }
@@ -528,7 +528,7 @@ internal sealed class InstructionDecoder
                     position = position + 14;
                     // In the older layout the sheet comes from looking up the name index. A result
                     // of zero or less is stored as 0.
-                    int fdIndex = rangeIndex.__nd6b9da5b197b4f69f48c83c1(command.ajzk());
+                    int fdIndex = rangeIndex.ResolveHeight(command.ajzk());
                     if (fdIndex > 0)
                     {
                         command.ajzh().adhm(fdIndex);
@@ -701,13 +701,13 @@ internal sealed class InstructionDecoder
                     position = position + 2;
                     // The stored sheet numbers are zero-based and the lookup gets them plus one,
                     // so sheets 0 and 2 become 1 and 3.
-                    value.adhm(rangeIndex.__nd6b9da5b197b4f69f48c83c1(firstSheet + 1, lastSheet + 1));
+                    value.adhm(rangeIndex.LookupSpanRange(firstSheet + 1, lastSheet + 1));
                 }
                 else
                 {
                     value.adhm(sheetRef + 1);
                     int book;
-                    if (!rangeIndex.__nd6b9da5b197b4f69f48c83c1(value.adhm(), out book, out firstSheet, out lastSheet))
+                    if (!rangeIndex.TryGetSpanInfo(value.adhm(), out book, out firstSheet, out lastSheet))
                     {
                         status = -1;
                     }

@@ -112,7 +112,7 @@ internal sealed class LayoutBlock : ElementLayout
     {
         this.piq.Sort(new Comparison<FormatBase2>(LayoutBlock.CompareByFlags));
     }
-    internal override void Serialize(CommandSink sink, StringBuilder builder)
+    internal override void WriteTo(CommandSink sink, StringBuilder builder)
     {
         // An empty block writes nothing, not even its delimiters.
         bool flag = this.pir() == 0;
@@ -133,7 +133,7 @@ internal sealed class LayoutBlock : ElementLayout
             builder.Append('\n');
             foreach (ElementLayout layout in this.piq)
             {
-                layout.Serialize(sink, builder);
+                layout.WriteTo(sink, builder);
             }
             // Two closing tokens balance the two opening ones written above.
             ConfigOption.qvl.AppendTo(builder);

@@ -5,6 +5,8 @@ using System.Linq;
 
 internal sealed partial class NodeCollection4 : IList<NavigableNode>
 {
+    private readonly List<NavigableNode> jiu;
+    private readonly NavigableNode jit;
     public NodeCollection4(NavigableNode owner)
     {
         jiu = new List<NavigableNode>();
@@ -24,7 +26,7 @@ internal sealed partial class NodeCollection4 : IList<NavigableNode>
             {
                 throw new ArgumentOutOfRangeException(StringTable.GetString2(1268180521),
                     StringTable.GetString2(1268180518)
-                    + node.mam(false).__n49b49158fcf631d037db461c() +
+                    + node.mam(false).ResolvedText +
                     StringTable.GetString2(1268180497));
             }
 

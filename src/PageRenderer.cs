@@ -233,13 +233,13 @@ internal sealed class PageRenderer : IItemSink
       {
 
          case 90:
-            printGraphics.RotateFlip(RotateFlipType.Rotate90FlipNone);
+            printGraphics = RotateClockwise(printGraphics, 90);
             break;
          case 180:
-            printGraphics.RotateFlip(RotateFlipType.Rotate180FlipNone);
+            printGraphics = RotateClockwise(printGraphics, 180);
             break;
          case 270:
-            printGraphics.RotateFlip(RotateFlipType.Rotate270FlipNone);
+            printGraphics = RotateClockwise(printGraphics, 270);
             break;
          default:
             break;
@@ -272,6 +272,28 @@ internal sealed class PageRenderer : IItemSink
       printGraphics.Dispose();
 
       return bitmap;
+   }
+
+   /// <summary>
+   /// Turns the page clockwise by drawing it into a new bitmap; Bitmap.RotateFlip corrupts
+   /// memory under libgdiplus. The source bitmap is disposed.
+   /// </summary>
+   private static Bitmap RotateClockwise(Bitmap source, int angle)
+   {
+      bool swap = angle != 180;
+      Bitmap result = new Bitmap(swap ? source.Height : source.Width, swap ? source.Width : source.Height, source.PixelFormat);
+      result.SetResolution(source.HorizontalResolution, source.VerticalResolution);
+      using (Graphics rotated = Graphics.FromImage(result))
+      {
+         rotated.InterpolationMode = InterpolationMode.NearestNeighbor;
+         rotated.PixelOffsetMode = PixelOffsetMode.Half;
+         rotated.TranslateTransform(result.Width / 2f, result.Height / 2f);
+         rotated.RotateTransform(angle);
+         rotated.TranslateTransform(-source.Width / 2f, -source.Height / 2f);
+         rotated.DrawImage(source, new Rectangle(0, 0, source.Width, source.Height));
+      }
+      source.Dispose();
+      return result;
    }
 
    private List<ScaledPoint> ToScaledPoints(PointF[] inputPoint)

@@ -127,8 +127,8 @@ internal sealed class PropertyBag
 
     public string GetString()
     {
-        Property found = Find(PropertyKey.String);
-        string text = found == null ? null : ((StringProperty)found).GetValue();
+        Property found = Find(PropertyKey.svn);
+        string text = found == null ? null : ((StringProperty)found).ToLatin1String();
         return text;
     }
 

@@ -118,7 +118,7 @@ internal sealed class SymbolTable
             {
                 for (int i = 0; i < num; i++)
                 {
-                    this.IncrementReference(entry.GetTracker()[i].afrd());
+                    this.IncrementReference(entry.GetTracker()[i].GetValue());
                 }
             }
         }
@@ -137,7 +137,7 @@ internal sealed class SymbolTable
                 {
                     for (int i = 0; i < num; i++)
                     {
-                        this.DecrementReference(entry.GetTracker()[i].afrd());
+                        this.DecrementReference(entry.GetTracker()[i].GetValue());
                     }
                 }
             }
@@ -532,8 +532,8 @@ internal sealed class SymbolTable
                     num = this.StartRecord(ref record, writer, ref position);
                 }
                 SymbolDefinition definition = entry.GetTracker()[i];
-                record.aehp((ushort)definition.afrc());
-                int num6 = definition.afrd();
+                record.aehp((ushort)definition.GetPosition());
+                int num6 = definition.GetValue();
                 // The stored id is translated through the context map before it is written.
                 int num7 = contextMap.ahuq(num6);
                 record.aehp((ushort)num7);

@@ -5,7 +5,7 @@ internal sealed class TrackedString:System.ICloneable
 	private new System.String text;
 	private int position = 0;
 	private int mark = 0;
-	private RangeTracker tracker = null;
+	private SpanList tracker = null;
 	public TrackedString(System.String s)
 	{
 		text = s;
@@ -15,7 +15,7 @@ internal sealed class TrackedString:System.ICloneable
 	{
 		return text;
 	}
-	internal RangeTracker GetTracker()
+	internal SpanList GetTracker()
 	{
 		return tracker;
 	}
@@ -113,10 +113,10 @@ internal sealed class TrackedString:System.ICloneable
 			{
 				return (op(xOffset, img));
 			}
-			tracker = new RangeTracker(text.Length);
+			tracker = new SpanList(text.Length);
 			caching = true;
 		}
-		int val = tracker.Adjust(start, length, xOffset, img, op);
+		int val = tracker.MergeSpan(start, length, xOffset, img, op);
 		if (val >= 0 || (caching && val == -2))
 		{
 			tracker = null;
@@ -128,7 +128,7 @@ internal sealed class TrackedString:System.ICloneable
 		TrackedString g = new TrackedString(text);
 		if (tracker != null)
 		{
-			g.tracker = (RangeTracker) tracker.Clone();
+			g.tracker = (SpanList) tracker.Clone();
 		}
 		return g;
 	}
@@ -138,7 +138,7 @@ internal sealed class TrackedString:System.ICloneable
 		{
 			return 0;
 		}
-		return (tracker.Adjust());
+		return (tracker.GetSpanCount());
 	}
 
 	public int MeasureRange(int start, int length)
@@ -147,7 +147,7 @@ internal sealed class TrackedString:System.ICloneable
 		{
 			return (length);
 		}
-		return tracker.Measure(start, length);
+		return tracker.FindValueAt(start, length);
 	}
 
 	/// <summary>
@@ -166,22 +166,22 @@ internal sealed class TrackedString:System.ICloneable
 			MarkRange(start, length);
 			return -1;
 		}
-		return tracker.Resolve(start, length, stop);
+		return tracker.SetValueAt(start, length, stop);
 	}
 
 	public void MarkRange(int start, int length)
 	{
 		if (tracker == null)
 		{
-			tracker = new RangeTracker(text.Length);
+			tracker = new SpanList(text.Length);
 		}
-		tracker.Mark(start, length);
+		tracker.AddSpan(start, length);
 	}
 	public void RemoveRange(int start, int length)
 	{
 		if (tracker != null)
 		{
-			tracker.Adjust(start, length);
+			tracker.RemoveRange(start, length);
 		}
 		// The tracker is shifted first, then the text is cut. Start and length must lie within the
 		// text, or Remove throws.
@@ -209,7 +209,7 @@ internal sealed class TrackedString:System.ICloneable
 
 		if (tracker != null)
 		{
-			tracker.Adjust(offset, actuallength, currentlength);
+			tracker.InsertGap(offset, actuallength, currentlength);
 		}
 
 		if (actuallength > 0)

@@ -3565,11 +3565,11 @@ internal sealed class WorksheetFunctions
 
                     if (matchType != 0)
                     {
-                        // A cell becomes the candidate only when the comparison result equals the
-                        // match type exactly. With match type 0 only exact hits count, and a match
-                        // type outside −1..1 finds only exact hits. The first cell that breaks the
-                        // run returns the last candidate.
-                        if (comparison == matchType)
+                        // A cell becomes the candidate only when it lies on the match type's side
+                        // of the lookup value: below it for 1, above it for -1. With match type 0
+                        // only exact hits count, and a match type outside −1..1 finds only exact
+                        // hits. The first cell that breaks the run returns the last candidate.
+                        if (comparison == -matchType)
                         {
                             candidate = c;
                         }
@@ -3605,7 +3605,7 @@ internal sealed class WorksheetFunctions
 
                     if (matchType != 0)
                     {
-                        if (comparison == matchType)
+                        if (comparison == -matchType)
                         {
                             candidate = r;
                         }

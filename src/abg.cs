@@ -542,32 +542,6 @@ internal interface IWorksheet
 internal delegate int CellVisitor(int p0);
 
 
-internal interface IRangeIndex
-{
-	int Find(string p0, string p1);
-
-	int Compare(int p0, int p1);
-
-	int Measure(int p0, int p1);
-
-	bool TryGetName(int p0, out string p1);
-
-	bool TryGetBounds(int p0, out int p1, out int p2, out int p3);
-
-	bool TryMeasureBounds(int p0, out int p1, out int p2, out int p3);
-
-	EvalResult Lookup(int p0, int p1, int p2, out object p3);
-
-	bool TryGetRect(int p0, out int p1, out int p2, out int p3, out int p4);
-
-	int MeasureItem(int p0);
-
-	int CountItems(int p0);
-
-	int FindAt(string p0, int p1);
-}
-
-
 /// <summary>
 /// Values run from 0 to 162 without gaps, so Undefined (163) equals the number of properties above
 /// it. Hyphens in property names are written as underscores, and float_ carries a trailing

@@ -7,10 +7,6 @@ internal interface IImageTransform
     byte[] Apply(ImageBuffer image, byte[] data, int offset, int count);
     byte[] ApplyInverse(ImageBuffer image, byte[] data, int offset, int count);
 }
-internal interface IRecordSink
-{
-    void Store(Object record);
-}
 /// <summary>
 /// Handler taking two ints and returning a Cell5.
 /// </summary>
@@ -173,12 +169,6 @@ internal interface IWriter
     void Write(byte[] buffer, int offset, int count);
 }
 public delegate void ProgressCallback();
-internal interface IStreamReader
-{
-    int ReadInto(byte[] buffer, int offset, int count, Stream stream);
-    int ReadAhead(byte[] buffer, int offset, int count, Stream stream);
-    int ReadNamed(String name, Stream stream);
-}
 /// <summary>
 /// The block calls read count bytes from input at offset and write into output at outputOffset,
 /// returning an int.
@@ -189,14 +179,6 @@ internal interface IChecksumCalculator
     int CrcBlock(byte[] input, int offset, int count, byte[] output, int outputOffset);
     int Digest();
     int DigestBlock(byte[] input, int offset, int count, byte[] output, int outputOffset);
-}
-/// <summary>
-/// Disposable so the underlying source can be released; reads are addressed by a long position.
-/// </summary>
-internal interface IBitReader : IDisposable
-{
-    int ReadBits(long position);
-    int ReadBitsInto(long position, byte[] buffer, int offset, int count);
 }
 /// <summary>
 /// Callback invoked with an item's index, the count and the item.
@@ -257,14 +239,4 @@ internal interface IPropertyCollection : IEnumerable
     IPropertyBag Lookup(Object key, int index);
     IPropertyBag LookupItem(Object key);
     IEnumerator GetEnumerator();
-}
-internal interface IStreamHolder
-{
-    Stream GetStream();
-    void SetStream(Stream stream);
-    Object GetStreamObject();
-}
-internal interface IStreamSource
-{
-    Stream Open();
 }

@@ -1,0 +1,8 @@
+using System;
+using System.Collections;
+using System.IO;
+
+internal interface IRecordSink
+{
+    void Store(Object record);
+}

@@ -1,0 +1,12 @@
+using System;
+
+/// <summary>
+/// Thrown when a signature property that must be present is missing.
+/// </summary>
+internal sealed class MissingPropertyException : Exception
+{
+    public MissingPropertyException(string message)
+        : base(message)
+    {
+    }
+}

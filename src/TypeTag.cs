@@ -1,0 +1,1 @@
+internal delegate int TypeTag(int value, object state);
