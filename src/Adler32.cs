@@ -71,6 +71,21 @@ internal sealed class Adler32 : IBufferWriter2
         checksum = (high << 16) | low;
     }
 
+    /// <summary>
+    /// Continues the Adler-32 value adler over length bytes of buffer from index and returns the
+    /// new value; a null buffer gives the starting value 1.
+    /// </summary>
+    internal long adfh(long adler, byte[] buffer, int index, int length)
+    {
+        if (buffer == null)
+        {
+            return 1L;
+        }
+        checksum = (uint)adler;
+        Write(buffer, index, length);
+        return Value;
+    }
+
     public long Value
     {
         get

@@ -9,7 +9,7 @@ internal sealed class AlgorithmDescriber
 	/// <summary>
 	/// Parameters equal to this are treated the same as no parameters.
 	/// </summary>
-	private static readonly DefaultParams defaultParams = DescriptorDefaults.Empty2;
+	private static readonly DescriptorDefaults defaultParams = DescriptorDefaults.Empty2;
 
 	internal static void CheckDefault(IByteSink2 sink, Expression parameters)
 	{
@@ -53,7 +53,7 @@ internal sealed class AlgorithmDescriber
 		{
 			return StringTable.GetString2(1267761026);
 		}
-		if (Curves.zcr.Equals(id))
+		if (DigestOids.Identifier.Equals(id))
 		{
 			return StringTable.GetString2(1267943316);
 		}

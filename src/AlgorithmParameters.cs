@@ -15,6 +15,10 @@ internal class AlgorithmParameters : Expression
 		this.algorithm = algorithm;
 	}
 
+	public AlgorithmParameters(string algorithm) : this(new Expression2(algorithm))
+	{
+	}
+
 	public AlgorithmParameters(Expression2 algorithm, Expression parameters)
 	{
 		this.algorithm = algorithm;

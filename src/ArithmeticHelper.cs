@@ -12,7 +12,7 @@ internal sealed class ArithmeticHelper
 	/// </summary>
 	public static LayoutResult ScalarMulAdd(LayoutResult A_0, BigNumber A_1, LayoutResult A_2, BigNumber A_3)
 	{
-		Curve curve = A_0.GetSourceKey();
+		KeySource curve = A_0.GetSourceKey();
 		if (!curve.Equals(A_2.GetSourceKey()))
 		{
 			throw new ArgumentException("Only p-curve or tnaff-curve multiplications can be combined");

@@ -18,7 +18,7 @@ internal sealed class BlockDecoder
 		this.context = context;
 		for (int i = 0; i < context.aekn; i++)
 		{
-			buffers[i] = BufferFactory.ajpz(context.alxl()[i].aaau() * 8, context.alxl()[i].aaaq() * 8);
+			buffers[i] = BufferFactory.ajpz(context.alxl()[i].GetLimit() * 8, context.alxl()[i].GetLength() * 8);
 		}
 	}
 
@@ -49,7 +49,7 @@ internal sealed class BlockDecoder
 			{
 				break;
 			}
-			if (!context.aemb.__n153f08be39495ac85edd8efc(buffers))
+			if (!context.aemb.Validate(buffers))
 			{
 				// A rejected block steps position back once; the flag undoes this after the next
 				// accepted block.

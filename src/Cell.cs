@@ -137,7 +137,7 @@ internal sealed partial class Cell
 			// Null or empty text leaves the cell empty after clearing.
 			if (text != null && !text.IsEmpty())
 			{
-				stringIndex = sheet.wls.aeah.sfv(text);
+				stringIndex = sheet.wls.aeah.AcquireEntry(text);
 				kind = CellKind.String;
 			}
 		}
@@ -149,7 +149,7 @@ internal sealed partial class Cell
 		{
 			ClearContent(sheet);
 			// An index that ajla rejects leaves the cell empty, not unchanged.
-			if (sheet.wls.aeah.ajla(index))
+			if (sheet.wls.aeah.RetainEntry(index))
 			{
 				stringIndex = index;
 				kind = CellKind.String;
@@ -230,7 +230,7 @@ internal sealed partial class Cell
 		// included, is stored as a string.
 		if (length > 0 && text[0] == '=')
 		{
-			formula = sheet.wls.aeba(text.Substring(1), sheet.akip(), false);
+			formula = sheet.wls.aeba(text.Substring(1), sheet.GetId(), false);
 			if (formula != null)
 			{
 				kind = CellKind.Formula;
@@ -247,7 +247,7 @@ internal sealed partial class Cell
 		if (length > 0)
 		{
 			kind = CellKind.String;
-			stringIndex = sheet.wls.aeah.sft(text);
+			stringIndex = sheet.wls.aeah.InternString(text);
 		}
 		else
 		{
@@ -295,7 +295,7 @@ internal sealed partial class Cell
 			break;
 		case CellKind.Formula:
 			// Formulas are evaluated on every read; no result is kept.
-			result = sheet.wls.aeba(sheet.__nf069bc66c85369ed707abe4d(), formula, row, column, out value);
+			result = sheet.wls.aeba(sheet.GetPosition(), formula, row, column, out value);
 			break;
 		case CellKind.Boolean:
 			value = GetBoolean();
@@ -324,7 +324,7 @@ internal sealed partial class Cell
 		}
 		if (kind == CellKind.Formula)
 		{
-			return sheet.wls.aeba(formula, row, column, sheet.akip());
+			return sheet.wls.aeba(formula, row, column, sheet.GetId());
 		}
 		return GetValue(sheet);
 	}
@@ -348,7 +348,7 @@ internal sealed partial class Cell
 		switch (kind)
 		{
 		case CellKind.String:
-			sheet.wls.aeah.sfv(stringIndex);
+			sheet.wls.aeah.ReleaseEntry(stringIndex);
 			stringIndex = -1;
 			break;
 		case CellKind.Formula:
@@ -513,7 +513,7 @@ internal sealed partial class Cell
 			record.aehq(row);
 			record.aehq(column);
 			record.aehq(format);
-			record.aehp(sheet.wls.aeah.ajkz(stringIndex));
+			record.aehp(sheet.wls.aeah.GetEntryId(stringIndex));
 		}
 		writer.ahmm(record);
 	}
@@ -553,7 +553,7 @@ internal sealed partial class Cell
 			format = sheet.wls.aeai.__nee5e0ea615cd51030783acb2(formatIndex);
 		}
 		// When the token record is null, the cell is left out of the output entirely.
-		RecordBuilder formulaRecord = sheet.wls.aeba(version, formula, row, column, sheet.akip(), 1);
+		RecordBuilder formulaRecord = sheet.wls.aeba(version, formula, row, column, sheet.GetId(), 1);
 		if (formulaRecord == null)
 		{
 			return;
@@ -563,7 +563,7 @@ internal sealed partial class Cell
 		string text = string.Empty;
 		int errorCode = 0;
 		// The result is evaluated at write time and stored next to the tokens.
-		EvalResult result = sheet.wls.aeba(sheet.__nf069bc66c85369ed707abe4d(), formula, row, column, out object value);
+		EvalResult result = sheet.wls.aeba(sheet.GetPosition(), formula, row, column, out object value);
 		int valueType = 0;
 		if (result == EvalResult.Success)
 		{
@@ -594,12 +594,12 @@ internal sealed partial class Cell
 			switch (result)
 			{
 			case EvalResult.NullError:
-			case EvalResult.DivByZeroError:
+			case EvalResult.DivisionByZero:
 			case EvalResult.ValueError:
 			case EvalResult.RefError:
 			case EvalResult.NameError:
 			case EvalResult.NumError:
-			case EvalResult.NAError:
+			case EvalResult.NotAvailable:
 				// EvalResult values are written directly as the error byte, so they must fit in a
 				// byte.
 				errorCode = (int)result;

@@ -607,13 +607,13 @@ internal sealed class CellRange : RangeBase, ICellValue
 		ApplyStyle(value, new TypeTag(styles.isa));
 	}
 
-	CellKind ICellValue.GetUnderline()
+	UnderlineStyle ICellValue.GetUnderline()
 	{
-		CellKind value = (CellKind)GetStyle().aigb();
+		UnderlineStyle value = (UnderlineStyle)GetStyle().aigb();
 		return value;
 	}
 
-	void ICellValue.SetUnderline(CellKind value)
+	void ICellValue.SetUnderline(UnderlineStyle value)
 	{
 		ApplyStyle(value, new TypeTag(styles.isb));
 	}

@@ -201,7 +201,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
         BigNumber result;
         if (flag)
         {
-            result = this.Handle.GetPrimary().akue().abpk();
+            result = this.Handle.GetPrimary().akue().GetValue();
         }
         else
         {
@@ -212,7 +212,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
 
     public object Clone()
     {
-        return new CertificateHolder((ArgumentList)this.Handle.Encode());
+        return new CertificateHolder((ArgumentList)this.Handle.ToAsn1Object());
     }
 
     /// <summary>
@@ -227,7 +227,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
             bool flag = this.Handle.GetPrimary() != null;
             if (flag)
             {
-                return this.Handle.GetPrimary().akue().abpk().Equals(issuer.__n834b139c8c889c3ebc007639()) && this.ContainsIssuer(TypeConverters.ToBstFromHandle(issuer), this.Handle.GetPrimary().ywn());
+                return this.Handle.GetPrimary().akue().GetValue().Equals(issuer.__n834b139c8c889c3ebc007639()) && this.ContainsIssuer(TypeConverters.ToBstFromHandle(issuer), this.Handle.GetPrimary().ywn());
             }
             bool flag2 = this.Handle.GetSecondary() != null;
             if (flag2)
@@ -269,7 +269,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
                     break;
                 }
                 }
-                bool flag5 = !ArrayCopier.scj(azq.prl(sink), this.GetHash());
+                bool flag5 = !ArrayCopier.AreEqual(azq.prl(sink), this.GetHash());
                 if (flag5)
                 {
                     bool result = false;

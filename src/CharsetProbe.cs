@@ -45,7 +45,7 @@ internal sealed class CharsetProbe
 			}
 			if (codingState == 0)
 			{
-				int charLen = codingSM.CurrentCharLength();
+				int charLen = codingSM.GetCurrentCharLength();
 				// A character completed at the first byte may have started in the previous call.
 				// lastChar[0] holds that earlier byte, so a character split across calls is still
 				// analysed.

@@ -21,18 +21,30 @@ internal partial class CombinationSearcher
         public SortCache()
         {
         }
+
+        /// <summary>The word order: names of fewer words first.</summary>
+        public int adbg(KeyValuePair<string, FontMetrics> entry)
+        {
+            return entry.Key.Split(' ').Length;
+        }
+
+        /// <summary>The length order: shorter names first.</summary>
+        public int adbh(KeyValuePair<string, FontMetrics> entry)
+        {
+            return entry.Key.Length;
+        }
     }
 
     /// <summary>
     /// One cache per style, indexed by SelectCache: 0 regular, 1 italic, 2 bold, 3 bold italic.
     /// </summary>
-    protected ConcurrentDictionary<string, FontMetrics>[] caches;
+    protected ConcurrentDictionary<string, FontMetrics>[] adbb;
 
     public CombinationSearcher()
     {
-        caches = new ConcurrentDictionary<string, FontMetrics>[4];
+        adbb = new ConcurrentDictionary<string, FontMetrics>[4];
         for (int i = 0; i < 4; i++) {
-            caches[i] = new ConcurrentDictionary<string, FontMetrics>();
+            adbb[i] = new ConcurrentDictionary<string, FontMetrics>();
         }
     }
 
@@ -51,7 +63,7 @@ internal partial class CombinationSearcher
             index++;
         }
 
-        ConcurrentDictionary<string, FontMetrics> cache = caches[index];
+        ConcurrentDictionary<string, FontMetrics> cache = adbb[index];
         return cache;
     }
 
@@ -65,12 +77,12 @@ internal partial class CombinationSearcher
         return length;
     }
 
-    public void Register(FontMetrics font, bool overwrite)
+    public void adbc(FontMetrics font, bool overwrite)
     {
-        ConcurrentDictionary<string, FontMetrics> cache = SelectCache(font.__n07643ccce35624a8291fdc50(), font.__n0a5c764abcac1b5fd224e19c());
+        ConcurrentDictionary<string, FontMetrics> cache = SelectCache(font.IsBold(), font.IsItalic());
         // Keys are lowercased with the invariant culture; Find lowercases names the same way, so
         // lookups ignore case.
-        string key = font.__n1f52833ace0809e8f7d97ff1().ToLowerInvariant();
+        string key = font.FamilyName().ToLowerInvariant();
         // Without overwrite, the first font registered under a name and style is kept.
         bool keepExisting = !overwrite && cache.ContainsKey(key);
         if (keepExisting) {
@@ -80,7 +92,7 @@ internal partial class CombinationSearcher
         cache[key] = font;
     }
 
-    public bool Contains3(string name)
+    public bool adbc(string name)
     {
         bool empty = string.IsNullOrWhiteSpace(name);
         bool found;
@@ -94,7 +106,7 @@ internal partial class CombinationSearcher
         return found;
     }
 
-    public bool Contains2(string name, bool bold, bool italic)
+    public bool adbc(string name, bool bold, bool italic)
     {
         bool empty = string.IsNullOrWhiteSpace(name);
         bool found;
@@ -107,7 +119,7 @@ internal partial class CombinationSearcher
         return found;
     }
 
-    public IEnumerable<FontMetrics> Search(string prefix)
+    public IEnumerable<FontMetrics> almr(string prefix)
     {
         // A prefix starting with 'b' searches the bold cache, 'i' the italic cache, anything else
         // the regular cache. An empty or null prefix throws.
@@ -233,7 +245,7 @@ internal partial class CombinationSearcher
     /// Looks up the requested style, then optionally the regular style, then falls back by style
     /// slot. Exceptions also end in the fallback, or null.
     /// </summary>
-    public FontMetrics Resolve(string name, bool bold, bool italic, bool fuzzy, bool tryRegular, FontMetrics[] fallbacks)
+    public FontMetrics adbc(string name, bool bold, bool italic, bool fuzzy, bool tryRegular, FontMetrics[] fallbacks)
     {
         int index;
         try {

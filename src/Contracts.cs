@@ -138,23 +138,9 @@ internal enum ImportSource : byte
     xlR1C1 = 0,
 }
 
-internal interface IFormatSink
-{
-    void SetFormat(FormatInfo format);
-    bool Validate(byte[][][] data);
-}
-
 internal interface IValidator
 {
     bool Validate(ValidationItem[] items);
-}
-
-internal interface IRangeProvider
-{
-    ISequenceCollection GetDefaultRange();
-    ISequenceCollection GetRanges();
-    ByteSource FindRange(string name);
-    ByteSource FindRange(Expression2 expression);
 }
 
 internal interface ISpaceWriter : IRangeChecker, IMetricSet
@@ -231,18 +217,6 @@ internal interface IColorPalette
     }
 }
 
-internal enum CellKind : byte
-{
-    xlUnderlineStyleNone = 0,
-    xlUnderlineStyleSingle = 1,
-    xlUnderlineStyleDouble = 2,
-    /// <summary>
-    /// Values 3 to 32 are unnamed, so a cast from a byte in that range gives an unnamed value.
-    /// </summary>
-    xlUnderlineStyleSingleAccounting = 33,
-    xlUnderlineStyleDoubleAccounting = 34,
-}
-
 internal enum CellVerticalAlignment : byte
 {
     xlVAlignTop = 0,
@@ -298,33 +272,10 @@ internal struct DataChunk
     public byte[] Data;
 }
 
-internal struct StreamDecoder
-{
-    public short Id;
-    public short Type;
-    /// <summary>
-    /// This is unsigned, so a length can never be negative.
-    /// </summary>
-    public uint Length;
-}
-
 public enum ColorMode2 : int
 {
     RAW = 0,
     RGB = 1,
-}
-
-/// <summary>
-/// Implementers must also supply GetSource through ISigner.
-/// </summary>
-internal interface SignerBase : ISigner
-{
-    byte[] Encode(HashAlgorithm algorithm);
-}
-
-internal interface ISigner
-{
-    Credential GetSource();
 }
 
 internal interface IRecordFactory

@@ -43,16 +43,16 @@ internal sealed class DocumentSigner : SignerBase, ISigner
 	}
 
 	[System.Runtime.CompilerServices.SpecialName]
-	public Credential GetCredential()
+	public Credential GetSource()
 	{
 		Credential result = Credential;
 		return result;
 	}
 
-	public byte[] ComputeSignature(HashAlgorithm data)
+	public byte[] Encode(HashAlgorithm data)
 	{
-		Serializer.__ne55a0fce34753638f781418f((Element)Algorithm);
-		BigNumber signature = Serializer.__ne55a0fce34753638f781418f((Element)data);
+		Serializer.Attach((Element)Algorithm);
+		BigNumber signature = Serializer.Evaluate((Element)data);
 		byte[] result = signature.GetMagnitude();
 		return result;
 	}

@@ -14,6 +14,14 @@ internal class EncryptedPayload : Expression, IDescribable
 		this.info = info;
 	}
 
+	/// <summary>
+	/// The key encryption key form, under an implicit [2].
+	/// </summary>
+	public EncryptedPayload(CryptoResultBuilder info)
+	{
+		this.info = new Descriptor(false, 2, info);
+	}
+
 	public static EncryptedPayload From(object obj)
 	{
 		if (obj == null || obj is EncryptedPayload)

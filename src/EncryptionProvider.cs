@@ -84,12 +84,12 @@ internal sealed class EncryptionProvider
 
         if (algorithm.StartsWith(StringTable.GetString2(1267756426)))
         {
-            algid = new AlgorithmParameters(AlgorithmIds.tdg, DescriptorDefaults.Empty2);
+            algid = new AlgorithmParameters(AlgorithmIds.LookupKey113, DescriptorDefaults.Empty2);
         }
         else if (algorithm.StartsWith(StringTable.GetString2(1267749338)))
         {
             // The fixed argument 58 is used for every key in this family.
-            algid = new AlgorithmParameters(AlgorithmIds.tdh, new CountValue(58));
+            algid = new AlgorithmParameters(AlgorithmIds.LookupKey114, new CountValue(58));
         }
         else if (algorithm.StartsWith(StringTable.GetString2(1267756416)))
         {
@@ -99,15 +99,15 @@ internal sealed class EncryptionProvider
             Expression2 oid;
             if (keyBits == 128)
             {
-                oid = AesOids.yhe;
+                oid = AesOids.SubOid5Child5;
             }
             else if (keyBits == 192)
             {
-                oid = AesOids.yhl;
+                oid = AesOids.SubOid5Child12;
             }
             else if (keyBits == 256)
             {
-                oid = AesOids.yhs;
+                oid = AesOids.SubOid5Child19;
             }
             else
             {

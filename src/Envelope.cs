@@ -7,7 +7,7 @@ internal sealed class Envelope
 	/// Exactly one form is filled in. The endpoint constructor sets only reference. The other two
 	/// constructors set sourceKey, sourceName and source and leave reference null.
 	/// </summary>
-	public Envelope(Candidate A_1, byte[] A_2)
+	public Envelope(wr A_1, byte[] A_2)
 	{
 		if (A_1 == null)
 		{
@@ -60,7 +60,7 @@ internal sealed class Envelope
 		this.SetData(A_3);
 	}
 
-	public Candidate GetReference()
+	public wr GetReference()
 	{
 		return this.reference;
 	}
@@ -130,7 +130,7 @@ internal sealed class Envelope
 
 	private readonly NameReference2 sourceKey;
 
-	private readonly Candidate reference;
+	private readonly wr reference;
 
 	private byte[] data;
 

@@ -32,6 +32,11 @@ internal sealed class ExpressionEvaluator
         functions = new WorksheetFunctions(this);
     }
 
+    public bool Date1904
+    {
+        get { return date1904; }
+    }
+
     /// <summary>
     /// The formula of a defined name, by its 1-based index; a name it does not know (or no
     /// resolver at all) evaluates to #NAME?.

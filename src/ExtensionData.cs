@@ -16,6 +16,9 @@ internal class ExtensionData : Expression
 	/// <summary>The purposes a certificate's key may serve (2.5.29.37).</summary>
 	public static readonly Expression2 ExtendedKeyUsage = new Expression2("2.5.29.37");
 
+	/// <summary>The targets of an attribute certificate (2.5.29.55).</summary>
+	public static readonly Expression2 pik = new Expression2("2.5.29.55");
+
 	private readonly IDictionary extensions = Platform.alzg();
 
 	private readonly IList ordering = Platform.CreateArrayList();

@@ -38,9 +38,3 @@ internal interface IDataProvider
 {
     DataSource2 GetSource();
 }
-internal interface ISequenceCollection : ICollection, IEnumerable
-{
-    void AddRange(IEnumerable items);
-    void Add(Object item);
-    void AddSequence(IEnumerable items);
-}

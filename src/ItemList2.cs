@@ -708,27 +708,27 @@ internal sealed class ItemList2 : IPropertyCollection, System.Collections.IEnume
 
 	private void WriteCount(RecordWriter writer, BiffVersion version)
 	{
-		RecordBuilder record = writer.CreateRecord(6);
-		record.WriteHeader(22, 2);
-		record.WriteShort(GetCount() + 1);
-		writer.WriteRecord(record);
+		RecordBuilder record = writer.hrl(6);
+		record.aehp(22, 2);
+		record.aehq(GetCount() + 1);
+		writer.ahmm(record);
 	}
 
 	internal void WriteItemView(RecordWriter writer, BiffVersion version)
 	{
-		RecordBuilder record = writer.CreateRecord(22);
-		record.WriteHeader(61, 18);
-		record.WriteShort(0);
-		record.WriteShort(0);
-		record.WriteShort(9660);
-		record.WriteShort(5490);
-		record.WriteShort(56);
+		RecordBuilder record = writer.hrl(22);
+		record.aehp(61, 18);
+		record.aehq(0);
+		record.aehq(0);
+		record.aehq(9660);
+		record.aehq(5490);
+		record.aehq(56);
 		// Active and first tab are written zero-based. activeItem must not be null here.
-		record.WriteShort(activeItem.GetPosition() - 1);
-		record.WriteShort(firstTab);
-		record.WriteShort(GetDirtyCount());
-		record.WriteShort(600);
-		writer.WriteRecord(record);
+		record.aehq(activeItem.GetPosition() - 1);
+		record.aehq(firstTab);
+		record.aehq(GetDirtyCount());
+		record.aehq(600);
+		writer.ahmm(record);
 	}
 
 	/// <summary>
@@ -750,20 +750,20 @@ internal sealed class ItemList2 : IPropertyCollection, System.Collections.IEnume
 			{
 				byte b = 1;
 				byte b2 = 2;
-				RecordBuilder record = writer.CreateRecord(num + 4);
-				record.WriteHeader(23, num);
-				record.WriteByte(b);
-				record.WriteByte(b2);
-				writer.WriteRecord(record);
+				RecordBuilder record = writer.hrl(num + 4);
+				record.aehp(23, num);
+				record.aehp(b);
+				record.aehp(b2);
+				writer.ahmm(record);
 			}
 		}
 		byte b3 = 1;
 		byte b4 = 4;
-		RecordBuilder record2 = writer.CreateRecord(num + 4);
-		record2.WriteHeader(23, num);
-		record2.WriteByte(b3);
-		record2.WriteByte(b4);
-		writer.WriteRecord(record2);
+		RecordBuilder record2 = writer.hrl(num + 4);
+		record2.aehp(23, num);
+		record2.aehp(b3);
+		record2.aehp(b4);
+		writer.ahmm(record2);
 	}
 
 	public void WriteItem(RecordWriter writer, BiffVersion version)

@@ -235,7 +235,7 @@ internal partial class LayoutBuilder : IItemSink
                 continue;
             }
 
-            ClipRegion.AddPath(this.ToScaledPoints(subPath.PathPoints), type);
+            ClipRegion.aasb(this.ToScaledPoints(subPath.PathPoints), type);
         }
 
         iterator.Dispose();
@@ -286,7 +286,7 @@ internal partial class LayoutBuilder : IItemSink
         // width in each axis and diagonal direction. Only the first union contour is used; if the
         // union is empty the raw path points are returned.
         var d = expand / 2;
-        ClipRegion.Clear();
+        ClipRegion.__n0eeeb508002f4ede77608d2d();
         this.AddOutlinePoints(path, FlattenMode.Subject);
 
         this.AddOutlinePoints(this.OffsetPath(path, d, d), FlattenMode.Subject);
@@ -299,7 +299,7 @@ internal partial class LayoutBuilder : IItemSink
         this.AddOutlinePoints(this.OffsetPath(path, d, 0), FlattenMode.Subject);
         this.AddOutlinePoints(this.OffsetPath(path, -d, 0), FlattenMode.Subject);
 
-        ClipRegion.Execute(ClipMode.Union, ClipPaths, FillRule.Positive, FillRule.Positive);
+        ClipRegion.aezp(ClipMode.Union, ClipPaths, FillRule.Positive, FillRule.Positive);
 
         var sequences = ClipPaths.Count == 0
             ? path.PathPoints
@@ -331,7 +331,7 @@ internal partial class LayoutBuilder : IItemSink
         {
             // Each stroke subpath is widened to an outline and then intersected with each subpath
             // of the current clip; every intersection piece becomes a stroked polyline.
-            PointF[] pointCollection = this.GetOffsetOutline(graphicsPath, path.StrokeWidth);
+            PointF[] pointCollection = this.GetOffsetOutline(graphicsPath, path.GetScaledLineWidth());
             clipIterator.Rewind();
             while (clipIterator.NextSubpath(graphicsPath2, out _) > 0)
             {
@@ -367,7 +367,7 @@ internal partial class LayoutBuilder : IItemSink
             return;
         }
 
-        ClipRegion.Clear();
+        ClipRegion.__n0eeeb508002f4ede77608d2d();
         // The fill path is the clip operand and the current clip area the subject, so the result
         // is the fill restricted to the clip area.
         this.AddOutlinePoints(text.Path, FlattenMode.Clip);
@@ -375,7 +375,7 @@ internal partial class LayoutBuilder : IItemSink
 
         // Alternate fill mode maps to the even-odd rule; winding mode maps to non-zero.
         var isNonZero = CurrentPath.FillMode == FillMode.Alternate ? FillRule.EvenOdd : FillRule.NonZero;
-        ClipRegion.Execute(ClipMode.Intersection, ClipPaths, isNonZero, FillRule.Positive);
+        ClipRegion.aezp(ClipMode.Intersection, ClipPaths, isNonZero, FillRule.Positive);
         foreach (var contour in ClipPaths)
         {
             var conv = this.BuildContour(contour);
@@ -452,7 +452,7 @@ internal partial class LayoutBuilder : IItemSink
         }
 
         var isNonZero = gpPath.FillMode == FillMode.Alternate ? FillRule.EvenOdd : FillRule.NonZero;
-        ClipRegion.Clear();
+        ClipRegion.__n0eeeb508002f4ede77608d2d();
         if (text.Path.PointCount > 0)
         {
             this.AddOutlinePoints(text.Path, FlattenMode.Clip);
@@ -460,12 +460,12 @@ internal partial class LayoutBuilder : IItemSink
         else
         {
             // With no target path, the clip operand falls back to the annotations polygon.
-            ClipRegion.AddPath(annotations, FlattenMode.Clip);
+            ClipRegion.aasb(annotations, FlattenMode.Clip);
         }
 
         gpPath.Flatten(text.GetFlattenMatrix(), 0.025f);
         this.AddOutlinePoints(gpPath, FlattenMode.Subject);
-        ClipRegion.Execute(ClipMode.Intersection, ClipPaths, isNonZero, FillRule.Positive);
+        ClipRegion.aezp(ClipMode.Intersection, ClipPaths, isNonZero, FillRule.Positive);
         // The target path is replaced by the clipped polygons.
         text.Path.Reset();
         foreach (var contour in ClipPaths)

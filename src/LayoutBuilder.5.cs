@@ -481,20 +481,20 @@ internal partial class LayoutBuilder : IItemSink {
         for (; j < thy.ajox() && (thy.thg(j) as Glyph).tiu == cell; j++)
         {
             var item = thy.thg(j) as Glyph;
-            FontMetrics font = item.tie.akqo();
+            FontMetrics font = item.tie.GetProgram();
             if (item.tin) //simulated bold
             {
-                var font2 = DocumentModel.adoc().adbc(font.__n1f52833ace0809e8f7d97ff1(), true, font.__n0a5c764abcac1b5fd224e19c());
+                var font2 = DocumentModel.adoc().adbc(font.FamilyName(), true, font.IsItalic(), false, false, null);
                 font = font2 ?? font;
             }
             //update font, for different letters may have different fonts
-            typo.ilv = font.__n1f52833ace0809e8f7d97ff1();
-            typo.ilx = font.__n1f52833ace0809e8f7d97ff1();
-            typo.ily = font.__n1f52833ace0809e8f7d97ff1();
-            typo.ilw = font.__n1f52833ace0809e8f7d97ff1();
+            typo.ilv = font.FamilyName();
+            typo.ilx = font.FamilyName();
+            typo.ily = font.FamilyName();
+            typo.ilw = font.FamilyName();
             typo.imj = Math.Max(1, item.tih);
-            typo.ilr = font.__n07643ccce35624a8291fdc50();
-            typo.imc = font.__n0a5c764abcac1b5fd224e19c();
+            typo.ilr = font.IsBold();
+            typo.imc = font.IsItalic();
             typo.imq = item.tik;
             typo.imm = item.til;
             typo.ilu = new Color2(item.tij.ToArgb());
@@ -569,7 +569,7 @@ internal partial class LayoutBuilder : IItemSink {
                 if (Options.xjj())
                 {
                     var fls = item.Width;
-                    var width = font.__n8cf4e6bedfad93f1e8627a9c(item.tid) / 1000.0 * item.tih;
+                    var width = font.GetCharacterWidth(item.tid) / 1000.0 * item.tih;
                     if (width != 0)
                     {
                         var n = fls / width * 100;
@@ -718,20 +718,20 @@ internal partial class LayoutBuilder : IItemSink {
                     i--;
                     continue;
                 }
-                var font = item.tie.akqo();
+                var font = item.tie.GetProgram();
                 if (item.tin)
                 {
-                    var font2 = DocumentModel.adoc().adbc(font.__n1f52833ace0809e8f7d97ff1(), true, font.__n0a5c764abcac1b5fd224e19c());
+                    var font2 = DocumentModel.adoc().adbc(font.FamilyName(), true, font.IsItalic(), false, false, null);
                     font = font2 ?? font;
                 }
                 //update font, for different letters may have different fonts
-                typo.ilv = font.__n1f52833ace0809e8f7d97ff1(); ;
-                typo.ilx = font.__n1f52833ace0809e8f7d97ff1(); ;
-                typo.ily = font.__n1f52833ace0809e8f7d97ff1(); ;
-                typo.ilw = font.__n1f52833ace0809e8f7d97ff1(); ;
+                typo.ilv = font.FamilyName(); ;
+                typo.ilx = font.FamilyName(); ;
+                typo.ily = font.FamilyName(); ;
+                typo.ilw = font.FamilyName(); ;
                 typo.imj = Math.Max(1, item.tih);
-                typo.ilr = font.__n07643ccce35624a8291fdc50();
-                typo.imc = font.__n0a5c764abcac1b5fd224e19c();
+                typo.ilr = font.IsBold();
+                typo.imc = font.IsItalic();
                 typo.imq = item.tik;
                 typo.imm = item.til;
                 typo.ilu = new Color2(item.tij.ToArgb());
@@ -809,7 +809,7 @@ internal partial class LayoutBuilder : IItemSink {
                         var fls = item.Width;
                         // Unlike BuildTextRun, the natural width here also includes the glyph's
                         // own scale factor, which is multiplied into the resulting scaling.
-                        var curW2 = font.__n8cf4e6bedfad93f1e8627a9c(item.tid) / 1000.0 * item.tih * item.tii;
+                        var curW2 = font.GetCharacterWidth(item.tid) / 1000.0 * item.tih * item.tii;
                         if (curW2 != 0)
                         {
                             var n = fls / curW2 * 100;

@@ -867,16 +867,16 @@ internal partial class LayoutBuilder : IItemSink
 
         painter.Prepare();
         var gctm = gs.GetHost(1);
-        var mat = gctm.GetTransformed(ColorTables.Default);
+        var mat = gctm.GetDictionary(ColorTables.gdf);
         var it = painter.GetTarget();
         // Maps the returned page onto the area the tiles covered. A returned page of 612 pt drawn
         // into a 306 pt wide area gives scale_w = 0.5.
         var scale_w = temp.Width / pdf.PageSize.Width;
         var scale_h = temp.Height / pdf.PageSize.Height;
         it.Transform = it.Transform.Multiply(new AffineMatrix(scale_w, 0, 0, scale_h, temp.Left, temp.Bottom));
-        it.ClipPath.AddRectangle(pdf.PageBounds);
-        it.ClipPath.Flatten();
-        it.ClipPath.Transform(it.GetClipMatrix());
+        it.Path.AddRectangle(pdf.PageBounds);
+        it.Path.Flatten();
+        it.Path.Transform(it.GetFlattenMatrix());
 
         painter.Render(LayerFactory.GetPage(gs, 1), mat);
 

@@ -567,17 +567,17 @@ internal partial class LayoutBuilder : IItemSink
         HomogeneousVector end = baseline.Second();
 
         // font metrics
-        float ascent = (float)state.Font.GetProgram().GetAscent();
+        float ascent = (float)state.Font.GetProgram().Ascent();
         // The descent is forced negative, whatever sign the font reports.
-        float descent = -(float)System.Math.Abs(state.Font.GetProgram().GetDescent());
-        float leading = (float)state.Font.GetProgram().GetLeading();
+        float descent = -(float)System.Math.Abs(state.Font.GetProgram().Descent());
+        float leading = (float)state.Font.GetProgram().LineSpacing();
 
         // clipping render modes: add glyph outline to the text clipping path
         if (state.RenderMode > 3)
         {
             int codePoint = character.GetCodePoint();
             // glyph width in 1000 units per em, converted to 1 unit == 1 font size
-            float glyphWidth = state.Font.GetProgram().GetGlyphWidth(codePoint) / 1000f;
+            float glyphWidth = state.Font.GetProgram().GetCharacterWidth(codePoint) / 1000f;
             float advance = character.GetAdvance();
             // default value is taken from font
             if (advance == 0f)
@@ -588,7 +588,7 @@ internal partial class LayoutBuilder : IItemSink
             }
             // horizontal glyph scaling
             float horizontalScale = glyphWidth != 0f ? advance / glyphWidth : 1f;
-            System.Drawing.Font font = state.Font.GetProgram().ToSystemFont();
+            System.Drawing.Font font = state.Font.GetProgram().GetFont();
             System.Drawing.Drawing2D.GraphicsPath outline = new System.Drawing.Drawing2D.GraphicsPath(System.Drawing.Drawing2D.FillMode.Winding);
             // Code points above the 16-bit range need a surrogate pair.
             if (0 != (codePoint >> 16))
@@ -631,21 +631,21 @@ internal partial class LayoutBuilder : IItemSink
         System.Drawing.PointF topRight = new System.Drawing.PointF(topEnd[0], topEnd[1]);
 
         // intersect the current path with the character box
-        ClipRegion.Clear();
+        ClipRegion.__n0eeeb508002f4ede77608d2d();
         this.AddOutlinePoints(state.Path, FlattenMode.Subject);
         // The four corners run along the baseline and back along the top line to form a closed
         // box.
-        ClipRegion.AddPath(this.ToScaledPoints(new System.Drawing.PointF[] { baseStart, baseEnd, topRight, topLeft }), FlattenMode.Clip);
+        ClipRegion.aasb(this.ToScaledPoints(new System.Drawing.PointF[] { baseStart, baseEnd, topRight, topLeft }), FlattenMode.Clip);
 
         // only visible characters are kept
-        if (!ClipRegion.Execute(ClipMode.Intersection, ClipPaths) || (ClipPaths.Count == 0))
+        if (!ClipRegion.aezp(ClipMode.Intersection, ClipPaths) || (ClipPaths.Count == 0))
         {
             return;
         }
 
         LayoutBuilder.Glyph item = new LayoutBuilder.Glyph() { CodePoint = character.GetCodePoint(), Font = state.Font, OffsetLine = character.GetOffsetLine(), TextIndex = character.GetTextIndex() };
         // The font size is given in page units by scaling with the text matrix, then rounded.
-        item.FontSize = (float)MathHelper.Round((double)(Math.Abs(state.FontSize) * matrix.GetScale()));
+        item.FontSize = (float)MathHelper.Round((double)(Math.Abs(state.FontSize) * matrix.pqe()));
         item.CharSpacing = character.GetState().CharSpacing;
         item.IsStroked = 1 == state.RenderMode;
         // Stroked text takes the stroke colour; all other modes take the fill colour.

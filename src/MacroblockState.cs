@@ -178,7 +178,7 @@ internal sealed class MacroblockState : ICloneable
 	internal RecordBuilder Serialize(BiffVersion version, ContextMap contextMap)
 	{
 		int size;
-		if (version == BiffVersion.Version1)
+		if (version == BiffVersion.Biff5)
 		{
 			size = 20;
 		}
@@ -199,7 +199,7 @@ internal sealed class MacroblockState : ICloneable
 		builder.aehp(word);
 		byte octet = (byte)(GetLumaModes().zwg & 7 | (GetLumaModes().zwi ? 8 : 0) | (GetLumaModes().zwh & 7) << 4);
 		builder.aehp(octet);
-		if (version == BiffVersion.Version1)
+		if (version == BiffVersion.Biff5)
 		{
 			if (GetLumaModes().zwj == 255)
 			{

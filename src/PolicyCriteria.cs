@@ -59,17 +59,17 @@ internal sealed class PolicyCriteria : ICopyable, ICloneable
 			return false;
 		}
 
-		if (this.rules != null && !candidate.__n97a9a66c6c800dc7a8328827().Equals(this.rules))
+		if (this.rules != null && !candidate.GetSerialNumber().Equals(this.rules))
 		{
 			return false;
 		}
 
-		if (this.digest != null && !candidate.__n97a9a66c6c800dc7a8328827().Equals(this.digest))
+		if (this.digest != null && !candidate.GetHolder().Equals(this.digest))
 		{
 			return false;
 		}
 
-		if (this.signer != null && !candidate.__n97a9a66c6c800dc7a8328827().Equals(this.signer))
+		if (this.signer != null && !candidate.GetIssuer().Equals(this.signer))
 		{
 			return false;
 		}
@@ -113,7 +113,7 @@ internal sealed class PolicyCriteria : ICopyable, ICloneable
 						for (int j = 0; j < targets.Length; j++)
 						{
 							Element3 name = targets[j].TargetName;
-							if (name != null && this.permissions.__n1f8b28094aba84d6aa10d1fa(name))
+							if (name != null && this.permissions.Contains(name))
 							{
 								found = true;
 								break;
@@ -140,7 +140,7 @@ internal sealed class PolicyCriteria : ICopyable, ICloneable
 						for (int j = 0; j < targets.Length; j++)
 						{
 							Element3 group = targets[j].__n4dcb5213b4cd9c3de2be8733();
-							if (group != null && this.restrictions.__n1f8b28094aba84d6aa10d1fa(group))
+							if (group != null && this.restrictions.Contains(group))
 							{
 								found = true;
 								break;
@@ -236,7 +236,7 @@ internal sealed class PolicyCriteria : ICopyable, ICloneable
 
 	public void AddPermission(Element3 value)
 	{
-		this.permissions.__n1f8b28094aba84d6aa10d1fa(value);
+		this.permissions.Add(value);
 	}
 
 	public void AddPermissionBytes(byte[] value)
@@ -261,7 +261,7 @@ internal sealed class PolicyCriteria : ICopyable, ICloneable
 
 	public void AddRestriction(Element3 value)
 	{
-		this.restrictions.__n1f8b28094aba84d6aa10d1fa(value);
+		this.restrictions.Add(value);
 	}
 
 	public void AddRestrictionBytes(byte[] value)
@@ -293,11 +293,11 @@ internal sealed class PolicyCriteria : ICopyable, ICloneable
 				bool isElement = item is Element3;
 				if (isElement)
 				{
-					result.__n1f8b28094aba84d6aa10d1fa(item);
+					result.Add(item);
 				}
 				else
 				{
-					result.__n1f8b28094aba84d6aa10d1fa(Element3.fgw(Node2.FromBytes((byte[])item)));
+					result.Add(Element3.fgw(Node2.FromBytes((byte[])item)));
 				}
 			}
 		}

@@ -66,7 +66,7 @@ internal sealed class RangeIndex : BaseIndex, IRangeIndex
 
     public int LookupNamePair(string first, string last)
     {
-        int low = items.zxn(first);
+        int low = items.GetIdByName(first);
         if (low < 0)
         {
             return -1;
@@ -74,7 +74,7 @@ internal sealed class RangeIndex : BaseIndex, IRangeIndex
         int high = low;
         if (first != last)
         {
-            high = items.zxn(last);
+            high = items.GetIdByName(last);
         }
         if (high < 0)
         {
@@ -244,7 +244,7 @@ internal sealed class RangeIndex : BaseIndex, IRangeIndex
 
     public int IdOf(string name)
     {
-        return items.zxn(name);
+        return items.GetIdByName(name);
     }
 
     public int ValueOf(int id)

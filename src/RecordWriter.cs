@@ -13,7 +13,7 @@ internal sealed class RecordWriter
     /// A new record with room for capacity bytes. It joins the group only through ahmm, so a
     /// caller may drop it.
     /// </summary>
-    public RecordBuilder hrl(uint capacity)
+    public RecordBuilder hrl(long capacity)
     {
         return new RecordBuilder((int)capacity);
     }

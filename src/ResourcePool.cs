@@ -3,8 +3,21 @@ using System.Threading;
 
 internal sealed class ResourcePool
 {
+	/// <summary>
+	/// Starts A_1 worker threads named after A_3; A_2 (the thread priority) is not used.
+	/// </summary>
 	public ResourcePool(int A_1, int A_2, string A_3)
 	{
+		this.name = A_3;
+		this.threadCount = A_1;
+		this.items = new ResourcePool.PoolItem[A_1];
+		for (int i = 0; i < A_1; i++)
+		{
+			ResourcePool.PoolItem poolItem = new ResourcePool.PoolItem(this, i, A_3 + "-" + i);
+			poolItem.Start();
+			this.items[i] = poolItem;
+		}
+		this.count = A_1;
 	}
 
 	public int GetCapacity()
@@ -125,6 +138,75 @@ internal sealed class ResourcePool
 	{
 		public PoolItem(ResourcePool A_1, int A_2, string A_3) : base(A_3)
 		{
+			this.owner = A_1;
+		}
+
+		/// <summary>
+		/// Hands the item a target to run; once it has run, A_2 (where not null) is pulsed, all
+		/// its waiters where A_3 is set.
+		/// </summary>
+		public void Start(IFlushable A_1, object A_2, bool A_3)
+		{
+			lock (this)
+			{
+				this.target = A_1;
+				this.state = A_2;
+				this.flush = A_3;
+				Monitor.Pulse(this);
+			}
+		}
+
+		protected override void Run()
+		{
+			for (;;)
+			{
+				IFlushable current;
+				lock (this)
+				{
+					while (this.target == null)
+					{
+						Monitor.Wait(this);
+					}
+					current = this.target;
+				}
+				try
+				{
+					current.Flush();
+				}
+				catch (Exception ex)
+				{
+					// Fatal errors are kept apart from the target's ordinary failures.
+					if (ex is OutOfMemoryException || ex is StackOverflowException)
+					{
+						this.owner.secondError = ex;
+					}
+					else
+					{
+						this.owner.firstError = ex;
+					}
+				}
+				object notify = this.state;
+				if (notify != null)
+				{
+					lock (notify)
+					{
+						if (this.flush)
+						{
+							Monitor.PulseAll(notify);
+						}
+						else
+						{
+							Monitor.Pulse(notify);
+						}
+					}
+				}
+				lock (this)
+				{
+					this.target = null;
+					this.state = null;
+				}
+				this.owner.ReturnItem(this);
+			}
 		}
 
 		private ResourcePool owner;

@@ -20,9 +20,9 @@ internal class RowLayoutBuilder : Component
     public virtual BigNumber Evaluate(Element element)
     {
         Bounds bounds = (Bounds)((object)element);
-        Position position = Context.aefh();
-        LayoutResult layout = CalculateLayout(position.ahzd(), position, Context.aefi(), Context.alvk(), bounds.hpm(), bounds.hpn());
-        BigNumber result = layout.ajup().__ndca2b2123f1f54afe0c7bf99();
+        Position position = Context.GetPrimary();
+        LayoutResult layout = CalculateLayout(position.Key(), position, Context.GetSecondary(), Context.GetOptional(), bounds.hpm(), bounds.hpn());
+        BigNumber result = layout.GetFirstKey().__ndca2b2123f1f54afe0c7bf99();
         return result;
     }
     private static LayoutResult CalculateLayout(Section2 section, Position position, Position basePosition, Offset rowOffset, Offset firstOffset, Offset secondOffset)
@@ -35,26 +35,26 @@ internal class RowLayoutBuilder : Component
         // Without a row offset, the base layout comes from the section at the base position.
         if (rowOffset == null)
         {
-            baseLayout = section.alpo().__n9f4fb6172d437f6a6c17cb41(basePosition.nnu());
+            baseLayout = section.alpo().ApplyTo(basePosition.nnu());
         }
         else
         {
             baseLayout = rowOffset.vwv();
         }
-        BigNumber rawBase = baseLayout.ajup().__ndca2b2123f1f54afe0c7bf99();
+        BigNumber rawBase = baseLayout.GetFirstKey().__ndca2b2123f1f54afe0c7bf99();
         BigNumber roundedBase = rawBase.Mod(rounding);
         BigNumber scaledBase = roundedBase.SetBit(halfScale);
         // Reduces mod scale twice, once after multiplying by the scaled base and once after adding
         // the base position.
         BigNumber relative = position.nnu().Multiply(scaledBase).Mod(scale).Add(basePosition.nnu()).Mod(scale);
-        BigNumber rawSecond = secondOffset.vwv().ajup().__ndca2b2123f1f54afe0c7bf99();
+        BigNumber rawSecond = secondOffset.vwv().GetFirstKey().__ndca2b2123f1f54afe0c7bf99();
         BigNumber roundedSecond = rawSecond.Mod(rounding);
         BigNumber scaledSecond = roundedSecond.SetBit(halfScale);
         // The section's cofactor times the relative position, mod scale.
         BigNumber remaining = section.adlb().Multiply(relative).Mod(scale);
-        LayoutResult candidate = ArithmeticHelper.iql(firstOffset.vwv(), scaledSecond.Multiply(remaining).Mod(scale), secondOffset.vwv(), remaining);
+        LayoutResult candidate = ArithmeticHelper.ScalarMulAdd(firstOffset.vwv(), scaledSecond.Multiply(remaining).Mod(scale), secondOffset.vwv(), remaining);
         // An invalid candidate throws instead of returning a layout.
-        if (candidate.ajuq())
+        if (candidate.IsEmpty())
         {
             throw new InvalidOperationException(StringTable.GetString2(1267745979));
         }

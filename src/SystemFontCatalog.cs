@@ -86,7 +86,7 @@ internal sealed class SystemFontCatalog : CombinationSearcher
         FontMetrics result;
         try
         {
-            using (Stream stream = ResourceLoader.ewb("fonts.DejaVuSans.TTF"))
+            using (Stream stream = ResourceLoader.OpenStream("fonts.DejaVuSans.TTF"))
             {
                 FontMetrics metrics = ArchiveEntry.afgk(stream, SystemFontCatalog.DefaultFamilyName);
                 this.adbc(metrics, true);

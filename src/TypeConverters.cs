@@ -40,8 +40,8 @@ internal sealed class TypeConverters
 	{
 		try
 		{
-			ave reader = ave.ome(Node2.FromBytes(item.__n5bf5d1aafe1891513ab0cb35()));
-			return reader.aiwp();
+			Relation reader = Relation.FromObject(Node2.FromBytes(item.__n5bf5d1aafe1891513ab0cb35()));
+			return reader.GetHeader();
 		}
 		catch (Exception inner)
 		{

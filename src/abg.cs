@@ -179,13 +179,6 @@ internal interface IChecksumSink : IByteSink2
 }
 
 
-public enum OutputWindow
-{
-	CLEAN = 0,
-	REGENERATED = 1,
-	UNCLEAN = 2
-}
-
 
 /// <summary>
 /// The new members hide the ChildList members of the same signature. A call through an
@@ -245,7 +238,7 @@ internal interface ICellValue
 
 	void SetUnderline(bool p0);
 
-	void SetAlignment(CellKind p0);
+	void SetAlignment(UnderlineStyle p0);
 
 	void SetWrap(bool p0);
 
@@ -374,12 +367,6 @@ internal interface IBufferWriter
 }
 
 
-internal interface ShapeBase
-{
-	object GetValue();
-}
-
-
 internal interface IPayloadFactory
 {
 	GroupDefinition Create(Expression2 p0, AlgorithmParameters p1, byte[] p2);
@@ -424,20 +411,6 @@ public enum AlphaMode
 	UNASSALPHA = 2
 }
 
-
-/// <summary>
-/// CLASSF has the same value as NORTC, so the two compare equal and ToString of 1 may return either
-/// name. Without [Flags], a combination such as BYTEALIGN | WORDALIGN prints as 12.
-/// </summary>
-public enum ResourceHandle
-{
-	CLASSIC = 0,
-	NORTC = 1,
-	NOEOL = 2,
-	BYTEALIGN = 4,
-	WORDALIGN = 8,
-	CLASSF = 1
-}
 
 
 /// <summary>

@@ -30,7 +30,7 @@ internal sealed class ShapeFormat : ShapeBase
     internal bool IsVisible;
     internal bool IsFlipped;
     internal bool IsRotated;
-    internal TagKind FontCharset;
+    internal FontFamilyKind FontCharset;
     internal LoadStatus LineStyle;
     internal bool IsShadowed;
     internal AnchorKind Anchor;
@@ -70,7 +70,7 @@ internal sealed class ShapeFormat : ShapeBase
         this.IsHidden = false;
         this.IsVisible = false;
         this.IsFlipped = false;
-        this.FontCharset = TagKind.Modern;
+        this.FontCharset = FontFamilyKind.Modern;
         this.LineStyle = LoadStatus.next;
         this.IsShadowed = false;
         this.Anchor = AnchorKind.Left;

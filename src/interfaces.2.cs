@@ -184,59 +184,8 @@ internal interface IChecksumCalculator
 /// Callback invoked with an item's index, the count and the item.
 /// </summary>
 internal delegate void ItemVisitor(int index, int count, Object item);
-internal interface IPropertyBag
-{
-    void SetText(String text);
-    ChildList GetChildren();
-    ChildList GetItems();
-    void SetFlag(bool value);
-    void SetInt(int value);
-    void SetStart(int value);
-    void SetEnd(int value);
-    void SetRequired(bool value);
-    void SetFraction(CellState state);
-    void SetDouble(double value);
-    void SetRatio(double value);
-    void SetVisible(bool value);
-    void SetLocked(bool value);
-    void SetLimit(double value);
-    void SetWeight(double value);
-    void SetSource(StringSource source);
-    void SetHidden(bool value);
-    void SetReadOnly(bool value);
-    void SetSelected(bool value);
-    void SetPair(Object key, Object value);
-    void SetTitle(String title);
-    void SetCaption(String caption);
-    /// <summary>
-    /// These two Try methods report failure through the bool instead of a void return.
-    /// </summary>
-    bool TrySetText(String text, BiffVersion version);
-    bool TrySetStream(Stream stream, BiffVersion version);
-    bool IsSelected();
-    void SetExpanded(bool value);
-    void SetLabel(Label2 label);
-}
 internal interface IToggle
 {
     bool IsEnabled();
     void SetEnabled(bool enabled);
-}
-/// <summary>
-/// Lookup is possible by position through the indexer, or by key, key and value, or key and index.
-/// </summary>
-internal interface IPropertyCollection : IEnumerable
-{
-    [System.Runtime.CompilerServices.IndexerName("Item")]
-    IPropertyBag this[int index]
-    {
-        get;
-    }
-    IPropertyBag Find(Object key, Object value, int index);
-    IPropertyBag FindPair(Object key, Object value);
-    IPropertyBag FindIndexed(Object key, int index);
-    IPropertyBag FindItem(Object key);
-    IPropertyBag Lookup(Object key, int index);
-    IPropertyBag LookupItem(Object key);
-    IEnumerator GetEnumerator();
 }

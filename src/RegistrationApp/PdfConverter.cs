@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Drawing.Imaging;
+using System.IO;
+using System.Runtime.InteropServices;
 
 namespace RegistrationApp
 {
@@ -35,9 +39,104 @@ namespace RegistrationApp
         {
             switch (format)
             {
+                case ExportFormat.ToImage:
+                    return ConvertToImages(sourceFile, selectedPages, outputFolder);
                 default:
                     throw new NotSupportedException(format.ToString());
             }
+        }
+
+        /// <summary>
+        /// Renders each page (or each selected page) of the PDF and saves it in the image format
+        /// of the options, a file a page named after the source (with the page number where there
+        /// are several); returns the first file's full name.
+        /// </summary>
+        private string ConvertToImages(string sourceFile, int[][] selectedPages, string outputFolder)
+        {
+            PageSource document = new PageSource(File.ReadAllBytes(sourceFile));
+            settings.Image.SetImageSize(settings.ImageSize);
+            ImageFormat imageFormat = settings.Image.GetImageFormat() ?? ImageFormat.Png;
+            List<int> pages = PagesOf(selectedPages, document.GetPageCount());
+            if (pages.Count == 0)
+            {
+                throw new InvalidDataException(sourceFile);
+            }
+            PageRenderer renderer = new PageRenderer(document, settings.Image);
+            string name = Path.GetFileNameWithoutExtension(sourceFile);
+            string first = null;
+            foreach (int page in pages)
+            {
+                using (Bitmap bitmap = renderer.RenderPage(page))
+                {
+                    ApplyColorMode(bitmap, settings.Image.GetColorMode());
+                    string fileName = Path.Combine(outputFolder, (pages.Count > 1 ? name + "_" + page : name) + ExtensionOf(imageFormat));
+                    bitmap.Save(fileName, imageFormat);
+                    first = first ?? fileName;
+                }
+            }
+            return first;
+        }
+
+        /// <summary>
+        /// The pages to convert, counted from 1: every page where nothing is selected, else each
+        /// selected range (a first and a last page, or one page) within the document.
+        /// </summary>
+        private static List<int> PagesOf(int[][] selectedPages, int pageCount)
+        {
+            List<int> pages = new List<int>();
+            if (selectedPages == null || selectedPages.Length == 0)
+            {
+                for (int page = 1; page <= pageCount; page++) pages.Add(page);
+                return pages;
+            }
+            foreach (int[] range in selectedPages)
+            {
+                if (range == null || range.Length == 0) continue;
+                for (int page = Math.Max(1, range[0]); page <= Math.Min(pageCount, range[range.Length - 1]); page++)
+                {
+                    if (!pages.Contains(page)) pages.Add(page);
+                }
+            }
+            return pages;
+        }
+
+        private static string ExtensionOf(ImageFormat format)
+        {
+            if (format.Equals(ImageFormat.Bmp)) return ".bmp";
+            if (format.Equals(ImageFormat.Jpeg)) return ".jpg";
+            if (format.Equals(ImageFormat.Tiff)) return ".tif";
+            if (format.Equals(ImageFormat.Gif)) return ".gif";
+            if (format.Equals(ImageFormat.Wmf)) return ".wmf";
+            if (format.Equals(ImageFormat.Emf)) return ".emf";
+            return ".png";
+        }
+
+        /// <summary>
+        /// Turns a rendered page grey, or black and white (at half brightness), where the colour
+        /// mode asks for it; the other modes keep the page's colours.
+        /// </summary>
+        private static void ApplyColorMode(Bitmap bitmap, RenderOptions.OutputColorMode mode)
+        {
+            if (mode != RenderOptions.OutputColorMode.Grayscale && mode != RenderOptions.OutputColorMode.BlackAndWhite)
+            {
+                return;
+            }
+            Rectangle area = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
+            BitmapData data = bitmap.LockBits(area, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
+            int[] pixels = new int[data.Stride / 4 * bitmap.Height];
+            Marshal.Copy(data.Scan0, pixels, 0, pixels.Length);
+            for (int i = 0; i < pixels.Length; i++)
+            {
+                int argb = pixels[i];
+                int gray = (((argb >> 16) & 0xFF) * 299 + ((argb >> 8) & 0xFF) * 587 + (argb & 0xFF) * 114) / 1000;
+                if (mode == RenderOptions.OutputColorMode.BlackAndWhite)
+                {
+                    gray = gray >= 128 ? 255 : 0;
+                }
+                pixels[i] = (int)(argb & 0xFF000000) | (gray << 16) | (gray << 8) | gray;
+            }
+            Marshal.Copy(pixels, 0, data.Scan0, pixels.Length);
+            bitmap.UnlockBits(data);
         }
 
         public sealed class WordOptions
@@ -136,6 +235,8 @@ namespace RegistrationApp
             private ImageFormat imageFormat = ImageFormat.Png;
             private OutputColorMode colorMode = OutputColorMode.Color;
             private int resolution = 96;
+            private ImageSizeOptions imageSize = new ImageSizeOptions();
+            private bool renderText = true;
 
             public ImageFormat GetImageFormat() { return imageFormat; }
             public void SetImageFormat(ImageFormat value) { imageFormat = value; }
@@ -143,6 +244,11 @@ namespace RegistrationApp
             public void SetColorMode(OutputColorMode value) { colorMode = value; }
             public int GetResolution() { return resolution; }
             public void SetResolution(int value) { resolution = value; }
+            /// <summary>The size of each page's image: as the page is, in pixels, in points, or scaled.</summary>
+            public ImageSizeOptions GetImageSize() { return imageSize; }
+            public void SetImageSize(ImageSizeOptions value) { imageSize = value; }
+            /// <summary>Whether the pages' text is drawn.</summary>
+            public bool alhl() { return renderText; }
         }
 
         public sealed class OcrOptions

@@ -86,6 +86,17 @@ public class CryptoTests
         wrapped[5] ^= 1;
         Assert.ThrowsAny<System.Exception>(() => wrapper.TransformBack(wrapped, 0, wrapped.Length));
         Assert.Throws<PaddingException>(() => wrapper.TransformBack(wrapped, 0, 8));
+
+        // RFC 3394, 4.1: the AES key wrap of a 128-bit key under a 128-bit KEK, and back.
+        StreamCipher aesWrap = new KeyWrapCipher(new RawEngine());
+        var aesKek = new KeyMaterial(Bytes("000102030405060708090a0b0c0d0e0f"));
+        aesWrap.Begin(true, aesKek);
+        wrapped = aesWrap.Transform(Bytes("00112233445566778899aabbccddeeff"), 0, 16);
+        Assert.Equal("1fa68b0a8112b447aef34bd8fb5a7b829d3e862371d2cfe5", Hex(wrapped));
+        aesWrap.Begin(false, aesKek);
+        Assert.Equal("00112233445566778899aabbccddeeff", Hex(aesWrap.TransformBack(wrapped, 0, 24)));
+        wrapped[0] ^= 1;
+        Assert.Throws<PaddingException>(() => aesWrap.TransformBack(wrapped, 0, 24));
     }
 
     [Fact]
@@ -104,5 +115,37 @@ public class CryptoTests
         // The record code covers a sequence number that rises per record, so a repeat differs.
         var records = new RecordProtector(new Ripemd128Digest(), data, 0, 4);
         Assert.NotEqual(Hex(records.Protect(ImageBuffer.ApplicationData, data, 0, 8)), Hex(records.Protect(ImageBuffer.ApplicationData, data, 0, 8)));
+    }
+
+    private static BigNumber Num(string hex) => new BigNumber(1, Bytes(hex));
+
+    [Fact]
+    public void EcdhAndMqvAgree()
+    {
+        // RFC 5903, 8.1: ECDH on P-256 with the private values i and r; both reach x(g^ir).
+        BigNumber p = Num("ffffffff00000001000000000000000000000000ffffffffffffffffffffffff");
+        var curve = new PrimeCurve(p, p.Subtract(BigNumber.Three), Num("5ac635d8aa3a93e7b3ebbd55769886bc651d06b0cc53b0f63bce3c3e27d2604b"));
+        var domain = new Section2(curve, curve.CreatePoint(Num("6b17d1f2e12c4247f8bce6e563a440f277037d812deb33a0f4a13945d898c296"),
+            Num("4fe342e2fe1a7f9b8ee7eb4a7c0f9e162bce33576b315ececbb6406837bf51f5"), false), Num("ffffffff00000000ffffffffffffffffbce6faada7179e84f3b9cac2fc632551"));
+        BigNumber i = Num("c88f01f510d9ac3f70a292daa2316de544e9aab8afe84049c62a9c57862d1433");
+        BigNumber r = Num("c6ef9c5d78ae012a011164acb397ce2088685d8f06bf9be0b283ab46476bee53");
+        LayoutResult gi = domain.alpo().ApplyTo(i), gr = domain.alpo().ApplyTo(r);
+        Assert.Equal("dad0b65394221cf9b051e1feca5787d098dfe637fc90b9ef945d0c3772581180", Hex(gi.GetFirstKey().__ndca2b2123f1f54afe0c7bf99().GetMagnitude()));
+        Assert.Equal(curve.CreatePoint(Num("d12dfb5289c8d4f81208b70270398c342296970a0bccb74c736fc7554494bf63"),
+            Num("56fbf3ca366cc23e8157854c13c58d6aac23f046ada30f8353e74f33039872ab"), false), gr);
+        Component ecdh = new HmacSigner();
+        ecdh.Attach(new Position(i, domain));
+        Assert.Equal("d6840f6b42f6edafd13116e0e12565202fef8e9ece7dce03812464d04b9442de", Hex(ecdh.Evaluate(new Offset(gr, domain)).GetMagnitude()));
+        ecdh.Attach(new Position(r, domain));
+        Assert.Equal("d6840f6b42f6edafd13116e0e12565202fef8e9ece7dce03812464d04b9442de", Hex(ecdh.Evaluate(new Offset(gi, domain)).GetMagnitude()));
+
+        // MQV: with static keys i, r and ephemeral keys 7, 11 both parties reach the same value.
+        Offset Pub(BigNumber d) => new Offset(domain.alpo().ApplyTo(d), domain);
+        BigNumber eu = BigNumber.ValueOf(7), ev = BigNumber.ValueOf(11);
+        var u = new RowLayoutBuilder();
+        u.Attach(new LayoutContext(new Position(i, domain), new Position(eu, domain), Pub(eu)));
+        var v = new RowLayoutBuilder();
+        v.Attach(new LayoutContext(new Position(r, domain), new Position(ev, domain)));
+        Assert.Equal(u.Evaluate(new Bounds(Pub(r), Pub(ev))), v.Evaluate(new Bounds(Pub(i), Pub(eu))));
     }
 }

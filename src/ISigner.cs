@@ -1,0 +1,4 @@
+internal interface ISigner
+{
+    Credential GetSource();
+}

@@ -1,0 +1,4 @@
+internal interface ShapeBase
+{
+	object Clone();
+}

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Text;
+using RegistrationApp;
+using Xunit;
+
+public class PdfToImageTests : IDisposable
+{
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2image-" + Guid.NewGuid().ToString("N"));
+
+    public PdfToImageTests()
+    {
+        Directory.CreateDirectory(folder);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(folder, true);
+    }
+
+    /// <summary>
+    /// A one-page PDF of 200 × 100 points: a red rectangle at (20, 20) of 60 × 40, a line of
+    /// black Helvetica text, and a blue 2 × 2 RGB image drawn at (150, 10) of 30 × 30.
+    /// </summary>
+    private static byte[] MakePdf(string pageExtra = "")
+    {
+        string content = "1 0 0 rg 20 20 60 40 re f\n0 g BT /F1 12 Tf 100 70 Td (Hello) Tj ET\nq 30 0 0 30 150 10 cm /Im1 Do Q\n";
+        var objects = new List<byte[]>
+        {
+            Encoding.ASCII.GetBytes("<< /Type /Catalog /Pages 2 0 R >>"),
+            Encoding.ASCII.GetBytes("<< /Type /Pages /Kids [3 0 R] /Count 1 >>"),
+            Encoding.ASCII.GetBytes("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 100] " + pageExtra
+                + "/Resources << /Font << /F1 5 0 R >> /XObject << /Im1 6 0 R >> >> /Contents 4 0 R >>"),
+            Stream("", Encoding.ASCII.GetBytes(content)),
+            Encoding.ASCII.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>"),
+            Stream("/Type /XObject /Subtype /Image /Width 2 /Height 2 /ColorSpace /DeviceRGB /BitsPerComponent 8 ",
+                new byte[] { 0, 0, 255, 0, 0, 255, 0, 0, 255, 0, 0, 255 }),
+        };
+        var pdf = new MemoryStream();
+        Write(pdf, "%PDF-1.4\n");
+        var offsets = new List<long>();
+        for (int i = 0; i < objects.Count; i++)
+        {
+            offsets.Add(pdf.Position);
+            Write(pdf, (i + 1) + " 0 obj\n");
+            pdf.Write(objects[i], 0, objects[i].Length);
+            Write(pdf, "\nendobj\n");
+        }
+        long xref = pdf.Position;
+        Write(pdf, "xref\n0 " + (objects.Count + 1) + "\n0000000000 65535 f \n");
+        foreach (long offset in offsets) Write(pdf, offset.ToString("D10") + " 00000 n \n");
+        Write(pdf, "trailer\n<< /Size " + (objects.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
+        return pdf.ToArray();
+    }
+
+    private static byte[] Stream(string entries, byte[] data)
+    {
+        var stream = new MemoryStream();
+        Write(stream, "<< " + entries + "/Length " + data.Length + " >>\nstream\n");
+        stream.Write(data, 0, data.Length);
+        Write(stream, "\nendstream");
+        return stream.ToArray();
+    }
+
+    private static void Write(Stream stream, string text)
+    {
+        byte[] bytes = Encoding.ASCII.GetBytes(text);
+        stream.Write(bytes, 0, bytes.Length);
+    }
+
+    private Bitmap Convert(byte[] pdf, ConversionSettings settings)
+    {
+        string source = Path.Combine(folder, "page.pdf");
+        File.WriteAllBytes(source, pdf);
+        string output = new PdfConverter(settings).Convert(source, null, ExportFormat.ToImage, folder);
+        Assert.Equal(Path.Combine(folder, "page.png"), output);
+        using (var stream = new MemoryStream(File.ReadAllBytes(output)))
+        {
+            return new Bitmap(stream);
+        }
+    }
+
+    private static void AssertColor(Color expected, Color actual)
+    {
+        Assert.True(Math.Abs(expected.R - actual.R) < 40 && Math.Abs(expected.G - actual.G) < 40 && Math.Abs(expected.B - actual.B) < 40,
+            "expected " + expected + ", got " + actual);
+    }
+
+    [Fact]
+    public void ConvertToImageRendersTheRectangleTheTextAndTheImageAtTheSetResolution()
+    {
+        var settings = new ConversionSettings();
+        settings.Image.SetResolution(144);
+        using (Bitmap image = Convert(MakePdf(), settings))
+        {
+            Assert.Equal(400, image.Width);
+            Assert.Equal(200, image.Height);
+            AssertColor(Color.Red, image.GetPixel(100, 120));
+            AssertColor(Color.White, image.GetPixel(20, 20));
+            AssertColor(Color.White, image.GetPixel(170, 120));
+            AssertColor(Color.Blue, image.GetPixel(330, 150));
+            int dark = 0;
+            for (int x = 200; x < 280; x++)
+                for (int y = 40; y < 62; y++)
+                    if (image.GetPixel(x, y).GetBrightness() < 0.5f) dark++;
+            Assert.True(dark > 20, "the text left " + dark + " dark pixels");
+        }
+    }
+
+    [Fact]
+    public void TheImageSizeModesSetTheSizeAndKeepAspectRatioCentresThePageInsteadOfStretchingIt()
+    {
+        var settings = new ConversionSettings();
+        settings.ImageSize = new ImageSizeOptions { Mode = ImageSizeMode.Pixels, Width = 300, Height = 300, KeepAspectRatio = true };
+        using (Bitmap image = Convert(MakePdf(), settings))
+        {
+            Assert.Equal(new Size(300, 300), image.Size);
+            AssertColor(Color.Red, image.GetPixel(75, 165));
+            AssertColor(Color.White, image.GetPixel(75, 130));
+            AssertColor(Color.White, image.GetPixel(75, 210));
+        }
+        settings.ImageSize.KeepAspectRatio = false;
+        using (Bitmap image = Convert(MakePdf(), settings))
+        {
+            Assert.Equal(new Size(300, 300), image.Size);
+            AssertColor(Color.Red, image.GetPixel(75, 130));
+            AssertColor(Color.Red, image.GetPixel(75, 210));
+        }
+        settings.ImageSize = new ImageSizeOptions { Mode = ImageSizeMode.Points, Width = 400, Height = 100, KeepAspectRatio = true };
+        settings.Image.SetResolution(72);
+        using (Bitmap image = Convert(MakePdf(), settings))
+        {
+            Assert.Equal(new Size(200, 100), image.Size);
+        }
+        settings.ImageSize.KeepAspectRatio = false;
+        using (Bitmap image = Convert(MakePdf(), settings))
+        {
+            Assert.Equal(new Size(400, 100), image.Size);
+        }
+        settings.ImageSize = new ImageSizeOptions { Mode = ImageSizeMode.Scale, Width = 0.5f, Height = 0.5f };
+        using (Bitmap image = Convert(MakePdf(), settings))
+        {
+            Assert.Equal(new Size(100, 50), image.Size);
+        }
+    }
+
+    [Fact]
+    public void ARotatedPageIsTurnedClockwise()
+    {
+        var settings = new ConversionSettings();
+        settings.Image.SetResolution(72);
+        using (Bitmap image = Convert(MakePdf("/Rotate 90 "), settings))
+        {
+            Assert.Equal(new Size(100, 200), image.Size);
+            AssertColor(Color.Red, image.GetPixel(40, 50));
+            AssertColor(Color.White, image.GetPixel(90, 50));
+            AssertColor(Color.White, image.GetPixel(40, 120));
+        }
+    }
+
+    [Fact]
+    public void AFileThatIsNotAPdfFails()
+    {
+        string source = Path.Combine(folder, "notes.pdf");
+        File.WriteAllText(source, "These are notes, not a PDF.");
+        Assert.ThrowsAny<Exception>(() => new PdfConverter(new ConversionSettings()).Convert(source, null, ExportFormat.ToImage, folder));
+        Assert.Empty(Directory.GetFiles(folder, "*.png"));
+    }
+}
