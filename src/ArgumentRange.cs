@@ -35,11 +35,6 @@ internal sealed class ArgumentRange
         this.areas = new List<Area>(areas);
     }
 
-    internal IRangeIndex Cells
-    {
-        get { return cells; }
-    }
-
     internal IList<Area> Areas
     {
         get { return areas; }

@@ -168,6 +168,21 @@ internal sealed class Cell2 : IPropertyBag
         return cells.GetBounds(out firstRow, out firstColumn, out lastRow, out lastColumn);
     }
 
+    /// <summary>The format of the cell at row and column (0 for a cell that does not exist).</summary>
+    public int wne(int row, int column)
+    {
+        Cell cell = cells.pec(row, column);
+        return cell == null ? 0 : cell.GetSharedIndex();
+    }
+
+    /// <summary>Gives the cell at row and column the format, creating the cell when needed.</summary>
+    public void wne(int row, int column, int format)
+    {
+        Cell cell = cells.ped(row, column);
+        wls.aeai.adfs(cell.GetSharedIndex(), format);
+        cell.SetSharedIndex(format);
+    }
+
     /// <summary>The sheet's built-in names.</summary>
     public TextMeasurer GetDefinedNames()
     {

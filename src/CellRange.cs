@@ -87,14 +87,14 @@ internal sealed class CellRange : RangeBase, ICellValue
 					{
 						updated = null;
 
-						if (cell.aifa())
+						if (cell.IsStringIndex())
 						{
-							current = range.ahtf().akix().aeah[cell.lkb()];
+							current = range.ahtf().wls.aeah[cell.GetValueIndex()];
 							// A cell whose text is shorter than start is skipped, so text is never
 							// placed past its end.
 							if (current.GetText().Length >= start)
 							{
-								// The stored text is cloned and the copy handed back through lka,
+								// The stored text is cloned and the copy handed back through SetSharedString,
 								// so the shared entry is never edited in place.
 								updated = (TrackedString)current.Clone();
 								updated.Replace(start, length, text);
@@ -107,7 +107,7 @@ internal sealed class CellRange : RangeBase, ICellValue
 
 						if (updated != null)
 						{
-							cell.lka(range.ahtf(), updated);
+							cell.SetSharedString(range.ahtf(), updated);
 						}
 					}
 				}
@@ -156,9 +156,9 @@ internal sealed class CellRange : RangeBase, ICellValue
 
 					if (cell != null)
 					{
-						if (cell.aifa())
+						if (cell.IsStringIndex())
 						{
-							text = range.ahtf().akix().aeah[cell.lkb()];
+							text = range.ahtf().wls.aeah[cell.GetValueIndex()];
 							if (text != null)
 							{
 								textLength = text.GetText().Length;
@@ -174,7 +174,7 @@ internal sealed class CellRange : RangeBase, ICellValue
 									}
 									updated = (TrackedString)text.Clone();
 									updated.RemoveRange(start, count); // could be zero length
-									cell.lka(range.ahtf(), updated);
+									cell.SetSharedString(range.ahtf(), updated);
 								}
 							}
 						}
@@ -217,9 +217,9 @@ internal sealed class CellRange : RangeBase, ICellValue
 
 			result = string.Empty;
 
-			if ((cell != null) && cell.aifa())
+			if ((cell != null) && cell.IsStringIndex())
 			{
-				cell.lka(range.ahtf(), out object content);
+				cell.ReadValue(range.ahtf(), out object content);
 				text = (string)content;
 				if (text.Length > start)
 				{
@@ -268,11 +268,11 @@ internal sealed class CellRange : RangeBase, ICellValue
 
 			result = 0;
 
-			if ((cell != null) && cell.aifa())
+			if ((cell != null) && cell.IsStringIndex())
 			{
 				TrackedString text;
 
-				text = range.ahtf().akix().aeah[cell.lkb()];
+				text = range.ahtf().wls.aeah[cell.GetValueIndex()];
 				if (text != null)
 				{
 					int textLength, count;
@@ -377,11 +377,11 @@ internal sealed class CellRange : RangeBase, ICellValue
 		styleIndex = range.ahtf().wne(firstRow, firstColumn);
 		styleValue = range.ahtf().wls.aeai.ahne(styleIndex);
 
-		if ((cell != null) && cell.aifa())
+		if ((cell != null) && cell.IsStringIndex())
 		{
 			TrackedString text;
 
-			text = range.ahtf().akix().aeah[cell.lkb()];
+			text = range.ahtf().wls.aeah[cell.GetValueIndex()];
 			styleValue = text.MeasureRange(start, styleValue);
 		}
 
@@ -430,9 +430,9 @@ internal sealed class CellRange : RangeBase, ICellValue
 				for (column = 0; column < columnCount; column++)
 				{
 					cell = cells.pec(row + firstRow, column + firstColumn);
-					if (cell != null && cell.aifa())
+					if (cell != null && cell.IsStringIndex())
 					{
-						text = range.ahtf().akix().aeah[cell.lkb()];
+						text = range.ahtf().wls.aeah[cell.GetValueIndex()];
 						textLength = text.GetText().Length;
 						if (textLength >= start)
 						{
@@ -451,13 +451,13 @@ internal sealed class CellRange : RangeBase, ICellValue
 								newStyle = range.ahtf().wls.aeai.hst(styleIndex, result);
 								if (newStyle != styleIndex)
 								{
-									range.ahtf().wls.aeai.adfs(cell.lkg(), newStyle);
-									cell.lka(newStyle);
+									range.ahtf().wls.aeai.adfs(cell.GetSharedIndex(), newStyle);
+									cell.SetSharedIndex(newStyle);
 								}
 							}
 							if (result >= -1)
 							{
-								cell.lka(range.ahtf(), copy);
+								cell.SetSharedString(range.ahtf(), copy);
 							}
 						}
 					}

@@ -3,5 +3,5 @@
 /// </summary>
 internal interface CipherHandler
 {
-	EncryptedPayload CreateKey(KeyMaterial contentEncryptionKey, EncryptionContext random);
+	EncryptedPayload CreateKey(KeyMaterial p0, EncryptionContext p1);
 }

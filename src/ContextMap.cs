@@ -130,15 +130,4 @@ internal sealed class ContextMap
     {
         return Derive(id, font => font.family = Convert.ToByte(value));
     }
-
-    /// <summary>
-    /// The FONT records of the table, in index order.
-    /// </summary>
-    public void Write(RecordWriter writer, BiffVersion version)
-    {
-        foreach (StoredValue font in fonts)
-        {
-            writer.ahmm(font.Write(version));
-        }
-    }
 }

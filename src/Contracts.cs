@@ -239,21 +239,6 @@ internal interface IDescribable2
     string GetDescription();
 }
 
-internal enum CipherAlgorithm : int
-{
-    Null = 0,
-    Idea = 1,
-    TripleDes = 2,
-    Cast5 = 3,
-    Blowfish = 4,
-    Safer = 5,
-    Des = 6,
-    Aes128 = 7,
-    Aes192 = 8,
-    Aes256 = 9,
-    Twofish = 10,
-}
-
 internal interface ICipherEngine
 {
     void Process(bool forEncryption);
@@ -305,24 +290,6 @@ internal interface Canvas
     void Emit(Point3[] points, Matrix2D transform);
     void Emit(PathSegmentList path, Matrix2D transform);
     void Emit();
-}
-
-internal enum DigestAlgorithm : int
-{
-    /// <summary>
-    /// Numbering starts at 1, so default(DigestAlgorithm) matches no member.
-    /// </summary>
-    MD5 = 1,
-    Sha1 = 2,
-    RipeMD160 = 3,
-    DoubleSha = 4,
-    MD2 = 5,
-    Tiger192 = 6,
-    Haval5pass160 = 7,
-    Sha256 = 8,
-    Sha384 = 9,
-    Sha512 = 10,
-    Sha224 = 11,
 }
 
 internal interface IHashProvider

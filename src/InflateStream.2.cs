@@ -2,8 +2,6 @@ using System;
 
 internal sealed partial class InflateStream : StreamBase
 {
-    internal ResourceHandle Input;
-    internal ArchiveReader.CompressionLevel Options;
     private int rowByteCount;
     private int rowPixelCount;
     private HuffmanNode decoderKind;

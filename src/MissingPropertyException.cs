@@ -9,4 +9,9 @@ internal sealed class MissingPropertyException : Exception
         : base(message)
     {
     }
+
+    public MissingPropertyException(string message, Exception innerException)
+        : base(message, innerException)
+    {
+    }
 }

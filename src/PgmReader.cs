@@ -65,7 +65,7 @@ internal sealed class PgmReader : ImageReaderBase {
 			throw new ArgumentException();
 		}
 		// Regions whose type code is not 3 are swapped for one reused view copying their bounds.
-		if (region.__n836786c96f423ad67581d8eb() != 3) {
+		if (region.Kind != 3) {
 			if (this.regionView == null) {
 				this.regionView = new SubMatrixView(region.ykn, region.yko, region.ykp, region.ykq);
 			} else {
@@ -76,11 +76,11 @@ internal sealed class PgmReader : ImageReaderBase {
 			}
 			region = this.regionView;
 		}
-		int[] array = (int[])region.__n836786c96f423ad67581d8eb();
+		int[] array = (int[])region.Payload;
 		// The buffer is replaced only when too small; a larger buffer is reused as is.
 		if (array == null || array.Length < region.ykp * region.ykq) {
 			array = new int[region.ykp * region.ykq];
-			region.__n836786c96f423ad67581d8eb(array);
+			region.Payload = array;
 		}
 		if (this.rowBuffer == null || this.rowBuffer.Length < region.ykp) {
 			this.rowBuffer = new byte[region.ykp];

@@ -17,11 +17,11 @@ sealed class PublicKeyEncryptedData : EncryptedData {
 			switch (algorithm) {
 			case PublicKeyAlgorithm.RsaEncrypt:
 			case PublicKeyAlgorithm.RsaGeneral:
-				return CipherFactory.GetCipher(StringTable.GetString2(1267759714));
+				return CipherUtilities.GetCipher(StringTable.GetString2(1267759714));
 
 			case PublicKeyAlgorithm.ElGamalEncrypt:
 			case PublicKeyAlgorithm.ElGamalGeneral:
-				return CipherFactory.GetCipher(StringTable.GetString2(1267759690));
+				return CipherUtilities.GetCipher(StringTable.GetString2(1267759690));
 
 			default:
 				throw new MissingPropertyException(StringTable.GetString2(1267760097) + algorithm.ToString());
@@ -75,7 +75,7 @@ sealed class PublicKeyEncryptedData : EncryptedData {
 				cipherName += StringTable.GetString2(1267759909);
 			}
 
-			cipher = CipherFactory.GetCipher(cipherName);
+			cipher = CipherUtilities.GetCipher(cipherName);
 		} catch (MissingPropertyException) {
 			throw;
 		} catch (System.Exception ex) {
@@ -90,20 +90,20 @@ sealed class PublicKeyEncryptedData : EncryptedData {
 		try {
 			// The key is bytes 1 through Length-3 of the session data, so a 16-byte key arrives as
 			// 19 bytes.
-			KeyMaterial key = KeyParameters.Create(text, sessionData, 1, sessionData.Length - 3);
+			KeyMaterial key = new KeyMaterial(sessionData, 1, sessionData.Length - 3);
 
 			byte[] array = new byte[cipher.GetBlockSize()];
 			// The IV is all zeros and one cipher block long.
-			cipher.Encode(false, new ParametersWithIV(key, array));
+			cipher.Initialize(false, new ParametersWithIV(key, array));
 
-			this.encStream = PictureSettings.WrapBuffered(new CipherStream(encData.GetInputStream(), cipher, null));
+			this.encStream = PictureSettings.Wrap(new CipherStream(encData.GetInputStream(), cipher));
 			// For integrity packets, every decrypted byte also goes through SHA-1, including the
 			// prefix read below.
 			if (this.encData is IntegrityPacket) {
 				this.truncStream = new TruncatedStream(this.encStream);
 				string text2 = AlgorithmNames.GetName(DigestAlgorithm.Sha1);
-				IByteSink enc = DigestFactory.Create(text2);
-				this.encStream = new DigestStream(this.truncStream, enc, null);
+				IByteSink enc = azq.ajca(text2);
+				this.encStream = new HashingStream(this.truncStream, enc);
 			}
 
 			// Consumes one block plus two bytes of prefix so that the returned stream starts at
@@ -130,7 +130,7 @@ sealed class PublicKeyEncryptedData : EncryptedData {
 	byte[] RecoverSessionData(PrivateKey privateKey) {
 		BufferBase cipher = CreateKeyCipher(keyData.GetAlgorithm());
 		try {
-			cipher.Encode(false, privateKey.GetKey());
+			cipher.Initialize(false, privateKey.GetKey());
 		} catch (InvalidKeyException ex) {
 			throw new MissingPropertyException(StringTable.GetString2(1267754926), ex);
 		}
@@ -138,7 +138,7 @@ sealed class PublicKeyEncryptedData : EncryptedData {
 		BigNumber[] array = keyData.GetEncSessionKey();
 
 		if (keyData.GetAlgorithm() == PublicKeyAlgorithm.RsaEncrypt || keyData.GetAlgorithm() == PublicKeyAlgorithm.RsaGeneral) {
-			cipher.Encode(array[0].GetMagnitude());
+			cipher.ProcessBytes(array[0].GetMagnitude());
 		} else {
 			ElGamalPrivateKey elGamalKey = (ElGamalPrivateKey)privateKey.GetKey();
 
@@ -152,29 +152,29 @@ sealed class PublicKeyEncryptedData : EncryptedData {
 			int num = array2.Length - size;
 
 			if (num >= 0) {
-				cipher.Encode(array2, num, size);
+				cipher.ProcessBytes(array2, num, size);
 			} else {
 				byte[] array3 = new byte[-num];
-				cipher.Encode(array3);
-				cipher.Encode(array2);
+				cipher.ProcessBytes(array3);
+				cipher.ProcessBytes(array2);
 			}
 
 			array2 = array[1].ToBytes();
 			num = array2.Length - size;
 
 			if (num >= 0) {
-				cipher.Encode(array2, num, size);
+				cipher.ProcessBytes(array2, num, size);
 			} else {
 				byte[] array3 = new byte[-num];
-				cipher.Encode(array3);
-				cipher.Encode(array2);
+				cipher.ProcessBytes(array3);
+				cipher.ProcessBytes(array2);
 			}
 		}
 
 		byte[] array4;
 
 		try {
-			array4 = cipher.Finish();
+			array4 = cipher.FinishBytes();
 		} catch (System.Exception ex) {
 			throw new MissingPropertyException(StringTable.GetString2(1267754880), ex);
 		}

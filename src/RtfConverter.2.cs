@@ -698,7 +698,7 @@ internal sealed partial class RtfConverter
             {
                 // Only absolute widths that are set (not -1) get ordinals 1 and 3 added to them.
                 // Percent widths are left alone.
-                if (state.cells[row, column].GetFirstUnit() == MeasureUnit.Absolute && state.cells[row, column].firstValue != -1)
+                if (state.cells[row, column].GetFirstUnit() == HorizontalAlign.Absolute && state.cells[row, column].firstValue != -1)
                 {
                     if (state.cells[row, column].ordinals[1] != -1)
                         state.cells[row, column].firstValue += (float) state.cells[row, column].ordinals[1];

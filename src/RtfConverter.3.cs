@@ -748,7 +748,7 @@ internal sealed partial class RtfConverter
 			break;
 		}
 		output.wsw(Caption);
-		if (Layout != LayoutMode.Column && !state.hasResult)
+		if (Layout != CellLayoutMode.Column && !state.hasResult)
 		{
 			ArrayList sides = new ArrayList();
 			switch (kind)

@@ -61,13 +61,13 @@ internal sealed partial class RtfConverter
 	/// </summary>
 	public String ParseTextWithErrors(String text, List<CachedItem> errors)
 	{
-		cgi header = new cgi();
-		cgi footer = new cgi();
+		TextBuffer2 header = new TextBuffer2();
+		TextBuffer2 footer = new TextBuffer2();
 		ConversionMode headerMode = ConversionMode.None;
 		ConversionMode footerMode = ConversionMode.None;
 		// One empty buffer serves as both header and footer when converting the header and footer
 		// parts themselves, so they get no nested header or footer.
-		cgi empty = new cgi();
+		TextBuffer2 empty = new TextBuffer2();
 		String part = String.Empty;
 		GetRequestSettings().airu().nga(ref part, ref headerMode);
 		if (headerMode != ConversionMode.None)
@@ -137,7 +137,7 @@ internal sealed partial class RtfConverter
 		return result;
 	}
 
-	void ReplaceSeparators(cgi buffer)
+	void ReplaceSeparators(TextBuffer2 buffer)
 	{
 		// Only the first wsu bytes are scanned, so bytes beyond that count keep their separators.
 		for (int i = 0; i < buffer.wsu; i++)

@@ -116,37 +116,4 @@ internal sealed class StoredValue
         return (name ?? string.Empty).GetHashCode() ^ height * 31 ^ color << 8 ^ underline << 4
             ^ escapement << 2 ^ (bold ? 1 : 0) ^ (italic ? 2 : 0) ^ (strikeout ? 64 : 0);
     }
-
-    /// <summary>
-    /// The FONT record (0x31): height, option flags (bit 1 italic, 3 strikeout, 4 outline, 5
-    /// shadow), colour, weight, escapement, underline, family, character set, a reserved byte and
-    /// the name (BIFF5: 8-bit characters; BIFF8: a flag byte and UTF-16 characters).
-    /// </summary>
-    public RecordBuilder Write(BiffVersion version)
-    {
-        int nameLength = name.Length > 255 ? 255 : name.Length;
-        int body = 15 + (version == BiffVersion.Biff5 ? nameLength : 1 + nameLength * 2);
-        RecordBuilder record = new RecordBuilder(4 + body);
-        record.aehp(0x31, body);
-        record.aehq(height);
-        record.aehq((italic ? 2 : 0) | (strikeout ? 8 : 0) | (outline ? 16 : 0) | (shadow ? 32 : 0));
-        record.aehq(color);
-        record.aehq(bold ? 700 : 400);
-        record.aehq(escapement);
-        record.aehp(underline);
-        record.aehp(family);
-        record.aehp(charSet);
-        record.aehp((byte)0);
-        record.aehp((byte)nameLength);
-        if (version == BiffVersion.Biff5)
-        {
-            record.alvz(name.Substring(0, nameLength));
-        }
-        else
-        {
-            record.aehp((byte)1);
-            record.aehq(name.Substring(0, nameLength));
-        }
-        return record;
-    }
 }

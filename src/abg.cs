@@ -4,18 +4,6 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.CompilerServices;
 
-internal interface BindingBase
-{
-	void SetColor(Color p0);
-
-	void SetColorIndex(int p0);
-
-	void SetColorFromBrush(SecondaryPayload p0);
-
-	void SetColorFromPattern(PrimaryPayload p0);
-}
-
-
 /// <summary>
 /// Apply, SetItem and SetOption are overloaded on one parameter, so the static type of the argument
 /// picks the member. Apply(1) calls Apply(int), Apply(1.0) calls Apply(double), and a value typed
@@ -219,34 +207,6 @@ internal interface IIndexedRange : ChildList, IEnumerable
 	void SetVisible(bool p0);
 
 	new IEnumerator GetEnumerator();
-}
-
-
-internal interface ICellValue
-{
-	void SetNumber(double p0);
-
-	void SetColor(Color p0);
-
-	void SetBool(bool p0);
-
-	void SetEnabled(bool p0);
-
-	void SetBold(bool p0);
-
-	void SetItalic(bool p0);
-
-	void SetUnderline(bool p0);
-
-	void SetAlignment(UnderlineStyle p0);
-
-	void SetWrap(bool p0);
-
-	void SetShrink(bool p0);
-
-	void SetByte(byte p0);
-
-	void SetByteEnabled(byte p0);
 }
 
 
@@ -472,24 +432,6 @@ internal interface IFileStreamProvider : IStreamProvider
 }
 
 
-internal interface RangeBase
-{
-	void SetText(string p0);
-
-	/// <summary>
-	/// Emitted as "Cells". It returns RangeBase, so lookups can chain, for example range[1,
-	/// 2].SetText(text).
-	/// </summary>
-	[IndexerName("Cells")]
-	RangeBase this[int rowInd, int columnInd]
-	{
-		get;
-	}
-
-	void SetFormula(string p0);
-}
-
-
 internal interface IWorksheet
 {
 	/// <summary>
@@ -689,39 +631,6 @@ internal enum CssProperty
 }
 
 
-/// <summary>
-/// Numbers are explicit and jump from 3 to 16 and from 21 to 100. Casting an int outside these
-/// gives an unnamed value, not an exception.
-/// </summary>
-internal enum PublicKeyAlgorithm
-{
-	RsaGeneral = 1,
-	RsaEncrypt = 2,
-	RsaSign = 3,
-	ElGamalEncrypt = 16,
-	Dsa = 17,
-	EC = 18,
-	ECDsa = 19,
-	ElGamalGeneral = 20,
-	DiffieHellman = 21,
-	Experimental_1 = 100,
-	Experimental_2 = 101,
-	Experimental_3 = 102,
-	Experimental_4 = 103,
-	Experimental_5 = 104,
-	Experimental_6 = 105,
-	Experimental_7 = 106,
-	Experimental_8 = 107,
-	Experimental_9 = 108,
-	Experimental_10 = 109,
-	Experimental_11 = 110
-}
-
-
-internal interface CipherHandler
-{
-	EncryptedPayload CreateKey(KeyMaterial p0, EncryptionContext p1);
-}
 
 
 internal interface IStreamCipher2

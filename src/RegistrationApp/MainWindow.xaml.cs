@@ -141,6 +141,17 @@ namespace RegistrationApp
                 }
                 item.TotalPages = pages;
             }
+            else if (extension == ".pdf")
+            {
+                // A file that does not read as a PDF shows no page count; Convert reports it.
+                try
+                {
+                    item.TotalPages = new PageSource(File.ReadAllBytes(fileName)).GetPageCount();
+                }
+                catch (Exception)
+                {
+                }
+            }
             else if (extension == ".txt")
             {
                 item.SourceKind = NotificationMessage.EDocumentType.TextFile;

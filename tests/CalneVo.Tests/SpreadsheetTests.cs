@@ -42,6 +42,8 @@ public class SpreadsheetTests
         sheet.akis().ped(3, 1).SetValue(sheet, "=A1<A2=TRUE");
         other.akis().ped(0, 0).SetValue(other, "='Sheet1'!A2+Sheet1!B1*50%");
         sheet.akis().ped(4, 1).SetValue(sheet, "=A1+");
+        host.Measurer.Add("Total", 0, "=A1+A2");
+        sheet.akis().ped(5, 1).SetValue(sheet, "=Total*2");
 
         Assert.Equal(40.0, Value(sheet, 0, 1));
         Assert.Equal("9abc", Value(sheet, 1, 1));
@@ -49,6 +51,7 @@ public class SpreadsheetTests
         Assert.Equal(true, Value(sheet, 3, 1));
         Assert.Equal(40.0, Value(other, 0, 0));
         Assert.Equal("=A1+", Value(sheet, 4, 1));
+        Assert.Equal(60.0, Value(sheet, 5, 1));
         Assert.Equal("=A1+A2*2-$A$3/3", sheet.akis().pec(0, 1).GetDisplayValue(sheet));
 
         // The tokens a parsed formula compiles to decode back to the same formula.
@@ -72,5 +75,30 @@ public class SpreadsheetTests
         Assert.Equal(50.0, Tokens(host, area + " 17 03 00 3E 31 35 42 02 59 01"));
         Assert.Equal(3u, Tokens(host, area + " 24 00 00 02 C0 42 02 00 00"));
         Assert.Equal(20.0, Tokens(host, area + " 42 01 05 00"));
+    }
+
+    [Fact]
+    public void CharacterRunsAndBordersApplyToTheirCellsOnly()
+    {
+        DocumentHost host = Workbook(out Cell2 sheet);
+        sheet.akis().ped(5, 0).SetValue(sheet, "Hello world");
+        var cell = new RangeParser(sheet, 5, 0, 5, 0);
+        ICellValue word = new CellRange(cell, 6, 5);
+        word.SetBold(true);
+        Assert.True(word.GetBold());
+        Assert.False(((ICellValue)new CellRange(cell, 0, 5)).GetBold());
+        new CellRange(cell, 0, 5).WriteText("Howdy");
+        Assert.Equal("Howdy world", sheet.akis().pec(5, 0).GetValue(sheet));
+        Assert.Equal("world", new CellRange(cell, 6, -1).GetText());
+
+        // The inside vertical border of A1:B2 is the right border of column A and the left of B.
+        var block = new RangeParser(sheet, 0, 0, 1, 1);
+        block.Set(ValueKey.xlInsideVertical, PrimaryPayload.xlDouble);
+        new ValueBinding(block, ValueKey.xlEdgeTop).Index = 3;
+        Assert.Equal(PrimaryPayload.xlDouble, new RangeParser(sheet, 1, 1, 1, 1).GetPrimary(ValueKey.xlEdgeLeft));
+        Assert.Equal(PrimaryPayload.xlDouble, new RangeParser(sheet, 0, 0, 0, 0).GetPrimary(ValueKey.xlEdgeRight));
+        Assert.Equal(PrimaryPayload.xlLineStyleNone, new RangeParser(sheet, 0, 0, 0, 0).GetPrimary(ValueKey.xlEdgeLeft));
+        Assert.Equal(System.Drawing.Color.FromArgb(255, 0, 0), new RangeParser(sheet, 0, 1, 0, 1).GetTint(ValueKey.xlEdgeTop));
+        Assert.Equal(-4105, new RangeParser(sheet, 1, 1, 1, 1).GetIndex(ValueKey.xlEdgeTop));
     }
 }
