@@ -54,6 +54,12 @@ internal sealed class AffineMatrix
         return new PointF(x * values[0] + y * values[3] + values[6], x * values[1] + y * values[4] + values[7]);
     }
 
+    /// <summary>The row vector (x y w) times the matrix.</summary>
+    public HomogeneousVector TransformVector(HomogeneousVector v)
+    {
+        return new HomogeneousVector(v[0] * values[0] + v[1] * values[3] + v[2] * values[6], v[0] * values[1] + v[1] * values[4] + v[2] * values[7], v[2]);
+    }
+
     public System.Drawing.Drawing2D.Matrix ToMatrix()
     {
         return new System.Drawing.Drawing2D.Matrix(values[0], values[1], values[3], values[4], values[6], values[7]);

@@ -13,7 +13,7 @@ internal abstract class AttributeParser : ItemListBase
     /// </summary>
     internal static TrustRecord ReadTrustAnchor(PictureSettings input)
     {
-        return input.PeekTag() == HashingConstants.Trust ? (TrustRecord)input.ReadPacket() : null;
+        return input.NextTag() == HashingConstants.Trust ? (TrustRecord)input.ReadPacket() : null;
     }
 
     /// <summary>
@@ -25,7 +25,7 @@ internal abstract class AttributeParser : ItemListBase
         try
         {
             IList signatures = Platform.CreateArrayList();
-            while (input.PeekTag() == HashingConstants.Signature)
+            while (input.NextTag() == HashingConstants.Signature)
             {
                 SignatureRecord signature = (SignatureRecord)input.ReadPacket();
                 TrustRecord trust = ReadTrustAnchor(input);
@@ -49,15 +49,15 @@ internal abstract class AttributeParser : ItemListBase
         ids = Platform.CreateArrayList();
         trusts = Platform.CreateArrayList();
         signatures = Platform.CreateArrayList();
-        while (input.PeekTag() == HashingConstants.UserId || input.PeekTag() == HashingConstants.UserAttribute)
+        while (input.NextTag() == HashingConstants.UserId || input.NextTag() == HashingConstants.UserAttribute)
         {
             Element2 packet = input.ReadPacket();
             // Any packet that is not a UserIdRecord is cast as a user attribute; some other type
             // would throw there.
-            if (packet is UserIdRecord)
+            if (packet is TextBlob)
             {
-                UserIdRecord userId = (UserIdRecord)packet;
-                ids.Add(userId.GetId());
+                TextBlob userId = (TextBlob)packet;
+                ids.Add(userId.Text());
             }
             else
             {

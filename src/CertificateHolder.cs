@@ -258,7 +258,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
                 {
                 case 0:
                 {
-                    byte[] array = bgm.rle(issuer.__n3728358e7f5a1ff096da86cf()).ttw();
+                    byte[] array = ContextRef.zyk(issuer.__n3728358e7f5a1ff096da86cf()).ttw();
                     sink.WriteRange(array, 0, array.Length);
                     break;
                 }

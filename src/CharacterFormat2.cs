@@ -12,6 +12,8 @@ internal sealed class CharacterFormat2 : FormatBase
 
     private BorderCollection borders;
 
+    private readonly BreakpointList tabStops = new BreakpointList();
+
     public CharacterFormat2()
     {
         values = new BorderInfo();
@@ -30,6 +32,14 @@ internal sealed class CharacterFormat2 : FormatBase
     public BorderCollection GetBorders()
     {
         return borders;
+    }
+
+    /// <summary>
+    /// The tab stops of the paragraph.
+    /// </summary>
+    internal BreakpointList ajmm()
+    {
+        return tabStops;
     }
 
     /// <summary>

@@ -31,31 +31,3 @@ internal sealed class VisualHost : System.Windows.FrameworkElement
 		}
 	}
 }
-internal sealed class SegmentBuilder
-{
-	private int size;
-
-	private int certainty;
-
-	private EncryptionContext context;
-
-	public SegmentBuilder()
-	{
-	}
-
-	public void Initialize(int A_0, int A_1, EncryptionContext A_2)
-	{
-		size = A_0;
-		certainty = A_1;
-		context = A_2;
-	}
-
-	public ConfigSource Build()
-	{
-		BigNumber[] array = dox.adsa(size, certainty, context);
-		BigNumber first = array[0];
-		BigNumber second = array[1];
-		BigNumber third = dox.adsa(first, second, context);
-		return new ConfigSource(first, third, second, BigNumber.Two, null);
-	}
-}

@@ -58,16 +58,16 @@ internal sealed class CipherFactory : IRecordFactory {
 		IByteSink result;
 		switch (selected) {
 			case ModeId.Ecb:
-				result = new ModeEcb();
+				result = SystemDigest.Md5();
 				return result;
 			case ModeId.Cbc:
-				result = new ModeCbc();
+				result = SystemDigest.Sha1();
 				return result;
 			case ModeId.Cfb:
-				result = new ModeCfb();
+				result = SystemDigest.Sha256();
 				return result;
 			case ModeId.Ofb:
-				result = new ModeOfm();
+				result = SystemDigest.Sha384();
 				return result;
 			default:
 				break;

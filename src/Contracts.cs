@@ -263,11 +263,6 @@ public enum ColorMode2 : int
     RGB = 1,
 }
 
-internal interface IRecordFactory
-{
-    IImageTransform CreateRecord(IRecordSink sink, CipherId cipher, ModeId mode);
-}
-
 internal enum TokenType : int
 {
     ST_NONE = 0,
@@ -295,16 +290,6 @@ internal interface Canvas
 internal interface IHashProvider
 {
     byte[] GetHash();
-}
-
-internal interface IBinarySerializable
-{
-    void Serialize(PictureImportContext context);
-}
-
-internal interface IVisitor
-{
-    void Accept(OutputFile file);
 }
 
 internal interface IBorderProvider

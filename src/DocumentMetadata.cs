@@ -6,9 +6,10 @@ internal sealed class DocumentMetadata
     private NodeGroup owner;
     private double pageWidth;
     private double pageHeight;
-    private Padding margins;
-    private double headerDistance;
-    private double footerDistance;
+    private PageMargins margins;
+    private PageVerticalAlign orientation;
+    private SectionBreak sectionStart;
+    private TableGrid columns;
 
     /// <summary>
     /// A Letter page (8.5 × 11 inches) with margins of one inch and headers and footers half an
@@ -18,9 +19,10 @@ internal sealed class DocumentMetadata
     {
         pageWidth = 612d;
         pageHeight = 792d;
-        margins = new Padding(72d);
-        headerDistance = 36d;
-        footerDistance = 36d;
+        margins = new PageMargins(72d, 72d, 72d, 72d, 36d, 36d);
+        orientation = PageVerticalAlign.Portrait;
+        sectionStart = SectionBreak.NewPage;
+        columns = new TableGrid(1);
     }
 
     /// <summary>
@@ -59,34 +61,78 @@ internal sealed class DocumentMetadata
     /// <summary>
     /// The distances from the page's edges to the text.
     /// </summary>
-    public Padding ambx()
+    public PageMargins ambx()
     {
         return margins;
     }
 
-    public void SetPageMargins(Padding value)
+    public void SetPageMargins(PageMargins value)
     {
         margins = value;
     }
 
     public double GetHeaderDistance()
     {
-        return headerDistance;
+        return margins.GetHeaderDistance();
     }
 
     public void SetHeaderDistance(double value)
     {
-        headerDistance = value;
+        margins.SetHeaderDistance(value);
     }
 
     public double GetFooterDistance()
     {
-        return footerDistance;
+        return margins.GetFooterDistance();
     }
 
     public void SetFooterDistance(double value)
     {
-        footerDistance = value;
+        margins.SetFooterDistance(value);
+    }
+
+    public PageVerticalAlign GetPageOrientation()
+    {
+        return orientation;
+    }
+
+    public void SetOrientation(PageVerticalAlign value)
+    {
+        orientation = value;
+    }
+
+    /// <summary>The paper the page size stands for.</summary>
+    public PaperFormat GetPaperSize()
+    {
+        return PageMargins.FindPaper(pageWidth, pageHeight);
+    }
+
+    /// <summary>How the section starts (a new page where not set).</summary>
+    public SectionBreak GetSectionStart()
+    {
+        return sectionStart;
+    }
+
+    public void SetSectionStart(SectionBreak value)
+    {
+        sectionStart = value;
+    }
+
+    /// <summary>The text columns of the section.</summary>
+    public TableGrid GetColumns()
+    {
+        return columns;
+    }
+
+    public void Apply(TableGrid value)
+    {
+        columns = value;
+    }
+
+    /// <summary>The bottom of the text area, which a laid-out page may move.</summary>
+    public Cursor GetCursor()
+    {
+        return new Cursor(margins);
     }
 
     /// <summary>
@@ -97,9 +143,16 @@ internal sealed class DocumentMetadata
         DocumentMetadata copy = new DocumentMetadata();
         copy.pageWidth = pageWidth;
         copy.pageHeight = pageHeight;
-        copy.margins = margins;
-        copy.headerDistance = headerDistance;
-        copy.footerDistance = footerDistance;
+        copy.margins = margins.Clone();
+        copy.orientation = orientation;
+        copy.sectionStart = sectionStart;
+        copy.columns = new TableGrid(columns.Count);
+        copy.columns.SetAutoWidth(columns.GetAutoWidth());
+        for (int i = 0; i < columns.Count; i++)
+        {
+            copy.columns[i].Width = columns[i].Width;
+            copy.columns[i].SetSpacing(columns[i].GetSpacing());
+        }
         return copy;
     }
 }

@@ -38,14 +38,14 @@ internal sealed class ElGamalEngine : IByteStreamReader
 
 	public byte[] ReadBytes(byte[] input, int offset, int length)
 	{
-		if (length > GetSize())
+		if (length != GetSize())
 		{
-			throw new ArgumentException("input too large for ElGamal cipher.");
+			throw new ArgumentException("an ElGamal block is two values as long as p each");
 		}
 		BigNumber p = key.GetParameters().GetP();
-		int half = length / 2;
+		int half = GetSize() / 2;
 		BigNumber gamma = new BigNumber(1, input, offset, half);
-		BigNumber phi = new BigNumber(1, input, offset + half, length - half);
+		BigNumber phi = new BigNumber(1, input, offset + half, half);
 		BigNumber exponent = p.Subtract(BigNumber.One).Subtract(key.GetX());
 		return gamma.ModPow(exponent, p).Multiply(phi).Mod(p).GetMagnitude();
 	}

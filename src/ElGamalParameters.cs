@@ -17,9 +17,4 @@ internal sealed class ElGamalParameters
 	{
 		return p;
 	}
-
-	public BigNumber GetG()
-	{
-		return g;
-	}
 }

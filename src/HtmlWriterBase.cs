@@ -7,13 +7,13 @@ using SautinSoft.Document.Drawing;
 
 internal abstract class HtmlWriterBase
 	{
-		protected DocumentModel document;
+		protected DocumentModel Document;
 		protected ExportOptions2 Options;
 		protected NumberFormatInfo PointFormat;
 		protected NumberFormatInfo PreciseFormat;
-		protected TextBuffer StyleSheet;
+		protected TextBuffer StyleBuffer;
 		protected TextBuffer Header;
-		protected Catalog catalog;
+		protected Renderer catalog;
 		protected string FullPath;
 		protected string RelativePath;
 		protected string imageDirectory;
@@ -63,10 +63,10 @@ internal abstract class HtmlWriterBase
 			this.PreciseFormat = new NumberFormatInfo();
 			this.PreciseFormat.NumberDecimalDigits = 9;
 			this.PreciseFormat.NumberDecimalSeparator = StringTable.GetString2(1267862275);
-			this.catalog = new Catalog();
+			this.catalog = new Renderer();
 			this.styleClasses = new Dictionary<int, string>();
 			this.savedImages = new Dictionary<string, byte[]>();
-			this.StyleSheet = new TextBuffer();
+			this.StyleBuffer = new TextBuffer();
 			this.Header = new TextBuffer();
 			this.imageCounter = 0;
 		}
@@ -108,10 +108,10 @@ internal abstract class HtmlWriterBase
 				// moment it is first requested.
 				text = StringTable.GetString2(1267764841) + (this.styleClasses.Count + 1).ToString();
 				this.styleClasses.Add(key, text);
-				this.StyleSheet.lff(StringTable.GetString2(1267862275) + text);
-				this.StyleSheet.lff(StringTable.GetString2(1267900677));
-				this.WriteContent(this.StyleSheet, formatting, binding);
-				this.StyleSheet.lff(StringTable.GetString2(1267794506));
+				this.StyleBuffer.Append(StringTable.GetString2(1267862275) + text);
+				this.StyleBuffer.Append(StringTable.GetString2(1267900677));
+				this.WriteContent(this.StyleBuffer, formatting, binding);
+				this.StyleBuffer.Append(StringTable.GetString2(1267794506));
 				result = text;
 			}
 			return result;
@@ -128,13 +128,13 @@ internal abstract class HtmlWriterBase
 				bool flag2 = HtmlEntities2.fif.TryGetValue((int)character, out entity);
 				if (flag2)
 				{
-					buffer.lff('&');
-					buffer.lff(entity);
-					buffer.lff(';');
+					buffer.Append('&');
+					buffer.Append(entity);
+					buffer.Append(';');
 				}
 				else
 				{
-					buffer.lff(character);
+					buffer.Append(character);
 				}
 			}
 			else
@@ -145,17 +145,17 @@ internal abstract class HtmlWriterBase
 					bool flag4 = HtmlEntities2.fif.TryGetValue((int)character, out entity);
 					if (flag4)
 					{
-						buffer.lff('&');
-						buffer.lff(entity);
-						buffer.lff(';');
+						buffer.Append('&');
+						buffer.Append(entity);
+						buffer.Append(';');
 					}
 					else
 					{
 						int i = (int)character;
-						buffer.lff('&');
-						buffer.lff('#');
-						buffer.lff(i.ToString());
-						buffer.lff(';');
+						buffer.Append('&');
+						buffer.Append('#');
+						buffer.Append(i.ToString());
+						buffer.Append(';');
 					}
 				}
 				else
@@ -163,20 +163,20 @@ internal abstract class HtmlWriterBase
 					bool flag5 = HtmlEntities2.fif.TryGetValue((int)character, out entity);
 					if (flag5)
 					{
-						buffer.lff('&');
-						buffer.lff(entity);
-						buffer.lff(';');
+						buffer.Append('&');
+						buffer.Append(entity);
+						buffer.Append(';');
 					}
 					else
 					{
-						buffer.lff(character);
+						buffer.Append(character);
 					}
 				}
 			}
 		}
 		protected void WriteChars(TextBuffer buffer, char[] characters)
 		{
-			buffer.lff(characters);
+			buffer.Append(new string(characters));
 		}
 		protected void WriteEscaped(TextBuffer buffer, string text)
 		{
@@ -198,14 +198,14 @@ internal abstract class HtmlWriterBase
 				// hex-like character is not read into it.
 				if (flag)
 				{
-					buffer.lff(c);
+					buffer.Append(c);
 				}
 				else
 				{
 					int i2 = (int)c;
-					buffer.lff('\\');
-					buffer.lff(i2.ToString(StringTable.GetString2(1267942975)));
-					buffer.lff(' ');
+					buffer.Append('\\');
+					buffer.Append(i2.ToString(StringTable.GetString2(1267942975)));
+					buffer.Append(' ');
 				}
 			}
 		}
@@ -217,14 +217,14 @@ internal abstract class HtmlWriterBase
 			bool flag = string.IsNullOrWhiteSpace(this.Options.abrp());
 			if (flag)
 			{
-				bool flag2 = string.IsNullOrWhiteSpace(this.Options.ztd());
+				bool flag2 = string.IsNullOrWhiteSpace(this.Options.GetFileName());
 				if (flag2)
 				{
 					this.RelativePath = (this.FullPath = Path.GetRandomFileName() + StringTable.GetString2(1267843789));
 				}
 				else
 				{
-					string text = Path.GetDirectoryName(this.Options.ztd());
+					string text = Path.GetDirectoryName(this.Options.GetFileName());
 					bool flag3 = string.IsNullOrWhiteSpace(text);
 					if (flag3)
 					{
@@ -233,14 +233,14 @@ internal abstract class HtmlWriterBase
 					bool flag4 = this.Options.abrp() == null;
 					if (flag4)
 					{
-						string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(this.Options.ztd());
+						string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(this.Options.GetFileName());
 						string text2 = fileNameWithoutExtension + StringTable.GetString2(1267843770);
 						this.FullPath = Path.Combine(text, text2, Path.ChangeExtension(fileNameWithoutExtension, StringTable.GetString2(1267843765)));
 						this.RelativePath = Path.Combine(text2, Path.GetFileName(this.FullPath));
 					}
 					else
 					{
-						this.FullPath = Path.ChangeExtension(this.Options.ztd(), StringTable.GetString2(1267843765));
+						this.FullPath = Path.ChangeExtension(this.Options.GetFileName(), StringTable.GetString2(1267843765));
 						this.RelativePath = Path.GetFileName(this.FullPath);
 					}
 				}
@@ -254,14 +254,14 @@ internal abstract class HtmlWriterBase
 				bool flag5 = string.IsNullOrWhiteSpace(this.FullPath);
 				if (flag5)
 				{
-					bool flag6 = string.IsNullOrWhiteSpace(this.Options.ztd());
+					bool flag6 = string.IsNullOrWhiteSpace(this.Options.GetFileName());
 					if (flag6)
 					{
 						this.FullPath = Path.GetRandomFileName();
 					}
 					else
 					{
-						this.FullPath = Path.GetFileNameWithoutExtension(this.Options.ztd());
+						this.FullPath = Path.GetFileNameWithoutExtension(this.Options.GetFileName());
 					}
 					this.FullPath = Path.Combine(this.Options.abrp(), Path.ChangeExtension(this.FullPath, StringTable.GetString2(1267843765)));
 				}
@@ -277,14 +277,14 @@ internal abstract class HtmlWriterBase
 				else
 				{
 					string text5;
-					bool flag8 = string.IsNullOrWhiteSpace(this.Options.ztd());
+					bool flag8 = string.IsNullOrWhiteSpace(this.Options.GetFileName());
 					if (flag8)
 					{
 						text5 = string.Empty;
 					}
 					else
 					{
-						text5 = Path.GetDirectoryName(this.Options.ztd());
+						text5 = Path.GetDirectoryName(this.Options.GetFileName());
 						bool flag9 = string.IsNullOrWhiteSpace(text5);
 						if (flag9)
 						{
@@ -302,14 +302,14 @@ internal abstract class HtmlWriterBase
 			string folder;
 			if (flag)
 			{
-				bool flag2 = string.IsNullOrWhiteSpace(this.Options.ztd());
+				bool flag2 = string.IsNullOrWhiteSpace(this.Options.GetFileName());
 				if (flag2)
 				{
 					this.imageDirectory = folder = string.Empty;
 				}
 				else
 				{
-					string text = Path.GetDirectoryName(this.Options.ztd());
+					string text = Path.GetDirectoryName(this.Options.GetFileName());
 					bool flag3 = string.IsNullOrWhiteSpace(text);
 					if (flag3)
 					{
@@ -321,7 +321,7 @@ internal abstract class HtmlWriterBase
 					bool flag4 = this.Options.abrq() == null;
 					if (flag4)
 					{
-						string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(this.Options.ztd());
+						string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(this.Options.GetFileName());
 						folder = fileNameWithoutExtension + StringTable.GetString2(1267843770);
 						this.imageDirectory = Path.Combine(text, folder);
 					}
@@ -342,10 +342,10 @@ internal abstract class HtmlWriterBase
 				else
 				{
 					string text5 = null;
-					bool flag6 = !string.IsNullOrWhiteSpace(this.Options.ztd());
+					bool flag6 = !string.IsNullOrWhiteSpace(this.Options.GetFileName());
 					if (flag6)
 					{
-						text5 = Path.GetDirectoryName(this.Options.ztd());
+						text5 = Path.GetDirectoryName(this.Options.GetFileName());
 					}
 					bool flag7 = string.IsNullOrWhiteSpace(text5);
 					if (flag7)
@@ -383,10 +383,10 @@ internal abstract class HtmlWriterBase
 			bool flag = this.Options.allb() != null;
 			if (flag)
 			{
-				StreamWriter streamWriter = new StreamWriter(this.Options.allb(), this.Options.alky());
+				StreamWriter streamWriter = new StreamWriter(this.Options.allb(), this.Options.GetEncoding());
 				try
 				{
-					streamWriter.Write(this.StyleSheet.aidc(), 0, this.StyleSheet.lff());
+					streamWriter.Write(this.StyleBuffer.GetBuffer(), 0, this.StyleBuffer.GetLength());
 				}
 				finally
 				{
@@ -410,9 +410,9 @@ internal abstract class HtmlWriterBase
 				}
 				using (FileStream fileStream = File.Create(this.FullPath))
 				{
-					using (StreamWriter streamWriter2 = new StreamWriter(fileStream, this.Options.alky()))
+					using (StreamWriter streamWriter2 = new StreamWriter(fileStream, this.Options.GetEncoding()))
 					{
-						streamWriter2.Write(this.StyleSheet.aidc(), 0, this.StyleSheet.lff());
+						streamWriter2.Write(this.StyleBuffer.GetBuffer(), 0, this.StyleBuffer.GetLength());
 					}
 				}
 			}
@@ -476,14 +476,14 @@ internal abstract class HtmlWriterBase
 			bool flag6 = this.Options.alld() != null;
 			if (flag6)
 			{
-				PictureImportContext context = new PictureImportContext(this.document, shape);
+				PictureImportContext context = new PictureImportContext(this.Document, shape);
 				context.SetCaption(str);
 				context.SetStream(memoryStream);
 				context.SetFormat(format);
 				// The callback may rename the file and swap the stream. The original length goes
 				// into the context before the original stream is disposed, and the new bytes are
 				// copied out so the callback's stream can be disposed unless it is marked ready.
-				this.Options.alld().__n7bc1988eb9b2094a6c713f40(context);
+				this.Options.alld().Serialize(context);
 				str = context.GetCaption();
 				bool flag7 = context.GetStream() != null;
 				if (flag7)
@@ -526,7 +526,7 @@ internal abstract class HtmlWriterBase
 		}
 		protected void WriteInlineImage(Stream stream, PictureFormat format)
 		{
-			this.Header.lff(StringTable.GetString2(1267843747));
+			this.Header.Append(StringTable.GetString2(1267843747));
 			string value;
 			// An unknown format leaves the extension null, so the MIME subtype is written empty
 			// unless the callback supplies a caption with an extension.
@@ -534,11 +534,11 @@ internal abstract class HtmlWriterBase
 			bool flag = this.Options.alld() != null;
 			if (flag)
 			{
-				PictureImportContext context = new PictureImportContext(this.document, null);
+				PictureImportContext context = new PictureImportContext(this.Document, null);
 				context.SetCaption(StringTable.GetString2(1267843729) + value);
 				context.SetStream(stream);
 				context.SetFormat(format);
-				this.Options.alld().__n7bc1988eb9b2094a6c713f40(context);
+				this.Options.alld().Serialize(context);
 				value = Path.GetExtension(context.GetCaption()).TrimStart(new char[]
 				{
 					'.'
@@ -566,8 +566,8 @@ internal abstract class HtmlWriterBase
 					}
 				}
 			}
-			this.Header.lff(value);
-			this.Header.lff(StringTable.GetString2(1267843725));
+			this.Header.Append(value);
+			this.Header.Append(StringTable.GetString2(1267843725));
 			bool flag5 = stream.Length > 0L;
 			if (flag5)
 			{
@@ -576,7 +576,7 @@ internal abstract class HtmlWriterBase
 				stream.Seek(0L, SeekOrigin.Begin);
 				byte[] array = new byte[stream.Length];
 				stream.Read(array, 0, array.Length);
-				this.Header.lff(Convert.ToBase64String(array, 0, array.Length, Base64FormattingOptions.InsertLineBreaks));
+				this.Header.Append(Convert.ToBase64String(array, 0, array.Length, Base64FormattingOptions.InsertLineBreaks));
 			}
 		}
 		protected void WriteDocType(StreamWriter writer)
@@ -615,16 +615,16 @@ internal abstract class HtmlWriterBase
 				writer.Write(StringTable.GetString2(1267846295));
 				TextBuffer titleBuffer = new TextBuffer();
 				this.WriteEscaped(titleBuffer, title);
-				writer.Write(titleBuffer.aidc(), 0, titleBuffer.lff());
+				writer.Write(titleBuffer.GetBuffer(), 0, titleBuffer.GetLength());
 				writer.Write(StringTable.GetString2(1267846278));
 			}
 			// The style sheet is emitted only when at least one class exists. In external mode it
 			// is written to disk here, so all classes must be registered before the head is
 			// written.
-			bool flag2 = this.StyleSheet.lff() > 0;
+			bool flag2 = this.StyleBuffer.GetLength() > 0;
 			if (flag2)
 			{
-				bool flag3 = this.Options.alla() == OutputMode.ExternalFile;
+				bool flag3 = this.Options.GetStyleMode() == OutputMode.ExternalStyleSheet;
 				if (flag3)
 				{
 					this.SaveOutput();
@@ -633,7 +633,7 @@ internal abstract class HtmlWriterBase
 				else
 				{
 					writer.Write(StringTable.GetString2(1267846177));
-					writer.Write(this.StyleSheet.aidc(), 0, this.StyleSheet.lff());
+					writer.Write(this.StyleBuffer.GetBuffer(), 0, this.StyleBuffer.GetLength());
 					writer.Write(StringTable.GetString2(1267846167));
 				}
 			}

@@ -21,6 +21,7 @@ internal interface IMetricSet
     int ShiftLeft(int amount);
     int SetWidth(int width);
     int SetSize(int width, int height);
+    int ShiftLeft(int tile, int component);
     int SetHeight(int height);
     int SetDepth(int depth);
     int SetStride(int stride);

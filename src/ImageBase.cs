@@ -31,12 +31,12 @@ internal abstract class ImageBase : Raster
 
     public virtual string FormatSamples()
     {
-        StringBuilder builder = new StringBuilder(StringTable.GetString2(1267863015) + Raster.LineBreak);
-        builder.Append(StringTable.GetString2(1267862996) + ColorDepth.ToString() + Raster.LineBreak);
-        // SampleCount comes from Raster and must not exceed Samples.Length, or indexing throws.
-        for (int index = 0; index < SampleCount; index++)
+        StringBuilder builder = new StringBuilder(StringTable.GetString2(1267863015) + Raster.NewLine);
+        builder.Append(StringTable.GetString2(1267862996) + ColorDepth.ToString() + Raster.NewLine);
+        // Count comes from Raster and must not exceed Samples.Length, or indexing throws.
+        for (int index = 0; index < Count; index++)
         {
-            builder.Append(StringTable.GetString2(1267862619) + index.ToString() + StringTable.GetString2(1267862969) + Samples[index].ToString() + Raster.LineBreak);
+            builder.Append(StringTable.GetString2(1267862619) + index.ToString() + StringTable.GetString2(1267862969) + Samples[index].ToString() + Raster.NewLine);
         }
 
         string text = builder.Append(']').ToString();

@@ -33,7 +33,7 @@ internal sealed partial class ImageGraphicsState : FormatBase, crl
                 new TableLayout()
                 {
                     hqc = this.alvn(),
-                    hqd = this.IsVisible(),
+                    hqd = this.IsAutoFit(),
                     hqe = this.alvp(),
                     hqf = this.alvq(),
                     hqg = this.alvr(),
@@ -45,7 +45,7 @@ internal sealed partial class ImageGraphicsState : FormatBase, crl
                 } : this.cachedState.Value) : new TableLayout()
         {
             hqc = this.alvn(),
-            hqd = this.IsVisible(),
+            hqd = this.IsAutoFit(),
             hqe = this.alvp(),
             hqf = this.alvq(),
             hqg = this.alvr(),
@@ -125,13 +125,13 @@ internal sealed partial class ImageGraphicsState : FormatBase, crl
         return acbHasFlowGframe.HasValue;
     }
 
-    public bool IsVisible()
+    public bool IsAutoFit()
     {
         // When no level in the chain sets it, the result defaults to true.
         return this.tui(new PropertyResolver<bool?>(ImageGraphicsState.ResolveVisible), new object[0]).GetValueOrDefault(true);
     }
 
-    public void SetVisible(bool acbHasFlowGframe)
+    public void SetAutoFit(bool acbHasFlowGframe)
     {
         if (this.state.aevf() == null)
         {

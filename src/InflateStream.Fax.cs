@@ -35,11 +35,14 @@ internal sealed partial class InflateStream
     private static readonly TableNode PassCode = new TableNode(1, 4, 0);
     private static readonly TableNode HorizontalCode = new TableNode(1, 3, 0);
 
-    /// <summary>The vertical codes VL3, VL2, VL1, V0, VR1, VR2, VR3.</summary>
+    /// <summary>
+    /// The vertical codes by b1 - a1 + 3 (b1 the reference change, a1 the coded one): VR3, VR2,
+    /// VR1, V0, VL1, VL2, VL3.
+    /// </summary>
     private static readonly TableNode[] VerticalCodes =
     {
-        new TableNode(2, 7, 0), new TableNode(2, 6, 0), new TableNode(2, 3, 0), new TableNode(1, 1, 0),
-        new TableNode(3, 3, 0), new TableNode(3, 6, 0), new TableNode(3, 7, 0)
+        new TableNode(3, 7, 0), new TableNode(3, 6, 0), new TableNode(3, 3, 0), new TableNode(1, 1, 0),
+        new TableNode(2, 3, 0), new TableNode(2, 6, 0), new TableNode(2, 7, 0)
     };
 
     /// <summary>The bit accumulator: decoding keeps the next stream bit lowest, encoding the byte being filled.</summary>

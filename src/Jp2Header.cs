@@ -12,7 +12,7 @@ internal sealed class Jp2Header
     public HeaderDecoder Codestream;
     private PaletteBox palette = null;
     private ComponentMappingBox componentMapping = null;
-    private ColourSpecificationBox colourSpecification = null;
+    private ColorSpecReader colourSpecification = null;
     private ChannelDefinitionBox channelDefinition = null;
     private ImageHeaderBox imageHeader = null;
     private IStreamCodec input = null;
@@ -109,7 +109,7 @@ internal sealed class Jp2Header
             // the 8-byte box header plus the 8-byte extended length when present.
             input.Write(offset);
             input.WriteBlock(header, 0, 16);
-            length = ByteReader.ReadInt32(header, 0);
+            length = ByteReader.aixk(header, 0);
 
             // A 32-bit length of 1 means the real length is the 64-bit value at byte 8, and the
             // header is then 16 bytes long.
@@ -118,7 +118,7 @@ internal sealed class Jp2Header
                 length = ByteReader.ReadInt64(header, 8);
             }
 
-            boxType = ByteReader.ReadInt32(header, 4);
+            boxType = ByteReader.aixk(header, 4);
             noFileHeader = boxIndex == 0 && !(boxType == 1783636000);
             if (noFileHeader) {
                 throw new MatrixException(StringTable.GetString2(1267866316));
@@ -165,14 +165,14 @@ internal sealed class Jp2Header
         while (offset < end) {
             input.Write(offset);
             input.WriteBlock(header, 0, 16);
-            length = ByteReader.ReadInt32(header, 0);
+            length = ByteReader.aixk(header, 0);
             // Child boxes with extended 64-bit lengths are rejected.
             bool extendedInWrapper = length == 1;
             if (extendedInWrapper) {
                 throw new MatrixException(StringTable.GetString2(1267866206));
             }
 
-            boxType = ByteReader.ReadInt32(header, 4);
+            boxType = ByteReader.aixk(header, 4);
             // Unrecognised child box types are skipped by their length. A repeated type replaces
             // the earlier one.
             switch (boxType) {
@@ -180,7 +180,7 @@ internal sealed class Jp2Header
                     imageHeader = new ImageHeaderBox(input, offset);
                     break;
                 case 1668246642:
-                    colourSpecification = new ColourSpecificationBox(input, offset);
+                    colourSpecification = new ColorSpecReader(input, offset);
                     break;
                 case 1667523942:
                     channelDefinition = new ChannelDefinitionBox(input, offset);
@@ -236,7 +236,7 @@ internal sealed class Jp2Header
     }
     public ColourSpace GetColourSpace()
     {
-        ColourSpace space = colourSpecification.GetColourSpace();
+        ColourSpace space = colourSpecification.GetColorSpace();
         return space;
     }
     public int GetPaletteValue(int channel)
@@ -279,9 +279,9 @@ internal sealed class Jp2Header
     public override string ToString()
     {
         StringBuilder sb = new StringBuilder(StringTable.GetString2(1267866577));
-        sb.Append(colourSpecification.GetMethodString());
+        sb.Append(colourSpecification.GetMethodName());
         sb.Append(HasPalette() ? StringTable.GetString2(1267866555) : StringTable.GetString2(1267884061));
-        sb.Append(GetColourMethod() == ColourMethod.ENUMERATED ? colourSpecification.GetColourSpaceString() : string.Empty);
+        sb.Append(GetColourMethod() == ColourMethod.ENUMERATED ? colourSpecification.GetColorSpaceName() : string.Empty);
         bool hasImageHeader = imageHeader != null;
         if (hasImageHeader) {
             sb.Append(LineSeparator).Append(Indent(StringTable.GetString2(1267866531), imageHeader.ToString()));

@@ -31,7 +31,7 @@ internal sealed class KeyRing : AttributeParser
     {
         this.secretKeys = Platform.CreateArrayList();
         this.extraPublicKeys = Platform.CreateArrayList();
-        PictureSettings reader = PictureSettings.Create(inputStream);
+        PictureSettings reader = PictureSettings.Wrap(inputStream);
         HashingConstants initialTag = reader.NextTag();
         // The first packet must be a secret key or a secret subkey, or reading fails with
         // IOException.
@@ -47,7 +47,7 @@ internal sealed class KeyRing : AttributeParser
             reader.ReadPacket();
         }
 
-        TrustAnchor trust = AttributeParser.ReadTrustAnchor(reader);
+        TrustRecord trust = AttributeParser.ReadTrustAnchor(reader);
         IList signatures = AttributeParser.ReadSignatures(reader);
         IList ids, idTrusts, idSignatures;
         AttributeParser.ReadAttributes(reader, out ids, out idTrusts, out idSignatures);
@@ -67,14 +67,14 @@ internal sealed class KeyRing : AttributeParser
                     reader.ReadPacket();
                 }
 
-                TrustAnchor subkeyTrust = AttributeParser.ReadTrustAnchor(reader);
+                TrustRecord subkeyTrust = AttributeParser.ReadTrustAnchor(reader);
                 IList subkeySignatures = AttributeParser.ReadSignatures(reader);
                 this.secretKeys.Add(new SecretKey(subkeyPacket, new PublicKey(subkeyPacket.GetPublicKeyPacket(), subkeyTrust, subkeySignatures)));
             }
             else
             {
                 PublicSubkeyPacket publicPacket = (PublicSubkeyPacket)reader.ReadPacket();
-                TrustAnchor publicTrust = AttributeParser.ReadTrustAnchor(reader);
+                TrustRecord publicTrust = AttributeParser.ReadTrustAnchor(reader);
                 IList publicSignatures = AttributeParser.ReadSignatures(reader);
                 this.extraPublicKeys.Add(new PublicKey(publicPacket, publicTrust, publicSignatures));
             }

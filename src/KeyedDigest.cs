@@ -13,7 +13,7 @@ internal sealed class KeyedDigest : SerializableElement
         if (settings is null) throw new ArgumentNullException(StringTable.GetString2(1267759487));
         // The buffer is fixed at 20 bytes and filled in place by settings.
         _hash = new byte[20];
-        settings.CalculateHash(_hash);
+        settings.ReadFully(_hash);
     }
 
     /// <summary>

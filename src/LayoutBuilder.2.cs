@@ -13,10 +13,10 @@ internal partial class LayoutBuilder : IItemSink {
 
         index = 0;
 
-        while (index < container.ItemCount()) {
+        while (index < container.Count()) {
             item = container.GetItem(index);
 
-            if (item is Container && (item as Container).Kind == NodeKind.Group) {
+            if (item is Container && (item as Container).Kind == NodeKind.ColumnSet) {
                 var nested = item as Container;
 
                 foreach (Container child in nested.Items) {
@@ -28,10 +28,10 @@ internal partial class LayoutBuilder : IItemSink {
                 segment = new BoxSegment(container);
 
                 // Assigns Descent and OffsetY together from the negated height.
-                segment.OffsetY = word.Descent = -word.Height;
-                segment.OriginX = word.Left;
-                segment.MinX = word.Left;
-                segment.MaxX = word.Right;
+                segment.LineSpacing = word.Descent = -word.Height;
+                segment.Indent = word.Left;
+                segment.TextLeft = word.Left;
+                segment.TextRight = word.Right;
 
                 segment.Items.Add(word);
                 segment.UpdateBounds();
@@ -52,7 +52,7 @@ internal partial class LayoutBuilder : IItemSink {
         // sort then restores order.
         container.Items.AddRange(segments);
         segments.Clear();
-        container.SortRows(false);
+        container.SortByTop(false);
     }
 
     private bool HasNoOverlap(LayoutWord word, Glyph glyph) {
@@ -108,7 +108,7 @@ internal partial class LayoutBuilder : IItemSink {
                 index++;
             } while (index < source.Items.Count && (source.GetItem(index) as Glyph).Baseline == baseline);
 
-            line.SortColumns(true);
+            line.SortByLeft(true);
 
             Glyph previous = null;
             word = null;
@@ -138,7 +138,7 @@ internal partial class LayoutBuilder : IItemSink {
         leftovers = new Container();
         List<Block> columns = new List<Block>();
 
-        words.SortByLeft();
+        words.SortByLeft(true);
 
         var fitting = new List<Block>();
         var overlapping = new List<Block>();
@@ -152,7 +152,7 @@ internal partial class LayoutBuilder : IItemSink {
 
             // Words whose first glyph's font name contains this string never become columns and go
             // to the leftovers.
-            bool excludedFont = candidate.FirstGlyph().Font.GetName().IndexOf(StringTable.GetString2(1268136286), StringComparison.InvariantCultureIgnoreCase) > -1;
+            bool excludedFont = candidate.FirstGlyph().Font.GetCleanName().IndexOf(StringTable.GetString2(1268136286), StringComparison.InvariantCultureIgnoreCase) > -1;
 
             if (excludedFont) {
                 reject = true;
@@ -175,7 +175,7 @@ internal partial class LayoutBuilder : IItemSink {
 
             if (reject) {
                 candidate.Parent = null;
-                leftovers.AddItem(candidate);
+                leftovers.Add(candidate);
             }
             else {
                 if (column == null) {
@@ -206,7 +206,7 @@ internal partial class LayoutBuilder : IItemSink {
                         rest.UpdateBounds();
                         rest.Normalize();
 
-                        leftovers.AddItem(rest);
+                        leftovers.Add(rest);
                     }
 
                     // The lists are reused for every candidate, so they must be emptied after each
@@ -218,17 +218,17 @@ internal partial class LayoutBuilder : IItemSink {
         }
 
         foreach (LayoutWord accepted in columns) {
-            accepted.SortColumns(true);
+            accepted.SortByLeft(true);
         }
 
         target.Items.AddRange(columns);
 
         {
-            bool hasLeftovers = leftovers.ItemCount() > 0;
+            bool hasLeftovers = leftovers.Count() > 0;
 
             if (hasLeftovers) {
                 foreach (LayoutWord item in leftovers.Items) {
-                    item.SortColumns(true);
+                    item.SortByLeft(true);
                 }
 
                 this.MergeNestedBlocks(leftovers);
@@ -265,7 +265,7 @@ internal partial class LayoutBuilder : IItemSink {
             foreach (Container row in area.Items) {
                 part = new BlockGroup();
 
-                result.AddItem(part);
+                result.Add(part);
 
                 this.CollectLeafNodes(part, 1, rotation, row, EdgeKind.None, minGap, maxGap);
             }
@@ -273,7 +273,7 @@ internal partial class LayoutBuilder : IItemSink {
         else {
             whole = new BlockGroup();
 
-            result.AddItem(whole);
+            result.Add(whole);
 
             this.CollectLeafNodes(whole, 1, rotation, area, EdgeKind.None, minGap, maxGap);
         }
@@ -298,7 +298,7 @@ internal partial class LayoutBuilder : IItemSink {
         paragraph = null;
 
         foreach (Block item in area.Items) {
-            bool isGroup = item is Container && ((item as Container).Kind == NodeKind.Group);
+            bool isGroup = item is Container && ((item as Container).Kind == NodeKind.ColumnSet);
 
             if (isGroup) {
                 var nested = item as Container;
@@ -320,7 +320,7 @@ internal partial class LayoutBuilder : IItemSink {
 
                 if (startsParagraph) {
                     paragraph = new Container((BlockGroup)area, NodeKind.Paragraph);
-                    paragraphs.AddItem(paragraph);
+                    paragraphs.Add(paragraph);
                 }
 
                 paragraph.Items.Add(segment);
@@ -335,33 +335,33 @@ internal partial class LayoutBuilder : IItemSink {
             current.UpdateBounds();
 
             shape = new Shape2(Document, new DocumentContext(default(Point3), default(Size2)));
-            shape.GetOutline().GetStroke().Hide();
+            shape.GetOutline().GetOwner().hje();
 
             node = new ImageNode(shape);
-            OutputPage.AddItem(node);
+            OutputPage.Add(node);
 
-            node.ZOrder = current.ZOrder;
+            node.Order = current.Order;
             node.Rotation = rotation;
 
             content = shape.GetGeometry();
-            content.SetRenderMode(TextRenderMode.FillStroke);
-            content.SetPadding(new Padding(new double?(0d)));
-            this.LayoutBlocks(content.GetWriter(), current, false);
+            content.abib(global::LabelSide.Top);
+            content.abib(new Padding(new double?(0d)));
+            this.LayoutBlocks(content.alkf(), current, false);
 
             switch (rotation) {
             case 90:
-                content.SetSide(LabelSide.Right);
+                content.abib(TextRenderMode.Vertical);
                 // For 90 and 270 the box is turned onto the page by swapping width and height and
                 // measuring from the page edge; heights are negative because Top lies above
                 // Bottom.
                 node.SetBounds(new RectangleF(PageSize.Width - current.Top, current.Right, current.Height, -current.Width));
                 break;
             case 270:
-                content.SetSide(LabelSide.Left);
+                content.abib(TextRenderMode.Rotated);
                 node.SetBounds(new RectangleF(current.Bottom, PageSize.Height - current.Left, current.Height, -current.Width));
                 break;
             default:
-                content.SetSide(LabelSide.Default);
+                content.abib(TextRenderMode.Horizontal);
                 node.SetBounds(new RectangleF(current.Left, current.Top, current.Width, -current.Height));
                 break;
             }
@@ -378,7 +378,7 @@ internal partial class LayoutBuilder : IItemSink {
 
             filler.Hint = hint;
             filler.Strikeout = strikeout;
-            filler.Color = color;
+            filler.TextColor = color;
             remaining -= width;
 
             // When less than one step is left, the remainder joins this filler so the run ends
@@ -404,14 +404,14 @@ internal partial class LayoutBuilder : IItemSink {
             }
         }
 
-        if (lines.ItemCount() == 0) {
+        if (lines.Count() == 0) {
             return;
         }
 
         // Horizontal lines leave the group here; only those never handled go back at the end.
         group.RemoveItems(lines.Items);
 
-        lines.SortRows(false);
+        lines.SortByTop(false);
 
         var segments = new List<Block>();
         var handled = new List<Block>();
@@ -427,7 +427,7 @@ internal partial class LayoutBuilder : IItemSink {
             foreach (Glyph glyph in MainArea.Items) {
                 // Only glyphs whose vertical extent spans the line's top take part; glyphs within
                 // 5 units left or right of the line become neighbours on that side.
-                if (glyph.TopY >= label.Top && glyph.Bottom < label.Top) {
+                if (glyph.Top >= label.Top && glyph.Bottom < label.Top) {
                     if (glyph.Left < label.Right && glyph.Right > label.Left) {
                         covered.Items.Add(glyph);
                     }
@@ -454,13 +454,13 @@ internal partial class LayoutBuilder : IItemSink {
 
                 // If the strip under the line holds glyphs beyond those found, the line is treated
                 // as a drawing, not text decoration.
-                if (MainArea.CountInRegion(null, new RectangleF(label.Left, covered.Top, label.Width, -covered.Height), false, true) != covered.Items.Count) {
+                if (MainArea.CollectIn(null, new RectangleF(label.Left, covered.Top, label.Width, -covered.Height), false, true) != covered.Items.Count) {
                     continue;
                 }
 
                 matched = true;
 
-                covered.SortColumns(true);
+                covered.SortByLeft(true);
 
                 for (int i = 0; i < covered.Items.Count; i++) {
                     Glyph glyph = covered.Items[i] as Glyph;
@@ -472,7 +472,7 @@ internal partial class LayoutBuilder : IItemSink {
                             glyph.Hint = FontHint.DoubleUnderline;
                         }
                         else {
-                            glyph.Hint = FontHint.Underline;
+                            glyph.Hint = FontHint.Single;
                         }
                     }
                     else {
@@ -482,7 +482,7 @@ internal partial class LayoutBuilder : IItemSink {
                     if (i < covered.Items.Count - 1) {
                         Glyph next = covered.Items[i + 1] as Glyph;
                         float gap = next.Left - glyph.Right;
-                        float spaceWidth = glyph.Font.GetSpaceWidth(glyph.FontSize);
+                        float spaceWidth = glyph.Font.ScaleWidth(glyph.FontSize);
 
                         // Gaps of at least 80% of a space, or gaps marked by a leading or trailing
                         // space unless the next glyph is already a filler, get filler glyphs so
@@ -515,16 +515,16 @@ internal partial class LayoutBuilder : IItemSink {
             if (leftGlyph != null) {
                 float start = Math.Max(label.Left, leftGlyph.Right);
                 float length = label.Right - start;
-                float width = leftGlyph.Font.GetSpaceWidth(leftGlyph.FontSize) * 0.8f;
+                float width = leftGlyph.Font.ScaleWidth(leftGlyph.FontSize) * 0.8f;
                 FontHint hint = FontHint.None;
                 bool strikeout = false;
 
-                double ascent = leftGlyph.TopY - leftGlyph.Baseline;
+                double ascent = leftGlyph.Top - leftGlyph.Baseline;
 
                 // The neighbour's baseline plus a quarter of its ascent separates underline from
                 // strike-through; with baseline 100 and top 112 the limit is 103.
                 if (label.Top < leftGlyph.Baseline + ascent / 4d) {
-                    hint = FontHint.Underline;
+                    hint = FontHint.Single;
                 }
                 else {
                     strikeout = true;
@@ -544,8 +544,8 @@ internal partial class LayoutBuilder : IItemSink {
 
                     // Without covered text, a line is taken only as an underline with at least one
                     // filler width of room and no glyphs in its region.
-                    bool fits = hint == FontHint.Underline && length >= width &&
-                                ((BlockGroup)MainArea).CountInRegion(null, region, true) == 0;
+                    bool fits = hint == FontHint.Single && length >= width &&
+                                ((BlockGroup)MainArea).CollectIn(null, region, true) == 0;
 
                     if (fits) {
                         this.AppendSegment(segments, leftGlyph, start, width, length, hint, false, label.Color);
@@ -563,12 +563,12 @@ internal partial class LayoutBuilder : IItemSink {
             if (rightGlyph != null) {
                 float start = label.Left;
                 float length = Math.Min(label.Right, rightGlyph.Left) - start;
-                float width = rightGlyph.Font.GetSpaceWidth(rightGlyph.FontSize) * 0.8f;
+                float width = rightGlyph.Font.ScaleWidth(rightGlyph.FontSize) * 0.8f;
                 FontHint hint = FontHint.None;
                 bool strikeout = false;
 
                 if (label.Top <= rightGlyph.Baseline) {
-                    hint = FontHint.Underline;
+                    hint = FontHint.Single;
                 }
                 else {
                     strikeout = true;
@@ -586,8 +586,8 @@ internal partial class LayoutBuilder : IItemSink {
 
                     RectangleF region = new RectangleF(start, rightGlyph.Top, length, -rightGlyph.Height);
 
-                    bool fits = hint == FontHint.Underline && length >= width &&
-                                ((BlockGroup)MainArea).CountInRegion(null, region, true) == 0;
+                    bool fits = hint == FontHint.Single && length >= width &&
+                                ((BlockGroup)MainArea).CollectIn(null, region, true) == 0;
 
                     if (fits) {
                         this.AppendSegment(segments, rightGlyph, start, width, length, hint, false, label.Color);
@@ -605,7 +605,7 @@ internal partial class LayoutBuilder : IItemSink {
         }
 
         lines.RemoveItems(handled);
-        group.AddItemsFrom(lines);
+        group.AddAll(lines);
     }
 
     private static int CompareByStart(EdgeSegment first, EdgeSegment second) {

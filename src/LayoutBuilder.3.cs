@@ -125,13 +125,13 @@ internal partial class LayoutBuilder : IItemSink
                 // If shapes overlap the cell, the one with the highest Layer sets its fill and
                 // layer.
                 foreach ( LabelRun run in runs )
-                    if ( topRun == null || topRun.Layer < run.Layer )
+                    if ( topRun == null || topRun.Order < run.Order )
                         topRun = run;
                 if ( topRun != null )
                 {
                     if ( topRun.HasFill( ) )
                         cell.FillColor = topRun.FillColor;
-                    cell.Layer = topRun.Layer;
+                    cell.Order = topRun.Order;
                 }
                 else
                 {
@@ -354,12 +354,12 @@ internal partial class LayoutBuilder : IItemSink
                 {
                     LabelBlock block = new LabelBlock( );
                     block.Content = new Container( );
-                    grid.GetCells( ).AddItem( block );
+                    grid.GetCells( ).Add( block );
                     block.Row = row;
                     block.Column = column;
                     cell.Owner = block;
                     block.FillColor = cell.FillColor;
-                    block.Layer = cell.Layer;
+                    block.Order = cell.Order;
                     block.LeftBorder = cell.LeftBorder;
                     block.TopBorder = cell.TopBorder;
                     block.BottomBorder = cell.BottomBorder;
@@ -464,11 +464,11 @@ internal partial class LayoutBuilder : IItemSink
             }
         }
 
-        mainItems.Refresh( );
-        columnItems.Refresh( );
-        bottomItems.Refresh( );
+        mainItems.UpdateBounds( );
+        columnItems.UpdateBounds( );
+        bottomItems.UpdateBounds( );
         // The grid's layer is the highest of the shapes and of all the text it took in.
-        grid.Layer = Math.Max( group.Layer, Math.Max( mainItems.Layer, Math.Max( columnItems.Layer, bottomItems.Layer ) ) );
+        grid.Order = Math.Max( group.Order, Math.Max( mainItems.Order, Math.Max( columnItems.Order, bottomItems.Order ) ) );
         // Items are removed from the page areas only after the grid is accepted. The early returns
         // above leave the areas unchanged.
         MainArea.RemoveItems( mainItems.Items );
@@ -490,7 +490,7 @@ internal partial class LayoutBuilder : IItemSink
             // Simple runs with thin lines that are stroked or filled are kept as they are. Other
             // runs are kept only if every segment is axis-aligned.
             if ( run.IsSimple && run.LineWidth <= 2.5f && ( run.HasStroke || run.HasFill( ) ) )
-                result.AddItem( run );
+                result.Add( run );
             else
             {
                 bool rectilinear = false;
@@ -518,7 +518,7 @@ internal partial class LayoutBuilder : IItemSink
                 if ( rectilinear )
                 {
                     run.MarkRectilinear( );
-                    result.AddItem( run );
+                    result.Add( run );
                 }
             }
         }
@@ -530,7 +530,7 @@ internal partial class LayoutBuilder : IItemSink
         BlockGroup labels = FilterLabels( group );
         for ( int i = labels.Count( ) - 1 ; i >= 0 ; i-- )
         {
-            LabelRun run = labels.ItemAt( i ) as LabelRun;
+            LabelRun run = labels.GetItem( i ) as LabelRun;
             // Pure white fills are dropped before grouping, so they do not form grid lines.
             if ( run != null && run.FillColor.R == 255 && run.FillColor.G == 255 && run.FillColor.B == 255 )
                 labels.RemoveAt( i );
@@ -539,13 +539,13 @@ internal partial class LayoutBuilder : IItemSink
         // below.
         group.RemoveItems( labels.Items );
         BlockGroup combined = CombineByStyle( labels, 3.5f );
-        combined.SortItems( );
+        combined.Sort( );
         BlockGroup grids = new BlockGroup( );
         foreach ( BlockGroup part in combined.Items )
         {
             ClipGroup grid = BuildLabelGrid( part );
             if ( grid != null )
-                grids.InsertItem( grid, 0 );
+                grids.Insert( grid, 0 );
             else
                 group.AddAll( part );
         }

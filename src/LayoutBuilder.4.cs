@@ -17,12 +17,12 @@ internal partial class LayoutBuilder : IItemSink
         for (int i = 0; i < collection.Count(); i++)
         {
             int j = i + 1;
-            var fc = collection.Get(i) as ClipGroup;
+            var fc = collection.GetItem(i) as ClipGroup;
             while (j < collection.Count())
             {
-                if (fc.IsNear(collection.Get(j).GetBounds(), 0f))
+                if (fc.IsNear(collection.GetItem(j).GetBounds(), 0f))
                 {
-                    fc.Children().Add(collection.Get(j), 0);
+                    fc.Children().Insert(collection.GetItem(j), 0);
                     collection.RemoveAt(j);
                 }
                 else
@@ -155,7 +155,7 @@ internal partial class LayoutBuilder : IItemSink
 
         // Ids rise in creation order; RenderScaled takes the smallest id in a group as the tile's
         // id.
-        run.Id = NextId++;
+        run.Order = NextId++;
         Blocks.Items.Add(run);
     }
 
@@ -269,7 +269,7 @@ internal partial class LayoutBuilder : IItemSink
     /// <returns></returns>
     private GraphicsPath OffsetPath(GraphicsPath path, float dx, float dy)
     {
-        Matrix matrix = new Matrix(1, 0, 0, 1, dx, dy);
+        var matrix = new System.Drawing.Drawing2D.Matrix(1, 0, 0, 1, dx, dy);
         var ret = (GraphicsPath)path.Clone();
         ret.Transform(matrix);
         return ret;
@@ -393,7 +393,7 @@ internal partial class LayoutBuilder : IItemSink
                 }
 
                 var path = new GraphicsPath(conv, intPoints);
-                this.RenderFillToBitmap(text, ((PatternPaint)text.Paint).Pattern, path, new Matrix());
+                this.RenderFillToBitmap(text, ((PatternPaint)text.Paint).Pattern, path, new System.Drawing.Drawing2D.Matrix());
             }
             else
             {
@@ -480,17 +480,17 @@ internal partial class LayoutBuilder : IItemSink
         var target = rpIPict.GetTarget();
         var gpPath = (GraphicsPath)target.Path.Clone();
         var imageSize = rpIPict.GetImageSize();
-        var m = new Matrix();
+        var m = new System.Drawing.Drawing2D.Matrix();
         // Moves the image transform's origin to zero, then maps through the transform's unit
         // vectors with a Y flip so the path lands in image space, then scales to source pixels.
         m.Translate(-target.Transform[6], -target.Transform[7]);
         gpPath.Transform(m);
         var rpmr0c3 = target.Transform.TransformVector(new HomogeneousVector(1f, 0f, 1f));
         var rpmr1c3 = target.Transform.TransformVector(new HomogeneousVector(0f, 1f, 1f));
-        m = new Matrix(rpmr0c3[0], -rpmr1c3[0], rpmr0c3[1], -rpmr1c3[1],
+        m = new System.Drawing.Drawing2D.Matrix(rpmr0c3[0], -rpmr1c3[0], rpmr0c3[1], -rpmr1c3[1],
             0, imageSize.Height);
         gpPath.Transform(m);
-        m = new Matrix();
+        m = new System.Drawing.Drawing2D.Matrix();
         m.Scale(srcImage.Width / imageSize.Width,
             srcImage.Height / imageSize.Height);
         gpPath.Transform(m);
@@ -599,7 +599,7 @@ internal partial class LayoutBuilder : IItemSink
         surface.CompositingMode = CompositingMode.SourceOver;
         // Flips Y and moves the group's top-left to the origin, since group coordinates grow
         // upward.
-        surface.Transform = new Matrix(1f, 0f, 0f, -1f, -files.X, files.Y);
+        surface.Transform = new System.Drawing.Drawing2D.Matrix(1f, 0f, 0f, -1f, -files.X, files.Y);
 
         files.Sort();
         // Every item in the group must be a LabelRun.
@@ -610,7 +610,7 @@ internal partial class LayoutBuilder : IItemSink
 
         var newPageLevel = new BitmapTile(image);
         newPageLevel.SetBounds(files.GetBounds());
-        newPageLevel.Id = files.Id;
+        newPageLevel.Order = files.Order;
         return newPageLevel;
     }
 
@@ -653,7 +653,7 @@ internal partial class LayoutBuilder : IItemSink
 
         var bitmapFill = new BitmapTile(image);
         bitmapFill.SetBounds(files.GetBounds());
-        bitmapFill.Id = files.Items.Min(s => s.Id);
+        bitmapFill.Order = files.Items.Min(s => s.Order);
         return bitmapFill;
     }
     #endregion
@@ -668,7 +668,7 @@ internal partial class LayoutBuilder : IItemSink
         {
             var group = new BlockGroup();
             result.Add(group);
-            group.Add(items.Get(0));
+            group.Add(items.GetItem(0));
             items.RemoveAt(0);
             int start = 0;
             int end;
@@ -678,12 +678,12 @@ internal partial class LayoutBuilder : IItemSink
                 for (int k = start; k < end; k++)
                 {
                     int i = 0;
-                    var bounds = group.Get(k).GetBounds();
+                    var bounds = group.GetItem(k).GetBounds();
                     while (i < items.Count())
                     {
-                        if (items.Get(i).IsNear(bounds, tolerance))
+                        if (items.GetItem(i).IsNear(bounds, tolerance))
                         {
-                            group.Add(items.Get(i));
+                            group.Add(items.GetItem(i));
                             items.RemoveAt(i);
                         }
                         else
@@ -714,7 +714,7 @@ internal partial class LayoutBuilder : IItemSink
         {
             var group = new BlockGroup();
             result.Add(group);
-            group.Add(items.Get(0));
+            group.Add(items.GetItem(0));
             items.RemoveAt(0);
             int start = 0;
             int end;
@@ -724,10 +724,10 @@ internal partial class LayoutBuilder : IItemSink
                 for (int k = start; k < end; k++)
                 {
                     int i = 0;
-                    var current = group.Get(k) as LabelRun;
+                    var current = group.GetItem(k) as LabelRun;
                     while (i < items.Count())
                     {
-                        var candidate = items.Get(i) as LabelRun;
+                        var candidate = items.GetItem(i) as LabelRun;
                         if (candidate.IsSimilar(current, tolerance))
                         {
                             group.Add(candidate);

@@ -219,24 +219,24 @@ internal partial class LayoutBuilder : IItemSink {
             switch (degree)
             {
                 case 90:
-                    svgImg.tgr(new RectangleF(bounds.Y - PageBounds.Y, PageBounds.Width - (bounds.X - PageBounds.X), bounds.Height, -bounds.Width));
-                    svgImg.tht().RotateFlip(RotateFlipType.Rotate90FlipNone);
+                    svgImg.SetBounds(new RectangleF(bounds.Y - PageBounds.Y, PageBounds.Width - (bounds.X - PageBounds.X), bounds.Height, -bounds.Width));
+                    svgImg.GetImage().RotateFlip(RotateFlipType.Rotate90FlipNone);
                     break;
                 case 180:
-                    svgImg.tgr(new RectangleF(PageBounds.Width - bounds.X - bounds.Width + PageBounds.X, PageBounds.Height - bounds.Y + PageBounds.Y, bounds.Width, -bounds.Height)); ;
-                    svgImg.tht().RotateFlip(RotateFlipType.Rotate180FlipNone);
+                    svgImg.SetBounds(new RectangleF(PageBounds.Width - bounds.X - bounds.Width + PageBounds.X, PageBounds.Height - bounds.Y + PageBounds.Y, bounds.Width, -bounds.Height)); ;
+                    svgImg.GetImage().RotateFlip(RotateFlipType.Rotate180FlipNone);
                     break;
                 case 270:
-                    svgImg.tgr(new RectangleF(PageBounds.Height - bounds.Bottom + PageBounds.Y, bounds.X + bounds.Width - PageBounds.X, bounds.Height, -bounds.Width)); ;
-                    svgImg.tht().RotateFlip(RotateFlipType.Rotate270FlipNone);
+                    svgImg.SetBounds(new RectangleF(PageBounds.Height - bounds.Bottom + PageBounds.Y, bounds.X + bounds.Width - PageBounds.X, bounds.Height, -bounds.Width)); ;
+                    svgImg.GetImage().RotateFlip(RotateFlipType.Rotate270FlipNone);
                     break;
                 default:
-                    svgImg.tgr(new RectangleF(bounds.Left - PageBounds.X, bounds.Bottom - PageBounds.Y, bounds.Width, -bounds.Height)); //y is reversed
+                    svgImg.SetBounds(new RectangleF(bounds.Left - PageBounds.X, bounds.Bottom - PageBounds.Y, bounds.Width, -bounds.Height)); //y is reversed
                     break;
             }
             // Each added image takes the next id in sequence.
-            svgImg.tgo = NextId++; //use sequential ids
-            MiddleContainer.thg(svgImg);
+            svgImg.Order = NextId++; //use sequential ids
+            MiddleContainer.Add(svgImg);
         }
         return;
     }
@@ -266,7 +266,7 @@ internal partial class LayoutBuilder : IItemSink {
         }
         else
         {
-            typo = last.akfz().aaks().imv();
+            typo = last.akfz().GetFormatting().imv();
             typo.ilu = Color2.Empty;
             typo.imc = false;
             typo.ilr = false;
@@ -286,15 +286,15 @@ internal partial class LayoutBuilder : IItemSink {
             {
                 tb = new ElementGroup(this.Document);
                 items.Add(tb);
-                box.zjw = Alignment.Exact;
-                box.zjv = curW;
+                box.LineSpacingRule = Alignment.Exact;
+                box.LineSpacing = curW;
                 // The same BorderInfo is reused for each block, so every field that differs
                 // between blocks is set again before it is applied.
-                box.zkd = 0;
-                box.zkf = 0;
-                tb.akfy().snp(box.zkj());
+                box.SpaceBefore = 0;
+                box.SpaceAfter = 0;
+                tb.GetParagraphFormat().snp(box.zkj());
                 typo.imj = curW;
-                tb.akfz().aaks(typo.imv());
+                tb.akfz().SetFormatting(typo.imv());
                 result++;
                 width -= curW;
             }
@@ -314,14 +314,14 @@ internal partial class LayoutBuilder : IItemSink {
                     items.Add(tb);
                     // The size is kept at 1 or more so a tiny rest never gives a zero size.
                     typo.imj = Math.Max(1, MathHelper.tvo(width));
-                    tb.akfz().aaks(typo.imv());
-                    box.zjw = Alignment.Exact;
+                    tb.akfz().SetFormatting(typo.imv());
+                    box.LineSpacingRule = Alignment.Exact;
                     double rest = 0;
-                    box.zjv = MathHelper.tvo(20, width, ref rest);
+                    box.LineSpacing = MathHelper.tvo(20, width, ref rest);
                     width = rest;
-                    box.zkd = 0;
-                    box.zkf = 0;
-                    tb.akfy().snp(box.zkj());
+                    box.SpaceBefore = 0;
+                    box.SpaceAfter = 0;
+                    tb.GetParagraphFormat().snp(box.zkj());
                     result++;
                 }
             }
@@ -330,10 +330,10 @@ internal partial class LayoutBuilder : IItemSink {
                 // The rest is added to the last block already created, and whatever cannot be
                 // expressed is carried back into width.
                 double rest = 0;
-                box.zkd = MathHelper.tvo(20, width, ref rest);
+                box.SpaceBefore = MathHelper.tvo(20, width, ref rest);
                 width = rest;
-                box.zkf = 0;
-                tb.akfy().snp(box.zkj());
+                box.SpaceAfter = 0;
+                tb.GetParagraphFormat().snp(box.zkj());
             }
         }
         return result;
@@ -395,7 +395,7 @@ internal partial class LayoutBuilder : IItemSink {
         if (!isStart)
         {
             // Lines after the first start at their own offset inside the block.
-            sx += line.tgj - block.tgt; //add the space before
+            sx += line.Left - block.TextLeft; //add the space before
         }
 
         float space;
@@ -410,17 +410,17 @@ internal partial class LayoutBuilder : IItemSink {
                 return;
             }
             //first, move to the start of the block
-            if (!(isStart && sx < block.tgt && width >= block.tgt))
+            if (!(isStart && sx < block.TextLeft && width >= block.TextLeft))
             {
                 break;
             }
             teh.tln(BreakKind2.Tab, pa);
-            sx = block.tgt;
+            sx = block.TextLeft;
         }
 
         //second, use a tab stop at the end position
-        double y = MathHelper.tvo(20, sx - pe.tgj);
-        double y2 = MathHelper.tvo(20, width - pe.tgj);
+        double y = MathHelper.tvo(20, sx - pe.Left);
+        double y2 = MathHelper.tvo(20, width - pe.Left);
         var keys = tek.ajmm().nxm();
         // positions maps each tab stop to the smallest start offset that has used it. The first
         // stop at or after the start is reused when it lands within 1 of the end. When it lies
@@ -428,7 +428,7 @@ internal partial class LayoutBuilder : IItemSink {
         // characters.
         foreach (var key in keys)
         {
-            if (key.ahjz() >= y)
+            if (key.GetPosition() >= y)
             {
                 var val = positions[key];
                 if (y2 < val)
@@ -437,7 +437,7 @@ internal partial class LayoutBuilder : IItemSink {
                     tek.ajmm().nxl(newPos);
                     positions[newPos] = y;
                 }
-                else if (Math.Abs(y2 - key.ahjz()) > 1)
+                else if (Math.Abs(y2 - key.GetPosition()) > 1)
                 {
                     this.EmitSegmentRun(teh, pa, curW, space, ref ksum);
                     return;
@@ -471,18 +471,18 @@ internal partial class LayoutBuilder : IItemSink {
     {
         // Every glyph that shares this cell is written into one element, and j is left on the
         // first glyph after the run.
-        var cell = (thy.thg(j) as Glyph).tiu;
-        var mop = new Comment(this.Document, cell.hha);
+        var cell = (thy.GetItem(j) as Glyph).Cell;
+        var mop = new Comment(this.Document, cell.label);
         var typo = new CharacterFormatting();
 
         var teh = new LineWriter(Document, mop.aiot(), Options.xjj());
         double ksum = 0;
 
-        for (; j < thy.ajox() && (thy.thg(j) as Glyph).tiu == cell; j++)
+        for (; j < thy.Count() && (thy.GetItem(j) as Glyph).Cell == cell; j++)
         {
-            var item = thy.thg(j) as Glyph;
-            FontMetrics font = item.tie.GetProgram();
-            if (item.tin) //simulated bold
+            var item = thy.GetItem(j) as Glyph;
+            FontMetrics font = item.Font.GetProgram();
+            if (item.IsBold) //simulated bold
             {
                 var font2 = DocumentModel.adoc().adbc(font.FamilyName(), true, font.IsItalic(), false, false, null);
                 font = font2 ?? font;
@@ -492,53 +492,53 @@ internal partial class LayoutBuilder : IItemSink {
             typo.ilx = font.FamilyName();
             typo.ily = font.FamilyName();
             typo.ilw = font.FamilyName();
-            typo.imj = Math.Max(1, item.tih);
+            typo.imj = Math.Max(1, item.FontSize);
             typo.ilr = font.IsBold();
             typo.imc = font.IsItalic();
-            typo.imq = item.tik;
-            typo.imm = item.til;
-            typo.ilu = new Color2(item.tij.ToArgb());
-            typo.img = item.tio;
-            typo.imf = MathHelper.tvo(2, item.tir - thy.tga);
+            typo.imq = item.Hint;
+            typo.imm = item.Strikeout;
+            typo.ilu = new Color2(item.TextColor.ToArgb());
+            typo.img = item.IsShadowed;
+            typo.imf = MathHelper.tvo(2, item.Baseline - thy.BaselineY);
             typo.imi = 100; //Horizontal Scaling
             typo.iml = 0;
 
-            var bcW = item.tie.ycu(item.tih);
-            var curW = item.tie.ycv(item.tih);
+            var bcW = item.Font.ScaleWidth(item.FontSize);
+            var curW = item.Font.ScaleAltWidth(item.FontSize);
             float sx = 0, ex = 0;
             // Consecutive matching space glyphs are merged into one span. A gap up to one fill
             // width is absorbed into the span, and a wider gap is kept in sx and ex to be filled
             // after.
-            if (item.tiv())
+            if (item.IsSpace())
             {
                 j++;
-                var wstr = item.tgl;
-                for (; j < thy.ajox(); j++)
+                var wstr = item.Right;
+                for (; j < thy.Count(); j++)
                 {
-                    var next = thy.thg(j) as Glyph;
-                    if (next.tgj > wstr)
+                    var next = thy.GetItem(j) as Glyph;
+                    if (next.Left > wstr)
                     {
-                        if (next.tgj - wstr <= bcW)
-                            wstr = next.tgj;
+                        if (next.Left - wstr <= bcW)
+                            wstr = next.Left;
                         else
                         {
                             sx = wstr;
-                            ex = next.tgj;
+                            ex = next.Left;
                         }
                         break;
                     }
-                    else if (next.tiv() && next.tie == item.tie && next.tih == item.tih
-                        && next.tik == item.tik && next.til == item.til && next.tij == item.tij
-                        && next.tir == item.tir)
+                    else if (next.IsSpace() && next.Font == item.Font && next.FontSize == item.FontSize
+                        && next.Hint == item.Hint && next.Strikeout == item.Strikeout && next.TextColor == item.TextColor
+                        && next.Baseline == item.Baseline)
                     {
-                        wstr = next.tgl;
+                        wstr = next.Right;
                         continue;
                     }
                     else
                         break;
                 }
 
-                this.EmitSegmentRun(teh, typo, bcW, wstr - item.tgj, ref ksum);
+                this.EmitSegmentRun(teh, typo, bcW, wstr - item.Left, ref ksum);
 
                 // The inner loop stops on the first glyph it did not consume, and the outer for
                 // will step past it, so j is moved back one.
@@ -546,17 +546,17 @@ internal partial class LayoutBuilder : IItemSink {
             }
             else //common text
             {
-                if (j < thy.ajox() - 1)
+                if (j < thy.Count() - 1)
                 {
-                    var next = (Glyph)thy.thg(j + 1);
-                    var shift = next.tgj - item.tgl;
+                    var next = (Glyph)thy.GetItem(j + 1);
+                    var shift = next.Left - item.Right;
                     // A gap to the next glyph is written as filler when it is at least 0.8 of a
                     // space width, or when either glyph is flagged and the next is not a space.
                     // Smaller gaps go into character spacing instead.
-                    if (shift > 0 && (shift >= curW * 0.8 || (next.tig || item.tif) && !next.tiv()))
+                    if (shift > 0 && (shift >= curW * 0.8 || (next.HasLeadingSpace || item.HasTrailingSpace) && !next.IsSpace()))
                     {
-                        sx = item.tgl;
-                        ex = next.tgj;
+                        sx = item.Right;
+                        ex = next.Left;
                     }
                     else if (Options.xjj())
                     {
@@ -569,7 +569,7 @@ internal partial class LayoutBuilder : IItemSink {
                 if (Options.xjj())
                 {
                     var fls = item.Width;
-                    var width = font.GetCharacterWidth(item.tid) / 1000.0 * item.tih;
+                    var width = font.GetCharacterWidth(item.CodePoint) / 1000.0 * item.FontSize;
                     if (width != 0)
                     {
                         var n = fls / width * 100;
@@ -590,16 +590,16 @@ internal partial class LayoutBuilder : IItemSink {
                     }
                 }
 
-                if (item.tiw())
+                if (item.IsSurrogate())
                 {
                     //map surrogate pair
-                    var arr = CodePointConverter.akmq(item.tid);
+                    var arr = CodePointConverter.ToChars(item.CodePoint);
                     teh.tln(arr[0], typo, charSpace);
                     teh.tln(arr[1], typo, charSpace);
                 }
                 else //common character text
                 {
-                    teh.tln((char)item.tid, typo, charSpace);
+                    teh.tln((char)item.CodePoint, typo, charSpace);
                 }
             }
 
@@ -632,66 +632,66 @@ internal partial class LayoutBuilder : IItemSink {
         CharacterFormatting typo = new CharacterFormatting();
         Glyph item;
         bool useKs = false;
-        var box = watchLater.akfy().snp().zkj();
-        box.zkh = 0;
-        box.zki = false;
-        switch (block.tgw)
+        var box = watchLater.GetParagraphFormat().snp().zkj();
+        box.FirstLineIndent = 0;
+        box.WidowControl = false;
+        switch (block.Alignment)
         {
-            case BoxSegment.SpanKind.lrtb:
-            case BoxSegment.SpanKind.rlbt:
-                box.zkh = MathHelper.tvo(20, block.tgs - block.tgt);
+            case BoxSegment.SpanKind.Left:
+            case BoxSegment.SpanKind.Justified:
+                box.FirstLineIndent = MathHelper.tvo(20, block.Indent - block.TextLeft);
                 // Tab stop layout is used only for these two directions, and only when the caller
                 // asks for it.
                 useKs = ks; //honor incomming setting
-                box.zju = MathHelper.tvo(20, block.tgt - pe.tgj);
+                box.LeftIndent = MathHelper.tvo(20, block.TextLeft - pe.Left);
                 // A single-line block gets -1 here. Otherwise the value is measured from the
                 // block, with rlbt one unit less.
-                if (block.thf.Count == 1)
+                if (block.Items.Count == 1)
                 {
-                    box.zkb = -1;
+                    box.RightIndent = -1;
                 }
                 else
                 {
-                    if (block.tgw == BoxSegment.SpanKind.lrtb)
+                    if (block.Alignment == BoxSegment.SpanKind.Left)
                     {
-                        box.zkb = MathHelper.tvo(20, pe.tgl - block.tgu);
-                        box.zjq = Alignment3.lrtb;
+                        box.RightIndent = MathHelper.tvo(20, pe.Right - block.TextRight);
+                        box.Alignment = Alignment3.Left;
                     }
                     else
                     {
-                        box.zkb = MathHelper.tvo(20, pe.tgl - block.tgu - 1);
-                        box.zjq = Alignment3.rlbt;
+                        box.RightIndent = MathHelper.tvo(20, pe.Right - block.TextRight - 1);
+                        box.Alignment = Alignment3.Justify;
                     }
                 }
                 break;
-            case BoxSegment.SpanKind.rltb:
-                box.zju = MathHelper.tvo(20, block.tgt - pe.tgj);
-                box.zkb = MathHelper.tvo(20, pe.tgl - block.tgu);
-                box.zjq = Alignment3.rltb;
+            case BoxSegment.SpanKind.Right:
+                box.LeftIndent = MathHelper.tvo(20, block.TextLeft - pe.Left);
+                box.RightIndent = MathHelper.tvo(20, pe.Right - block.TextRight);
+                box.Alignment = Alignment3.Right;
                 break;
-            case BoxSegment.SpanKind.lrbt:
-                box.zju = MathHelper.tvo(20, block.tgt - pe.tgj);
-                box.zkb = MathHelper.tvo(20, pe.tgl - block.tgu);
-                box.zjq = Alignment3.lrbt;
+            case BoxSegment.SpanKind.Center:
+                box.LeftIndent = MathHelper.tvo(20, block.TextLeft - pe.Left);
+                box.RightIndent = MathHelper.tvo(20, pe.Right - block.TextRight);
+                box.Alignment = Alignment3.Center;
                 break;
         }
         // A positive value is a minimum, scaled by 240. Zero or negative is an exact value of its
         // magnitude, scaled by 20.
-        if (block.tgv > 0)
+        if (block.LineSpacing > 0)
         {
-            box.zjw = Alignment.AtLeast;
-            box.zjv = MathHelper.tvo(240, block.tgv);
+            box.LineSpacingRule = Alignment.AtLeast;
+            box.LineSpacing = MathHelper.tvo(240, block.LineSpacing);
         }
         else
         {
-            box.zjw = Alignment.Exact;
-            box.zjv = MathHelper.tvo(20, Math.Abs(block.tgv));
+            box.LineSpacingRule = Alignment.Exact;
+            box.LineSpacing = MathHelper.tvo(20, Math.Abs(block.LineSpacing));
         }
-        watchLater.akfy().snp(box);
+        watchLater.GetParagraphFormat().snp(box);
 
         typo = new CharacterFormatting();
 
-        var teh = new LineWriter(Document, watchLater.wbe(), Options.xjj());
+        var teh = new LineWriter(Document, watchLater.GetInlines(), Options.xjj());
 
         //initial space sum positions
         Dictionary<Breakpoint, double> positions = null;
@@ -702,15 +702,15 @@ internal partial class LayoutBuilder : IItemSink {
             positions = new Dictionary<Breakpoint, double>();
         }
         //for every line
-        for (int j = 0; j < block.thf.Count; j++)
+        for (int j = 0; j < block.Items.Count; j++)
         {
-            var bh = block.thf[j] as LayoutWord;
+            var bh = block.Items[j] as LayoutWord;
             //for every item
             double ksum = 0;
-            for (var i = 0; i < bh.thf.Count; i++)
+            for (var i = 0; i < bh.Items.Count; i++)
             {
-                item = bh.thg(i) as Glyph;
-                if (item.tiu != null)
+                item = bh.GetItem(i) as Glyph;
+                if (item.Cell != null)
                 {
                     // BuildTextRun leaves i past its run, and the loop's i++ would skip one more
                     // glyph, so i is moved back.
@@ -718,8 +718,8 @@ internal partial class LayoutBuilder : IItemSink {
                     i--;
                     continue;
                 }
-                var font = item.tie.GetProgram();
-                if (item.tin)
+                var font = item.Font.GetProgram();
+                if (item.IsBold)
                 {
                     var font2 = DocumentModel.adoc().adbc(font.FamilyName(), true, font.IsItalic(), false, false, null);
                     font = font2 ?? font;
@@ -729,43 +729,43 @@ internal partial class LayoutBuilder : IItemSink {
                 typo.ilx = font.FamilyName(); ;
                 typo.ily = font.FamilyName(); ;
                 typo.ilw = font.FamilyName(); ;
-                typo.imj = Math.Max(1, item.tih);
+                typo.imj = Math.Max(1, item.FontSize);
                 typo.ilr = font.IsBold();
                 typo.imc = font.IsItalic();
-                typo.imq = item.tik;
-                typo.imm = item.til;
-                typo.ilu = new Color2(item.tij.ToArgb());
-                typo.img = item.tio;
-                typo.imf = MathHelper.tvo(2, item.tir - bh.tga);
+                typo.imq = item.Hint;
+                typo.imm = item.Strikeout;
+                typo.ilu = new Color2(item.TextColor.ToArgb());
+                typo.img = item.IsShadowed;
+                typo.imf = MathHelper.tvo(2, item.Baseline - bh.BaselineY);
                 typo.imi = 100; //Horizontal Scaling
                 typo.iml = 0;
 
-                var bcW = item.tie.ycu(item.tih); 
-                var curW = item.tie.ycv(item.tih); //space w
+                var bcW = item.Font.ScaleWidth(item.FontSize); 
+                var curW = item.Font.ScaleAltWidth(item.FontSize); //space w
                 float sx = 0, ex = 0;
-                if (item.tiv())
+                if (item.IsSpace())
                 {
                     i++;
-                    var wstr = item.tgl;
-                    for (; i < bh.thf.Count; i++)
+                    var wstr = item.Right;
+                    for (; i < bh.Items.Count; i++)
                     {
-                        var next = bh.thf[i] as Glyph;
-                        if (next.tgj > wstr)
+                        var next = bh.Items[i] as Glyph;
+                        if (next.Left > wstr)
                         {
-                            if (next.tgj - wstr <= bcW)
-                                wstr = next.tgj;
+                            if (next.Left - wstr <= bcW)
+                                wstr = next.Left;
                             else
                             {
                                 sx = wstr;
-                                ex = next.tgj;
+                                ex = next.Left;
                             }
                             break;
                         }
-                        else if (next.tiv() && next.tie == item.tie && next.tih == item.tih
-                            && next.tik == item.tik && next.til == item.til && next.tij == item.tij
-                            && next.tir == item.tir)
+                        else if (next.IsSpace() && next.Font == item.Font && next.FontSize == item.FontSize
+                            && next.Hint == item.Hint && next.Strikeout == item.Strikeout && next.TextColor == item.TextColor
+                            && next.Baseline == item.Baseline)
                         {
-                            wstr = next.tgl;
+                            wstr = next.Right;
                             continue;
                         }
                         else
@@ -774,11 +774,11 @@ internal partial class LayoutBuilder : IItemSink {
 
                     if (useKs)
                     {
-                        this.EmitFragment(teh, watchLater.akfy(), typo, pe, block, bh, positions, bcW, item.tgj, wstr, j == 0, ref ksum);
+                        this.EmitFragment(teh, watchLater.GetParagraphFormat(), typo, pe, block, bh, positions, bcW, item.Left, wstr, j == 0, ref ksum);
                     }
                     else
                     {
-                        this.EmitSegmentRun(teh, typo, bcW, wstr - item.tgj, ref ksum);
+                        this.EmitSegmentRun(teh, typo, bcW, wstr - item.Left, ref ksum);
                     }
 
                     // The merge loop leaves i on the first glyph it did not consume, so i is
@@ -787,14 +787,14 @@ internal partial class LayoutBuilder : IItemSink {
                 }
                 else //normal cases
                 {
-                    if (i < bh.ajox() - 1)
+                    if (i < bh.Count() - 1)
                     {
-                        var next = (Glyph)bh.thg(i + 1);
-                        var shift = next.tgj - item.tgl;
-                        if (shift > 0 && (shift >= curW * 0.8 || (next.tig || item.tif) && !next.tiv()))
+                        var next = (Glyph)bh.GetItem(i + 1);
+                        var shift = next.Left - item.Right;
+                        if (shift > 0 && (shift >= curW * 0.8 || (next.HasLeadingSpace || item.HasTrailingSpace) && !next.IsSpace()))
                         {
-                            sx = item.tgl;
-                            ex = next.tgj;
+                            sx = item.Right;
+                            ex = next.Left;
                         }
                         else if (Options.xjj())
                         {
@@ -809,14 +809,14 @@ internal partial class LayoutBuilder : IItemSink {
                         var fls = item.Width;
                         // Unlike BuildTextRun, the natural width here also includes the glyph's
                         // own scale factor, which is multiplied into the resulting scaling.
-                        var curW2 = font.GetCharacterWidth(item.tid) / 1000.0 * item.tih * item.tii;
+                        var curW2 = font.GetCharacterWidth(item.CodePoint) / 1000.0 * item.FontSize * item.HorizontalScale;
                         if (curW2 != 0)
                         {
                             var n = fls / curW2 * 100;
                             if (Math.Abs(100 - n) < 20)
                             {
                                 var m = (int)Math.Round(n);
-                                typo.imi = (int)(item.tii * n);
+                                typo.imi = (int)(item.HorizontalScale * n);
                                 charSpace = MathHelper.tvo(20, fls - curW2 * m / 100, ref ksum);
                             }
                             else
@@ -826,16 +826,16 @@ internal partial class LayoutBuilder : IItemSink {
                         }
                     }
 
-                    if (item.tiw())
+                    if (item.IsSurrogate())
                     {
                         //map surrogate pair
-                        var arr = CodePointConverter.akmq(item.tid);
+                        var arr = CodePointConverter.ToChars(item.CodePoint);
                         teh.tln(arr[0], typo, charSpace);
                         teh.tln(arr[1], typo, charSpace);
                     }
                     else //common character text
                     {
-                        teh.tln((char)item.tid, typo, charSpace);
+                        teh.tln((char)item.CodePoint, typo, charSpace);
                     }
                 }
 
@@ -849,7 +849,7 @@ internal partial class LayoutBuilder : IItemSink {
                     typo.imi = 100;
                     if (useKs)
                     {
-                        this.EmitFragment(teh, watchLater.akfy(), typo, pe, block, bh, positions, bcW, sx, ex, j == 0, ref ksum);
+                        this.EmitFragment(teh, watchLater.GetParagraphFormat(), typo, pe, block, bh, positions, bcW, sx, ex, j == 0, ref ksum);
                     }
                     else
                     {
@@ -858,16 +858,16 @@ internal partial class LayoutBuilder : IItemSink {
                 }
             };
             //interword spacing
-            if (bh.thx > 0)
+            if (bh.TrailingSpace > 0)
             {
                 typo.imm = false;
                 typo.ilr = typo.imc = false;
                 typo.imq = FontHint.None;
                 typo.imi = 100;
                 typo.iml = 0;
-                if (block.tgw != BoxSegment.SpanKind.rlbt && Options.xjj())
+                if (block.Alignment != BoxSegment.SpanKind.Justified && Options.xjj())
                 {
-                    typo.iml = MathHelper.tvo(20, bh.thy, ref ksum);
+                    typo.iml = MathHelper.tvo(20, bh.Extent, ref ksum);
                 }
                 teh.tln(1, typo);
             }
@@ -879,19 +879,19 @@ internal partial class LayoutBuilder : IItemSink {
             teh.tln();
         }
         //send last bh to ref
-        var eE = from la in watchLater.wbe() select la;
+        var eE = from la in watchLater.GetInlines() select la;
         var obj = eE.LastOrDefault();
         if (obj is Area)
         {
-            watchLater.wbe((obj as Area).ajym().alcc());
+            watchLater.wbe((obj as Area).GetFormatting().alcc());
         }
         else if (obj is FrameElement)
         {
-            watchLater.wbe((obj as FrameElement).altv().alcc());
+            watchLater.wbe((obj as FrameElement).GetFormatting().alcc());
         }
         else if (obj is ElementWrapper)
         {
-            watchLater.wbe((obj as ElementWrapper).akrn().alcc()); //ref 
+            watchLater.wbe((obj as ElementWrapper).GetFormatting().alcc()); //ref 
         }
         return;
     }

@@ -1,3 +1,4 @@
+using System;
 internal partial class LayoutBuilder : IItemSink
 {
     /// <summary>
@@ -48,7 +49,7 @@ internal partial class LayoutBuilder : IItemSink
                 top_space = 0;
             }
             else
-                top_space = (float)MathHelper.RoundTo(20, top_space, ref deltaTop);
+                top_space = (float)MathHelper.tvo(20, top_space, ref deltaTop);
 
             el.Top += (float)deltaTop;
             el.Bottom += (float)deltaTop;
@@ -58,8 +59,8 @@ internal partial class LayoutBuilder : IItemSink
                 ElementGroup s = new ElementGroup(Document);
                 target.Add(s);
 
-                s.GetFormat().SetSpaceBefore(top_space);
-                s.GetFormat().SetSpaceAfter(0);
+                s.GetParagraphFormat().SetSpaceBefore(top_space);
+                s.GetParagraphFormat().SetSpaceAfter(0);
 
                 if (insert_break)
                 {
@@ -89,7 +90,7 @@ internal partial class LayoutBuilder : IItemSink
 
                     // The height is negative because y grows upward.
                     var text_rect = new System.Drawing.RectangleF(container.Left, by_el.Top + (float)top_space, container.Width, -by_el.Height - (float)top_space - base_height);
-                    bool has_fused = OutputPage.CollectInRegion(to_hide, text_rect, false) > 0;
+                    bool has_fused = OutputPage.CollectIn(to_hide, text_rect, false) > 0;
 
                     if (has_fused)
                     {
@@ -114,10 +115,10 @@ internal partial class LayoutBuilder : IItemSink
                     ElementGroup cc = new ElementGroup(Document);
 
                     target.Add(cc);
-                    cc.GetFormat().SetLineSpacingRule(Alignment.Auto);
-                    cc.GetFormat().SetLineSpacing(1);
-                    cc.GetFormat().SetSpaceBefore(0);
-                    cc.GetFormat().SetSpaceAfter(0);
+                    cc.GetParagraphFormat().SetLineSpacingRule(Alignment.Auto);
+                    cc.GetParagraphFormat().SetLineSpacing(1);
+                    cc.GetParagraphFormat().SetSpaceBefore(0);
+                    cc.GetParagraphFormat().SetSpaceAfter(0);
                     cc.GetInlines().Add(new FrameElement(Document, BreakKind2.PageBreak));
 
                     insert_break = false;
@@ -141,7 +142,7 @@ internal partial class LayoutBuilder : IItemSink
             return;
 
         DashStyle3 et = border.IsDashed ? DashStyle3.Dashed : DashStyle3.Single;
-        borders.SetBorder(side, et, new Color2(border.Color.ToArgb()), MathHelper.RoundTo(20, border.LineWidth));
+        borders.SetBorder(side, et, new Color2(border.Color.ToArgb()), MathHelper.tvo(20, border.LineWidth));
     }
 
     /// <summary>
@@ -154,58 +155,58 @@ internal partial class LayoutBuilder : IItemSink
 
         TableElement2 page_grid = new TableElement2(Document);
         target.Add(page_grid);
-        page_grid.GetFormat().SetIndent(MathHelper.RoundTo(20, indent));
+        page_grid.GetFormat().SetLeftIndent(MathHelper.tvo(20, indent));
         page_grid.GetFormat().SetAlignment(Alignment3.Left);
         page_grid.GetFormat().SetAutoFit(false);
         page_grid.GetFormat().SetPadding(new Padding(new double?(0)));
 
         for (int k = 0; k < table.RowCount(); k++)
         {
-            var row = table.GetRow(k);
+            var row = table.Row(k);
             var rd = new CellElement(Document);
 
-            page_grid.GetRows().Add(rd);
-            rd.GetFormat().Height = new HeightSetting(MathHelper.RoundTo(20, row.RowHeight), AnchorRelation.Exact);
-            rd.GetFormat().SetAllowBreak(false);
-            rd.GetFormat().SetRepeatHeader(false);
+            page_grid.altn().Add(rd);
+            rd.aivz().SetHeight(MathHelper.tvo(20, row.Height));
+            rd.aivz().SetAllowBreak(false);
+            rd.aivz().SetRepeatHeader(false);
 
             // m advances by the column span, so each merged cell is written once per row.
             for (int m = 0; m < row.CellCount(); )
             {
-                var node = row.GetCell(m);
-                var cell = node.Cell;
+                var node = row.Cell(m);
+                var cell = node.Owner;
 
                 var grid_cell = new Cell5(Document);
-                rd.GetCells().Add(grid_cell);
+                rd.oir().Add(grid_cell);
 
-                grid_cell.GetFormat().SetWidth(new CellSize(MathHelper.RoundTo(20, cell.Width), DimensionUnit.Point));
-                if (!node.Background.IsEmpty)
-                    grid_cell.GetFormat().SetBackground(new Color2(node.Background.ToArgb()));
-                grid_cell.GetFormat().SetVerticalAlignment(cell.VerticalAlignment);
-                grid_cell.GetFormat().SetPadding(new Padding(new double?(0)));
+                grid_cell.GetFill().SetWidth(new CellSize(MathHelper.tvo(20, cell.Width), DimensionUnit.Point));
+                if (!node.FillColor.IsEmpty)
+                    grid_cell.GetFill().SetShading(new Color2(node.FillColor.ToArgb()));
+                grid_cell.GetFill().SetVerticalAlignment(cell.VerticalAlignment);
+                grid_cell.GetFill().SetPadding(new Padding(new double?(0)));
 
-                ApplyBorder(cell.LeftBorder, ElementKind3.Left, grid_cell.GetFormat().GetBorders());
-                ApplyBorder(cell.RightBorder, ElementKind3.Right, grid_cell.GetFormat().GetBorders());
+                ApplyBorder(cell.LeftBorder, ElementKind3.Left, grid_cell.GetFill().GetBorders());
+                ApplyBorder(cell.RightBorder, ElementKind3.Right, grid_cell.GetFill().GetBorders());
 
                 // A cell spanning rows gets its content, row span and top border only in its first
                 // row. Later rows add a placeholder that keeps the column span.
-                if (cell.FirstRow == k)
+                if (cell.Row == k)
                 {
                     grid_cell.RowSpan = cell.RowSpan;
                     grid_cell.ColumnSpan = cell.ColumnSpan;
 
-                    ApplyBorder(cell.TopBorder, ElementKind3.Top, grid_cell.GetFormat().GetBorders());
+                    ApplyBorder(cell.TopBorder, ElementKind3.Top, grid_cell.GetFill().GetBorders());
 
                     if (cell.Content != null)
-                        LayoutBlocks(grid_cell.GetBlocks(), cell.Content, false);
+                        LayoutBlocks(grid_cell.GetChildren(), cell.Content, false);
                 }
                 else
                     grid_cell.ColumnSpan = cell.ColumnSpan;
 
                 // The bottom border is applied only on the last row the cell spans.
-                int cell_end = cell.FirstRow + cell.RowSpan - 1;
+                int cell_end = cell.Row + cell.RowSpan - 1;
                 if (cell_end == k)
-                    ApplyBorder(cell.BottomBorder, ElementKind3.Bottom, grid_cell.GetFormat().GetBorders());
+                    ApplyBorder(cell.BottomBorder, ElementKind3.Bottom, grid_cell.GetFill().GetBorders());
 
                 m += cell.ColumnSpan;
             }
@@ -238,7 +239,7 @@ internal partial class LayoutBuilder : IItemSink
         BoxSegment circle = new BoxSegment(summary);
         LayoutWord draw = new LayoutWord(circle);
         circle.Add(draw);
-        draw.AddItems(summary);
+        draw.AddAll(summary);
 
         // summary now holds only the new line, so the bounds set below apply to it alone.
         summary.Clear();
@@ -248,27 +249,27 @@ internal partial class LayoutBuilder : IItemSink
         draw.Offset = 0;
         // The line height is negative, matching the downward-growing height convention used by the
         // bounds.
-        circle.LineHeight = -Math.Abs(draw.Height);
+        circle.LineSpacing = -Math.Abs(draw.Height);
         circle.UpdateBounds();
 
-        circle.FirstLineLeft = circle.Left;
-        circle.LineLeft = circle.Left;
-        circle.LineRight = circle.Right;
+        circle.Indent = circle.Left;
+        circle.TextLeft = circle.Left;
+        circle.TextRight = circle.Right;
 
         summary.SetBounds(new System.Drawing.RectangleF(loc.X - draw.Width / 2, loc.Y + draw.Height / 2, draw.Width, -draw.Height));
 
         var cl_sh = new Shape2(Document, new DocumentContext(new Point3(summary.Left - parent.Left, parent.Top - summary.Top), new Size2(summary.Width, summary.Height)));
-        cl_sh.GetOutline().GetOwner().SetNone();
+        cl_sh.GetOutline().GetOwner().hje();
         var em = cl_sh.GetGeometry();
-        em.SetVerticalAlignment(TextRenderMode.Bottom);
-        em.SetPadding(new Padding(new double?(0)));
+        em.abib(global::LabelSide.Bottom);
+        em.abib(new Padding(new double?(0)));
 
         // The shape rotates opposite to the item angle.
-        cl_sh.SetRotation(-summary.Angle);
+        cl_sh.lta((double)(-summary.Angle));
         ElementGroup c = new ElementGroup(Document);
-        em.GetBlocks().Add(c);
-        c.GetFormat().SetSpaceBefore(0);
-        c.GetFormat().SetSpaceAfter(0);
+        em.alkf().Add(c);
+        c.GetParagraphFormat().SetSpaceBefore(0);
+        c.GetParagraphFormat().SetSpaceAfter(0);
         EmitLine(c, circle, circle, false);
 
         return cl_sh;
@@ -285,33 +286,33 @@ internal partial class LayoutBuilder : IItemSink
             tile.GetImage().Save(memstr, System.Drawing.Imaging.ImageFormat.Png);
             tile.GetImage().Dispose();
 
-            if (tile.Link == null)
+            if (tile.Cell == null)
             {
                 var iimgs = new PictureShape(Document, new DocumentContext(new Point3(tile.Left - parent.Left, parent.Top - tile.Top), new Size2(tile.Width, tile.Height)), memstr, SautinSoft.Document.Drawing.PictureFormat.Png);
 
                 iimgs.GetImageData().Crop(tile.GetCrop());
 
                 iimgs.GetOutline().Width = 0;
-                iimgs.SetRotation(tile.Angle);
+                iimgs.lta((double)tile.Angle);
                 img = iimgs;
             }
             else
             {
                 var grp = new Shape2(Document, new DocumentContext(new Point3(tile.Left - parent.Left, parent.Top - tile.Top), new Size2(tile.Width, tile.Height)));
                 grp.GetOutline().Width = 0;
-                grp.GetOutline().GetOwner().SetNone();
-                grp.GetFillFormat().SetNone();
+                grp.GetOutline().GetOwner().hje();
+                grp.aigk().hje();
 
-                grp.SetRotation(tile.Angle);
+                grp.lta((double)tile.Angle);
 
                 var glyph = new ElementGroup(Document);
                 var iimgs = new PictureShape(Document, new ImageSource(new Size2(tile.Width, tile.Height)), memstr, SautinSoft.Document.Drawing.PictureFormat.Png);
                 iimgs.GetImageData().Crop(tile.GetCrop());
-                glyph.GetInlines().Add(new Comment(Document, tile.Link.Address, new ContainerNode2[] { iimgs }));
+                glyph.GetInlines().Add(new Comment(Document, tile.Cell.label, new ContainerNode2[] { iimgs }));
 
-                grp.GetGeometry().SetPadding(new Padding(new double?(0)));
-                grp.GetGeometry().SetAutoSize(true);
-                grp.GetGeometry().GetBlocks().Add(glyph);
+                grp.GetGeometry().abib(new Padding(new double?(0)));
+                grp.GetGeometry().abic(true);
+                grp.GetGeometry().alkf().Add(glyph);
 
                 img = grp;
             }
@@ -323,7 +324,7 @@ internal partial class LayoutBuilder : IItemSink
     private ShapeBase2 CreatePolygon(LabelRun run, Block parent)
     {
         var grp = new Shape2(Document, new ImageSource(new Size2(run.Width, run.Height)));
-        grp.GetOutline().GetOwner().SetNone();
+        grp.GetOutline().GetOwner().hje();
 
         Shape2 rg = grp;
         {
@@ -341,7 +342,7 @@ internal partial class LayoutBuilder : IItemSink
             if (run.IsStroke)
             {
                 var bo = rg.GetOutline();
-                bo.GetOwner().SetSolid(new Color2(run.Color.ToArgb()));
+                bo.GetOwner().hje(new Color2(run.Color.ToArgb()));
                 bo.Width = run.LineWidth;
                 // Unknown cap or join codes fall back to Flat and Miter.
                 switch (run.LineCap)
@@ -371,27 +372,27 @@ internal partial class LayoutBuilder : IItemSink
                 }
             }
             else
-                rg.GetFillFormat().SetSolid(new Color2(run.Color.ToArgb()));
+                rg.aigk().hje(new Color2(run.Color.ToArgb()));
         }
 
         ShapeBase2 img;
-        if (run.Link == null)
+        if (run.Cell == null)
         {
-            grp.SetLayout(new DocumentContext(new Point3(run.Left - parent.Left, parent.Top - run.Top), new Size2(run.Width, run.Height)));
+            grp.lta(new DocumentContext(new Point3(run.Left - parent.Left, parent.Top - run.Top), new Size2(run.Width, run.Height)));
             img = grp;
         }
         else
         {
             var grp2 = new Shape2(Document, new DocumentContext(new Point3(run.Left - parent.Left, parent.Top - run.Top), new Size2(run.Width, run.Height)));
             grp2.GetOutline().Width = 0;
-            grp2.GetOutline().GetOwner().SetNone();
-            grp2.GetFillFormat().SetNone();
+            grp2.GetOutline().GetOwner().hje();
+            grp2.aigk().hje();
 
             var cc = new ElementGroup(Document);
-            cc.GetInlines().Add(new Comment(Document, run.Link.Address, new ContainerNode2[] { grp }));
-            grp2.GetGeometry().SetPadding(new Padding(new double?(0)));
-            grp2.GetGeometry().SetAutoSize(true);
-            grp2.GetGeometry().GetBlocks().Add(cc);
+            cc.GetInlines().Add(new Comment(Document, run.Cell.label, new ContainerNode2[] { grp }));
+            grp2.GetGeometry().abib(new Padding(new double?(0)));
+            grp2.GetGeometry().abic(true);
+            grp2.GetGeometry().alkf().Add(cc);
             img = grp2;
         }
 
@@ -401,14 +402,14 @@ internal partial class LayoutBuilder : IItemSink
     private ShapeBase2 CreateTable(ClipGroup table, Block parent)
     {
         var grp = new Shape2(Document, new DocumentContext(new Point3(table.Left - parent.Left, parent.Top - table.Top), new Size2(table.Width, table.Height)));
-        grp.GetOutline().GetOwner().SetNone();
+        grp.GetOutline().GetOwner().hje();
 
         var em = grp.GetGeometry();
-        em.SetVerticalAlignment(TextRenderMode.Center);
-        em.SetPadding(new Padding(new double?(0)));
+        em.abib(global::LabelSide.Center);
+        em.abib(new Padding(new double?(0)));
 
         // The table is its own parent, so its indent is zero.
-        LayoutTableRows(em.GetBlocks(), (Block)table, table);
+        LayoutTableRows(em.alkf(), (Block)table, table);
 
         return grp;
     }
@@ -426,7 +427,7 @@ internal partial class LayoutBuilder : IItemSink
         {
             ImageNode bo = (ImageNode)element;
             var tb = bo.CreateShape();
-            tb.SetLayout(new DocumentContext(new Point3(bo.Left - parent.Left, parent.Top - bo.Top), new Size2(bo.Width, bo.Height)));
+            tb.lta(new DocumentContext(new Point3(bo.Left - parent.Left, parent.Top - bo.Top), new Size2(bo.Width, bo.Height)));
 
             return tb;
         }
@@ -457,10 +458,10 @@ internal partial class LayoutBuilder : IItemSink
                 // minus Top.
                 var height = PageSize.Height - bo.Top;
                 var room = new ImageLayout(new PositionMode(bo.Left, UnitKind.Point, HorizontalAnchor.Page), new WrapStyle(height, UnitKind.Point, VerticalAnchor.Page), new Size2(bo.Width, bo.Height));
-                room.SetWrapping(Alignment2.BehindText);
-                room.SetAllowOverlap(true);
+                room.hsj(Alignment2.BehindText);
+                room.hsk(true);
                 room.SetLayoutInCell(false);
-                room.SetZOrder((int)bo.ZIndex);
+                room.hsj((int)bo.Order);
 
                 var grp = new ShapeGroup(Document, room);
                 grp.SetChildSize(grp.GetLayout().GetSize());
@@ -484,12 +485,12 @@ internal partial class LayoutBuilder : IItemSink
                     {
                         var height = PageSize.Height - el.Top;
                         var room = new ImageLayout(new PositionMode(el.Left, UnitKind.Point, HorizontalAnchor.Page), new WrapStyle(height, UnitKind.Point, VerticalAnchor.Page), shape.GetLayout().GetSize());
-                        room.SetWrapping(Alignment2.BehindText);
-                        room.SetAllowOverlap(true);
+                        room.hsj(Alignment2.BehindText);
+                        room.hsk(true);
                         room.SetLayoutInCell(false);
-                        room.SetZOrder((int)el.ZIndex);
+                        room.hsj((int)el.Order);
 
-                        shape.SetLayout(room);
+                        shape.lta(room);
                         els.Add((ContainerNode2)shape);
                     }
                 }
@@ -515,10 +516,10 @@ internal partial class LayoutBuilder : IItemSink
                 b.Sort();
 
                 var room = new ImageLayout(new PositionMode(b.Left, UnitKind.Point, HorizontalAnchor.Page), new WrapStyle((region.Top - b.Top), UnitKind.Point, VerticalAnchor.Paragraph), new Size2(b.Width, b.Height));
-                room.SetWrapping(Alignment2.BehindText);
-                room.SetAllowOverlap(true);
+                room.hsj(Alignment2.BehindText);
+                room.hsk(true);
                 room.SetLayoutInCell(false);
-                room.SetZOrder((int)b.ZIndex);
+                room.hsj((int)b.Order);
 
                 var grp = new ShapeGroup(Document, room);
                 grp.SetChildSize(grp.GetLayout().GetSize());
@@ -539,12 +540,12 @@ internal partial class LayoutBuilder : IItemSink
                     if (shape != null)
                     {
                         var room = new ImageLayout(new PositionMode(el.Left, UnitKind.Point, HorizontalAnchor.Page), new WrapStyle((region.Top - el.Top), UnitKind.Point, VerticalAnchor.Paragraph), shape.GetLayout().GetSize());
-                        room.SetWrapping(Alignment2.BehindText);
-                        room.SetAllowOverlap(true);
+                        room.hsj(Alignment2.BehindText);
+                        room.hsk(true);
                         room.SetLayoutInCell(false);
-                        room.SetZOrder((int)el.ZIndex);
+                        room.hsj((int)el.Order);
 
-                        shape.SetLayout(room);
+                        shape.lta(room);
                         els.Add((ContainerNode2)shape);
                     }
                 }
@@ -570,7 +571,7 @@ internal partial class LayoutBuilder : IItemSink
         else
         {
             var t = new BlockGroup();
-            t.AddItems(OutputPage);
+            t.AddAll(OutputPage);
             OutputPage.Clear();
 
             OutputPage.Add(t);
@@ -584,24 +585,24 @@ internal partial class LayoutBuilder : IItemSink
     private void FillBackground(NodeGroup section)
     {
         ElementGroup back = new ElementGroup(Document);
-        back.GetCharFormat().SetFontSize(1);
+        back.akfz().SetFontSize(1);
 
         var room = new ImageLayout(new PositionMode(0, UnitKind.Point, HorizontalAnchor.Page), new WrapStyle(0, UnitKind.Point, VerticalAnchor.Page), new Size2(PageSize.Width, PageSize.Height));
-        room.SetWrapping(Alignment2.BehindText);
-        room.SetZOrder(0);
+        room.hsj(Alignment2.BehindText);
+        room.hsj(0);
 
         var vr = new Shape2(Document, room);
-        vr.GetOutline().GetOwner().SetNone();
-        vr.GetFillFormat().SetSolid(new Color2(BackgroundColor.ToArgb()));
+        vr.GetOutline().GetOwner().hje();
+        vr.aigk().hje(new Color2(BackgroundColor.ToArgb()));
 
         back.GetInlines().Add(vr);
 
         BodyPart c = new BodyPart(Document, FooterKind.HeaderDefault);
-        c.GetBlocks().Add(back);
+        c.akez().Add(back);
 
         section.GetAnchor().Clear();
         section.GetAnchor().Add(c);
-        section.GetStyleSheet().GetMargins().SetHeaderDistance(0);
+        section.GetStyleSheet().SetHeaderDistance(0);
     }
 
     /// <summary>
@@ -610,18 +611,18 @@ internal partial class LayoutBuilder : IItemSink
     /// </summary>
     protected void ClampToPage(Container area)
     {
-        var z = PageStyleSettings.GetMargins();
+        var z = PageStyleSettings.ambx();
 
-        z.Left = Math.Min(z.Left, MathHelper.RoundTo(20, area.Left));
+        z.Left = Math.Min(z.Left, MathHelper.tvo(20, area.Left));
         area.Left = (float)z.Left;
 
-        z.SetRight(Math.Min(z.GetRight(), MathHelper.RoundTo(20, PageSize.Width - area.Right)));
+        z.SetRight(Math.Min(z.GetRight(), MathHelper.tvo(20, PageSize.Width - area.Right)));
         area.Right = PageSize.Width - (float)z.GetRight();
 
-        z.Top = Math.Min(z.Top, MathHelper.RoundTo(20, PageSize.Height - area.Top));
+        z.Top = Math.Min(z.Top, MathHelper.tvo(20, PageSize.Height - area.Top));
         area.Top = PageSize.Height - (float)z.Top;
 
-        z.SetBottom(Math.Min(z.GetBottom(), MathHelper.RoundTo(20, area.Bottom - 3)));
+        z.SetBottom(Math.Min(z.GetBottom(), MathHelper.tvo(20, area.Bottom - 3)));
         area.Bottom = (float)z.GetBottom();
     }
 
@@ -641,7 +642,7 @@ internal partial class LayoutBuilder : IItemSink
             if (Options.GetExtractRegions())
             {
                 var temp = ExtractRegionGroups(Blocks);
-                MiddleContainer.AddItems(temp);
+                MiddleContainer.AddAll(temp);
             }
 
             if (Options.GetRasterMode() != RasterMode.Off)
@@ -650,7 +651,7 @@ internal partial class LayoutBuilder : IItemSink
 
         PaintBlocks(Options.GetRasterMode() == RasterMode.Off);
 
-        var p = System.Linq.Enumerable.LastOrDefault<NodeGroup>(Document.GetSections());
+        var p = System.Linq.Enumerable.LastOrDefault<NodeGroup>(Document.alqi());
 
         // The first page opens a continuous section. Later pages start a new page.
         if (p == null)
@@ -673,8 +674,8 @@ internal partial class LayoutBuilder : IItemSink
             }
         }
 
-        p.GetStyleSheet().SetPageWidth(MathHelper.RoundTo(20, PageSize.Width));
-        p.GetStyleSheet().SetPageHeight(MathHelper.RoundTo(20, PageSize.Height));
+        p.GetStyleSheet().SetPageWidth(MathHelper.tvo(20, PageSize.Width));
+        p.GetStyleSheet().SetPageHeight(MathHelper.tvo(20, PageSize.Height));
 
         // Landscape is set only when the page is wider than it is tall.
         if (PageSize.Width > PageSize.Height)
@@ -685,10 +686,10 @@ internal partial class LayoutBuilder : IItemSink
         {
             // A cloned preset is used, so edits here don't change the shared margins preset.
             margins = margins.Clone();
-            p.GetStyleSheet().SetMargins(margins);
+            p.GetStyleSheet().SetPageMargins(margins);
         }
         else
-            margins = p.GetStyleSheet().GetMargins();
+            margins = p.GetStyleSheet().ambx();
 
         margins.SetFooterDistance(0);
         margins.SetGutter(0);
@@ -698,7 +699,7 @@ internal partial class LayoutBuilder : IItemSink
         if (!ColorsMatch(BackgroundColor, System.Drawing.Color.White))
             FillBackground(p);
 
-        Document.GetSections().Add(p);
+        Document.alqi().Add(p);
         PageStyleSettings = p.GetStyleSheet();
     }
 
@@ -837,7 +838,7 @@ internal partial class LayoutBuilder : IItemSink
         var memstr = new System.IO.MemoryStream();
         b.Save(memstr, System.Drawing.Imaging.ImageFormat.Png);
 
-        var img_src = PictureData.LoadFromStream(memstr, SautinSoft.Document.Drawing.PictureFormat.Png);
+        var img_src = PictureData.ParseFromMemory(memstr, SautinSoft.Document.Drawing.PictureFormat.Png);
 
         var arg_0 = new PictureEventArgs(img_src);
         // The handler may cancel, or may return no data. In both cases the page keeps the original
@@ -885,7 +886,7 @@ internal partial class LayoutBuilder : IItemSink
         if (pdf.MainArea.Count() == 0)
             return;
 
-        MainArea.AddItems(pdf.MainArea);
+        MainArea.AddAll(pdf.MainArea);
         MiddleContainer.RemoveItems(temp.Items);
     }
 }

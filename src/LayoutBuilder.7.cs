@@ -9,7 +9,7 @@ internal partial class LayoutBuilder : IItemSink
         LayoutBuilder.LabelRun current, previous;
         int other;
 
-        for (int index = 0; index < this.Blocks.GetCount();)
+        for (int index = 0; index < this.Blocks.Count();)
         {
             // get next image
             current = this.Blocks.GetItem(index) as LayoutBuilder.LabelRun;
@@ -122,7 +122,7 @@ internal partial class LayoutBuilder : IItemSink
         LayoutBuilder.BitmapTile tile;
         LayoutBuilder.LabelRun run;
 
-        for (int index = 0; index < this.MiddleContainer.GetCount(); index++)
+        for (int index = 0; index < this.MiddleContainer.Count(); index++)
         {
             tile = this.MiddleContainer.GetItem(index) as LayoutBuilder.BitmapTile;
 
@@ -156,7 +156,7 @@ internal partial class LayoutBuilder : IItemSink
         }
 
         // register opaque images
-        for (int index = 0; (index < this.Blocks.GetCount()); index++)
+        for (int index = 0; (index < this.Blocks.Count()); index++)
         {
             run = this.Blocks.GetItem(index) as LayoutBuilder.LabelRun;
             // Only fully opaque, unmasked, valid blocks hide what lies behind them.
@@ -203,14 +203,14 @@ internal partial class LayoutBuilder : IItemSink
         int count = 0;
         // Everything up to and including the background block is dropped, as it is painted over;
         // this assumes the list is in paint order.
-        while ((count < Blocks.GetCount()) && !(Blocks.GetItem(count).Order > background.Order))
+        while ((count < Blocks.Count()) && !(Blocks.GetItem(count).Order > background.Order))
         {
             count++;
         }
         this.Blocks.Items.RemoveRange(0, count);
 
         // keep white as the default page color
-        if (this.ColorsMatch(background.FillColor, System.Drawing.Color.White))
+        if (ColorsMatch(background.FillColor, System.Drawing.Color.White))
         {
             return;
         }
@@ -225,13 +225,13 @@ internal partial class LayoutBuilder : IItemSink
         LayoutBuilder.BlockGroup candidates = new LayoutBuilder.BlockGroup();
         LayoutBuilder.BlockGroup assigned = new LayoutBuilder.BlockGroup();
 
-        while (index < source.GetCount())
+        while (index < source.Count())
         {
             // collect images of consecutive order
             uint order = source.GetItem(index).Order;
             // A run continues only while each next block's order is exactly one more than the
             // previous one's.
-            while ((index < source.GetCount()) && (source.GetItem(index).Order == order))
+            while ((index < source.Count()) && (source.GetItem(index).Order == order))
             {
                 // stop at a large image that is mostly empty
                 if ((source.GetItem(index).Width > 150f) || (source.GetItem(index).Height > 150f))
@@ -292,7 +292,7 @@ internal partial class LayoutBuilder : IItemSink
         }
 
         // The source keeps only blocks that did not become part of a tile.
-        source.RemoveAll(assigned.Items);   // remove assigned images from the source list
+        source.RemoveItems(assigned.Items);   // remove assigned images from the source list
         return result;
     }
 
@@ -306,10 +306,10 @@ internal partial class LayoutBuilder : IItemSink
         do
         {
             // columns: tiles with equal left edge and width
-            source.SortHorizontally(true);
+            source.SortByLeft(true);
 
             int index = 0;
-            while (index < source.GetCount())
+            while (index < source.Count())
             {
                 int start = index;
                 do
@@ -321,7 +321,7 @@ internal partial class LayoutBuilder : IItemSink
                         break;
                     }
                     index++;
-                } while ((index < source.GetCount()) && (source.GetItem(index).Left - source.GetItem(start).Left < 1.5f));
+                } while ((index < source.Count()) && (source.GetItem(index).Left - source.GetItem(start).Left < 1.5f));
 
                 // A column of one tile has nothing to merge with.
                 if ((index - start) < 2)
@@ -334,12 +334,12 @@ internal partial class LayoutBuilder : IItemSink
                 column.SortByWidth();
 
                 int next = 0;
-                while (next < column.GetCount())
+                while (next < column.Count())
                 {
                     int first = next;
                     // Tiles within one unit of the narrowest width in the range form a set that
                     // may be stacked.
-                    while ((next < column.GetCount()) && (column.GetItem(next).Width - column.GetItem(first).Width < 1f))
+                    while ((next < column.Count()) && (column.GetItem(next).Width - column.GetItem(first).Width < 1f))
                     {
                         next++;
                     }
@@ -351,16 +351,16 @@ internal partial class LayoutBuilder : IItemSink
 
                     LayoutBuilder.BlockGroup stack = new LayoutBuilder.BlockGroup();
                     stack.AddRange(column, first, (next - first));
-                    stack.SortVertically(true);
+                    stack.SortByTop(true);
                     LayoutBuilder.BlockGroup run = new LayoutBuilder.BlockGroup();
 
-                    while (stack.GetCount() > 0)
+                    while (stack.Count() > 0)
                     {
                         run.Add(stack.GetItem(0));
                         float top = stack.GetItem(0).Top;
                         // A tile joins the stack when its bottom lies within 1.5 units of the top
                         // of the last tile added; scanning stops once bottoms pass top plus 1.5.
-                        for (int item = 1; (item < stack.GetCount()) && (stack.GetItem(item).Bottom < top + 1.5f); item++)
+                        for (int item = 1; (item < stack.Count()) && (stack.GetItem(item).Bottom < top + 1.5f); item++)
                         {
                             if (stack.GetItem(item).Bottom > top - 1.5f)
                             {
@@ -369,7 +369,7 @@ internal partial class LayoutBuilder : IItemSink
                             }
                         }
 
-                        if (run.GetCount() > 1)
+                        if (run.Count() > 1)
                         {
                             // replace the stacked tiles by one tile
                             run.UpdateBounds();
@@ -385,14 +385,14 @@ internal partial class LayoutBuilder : IItemSink
 
                         // Tiles taken into this stack, whether merged or not, are not tried again
                         // in this pass.
-                        stack.RemoveAll(run.Items);
+                        stack.RemoveItems(run.Items);
                         run.Clear();
                     }
                 }
             }
 
             // replace merged tiles
-            source.RemoveAll(merged.Items);
+            source.RemoveItems(merged.Items);
             source.AddAll(edges);
             merged.Clear();
             edges.Clear();
@@ -402,10 +402,10 @@ internal partial class LayoutBuilder : IItemSink
             changed = false;
 
             // rows: tiles with equal bottom edge and height
-            source.SortVertically(true);
+            source.SortByTop(true);
 
             index = 0;
-            while (index < source.GetCount())
+            while (index < source.Count())
             {
                 int start = index;
                 do
@@ -416,7 +416,7 @@ internal partial class LayoutBuilder : IItemSink
                         break;
                     }
                     index++;
-                } while ((index < source.GetCount()) && (source.GetItem(index).Bottom - source.GetItem(start).Bottom < 1.5f));
+                } while ((index < source.Count()) && (source.GetItem(index).Bottom - source.GetItem(start).Bottom < 1.5f));
 
                 if ((index - start) < 2)
                 {
@@ -428,10 +428,10 @@ internal partial class LayoutBuilder : IItemSink
                 row.SortByHeight();
 
                 int next = 0;
-                while (next < row.GetCount())
+                while (next < row.Count())
                 {
                     int first = next;
-                    while ((next < row.GetCount()) && (row.GetItem(next).Height - row.GetItem(first).Height < 1f))
+                    while ((next < row.Count()) && (row.GetItem(next).Height - row.GetItem(first).Height < 1f))
                     {
                         next++;
                     }
@@ -443,16 +443,16 @@ internal partial class LayoutBuilder : IItemSink
 
                     LayoutBuilder.BlockGroup stack = new LayoutBuilder.BlockGroup();
                     stack.AddRange(row, first, (next - first));
-                    stack.SortHorizontally(true);
+                    stack.SortByLeft(true);
                     LayoutBuilder.BlockGroup run = new LayoutBuilder.BlockGroup();
 
-                    while (stack.GetCount() > 0)
+                    while (stack.Count() > 0)
                     {
                         run.Add(stack.GetItem(0));
                         float right = stack.GetItem(0).Right;
                         // A tile joins the row when its left edge lies within 1.5 units of the
                         // right edge of the last tile added.
-                        for (int item = 1; (item < stack.GetCount()) && (stack.GetItem(item).Left < right + 1.5f); item++)
+                        for (int item = 1; (item < stack.Count()) && (stack.GetItem(item).Left < right + 1.5f); item++)
                         {
                             if (stack.GetItem(item).Left > right - 1.5f)
                             {
@@ -461,7 +461,7 @@ internal partial class LayoutBuilder : IItemSink
                             }
                         }
 
-                        if (run.GetCount() > 1)
+                        if (run.Count() > 1)
                         {
                             // replace the adjoining tiles by one tile
                             run.UpdateBounds();
@@ -474,14 +474,14 @@ internal partial class LayoutBuilder : IItemSink
                             }
                         }
 
-                        stack.RemoveAll(run.Items);
+                        stack.RemoveItems(run.Items);
                         run.Clear();
                     }
                 }
             }
 
             // replace merged tiles
-            source.RemoveAll(merged.Items);
+            source.RemoveItems(merged.Items);
             source.AddAll(edges);
             merged.Clear();
             edges.Clear();
@@ -499,7 +499,7 @@ internal partial class LayoutBuilder : IItemSink
             System.Collections.Generic.List<LayoutBuilder.Block> found = new System.Collections.Generic.List<LayoutBuilder.Block>();
 
             // flag text
-            bool hasText = MainArea.CollectInRegion(found, Cells[cell].Bounds, true) > 0;
+            bool hasText = MainArea.CollectIn(found, Cells[cell].bounds, true) > 0;
             if (hasText)
             {
                 foreach (LayoutBuilder.Block block in found)
@@ -512,7 +512,7 @@ internal partial class LayoutBuilder : IItemSink
             }
 
             // flag tiles
-            bool hasTiles = (Options.IncludeGraphics()) && (MiddleContainer.CollectInRegion(found, Cells[cell].Bounds, true, true, 0.95f, 0.95f) > 0);
+            bool hasTiles = (Options.IncludeGraphics()) && (MiddleContainer.CollectIn(found, Cells[cell].bounds, true, true, 0.95f, 0.95f) > 0);
             if (hasTiles)
             {
                 // The list may still hold glyphs from the text search; the cast here expects only
@@ -524,7 +524,7 @@ internal partial class LayoutBuilder : IItemSink
             }
 
             // flag images
-            bool hasImages = (Options.IncludeGraphics()) && (Blocks.CollectInRegion(found, Cells[cell].Bounds, true, true, 0.95f, 0.95f) > 0);
+            bool hasImages = (Options.IncludeGraphics()) && (Blocks.CollectIn(found, Cells[cell].bounds, true, true, 0.95f, 0.95f) > 0);
             if (hasImages)
             {
                 foreach (LayoutBuilder.LabelRun run in found)

@@ -85,10 +85,10 @@ internal partial class LayoutBuilder : IItemSink
 	/// </summary>
 	private void MergeOverlappingItems(LayoutBuilder.Container container, LayoutBuilder.Glyph glyph)
 	{
-		for (int index = 0; index < container.ItemCount(); index++)
+		for (int index = 0; index < container.Count(); index++)
 		{
 			LayoutBuilder.Glyph other = (LayoutBuilder.Glyph)container.GetItem(index);
-			bool isDifferent = other.CharCode != glyph.CharCode || other.FontSize != glyph.FontSize;
+			bool isDifferent = other.CodePoint != glyph.CodePoint || other.FontSize != glyph.FontSize;
 			if (!isDifferent)
 			{
 				// Only reached when the top is above the other bottom and the bottom is below the
@@ -127,7 +127,7 @@ internal partial class LayoutBuilder : IItemSink
 				{
 					continue;
 				}
-				bool sameColor = glyph.FillColor == other.FillColor;
+				bool sameColor = glyph.TextColor == other.TextColor;
 				if (sameColor)
 				{
 					glyph.IsBold = true;
@@ -166,7 +166,7 @@ internal partial class LayoutBuilder : IItemSink
 			int index = 0;
 			// The forward pass merges a column row with the row below it; continue without
 			// advancing the index so the grown row is tried again against its new next neighbour.
-			while (index < container.ItemCount() - 1)
+			while (index < container.Count() - 1)
 			{
 				LayoutBuilder.Container current = (LayoutBuilder.Container)container.GetItem(index);
 				bool isColumns = current.Edge == LayoutBuilder.EdgeKind.Columns;
@@ -230,7 +230,7 @@ internal partial class LayoutBuilder : IItemSink
 			// The backward pass catches a column row whose joinable neighbour is the row above it,
 			// which the forward pass only tests from the upper row's side. It stops at index 1
 			// because index 0 has no predecessor.
-			for (index = container.ItemCount() - 1; index > 0; index--)
+			for (index = container.Count() - 1; index > 0; index--)
 			{
 				LayoutBuilder.Container current = (LayoutBuilder.Container)container.GetItem(index);
 				bool isColumns = current.Edge == LayoutBuilder.EdgeKind.Columns;
@@ -301,7 +301,7 @@ internal partial class LayoutBuilder : IItemSink
 	private void JoinNeighbourGroup(LayoutBuilder.Container container)
 	{
 		int index = 0;
-		while (index < container.ItemCount() && container.ItemCount() > 1)
+		while (index < container.Count() && container.Count() > 1)
 		{
 			LayoutBuilder.Container current = (LayoutBuilder.Container)container.Items[index];
 			bool singleWord = true;
@@ -346,7 +346,7 @@ internal partial class LayoutBuilder : IItemSink
 				}
 				else
 				{
-					bool isLast = index == container.ItemCount() - 1;
+					bool isLast = index == container.Count() - 1;
 					if (isLast)
 					{
 						LayoutBuilder.Container previous = (LayoutBuilder.Container)container.Items[index - 1];
@@ -481,7 +481,7 @@ internal partial class LayoutBuilder : IItemSink
 	/// </summary>
 	private bool TryWrapRows(LayoutBuilder.Container container, float gap, bool useBottom)
 	{
-		bool isEmpty = container.ItemCount() == 0;
+		bool isEmpty = container.Count() == 0;
 		bool result;
 		if (isEmpty)
 		{
@@ -495,7 +495,7 @@ internal partial class LayoutBuilder : IItemSink
 			// gap must be finite and non-negative for that.
 			float lowest = 3.4028235E+38f;
 			LayoutBuilder.Container row = null;
-			for (int index = 0; index < container.ItemCount(); index++)
+			for (int index = 0; index < container.Count(); index++)
 			{
 				LayoutBuilder.Block item = container.GetItem(index);
 				float top = item.Top;
@@ -512,7 +512,7 @@ internal partial class LayoutBuilder : IItemSink
 					// A clip group that is last, or whose next item starts above its bottom, is
 					// put in a band of its own and the band is closed, so the next item always
 					// opens a new band.
-					bool standaloneClip = item is LayoutBuilder.ClipGroup && (index == container.ItemCount() - 1 || container.GetItem(index + 1).Top < item.Bottom);
+					bool standaloneClip = item is LayoutBuilder.ClipGroup && (index == container.Count() - 1 || container.GetItem(index + 1).Top < item.Bottom);
 					if (standaloneClip)
 					{
 						rows.Add(new LayoutBuilder.Container(container, LayoutBuilder.NodeKind.Group));
@@ -534,7 +534,7 @@ internal partial class LayoutBuilder : IItemSink
 				// clip branch or through startsRow.
 				row.Add(item);
 			}
-			bool hasSeveralRows = rows.ItemCount() > 1;
+			bool hasSeveralRows = rows.Count() > 1;
 			if (hasSeveralRows)
 			{
 				container.Clear();
@@ -563,7 +563,7 @@ internal partial class LayoutBuilder : IItemSink
 	/// </summary>
 	private bool TryAttachSegments(LayoutBuilder.Container container, float gap)
 	{
-		bool isEmpty = container.ItemCount() == 0;
+		bool isEmpty = container.Count() == 0;
 		bool result;
 		if (isEmpty)
 		{
@@ -577,7 +577,7 @@ internal partial class LayoutBuilder : IItemSink
 			// infinite and it always starts a column.
 			float rightmost = -3.4028235E+38f;
 			LayoutBuilder.Container column = null;
-			for (int index = 0; index < container.ItemCount(); index++)
+			for (int index = 0; index < container.Count(); index++)
 			{
 				LayoutBuilder.Block item = container.GetItem(index);
 				bool overlaps = item.Left <= rightmost;
@@ -587,7 +587,7 @@ internal partial class LayoutBuilder : IItemSink
 				}
 				else
 				{
-					bool standaloneClip = item is LayoutBuilder.ClipGroup && (index == container.ItemCount() - 1 || container.GetItem(index + 1).Left > item.Right);
+					bool standaloneClip = item is LayoutBuilder.ClipGroup && (index == container.Count() - 1 || container.GetItem(index + 1).Left > item.Right);
 					if (standaloneClip)
 					{
 						columns.Add(new LayoutBuilder.Container(container, LayoutBuilder.NodeKind.Group));
@@ -605,7 +605,7 @@ internal partial class LayoutBuilder : IItemSink
 				}
 				column.Add(item);
 			}
-			bool hasSeveralColumns = columns.ItemCount() > 1;
+			bool hasSeveralColumns = columns.Count() > 1;
 			if (hasSeveralColumns)
 			{
 				container.Clear();
@@ -706,7 +706,7 @@ internal partial class LayoutBuilder : IItemSink
 		if (wrapped)
 		{
 			bool split = false;
-			for (int index = 0; index < container.ItemCount(); index++)
+			for (int index = 0; index < container.Count(); index++)
 			{
 				LayoutBuilder.Container row = (LayoutBuilder.Container)container.GetItem(index);
 				split |= this.TryAttachSegments(row, columnGap);
@@ -738,14 +738,14 @@ internal partial class LayoutBuilder : IItemSink
 	protected LayoutBuilder.Container BuildColumns(LayoutBuilder.Container container, bool joinNeighbours, int mode)
 	{
 		LayoutBuilder.Container page = new LayoutBuilder.Container(null, LayoutBuilder.NodeKind.Page);
-		for (int index = 0; index < container.ItemCount(); index++)
+		for (int index = 0; index < container.Count(); index++)
 		{
 			LayoutBuilder.Container row = container.GetItem(index) as LayoutBuilder.Container;
 			bool isColumns = row.Edge == LayoutBuilder.EdgeKind.Columns;
 			if (isColumns)
 			{
 				LayoutBuilder.Container columnSet = new LayoutBuilder.Container(page, LayoutBuilder.NodeKind.ColumnSet);
-				for (int columnIndex = 0; columnIndex < row.ItemCount(); columnIndex++)
+				for (int columnIndex = 0; columnIndex < row.Count(); columnIndex++)
 				{
 					LayoutBuilder.Container column = new LayoutBuilder.Container(columnSet, LayoutBuilder.NodeKind.Column);
 					columnSet.Items.Add(column);
@@ -753,7 +753,7 @@ internal partial class LayoutBuilder : IItemSink
 					bool isRows = segment.Edge == LayoutBuilder.EdgeKind.Rows;
 					if (isRows)
 					{
-						for (int partIndex = 0; partIndex < segment.ItemCount(); partIndex++)
+						for (int partIndex = 0; partIndex < segment.Count(); partIndex++)
 						{
 							LayoutBuilder.Container part = segment.GetItem(partIndex) as LayoutBuilder.Container;
 							ReflowColumns(column, part, mode);
@@ -771,7 +771,7 @@ internal partial class LayoutBuilder : IItemSink
 				{
 					this.JoinNeighbourGroup(columnSet);
 				}
-				bool singleColumn = columnSet.ItemCount() == 1;
+				bool singleColumn = columnSet.Count() == 1;
 				if (singleColumn)
 				{
 					LayoutBuilder.Container onlyColumn = columnSet.Items[0] as LayoutBuilder.Container;
@@ -870,7 +870,7 @@ internal partial class LayoutBuilder : IItemSink
 				// bottom to the next line's top plus one glyph height. For example a bottom of
 				// 700, a next top of 688 and a glyph height of 10 over a line height of 12 give
 				// (12 + 10) / 12, about 1.83.
-				word.LineSpacing = (float)(word.Bottom - nextTop + (float)glyph.Height) / glyph.LineHeight;
+				word.LineSpacing = (float)(word.Bottom - nextTop + (float)glyph.Height) / glyph.Leading;
 				bool isTight = word.LineSpacing < 0.85f;
 				if (isTight)
 				{
@@ -881,16 +881,16 @@ internal partial class LayoutBuilder : IItemSink
 				}
 				LayoutBuilder.Glyph lastGlyph = word.LastGlyph();
 				// Character code 45 is the hyphen, so hyphenated line ends get no trailing space.
-				bool addsSpace = !lastGlyph.IsSpace() && lastGlyph.CharCode != 45;
+				bool addsSpace = !lastGlyph.IsSpace() && lastGlyph.CodePoint != 45;
 				if (addsSpace)
 				{
-					word.TrailingSpace = lastGlyph.Font.GetSpaceWidth(lastGlyph.FontSize);
+					word.TrailingSpace = lastGlyph.Font.ScaleWidth(lastGlyph.FontSize);
 				}
 			}
 		}
 		List<LayoutBuilder.Block> segments = new List<LayoutBuilder.Block>();
 		int position = 0;
-		while (position < container.ItemCount())
+		while (position < container.Count())
 		{
 			LayoutBuilder.Block current = container.Items[position];
 			bool isColumnSet = current is LayoutBuilder.Container && ((LayoutBuilder.Container)current).Kind == LayoutBuilder.NodeKind.ColumnSet;
@@ -924,7 +924,7 @@ internal partial class LayoutBuilder : IItemSink
 					{
 						words.Add(word);
 						container.RemoveAt(position);
-						while (position < container.ItemCount() && container.GetItem(position) is LayoutBuilder.LayoutWord)
+						while (position < container.Count() && container.GetItem(position) is LayoutBuilder.LayoutWord)
 						{
 							word = (container.GetItem(position) as LayoutBuilder.LayoutWord);
 							bool sameSpacing = word.LineSpacing < 0f && Math.Abs(spacing - word.LineSpacing) <= 0.1f;
@@ -1047,7 +1047,7 @@ internal partial class LayoutBuilder : IItemSink
 								{
 									fitsLeft = true;
 									float lineLimit = Math.Min(leftLimit, left + previous.Extent);
-									bool isSecond = segment.ItemCount() == 1;
+									bool isSecond = segment.Count() == 1;
 									// The second line may start at a different left edge (a
 									// first-line indent). From the third line on, left edges must
 									// agree within 1.5.
@@ -1152,14 +1152,14 @@ internal partial class LayoutBuilder : IItemSink
 								wordIndex++;
 							}
 						}
-						bool multiLine = segment.ItemCount() > 1;
+						bool multiLine = segment.Count() > 1;
 						if (multiLine)
 						{
 							// Justified means left aligned plus right edges that line up on more
 							// than two lines. Without full right alignment it still counts when at
 							// least two lines line up and at most one line beyond the matching
 							// ones breaks the run.
-							bool justified = leftAligned && ((rightAligned && rightCount > 2) || (!rightAligned && rightCount > 1 && !(rightCount < segment.ItemCount() - 1)));
+							bool justified = leftAligned && ((rightAligned && rightCount > 2) || (!rightAligned && rightCount > 1 && !(rightCount < segment.Count() - 1)));
 							if (justified)
 							{
 								segment.TextLeft = left;
@@ -1250,7 +1250,7 @@ internal partial class LayoutBuilder : IItemSink
 			bool hasSpacing = segment.LineSpacing > 0f;
 			if (hasSpacing)
 			{
-				bool multiLine = segment.ItemCount() > 1;
+				bool multiLine = segment.Count() > 1;
 				if (multiLine)
 				{
 					// Binary search over the spacing values seen in the paragraph. Stops when the

@@ -16,41 +16,41 @@ internal sealed class LayoutInitializer : LayoutBuilder
         MainArea = ArrangeGroup(MainArea, 0f, 6f, false);
         Container btn1 = BuildColumns(MainArea, true, 0);
         MergeNestedBlocks(btn1);
-        btn1.Compute();
+        btn1.Normalize();
         // Only the main area is clamped to the page.
         ClampToPage(btn1);
         PlaceBoxes(btn1, 0, float.MinValue);
         ColumnGroup = ArrangeGroup(ColumnGroup, 0f, 6f, false);
         Container btn2 = BuildColumns(ColumnGroup, false, 90);
         MergeNestedBlocks(btn2);
-        btn2.Compute();
+        btn2.Normalize();
         PlaceBoxes(btn2, 90, float.MinValue);
         BottomArea = ArrangeGroup(BottomArea, 0f, 6f, false);
         Container btn3 = BuildColumns(BottomArea, false, 270);
         MergeNestedBlocks(btn3);
-        btn3.Compute();
+        btn3.Normalize();
         PlaceBoxes(btn3, 270, float.MinValue);
         // Append order sets output order: middle container, then blocks, then bottom container.
-        OutputPage.Append(MiddleContainer);
-        OutputPage.Append(Blocks);
-        OutputPage.Append(BottomContainer);
+        OutputPage.AddAll(MiddleContainer);
+        OutputPage.AddAll(Blocks);
+        OutputPage.AddAll(BottomContainer);
         ReplaceRootBlock();
 
         ElementGroup group;
         List<ContainerNode2> shapes;
         // The document must already hold at least one group for the new group to be added.
-        NodeGroup lastGroup = Document.GetGroups().LastOrDefault<NodeGroup>();
+        NodeGroup lastGroup = Document.alqi().LastOrDefault<NodeGroup>();
         // The new group is attached even when no shapes are found, so the last group always gains
         // one child, which may be empty.
         group = new ElementGroup(Document);
         lastGroup.GetChildren().Add(group);
-        shapes = CollectShapes(OutputPage, Options.GetCollectFlag());
+        shapes = CollectShapes(OutputPage, Options.GetGroupShapes());
         var hasShapes = shapes.Count > 0;
         if (hasShapes)
         {
             foreach (ContainerNode2 shape in shapes)
             {
-                group.GetNodes().Add(shape);
+                group.GetInlines().Add(shape);
             }
         }
     }

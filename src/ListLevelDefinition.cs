@@ -62,6 +62,13 @@ internal sealed class ListLevelDefinition : IChart
         SetBaseElement(baseStyle);
     }
 
+    /// <summary>The outline level of the style's paragraphs: 1 to 9 for headings, 0 for body text.</summary>
+    public int GetOutlineLevel()
+    {
+        MarkerShape? level = altg().GetOutlineLevel();
+        return level.HasValue ? (int)level.Value + 1 : 0;
+    }
+
     public override TemplateKind GetItemType()
     {
         return TemplateKind.Paragraph;

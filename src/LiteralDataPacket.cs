@@ -21,11 +21,6 @@ internal sealed class LiteralDataPacket : PictureBase
 		modificationTime = (uint)PictureSettings.ReadInt(input);
 	}
 
-	public int GetFormat()
-	{
-		return format;
-	}
-
 	public string GetFileName()
 	{
 		return Encoding.UTF8.GetString(fileName);

@@ -57,7 +57,7 @@ internal abstract class Matrix : Raster
 	public static Matrix Create(SourceStream2 A_0, int A_1, int A_2)
 	{
 		// Format 1 selects CompactMatrix. Every other format value falls through to WideMatrix.
-		bool flag = A_0.Format == 1;
+		bool flag = A_0.vcj == 1;
 		Matrix result;
 		if (flag)
 		{

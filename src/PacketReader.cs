@@ -28,7 +28,7 @@ internal sealed class PacketReader
 	public ItemListBase ReadPacket()
 	{
 		// Tag -1 ends the stream and returns null, which ReadAllPackets treats as its stop signal.
-		switch (bcpgIn.NextPacketTag())
+		switch (bcpgIn.NextTag())
 		{
 		case (HashingConstants)(-1):
 			return null;
@@ -49,7 +49,7 @@ internal sealed class PacketReader
 					throw new IOException(StringTable.GetString2(1267754209) + e);
 				}
 
-				if (bcpgIn.NextPacketTag() != HashingConstants.Signature)
+				if (bcpgIn.NextTag() != HashingConstants.Signature)
 					break;
 			}
 
@@ -64,14 +64,14 @@ internal sealed class PacketReader
 		case HashingConstants.SecretKey:
 			try
 			{
-				return new PgpSecretKeyRing((Stream)bcpgIn);
+				return new KeyRing((Stream)bcpgIn);
 			}
 			catch (MissingPropertyException e)
 			{
 				throw new IOException(StringTable.GetString2(1267754125) + e);
 			}
 		case HashingConstants.PublicKey:
-			return new PgpPublicKeyRing(bcpgIn);
+			return new PublicKeyRing(bcpgIn);
 		case HashingConstants.CompressedData:
 			return new PgpCompressedData(bcpgIn);
 		case HashingConstants.LiteralData:
@@ -95,7 +95,7 @@ internal sealed class PacketReader
 					throw new IOException(StringTable.GetString2(1267754086) + e);
 				}
 
-				if (bcpgIn.NextPacketTag() != HashingConstants.OnePassSignature)
+				if (bcpgIn.NextTag() != HashingConstants.OnePassSignature)
 					break;
 			}
 
@@ -117,7 +117,7 @@ internal sealed class PacketReader
 		default:
 			// An unknown tag raises IOException with the tag in the message. The tag is peeked at,
 			// not consumed.
-			throw new IOException(StringTable.GetString2(1267754039) + bcpgIn.NextPacketTag());
+			throw new IOException(StringTable.GetString2(1267754039) + bcpgIn.NextTag());
 		}
 	}
 

@@ -33,6 +33,42 @@ internal sealed class ColorSpace
 
     /// <summary>The number of the text object (BT … ET) on the page that shows the glyph.</summary>
     public int GetTextIndex() { return textIndex; }
+
+    /// <summary>The glyph's baseline from its origin to its advance, in device space.</summary>
+    public VectorPair GetBaseline()
+    {
+        return GetOffsetLine(0f);
+    }
+
+    /// <summary>The line at the font's ascent above the baseline, in device space.</summary>
+    public VectorPair GetTopLine()
+    {
+        return GetOffsetLine(state.Font == null ? 0f : (float)state.Font.GetProgram().Ascent());
+    }
+
+    /// <summary>The line at the font's descent under the baseline, in device space.</summary>
+    public VectorPair GetOffsetLine()
+    {
+        return GetOffsetLine(state.Font == null ? 0f : -(float)Math.Abs(state.Font.GetProgram().Descent()));
+    }
+
+    /// <summary>
+    /// The line parallel to the baseline at offset font sizes above it (below where negative),
+    /// over the glyph's advance, in device space.
+    /// </summary>
+    public VectorPair GetOffsetLine(float offset)
+    {
+        float width = advance;
+        if (width == 0f && state.Font != null)
+        {
+            float glyphWidth = state.Font.GetProgram().GetCharacterWidth(codePoint) / 1000f;
+            width = glyphWidth != 0f ? glyphWidth : state.Font.GetDefaultWidth() / 1000f;
+        }
+        float y = state.Rise + offset * state.FontSize;
+        PointF start = matrix.Transform(0f, y);
+        PointF end = matrix.Transform(width * state.FontSize, y);
+        return new VectorPair(new HomogeneousVector(start.X, start.Y, 1f), new HomogeneousVector(end.X, end.Y, 1f));
+    }
 }
 
 /// <summary>

@@ -32,7 +32,7 @@ internal sealed class PageRenderer2 : RenderBase
 		State = RendererState.Ready;
 	}
 
-	public void RenderDocument(RenderContext context, ArrayList items, PageInfo pageInfo, LayoutOptions options, TextNode node)
+	public void RenderDocument(RenderContext context, ArrayList items, PageInfo pageInfo, LayoutOptions options, TextPageSettings node)
 	{
 		// Only an exactly empty LogPath skips logging. A null path still reaches AppendLog, which
 		// swallows the failure.
@@ -78,7 +78,7 @@ internal sealed class PageRenderer2 : RenderBase
 		}
 	}
 
-	private int RenderPage(RenderContext context, ArrayList items, int start, PageInfo pageInfo, LayoutOptions options, TextNode node)
+	private int RenderPage(RenderContext context, ArrayList items, int start, PageInfo pageInfo, LayoutOptions options, TextPageSettings node)
 	{
 		if (document.LogPath != string.Empty)
 		{
@@ -159,7 +159,7 @@ internal sealed class PageRenderer2 : RenderBase
 	/// Any exception gives false. This includes a null node, a code shorter than 11 entries, or a
 	/// zero divisor. The arithmetic is integer division.
 	/// </summary>
-	private static bool HasValidCode(TextNode node)
+	private static bool HasValidCode(TextPageSettings node)
 	{
 		try
 		{
@@ -184,7 +184,7 @@ internal sealed class PageRenderer2 : RenderBase
 	/// Call only after every page is rendered, because the total-page fields read pages.Count at
 	/// the time of this call.
 	/// </summary>
-	public void EmitPageTexts(TextNode node)
+	public void EmitPageTexts(TextPageSettings node)
 	{
 		ReportLog.Write(StringTable.GetString2(1268166048));
 		for (int i = 0; i < pages.Count; i++)
@@ -214,7 +214,7 @@ internal sealed class PageRenderer2 : RenderBase
 		ReportLog.Write(StringTable.GetString2(1268163448));
 	}
 
-	public TextBuffer BuildImageTag(string text, float x, float y, LayoutMetrics layout, TextNode node, int pageIndex, bool isHeader)
+	public TextBuffer BuildImageTag(string text, float x, float y, LayoutMetrics layout, TextPageSettings node, int pageIndex, bool isHeader)
 	{
 		float offset = 0f;
 		string content = ReplacePageFields(text, pageIndex);
@@ -286,7 +286,7 @@ internal sealed class PageRenderer2 : RenderBase
 	/// Table widths are per 1000 units of font size, so a width of 500 at size 12 gives 6. A name
 	/// matching no key keeps 760. The first matching key in this order wins.
 	/// </summary>
-	private float MeasureChar(byte c, string fontName, TextNode node)
+	private float MeasureChar(byte c, string fontName, TextPageSettings node)
 	{
 		int width = 760;
 		GlyphWidthTable widths = new GlyphWidthTable();
@@ -351,7 +351,7 @@ internal sealed class PageRenderer2 : RenderBase
 		return width * node.FontSize / 1000f;
 	}
 
-	private void PrepareLayout(RenderContext context, ArrayList items, TextPainter textPainter, FontCache cache, PageInfo pageInfo, LayoutOptions options, TextNode node)
+	private void PrepareLayout(RenderContext context, ArrayList items, TextPainter textPainter, FontCache cache, PageInfo pageInfo, LayoutOptions options, TextPageSettings node)
 	{
 		if (node.Header != string.Empty || node.Footer != string.Empty)
 		{

@@ -73,7 +73,7 @@ internal sealed class PdfWriter3
 
 	public void WriteStream(Stream A_1, int[] A_2)
 	{
-		ObjectReader reader = new ObjectReader(A_1);
+		PdfFileReader reader = new PdfFileReader(A_1);
 		reader.SetHandler(new ValueChangedHandler(this.RaiseValueChanged));
 		reader.Parse();
 		ObjectTable table = new ObjectTable();

@@ -70,20 +70,20 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
     {
         return HashUtil.Combine(new int[]
         {
-            formatting.BackgroundColor.Value.GetHashCode(),
-            formatting.Border.Value.GetHashCode(),
-            formatting.Bold.Value.GetHashCode(),
-            formatting.DoubleStrikethrough.Value.GetHashCode(),
-            formatting.TextColor.Value.GetHashCode(),
-            formatting.FontName.GetHashCode(),
-            formatting.HighlightColor.Value.GetHashCode(),
-            formatting.Italic.Value.GetHashCode(),
-            formatting.Spacing.Value.GetHashCode(),
-            formatting.Size.Value.GetHashCode(),
-            formatting.BaselineOffset.Value.GetHashCode(),
-            formatting.Scale.Value.GetHashCode(),
-            formatting.Strikethrough.Value.GetHashCode(),
-            formatting.Underline.Value.GetHashCode()
+            formatting.imb.Value.GetHashCode(),
+            formatting.ils.Value.GetHashCode(),
+            formatting.ilr.Value.GetHashCode(),
+            formatting.ilt.Value.GetHashCode(),
+            formatting.ilu.Value.GetHashCode(),
+            formatting.ilv.GetHashCode(),
+            formatting.ilq.Value.GetHashCode(),
+            formatting.imc.Value.GetHashCode(),
+            formatting.iml.Value.GetHashCode(),
+            formatting.imj.Value.GetHashCode(),
+            formatting.imf.Value.GetHashCode(),
+            formatting.imi.Value.GetHashCode(),
+            formatting.imm.Value.GetHashCode(),
+            formatting.imq.Value.GetHashCode()
         });
     }
 
@@ -96,63 +96,63 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         if (Options.GetFontSize().HasValue)
             buffer.Append(StringTable.GetString2(1267797182) + FormatPoints(Options.GetFontSize().Value) + StringTable.GetString2(1267795020));
         else
-            buffer.Append(StringTable.GetString2(1267797182) + FormatPoints(formatting.Size.Value) + StringTable.GetString2(1267795020));
+            buffer.Append(StringTable.GetString2(1267797182) + FormatPoints(formatting.imj.Value) + StringTable.GetString2(1267795020));
 
         if (!string.IsNullOrEmpty(Options.GetFontFamily()))
             buffer.Append(Options.GetFontFamily() + StringTable.GetString2(1267795003));
         else
-            buffer.Append(formatting.FontName + StringTable.GetString2(1267795003));
+            buffer.Append(formatting.ilv + StringTable.GetString2(1267795003));
 
         // The option's text colour applies only to runs that carry an explicit colour, so runs
         // with an empty or auto colour keep their inherited colour.
-        if (!formatting.TextColor.Value.IsEmpty() && !formatting.TextColor.Value.IsAuto())
+        if (!formatting.ilu.Value.IsEmpty() && !formatting.ilu.Value.IsAuto())
         {
             if (Options.GetTextColor().HasValue)
                 buffer.Append(StringTable.GetString2(1267794994) + FormatVector(Options.GetTextColor().Value) + StringTable.GetString2(1267943136));
             else
-                buffer.Append(StringTable.GetString2(1267794994) + FormatVector(formatting.TextColor.Value) + StringTable.GetString2(1267943136));
+                buffer.Append(StringTable.GetString2(1267794994) + FormatVector(formatting.ilu.Value) + StringTable.GetString2(1267943136));
         }
 
-        if (formatting.BaselineOffset.Value != 0d)
-            buffer.Append(StringTable.GetString2(1267797162) + FormatPoints(formatting.BaselineOffset.Value) + StringTable.GetString2(1267943136));
+        if (formatting.imf.Value != 0d)
+            buffer.Append(StringTable.GetString2(1267797162) + FormatPoints(formatting.imf.Value) + StringTable.GetString2(1267943136));
 
-        if (formatting.Bold.Value)
+        if (formatting.ilr.Value)
             buffer.Append(StringTable.GetString2(1267794988));
 
-        if (formatting.Italic.Value)
+        if (formatting.imc.Value)
             buffer.Append(StringTable.GetString2(1267794955));
 
         // Underline and either kind of strikethrough share one declaration, so a run that is both
         // underlined and struck writes both values in a single property.
-        if (formatting.Underline.Value != 0 || formatting.Strikethrough.Value || formatting.DoubleStrikethrough.Value)
+        if (formatting.imq.Value != 0 || formatting.imm.Value || formatting.ilt.Value)
         {
             buffer.Append(StringTable.GetString2(1267797139));
-            if (formatting.Underline.Value != 0)
+            if (formatting.imq.Value != 0)
                 buffer.Append(StringTable.GetString2(1267797115));
-            if (formatting.Strikethrough.Value || formatting.DoubleStrikethrough.Value)
+            if (formatting.imm.Value || formatting.ilt.Value)
                 buffer.Append(StringTable.GetString2(1267797098));
             buffer.Append(';');
         }
 
         // A background colour wins over highlight, and highlight is written only when there is no
         // usable background.
-        if (!formatting.BackgroundColor.Value.IsEmpty() && !formatting.BackgroundColor.Value.IsAuto())
+        if (!formatting.imb.Value.IsEmpty() && !formatting.imb.Value.IsAuto())
         {
-            buffer.Append(StringTable.GetString2(1267797086) + FormatVector(formatting.BackgroundColor.Value) + StringTable.GetString2(1267943136));
+            buffer.Append(StringTable.GetString2(1267797086) + FormatVector(formatting.imb.Value) + StringTable.GetString2(1267943136));
         }
-        else if (!formatting.HighlightColor.Value.IsEmpty() && !formatting.HighlightColor.Value.IsAuto())
+        else if (!formatting.ilq.Value.IsEmpty() && !formatting.ilq.Value.IsAuto())
         {
-            buffer.Append(StringTable.GetString2(1267797086) + FormatVector(formatting.HighlightColor.Value) + StringTable.GetString2(1267943136));
+            buffer.Append(StringTable.GetString2(1267797086) + FormatVector(formatting.ilq.Value) + StringTable.GetString2(1267943136));
         }
 
-        if (formatting.Spacing.Value != 0d)
-            buffer.Append(StringTable.GetString2(1267797059) + FormatPoints(formatting.Spacing.Value) + StringTable.GetString2(1267943136));
+        if (formatting.iml.Value != 0d)
+            buffer.Append(StringTable.GetString2(1267797059) + FormatPoints(formatting.iml.Value) + StringTable.GetString2(1267943136));
 
         // None and Nil both mean no border of the run's own, so nothing is written for them.
-        if (formatting.Border.Value.GetStyle() != DashStyle3.None && formatting.Border.Value.GetStyle() != DashStyle3.Nil)
+        if (formatting.ils.Value.GetStyle() != DashStyle3.None && formatting.ils.Value.GetStyle() != DashStyle3.Nil)
         {
             buffer.Append(StringTable.GetString2(1267797036));
-            WriteBorder(buffer, formatting.Border.Value);
+            WriteBorder(buffer, formatting.ils.Value);
             buffer.Append(';');
         }
     }
@@ -320,7 +320,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         int left = 0;
         int top = 0;
         bool floating = false;
-        Comment link = Enumerable.FirstOrDefault(shape.GetDescendants(true, new ElementKind2[] { ElementKind2.Comment })) as Comment;
+        Comment link = Enumerable.FirstOrDefault(shape.squ(true, new ElementKind2[] { ElementKind2.Comment })) as Comment;
 
         if (link != null)
         {
@@ -348,13 +348,13 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                 Header.Append(zIndex.ToString());
                 Header.Append(StringTable.GetString2(1267797624));
                 Header.Append(string.Format(StringTable.GetString2(1267797585),
-                    FormatPoints(layout.GetHorizontalPosition().GetOffset()),
-                    FormatPoints(layout.GetVerticalPosition().GetOffset())));
+                    FormatPoints(layout.GetHorizontalPosition().aiaj()),
+                    FormatPoints(layout.GetVerticalPosition().amcu())));
             }
             else
             {
                 Header.Append(StringTable.GetString2(1267797547));
-                if (layout.GetHorizontalPosition().GetAlignment() == LengthRule.Right)
+                if (layout.GetHorizontalPosition().kkn() == LengthRule.Right)
                     Header.Append(StringTable.GetString2(1267797522));
                 else
                     Header.Append(StringTable.GetString2(1267797517));
@@ -371,10 +371,10 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         int height;
         // Unrotated pictures whose outline has no fill use their own image bytes and layout size.
         // Everything else is rendered to PNG so rotation and outline show.
-        if (shape is PictureShape && shape.GetRotation() % 360d == 0d && ((PictureShape)shape).GetOutline().GetFill().IsNone())
+        if (shape is PictureShape && shape.aigi() % 360d == 0d && ((PictureShape)shape).GetOutline().GetOwner().IsNone())
         {
             format = ((PictureShape)shape).GetImageData().GetFormat();
-            data = ((PictureShape)shape).GetImageData().GetStream();
+            data = ((PictureShape)shape).GetImageData().OpenStream();
             width = (int)UnitConverter.Convert(shape.GetLayout().GetSize().Width, UnitKind.Point, UnitKind.Pixel);
             height = (int)UnitConverter.Convert(shape.GetLayout().GetSize().Height, UnitKind.Point, UnitKind.Pixel);
         }
@@ -383,7 +383,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
             format = SautinSoft.Document.Drawing.PictureFormat.Png;
             data = new MemoryStream();
             int dpi = 200;
-            using (Bitmap bitmap = Renderer.RenderBitmap(shape, dpi, Color2.White))
+            using (Bitmap bitmap = catalog.RenderBitmap(shape, dpi, Color2.White))
             {
                 bitmap.Save(data, ImageFormat.Png);
                 // Pixel size comes back from the 200 dpi bitmap: 400 px wide is 2 inches, then
@@ -509,7 +509,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
             if (node is Area)
             {
                 Area run = (Area)node;
-                CharacterFormatting formatting = run.GetFormatting().Clone(false, false);
+                CharacterFormatting formatting = run.GetFormatting().Resolve(false, false);
                 int key = ComputeKey(formatting, null);
                 if (current == null || currentKey != key)
                 {
@@ -522,7 +522,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
             else if (node is FrameElement)
             {
                 FrameElement element = (FrameElement)node;
-                CharacterFormatting formatting = element.GetFormatting().Clone(false, false);
+                CharacterFormatting formatting = element.GetFormatting().Resolve(false, false);
                 int key = ComputeKey(formatting, null);
                 if (current == null || currentKey != key)
                 {
@@ -550,7 +550,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                         OpenParagraph(level, paragraphFormat);
                     }
                 }
-                else if (element.GetBreakKind() == BreakKind2.ColumnBreak)
+                else if (element.GetBreakKind() == BreakKind2.Column)
                 {
                     if ((GetExportOptions().GetSplitFlags() & PageFlags.ColumnBreak) == PageFlags.ColumnBreak && paragraphFormat != null && tableDepth == 0 && allowPageSplit)
                     {
@@ -569,7 +569,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                     // when the text is flushed.
                     text.Append('\n');
                 }
-                else if (element.GetBreakKind() == BreakKind2.Tab || element.GetBreakKind() == BreakKind2.PositionalTab)
+                else if (element.GetBreakKind() == BreakKind2.Tab || element.GetKind() == ElementKind2.PositionalTab)
                 {
                     text.Append('\t');
                 }
@@ -577,7 +577,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
             else if (node is ElementWrapper)
             {
                 FlushText(text, current);
-                WriteInlines(((ElementWrapper)node).GetChildren(), paragraphFormat, level);
+                WriteInlines(((ElementWrapper)node).GetResult(), paragraphFormat, level);
             }
             else if (node is Comment)
             {
@@ -586,7 +586,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                 if (link.HasNoTarget())
                 {
                     // A link with no target is written as its plain contents.
-                    WriteInlines(link.GetInlines(), paragraphFormat, level);
+                    WriteInlines(link.aiot(), paragraphFormat, level);
                 }
                 else
                 {
@@ -596,7 +596,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                     Header.Append('>');
                     // Link contents get a null format and level 0, so breaks inside a link never
                     // split a page.
-                    WriteInlines(link.GetInlines(), null, 0);
+                    WriteInlines(link.aiot(), null, 0);
                     Header.Append(StringTable.GetString2(1267795466));
                 }
             }
@@ -623,7 +623,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
     /// </summary>
     private void WriteEmptyParagraph(ElementGroup paragraph)
     {
-        CharacterFormatting formatting = paragraph.GetMarkFormatting().Clone(false, false);
+        CharacterFormatting formatting = paragraph.akfz().Resolve(false, false);
         OpenSpan(formatting);
         WriteEscapedChar(Header, '\u00A0');
         Header.Append(StringTable.GetString2(1267795293));
@@ -685,9 +685,9 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
 
         // Floating top-level shapes are written first, right after the paragraph opens, and
         // WriteInlines skips them.
-        foreach (ShapeBase2 shape in paragraph.GetDescendants(true, new ElementKind2[] { ElementKind2.Shape, ElementKind2.Picture, ElementKind2.ShapeGroup }))
+        foreach (ShapeBase2 shape in paragraph.squ(true, new ElementKind2[] { ElementKind2.CustomShape, ElementKind2.Picture, ElementKind2.ShapeGroup }))
         {
-            if (!shape.IsTopLevel())
+            if (!(shape.ajnl() is ElementGroup))
                 continue;
             if (shape.GetLayout() is ImageLayout
                 && (((ImageLayout)shape.GetLayout()).GetWrapping() == Alignment2.BehindText
@@ -698,7 +698,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         }
 
         // The list marker, if any, is written as ordinary inlines ahead of the text.
-        ColumnFormatter list = paragraph.GetListFormatter();
+        ColumnFormatter list = paragraph.GetListLabel();
         if (list != null)
             WriteInlines(list.GetFormatters(), null, 0);
 
@@ -733,16 +733,16 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         if (Options.GetStyleMode() == OutputMode.InlineStyles)
             WriteParagraphStyle(Header, format);
 
-        ColumnFormatter list = paragraph.GetListFormatter();
+        ColumnFormatter list = paragraph.GetListLabel();
         // The first marker element's run formatting is put on the li, so a browser-drawn marker
         // takes that font and colour.
         ContainerNode2 first = Enumerable.FirstOrDefault((IEnumerable<ContainerNode2>)list.GetFormatters());
         if (first is Area)
-            WriteContent(Header, ((Area)first).GetFormatting().Clone(false, false), null);
+            WriteContent(Header, ((Area)first).GetFormatting().Resolve(false, false), null);
         else if (first is FrameElement)
-            WriteContent(Header, ((FrameElement)first).GetFormatting().Clone(false, false), null);
+            WriteContent(Header, ((FrameElement)first).GetFormatting().Resolve(false, false), null);
         else if (first is ShapeBase2)
-            WriteContent(Header, ((ShapeBase2)first).GetFormatting().Clone(false, false), null);
+            WriteContent(Header, ((ShapeBase2)first).GetFormatting().Resolve(false, false), null);
 
         Header.Append('"');
         Header.Append('>');
@@ -760,16 +760,16 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
     private void WriteTable(TableElement2 table, double spaceBefore)
     {
         tableDepth++;
-        TableLayout layout = table.GetTableFormat().Clone(false);
+        ImageGraphicsState layout = table.GetFormat();
         Header.Append(StringTable.GetString2(1267797780));
 
-        if (layout.LeftIndent.Value != 0d)
-            Header.Append(string.Concat(StringTable.GetString2(1267796186), FormatPoints(layout.LeftIndent.Value), StringTable.GetString2(1267943136)));
+        if (layout.alvs() != 0d)
+            Header.Append(string.Concat(StringTable.GetString2(1267796186), FormatPoints(layout.alvs()), StringTable.GetString2(1267943136)));
 
         if (spaceBefore != 0d)
             Header.Append(string.Concat(StringTable.GetString2(1267796175), FormatPoints(spaceBefore), StringTable.GetString2(1267943136)));
 
-        switch (layout.Alignment.Value)
+        switch (layout.alvn())
         {
             case Alignment3.Center:
                 Header.Append(StringTable.GetString2(1267796157));
@@ -779,12 +779,12 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                 break;
         }
 
-        if (!layout.BackgroundColor.Value.IsEmpty() && !layout.BackgroundColor.Value.IsAuto())
-            Header.Append(string.Concat(StringTable.GetString2(1267796118), FormatVector(layout.BackgroundColor.Value), StringTable.GetString2(1267943136)));
+        if (!layout.alvp().IsEmpty() && !layout.alvp().IsAuto())
+            Header.Append(string.Concat(StringTable.GetString2(1267796118), FormatVector(layout.alvp()), StringTable.GetString2(1267943136)));
 
-        if (!layout.IsAutoFit.Value)
+        if (!layout.IsAutoFit())
         {
-            CellSize tableWidth = layout.PreferredWidth.Value;
+            CellSize tableWidth = layout.alvt();
             switch (tableWidth.GetUnit())
             {
                 case DimensionUnit.Point:
@@ -801,10 +801,10 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         // The grid width is the widest row, counting grid-before and grid-after cells and each
         // cell's column span.
         int columnCount = 0;
-        foreach (CellElement row in table.GetRows())
+        foreach (CellElement row in table.altn())
         {
-            int count = row.GetRowFormat().GetGridBefore() + row.GetRowFormat().GetGridAfter();
-            foreach (Cell5 cell in row.GetCells())
+            int count = row.aivz().ajqd() + row.aivz().ajqg();
+            foreach (Cell5 cell in row.oir())
                 count += cell.ColumnSpan;
             columnCount = Math.Max(columnCount, count);
         }
@@ -813,15 +813,15 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         // there. A rowspan of 3 started at row 1 stores 4, so the cells at that column in rows 2
         // and 3 are skipped.
         int[] rowSpanUntil = new int[columnCount];
-        for (int rowIndex = 0; rowIndex < table.GetRows().Count; rowIndex++)
+        for (int rowIndex = 0; rowIndex < table.altn().Count; rowIndex++)
         {
-            CellElement row = table.GetRows()[rowIndex];
+            CellElement row = table.altn()[rowIndex];
             Header.Append(StringTable.GetString2(1267796082));
             // Column numbering starts after the row's grid-before cells, so spans line up across
             // rows.
-            int column = row.GetRowFormat().GetGridBefore();
+            int column = row.aivz().ajqd();
 
-            foreach (Cell5 cell in row.GetCells())
+            foreach (Cell5 cell in row.oir())
             {
                 if (rowSpanUntil[column] > rowIndex)
                 {
@@ -830,7 +830,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                 }
 
                 rowSpanUntil[column] = rowIndex + cell.RowSpan;
-                CellProperties properties = cell.GetCellFormat().Clone(false);
+                BorderFormat properties = cell.GetFill();
                 Header.Append(StringTable.GetString2(1267796066));
 
                 if (cell.RowSpan > 1)
@@ -839,34 +839,34 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                     Header.Append(string.Concat(StringTable.GetString2(1267796033), cell.ColumnSpan.ToString(PointFormat), StringTable.GetString2(1267793686)));
 
                 Header.Append(StringTable.GetString2(1267795234));
-                switch (properties.VerticalAlignment.Value)
+                switch (properties.GetVerticalAlignment())
                 {
-                    case CellAlignment.Top:
+                    case cyw.Top:
                         Header.Append(StringTable.GetString2(1267796016));
                         break;
-                    case CellAlignment.Center:
+                    case cyw.Center:
                         Header.Append(StringTable.GetString2(1267795998));
                         break;
-                    case CellAlignment.Bottom:
+                    case cyw.Bottom:
                         Header.Append(StringTable.GetString2(1267796473));
                         break;
                 }
 
-                Padding padding = properties.Padding.Value;
+                Padding padding = properties.GetPadding();
                 Header.Append(string.Concat(StringTable.GetString2(1267796452), FormatPoints(padding.Left), StringTable.GetString2(1267943136)));
                 Header.Append(string.Concat(StringTable.GetString2(1267796424), FormatPoints(padding.Top), StringTable.GetString2(1267943136)));
                 Header.Append(string.Concat(StringTable.GetString2(1267796413), FormatPoints(padding.GetRight()), StringTable.GetString2(1267943136)));
                 Header.Append(string.Concat(StringTable.GetString2(1267796384), FormatPoints(padding.GetBottom()), StringTable.GetString2(1267943136)));
 
-                if (!properties.BackgroundColor.Value.IsEmpty() && !properties.BackgroundColor.Value.IsAuto())
-                    Header.Append(string.Concat(StringTable.GetString2(1267796362), FormatVector(properties.BackgroundColor.Value), StringTable.GetString2(1267943136)));
+                if (!properties.GetShading().IsEmpty() && !properties.GetShading().IsAuto())
+                    Header.Append(string.Concat(StringTable.GetString2(1267796362), FormatVector(properties.GetShading()), StringTable.GetString2(1267943136)));
 
                 // Width is the sum of the grid columns the cell spans, limited to the columns that
                 // exist. The cell's preferred width is used only when that sum is 0.
                 double width = 0d;
                 int lastColumn = column + cell.ColumnSpan;
-                for (int c = column; c < lastColumn && c < table.GetColumns().Count; c++)
-                    width += table.GetColumns()[c].GetWidth();
+                for (int c = column; c < lastColumn && c < table.adyp().Count; c++)
+                    width += table.adyp()[c].swc();
 
                 if (width > 0d)
                 {
@@ -874,7 +874,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                 }
                 else
                 {
-                    CellSize cellWidth = properties.PreferredWidth.Value;
+                    CellSize cellWidth = properties.GetWidth();
                     switch (cellWidth.GetUnit())
                     {
                         case DimensionUnit.Point:
@@ -887,7 +887,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                     }
                 }
 
-                Alignment4[] borders = cell.GetCellFormat().GetBorders(false);
+                Alignment4[] borders = cell.GetFill().GetBorders().ajrf();
                 if (borders[0].GetStyle() != DashStyle3.None && borders[0].GetStyle() != DashStyle3.Nil)
                 {
                     Header.Append(StringTable.GetString2(1267796342));
@@ -916,7 +916,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
 
                 // Each cell starts with no carried spacing from outside the table.
                 double cellSpacing = 0d;
-                WriteBlocks(cell.GetBlocks(), ref cellSpacing);
+                WriteBlocks(cell.GetChildren(), ref cellSpacing);
                 Header.Append(StringTable.GetString2(1267796260));
                 column += cell.ColumnSpan;
             }
@@ -942,7 +942,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
 
             Header.Append(StringTable.GetString2(1267796714));
             ListLevel listLevel = state.GetLevel();
-            if (listLevel.GetBulletKind() == BulletKind.Bullet || listLevel.GetBulletKind() == BulletKind.None)
+            if (listLevel.alvc() == BulletKind.Bullet || listLevel.alvc() == BulletKind.None)
                 Header.Append(StringTable.GetString2(1267796710));
             else
                 Header.Append(StringTable.GetString2(1267796694));
@@ -957,10 +957,10 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
     /// </summary>
     private bool IsSimpleNumbering(ListLevel level)
     {
-        int number = level.GetIndex() + 1;
-        string numberFormat = level.GetNumberFormat();
+        int number = level.aluv() + 1;
+        string numberFormat = level.alva();
 
-        switch (level.GetBulletKind())
+        switch (level.alvc())
         {
             case BulletKind.Bullet:
                 return true;
@@ -998,10 +998,10 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         if (needListBaseStyle && Options.GetStyleMode() != OutputMode.InlineStyles)
             WriteListBaseStyle();
 
-        ColumnFormatter list = paragraph.GetListFormatter();
-        BulletKind kind = paragraph.GetListFormat().GetLevel().GetBulletKind();
-        string numberFormat = paragraph.GetListFormat().GetLevel().GetNumberFormat();
-        int levelIndex = paragraph.GetListFormat().GetLevel().GetIndex();
+        ColumnFormatter list = paragraph.GetListLabel();
+        BulletKind kind = paragraph.GetListFormat().GetLevel().alvc();
+        string numberFormat = paragraph.GetListFormat().GetLevel().alva();
+        int levelIndex = paragraph.GetListFormat().GetLevel().aluv();
 
         if (kind == BulletKind.Bullet)
         {
@@ -1078,7 +1078,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
             if (node is ElementGroup)
             {
                 ElementGroup paragraph = (ElementGroup)node;
-                ElementGroup previous = paragraph.GetPreviousParagraph(false);
+                ElementGroup previous = paragraph.GetPreviousGroup(false);
                 double before;
                 if (previous != null)
                 {
@@ -1117,7 +1117,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                     before = paragraph.GetParagraphFormat().GetAutoSpaceBefore() ? 0d : paragraph.GetParagraphFormat().GetSpaceBefore();
                 }
 
-                ElementGroup next = paragraph.GetNextParagraph(false);
+                ElementGroup next = paragraph.GetNextGroup(false);
                 double after;
                 if (next != null)
                 {
@@ -1142,7 +1142,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                     after = paragraph.GetParagraphFormat().GetAutoSpaceAfter() ? 0d : paragraph.GetParagraphFormat().GetSpaceAfter();
                 }
 
-                ColumnFormatter list = paragraph.GetListFormatter();
+                ColumnFormatter list = paragraph.GetListLabel();
                 ListState listState = paragraph.GetListFormat();
                 int outlineLevel = paragraph.GetParagraphFormat().GetStyle() != null ? paragraph.GetParagraphFormat().GetStyle().GetOutlineLevel() : 0;
                 // The | does not short-circuit, so customMarker is always computed. Headings
@@ -1176,7 +1176,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
 
                         if (openLevel == listState.GetLevelNumber())
                         {
-                            BulletKind kind = listState.GetLevel().GetBulletKind();
+                            BulletKind kind = listState.GetLevel().alvc();
                             if (kind != BulletKind.Bullet && kind != BulletKind.None)
                             {
                                 // Same level and numbered: if the value follows on by one, the
@@ -1247,7 +1247,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                     // an outer false is not turned back on.
                     bool savedAllowPageSplit = allowPageSplit;
                     allowPageSplit = false;
-                    WriteBlocks(((ContentRunBuilder)node).GetBlocks(), ref spacing);
+                    WriteBlocks(((ContentRunBuilder)node).wec(), ref spacing);
                     allowPageSplit = savedAllowPageSplit;
                 }
             }
@@ -1267,7 +1267,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         allowPageSplit = false;
         double spacing = 0d;
         Header = new TextBuffer();
-        WriteBlocks(part.GetBlocks(), ref spacing);
+        WriteBlocks(part.akez(), ref spacing);
         allowPageSplit = true;
         writer.Write(StringTable.GetString2(1267796850));
         writer.Write(Header.GetBuffer(), 0, Header.GetLength());
@@ -1282,7 +1282,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
     private void BuildPages()
     {
         double spacing = 0d;
-        foreach (NodeGroup section in Document.GetSections())
+        foreach (NodeGroup section in Document.alqi())
         {
             currentSection = section;
             Page2 page = StartPage();
@@ -1326,14 +1326,14 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                     WriteHeaderFooter(part, writer);
                 break;
             case PageLayout.DocumentStartEnd:
-                if (section.GetPreviousSection() == null)
+                if (section.ajnk() == null)
                 {
                     part = section.GetAnchor()[FooterKind.HeaderDefault];
                     if (part != null)
                         WriteHeaderFooter(part, writer);
                 }
                 writer.Write(page.Buffer.GetBuffer(), 0, page.Buffer.GetLength());
-                if (section.GetNextSection() == null)
+                if (section.sqv() == null)
                 {
                     part = section.GetAnchor()[FooterKind.FooterDefault];
                     if (part != null)
@@ -1406,11 +1406,11 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
             if (GetExportOptions().GetSavingCallback() != null)
             {
                 OutputFile file = new OutputFile(Document);
-                file.SetFileName(pageFile);
-                GetExportOptions().GetSavingCallback().Invoke(file);
-                keepOpen = file.GetKeepOpen();
+                file.SetText(pageFile);
+                GetExportOptions().GetSavingCallback().Accept(file);
+                keepOpen = file.GetFlag();
                 target = file.GetStream();
-                pageFile = file.GetFileName();
+                pageFile = file.GetText();
                 pageTitle = Path.GetFileNameWithoutExtension(pageFile);
             }
 
@@ -1477,21 +1477,21 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
             if ((page.Flags & PageFlags.Heading) == PageFlags.Heading && page.Source is ElementGroup)
             {
                 ElementGroup heading = (ElementGroup)page.Source;
-                entry = heading.Clone(false);
+                entry = heading.wbe(false);
                 Comment link = new Comment(Document, pageFile);
-                link.SetLocal(false);
+                link.mvi(false);
                 entry.GetInlines().Add(link);
                 foreach (ContainerNode2 child in heading.GetInlines())
                 {
-                    if (link.GetInlines().GetAllowedTypes().Contains(child.GetKind()))
-                        link.GetInlines().Add(child.Clone(true));
+                    if (link.aiot().GetAllowedTypes().Contains(child.GetKind()))
+                        link.aiot().Add(child.Clone(true));
                 }
             }
             else if (!string.IsNullOrWhiteSpace(pageFile))
             {
                 entry = new ElementGroup(Document);
                 Comment link = new Comment(Document, pageFile, pageTitle);
-                link.SetLocal(false);
+                link.mvi(false);
                 entry.GetInlines().Add(link);
             }
 
@@ -1534,11 +1534,11 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
             else if (GetExportOptions().GetSavingCallback() != null)
             {
                 OutputFile file = new OutputFile(Document);
-                file.SetFileName(pageFile);
-                GetExportOptions().GetSavingCallback().Invoke(file);
-                keepOpen = file.GetKeepOpen();
+                file.SetText(pageFile);
+                GetExportOptions().GetSavingCallback().Accept(file);
+                keepOpen = file.GetFlag();
                 target = file.GetStream();
-                pageFile = file.GetFileName();
+                pageFile = file.GetText();
                 pageTitle = Path.GetFileNameWithoutExtension(pageFile);
             }
 
@@ -1598,7 +1598,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
     /// Entry point. The options must be the exporter's own options type, or the cast throws. Pages
     /// are built first, then written as one file, as pages with an index, or as pages alone.
     /// </summary>
-    public void Save(DocumentModel document, Stream stream, ExportOptions options)
+    public void WriteDocument(DocumentModel document, Stream stream, ExportOptions options)
     {
         Options = (ExportOptions3)options;
         Document = document;
@@ -1607,7 +1607,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         ResolveImagePaths();
         listStyleCounter = 0;
         needListBaseStyle = true;
-        IEnumerable<ColumnFormatter> listFormatters = Document.GetListFormatters();
+        IEnumerable<ColumnFormatter> listFormatters = new ElementWalker(Document, false);
         BuildPages();
 
         // One file when no split flags are set, or when only one page came out and no index was

@@ -44,7 +44,7 @@ internal sealed class ReducedMatrix : MatrixBase {
 		hsteps = minsx;
 		vsteps = minsy;
 		// Determine the union over all components
-		for (i = 1; i < ComponentCount; i++)
+		for (i = 1; i < componentCount; i++)
 		{
 			minsx = Math.Min(minsx, src.ShiftLeft(i));
 			minsy = Math.Min(minsy, src.SetWidth(i));
@@ -75,7 +75,7 @@ internal sealed class ReducedMatrix : MatrixBase {
 	/// <summary> Gets a block from the source and returns it with the samples
 	/// expanded by the component's steps.
 	/// </summary>
-	public override IMatrixOperand GetInternalData(IMatrixOperand blk, int c)
+	public override IMatrixOperand ScanValue(IMatrixOperand blk, int c)
 	{
 		int i, k;
 		int[] intData;
@@ -83,14 +83,14 @@ internal sealed class ReducedMatrix : MatrixBase {
 
 		// A component already at step one is passed through without copying, so the source's own
 		// block is returned.
-		if (Source.ShiftLeft(c) == 1 && Source.SetWidth(c) == 1)
+		if (source.ShiftLeft(c) == 1 && source.SetWidth(c) == 1)
 		{
-			blk = Source.GetInternalData(blk, c);
+			blk = source.ScanValue(blk, c);
 		}
 		else
 		{
-			int hsteps = Source.ShiftLeft(c);
-			int vsteps = Source.SetWidth(c);
+			int hsteps = source.ShiftLeft(c);
+			int vsteps = source.SetWidth(c);
 
 			if ((hsteps != 2 && hsteps != 1) || (vsteps != 2 && vsteps != 1))
 			{
@@ -101,10 +101,10 @@ internal sealed class ReducedMatrix : MatrixBase {
 			int src_pos, dst_pos, maxdst;
 			
 			// Get desired region in source image component
-			int blk_ulx = blk.UlX;
-			int blk_uly = blk.UlY;
-			int bx = blk_ulx + blk.W - 1;
-			int by = blk_uly + blk.H - 1;
+			int blk_ulx = blk.ykn;
+			int blk_uly = blk.yko;
+			int bx = blk_ulx + blk.ykp - 1;
+			int by = blk_uly + blk.ykq - 1;
 			
 			// Calculate region inside source image that
 			// covers desired region to be generated in 'this'
@@ -121,25 +121,25 @@ internal sealed class ReducedMatrix : MatrixBase {
 			SubMatrixView header_src = null;
 			SubMatrixViewFloat header_src2 = null;
 
-			int srcstype = blk.GetDataType();
+			int srcstype = blk.Kind;
 
 
 			if (srcstype == 3)
 			{
 				header_src = new SubMatrixView(rsa_uly, rsa_ulx, rsa_h, rsa_w);
-				header_src = (SubMatrixView)Source.GetInternalData(header_src, c);
+				header_src = (SubMatrixView)source.ScanValue(header_src, c);
 
 				// Keep a reference to the integer data
-				IntBuffers[c] = header_src.GetIntData();
+				IntBuffers[c] = header_src.Values();
 
 				// Get data array from 'blk'
-				intData = (int[]) blk.GetDataArray();
+				intData = (int[]) blk.Payload;
 				// The block's array is reused only when its length matches W times H exactly;
 				// otherwise a new one is allocated and attached to the block.
-				if (intData == null || intData.Length != (blk.H * blk.W))
+				if (intData == null || intData.Length != (blk.ykq * blk.ykp))
 				{
-					intData = new int[blk.W * blk.H];
-					blk.SetDataArray(intData);
+					intData = new int[blk.ykp * blk.ykq];
+					blk.Payload = intData;
 				}
 
 				// The outer loop walks positions along the first coordinate and advances the
@@ -149,12 +149,12 @@ internal sealed class ReducedMatrix : MatrixBase {
 					// Position in original source component
 					k = i / vsteps;
 					// Position in source data
-					src_pos = header_src.Offset + (k - rsa_ulx) * header_src.ScanWidth;
+					src_pos = header_src.ykr + (k - rsa_ulx) * header_src.yks;
 
 					// Starting position in 'this'
-					x0rsc = blk.Offset + (i - blk_ulx) * blk.ScanWidth;
+					x0rsc = blk.ykr + (i - blk_ulx) * blk.yks;
 					// Maximum position in 'this'
-					maxdst = x0rsc + blk.H;
+					maxdst = x0rsc + blk.ykq;
 
 					// Starting position in source data
 					srcstart = src_pos;
@@ -193,32 +193,32 @@ internal sealed class ReducedMatrix : MatrixBase {
 				}
 				// The progressive flag is taken from the source view so callers see whether the
 				// source data is still incomplete.
-				blk.Progressive = header_src.Progressive;
+				blk.ykt = header_src.ykt;
 			}
 			else if (srcstype == 4)
 			{
 				// Same expansion as the integer branch, applied to float samples.
 				header_src2 = new SubMatrixViewFloat(rsa_uly, rsa_ulx, rsa_h, rsa_w);
-				header_src2 = (SubMatrixViewFloat) Source.GetInternalData(header_src2, c);
+				header_src2 = (SubMatrixViewFloat) source.ScanValue(header_src2, c);
 
 				// Keep a reference to the float data
-				FloatBuffers[c] = header_src2.GetFloatData();
+				FloatBuffers[c] = header_src2.Values();
 
 				// Get data array from 'blk'
-				floatData = (float[]) blk.GetDataArray();
-				if (floatData == null || floatData.Length != (blk.H * blk.W))
+				floatData = (float[]) blk.Payload;
+				if (floatData == null || floatData.Length != (blk.ykq * blk.ykp))
 				{
-					floatData = new float[blk.W * blk.H];
-					blk.SetDataArray(floatData);
+					floatData = new float[blk.ykp * blk.ykq];
+					blk.Payload = floatData;
 				}
 			
 				for (i = blk_ulx; i <= bx; i++)
 				{
 					k = i / vsteps;
-					src_pos = header_src2.Offset + (k - rsa_ulx) * header_src2.ScanWidth;
+					src_pos = header_src2.ykr + (k - rsa_ulx) * header_src2.yks;
 				
-					x0rsc = blk.Offset + (i - blk_ulx) * blk.ScanWidth;
-					maxdst = x0rsc + blk.H;
+					x0rsc = blk.ykr + (i - blk_ulx) * blk.yks;
+					maxdst = x0rsc + blk.ykq;
 				
 					srcstart = src_pos;
 					dst_pos = x0rsc;
@@ -247,7 +247,7 @@ internal sealed class ReducedMatrix : MatrixBase {
 						floatData[dst_pos++] = FloatBuffers[c][srcstart];
 					}
 				}
-				blk.Progressive = header_src2.Progressive;
+				blk.ykt = header_src2.ykt;
 			}
 			else
 			{
@@ -266,19 +266,19 @@ internal sealed class ReducedMatrix : MatrixBase {
 	/// </returns>
 	public override System.String ToString()
 	{
-		System.Text.StringBuilder strb = new System.Text.StringBuilder(StringTable.GetString2(1267861495) + ComponentCount.ToString());
+		System.Text.StringBuilder strb = new System.Text.StringBuilder(StringTable.GetString2(1267861495) + componentCount.ToString());
 		System.Text.StringBuilder strbtmp = new System.Text.StringBuilder(StringTable.GetString2(1267864029));
 		int i;
 		
-		for (i = 0; i < ComponentCount; i++)
+		for (i = 0; i < componentCount; i++)
 		{
 			strbtmp.Append(MatrixBase.Separator);
 			strbtmp.Append(StringTable.GetString2(1267861468));
 			strbtmp.Append(i);
 			strbtmp.Append(StringTable.GetString2(1267861448));
-			strbtmp.Append(Dimensions.GetStepX(i));
+			strbtmp.Append(source.ShiftLeft(i));
 			strbtmp.Append(StringTable.GetString2(1267861439));
-			strbtmp.Append(Dimensions.GetStepY(i));
+			strbtmp.Append(source.SetWidth(i));
 		}
 		
 		strb.Append(Jp2Header.Indent(StringTable.GetString2(1267864029), strbtmp));
@@ -289,9 +289,9 @@ internal sealed class ReducedMatrix : MatrixBase {
 	
 	/// <summary>Returns the transformed block for the given component.
 	/// </summary>
-	public override IMatrixOperand ProcessRegionCopy(IMatrixOperand blk, int c)
+	public override IMatrixOperand ScanValueAlt(IMatrixOperand blk, int c)
 	{
-		IMatrixOperand block = GetInternalData(blk, c);
+		IMatrixOperand block = ScanValue(blk, c);
 		return block;
 	}
 	
@@ -300,9 +300,9 @@ internal sealed class ReducedMatrix : MatrixBase {
 	/// </summary>
 	/// <param name="c">The component index.
 	/// </param>
-	public override int ScaledWidth(int c)
+	public override int SetDepth(int c)
 	{
-		int cbulx = Source.SetDepth(c) * Source.SetWidth(c);
+		int cbulx = source.SetDepth(c) * source.SetWidth(c);
 		return cbulx;
 	}
 	
@@ -311,9 +311,9 @@ internal sealed class ReducedMatrix : MatrixBase {
 	/// </summary>
 	/// <param name="c">The component index.
 	/// </param>
-	public override int ScaledHeight(int c)
+	public override int SetHeight(int c)
 	{
-		int cbuly = Source.SetHeight(c) * Source.ShiftLeft(c);
+		int cbuly = source.SetHeight(c) * source.ShiftLeft(c);
 		return cbuly;
 	}
 	
@@ -322,7 +322,7 @@ internal sealed class ReducedMatrix : MatrixBase {
 	/// </summary>
 	/// <param name="c">The component index.
 	/// </param>
-	public override int GetStepX(int c)
+	public override int ShiftLeft(int c)
 	{
 		// After expansion every component is at full resolution, so the step reported to consumers
 		// is always one.
@@ -334,7 +334,7 @@ internal sealed class ReducedMatrix : MatrixBase {
 	/// </summary>
 	/// <param name="c">The component index.
 	/// </param>
-	public override int GetStepY(int c)
+	public override int SetWidth(int c)
 	{
 		return 1; // Always one pixel for every transformed sample
 	}
@@ -346,11 +346,11 @@ internal sealed class ReducedMatrix : MatrixBase {
 	/// </param>
 	/// <param name="c">The component index.
 	/// </param>
-	public override int GetStepY(int t, int c)
+	public override int SetSize(int t, int c)
 	{
 		// Level dimensions are scaled up by the component step, mirroring the expansion done on
 		// the sample data.
-		int yres = Source.SetSize(t, c) * Source.SetWidth(c);
+		int yres = source.SetSize(t, c) * source.SetWidth(c);
 		return yres;
 	}
 	
@@ -361,9 +361,9 @@ internal sealed class ReducedMatrix : MatrixBase {
 	/// </param>
 	/// <param name="c">The component index.
 	/// </param>
-	public override int GetStepX(int t, int c)
+	public override int ShiftLeft(int t, int c)
 	{
-		int xres = Source.ShiftLeft(t, c) * Source.ShiftLeft(c);
+		int xres = source.ShiftLeft(t, c) * source.ShiftLeft(c);
 		return xres;
 	}
 }

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// What the content interpreter hands on, and how the page layout treats what it gets.
 /// </summary>
-internal sealed class RenderOptions
+internal sealed class RenderOptions : ContentHandler
 {
     private bool handlePictures = true;
     private bool includeGraphics = true;
@@ -18,6 +18,9 @@ internal sealed class RenderOptions
     private bool embedShapes = true;
     private bool useVectorShapes = true;
     private bool justifyText = true;
+    private RasterMode rasterMode = RasterMode.Off;
+    private bool exactLayout;
+    private System.Collections.Generic.IList<int> pages;
 
     /// <summary>Whether pictures found on a page are handed to the picture handler.</summary>
     public void SetHandlePictures(bool value) { handlePictures = value; }
@@ -40,4 +43,34 @@ internal sealed class RenderOptions
 
     /// <summary>Whether justified text keeps its widths, by character spacing.</summary>
     public bool xjj() { return justifyText; }
+    public void SetJustifyText(bool value) { justifyText = value; }
+
+    /// <summary>
+    /// Whether pages are laid out as text boxes and shapes where they stood (exact), or as
+    /// flowing paragraphs and tables.
+    /// </summary>
+    public bool GetExactLayout() { return exactLayout; }
+    public void SetExactLayout(bool value) { exactLayout = value; }
+
+    /// <summary>The pages to read (counted from 1), or null for all.</summary>
+    public System.Collections.Generic.IList<int> GetPages() { return pages; }
+    public void SetPages(System.Collections.Generic.IList<int> value) { pages = value; }
+
+    /// <summary>The PDF reader these options are for.</summary>
+    internal override DocumentReaderBase CreateReader() { return new PdfDocumentReader(); }
+
+    /// <summary>How the pictures of a page are handed to the picture handler.</summary>
+    public RasterMode GetRasterMode() { return rasterMode; }
+    public void SetRasterMode(RasterMode value) { rasterMode = value; }
+
+    /// <summary>Handed each picture of a page that rasterizing gathered (say, for text recognition).</summary>
+    public event Action<DocumentModel, PictureEventArgs> PictureFound;
+
+    public void OnPictureFound(DocumentModel document, PictureEventArgs args)
+    {
+        if (PictureFound != null)
+            PictureFound(document, args);
+        else
+            args.Cancel = true;
+    }
 }

@@ -27,25 +27,25 @@ internal sealed class RowLayout : LayoutBuilder
 
         // Removal waits until after the loop because changing the list during the foreach would
         // throw.
-        group.RemoveRange ( result.Items ) ;
+        group.RemoveItems ( result.Items ) ;
         return result ;
     }
 
     private LayoutBuilder.BlockGroup ExtractContained ( LayoutBuilder.BlockGroup group )
     {
         LayoutBuilder.BlockGroup result = new LayoutBuilder.BlockGroup ( ) ;
-        for ( int outer = 0 ; outer < group.GetCount ( ) ; outer ++ )
+        for ( int outer = 0 ; outer < group.Count() ; outer ++ )
         {
             // The inner index only advances when nothing is removed, since RemoveAt shifts the
             // next item into the same slot.
-            for ( int inner = outer + 1 ; inner < group.GetCount ( ) ; )
+            for ( int inner = outer + 1 ; inner < group.Count() ; )
             {
                 // A zero tolerance means the outer block must fully contain the inner bounds;
                 // removed items are never checked as containers later.
-                bool contains = group.GetAt ( outer ).Contains ( group.GetAt ( inner ).GetBounds ( ) , 0f ) ;
+                bool contains = group.GetItem( outer ).Contains ( group.GetItem( inner ).GetBounds ( ) , 0f ) ;
                 if ( contains )
                 {
-                    result.Add ( group.GetAt ( inner ) ) ;
+                    result.Add ( group.GetItem( inner ) ) ;
                     group.RemoveAt ( inner ) ;
                 }
                 else
@@ -61,14 +61,14 @@ internal sealed class RowLayout : LayoutBuilder
     private void EmitRows ( LayoutBuilder.Container root )
     {
         List<LayoutBuilder.Block> pending = new List<LayoutBuilder.Block> ( ) ;
-        NodeGroup section = Document.GetGroups ( ).LastOrDefault ( ) ;
-        for ( int index = 0 ; index < root.GetCount ( ) ; index ++ )
+        NodeGroup section = Document.alqi ( ).LastOrDefault ( ) ;
+        for ( int index = 0 ; index < root.Count() ; index ++ )
         {
-            LayoutBuilder.Block block = root.GetAt ( index ) ;
+            LayoutBuilder.Block block = root.GetItem( index ) ;
             // Top is numerically above Bottom, so the gap is positive when the block starts below
             // the previous block's bottom, or below the root's top for the first block.
-            double gap = index > 0 ? root.GetAt ( index - 1 ).Bottom - block.Top : root.Top - block.Top ;
-            bool isColumns = block is LayoutBuilder.Container && ( block as LayoutBuilder.Container ).Kind == LayoutBuilder.NodeKind.Columns ;
+            double gap = index > 0 ? root.GetItem( index - 1 ).Bottom - block.Top : root.Top - block.Top ;
+            bool isColumns = block is LayoutBuilder.Container && ( block as LayoutBuilder.Container ).Kind == LayoutBuilder.NodeKind.ColumnSet ;
             if ( isColumns )
             {
                 LayoutBuilder.Container columns = block as LayoutBuilder.Container ;
@@ -84,10 +84,10 @@ internal sealed class RowLayout : LayoutBuilder
                     if ( isMultiColumn )
                     {
                         section = new NodeGroup ( Document ) ;
-                        Document.GetGroups ( ).Add ( section ) ;
-                        section.SetStyleSheet ( PageStyleSettings.CreateStyleSheet ( ) ) ;
+                        Document.alqi ( ).Add ( section ) ;
+                        section.SetStyleSheet ( PageStyleSettings.amcf ( ) ) ;
                         section.GetStyleSheet ( ).Apply ( new TableGrid ( 1 ) ) ;
-                        section.GetStyleSheet ( ).Apply ( Setting.Continuous ) ;
+                        section.GetStyleSheet ( ).SetSectionStart ( SectionBreak.Continuous ) ;
                         this.AppendSegments ( section.GetChildren ( ) , ref gap , 12 , 6 , true ) ;
                     }
                     else
@@ -101,7 +101,7 @@ internal sealed class RowLayout : LayoutBuilder
                         if ( extend )
                         {
                             double remainder = 0d ;
-                            lastGroup.GetSpacing ( ).SetSpaceAfter ( lastGroup.GetSpacing ( ).GetSpaceAfter ( ) + MathHelper.Snap ( 20d , gap , ref remainder ) ) ;
+                            lastGroup.GetParagraphFormat ( ).SetSpaceAfter ( lastGroup.GetParagraphFormat ( ).GetSpaceAfter ( ) + MathHelper.tvo ( 20 , gap , ref remainder ) ) ;
                             gap = remainder ;
                         }
                     }
@@ -110,9 +110,9 @@ internal sealed class RowLayout : LayoutBuilder
                     // continuous section.
                     offset = gap ;
                     section = new NodeGroup ( Document ) ;
-                    Document.GetGroups ( ).Add ( section ) ;
-                    section.SetStyleSheet ( PageStyleSettings.CreateStyleSheet ( ) ) ;
-                    section.GetStyleSheet ( ).Apply ( Setting.Continuous ) ;
+                    Document.alqi ( ).Add ( section ) ;
+                    section.SetStyleSheet ( PageStyleSettings.amcf ( ) ) ;
+                    section.GetStyleSheet ( ).SetSectionStart ( SectionBreak.Continuous ) ;
                 }
                 else
                 {
@@ -123,9 +123,9 @@ internal sealed class RowLayout : LayoutBuilder
                     if ( notFirst )
                     {
                         section = new NodeGroup ( Document ) ;
-                        Document.GetGroups ( ).Add ( section ) ;
-                        section.SetStyleSheet ( PageStyleSettings.CreateStyleSheet ( ) ) ;
-                        section.GetStyleSheet ( ).Apply ( Setting.Continuous ) ;
+                        Document.alqi ( ).Add ( section ) ;
+                        section.SetStyleSheet ( PageStyleSettings.amcf ( ) ) ;
+                        section.GetStyleSheet ( ).SetSectionStart ( SectionBreak.Continuous ) ;
                     }
                 }
 
@@ -142,13 +142,13 @@ internal sealed class RowLayout : LayoutBuilder
                     LayoutBuilder.Container column = columns.Items [ col ] as LayoutBuilder.Container ;
                     column.Top = columns.Top ;
                     column.Bottom = columns.Bottom ;
-                    gridColumns [ col ].Width = MathHelper.Snap ( 20d , column.Width ) ;
+                    gridColumns [ col ].Width = MathHelper.tvo ( 20 , column.Width ) ;
                     bool hasNext = col < columns.Items.Count - 1 ;
                     if ( hasNext )
                     {
                         // The spacing after a column is the distance to the next column's left
                         // edge; the last column gets 0.
-                        gridColumns [ col ].SetSpacing ( MathHelper.Snap ( 20d , columns.Items [ col + 1 ].Left - column.Right ) ) ;
+                        gridColumns [ col ].SetSpacing ( MathHelper.tvo ( 20 , columns.Items [ col + 1 ].Left - column.Right ) ) ;
                     }
                     else
                     {
@@ -156,12 +156,12 @@ internal sealed class RowLayout : LayoutBuilder
                     }
 
                     this.LayoutBlocks ( section.GetChildren ( ) , column , ( col > 0 ) ) ;
-                    bool hasItems = column.GetCount ( ) > 0 ;
+                    bool hasItems = column.Count() > 0 ;
                     if ( hasItems )
                     {
                         // Math.Min keeps the lower bottom, so the row reaches as far down as its
                         // longest column.
-                        columns.Bottom = Math.Min ( columns.Bottom , column.GetAt ( column.GetCount ( ) - 1 ).Bottom ) ;
+                        columns.Bottom = Math.Min ( columns.Bottom , column.GetItem( column.Count() - 1 ).Bottom ) ;
                     }
                 }
             }
@@ -173,10 +173,10 @@ internal sealed class RowLayout : LayoutBuilder
                 if ( isMultiColumn )
                 {
                     section = new NodeGroup ( Document ) ;
-                    Document.GetGroups ( ).Add ( section ) ;
-                    section.SetStyleSheet ( PageStyleSettings.CreateStyleSheet ( ) ) ;
+                    Document.alqi ( ).Add ( section ) ;
+                    section.SetStyleSheet ( PageStyleSettings.amcf ( ) ) ;
                     section.GetStyleSheet ( ).Apply ( new TableGrid ( 1 ) ) ;
-                    section.GetStyleSheet ( ).Apply ( Setting.Continuous ) ;
+                    section.GetStyleSheet ( ).SetSectionStart ( SectionBreak.Continuous ) ;
                 }
 
                 bool needsSpacing = gap >= 0.05 ;
@@ -196,7 +196,7 @@ internal sealed class RowLayout : LayoutBuilder
                 }
                 else
                 {
-                    gap = ( float ) MathHelper.Snap ( 20d , gap , ref shift ) ;
+                    gap = ( float ) MathHelper.tvo ( 20 , gap , ref shift ) ;
                 }
 
                 block.Top += ( float ) shift ;
@@ -206,8 +206,8 @@ internal sealed class RowLayout : LayoutBuilder
                 {
                     ElementGroup line = new ElementGroup ( Document ) ;
                     // The snapped gap becomes this paragraph's space before.
-                    line.GetSpacing ( ).SetSpaceBefore ( gap ) ;
-                    line.GetSpacing ( ).SetSpaceAfter ( 0d ) ;
+                    line.GetParagraphFormat ( ).SetSpaceBefore ( gap ) ;
+                    line.GetParagraphFormat ( ).SetSpaceAfter ( 0d ) ;
                     section.GetChildren ( ).Add ( line ) ;
                     bool embedShapes = Options.EmbedShapes ( ) ;
                     if ( embedShapes )
@@ -217,33 +217,33 @@ internal sealed class RowLayout : LayoutBuilder
                         // The search area also takes in the space below the segment, reaching the
                         // root's bottom or the next block's top. Nothing extra is taken when the
                         // next block is also a segment.
-                        bool isLast = index == root.GetCount ( ) - 1 ;
+                        bool isLast = index == root.Count() - 1 ;
                         if ( isLast )
                         {
                             below = segment.Bottom - root.Bottom ;
                         }
                         else
                         {
-                            bool nextIsNotSegment = ! ( root.GetAt ( index + 1 ) is LayoutBuilder.BoxSegment ) ;
+                            bool nextIsNotSegment = ! ( root.GetItem( index + 1 ) is LayoutBuilder.BoxSegment ) ;
                             if ( nextIsNotSegment )
                             {
-                                below = segment.Bottom - root.GetAt ( index + 1 ).Top ;
+                                below = segment.Bottom - root.GetItem( index + 1 ).Top ;
                             }
                         }
 
                         // The height is negative so the rectangle reaches from the top down to
                         // lower values.
                         RectangleF region = new RectangleF ( root.Left , segment.Top + ( float ) gap , root.Width , - segment.Height - ( float ) gap - below ) ;
-                        bool found = OutputPage.CollectInRegion ( pending , region , true ) > 0 ;
+                        bool found = OutputPage.CollectIn( pending , region , true ) > 0 ;
                         if ( found )
                         {
                             // The collected items are taken off the output page so the page-level
                             // CollectShapes in Build does not add them a second time.
-                            OutputPage.RemoveRange ( pending ) ;
+                            OutputPage.RemoveItems ( pending ) ;
                             List<ContainerNode2> shapes = this.CollectShapesInRegion ( pending , region , Options.UseVectorShapes ( ) ) ;
                             foreach ( ContainerNode2 shape in shapes )
                             {
-                                line.GetShapes ( ).Add ( shape ) ;
+                                line.GetInlines ( ).Add ( shape ) ;
                             }
 
                             // The pending list is reused for the next segment.
@@ -285,9 +285,9 @@ internal sealed class RowLayout : LayoutBuilder
     {
         List<LayoutBuilder.Block> clips = new List<LayoutBuilder.Block> ( ) ;
         // The index only advances when no block is removed at it.
-        for ( int index = 0 ; index < source.GetCount ( ) ; )
+        for ( int index = 0 ; index < source.Count() ; )
         {
-            LayoutBuilder.Block block = source.GetAt ( index ) ;
+            LayoutBuilder.Block block = source.GetItem( index ) ;
             bool isClip = block is LayoutBuilder.ClipGroup ;
             if ( isClip )
             {
@@ -308,7 +308,7 @@ internal sealed class RowLayout : LayoutBuilder
             RectangleF band = new RectangleF ( bounds.Left , clip.Top , bounds.Width , - clip.Height ) ;
             // A clip goes back into the flow only when no reflowed block lies in its band across
             // the full width. Otherwise it is put on the output page.
-            bool isFree = ( ( LayoutBuilder.BlockGroup ) target ).CollectInRegion ( default ( List<LayoutBuilder.Block> ) , band , true ) == 0 ;
+            bool isFree = ( ( LayoutBuilder.BlockGroup ) target ).CollectIn( default ( List<LayoutBuilder.Block> ) , band , true ) == 0 ;
             if ( isFree )
             {
                 target.Items.Add ( clip ) ;
@@ -373,22 +373,22 @@ internal sealed class RowLayout : LayoutBuilder
         this.ReplaceRootBlock ( ) ;
         // This is captured before EmitRows so that the later passes only touch this section and
         // the sections EmitRows adds after it.
-        NodeGroup firstSection = Document.GetGroups ( ).LastOrDefault ( ) ;
+        NodeGroup firstSection = Document.alqi ( ).LastOrDefault ( ) ;
         EmitRows ( body ) ;
-        bool hasItems = body.GetCount ( ) > 0 ;
+        bool hasItems = body.Count() > 0 ;
         if ( hasItems )
         {
             // If the last row ends more than 0.05 away from the body bottom, every section from
             // the first one onward has its cursor offset reduced by that amount, then snapped.
-            float shift = body.Bottom - body.GetAt ( body.GetCount ( ) - 1 ).Bottom ;
+            float shift = body.Bottom - body.GetItem( body.Count() - 1 ).Bottom ;
             bool hasShift = shift > 0.05 ;
             if ( hasShift )
             {
-                int groupIndex = Document.GetGroups ( ).IndexOf ( firstSection ) ;
-                for ( ; groupIndex < Document.GetGroups ( ).Count ; groupIndex ++ )
+                int groupIndex = Document.alqi ( ).IndexOf ( firstSection ) ;
+                for ( ; groupIndex < Document.alqi ( ).Count ; groupIndex ++ )
                 {
-                    Cursor cursor = Document.GetGroups ( ) [ groupIndex ].GetStyleSheet ( ).GetCursor ( ) ;
-                    cursor.Offset ( MathHelper.Snap ( 20d , cursor.Offset ( ) - shift ) ) ;
+                    Cursor cursor = Document.alqi ( ) [ groupIndex ].GetStyleSheet ( ).GetCursor ( ) ;
+                    cursor.Offset ( MathHelper.tvo ( 20 , cursor.Offset ( ) - shift ) ) ;
                 }
             }
         }
@@ -398,12 +398,12 @@ internal sealed class RowLayout : LayoutBuilder
         if ( hasShapes )
         {
             ElementGroup target = default ( ElementGroup ) ;
-            int searchIndex = Document.GetGroups ( ).IndexOf ( firstSection ) ;
-            while ( searchIndex < Document.GetGroups ( ).Count && target == null )
+            int searchIndex = Document.alqi ( ).IndexOf ( firstSection ) ;
+            while ( searchIndex < Document.alqi ( ).Count && target == null )
             {
                 // Page shapes go to the first paragraph group found in these sections. A new group
                 // is added to the first section only if none exists.
-                target = Document.GetGroups ( ) [ searchIndex ].GetChildren ( ).FindDescendants ( true , new ElementKind2 [ ] { ElementKind2.Group } ).FirstOrDefault ( ) as ElementGroup ;
+                target = Document.alqi ( ) [ searchIndex ].GetChildren ( ).GetFilteredDescendants ( true , new ElementKind2 [ ] { ElementKind2.Paragraph } ).FirstOrDefault ( ) as ElementGroup ;
                 searchIndex ++ ;
             }
 
@@ -416,15 +416,15 @@ internal sealed class RowLayout : LayoutBuilder
 
             foreach ( ContainerNode2 shape in shapes )
             {
-                target.GetShapes ( ).Add ( shape ) ;
+                target.GetInlines ( ).Add ( shape ) ;
             }
         }
 
-        int sectionIndex = Document.GetGroups ( ).IndexOf ( firstSection ) ;
+        int sectionIndex = Document.alqi ( ).IndexOf ( firstSection ) ;
         // Every section except the last gets a trailing empty paragraph group.
-        while ( sectionIndex < Document.GetGroups ( ).Count - 1 )
+        while ( sectionIndex < Document.alqi ( ).Count - 1 )
         {
-            NodeGroup current = Document.GetGroups ( ) [ sectionIndex ] ;
+            NodeGroup current = Document.alqi ( ) [ sectionIndex ] ;
             current.GetChildren ( ).Add ( new ElementGroup ( Document ) ) ;
             sectionIndex ++ ;
         }

@@ -338,7 +338,7 @@ internal sealed partial class RtfConverter
                 }
             }
             TextBuffer2 decoded = new TextBuffer2(attributeValue.wsu);
-            decoded.wsw(HtmlEntities.Decode(attributeValue.akkw()));
+            decoded.wsw(WebUtility.HtmlDecode(attributeValue.akkw()));
             int pointer = 0;
             RuleParser.MatchRule(name, decoded, decoded, ref pointer, ref element, MatchMode.Attribute, ref colors);
         }

@@ -32,6 +32,9 @@ internal sealed partial class RtfConverter
         internal Stack<OpenList> Lists = new Stack<OpenList>();
         internal Stack<RtfConverter.Anchor> Alignments = new Stack<RtfConverter.Anchor>();
         internal bool HasText;
+        internal int ParagraphStart = -1;
+        internal int ParagraphEnd = -1;
+        internal TextBuffer2 ParagraphBuffer;
         internal bool LastSpace = true;
         internal int PreDepth;
         internal int TableDepth;
@@ -92,7 +95,7 @@ internal sealed partial class RtfConverter
                         break;
                     }
                 }
-                WriteText(pass, HtmlEntities.Decode(Encoding.UTF8.GetString(text.wst, start, position - start)));
+                WriteText(pass, System.Net.WebUtility.HtmlDecode(Encoding.UTF8.GetString(text.wst, start, position - start)));
             }
         }
         while (pass.TableDepth > 0)
@@ -432,6 +435,13 @@ internal sealed partial class RtfConverter
 
     private void StartParagraph(HtmlPass pass)
     {
+        // A paragraph started and left empty is replaced, not kept.
+        if (!pass.HasText && pass.ParagraphBuffer == pass.Output && pass.Output.wsu == pass.ParagraphEnd && pass.ParagraphStart >= 0)
+        {
+            pass.Output.wsw(pass.ParagraphStart, pass.ParagraphEnd - pass.ParagraphStart);
+        }
+        pass.ParagraphBuffer = pass.Output;
+        pass.ParagraphStart = pass.Output.wsu;
         pass.Output.wsw("\\pard");
         if (pass.TableDepth == 1 && pass.CellOpen)
         {
@@ -459,6 +469,7 @@ internal sealed partial class RtfConverter
             pass.Output.wsw("\\sb" + spacing + "\\sa" + spacing);
         }
         pass.Output.wsw(" ");
+        pass.ParagraphEnd = pass.Output.wsu;
         pass.HasText = false;
         pass.LastSpace = true;
     }

@@ -52,21 +52,21 @@ sealed class SrgbGammaTable
 
     public void ApplyGamma(SubMatrixView from, SubMatrixView to)
     {
-        int[] data = (int[])((IMatrixOperand)from).GetData();
-        int[] destData = (int[])((IMatrixOperand)to).GetData();
+        int[] data = (int[])((IMatrixOperand)from).Payload;
+        int[] destData = (int[])((IMatrixOperand)to).Payload;
         if (destData == null || destData.Length < data.Length)
         {
             destData = new int[data.Length];
-            to.SetData(destData);
+            to.Values(destData);
         }
-        to.Left = from.Left;
-        to.Top = from.Top;
-        to.Width = from.Width;
-        to.Height = from.Height;
-        to.Offset = from.Offset;
-        to.Stride = from.Stride;
+        to.ykn = from.ykn;
+        to.yko = from.yko;
+        to.ykp = from.ykp;
+        to.ykq = from.ykq;
+        to.ykr = from.ykr;
+        to.yks = from.yks;
 
-        int size = from.Width * from.Height;
+        int size = from.ykp * from.ykq;
         for (int pixel = 0; pixel < size; ++pixel)
         {
             int value = data[pixel];
@@ -84,21 +84,21 @@ sealed class SrgbGammaTable
 
     public void ApplyGamma(SubMatrixViewFloat from, SubMatrixViewFloat to)
     {
-        float[] data = (float[])((IMatrixOperand)from).GetData();
-        float[] destData = (float[])((IMatrixOperand)to).GetData();
+        float[] data = (float[])((IMatrixOperand)from).Payload;
+        float[] destData = (float[])((IMatrixOperand)to).Payload;
         if (destData == null || destData.Length < data.Length)
         {
             destData = new float[data.Length];
-            to.SetData(destData);
-            to.Left = from.Left;
-            to.Top = from.Top;
-            to.Width = from.Width;
-            to.Height = from.Height;
-            to.Offset = from.Offset;
-            to.Stride = from.Stride;
+            to.Values(destData);
+            to.ykn = from.ykn;
+            to.yko = from.yko;
+            to.ykp = from.ykp;
+            to.ykq = from.ykq;
+            to.ykr = from.ykr;
+            to.yks = from.yks;
         }
 
-        int size = from.Width * from.Height;
+        int size = from.ykp * from.ykq;
         for (int pixel = 0; pixel < size; ++pixel)
         {
             int value = (int)data[pixel];

@@ -9,6 +9,7 @@ internal sealed class TextExportOptions : ExportOptions
 {
     private Encoding encoding = Encoding.UTF8;
     private string format = Environment.NewLine;
+    private int lineLength;
 
     public Encoding GetEncoding()
     {
@@ -31,5 +32,19 @@ internal sealed class TextExportOptions : ExportOptions
     public void SetFormat(string value)
     {
         format = value ?? string.Empty;
+    }
+
+    /// <summary>
+    /// The longest a line of the text may be (0: as long as the paragraph); longer lines are
+    /// broken between words.
+    /// </summary>
+    public int GetLineLength()
+    {
+        return lineLength;
+    }
+
+    public void SetLineLength(int value)
+    {
+        lineLength = Math.Max(0, value);
     }
 }

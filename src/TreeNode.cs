@@ -164,7 +164,7 @@ internal sealed class ElementWalker : IEnumerable<ColumnFormatter>, IEnumerator<
 
     void Collect(GroupList list, Dictionary<ListTemplate, int?[]>[] templates)
     {
-        foreach (ElementGroup group in list.GetFilteredDescendants(true, new[] { ElementKind2.Paragraph }).Where(static node => node is ElementGroup))
+        foreach (ElementGroup group in list.GetFilteredDescendants(true, new[] { ElementKind2.Paragraph }).Where(static node => node is ElementGroup paragraph && paragraph.GetListFormat().IsListItem()))
         {
             // A formatter left on the group from an earlier walk has its child formatters cleared
             // before being replaced.

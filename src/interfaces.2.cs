@@ -2,11 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 
-internal interface IImageTransform
-{
-    byte[] Apply(ImageBuffer image, byte[] data, int offset, int count);
-    byte[] ApplyInverse(ImageBuffer image, byte[] data, int offset, int count);
-}
 /// <summary>
 /// Handler taking two ints and returning a Cell5.
 /// </summary>
@@ -61,15 +56,6 @@ internal interface IFileHandler
     bool Check(Stream stream);
     bool Load(Stream stream, String password);
     void Finish();
-}
-/// <summary>
-/// ScanValue comes in a plain int form and two forms that take and return an IMatrixOperand.
-/// </summary>
-internal interface IExtendedMetricSet : IMetricSet
-{
-    int ScanValue(int value);
-    IMatrixOperand ScanValue(IMatrixOperand operand, int value);
-    IMatrixOperand ScanValueAlt(IMatrixOperand operand, int value);
 }
 internal interface IMetricReader : IBaseMetric
 {

@@ -115,7 +115,7 @@ internal sealed class RtfDocument
         string text = Regex.Replace(html, "<(script|style)[^>]*>.*?</\\1\\s*>", " ", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         text = Regex.Replace(text, "<(br|/p|/div|/h[1-6]|/li|/tr)[^>]*>", "\n", RegexOptions.IgnoreCase);
         text = Regex.Replace(text, "<[^>]*>", string.Empty);
-        return HtmlEntities.Decode(text);
+        return System.Net.WebUtility.HtmlDecode(text);
     }
 
     private static void Wrap(string text, List<string> lines)

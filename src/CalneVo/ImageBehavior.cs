@@ -8,6 +8,8 @@ using System.Windows.Media;
 
 namespace CalneVo
 {
+    using ImageSource = System.Windows.Media.ImageSource;
+
     public static partial class ImageBehavior
     {
         public static readonly DependencyProperty AnimatedSourceProperty = DependencyProperty.RegisterAttached(

@@ -41,6 +41,10 @@ namespace RegistrationApp
             {
                 case ExportFormat.ToImage:
                     return ConvertToImages(sourceFile, selectedPages, outputFolder);
+                case ExportFormat.ToHTML:
+                    return ConvertToHtml(sourceFile, selectedPages, outputFolder);
+                case ExportFormat.ToText:
+                    return ConvertToText(sourceFile, selectedPages, outputFolder);
                 default:
                     throw new NotSupportedException(format.ToString());
             }
@@ -75,6 +79,66 @@ namespace RegistrationApp
                 }
             }
             return first;
+        }
+
+        /// <summary>
+        /// Reads the PDF (its selected pages) into a document, laid out as text boxes where the
+        /// page had its text (exact) or as flowing paragraphs and tables.
+        /// </summary>
+        private static DocumentModel ReadDocument(string sourceFile, int[][] selectedPages, bool exact)
+        {
+            global::RenderOptions options = new global::RenderOptions();
+            options.SetExactLayout(exact);
+            options.SetJustifyText(false);
+            if (selectedPages != null && selectedPages.Length > 0)
+            {
+                List<int> pages = PagesOf(selectedPages, int.MaxValue);
+                if (pages.Count == 0)
+                {
+                    throw new InvalidDataException(sourceFile);
+                }
+                options.SetPages(pages);
+            }
+            using (FileStream input = File.OpenRead(sourceFile))
+            {
+                return options.CreateReader().ReadDocument(input, options);
+            }
+        }
+
+        /// <summary>
+        /// Writes the PDF as an HTML file named after it (pictures in a folder beside it), laid
+        /// out as the Word layout option says; returns the file's full name.
+        /// </summary>
+        private string ConvertToHtml(string sourceFile, int[][] selectedPages, string outputFolder)
+        {
+            DocumentModel document = ReadDocument(sourceFile, selectedPages, settings.Word.GetLayout() == WordOptions.WordLayout.Exact);
+            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".html");
+            ExportOptions3 options = new ExportOptions3();
+            options.SetFileName(fileName);
+            options.SetTitle(Path.GetFileNameWithoutExtension(sourceFile));
+            using (FileStream output = File.Create(fileName))
+            {
+                new HtmlExporter().WriteDocument(document, output, options);
+            }
+            return fileName;
+        }
+
+        /// <summary>
+        /// Writes the PDF's text into a text file named after it, in the encoding and line length
+        /// of the Text options; keep layout keeps the page's lines as they stand.
+        /// </summary>
+        private string ConvertToText(string sourceFile, int[][] selectedPages, string outputFolder)
+        {
+            DocumentModel document = ReadDocument(sourceFile, selectedPages, settings.Text.GetKeepLayout());
+            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".txt");
+            TextExportOptions options = new TextExportOptions();
+            options.SetEncoding(System.Text.Encoding.GetEncoding(settings.Text.GetEncoding()));
+            options.SetLineLength(settings.Text.GetLineLength());
+            using (FileStream output = File.Create(fileName))
+            {
+                new ArmorWriter().WriteDocument(document, output, options);
+            }
+            return fileName;
         }
 
         /// <summary>

@@ -75,4 +75,46 @@ public class CodecTests
             Assert.Equal(expected.ToString(), Encoding.ASCII.GetString(unpacked.ToArray()));
         }
     }
+
+    [Fact]
+    public void Group4CodecMatchesLibtiff()
+    {
+        // A 70-pixel-wide image of 6 rows (bars, a short run, all black, all white, scattered
+        // runs, a pair), and its Group 4 strip as libtiff's tiffcp -c g4 writes it: the codec
+        // must write the same bytes and read them back to the image.
+        string[] rows =
+        {
+            "####......####......####......####......####......####......####......",
+            "...............###....................................................",
+            "######################################################################",
+            "......................................................................",
+            "...#..#......#.....#..#..#.#...#####.#....##.....##......#...#.###.##.",
+            "...............................##.....................................",
+        };
+        var image = new byte[6 * 9];
+        for (int y = 0; y < 6; y++)
+            for (int x = 0; x < 70; x++)
+                if (rows[y][x] == '#') image[y * 9 + x / 8] |= (byte)(0x80 >> (x % 8));
+        string hex = "26ACF33CCF33CCF33CE22478444464D40F23BE0DCC22E8F2388BA2E88E8C191D1BCE67918447812888888" + "8C10888888C004004";
+        var strip = new byte[hex.Length / 2];
+        for (int i = 0; i < strip.Length; i++) strip[i] = System.Convert.ToByte(hex.Substring(2 * i, 2), 16);
+
+        var reader = (ArchiveReader)System.Activator.CreateInstance(typeof(ArchiveReader), true);
+        reader.Metadata = new EntryMetadata { ImageWidth = 70 };
+        var codec = new InflateStream(reader, SourceStream.CCITTFAX4, "g4");
+        Assert.True(codec.Init());
+        codec.SetupDecode();
+        codec.PreEncode(0);
+        Assert.True(codec.EncodeRow(image, 0, image.Length, 0));
+        Assert.True(codec.PostEncode());
+        var written = new byte[reader.BufferLength];
+        System.Array.Copy(reader.Buffer, written, written.Length);
+        Assert.Equal(strip, written);
+
+        reader.RawPosition = 0;
+        codec.PreDecode(0);
+        var decoded = new byte[image.Length];
+        Assert.True(codec.DecodeRow(decoded, 0, decoded.Length, 0));
+        Assert.Equal(image, decoded);
+    }
 }

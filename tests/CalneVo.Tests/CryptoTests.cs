@@ -148,4 +148,45 @@ public class CryptoTests
         v.Attach(new LayoutContext(new Position(r, domain), new Position(ev, domain)));
         Assert.Equal(u.Evaluate(new Bounds(Pub(r), Pub(ev))), v.Evaluate(new Bounds(Pub(i), Pub(eu))));
     }
+
+    [Fact]
+    public void PacketReaderReadsOldAndNewHeadersWithPartialLengths()
+    {
+        // A marker (old header: tag 10, one-byte length), then literal data (new header) whose body
+        // comes in partial lengths of 4 and 8 bytes and a last length of 6.
+        var reader = new PacketReader(Bytes("a803504750" + "cbe262016100" + "e300000068656c6c6f" + "0620776f726c64"));
+        Assert.IsType<PgpMarker>(reader.ReadPacket());
+        var literal = Assert.IsType<PgpLiteralData>(reader.ReadPacket());
+        Assert.Equal("a", literal.GetFileName());
+        Assert.Equal("hello world", new System.IO.StreamReader(literal.GetInputStream()).ReadToEnd());
+        Assert.Null(reader.ReadPacket());
+    }
+
+    [Fact]
+    public void SecretKeyRingReEncryptsUnderAPassphraseAndBack()
+    {
+        // A version 4 RSA secret key in clear (toy values, 16-bit checksum) and the user id "a".
+        byte[] ring = Bytes("941b0400000000010008bb00020300" + "00076b00040b00051100040e00a9" + "b40161");
+        var key = new KeyRing(ring);
+        var random = new EncryptionContext();
+        byte[] locked = KeyRing.Encrypt(key, new char[0], "secret".ToCharArray(), CipherAlgorithm.Aes128, random).ToBytes();
+        Assert.NotEqual(Hex(ring), Hex(locked));
+        Assert.Equal(key.GetPrimaryPacket().GetKeyId(), new KeyRing(locked).GetPrimaryPacket().GetKeyId());
+        KeyRing back = KeyRing.Encrypt(new KeyRing(locked), "secret".ToCharArray(), new char[0], CipherAlgorithm.Null, random);
+        Assert.Equal(Hex(ring), Hex(back.ToBytes()));
+    }
+
+    [Fact]
+    public void DhParametersAreASafePrimeWithAGeneratorOfOrderQ()
+    {
+        var generator = new SegmentBuilder();
+        generator.Initialize(32, 20, new EncryptionContext());
+        ConfigSource group = generator.Build();
+        BigNumber p = group.GetPrime(), q = group.GetSubgroupOrder();
+        Assert.Equal(32, p.BitLength());
+        Assert.Equal(p, q.ShiftLeft(1).Add(BigNumber.One));
+        Assert.Equal(BigNumber.One, group.GetGenerator().ModPow(q, p));
+        ulong n = (uint)p.xkv();
+        for (ulong d = 3; d * d <= n; d += 2) Assert.NotEqual(0UL, n % d);
+    }
 }

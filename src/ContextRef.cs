@@ -4,11 +4,11 @@ using System;
 /// An X.509 SubjectPublicKeyInfo (RFC 5280, 4.1.2.7): the key's algorithm and the key as a bit
 /// string.
 /// </summary>
-internal sealed class bgm : Expression
+internal sealed class ContextRef : Expression
 {
 	private readonly ArgumentList seq;
 
-	private bgm(ArgumentList seq)
+	private ContextRef(ArgumentList seq)
 	{
 		if (seq.GetCount() != 2)
 		{
@@ -19,13 +19,13 @@ internal sealed class bgm : Expression
 		this.seq = seq;
 	}
 
-	public static bgm rle(object obj)
+	public static ContextRef zyk(object obj)
 	{
-		if (obj == null || obj is bgm)
+		if (obj == null || obj is ContextRef)
 		{
-			return (bgm)obj;
+			return (ContextRef)obj;
 		}
-		return new bgm(ArgumentList.GetInstance(obj));
+		return new ContextRef(ArgumentList.GetInstance(obj));
 	}
 
 	/// <summary>

@@ -1,0 +1,4 @@
+internal interface IBinarySerializable
+{
+    void Serialize(PictureImportContext context);
+}
