@@ -143,8 +143,35 @@ internal static partial class ChartFactory
         ChartFactory.styleFactories.Add(ChartElementKind.TealChartStyle, new ChartFactory.StyleFactory(ChartFactory.CreateTealChartStyle));
         ChartFactory.styleFactories.Add(ChartElementKind.WarmAccentChartStyle, new ChartFactory.StyleFactory(ChartFactory.CreateWarmAccentChartStyle));
         ChartFactory.styleFactories.Add(ChartElementKind.PlainChartStyle, new ChartFactory.StyleFactory(ChartFactory.CreatePlainChartStyle));
-        // The Extended kinds have display names below but no factory in this class, so
-        // CreateStyle builds nothing for them.
+        // The Extended kinds are bound to the methods nrt to nst, one per kind, in the same order
+        // as the enum names.
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended01, new ChartFactory.StyleFactory(ChartFactory.nrt));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended02, new ChartFactory.StyleFactory(ChartFactory.nru));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended03, new ChartFactory.StyleFactory(ChartFactory.nrv));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended04, new ChartFactory.StyleFactory(ChartFactory.nrw));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended05, new ChartFactory.StyleFactory(ChartFactory.nrx));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended06, new ChartFactory.StyleFactory(ChartFactory.nry));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended07, new ChartFactory.StyleFactory(ChartFactory.nrz));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended08, new ChartFactory.StyleFactory(ChartFactory.nsa));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended09, new ChartFactory.StyleFactory(ChartFactory.nsb));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended10, new ChartFactory.StyleFactory(ChartFactory.nsc));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended11, new ChartFactory.StyleFactory(ChartFactory.nsd));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended12, new ChartFactory.StyleFactory(ChartFactory.nse));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended13, new ChartFactory.StyleFactory(ChartFactory.nsf));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended14, new ChartFactory.StyleFactory(ChartFactory.nsg));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended15, new ChartFactory.StyleFactory(ChartFactory.nsh));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended16, new ChartFactory.StyleFactory(ChartFactory.nsi));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended17, new ChartFactory.StyleFactory(ChartFactory.nsj));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended18, new ChartFactory.StyleFactory(ChartFactory.nsk));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended19, new ChartFactory.StyleFactory(ChartFactory.nsl));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended20, new ChartFactory.StyleFactory(ChartFactory.nsm));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended21, new ChartFactory.StyleFactory(ChartFactory.nsn));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended22, new ChartFactory.StyleFactory(ChartFactory.nso));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended23, new ChartFactory.StyleFactory(ChartFactory.nsp));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended24, new ChartFactory.StyleFactory(ChartFactory.nsq));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended25, new ChartFactory.StyleFactory(ChartFactory.nsr));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended26, new ChartFactory.StyleFactory(ChartFactory.nss));
+        ChartFactory.styleFactories.Add(ChartElementKind.Extended27, new ChartFactory.StyleFactory(ChartFactory.nst));
         // Every display name comes from StringTable.GetString2 with a fixed integer key. Each key
         // must resolve at startup, because a failure here also breaks the type initializer.
         ChartFactory.layerNames = new System.Collections.Generic.Dictionary<ChartElementKind, string>();

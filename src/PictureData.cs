@@ -215,7 +215,7 @@ internal sealed class PictureData
 
                         // With PageUnit in points, rectT selects the source region in points and
                         // it is drawn at the origin of the new bitmap.
-                        gfx.DrawImage(image, new RectangleF(0, 0, rectT.Width, rectT.Height), rectT, GraphicsUnit.Point);
+                        gfx.DrawImage(image, new RectangleF(0, 0, rectT.Width, rectT.Height), new RectangleF(rectT.X / 72f * image.HorizontalResolution, rectT.Y / 72f * image.VerticalResolution, rectT.Width / 72f * image.HorizontalResolution, rectT.Height / 72f * image.VerticalResolution), GraphicsUnit.Pixel);
 
                     }
 
