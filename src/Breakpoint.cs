@@ -12,6 +12,8 @@ internal enum BreakKind
     Bar,
     Clear,
     None,
+    /// <summary>A kind the reader did not recognise.</summary>
+    Unknown,
 }
 
 /// <summary>
@@ -22,11 +24,19 @@ internal struct Breakpoint : IEquatable<Breakpoint>
 {
     private readonly double position;
     private readonly BreakKind kind;
+    private readonly LeaderKind leader;
 
     public Breakpoint(double position, BreakKind kind)
+        : this(position, kind, LeaderKind.None)
+    {
+    }
+
+    /// <summary>A stop whose gap is filled with the leader's character.</summary>
+    public Breakpoint(double position, BreakKind kind, LeaderKind leader)
     {
         this.position = position;
         this.kind = kind;
+        this.leader = leader;
     }
 
     public double GetPosition()
@@ -39,9 +49,14 @@ internal struct Breakpoint : IEquatable<Breakpoint>
         return kind;
     }
 
+    public LeaderKind GetLeader()
+    {
+        return leader;
+    }
+
     public bool Equals(Breakpoint other)
     {
-        return position == other.position && kind == other.kind;
+        return position == other.position && kind == other.kind && leader == other.leader;
     }
 
     public override bool Equals(object obj)

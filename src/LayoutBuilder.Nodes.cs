@@ -1360,7 +1360,7 @@ internal partial class LayoutBuilder
             return image;
         }
 
-        /// <summary>What is cut from the picture's left, top, right and bottom, as fractions of its size.</summary>
+        /// <summary>What is cut from the picture's left, top, right and bottom, in points.</summary>
         public Padding GetCrop()
         {
             return crop;

@@ -22,6 +22,8 @@ internal partial class LayoutBuilder
         });
         CurrentPath.Reset();
         TextPath.Reset();
+        // White unless a shape filling the page gives the page another colour.
+        BackgroundColor = Color.White;
     }
 
     /// <summary>A text object begins: glyph outlines of a clipping text start afresh.</summary>

@@ -34,6 +34,9 @@ internal sealed class LayoutInitializer : LayoutBuilder
         OutputPage.AddAll(MiddleContainer);
         OutputPage.AddAll(Blocks);
         OutputPage.AddAll(BottomContainer);
+        // Shapes follow the order the page painted them in (its reading order, as a rule), not
+        // the order of the layout's passes.
+        OutputPage.Sort();
         ReplaceRootBlock();
 
         ElementGroup group;

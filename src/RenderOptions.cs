@@ -11,7 +11,7 @@ internal sealed class RenderOptions : ContentHandler
     private bool renderVectors = true;
     private bool detectLayout = true;
     private bool mergeRuns = true;
-    private bool extractRegions = true;
+    private bool extractRegions;
     private bool groupShapes = true;
     private bool wrapInCells;
     private bool detectOverlaps = true;

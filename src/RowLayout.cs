@@ -329,8 +329,8 @@ internal sealed class RowLayout : LayoutBuilder
     public override void Build ( )
     {
         base.Build ( ) ;
-        OutputPage.Add ( MiddleContainer ) ;
-        OutputPage.Add ( BottomContainer ) ;
+        OutputPage.AddAll ( MiddleContainer ) ;
+        OutputPage.AddAll ( BottomContainer ) ;
         this.AssignLines ( Blocks , false ) ;
         bool detectOverlaps = Options.DetectOverlaps ( ) ;
         if ( detectOverlaps )
@@ -343,8 +343,8 @@ internal sealed class RowLayout : LayoutBuilder
                 // page, and the rest flow into the main area.
                 LayoutBuilder.BlockGroup contained = ExtractContained ( overlapping ) ;
                 LayoutBuilder.BlockGroup intersecting = ExtractIntersecting ( overlapping ) ;
-                OutputPage.Add ( contained ) ;
-                OutputPage.Add ( intersecting ) ;
+                OutputPage.AddAll ( contained ) ;
+                OutputPage.AddAll ( intersecting ) ;
                 foreach ( LayoutBuilder.ClipGroup clip in overlapping.Items )
                 {
                     MainArea.Add ( clip as LayoutBuilder.Block ) ;
@@ -352,7 +352,7 @@ internal sealed class RowLayout : LayoutBuilder
             }
         }
 
-        OutputPage.Add ( Blocks ) ;
+        OutputPage.AddAll ( Blocks ) ;
         AssignImageSources ( ) ;
         ColumnGroup = this.ArrangeGroup ( ColumnGroup , 0f , 6f , false ) ;
         LayoutBuilder.Container columnResult = this.BuildColumns ( ColumnGroup , false , 90 ) ;

@@ -75,7 +75,9 @@ internal sealed partial class SyntaxQueryResult
         }
         while (true)
         {
-            IChildContainer container = node as IChildContainer;
+            // A shape is a leaf of the walk (its text is read apart from the walk), so the range
+            // ends at the shape, not inside it.
+            IChildContainer container = node is Shape2 ? null : node as IChildContainer;
             TreeNode last = null;
             if (container != null)
             {

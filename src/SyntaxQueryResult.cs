@@ -79,6 +79,10 @@ internal sealed partial class SyntaxQueryResult
                                 {
                                     yield return part;
                                 }
+                                // A paragraph of a shape's text ends in the separator too (its own walk ends
+                                // inside it, where no separator is given).
+                                if (element is ElementGroup && ((ElementGroup)element).GetInlines().Count > 0)
+                                    yield return new object[] { separator, ((ElementGroup)element).GetInlines().CreateView().ujh() };
                             }
                         }
                         // Cleared so each collected shape is emitted only once.
@@ -202,6 +206,8 @@ internal sealed partial class SyntaxQueryResult
                     {
                         yield return part;
                     }
+                    if (element is ElementGroup && ((ElementGroup)element).GetInlines().Count > 0)
+                        yield return new object[] { separator, ((ElementGroup)element).GetInlines().CreateView().ujh() };
                 }
             }
             shapes.Clear();

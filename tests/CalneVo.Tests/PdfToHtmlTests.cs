@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using RegistrationApp;
+using Xunit;
+
+public class PdfToHtmlTests : IDisposable
+{
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2html-" + Guid.NewGuid().ToString("N"));
+
+    /// <summary>The page's words in reading order: a paragraph of two lines, a paragraph, a 2 × 2 table by rows.</summary>
+    private static readonly string[] Words = { "Amber", "foxes", "jumped", "over", "lazy", "brown", "hedgehogs", "quietly", "Second", "paragraph", "stands", "alone", "Alpha", "Beta", "Gamma", "Delta" };
+
+    public PdfToHtmlTests()
+    {
+        Directory.CreateDirectory(folder);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(folder, true);
+    }
+
+    /// <summary>
+    /// A 300 × 300 point page in Helvetica 12: two lines 14 points apart (one paragraph), a
+    /// paragraph under a gap, and a 2 × 2 table of stroked lines with a word in each cell.
+    /// </summary>
+    private static byte[] MakePdf()
+    {
+        string content = "BT /F1 12 Tf 40 260 Td (Amber foxes jumped over lazy) Tj 0 -14 Td (brown hedgehogs quietly.) Tj ET\n"
+            + "BT /F1 12 Tf 40 210 Td (Second paragraph stands alone.) Tj ET\n"
+            + "1 w 0 G 40 180 m 240 180 l S 40 150 m 240 150 l S 40 120 m 240 120 l S\n"
+            + "40 120 m 40 180 l S 140 120 m 140 180 l S 240 120 m 240 180 l S\n"
+            + "BT /F1 12 Tf 50 160 Td (Alpha) Tj 100 0 Td (Beta) Tj -100 -30 Td (Gamma) Tj 100 0 Td (Delta) Tj ET\n";
+        var objects = new List<byte[]>
+        {
+            Encoding.ASCII.GetBytes("<< /Type /Catalog /Pages 2 0 R >>"),
+            Encoding.ASCII.GetBytes("<< /Type /Pages /Kids [3 0 R] /Count 1 >>"),
+            Encoding.ASCII.GetBytes("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 300 300] /Resources << /Font << /F1 5 0 R >> >> /Contents 4 0 R >>"),
+            Encoding.ASCII.GetBytes("<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream"),
+            Encoding.ASCII.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>"),
+        };
+        var pdf = new MemoryStream();
+        var offsets = new List<long>();
+        Write(pdf, "%PDF-1.4\n");
+        for (int i = 0; i < objects.Count; i++)
+        {
+            offsets.Add(pdf.Position);
+            Write(pdf, (i + 1) + " 0 obj\n");
+            pdf.Write(objects[i], 0, objects[i].Length);
+            Write(pdf, "\nendobj\n");
+        }
+        long xref = pdf.Position;
+        Write(pdf, "xref\n0 " + (objects.Count + 1) + "\n0000000000 65535 f \n");
+        foreach (long offset in offsets) Write(pdf, offset.ToString("D10") + " 00000 n \n");
+        Write(pdf, "trailer\n<< /Size " + (objects.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
+        return pdf.ToArray();
+    }
+
+    private static void Write(Stream stream, string text)
+    {
+        byte[] bytes = Encoding.ASCII.GetBytes(text);
+        stream.Write(bytes, 0, bytes.Length);
+    }
+
+    private string Convert(ExportFormat format, ConversionSettings settings)
+    {
+        string source = Path.Combine(folder, "page.pdf");
+        File.WriteAllBytes(source, MakePdf());
+        return File.ReadAllText(new PdfConverter(settings).Convert(source, null, format, folder));
+    }
+
+    /// <summary>Each word is found once, and each after the one before it.</summary>
+    private static void AssertWordsInOrder(string output)
+    {
+        int last = -1;
+        foreach (string word in Words)
+        {
+            int at = output.IndexOf(word, StringComparison.Ordinal);
+            Assert.True(at > last, word + " out of order in:\n" + output);
+            Assert.Equal(-1, output.IndexOf(word, at + word.Length, StringComparison.Ordinal));
+            last = at;
+        }
+    }
+
+    [Fact]
+    public void HtmlAndTextHaveTheWordsOnceInReadingOrder()
+    {
+        string html = Convert(ExportFormat.ToHTML, new ConversionSettings());
+        AssertWordsInOrder(html);
+        string text = Convert(ExportFormat.ToText, new ConversionSettings());
+        AssertWordsInOrder(text);
+        // The two lines of the first paragraph flow into one line of text.
+        Assert.Contains("lazy brown", text);
+    }
+
+    [Fact]
+    public void KeepLayoutKeepsLinesAndLineLengthBreaksBetweenWords()
+    {
+        var settings = new ConversionSettings();
+        settings.Text.SetKeepLayout(true);
+        string text = Convert(ExportFormat.ToText, settings);
+        AssertWordsInOrder(text);
+        // Each line of the page stays a line of its own.
+        Assert.Contains("Amber foxes jumped over lazy", text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None));
+
+        settings = new ConversionSettings();
+        settings.Text.SetLineLength(20);
+        string[] lines = Convert(ExportFormat.ToText, settings).Split(new[] { "\r\n", "\n" }, StringSplitOptions.None);
+        Assert.All(lines, line => Assert.True(line.Length <= 20, line));
+        Assert.Contains("over lazy brown", lines);
+    }
+}
