@@ -41,6 +41,16 @@ internal struct Alignment4 : IEquatable<Alignment4>
         return space;
     }
 
+    public static bool operator ==(Alignment4 left, Alignment4 right)
+    {
+        return left.Equals(right);
+    }
+
+    public static bool operator !=(Alignment4 left, Alignment4 right)
+    {
+        return !left.Equals(right);
+    }
+
     public bool Equals(Alignment4 other)
     {
         return style == other.style && color.Equals(other.color) && width == other.width && space == other.space;

@@ -6,6 +6,8 @@ internal sealed class Anchor2 : ContainerNode2
 {
     private readonly Alignment3 alignment;
     private ViewSettings format;
+    private AnchorKind relativeTo;
+    private LeaderKind leader;
 
     public Anchor2(DocumentModel document, Alignment3 alignment)
         : base(document)
@@ -22,6 +24,28 @@ internal sealed class Anchor2 : ContainerNode2
     public Alignment3 GetAlignment()
     {
         return alignment;
+    }
+
+    /// <summary>What the tab's place is measured in: the margins (Left) or the indents (Container).</summary>
+    public AnchorKind GetRelativeTo()
+    {
+        return relativeTo;
+    }
+
+    public void SetRelativeTo(AnchorKind value)
+    {
+        relativeTo = value;
+    }
+
+    /// <summary>The character the gap before the tab's place is filled with.</summary>
+    public LeaderKind GetLeader()
+    {
+        return leader;
+    }
+
+    public void SetLeader(LeaderKind value)
+    {
+        leader = value;
     }
 
     public override ViewSettings GetFormatting()
@@ -44,6 +68,8 @@ internal sealed class Anchor2 : ContainerNode2
     protected override TreeNode CloneCore(bool deep)
     {
         Anchor2 copy = new Anchor2(squ(), alignment);
+        copy.relativeTo = relativeTo;
+        copy.leader = leader;
         copy.SetFormat(format.alcc());
         return copy;
     }
@@ -51,6 +77,8 @@ internal sealed class Anchor2 : ContainerNode2
     internal override TreeNode __ne5aa651c5b7af1a1f44d3cd4(CloneContext context, bool deep)
     {
         Anchor2 copy = new Anchor2(context.jyn(), alignment);
+        copy.relativeTo = relativeTo;
+        copy.leader = leader;
         copy.SetFormat((ViewSettings)format.__n369c87a471c32213af35e42d(context));
         return copy;
     }

@@ -18,13 +18,13 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
 
     public ImageLayout GetHost()
     {
-        ImageLayout host = (ImageLayout)Content.GetShape();
+        ImageLayout host = (ImageLayout)Content.GetLayout();
         return host;
     }
 
     public bool IsPlacementActive()
     {
-        bool active = GetHost().GetAlignment() != Alignment2.BehindText && !(GetHost().GetAlignment() == Alignment2.InFrontOfText);
+        bool active = GetHost().GetWrapping() != Alignment2.BehindText && !(GetHost().GetWrapping() == Alignment2.InFrontOfText);
         return active;
     }
 
@@ -40,17 +40,17 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
             return ArrangeResult.Skipped;
         }
 
-        LayoutRect parentBounds = GetParentNode().GetBounds();
+        LayoutRect parentBounds = GetContainer().GetBounds();
         // The node's own bounds collapse to the parent's left edge with zero size, so the picture
         // takes no space in the flow; its real position lives in PlacedBounds.
         SetBounds(new LayoutRect(parentBounds.Left, 0d, 0d, 0d));
 
         // A cached region is reused only while the region set is not dirty; otherwise the
         // placement is recomputed and compared against the cache below.
-        if (cached != null && !context.Regions.IsDirty())
+        if (cached != null && !context.Regions.IsReversed())
         {
             PlacedBounds = cached.First;
-            return ArrangeResult.Arranged;
+            return ArrangeResult.Continue;
         }
 
         ImageLayout layout = GetHost();
@@ -60,8 +60,7 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
             Document = context.Document,
             Options = context.Options,
             Page = context.Page,
-            Styles = context.Styles,
-            Cache = context.Cache
+            Section = context.Section
         };
         // The extent is measured in the content's own coordinates, so its Left and Top may be
         // non-zero; every alignment formula below subtracts them to line up the visible ink, not
@@ -71,13 +70,13 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
 
         PositionMode horizontal = layout.GetHorizontalPosition();
         LayoutRect horizontalArea = default(LayoutRect);
-        switch (horizontal.GetRelativeTo())
+        switch (horizontal.aiai())
         {
             case HorizontalAnchor.Character:
             {
                 // Falls back to this node when no matching line is found among the enumerated
                 // lines, so a picture outside any line still gets a horizontal origin.
-                ChainNode2 line = EnumerateLines(false).FirstOrDefault(DelegateCache.LineFilter ?? (DelegateCache.LineFilter = new Func<ChainNode2, bool>(DelegateCache.Instance.MatchLine)));
+                ChainNode2 line = GetPrecedingNodes(false).FirstOrDefault(DelegateCache.LineFilter ?? (DelegateCache.LineFilter = new Func<ChainNode2, bool>(DelegateCache.Instance.MatchLine)));
                 if (line == null)
                 {
                     line = this;
@@ -91,14 +90,14 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
             {
                 // First throws when no ancestor matches, so a column-relative picture must sit
                 // under a column.
-                ChainNode2 column = EnumerateAncestors(false).First(DelegateCache.ColumnFilter ?? (DelegateCache.ColumnFilter = new Func<ChainNode2, bool>(DelegateCache.Instance.MatchColumn)));
+                ChainNode2 column = GetAncestors(false).First(DelegateCache.ColumnFilter ?? (DelegateCache.ColumnFilter = new Func<ChainNode2, bool>(DelegateCache.Instance.MatchColumn)));
                 horizontalArea = column.GetBounds(DelegateCache.ColumnBoundsFilter ?? (DelegateCache.ColumnBoundsFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchColumn)));
                 break;
             }
             case HorizontalAnchor.Margin:
-                if (context.Section != null)
+                if (context.SectionView != null)
                 {
-                    horizontalArea = context.Section.GetBody().GetBounds(DelegateCache.MarginFilter ?? (DelegateCache.MarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchContentElement)));
+                    horizontalArea = context.SectionView.GetBody().GetBounds(DelegateCache.MarginFilter ?? (DelegateCache.MarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchContentElement)));
                 }
                 else
                 {
@@ -108,12 +107,12 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
                 break;
             case HorizontalAnchor.LeftMargin:
             case HorizontalAnchor.InsideMargin:
-                if (context.Section != null)
+                if (context.SectionView != null)
                 {
-                    double left = context.Section.GetBounds(DelegateCache.LeftMarginFilter ?? (DelegateCache.LeftMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchLeftMargin))).Left;
+                    double left = context.SectionView.GetBounds(DelegateCache.LeftMarginFilter ?? (DelegateCache.LeftMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchLeftMargin))).Left;
                     // The left margin area starts at the section's left edge and is as wide as the
                     // left margin.
-                    horizontalArea = new LayoutRect(left, 0d, ((ChainNode2)context.Section).GetMargins().Left, 0d);
+                    horizontalArea = new LayoutRect(left, 0d, ((ChainNode2)context.SectionView).GetMargins().Left, 0d);
                 }
                 else
                 {
@@ -123,14 +122,14 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
                 break;
             case HorizontalAnchor.RightMargin:
             case HorizontalAnchor.OutsideMargin:
-                if (context.Section != null)
+                if (context.SectionView != null)
                 {
-                    double right = context.Section.GetBounds(DelegateCache.RightMarginFilter ?? (DelegateCache.RightMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchRightMargin))).GetRight();
+                    double right = context.SectionView.GetBounds(DelegateCache.RightMarginFilter ?? (DelegateCache.RightMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchRightMargin))).GetRight();
                     // The right margin area ends at the section's right edge, so its left is the
                     // right edge minus the right margin width, e.g. right 600 and margin 72 give
                     // 528.
-                    double marginLeft = right - ((ChainNode2)context.Section).GetMargins().GetRight();
-                    horizontalArea = new LayoutRect(marginLeft, 0d, ((ChainNode2)context.Section).GetMargins().GetRight(), 0d);
+                    double marginLeft = right - ((ChainNode2)context.SectionView).GetMargins().GetRight();
+                    horizontalArea = new LayoutRect(marginLeft, 0d, ((ChainNode2)context.SectionView).GetMargins().GetRight(), 0d);
                 }
                 else
                 {
@@ -142,9 +141,9 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
 
                 break;
             case HorizontalAnchor.Page:
-                if (context.Section != null)
+                if (context.SectionView != null)
                 {
-                    horizontalArea = context.Section.GetBody().GetBounds(DelegateCache.ParentOffsetFilter ?? (DelegateCache.ParentOffsetFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchParentOffset)));
+                    horizontalArea = context.SectionView.GetBody().GetBounds(DelegateCache.ParentOffsetFilter ?? (DelegateCache.ParentOffsetFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchParentOffset)));
                 }
                 else
                 {
@@ -155,7 +154,7 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
         }
 
         double x;
-        switch (horizontal.GetAlignment())
+        switch (horizontal.kkn())
         {
             case LengthRule.Left:
                 x = horizontalArea.Left - extent.Left;
@@ -171,17 +170,17 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
             default:
                 // Unaligned modes place the origin at the area's left plus the stored offset,
                 // without correcting for the extent's left.
-                x = horizontalArea.Left + horizontal.GetOffset();
+                x = horizontalArea.Left + horizontal.aiaj();
                 break;
         }
 
         WrapStyle vertical = layout.GetVerticalPosition();
         LayoutRect verticalArea = default(LayoutRect);
-        switch (vertical.GetRelativeTo())
+        switch (vertical.amct())
         {
             case VerticalAnchor.Line:
             {
-                LayoutRect lineBounds = GetOwnerLine().GetBounds(DelegateCache.LineTopFilter ?? (DelegateCache.LineTopFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchLineBounds)));
+                LayoutRect lineBounds = GetContainer().GetBounds(DelegateCache.LineTopFilter ?? (DelegateCache.LineTopFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchLineBounds)));
                 verticalArea = new LayoutRect(0d, lineBounds.Top, 0d, 0d);
                 break;
             }
@@ -189,15 +188,15 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
             {
                 // First throws when no ancestor matches, so a paragraph-relative picture must sit
                 // under such an element.
-                ChainNode2 paragraph = EnumerateAncestors(false).First(DelegateCache.ContentElementFilter ?? (DelegateCache.ContentElementFilter = new Func<ChainNode2, bool>(DelegateCache.Instance.MatchContentElement)));
+                ChainNode2 paragraph = GetAncestors(false).First(DelegateCache.ContentElementFilter ?? (DelegateCache.ContentElementFilter = new Func<ChainNode2, bool>(DelegateCache.Instance.MatchContentElement)));
                 LayoutRect paragraphBounds = paragraph.GetBounds(DelegateCache.ParagraphFilter ?? (DelegateCache.ParagraphFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchParagraphBounds)));
                 verticalArea = new LayoutRect(0d, paragraphBounds.Top, 0d, 0d);
                 break;
             }
             case VerticalAnchor.Margin:
-                if (context.Section != null)
+                if (context.SectionView != null)
                 {
-                    verticalArea = context.Section.GetBody().GetBounds(DelegateCache.VerticalMarginFilter ?? (DelegateCache.VerticalMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchVerticalMargin)));
+                    verticalArea = context.SectionView.GetBody().GetBounds(DelegateCache.VerticalMarginFilter ?? (DelegateCache.VerticalMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchVerticalMargin)));
                 }
                 else
                 {
@@ -207,10 +206,10 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
                 break;
             case VerticalAnchor.TopMargin:
             case VerticalAnchor.InsideMargin:
-                if (context.Section != null)
+                if (context.SectionView != null)
                 {
-                    double top = context.Section.GetBounds(DelegateCache.TopMarginFilter ?? (DelegateCache.TopMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchTopMargin))).Top;
-                    verticalArea = new LayoutRect(0d, top, 0d, ((ChainNode2)context.Section).GetMargins().Top);
+                    double top = context.SectionView.GetBounds(DelegateCache.TopMarginFilter ?? (DelegateCache.TopMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchTopMargin))).Top;
+                    verticalArea = new LayoutRect(0d, top, 0d, ((ChainNode2)context.SectionView).GetMargins().Top);
                 }
                 else
                 {
@@ -220,11 +219,11 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
                 break;
             case VerticalAnchor.BottomMargin:
             case VerticalAnchor.OutsideMargin:
-                if (context.Section != null)
+                if (context.SectionView != null)
                 {
-                    double bottom = context.Section.GetBounds(DelegateCache.BottomMarginFilter ?? (DelegateCache.BottomMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchBottomMargin))).GetBottom();
-                    double marginTop = bottom - ((ChainNode2)context.Section).GetMargins().GetBottom();
-                    verticalArea = new LayoutRect(0d, marginTop, 0d, ((ChainNode2)context.Section).GetMargins().GetBottom());
+                    double bottom = context.SectionView.GetBounds(DelegateCache.BottomMarginFilter ?? (DelegateCache.BottomMarginFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchBottomMargin))).GetBottom();
+                    double marginTop = bottom - ((ChainNode2)context.SectionView).GetMargins().GetBottom();
+                    verticalArea = new LayoutRect(0d, marginTop, 0d, ((ChainNode2)context.SectionView).GetMargins().GetBottom());
                 }
                 else
                 {
@@ -237,9 +236,9 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
 
                 break;
             case VerticalAnchor.Page:
-                if (context.Section != null)
+                if (context.SectionView != null)
                 {
-                    verticalArea = context.Section.GetBody().GetBounds(DelegateCache.FooterBoundsFilter ?? (DelegateCache.FooterBoundsFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchFooterBounds)));
+                    verticalArea = context.SectionView.GetBody().GetBounds(DelegateCache.FooterBoundsFilter ?? (DelegateCache.FooterBoundsFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchFooterBounds)));
                 }
                 else
                 {
@@ -250,7 +249,7 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
         }
 
         double y;
-        switch (vertical.GetAlignment())
+        switch (vertical.afkh())
         {
             case LineRule.Top:
             case LineRule.Inside:
@@ -266,16 +265,16 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
                 y = verticalArea.Top + verticalArea.Height - extent.Height - extent.Top;
                 break;
             default:
-                y = verticalArea.Top + vertical.GetOffset();
+                y = verticalArea.Top + vertical.amcu();
                 break;
         }
 
         // Clamping only applies to active placements. The right and bottom checks run before the
         // left and top checks, so when the picture is larger than the limit, the left and top
         // edges win.
-        if (placementActive && (context.Section != null || context.Page != null))
+        if (placementActive && (context.SectionView != null || context.Page != null))
         {
-            LayoutRect limit = context.Section != null ? context.Section.GetBounds(DelegateCache.ClampAreaFilter ?? (DelegateCache.ClampAreaFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchClampArea))) : context.Page.GetBounds();
+            LayoutRect limit = context.SectionView != null ? context.SectionView.GetBounds(DelegateCache.ClampAreaFilter ?? (DelegateCache.ClampAreaFilter = new Predicate<ContainerNodeBase>(DelegateCache.Instance.MatchClampArea))) : context.Page.GetBounds();
             if (x + extent.Left + extent.Width > limit.GetRight())
             {
                 x = limit.GetRight() - extent.Width - extent.Left;
@@ -305,21 +304,21 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
         // text flow.
         if (!placementActive || context.Regions == null)
         {
-            return ArrangeResult.Arranged;
+            return ArrangeResult.Continue;
         }
 
         if (cached != null)
         {
             // Reports Changed when the new placement differs from the cached one, so the caller
             // can rerun layout; the cache entry is not updated here.
-            return cached.First == PlacedBounds.Value ? ArrangeResult.Arranged : ArrangeResult.Changed;
+            return cached.First == PlacedBounds.Value ? ArrangeResult.Continue : ArrangeResult.Changed;
         }
 
         RegionData region = new RegionData();
         region.First = PlacedBounds.Value;
         region.Second = new LayoutRect(x + extent.Left, y + extent.Top, extent.Width, extent.Height);
         // Only tight and square wrapping need the wrap grid, built at the final origin.
-        if (layout.GetAlignment() == Alignment2.Tight || layout.GetAlignment() == Alignment2.Square)
+        if (layout.GetWrapping() == Alignment2.Tight || layout.GetWrapping() == Alignment2.Square)
         {
             region.Grid = collector.BuildGrid(new Matrix2D(x, y));
         }
@@ -341,7 +340,7 @@ internal sealed partial class AnchoredPopup : FloatingNodeBase
         // The transform is cloned so translating it does not alter the caller's matrix.
         transform = transform.Clone();
         transform.Translate(PlacedBounds.Value.Left, PlacedBounds.Value.Top);
-        Content.Paint(canvas, args, Content.GetShape().GetPaintBounds(), transform);
+        Content.Render(canvas, args, Content.GetLayout().GetSize(), transform);
     }
 
     [Serializable]

@@ -30,12 +30,14 @@ internal sealed class ArchiveEntry: FontMetrics
     private Dictionary<int, int> glyphs;
     private Font privateFont;
     private PrivateFontCollection collection;
+    private readonly int faceOffset;
 
     private ArchiveEntry(string path, byte[] data, int face, bool lazy, bool isPrivate, string familyName)
     {
         this.path = path;
         this.data = data;
         this.isPrivate = isPrivate;
+        faceOffset = face;
         int count = ReadUInt16(face + 4);
         for (int i = 0; i < count; i++)
         {
@@ -275,5 +277,113 @@ internal sealed class ArchiveEntry: FontMetrics
             privateFont = new Font(fontFamily, 1f, fontFamily.IsStyleAvailable(style) ? style : FontStyle.Regular, GraphicsUnit.Point);
         }
         return privateFont;
+    }
+
+    /// <summary>The offset of the face's table directory in a font collection; 0 for a single font.</summary>
+    public int GetFlags()
+    {
+        return faceOffset;
+    }
+
+    private bool HasTable(string tag)
+    {
+        return tables.ContainsKey(tag);
+    }
+
+    public override int[] GetRange(int code)
+    {
+        __nba565e66bae363baa696e103();
+        int glyph;
+        return glyphs.TryGetValue(code, out glyph) ? new int[] { glyph } : null;
+    }
+
+    public override CharacterMap GetCharacterMap()
+    {
+        __nba565e66bae363baa696e103();
+        CharacterMap map = new CharacterMap();
+        foreach (KeyValuePair<int, int> entry in glyphs)
+        {
+            if (!map.Contains(entry.Value))
+            {
+                map[entry.Value] = entry.Key;
+            }
+        }
+        return map;
+    }
+
+    public override byte[] GetRawData()
+    {
+        return data;
+    }
+
+    /// <summary>
+    /// The licence ('OS/2' fsType) allows embedding unless it is restricted (bit 1).
+    /// </summary>
+    public override bool CanEmbed()
+    {
+        return !HasTable("OS/2") || (ReadUInt16(Table("OS/2") + 8) & 0x0002) == 0;
+    }
+
+    /// <summary>A symbol font (its 'cmap' has no Unicode map) needs Unicode text.</summary>
+    public override bool NeedsUnicode()
+    {
+        __nba565e66bae363baa696e103();
+        return glyphs.Count == 0;
+    }
+
+    /// <summary>The glyph box of the 'head' table.</summary>
+    public override LayoutRect GetBounds()
+    {
+        int head = Table("head");
+        double xMin = (double)ReadInt16(head + 36) / unitsPerEm;
+        double yMin = (double)ReadInt16(head + 38) / unitsPerEm;
+        double xMax = (double)ReadInt16(head + 40) / unitsPerEm;
+        double yMax = (double)ReadInt16(head + 42) / unitsPerEm;
+        return new LayoutRect(xMin, yMax, xMax - xMin, yMin - yMax);
+    }
+
+    /// <summary>The cap height of 'OS/2' (version 2 and later).</summary>
+    public override double GetCapHeight()
+    {
+        if (HasTable("OS/2"))
+        {
+            int os2 = Table("OS/2");
+            if (ReadUInt16(os2) >= 2)
+            {
+                return (double)ReadInt16(os2 + 88) / unitsPerEm;
+            }
+        }
+        return base.GetCapHeight();
+    }
+
+    public override double GetItalicAngle()
+    {
+        if (!HasTable("post"))
+        {
+            return base.GetItalicAngle();
+        }
+        int post = Table("post");
+        double angle = ReadInt16(post + 4) + ReadUInt16(post + 6) / 65536d;
+        return angle / 1000d;
+    }
+
+    public override double GetUnderlinePosition()
+    {
+        return HasTable("post") ? (double)ReadInt16(Table("post") + 8) / unitsPerEm : base.GetUnderlinePosition();
+    }
+
+    public override double GetUnderlineThickness()
+    {
+        return HasTable("post") ? Math.Max(1, (int)ReadInt16(Table("post") + 10)) / (double)unitsPerEm : base.GetUnderlineThickness();
+    }
+
+    public override double GetStrikeoutPosition()
+    {
+        return HasTable("OS/2") ? (double)ReadInt16(Table("OS/2") + 28) / unitsPerEm : base.GetStrikeoutPosition();
+    }
+
+    public override double GetStrikeoutThickness()
+    {
+        return HasTable("OS/2") ? Math.Max(1, (int)ReadInt16(Table("OS/2") + 26)) / (double)unitsPerEm : base.GetStrikeoutThickness();
     }
 }

@@ -102,4 +102,12 @@ internal sealed class Area : ContainerNode2
         }
         return base.WrapInGroup(node, resolver);
     }
+
+    /// <summary>
+    /// The character of the run at the layout position, laid out as a glyph.
+    /// </summary>
+    internal override ChainNode2 CreateView(ContainerNodeBase container, ArrangeContext context)
+    {
+        return new IndexedRun(container, this, context);
+    }
 }

@@ -11,6 +11,12 @@ internal sealed class BindingHelper
     public double LineGap;
     public double BaselineShift;
 
+    /// <summary>The height of a line of the font: from its ascent to its (negative) descent.</summary>
+    public double LineHeight
+    {
+        get { return Ascent - Descent; }
+    }
+
     public BindingHelper(FontMetrics font, double fontSize, double baselineShift)
     {
         Font = font;

@@ -11,6 +11,8 @@ internal sealed class CellValues : StateNode
     internal CellSize? Width;
     /// <summary>Where the content sits between the cell's top and bottom.</summary>
     internal cyw? VerticalAlignment;
+    /// <summary>How the content's text runs.</summary>
+    internal CellTextDirection? TextDirection;
 
     internal CellValues Copy()
     {
@@ -98,6 +100,51 @@ internal sealed class BorderFormat : FormatBase
 
     public CellSize GetWidth() { return Get(v => v.Width, new CellSize(0d, DimensionUnit.Auto)); }
     public void SetWidth(CellSize value) { Change(v => v.Width = value); }
+
+    public CellTextDirection GetTextDirection() { return Get(v => v.TextDirection, CellTextDirection.Horizontal); }
+    public void SetTextDirection(CellTextDirection value) { Change(v => v.TextDirection = value); }
+
+    /// <summary>
+    /// The values in effect, all set: the margins (a side the cell leaves unset comes from the
+    /// table's default cell margins, else 5.4 points left and right), width, vertical alignment,
+    /// text direction and shading.
+    /// </summary>
+    internal CellValues ocw(bool useTableDefaults)
+    {
+        Padding padding = GetPadding();
+        if (useTableDefaults && padding.ajub())
+        {
+            Cell5 cell = tui() as Cell5;
+            TableElement2 table = cell != null ? cell.GetProvider() : null;
+            if (table != null)
+            {
+                Padding defaults = table.GetFormat().GetStateForThread(false).hqg.GetValueOrDefault(new Padding(null));
+                padding.udj(defaults);
+            }
+            padding.udj(new Padding(5.4d, 0d, 5.4d, 0d));
+        }
+        CellValues result = new CellValues();
+        result.Padding = padding;
+        result.Width = GetWidth();
+        result.VerticalAlignment = GetVerticalAlignment();
+        result.TextDirection = GetTextDirection();
+        result.Shading = GetShading();
+        return result;
+    }
+
+    /// <summary>
+    /// The borders in effect: left, top, right, bottom, inside horizontal, inside vertical and the
+    /// two diagonals.
+    /// </summary>
+    internal Alignment4[] aive(bool resolve)
+    {
+        Alignment4[] result = new Alignment4[8];
+        for (int i = 0; i < result.Length; i++)
+        {
+            result[i] = resolve ? GetBorder((SautinSoft.Document.SingleBorderType)i) : borders.GetBorder((SautinSoft.Document.SingleBorderType)i).GetValueOrDefault(Alignment4.Empty);
+        }
+        return result;
+    }
 
     /// <summary>
     /// A copy with the same values and borders, in no document.

@@ -27,6 +27,8 @@ internal sealed class BorderInfo : StateNode
     internal Color2? Shading;
     /// <summary>Outline (heading) level; null for body text.</summary>
     internal MarkerShape? OutlineLevel;
+    /// <summary>The layout draws the paragraph's end mark (off where a line break ends the text).</summary>
+    internal bool? ShowMarker;
 
     /// <summary>
     /// A private copy with the same values.

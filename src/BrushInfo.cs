@@ -32,6 +32,14 @@ internal class BrushInfo
     /// </summary>
     public void hje()
     {
+        if (this is GradientFill && owner != null)
+        {
+            // A colour fill turns into no fill: the holder gets a fill of no colour.
+            BrushInfo none = new BrushInfo(owner);
+            none.filled = false;
+            owner.__n7680a2256923b6065e7e33d1(none);
+            return;
+        }
         filled = false;
     }
 
@@ -42,6 +50,13 @@ internal class BrushInfo
     {
         filled = true;
         color = value;
+        if (owner != null && !(this is GradientFill))
+        {
+            // The holder gets a colour fill (GradientFill) in place of this one.
+            GradientFill solid = new GradientFill(owner);
+            solid.hje(value);
+            owner.__n7680a2256923b6065e7e33d1(solid);
+        }
     }
 
     /// <summary>
@@ -63,7 +78,13 @@ internal class BrushInfo
     public BrushInfo WithColor(Color2 value)
     {
         hje(value);
-        return this;
+        if (this is GradientFill)
+        {
+            return this;
+        }
+        GradientFill solid = new GradientFill(owner);
+        solid.hje(value);
+        return solid;
     }
 
     /// <summary>

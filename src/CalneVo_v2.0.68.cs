@@ -1,5 +1,5 @@
 #pragma warning disable 1591
-internal abstract class ChainNode2
+internal abstract partial class ChainNode2
 {
 }
 
@@ -403,7 +403,7 @@ internal sealed class GroupList: TypedList<ChainNode>
     }
 }
 
-internal sealed class RegexResults
+internal sealed partial class RegexResults
 {
 }
 

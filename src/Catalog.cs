@@ -71,11 +71,11 @@ internal sealed class Catalog : Canvas {
         Point3 cur = new Point3(0, 0);
         foreach (Child pcmd in path) {
             switch (pcmd.Kind()) {
-                case ValueKind.MoveTo:
+                case ValueKind.Move:
                     cur = (pcmd as FormulaWrapper).GetFormula();
                     output.StartFigure();
                     break;
-                case ValueKind.LineTo:
+                case ValueKind.Line:
                     Point3 to = (pcmd as LineSegment).GetEnd();
                     output.AddLine((float)cur.GetX(), (float)cur.GetY(),
                         (float)to.GetX(), (float)to.GetY());
@@ -84,12 +84,12 @@ internal sealed class Catalog : Canvas {
                 case ValueKind.Close:
                     output.CloseFigure();
                     break;
-                case ValueKind.BeziersTo:
+                case ValueKind.Arc:
                     Thickness beziers = pcmd as Thickness;
                     // The loop reads this as a start point followed by groups of control, control,
                     // end. The translation moves the whole run so its first point sits on the
                     // current point. For example, 7 points give two curves.
-                    Point3[] pts = ImageScaler.ComputeBeziers(beziers.GetStart(), beziers.GetControl1(), beziers.GetControl2(), beziers.GetEnd());
+                    Point3[] pts = ImageScaler.ArcToBeziers(new Point3(0, 0), new Size2(beziers.GetLeft(), beziers.GetTop()), beziers.GetRight(), beziers.GetBottom());
                     if (pts.Length != 0) {
                         Matrix2D moveToOrigin = new Matrix2D();
                         moveToOrigin.Translate(-pts[0].GetX() + cur.GetX(), -pts[0].GetY() + cur.GetY());
@@ -103,7 +103,7 @@ internal sealed class Catalog : Canvas {
                         }
                     }
                     break;
-                case ValueKind.BezierTo1:
+                case ValueKind.Cubic:
                     Point3 c11 = (pcmd as CubicSegment).GetControl1();
                     Point3 c12 = (pcmd as CubicSegment).GetControl2();
                     Point3 dst1 = (pcmd as CubicSegment).GetEnd();
@@ -115,7 +115,7 @@ internal sealed class Catalog : Canvas {
                     break;
                 // The quadratic segment is drawn as a cubic whose first control point equals the
                 // current point.
-                case ValueKind.BezierTo2:
+                case ValueKind.Quadratic:
                     Point3 c2 = (pcmd as QuadSegment).GetControl();
                     Point3 dst2 = (pcmd as QuadSegment).GetEnd();
                     output.AddBezier((float)cur.GetX(), (float)cur.GetY(),
@@ -149,8 +149,8 @@ internal sealed class Catalog : Canvas {
         if (brush is GradientFill) {
             return new SolidBrush(ToColor((brush as GradientFill).GetColor(), scolor));
         }
-        else if (brush is ImageBrush) {
-            System.IO.MemoryStream iim = (brush as ImageBrush).GetPicture().OpenStream();
+        else if (brush is PictureBrush) {
+            System.IO.MemoryStream iim = (brush as PictureBrush).GetPicture().OpenStream();
             if (iim.Length > 0) {
                 return new TextureBrush(Image.FromStream(iim), System.Drawing.Drawing2D.WrapMode.Tile);
             }
@@ -205,8 +205,8 @@ internal sealed class Catalog : Canvas {
     void Canvas.Emit(int character, CharacterFormatting text, BindingHelper font, LayoutRect cell, Matrix2D transform) {
         // Cloned so the translate and scale below leave the caller's matrix unchanged.
         transform = transform.Clone();
-        transform.Translate(cell.Left, cell.Top - font.myBaseline);
-        transform.Scale(font.myHorScale, font.myVerScale);
+        transform.Translate(cell.Left, cell.Top - font.Ascent);
+        transform.Scale(font.FontSize, font.FontSize);
         myGraphics.Transform = ToMatrix(transform);
         string ch;
         // Code points above 0xFFFF need a surrogate pair, for example 0x1F600 becomes two chars.
@@ -216,7 +216,7 @@ internal sealed class Catalog : Canvas {
         } else {
             ch = ((char)character).ToString();
         }
-        myGraphics.DrawString(ch, font.myFont.GetSystemFont(), new SolidBrush(ToColor(text.myColor.Value, Color2.Black)), new PointF(0, 0), StringFormat.GenericTypographic);
+        myGraphics.DrawString(ch, font.Font.GetFont(), new SolidBrush(ToColor(text.ilq.Value, Color2.Black)), new PointF(0, 0), StringFormat.GenericTypographic);
         // Reset so this glyph's transform does not carry into later drawing calls.
         myGraphics.ResetTransform();
     }
@@ -311,7 +311,7 @@ internal sealed class Catalog : Canvas {
             // Point units let layout coordinates in points land on the bitmap at the resolution
             // set above.
             myGraphics.PageUnit = GraphicsUnit.Point;
-            page.Render(this, args, new Matrix2D());
+            page.Paint(this, args, new Matrix2D());
         } finally {
             myGraphics.Dispose();
         }
@@ -320,14 +320,14 @@ internal sealed class Catalog : Canvas {
 
     public Bitmap RenderDocumentToBitmap(ShapeBase2 container, int resolution, Color2 background_color) {
         Bitmap img;
-        Measurer meas = new Measurer();
+        ExtentCollector meas = new ExtentCollector();
         PaintArgs args = new PaintArgs();
         BuildOptions options = new BuildOptions();
         options.SetPageMode(false);
         args.Options = options;
-        args.Document = container.GetDocument();
-        meas.Measure(container, args, new Matrix2D());
-        LayoutRect bounds = meas.GetBounds();
+        args.Document = container.squ();
+        meas.Collect(container, args, new Matrix2D());
+        LayoutRect bounds = meas.GetExtent();
         // The +1 covers the fraction dropped by the int cast, so the right and bottom edges stay
         // inside the bitmap. For example, 100.4 pixels becomes 101.
         int width = (int)((bounds.Width / 72.0) * resolution) + 1;
@@ -342,7 +342,7 @@ internal sealed class Catalog : Canvas {
             {
                 // Moves the measured bounds so their top-left corner falls on the bitmap origin.
                 Matrix2D translate = new Matrix2D(-1 * bounds.Left, -1 * bounds.Top);
-                container.Render(this, args, container.GetTemplate().GetMainNode(), translate);
+                container.Render(this, args, container.GetLayout().GetSize(), translate);
             }
         } finally {
             myGraphics.Dispose();

@@ -5,7 +5,7 @@ using System.IO;
 /// selection, its cells and its own built-in names (print area, print titles). It writes its
 /// BOUNDSHEET entry, its BIFF5 EXTERNSHEET entry, its built-in NAME records and its substream.
 /// </summary>
-internal sealed class Cell2 : IPropertyBag
+internal sealed partial class Cell2 : IPropertyBag
 {
     internal DocumentHost wls;
 

@@ -9,8 +9,8 @@ internal sealed class CellBorderMap : QuadTreeNode
     public int[] leftEdges;
     public int[] rightEdges;
 
-    public CellBorderMap(Subband region, int[] top, int[] bottom, int[] left, int[] right, int count)
-        : base(region.X, region.Y, region.Width, region.Height)
+    public CellBorderMap(aym region, int[] top, int[] bottom, int[] left, int[] right, int count)
+        : base(region.plp, region.plq, region.plr, region.pls)
     {
         topEdges = top;
         bottomEdges = bottom;
@@ -18,22 +18,22 @@ internal sealed class CellBorderMap : QuadTreeNode
         rightEdges = right;
 
         // Non-node regions keep the passed arrays and create no children.
-        if (!region.IsNode)
+        if (!region.plg)
             return;
 
         IsLeaf = true;
-        int parityX = region.CanvasX % 2;
-        int parityY = region.CanvasY % 2;
-        SubbandNode horizontal = region.GetHorizontalNode();
-        SubbandNode vertical = region.GetLowLow();
-        int horizontalLowStart = horizontal.GetLowStart();
-        int horizontalHighStart = horizontal.GetHighStart();
-        int horizontalLowEnd = horizontal.GetLowEnd();
-        int horizontalHighEnd = horizontal.GetHighEnd();
-        int verticalLowStart = vertical.GetLowStart();
-        int verticalHighStart = vertical.GetHighStart();
-        int verticalLowEnd = vertical.GetLowEnd();
-        int verticalHighEnd = vertical.GetHighEnd();
+        int parityX = region.pln % 2;
+        int parityY = region.plo % 2;
+        IPageMetrics horizontal = region.ParentMetrics;
+        IPageMetrics vertical = region.LeftMetrics;
+        int horizontalLowStart = horizontal.GetDescent();
+        int horizontalHighStart = horizontal.GetSpacing();
+        int horizontalLowEnd = horizontal.GetLeading();
+        int horizontalHighEnd = horizontal.GetPadding();
+        int verticalLowStart = vertical.GetDescent();
+        int verticalHighStart = vertical.GetSpacing();
+        int verticalLowEnd = vertical.GetLeading();
+        int verticalHighEnd = vertical.GetPadding();
 
         int[] topLow = new int[count];
         int[] bottomLow = new int[count];
@@ -102,9 +102,9 @@ internal sealed class CellBorderMap : QuadTreeNode
 
         // Each quadrant combines the horizontal low or high arrays with the vertical low or high
         // arrays to match its subband.
-        SouthEast = new CellBorderMap(region.GetHighHigh(), topHigh, bottomHigh, leftHigh, rightHigh, count);
-        NorthEast = new CellBorderMap(region.GetHighLow(), topLow, bottomHigh, leftLow, rightHigh, count);
-        SouthWest = new CellBorderMap(region.GetLowHigh(), topHigh, bottomLow, leftHigh, rightLow, count);
-        NorthWest = new CellBorderMap(region.GetLowLow(), topLow, bottomLow, leftLow, rightLow, count);
+        SouthEast = new CellBorderMap(region.Bottom, topHigh, bottomHigh, leftHigh, rightHigh, count);
+        NorthEast = new CellBorderMap(region.Top, topLow, bottomHigh, leftLow, rightHigh, count);
+        SouthWest = new CellBorderMap(region.Right, topHigh, bottomLow, leftHigh, rightLow, count);
+        NorthWest = new CellBorderMap(region.Left, topLow, bottomLow, leftLow, rightLow, count);
     }
 }

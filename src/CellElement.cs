@@ -132,4 +132,12 @@ internal sealed class CellElement : TreeNode, IChildContainer
             return value;
         return default(T);
     }
+
+    /// <summary>
+    /// The row laid out in its table.
+    /// </summary>
+    internal override ChainNode2 CreateView(ContainerNodeBase container, ArrangeContext context)
+    {
+        return new dnf(container, this);
+    }
 }

@@ -17,9 +17,9 @@ internal sealed class CellIndex
         this.cellsByPosition = new Hashtable();
     }
 
-    internal Cell AddCell(TextShape shape)
+    internal CellNote AddCell(TextShape shape)
     {
-        Cell cell = new Cell(shape);
+        CellNote cell = new CellNote(shape);
         this.cells.Add(cell);
         this.IndexCell(cell);
         return cell;
@@ -34,26 +34,26 @@ internal sealed class CellIndex
     /// One-based: valid indexes are 1 to CountCells(), and anything else gives null rather than an
     /// exception.
     /// </summary>
-    public Cell this[int index]
+    public CellNote this[int index]
     {
         get
         {
-            Cell cell = null;
+            CellNote cell = null;
             if (index > 0 && index <= this.CountCells())
             {
-                cell = (Cell)this.cells[index - 1];
+                cell = (CellNote)this.cells[index - 1];
             }
 
             return cell;
         }
     }
 
-    internal Cell FindCell(int row, int column)
+    internal CellNote FindCell(int row, int column)
     {
-        return (Cell)this.cellsByPosition[this.MakeKey(row, column)];
+        return (CellNote)this.cellsByPosition[this.MakeKey(row, column)];
     }
 
-    private void IndexCell(Cell cell)
+    private void IndexCell(CellNote cell)
     {
         // A later cell at the same row and column replaces the earlier one in the lookup, but both
         // stay in the list.
@@ -70,11 +70,11 @@ internal sealed class CellIndex
         return string.Format(StringTable.GetString2(1268173102), row, column);
     }
 
-    internal Cell GetOrLoadCell(int row, int column)
+    internal CellNote GetOrLoadCell(int row, int column)
     {
         // A missing cell is created through the owner; if the owner returns no shape, null comes
         // back and nothing is indexed.
-        Cell cell = this.FindCell(row, column);
+        CellNote cell = this.FindCell(row, column);
         if (cell == null)
         {
             TextShape shape = this.owner.AddTextBox(row, column);
@@ -93,7 +93,7 @@ internal sealed class CellIndex
         // Both range bounds are inclusive.
         for (int index = this.CountCells(); index > 0; index--)
         {
-            Cell cell = this[index];
+            CellNote cell = this[index];
             bool inRange = cell.Row >= firstRow && cell.Row <= lastRow && cell.Column >= firstColumn && cell.Column <= lastColumn;
             if (inRange)
             {
@@ -110,7 +110,7 @@ internal sealed class CellIndex
         ArrayList matches = new ArrayList();
         for (int index = this.CountCells(); index > 0; index--)
         {
-            Cell cell = this[index];
+            CellNote cell = this[index];
             bool inRange = cell.Row >= firstRow && cell.Row <= lastRow && cell.Column >= firstColumn && cell.Column <= lastColumn;
             if (inRange)
             {
@@ -125,7 +125,7 @@ internal sealed class CellIndex
         for (int i = 0; i < matches.Count; i++)
         {
             // The list itself isn't changed, so the stored indexes still point at the same cells.
-            Cell cell = this[(int)matches[i]];
+            CellNote cell = this[(int)matches[i]];
             cell.MoveToRow(cell.Row + rowOffset);
             cell.MoveToColumn(cell.Column + columnOffset);
             this.IndexCell(cell);

@@ -211,4 +211,20 @@ internal sealed class ChannelBinding : ChannelBase
             }
         }
     }
+
+    // The line contract's members set the properties above: the colour, the background colour,
+    // the compound style, whether there is a line, its width and its dashing.
+    void ChannelBase.SetValue(Channel color) { PrimaryChannel = color; }
+
+    Channel ChannelBase.GetValue() { return PrimaryChannel; }
+
+    void ChannelBase.SetItem(Channel color) { SecondaryChannel = color; }
+
+    void ChannelBase.SetSource(DisplayMode mode) { Mode = mode; }
+
+    void ChannelBase.SetFlag(bool enabled) { Enabled = enabled; }
+
+    void ChannelBase.SetNumber(double width) { Width = width; }
+
+    void ChannelBase.SetExtra(PageFormat format) { Format = format; }
 }

@@ -100,6 +100,37 @@ internal sealed class CharacterFormat2 : FormatBase
         }
     }
 
+    /// <summary>
+    /// The borders in effect (set here, else by the style): left, top, right, bottom, and the one
+    /// between paragraphs of the same borders.
+    /// </summary>
+    internal Alignment4[] GetBorders(bool resolve)
+    {
+        SautinSoft.Document.SingleBorderType[] sides =
+        {
+            SautinSoft.Document.SingleBorderType.Left, SautinSoft.Document.SingleBorderType.Top,
+            SautinSoft.Document.SingleBorderType.Right, SautinSoft.Document.SingleBorderType.Bottom,
+            SautinSoft.Document.SingleBorderType.InsideHorizontal
+        };
+        Alignment4[] result = new Alignment4[sides.Length];
+        for (int i = 0; i < sides.Length; i++)
+        {
+            SautinSoft.Document.SingleBorderType side = sides[i];
+            if (!resolve)
+            {
+                result[i] = borders.GetBorder(side).GetValueOrDefault(Alignment4.Empty);
+                continue;
+            }
+            PropertyResolver<Alignment4?> resolver = (FormatBase format, out Alignment4? value, object[] args) =>
+            {
+                value = ((CharacterFormat2)format).borders.GetBorder(side);
+                return value.HasValue;
+            };
+            result[i] = tui(resolver, new object[] { side }).GetValueOrDefault(Alignment4.Empty);
+        }
+        return result;
+    }
+
     public Alignment3 GetAlignment() { return Get(v => v.Alignment, Alignment3.Left); }
     public void SetAlignment(Alignment3 value) { Change(v => v.Alignment = value); }
 

@@ -10,15 +10,15 @@ internal sealed class CheckBoxProperties : PropertyHolderBase {
     /// Falls back to flag when nullableFlag is unset, so this is never null. The explicit value can
     /// be null.
     /// </summary>
-    protected override object GetEffectiveValue() {
+    protected override object GetDisplayValueCore() {
         return nullableFlag.HasValue ? nullableFlag : new bool?(flag);
     }
 
-    public bool GetFlag() {
+    public bool GetDefault() {
         return flag;
     }
 
-    public void SetFlag(bool value) {
+    public void vjr(bool value) {
         flag = value;
     }
 
@@ -26,19 +26,19 @@ internal sealed class CheckBoxProperties : PropertyHolderBase {
         return number;
     }
 
-    public void SetNumber(double? value) {
+    public void vjr(double? value) {
         number = value;
     }
 
-    protected override object GetExplicitValue() {
+    protected override object GetRawValueCore() {
         return nullableFlag;
     }
 
-    public bool? GetNullableFlag() {
+    public bool? GetChecked() {
         return nullableFlag;
     }
 
-    public void SetNullableFlag(bool? value) {
+    public void vjr(bool? value) {
         nullableFlag = value;
     }
 

@@ -6,14 +6,14 @@ using System.Collections;
 internal sealed class ChunkCollection
 {
     private ArrayList items;
-    private SheetContext context;
+    private WriteContext context;
     private int sheetIndex;
     private ushort flags;
     private uint left;
     private uint top;
-    private Worksheet worksheet;
+    private ChunkOwner worksheet;
 
-    internal ChunkCollection(int sheetIndex, SheetContext context, Worksheet worksheet)
+    internal ChunkCollection(int sheetIndex, WriteContext context, ChunkOwner worksheet)
     {
         this.sheetIndex = sheetIndex;
         this.context = context;
@@ -35,18 +35,18 @@ internal sealed class ChunkCollection
             RecordBuilder record = reader[0];
             if (record != null)
             {
-                flags = record.ReadUInt16(0);
-                left = record.ReadUInt32(2u);
-                top = record.ReadUInt32(6u);
-                uint objectId = record.ReadUInt32(10u);
+                flags = record.alwn(0);
+                left = record.alwf(2u);
+                top = record.alwf(6u);
+                uint objectId = record.alwf(10u);
                 // An id of all ones means no linked shape; otherwise the matching shape is removed
                 // from the sheet.
                 if (objectId != uint.MaxValue)
                 {
-                    object shape = worksheet.GetShapes().FindById((ushort)objectId);
+                    object shape = worksheet.GetItems().FindById((ushort)objectId);
                     if (shape != null)
                     {
-                        worksheet.GetShapes().Remove((Device)shape);
+                        worksheet.GetItems().Remove((Device)shape);
                     }
                 }
                 // A record that is null leaves the result at -1.
@@ -70,20 +70,20 @@ internal sealed class ChunkCollection
     }
 
     /// <summary>
-    /// 22 bytes in total: a 2-byte type and 4-byte length, then 18 bytes of body.
+    /// 22 bytes in total: a 2-byte type and 2-byte length, then 18 bytes of body.
     /// </summary>
     private int WriteHeader(RecordWriter writer)
     {
         RecordBuilder builder = new RecordBuilder(22);
-        builder.WriteUInt16((ushort)434);
-        builder.WriteUInt32(18);
-        builder.WriteUInt16(flags);
-        builder.WriteUInt32(left);
-        builder.WriteUInt32(top);
+        builder.aehp((ushort)434);
+        builder.aehq(18);
+        builder.aehp(flags);
+        builder.aehq(left);
+        builder.aehq(top);
         // The object id is always written as all ones, so no shape link is written back.
-        builder.WriteUInt32(uint.MaxValue);
-        builder.WriteUInt16(GetCount());
-        writer.WriteRecord(builder);
+        builder.aehq(uint.MaxValue);
+        builder.aehq((uint)GetCount());
+        writer.ahmm(builder);
         return 22;
     }
 

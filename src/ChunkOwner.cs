@@ -596,7 +596,7 @@ internal sealed class ChunkOwner
     /// <summary>
     /// Hands the first writer entry to the current shape. On result 1, a ShapeBase4 is replaced by
     /// the concrete shape chosen by ahzj(); most of the replacements re-read writer[0], but
-    /// ShapeGroup and ArcShape do not. Any other result drops the current shape.
+    /// ChartShape and ArcShape do not. Any other result drops the current shape.
     /// </summary>
     internal int DispatchRecord(RecordWriter writer)
     {
@@ -622,7 +622,7 @@ internal sealed class ChunkOwner
                     {
                         case 5:
                             previous = currentShape;
-                            currentShape = new ShapeGroup(previous as ShapeBase4);
+                            currentShape = new ChartShape(previous as ShapeBase4);
                             break;
 
                         case 20:
@@ -754,7 +754,7 @@ internal sealed class ChunkOwner
     {
         int result = -1;
 
-        Device shape = GetItems().oad(index);
+        Device shape = GetItems().FindById(index);
 
         if (shape != null)
         {
@@ -824,9 +824,9 @@ internal sealed class ChunkOwner
     internal ulong GetCurrentOffset()
     {
         if (drawingId <= 0)
-            host.ahxs().yuv(ref drawingId);
+            host.ahxs().AllocateId(ref drawingId);
 
-        currentOffset = (int)host.ahxs().akto(drawingId);
+        currentOffset = (int)host.ahxs().AcquireSlot(drawingId);
         ulong offset = (ulong)currentOffset;
 
         return offset;
@@ -871,9 +871,9 @@ internal sealed class ChunkOwner
                     picture.Height = height;
                 }
 
-                if (shape is ShapeGroup)
+                if (shape is ChartShape)
                 {
-                    ShapeGroup shapeGroup = shape as ShapeGroup;
+                    ChartShape shapeGroup = shape as ChartShape;
                     pointTransform(shapeGroup.ahzm().rwc(), shapeGroup.ahzm().rwg(), shapeGroup.ahzm().rwd(), shapeGroup.ahzm().rwh(), shapeGroup.ahzm().rwe(), shapeGroup.ahzm().rwi(), shapeGroup.ahzm().rwf(), shapeGroup.ahzm().rwj(), true, out width, out height);
                     shapeGroup.Width = width;
                     shapeGroup.Height = height;
@@ -972,9 +972,9 @@ internal sealed class ChunkOwner
 
         if (currentShape != null)
         {
-            if (currentShape is ShapeGroup)
+            if (currentShape is ChartShape)
             {
-                index = ((ShapeGroup)currentShape).skr(id);
+                index = ((ChartShape)currentShape).skr(id);
             }
         }
 
@@ -1231,15 +1231,15 @@ internal sealed class ChunkOwner
 
     internal void AddShape(Device shape)
     {
-        GetItems().oae(shape);
+        GetItems().Remove(shape);
     }
 
-    internal void FlushTo(int id)
+    internal void AddReference(int id)
     {
         host.jqa(id);
     }
 
-    internal int ReadHostValue(int index)
+    internal int MapIndex(int index)
     {
         int value = host.ahxw(index);
         return value;

@@ -59,12 +59,12 @@ internal sealed class ChunkWriter
 	private void LoadChunks(RecordBuilder record)
 	{
 		ResetChunks();
-		int length = (int)record.GetLength();
+		int length = (int)record.aehq();
 		// Only whole 8-byte entries are read, and only their first two UInt16 values are used. A
 		// 20-byte record yields 2 chunks and its last 4 bytes are ignored.
 		for (int offset = 0; length - offset >= 8; offset += 8)
 		{
-			AddChunk(record.ReadUInt16(offset), record.ReadUInt16(offset + 2));
+			AddChunk(record.alwn(offset), record.alwn(offset + 2));
 		}
 	}
 
@@ -77,12 +77,12 @@ internal sealed class ChunkWriter
 		int result = -1;
 		if (records == null)
 			return result;
-		if (records.GetCount() <= 1)
+		if (records.hrm() <= 1)
 			return result;
 
 		RecordBuilder record = records[0];
-		options = record.ReadUInt16(0);
-		extraOptions = record.ReadUInt16(2);
+		options = record.alwn(0);
+		extraOptions = record.alwn(2);
 
 		record = records[1];
 		// Decoding has to happen before byte 0 is read, because the flag byte is part of the
@@ -91,12 +91,12 @@ internal sealed class ChunkWriter
 			ChunkHelper.Decode(record);
 
 		// Bit 1 of the flag byte selects two-byte characters. WriteChunks always writes 1 there.
-		if ((record.ReadByte(0) & 1) == 1)
-			name = record.ReadUnicode(1u, record.GetLength() - 1u);
+		if ((record.alwo(0) & 1) == 1)
+			name = record.aehr(1u, record.aehq() - 1u);
 		else
-			name = record.ReadCompressed(1u, record.GetLength() - 1u);
+			name = record.alwk(1u, record.aehq() - 1u);
 
-		if (records.GetCount() >= 3)
+		if (records.hrm() >= 3)
 			LoadChunks(records[2]);
 
 		result = 1;
@@ -105,14 +105,14 @@ internal sealed class ChunkWriter
 
 	protected void FinishChunk(RecordBuilder record, RecordWriter writer)
 	{
-		if (record.GetLength() != 0u)
+		if (record.aehq() != 0u)
 		{
 			// Patches the length field at offset 2 to the total minus the 4-byte type and length
 			// header. For example, 22 bytes store 18. Empty records are not written, and the
 			// builder is reset for reuse.
-			record.WriteUInt16At((ushort)(record.GetLength() - 4u), 2u);
-			writer.WriteRecord(record);
-			record.Reset();
+			record.alwl((ushort)(record.aehq() - 4u), 2);
+			writer.ahmm(record);
+			record.alwb();
 		}
 	}
 
@@ -124,25 +124,25 @@ internal sealed class ChunkWriter
 		int length = 18;
 		int nameLength = name.Length;
 
-		record.WriteShort(438);
-		record.WriteShort(length);
-		record.WriteUShort(options);
-		record.WriteUShort(extraOptions);
-		record.WriteShort(0);
-		record.WriteInt(0);
-		record.WriteShort(nameLength);
-		record.WriteShort(ComputeSize());
-		record.WriteInt(0);
+		record.aehq(438);
+		record.aehq(length);
+		record.aehp(options);
+		record.aehp(extraOptions);
+		record.aehq(0);
+		record.aehp(0);
+		record.aehq(nameLength);
+		record.aehq(ComputeSize());
+		record.aehp(0);
 		FinishChunk(record, writer);
 
 		if (nameLength > 0)
 		{
 			// The length is one flag byte plus two bytes per character, plus the 4-byte header.
 			length = 5 + nameLength * 2;
-			record.WriteShort(60);
-			record.WriteShort(length - 4);
-			record.WriteByte((byte)1);
-			record.WriteString(name);
+			record.aehq(60);
+			record.aehq(length - 4);
+			record.aehp((byte)1);
+			record.aehq(name);
 			if (encode)
 				ChunkHelper.Encode(record);
 			FinishChunk(record, writer);
@@ -150,8 +150,8 @@ internal sealed class ChunkWriter
 			// The size is taken before padding, so it already counts the minimum of two entries
 			// that the padding below supplies.
 			length = ComputeSize() + 4;
-			record.WriteShort(60);
-			record.WriteShort(length - 4);
+			record.aehq(60);
+			record.aehq(length - 4);
 
 			count = chunks.Count;
 			if (count < 1)
@@ -170,9 +170,9 @@ internal sealed class ChunkWriter
 			for (int i = 0; i < count; i++)
 			{
 				Chunk chunk = (Chunk)chunks[i];
-				record.WriteShort(chunk.First());
-				record.WriteShort(owner.MapIndex(chunk.Second()));
-				record.WriteInt(0);
+				record.aehq(chunk.First());
+				record.aehq(owner.MapIndex(chunk.Second()));
+				record.aehp(0);
 			}
 			FinishChunk(record, writer);
 		}

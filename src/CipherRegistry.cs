@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// The CMS enveloped-data helper: it makes the ciphers that an algorithm identifier names.
 /// </summary>
-internal sealed class CipherRegistry
+internal sealed partial class CipherRegistry
 {
 	internal static readonly CipherRegistry kpu = new CipherRegistry();
 

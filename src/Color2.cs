@@ -53,6 +53,14 @@ internal struct Color2 : IEquatable<Color2>
         return kind == KindAuto;
     }
 
+    /// <summary>
+    /// A set colour that shows nothing (alpha 0).
+    /// </summary>
+    public bool IsTransparent()
+    {
+        return !IsEmpty() && !IsAuto() && GetAlpha() == 0;
+    }
+
     public int GetAlpha()
     {
         return (argb >> 24) & 255;
@@ -71,6 +79,16 @@ internal struct Color2 : IEquatable<Color2>
     public int GetBlue()
     {
         return argb & 255;
+    }
+
+    public static bool operator ==(Color2 left, Color2 right)
+    {
+        return left.Equals(right);
+    }
+
+    public static bool operator !=(Color2 left, Color2 right)
+    {
+        return !left.Equals(right);
     }
 
     public bool Equals(Color2 other)

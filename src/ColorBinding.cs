@@ -7,7 +7,7 @@ internal sealed class ColorBinding : ElementAdapter, IShape, ElementBase3
     public System.Drawing.Color BackColor()
     {
         // Only the low 32 bits survive, read as alpha, red, green, blue.
-        int argb = (int)((IColorSource)(object)aald).adzw();
+        int argb = (int)((IColorSource)(object)device).adzw();
         System.Drawing.Color color = System.Drawing.Color.FromArgb(argb);
         return color;
     }
@@ -17,16 +17,16 @@ internal sealed class ColorBinding : ElementAdapter, IShape, ElementBase3
         // Sign-extends, so alpha of 0x80 or more sets the upper 32 bits; the int cast on read
         // drops them again.
         ulong argb = (ulong)color.ToArgb();
-        ((IColorSource)(object)aald).adzw(argb);
+        ((IColorSource)(object)device).adzw(argb);
     }
     [System.Runtime.CompilerServices.SpecialName]
     public bool HasColor()
     {
-        bool hasColor = ((IColorSource)(object)aald).alty();
+        bool hasColor = ((IColorSource)(object)device).alty();
         return hasColor;
     }
     public void ResetColor()
     {
-        ((IColorSource)(object)aald).altz();
+        ((IColorSource)(object)device).altz();
     }
 }

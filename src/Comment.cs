@@ -63,6 +63,11 @@ internal sealed class Comment : ContainerNode2, IChildContainer
     /// <summary>
     /// True where the address names a bookmark of this document.
     /// </summary>
+    /// <summary>
+    /// The page a local link's target (a bookmark) was laid out on; set by the layout, 0 before.
+    /// </summary>
+    public int PageNumber { get; set; }
+
     public bool IsLocal()
     {
         return local;

@@ -10,13 +10,13 @@ internal sealed class ComponentTransformSpec : ShapeBase3, IShapeRules
     int componentCount,
     byte specType,
     GridPattern filters,
-    bse parameters)
+    ParameterList parameters)
         : base(tileCount, componentCount, specType)
     {
         int index;
         // A null option means nothing was specified, so the transform is derived from the filters
         // alone.
-        string option = parameters.__n38df3a1fb27ec2e3551e35c1(StringTable.GetString2(1267895675));
+        string option = parameters.Get(StringTable.GetString2(1267895675));
         if (option == null)
         {
             // With fewer than three components no colour transform can apply, so the default is
@@ -28,7 +28,7 @@ internal sealed class ComponentTransformSpec : ShapeBase3, IShapeRules
             }
 
             // When this flag is present the default is set and every per-tile choice is skipped.
-            if (parameters.__n149d95dbb0a0d0900c27bd15(StringTable.GetString2(1267920581)))
+            if (parameters.GetBoolean(StringTable.GetString2(1267920581)))
             {
                 __nbd73bbb574f5140f0b3a4c28(StringTable.GetString2(1267894453));
                 return;
@@ -224,7 +224,7 @@ internal sealed class ComponentTransformSpec : ShapeBase3, IShapeRules
             __nbd73bbb574f5140f0b3a4c28(StringTable.GetString2(1267907856));
             for (int tile = 0; tile < tileCount; tile++)
             {
-                if (((SlotSource)this).__n53d36e870937ed7c116eaf18(tile))
+                if (((SlotSource)this).IsTileSpecified(tile))
                 {
                     continue;
                 }
@@ -284,7 +284,7 @@ internal sealed class ComponentTransformSpec : ShapeBase3, IShapeRules
 
                     case 0:
                     {
-                        if (((SlotSource)this).__n53d36e870937ed7c116eaf18(index))
+                        if (((SlotSource)this).IsTileSpecified(index))
                         {
                             throw new ArgumentException(StringTable.GetString2(1267894683) + index.ToString());
                         }
@@ -306,7 +306,7 @@ internal sealed class ComponentTransformSpec : ShapeBase3, IShapeRules
                 {
                     case 1:
                     {
-                        if (((SlotSource)this).__n53d36e870937ed7c116eaf18(index))
+                        if (((SlotSource)this).IsTileSpecified(index))
                         {
                             throw new ArgumentException(StringTable.GetString2(1267894590) + index.ToString());
                         }

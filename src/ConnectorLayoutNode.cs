@@ -13,22 +13,18 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
     public ConnectorLayoutNode(ContainerNodeBase previous, ElementGroup element) : base(previous)
     {
         this.element = element;
-        borderInfo = element.GetProperties().GetBorderInfo(true);
-        borders = (Alignment4[])element.GetProperties().GetBorders(true).Clone();
+        borderInfo = element.GetParagraphFormat().Clone(true);
+        borders = (Alignment4[])element.GetParagraphFormat().GetBorders(true).Clone();
         topBorderMerged = bottomBorderMerged = false;
     }
 
-    public override TreeNode Element => element;
+    public override TreeNode Source() => element;
 
     public BorderInfo LayoutState() => borderInfo;
 
-    public override bool IsContinued => GetLastChild() != null && GetLastChild().IsContinued;
+    public override bool IsContinued => LastChild() != null && LastChild().IsContinued;
 
-    public override Padding Bounds
-    {
-        get => bounds;
-        set => bounds = value;
-    }
+    public override Padding GetMargins() => bounds;
 
     public Alignment4[] Borders() => borders;
 
@@ -38,13 +34,13 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         {
             if (item is AnchoredPopup popup && popup.IsPlacementActive() && context.Regions != null)
             {
-                if (context.Regions.TryGetValue((NodeKey)(item.Element as ShapeBase2), out RegionData region))
+                if (context.Regions.TryGetValue((NodeKey)(item.Source() as ShapeBase2), out RegionData region))
                     region.Visibility = FlagValue.Set;
             }
             else if (item.HasTarget())
             {
-                var currentNode = (AttributeNode)item.Element.GetParentNode();
-                if (currentNode.GetKind() != default)
+                var currentNode = (AttributeNode)item.Source().ajnl();
+                if (currentNode.GetNoteKind() != default)
                     continue;
 
                 LinkInfo link = context.Links.FirstOrDefault(l => IsLinkTarget(l, currentNode));
@@ -53,8 +49,8 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
                     if (context.ForceFit)
                     {
                         link.IsVisited = true;
-                        LayoutRect rect = GetLayoutRect(ParentPredicate);
-                        if (rect.GetBottom() >= context.Page.GetContentArea().GetLayoutRect().Top)
+                        LayoutRect rect = GetBounds(ParentPredicate);
+                        if (rect.GetBottom() >= context.Page.GetContentBounds().Top)
                             continue;
                     }
                     if (link.Status == FlagValue.Unset)
@@ -76,18 +72,18 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
             bounds = new Padding(bounds.Left, bounds.Top, bounds.GetRight(), 0d);
         }
 
-        LayoutRect rect = GetLayoutRect();
-        SetLayoutRect(new LayoutRect(rect.Left, rect.Top, rect.Width, GetLastChild().GetLayoutRect().GetBottom() + Bounds.GetBottom()));
+        LayoutRect rect = GetBounds();
+        SetBounds(new LayoutRect(rect.Left, rect.Top, rect.Width, LastChild().GetBounds().GetBottom() + GetMargins().GetBottom()));
 
         // With ExpandToContent set, the width grows to the widest child, so the width never
         // shrinks.
         if (context.ExpandToContent)
         {
-            double width = GetLayoutRect().Width;
-            foreach (ContainerNode3 child in GetChildren())
-                width = Math.Max(width, child.GetLayoutRect().GetRight());
-            rect = GetLayoutRect();
-            SetLayoutRect(new LayoutRect(rect.Left, rect.Top, width, rect.Height));
+            double width = GetBounds().Width;
+            foreach (ContainerNode3 child in GetDirectChildren())
+                width = Math.Max(width, child.GetBounds().GetRight());
+            rect = GetBounds();
+            SetBounds(new LayoutRect(rect.Left, rect.Top, width, rect.Height));
         }
     }
 
@@ -97,7 +93,7 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
     /// </summary>
     public Breakpoint? FindItemBeyond(double position)
     {
-        foreach (Breakpoint breakpoint in element.GetProperties().GetBreakpoints(true))
+        foreach (Breakpoint breakpoint in element.GetParagraphFormat().ajmm().nxm())
         {
             if (breakpoint.GetKind() == BreakKind.Clear)
                 continue;
@@ -109,7 +105,7 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
 
     private bool HasSameIndents(ElementGroup other)
     {
-        BorderInfo otherInfo = other.GetProperties().GetBorderInfo(true);
+        BorderInfo otherInfo = other.GetParagraphFormat().Clone(true);
         double left = Math.Min(borderInfo.LeftIndent.Value, borderInfo.LeftIndent.Value + borderInfo.FirstLineIndent.Value);
         double right = borderInfo.RightIndent.Value;
         double otherLeft = Math.Min(otherInfo.LeftIndent.Value, otherInfo.LeftIndent.Value + otherInfo.FirstLineIndent.Value);
@@ -119,8 +115,8 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
 
     private bool HasSameBorders(ElementGroup other)
     {
-        Alignment4[] own = element.GetProperties().GetBorders(true);
-        Alignment4[] others = other.GetProperties().GetBorders(true);
+        Alignment4[] own = element.GetParagraphFormat().GetBorders(true);
+        Alignment4[] others = other.GetParagraphFormat().GetBorders(true);
         // A paragraph with every border zero does not match one with every border set.
         if (own.All(BorderAllZero) && others.All(BorderAllSet))
             return false;
@@ -140,21 +136,21 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         {
             // Contextual spacing removes the gap between paragraphs that share the same style
             // instance.
-            if (LayoutState().ContextualSpacing.Value && ReferenceEquals(next.GetProperties().GetStyle(), element.GetProperties().GetStyle()))
+            if (LayoutState().ContextualSpacing.Value && ReferenceEquals(next.GetParagraphFormat().GetStyle(), element.GetParagraphFormat().GetStyle()))
                 return 0d;
 
             if (LayoutState().AutoSpacingAfter.Value)
             {
-                double autoSpacing = element.GetDocument().GetSettings().UsesHtmlAutoSpacing() ? 14d : 5d;
+                double autoSpacing = element.squ().alqp().UsesHtmlAutoSpacing() ? 14d : 5d;
                 ChainNode first = element.FindFirst(false);
                 // Auto spacing is 14 when HTML auto spacing is used and 5 otherwise. It is 0 for
                 // an empty paragraph, and also when both paragraphs are list items and the next
                 // group is the first item.
-                return first == null || ReferenceEquals(first, next) && element.GetListInfo().IsSet() && next.GetListInfo().IsSet() ? 0d : autoSpacing;
+                return first == null || ReferenceEquals(first, next) && element.GetListFormat().HasNumbering() && next.GetListFormat().HasNumbering() ? 0d : autoSpacing;
             }
-            return LayoutState().SpacingAfter.Value;
+            return LayoutState().SpaceAfter.Value;
         }
-        return LayoutState().AutoSpacingAfter.Value ? 0d : LayoutState().SpacingAfter.Value;
+        return LayoutState().AutoSpacingAfter.Value ? 0d : LayoutState().SpaceAfter.Value;
     }
 
     private double GetSpacingBefore()
@@ -162,27 +158,27 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         ElementGroup previous = element.GetPreviousGroup(false);
         if (previous != null)
         {
-            if (LayoutState().ContextualSpacing.Value && ReferenceEquals(previous.GetProperties().GetStyle(), element.GetProperties().GetStyle()))
+            if (LayoutState().ContextualSpacing.Value && ReferenceEquals(previous.GetParagraphFormat().GetStyle(), element.GetParagraphFormat().GetStyle()))
                 return 0d;
 
             ChainNode last = element.FindLast(false);
-            double autoSpacing = element.GetDocument().GetSettings().UsesHtmlAutoSpacing() ? 14d : 5d;
+            double autoSpacing = element.squ().alqp().UsesHtmlAutoSpacing() ? 14d : 5d;
             if (last == null || last is TableElement2)
-                return LayoutState().AutoSpacingBefore.Value ? (last == null ? 0d : autoSpacing) : LayoutState().SpacingBefore.Value;
+                return LayoutState().AutoSpacingBefore.Value ? (last == null ? 0d : autoSpacing) : LayoutState().SpaceBefore.Value;
 
             double before = LayoutState().AutoSpacingBefore.Value
-                ? (element.GetListInfo().IsSet() && previous.GetListInfo().IsSet() ? 0d : autoSpacing)
-                : LayoutState().SpacingBefore.Value;
-            BorderInfo previousInfo = previous.GetProperties().GetBorderInfo(true);
+                ? (element.GetListFormat().HasNumbering() && previous.GetListFormat().HasNumbering() ? 0d : autoSpacing)
+                : LayoutState().SpaceBefore.Value;
+            BorderInfo previousInfo = previous.GetParagraphFormat().Clone(true);
             double previousAfter = previousInfo.AutoSpacingAfter.Value
-                ? (previous.GetListInfo().IsSet() && element.GetListInfo().IsSet() ? 0d : autoSpacing)
-                : previousInfo.SpacingAfter.Value;
+                ? (previous.GetListFormat().HasNumbering() && element.GetListFormat().HasNumbering() ? 0d : autoSpacing)
+                : previousInfo.SpaceAfter.Value;
             // Adjacent spacing collapses: only the part of space before that exceeds the previous
             // paragraph's space after is added. For example, before 12 and previous after 8 gives
             // 4, and any negative result becomes 0.
             return Math.Max(0d, before - previousAfter);
         }
-        return LayoutState().AutoSpacingBefore.Value ? 0d : LayoutState().SpacingBefore.Value;
+        return LayoutState().AutoSpacingBefore.Value ? 0d : LayoutState().SpaceBefore.Value;
     }
 
     /// <summary>
@@ -195,10 +191,10 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         // When the next section exists and this is the last non-empty paragraph of the current
         // section, the node takes up zero height at the previous bottom and reports the page full,
         // so the paragraph moves to the following page.
-        if (context.PaginateBlocks && context.Frame == null && context.Section.GetNextSibling() != null && element.GetNextSibling() == null && !element.IsEmpty(false))
+        if (context.PaginateBlocks && context.Frame == null && context.Section.sqv() != null && element.sqv() == null && !element.IsEmpty(false))
         {
-            double emptyTop = GetPrevious() == null ? 0d : GetPrevious().GetLayoutRect().GetBottom();
-            SetLayoutRect(new LayoutRect(0d, emptyTop, GetContainer().GetLayoutRect().Width, 0d));
+            double emptyTop = GetPrevious() == null ? 0d : GetPrevious().GetBounds().GetBottom();
+            SetBounds(new LayoutRect(0d, emptyTop, GetContainer().GetBounds().Width, 0d));
             return ArrangeResult.PageFull;
         }
 
@@ -217,7 +213,7 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         {
             borders[1] = Alignment4.Empty;
         }
-        else if (element.GetPreviousSibling() is ElementGroup previousGroup && HasSameBorders(previousGroup) && HasSameIndents(previousGroup))
+        else if (element.ajnk() is ElementGroup previousGroup && HasSameBorders(previousGroup) && HasSameIndents(previousGroup))
         {
             borders[1] = Alignment4.Empty;
             topBorderMerged = true;
@@ -226,7 +222,7 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         // Slot 4 holds the between-paragraphs border. When the next paragraph matches, that border
         // takes the place of the bottom border. When it does not match, slot 4 is cleared so the
         // border is never drawn.
-        if (element.GetNextSibling() is ElementGroup nextGroup && HasSameBorders(nextGroup) && HasSameIndents(nextGroup))
+        if (element.sqv() is ElementGroup nextGroup && HasSameBorders(nextGroup) && HasSameIndents(nextGroup))
         {
             borders[3] = borders[4];
             bottomBorderMerged = true;
@@ -245,25 +241,25 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         double spacingAfter = GetSpacingAfter() + borders[3].GetWidth() + borders[3].GetSpace();
         bounds = new Padding(0d, spacingBefore, 0d, spacingAfter);
 
-        double top = GetPrevious() == null ? 0d : GetPrevious().GetLayoutRect().GetBottom();
+        double top = GetPrevious() == null ? 0d : GetPrevious().GetBounds().GetBottom();
         // A negative first-line indent (a hanging indent) moves the left edge outward. For
         // example, a left indent of 20 with a first-line indent of -10 gives 10.
         double left = Math.Min(borderInfo.LeftIndent.Value, borderInfo.LeftIndent.Value + borderInfo.FirstLineIndent.Value);
-        double right = GetContainer().GetLayoutRect().Width - LayoutState().RightIndent.Value;
+        double right = GetContainer().GetBounds().Width - LayoutState().RightIndent.Value;
         if (context.CollapseWidth)
-            SetLayoutRect(new LayoutRect(left, top, 0d, 0d));
+            SetBounds(new LayoutRect(left, top, 0d, 0d));
         else
-            SetLayoutRect(new LayoutRect(left, top, Math.Max(0d, right - left), 0d));
+            SetBounds(new LayoutRect(left, top, Math.Max(0d, right - left), 0d));
 
-        ArrangeContext childContext = context.CreateChildContext();
-        LayoutRect initialRect = GetLayoutRect();
+        ArrangeContext childContext = context.Clone();
+        LayoutRect initialRect = GetBounds();
         bool lastPartEmpty = false;
         int pass = 0;
 
-        var siblings = Element.GetSiblings();
+        var siblings = Source().ajnm();
         // An empty, childless final paragraph inside a DetailNode is skipped.
         if (!HasChildren() && GetContainer() is DetailNode && siblings.Count > 1
-            && ReferenceEquals(siblings[siblings.Count - 1], Element) && element.GetItems().Count == 0)
+            && ReferenceEquals(siblings[siblings.Count - 1], Source()) && element.GetInlines().Count == 0)
             return ArrangeResult.Continue;
 
         ArrangeResult result;
@@ -272,8 +268,8 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         do
         {
             var row = new ContainerNode3(this);
-            AddChild(row);
-            childContext.Items = element.GetItems();
+            Append(row);
+            childContext.Nodes = element.GetInlines();
             result = row.Arrange(childContext);
             // On the first pass a row that does not fit fails the whole paragraph, unless ForceFit
             // is set. With ForceFit the rectangle is reset and the row is placed anyway.
@@ -281,7 +277,7 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
             {
                 if (!context.ForceFit)
                     return ArrangeResult.DoesNotFit;
-                SetLayoutRect(initialRect);
+                SetBounds(initialRect);
             }
 
             ArrangeResult finish = row.Finish(context, result == ArrangeResult.DoesNotFit && (!context.ForceFit || pass > 0));
@@ -325,7 +321,7 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
                 if (pass == 1 || pass == 2 && lastPartEmpty)
                     return ArrangeResult.DoesNotFit;
                 if (pass > 2 && lastPartEmpty)
-                    GetLastChild().Remove();
+                    LastChild().Remove();
             }
             UpdateBounds(context);
             return ArrangeResult.PageFull;
@@ -335,13 +331,13 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         if (result != ArrangeResult.PageFull)
             return result;
 
-        bool reachedBottom = !context.UnboundedHeight && GetLayoutRect().GetBottom() >= GetContainer().GetLayoutRect().Height;
+        bool reachedBottom = !context.UnboundedHeight && GetBounds().GetBottom() >= GetContainer().GetBounds().Height;
         if (!reachedBottom)
             return ArrangeResult.Continue;
 
         // When the page bottom is reached but only a final non-empty paragraph follows, layout
         // continues instead of closing the page here.
-        if (element.GetNextSibling() is ElementGroup following && following.GetNextSibling() == null && context.Frame == null && !following.IsEmpty(false))
+        if (element.sqv() is ElementGroup following && following.sqv() == null && context.Frame == null && !following.IsEmpty(false))
             return ArrangeResult.Continue;
         return ArrangeResult.PageFull;
     }
@@ -376,13 +372,13 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
                 pen.SetFill(ArrowStyle.Solid);
                 break;
         }
-        canvas.DrawPath(points, pen, null, transform);
+        canvas.Emit(points, pen, null, transform);
     }
 
     public override void Paint(Canvas canvas, PaintArgs args, Matrix2D transform)
     {
         transform = transform.Clone();
-        LayoutRect rect = GetLayoutRect();
+        LayoutRect rect = GetBounds();
         transform.Translate(rect.Left, rect.Top);
 
         Alignment4 left = Borders()[0];
@@ -393,13 +389,13 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         // The box extends outward from the content rectangle by each border's space plus its
         // width.
         double x1 = -left.GetSpace() - left.GetWidth();
-        double x2 = GetLayoutRect().Width + right.GetSpace() + right.GetWidth();
+        double x2 = GetBounds().Width + right.GetSpace() + right.GetWidth();
         // At a merged top edge, drawing starts at 0, so the box joins the paragraph above without
         // a gap.
-        double y1 = topBorderMerged && GetPrevious() is ConnectorLayoutNode ? 0d : Bounds.Top - top.GetSpace() - top.GetWidth();
+        double y1 = topBorderMerged && GetPrevious() is ConnectorLayoutNode ? 0d : GetMargins().Top - top.GetSpace() - top.GetWidth();
         double y2 = !bottomBorderMerged || !(GetNext() is ConnectorLayoutNode)
-            ? GetLayoutRect().Height - Bounds.GetBottom() + bottom.GetSpace() + bottom.GetWidth()
-            : GetLayoutRect().Height;
+            ? GetBounds().Height - GetMargins().GetBottom() + bottom.GetSpace() + bottom.GetWidth()
+            : GetBounds().Height;
 
         Color2 shading = LayoutState().Shading.Value;
         if (!shading.IsEmpty())
@@ -411,7 +407,7 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
                 new Point3(x2 - right.GetWidth(), y2 - bottom.GetWidth()),
                 new Point3(x1 + left.GetWidth(), y2 - bottom.GetWidth())
             };
-            canvas.DrawPath(area, null, (BrushInfo)new BrushInfo().WithColor(shading), transform);
+            canvas.Emit(area, null, (BrushInfo)new BrushInfo().WithColor(shading), transform);
         }
 
         // Lines are drawn on the centre of each border's width, so a stroke of that width fills
@@ -428,25 +424,25 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
         var other = (ConnectorLayoutNode)node;
         // Both nodes are expected to end in a ContainerNode3 whose children include a
         // FieldLayoutPass. The nodes match when they end on the same element.
-        var ownLast = (GetLastChild() as ContainerNode3).GetChildren().Last(LastSiblingPredicate) as FieldLayoutPass;
-        var otherLast = (other.GetLastChild() as ContainerNode3).GetChildren().Last(OtherLastSiblingPredicate) as FieldLayoutPass;
-        return ReferenceEquals(ownLast.GetLastChild().Element, otherLast.GetLastChild().Element);
+        var ownLast = (LastChild() as ContainerNode3).GetDirectChildren().Last(LastSiblingPredicate) as FieldLayoutPass;
+        var otherLast = (other.LastChild() as ContainerNode3).GetDirectChildren().Last(OtherLastSiblingPredicate) as FieldLayoutPass;
+        return ReferenceEquals(ownLast.LastChild().Source(), otherLast.LastChild().Source());
     }
 
     public override void AttachTo(ChainNode2 node)
     {
         base.AttachTo(node);
         var other = (ConnectorLayoutNode)node;
-        GetLastChild().AttachTo(other.GetFirstChild());
+        LastChild().AttachTo(other.FirstChild());
     }
 
     public override double ContentWidth()
     {
         // Reports the widest extent of the paragraph: the right edge plus the right indent, or the
         // widest anchored popup shape if that is wider.
-        double width = GetLayoutRect().GetRight() + LayoutState().RightIndent.Value;
+        double width = GetBounds().GetRight() + LayoutState().RightIndent.Value;
         foreach (AnchoredPopup popup in GetDescendants(false).Where(WidthSelector))
-            width = Math.Max(width, (popup.Element as ShapeBase2).GetShape().GetBounds().Width);
+            width = Math.Max(width, (popup.Source() as ShapeBase2).GetLayout().GetSize().Width);
         return width;
     }
 }

@@ -11,17 +11,17 @@ internal abstract partial class ContainerNode : ContainerNodeBase
     {
         if (includeSelf)
         {
-            foreach (ElementNode element in GetItems())
+            foreach (ElementNode element in GetDirectChildren())
             {
-                foreach (SequenceFieldNode field in element.GetItems())
+                foreach (SequenceFieldNode field in element.GetDirectChildren())
                 {
-                    if (object.ReferenceEquals(element, Tail())
-                        && object.ReferenceEquals(field, element.Tail())
+                    if (object.ReferenceEquals(element, LastChild())
+                        && object.ReferenceEquals(field, element.LastChild())
                         && !field.IsTerminal())
                     {
                         // Last throws if Following yields nothing, and the cast throws if that
                         // node is not a SequenceFieldNode.
-                        yield return (SequenceFieldNode)field.Following(false).Last();
+                        yield return (SequenceFieldNode)field.GetFollowingSiblings(false).Last();
                     }
                     else if (field.IsTerminal())
                     {
@@ -33,9 +33,9 @@ internal abstract partial class ContainerNode : ContainerNodeBase
         else
         {
             // Without includeSelf, yields every field of every element with no filtering.
-            foreach (ElementNode element in GetItems())
+            foreach (ElementNode element in GetDirectChildren())
             {
-                foreach (SequenceFieldNode field in element.GetItems())
+                foreach (SequenceFieldNode field in element.GetDirectChildren())
                 {
                     yield return field;
                 }

@@ -12,7 +12,7 @@ internal abstract partial class ContainerNodeBase : ChainNode2
         {
             yield return this;
         }
-        foreach (ChainNode2 child in this.GetChildNodes())
+        foreach (ChainNode2 child in this.GetDirectChildren())
         {
             yield return child;
             if (child is ContainerNodeBase)

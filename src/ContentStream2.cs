@@ -127,4 +127,58 @@ internal sealed class ContentStream2
     {
         autoSize = value;
     }
+
+    /// <summary>
+    /// Lays the shape's text out in a frame inside its margins (lines as long as the text where it
+    /// does not wrap), placed at the top, middle or bottom of the shape; a shape that grows to fit
+    /// its text gets the height it needs in size.
+    /// </summary>
+    internal Group abib(PaintArgs args, ref Size2 size)
+    {
+        Group frame = new Group(null, blocks);
+        double width = System.Math.Max(0d, size.Width - margins.Left - margins.GetRight());
+        frame.SetBounds(new LayoutRect(margins.Left, margins.Top, width, double.MaxValue / 4d));
+        ArrangeContext context = new ArrangeContext();
+        context.Document = args.Document;
+        context.Options = args.Options ?? new BuildOptions();
+        if (args.Page == null && context.Options.UpdateFields())
+        {
+            // Page fields need a page: without one they keep their results.
+            BuildOptions options = new BuildOptions();
+            options.UpdateFields(false);
+            context.Options = options;
+        }
+        context.Page = args.Page;
+        context.Section = args.Section;
+        context.UnboundedHeight = true;
+        context.UnlimitedWidth = !wrap;
+        context.AllowPageBreaks = false;
+        frame.Arrange(context);
+        ChainNode2 last = frame.LastChild();
+        double height = last == null ? 0d : last.GetBounds().GetBottom();
+        if (autoSize)
+        {
+            size = new Size2(size.Width, System.Math.Max(size.Height, height + margins.Top + margins.GetBottom()));
+        }
+        double room = size.Height - margins.Top - margins.GetBottom();
+        double top = margins.Top;
+        if (verticalPlace == LabelSide.Center)
+        {
+            top += (room - height) / 2d;
+        }
+        else if (verticalPlace == LabelSide.Bottom)
+        {
+            top += room - height;
+        }
+        frame.SetBounds(new LayoutRect(margins.Left, top, width, height));
+        return frame;
+    }
+
+    /// <summary>
+    /// Draws the text laid out by abib(args, ref size) in the shape's coordinates.
+    /// </summary>
+    internal void abib(Canvas canvas, PaintArgs args, Group frame, Size2 size, Matrix2D transform)
+    {
+        frame.Paint(canvas, args, transform);
+    }
 }

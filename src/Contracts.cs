@@ -34,12 +34,6 @@ internal struct IntSize
     public int Height;
 }
 
-internal struct CellPosition
-{
-    public int Row;
-    public int Column;
-    public CellContent Content;
-}
 
 
 /// <summary>
@@ -54,13 +48,6 @@ internal enum NodeFlags2 : int
     CanOverlap = 8,
 }
 
-internal interface IFilterNode : IFrameSink, IMetricSet
-{
-    int FindIndex(int index);
-    int FindIndexInRange(int start, int end);
-    Fragment2 ResolveItem(int index, Fragment2 item);
-    Fragment2 SetItem(int index, Fragment2 item);
-}
 
 internal interface ISharedNode : IStreamProvider
 {
@@ -72,25 +59,11 @@ internal interface ITableLookup
     ICollection LookupCollection(ICopyable source);
 }
 
-internal delegate void ShortPairHandler(out ushort first, out ushort second);
-
-internal delegate Color ColorProvider(int index);
-
-/// <summary>
-/// A handler must assign all eight out values on every path before it returns.
-/// </summary>
-internal delegate void ConversionHandler(ushort left, ushort top, double width, double height, out ushort x1, out ushort y1, out ushort x2, out ushort y2, out ushort x3, out ushort y3, out ushort x4, out ushort y4);
-
 internal interface IIndexMapper
 {
     int MapIndex(int index);
 }
 
-internal interface ICellVisitor
-{
-    void Visit(CellNode node);
-    void Visit(RowNode node);
-}
 
 internal delegate string LabelFormatter(int index);
 
@@ -122,91 +95,14 @@ internal enum FillPattern : byte
     xlPatternGray8 = 18,
 }
 
-internal enum ReadingOrder : byte
-{
-    xlContext = 0,
-    xlLTR = 1,
-    xlRTL = 2,
-}
-
-internal enum ImportSource : byte
-{
-    /// <summary>
-    /// The values are reversed from declaration order, so default(ImportSource) is xlR1C1.
-    /// </summary>
-    xlA1 = 1,
-    xlR1C1 = 0,
-}
-
-internal interface IValidator
-{
-    bool Validate(ValidationItem[] items);
-}
 
 internal interface ISpaceWriter : IRangeChecker, IMetricSet
 {
     void WriteSpaces(int count);
 }
 
-internal delegate void GeometryCallback(ushort x1, ushort y1, ushort x2, ushort y2, double dx, double dy, bool relative, out ushort newX1, out ushort newY1, out ushort newX2, out ushort newY2);
 
-internal delegate void PointTransformHandler(ushort x1, ushort y1, ushort x2, ushort y2, ushort x3, ushort y3, ushort x4, ushort y4, bool inverse, out double x, out double y);
 
-internal delegate void CompletionHandler();
-
-internal delegate void ItemAddedHandler(CollectionItem item, RecordBuilder builder);
-
-internal delegate void ItemStateHandler(CollectionItem item, bool state);
-
-/// <summary>
-/// With several handlers subscribed, each one receives the same ref cancel and sees what the
-/// previous handler set.
-/// </summary>
-internal delegate void CancellableStateHandler(CollectionItem item, bool state, ref bool cancel);
-
-/// <summary>
-/// Overload resolution picks by argument type. SetValue(1) goes to the int form, while
-/// SetValue(1.0) and float arguments go to the double form.
-/// </summary>
-internal interface PrintSettingsBase
-{
-    void SetValue(PaperOrientation orientation);
-    void SetValue(PrintScaling scaling);
-    void SetValue(FirstPageNumber firstPage);
-    void SetValue(double value);
-    void SetRange(double value);
-    void SetOffset(double value);
-    void SetAlignment(double value);
-    void SetMargin(double value);
-    void SetEnabled(double value);
-    void SetValue(string value);
-    void SetRange(string value);
-    void SetOffset(string value);
-    void SetAlignment(string value);
-    void SetMargin(string value);
-    void SetEnabled(string value);
-    void SetValue(bool value);
-    void SetRange(bool value);
-    void SetValue(int value);
-    void SetRange(int value);
-    void SetOffset(int value);
-    void SetOffset(bool value);
-    void SetAlignment(bool value);
-    void SetMargin(bool value);
-    void SetHeader(string value);
-    void SetLabel(string value);
-    void SetText(string value);
-    void SetAlignment(int value);
-    void SetValue(int first, int second);
-    void SetMargin(int value);
-    void SetRange(int first, int second);
-    void SetValue(int left, int top, int right, int bottom);
-    void SetEnabled(bool value);
-    bool IsEnabled();
-    void SetHeader(bool value);
-    bool IsVisible();
-    void SetLabel(bool value);
-}
 
 internal interface IColorPalette
 {
@@ -215,15 +111,6 @@ internal interface IColorPalette
         get;
         set;
     }
-}
-
-internal enum CellVerticalAlignment : byte
-{
-    xlVAlignTop = 0,
-    xlVAlignCenter = 1,
-    xlVAlignBottom = 2,
-    xlVAlignJustify = 3,
-    xlVAlignDistributed = 4,
 }
 
 internal enum CompressionMethod : int
@@ -297,12 +184,6 @@ internal interface IBorderProvider
     Alignment4? GetBorder(SautinSoft.Document.SingleBorderType borderType);
 }
 
-internal interface IBufferProcessor
-{
-    void Process(ProcessorParameters parameters);
-    IByteSink Process();
-    int Process(byte[] buffer, int offset, int count);
-}
 
 public enum EncodingStage : int
 {
@@ -362,19 +243,6 @@ public enum PredictorType : int
     FLOATINGPOINT = 3,
 }
 
-/// <summary>
-/// A bare null argument matches both byte[] and IDictionary and does not compile, so it must be
-/// cast.
-/// </summary>
-internal interface IDataWriter
-{
-    void Write(IRecordSink sink);
-    void Write(byte[] data);
-    void Write(SerializableObject value);
-    void Write(SerializableValue value);
-    void Write(bool value);
-    void Write(IDictionary values);
-}
 
 internal interface IByteTransformer : ISigner
 {
@@ -411,14 +279,4 @@ internal enum PackageEntryKind : int
     DigestAlgorithmIdentifier = 3,
 }
 
-internal interface DocumentSourceBase
-{
-    IStreamSource CreateSource(KeyMaterial key);
-}
 
-
-internal interface IStreamHolder2
-{
-    void Source(SourceDescriptor descriptor);
-    SourceHandle Source();
-}

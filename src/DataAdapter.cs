@@ -16,6 +16,37 @@ internal static class DataAdapter
 		return new OctetStream(new OctetGenerator(output, tagNo, isExplicit), bufferSize > 0 ? bufferSize : 1000);
 	}
 
+	/// <summary>
+	/// The CMS ContentInfo that data holds.
+	/// </summary>
+	public static DataSource tvm(byte[] data)
+	{
+		return tvm(new MemoryStream(data, false));
+	}
+
+	/// <summary>
+	/// The CMS ContentInfo read from input; a malformed one throws gs.
+	/// </summary>
+	public static DataSource tvm(Stream input)
+	{
+		try
+		{
+			return DataSource.GetInstance(new BlobStream(input).pav());
+		}
+		catch (IOException e)
+		{
+			throw new gs("IOException reading content.", e);
+		}
+		catch (InvalidCastException e)
+		{
+			throw new gs("Malformed content.", e);
+		}
+		catch (ArgumentException e)
+		{
+			throw new gs("Malformed content.", e);
+		}
+	}
+
 	private sealed class OctetGenerator : akj
 	{
 		internal OctetGenerator(Stream output, int tagNo, bool isExplicit) : base(output, tagNo, isExplicit)

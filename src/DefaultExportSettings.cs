@@ -14,9 +14,9 @@ internal sealed class RtfTextProperties : FormatBase2
 
 	private bool outline;
 
-	private Color3 fontEntry;
+	private ColorEntry fontEntry;
 
-	private ColorEntry color;
+	private Color3 color;
 
 	private int fontSize;
 
@@ -125,13 +125,13 @@ internal sealed class RtfTextProperties : FormatBase2
 		}
 	}
 
-	public ColorEntry GetColor()
+	public Color3 GetColor()
 	{
-		ColorEntry result = color;
+		Color3 result = color;
 		return result;
 	}
 
-	public void SetColor(ColorEntry value)
+	public void SetColor(Color3 value)
 	{
 		color = value;
 	}
@@ -204,13 +204,13 @@ internal sealed class RtfTextProperties : FormatBase2
 		strikethrough = value;
 	}
 
-	public Color3 GetFontEntry()
+	public ColorEntry GetFontEntry()
 	{
-		Color3 result = fontEntry;
+		ColorEntry result = fontEntry;
 		return result;
 	}
 
-	public void SetFontEntry(Color3 value)
+	public void SetFontEntry(ColorEntry value)
 	{
 		fontEntry = value;
 	}
@@ -529,7 +529,7 @@ internal sealed class RtfTextProperties : FormatBase2
 	/// Two sibling groups are written. The first is the list-style prefix with its own formatting
 	/// and text. The second is the body paragraph formatting, followed by the element text groups.
 	/// </summary>
-	internal override void WriteContent(CommandSink commandSink, System.Text.StringBuilder builder)
+	internal override void WriteTo(CommandSink commandSink, System.Text.StringBuilder builder)
 	{
 		ConfigOption.GroupStart.AppendTo(builder);
 		ConfigOption.PrefixGroup.AppendTo(builder);
@@ -819,158 +819,5 @@ internal sealed class RtfTextProperties : FormatBase2
 		}
 		// This closes the body group opened before BodyGroup.
 		ConfigOption.GroupEnd.AppendTo(builder);
-	}
-}
-/// <summary>
-/// Options for a rich-text export. Title, encoding and metadata are never null once set through
-/// their setters.
-/// </summary>
-internal sealed class RtfExportOptions : ContentHandler
-{
-	private string title;
-
-	private System.Text.Encoding textEncoding;
-
-	private DocumentMetadata metadata;
-
-	private bool enabled;
-
-	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-	private bool footer;
-
-	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-	private bool header;
-
-	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-	private string caption;
-
-	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-	private float pointSize;
-
-	[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-	private Color2 fontFamily;
-
-	public RtfExportOptions()
-	{
-		title = string.Empty;
-		textEncoding = System.Text.Encoding.UTF8;
-		metadata = new DocumentMetadata();
-		enabled = true;
-		// Defaults are footer off, header on, 12-point size and the default font family.
-		SetFooter(false);
-		SetHeader(true);
-		SetCaption(StringTable.GetString2(1267805393));
-		SetPointSize(12f);
-		SetFontFamily(Color2.Black);
-	}
-
-	[System.Runtime.CompilerServices.SpecialName]
-	internal override DocumentReaderBase CreateReader()
-	{
-		// Each call returns a new reader instance.
-		DocumentReaderBase result = new DefaultExportSettings();
-		return result;
-	}
-
-	public string GetTitle()
-	{
-		string result = title;
-		return result;
-	}
-
-	public void SetTitle(string value)
-	{
-		// A null title is stored as an empty string, so callers need no null check.
-		title = ((value == null) ? string.Empty : value);
-	}
-
-	public System.Text.Encoding GetTextEncoding()
-	{
-		System.Text.Encoding result = textEncoding;
-		return result;
-	}
-
-	public void SetTextEncoding(System.Text.Encoding encoding)
-	{
-		if (encoding == null)
-		{
-			// The encoding can never be null, because null is rejected instead of being replaced.
-			throw new System.ArgumentNullException();
-		}
-		textEncoding = encoding;
-	}
-
-	public DocumentMetadata GetMetadata()
-	{
-		DocumentMetadata result = metadata;
-		return result;
-	}
-
-	public void SetMetadata(DocumentMetadata value)
-	{
-		// A null value is replaced with fresh, empty metadata.
-		metadata = ((value == null) ? new DocumentMetadata() : value);
-	}
-
-	public bool IsEnabled()
-	{
-		bool result = enabled;
-		return result;
-	}
-
-	public void SetEnabled2(bool value)
-	{
-		enabled = value;
-	}
-
-	public bool HasFooter()
-	{
-		return footer;
-	}
-
-	public void SetFooter(bool value)
-	{
-		footer = value;
-	}
-
-	public bool HasHeader()
-	{
-		return header;
-	}
-
-	public void SetHeader(bool value)
-	{
-		header = value;
-	}
-
-	public string GetCaption()
-	{
-		return caption;
-	}
-
-	public void SetCaption(string value)
-	{
-		// Unlike the title, the caption is stored as given, so it can be null.
-		caption = value;
-	}
-
-	public float GetPointSize()
-	{
-		return pointSize;
-	}
-
-	public void SetPointSize(float value)
-	{
-		pointSize = value;
-	}
-
-	public Color2 GetFontFamily()
-	{
-		return fontFamily;
-	}
-
-	public void SetFontFamily(Color2 value)
-	{
-		fontFamily = value;
 	}
 }

@@ -119,7 +119,7 @@ sealed partial class DocumentBuilder
 
         // Reference comparison: the builder's format object is pushed onto the paragraph only when
         // it is not already the paragraph's own instance.
-        bool characterChanged = characterFormat != paragraph.akfy();
+        bool characterChanged = characterFormat != paragraph.GetParagraphFormat();
         if (characterChanged)
         {
             // A format that already has an owner is cloned before being assigned, so one format
@@ -133,7 +133,7 @@ sealed partial class DocumentBuilder
             paragraph.wbe(this.characterFormat);
         }
 
-        bool paragraphChanged = paragraphFormat != paragraph.akga();
+        bool paragraphChanged = paragraphFormat != paragraph.GetListFormat();
         if (paragraphChanged)
         {
             bool paragraphOwned = this.paragraphFormat.tui() != null;
@@ -164,8 +164,8 @@ sealed partial class DocumentBuilder
             bool found = paragraph != null;
             if (found)
             {
-                characterFormat = paragraph.akfy();
-                paragraphFormat = paragraph.akga();
+                characterFormat = paragraph.GetParagraphFormat();
+                paragraphFormat = paragraph.GetListFormat();
                 return;
             }
         }
@@ -174,8 +174,8 @@ sealed partial class DocumentBuilder
             bool isParagraph = cursor.GetTarget() is ElementGroup;
             if (isParagraph)
             {
-                characterFormat = ((ElementGroup)cursor.GetTarget()).akfy();
-                paragraphFormat = ((ElementGroup)cursor.GetTarget()).akga();
+                characterFormat = ((ElementGroup)cursor.GetTarget()).GetParagraphFormat();
+                paragraphFormat = ((ElementGroup)cursor.GetTarget()).GetListFormat();
                 return;
             }
         }
@@ -210,7 +210,7 @@ sealed partial class DocumentBuilder
             bool isTable = node is TableElement2;
             if (isTable)
             {
-                foundTableFormat = ((TableElement2)node).alto();
+                foundTableFormat = ((TableElement2)node).GetFormat();
                 break;
             }
 
@@ -223,7 +223,7 @@ sealed partial class DocumentBuilder
             bool isCell = node is Cell5;
             if (isCell)
             {
-                foundFrameFormat = ((Cell5)node).ahld();
+                foundFrameFormat = ((Cell5)node).GetFill();
             }
 
             node = node.ajnl();
@@ -276,7 +276,7 @@ sealed partial class DocumentBuilder
             tableFormat = this.tableFormat.Clone();
         }
 
-        table.adyp(this.tableFormat);
+        table.SetFormat(this.tableFormat);
         bool listFormatOwned = listFormat.tui() != null;
         if (listFormatOwned)
         {
@@ -291,7 +291,7 @@ sealed partial class DocumentBuilder
 
         // An empty paragraph at the cursor makes the cursor step before it, so the table goes in
         // ahead of that paragraph.
-        bool inEmptyParagraph = cursor.GetTarget() is ElementGroup && ((ElementGroup)cursor.GetTarget()).wbe().Count == 0;
+        bool inEmptyParagraph = cursor.GetTarget() is ElementGroup && ((ElementGroup)cursor.GetTarget()).GetInlines().Count == 0;
         if (inEmptyParagraph)
         {
             cursor = ((ElementGroup)cursor.GetTarget()).sqt().ujg();
@@ -316,7 +316,7 @@ sealed partial class DocumentBuilder
             listFormat = this.listFormat.ajqe();
         }
 
-        row.oir(this.listFormat);
+        row.SetFormat(this.listFormat);
         cursor.ResolveExpression(row);
         cursor = row.oir().CreateView().ujg();
         return row;
@@ -359,9 +359,9 @@ sealed partial class DocumentBuilder
             frameFormat = this.frameFormat.aivd();
         }
 
-        cell.hhk(this.frameFormat);
+        cell.SetFill(this.frameFormat);
         cursor.ResolveExpression(cell);
-        cursor = cell.ahlc().CreateView().ujg();
+        cursor = cell.GetChildren().CreateView().ujg();
         // Every new cell gets one empty paragraph, so text can be written into it at once.
         EndParagraph();
         return cell;
@@ -379,7 +379,7 @@ sealed partial class DocumentBuilder
         // An empty paragraph directly after the table is reused as the landing spot; otherwise the
         // cursor goes before the next node, or to the end of the table's container, or just after
         // the table.
-        bool nextIsEmptyParagraph = table.sqv() is ElementGroup && ((ElementGroup)table.sqv()).wbe().Count == 0;
+        bool nextIsEmptyParagraph = table.sqv() is ElementGroup && ((ElementGroup)table.sqv()).GetInlines().Count == 0;
         if (nextIsEmptyParagraph)
         {
             cursor = ((ElementGroup)table.sqv()).sqt().ujh();
@@ -479,7 +479,7 @@ sealed partial class DocumentBuilder
                 bool cursorInTable = cursor.GetTarget().squ(true).Any(new System.Func<TreeNode, bool>(context.ContainsTable));
                 if (cursorInTable)
                 {
-                    bool nextIsEmptyParagraph = context.Table.sqv() is ElementGroup && ((ElementGroup)context.Table.sqv()).wbe().Count == 0;
+                    bool nextIsEmptyParagraph = context.Table.sqv() is ElementGroup && ((ElementGroup)context.Table.sqv()).GetInlines().Count == 0;
                     if (nextIsEmptyParagraph)
                     {
                         cursor = ((ElementGroup)context.Table.sqv()).sqt().ujh();
@@ -547,8 +547,8 @@ sealed partial class DocumentBuilder
             return;
         }
 
-        FormulaParser parser = new FormulaParser(CurrentContext());
-        System.Collections.Generic.IEnumerable<TreeNode> nodes = parser.__nd05ae5f0fa00e34414e2e598(this.document, text, (ContentHandler)ContentHandler.CreateArchiveHandler());
+        PlainTextReader parser = new PlainTextReader(CurrentContext());
+        System.Collections.Generic.IEnumerable<TreeNode> nodes = parser.ReadEntries(this.document, text, (ContentHandler)ContentHandler.CreateArchiveHandler());
         // Each parsed paragraph gets its own clones of the current character and paragraph formats
         // and of the current context.
         foreach (ElementGroup paragraph in nodes.Where(DocumentBuilder.PredicateCache.TextPredicate ?? (DocumentBuilder.PredicateCache.TextPredicate = new System.Func<TreeNode, bool>(DocumentBuilder.PredicateCache.Instance.MatchText))))
@@ -696,7 +696,7 @@ sealed partial class DocumentBuilder
         (control.akrp() as CommentInfo).mtx(name);
         (control.akrp() as CommentInfo).adgz(format);
         (control.akrp() as CommentInfo).adha(defaultText);
-        (control.akrp() as CommentInfo).adgz((object)formatText);
+        (control.akrp() as CommentInfo).adgz(formatText);
         (control.akrp() as CommentInfo).adgz(maxLength);
         cursor = cursor.ResolveExpression(control).ujh();
         ApplyCurrentFormats();
@@ -770,7 +770,7 @@ sealed partial class DocumentBuilder
         {
             // The result text goes inside the field's result, and afterwards the cursor is put
             // back after the field.
-            cursor = field.akru().CreateView().ujg();
+            cursor = field.GetResult().CreateView().ujg();
             InsertText(result);
             cursor = field.sqt().ujh();
         }
@@ -805,7 +805,7 @@ sealed partial class DocumentBuilder
 
     public void AppendText(string text)
     {
-        cursor = cursor.ParseTextWithOptions(text, ContentHandler.CreateFallbackHandler());
+        cursor = cursor.ParseTextWithSettings(text, ContentHandler.CreateFallbackHandler());
         ReadFormatsFromCursor();
         UpdateTableFormats();
         UpdateSectionFormat();
@@ -821,9 +821,9 @@ sealed partial class DocumentBuilder
             bool isContainer = node is ContainerNode2;
             if (isContainer)
             {
-                ViewSettings settings = ((ContainerNode2)node).__n2ed72c7b35ce4feb0c660c1d();
-                settings.aaks().aevg();
-                settings.aaks(CurrentContext().aaks().imv());
+                ViewSettings settings = ((ContainerNode2)node).GetFormatting();
+                settings.GetFormatting().aevg();
+                settings.SetFormatting(CurrentContext().GetFormatting().imv());
             }
             else
             {
@@ -835,7 +835,7 @@ sealed partial class DocumentBuilder
     public void InsertContent(string content, bool applyContext)
     {
         DefaultExportSettings reader = new DefaultExportSettings();
-        System.Collections.Generic.IEnumerable<TreeNode> nodes = reader.__nd05ae5f0fa00e34414e2e598(this.document, content, (ContentHandler)ContentHandler.CreateFallbackHandler());
+        System.Collections.Generic.IEnumerable<TreeNode> nodes = reader.ReadEntries(this.document, content, (ContentHandler)ContentHandler.CreateFallbackHandler());
         bool apply = applyContext;
         if (apply)
         {
@@ -867,7 +867,7 @@ sealed partial class DocumentBuilder
         bool hasSize = size != null;
         if (hasSize)
         {
-            picture.aigh().aeie(size.GetValueOrDefault());
+            picture.GetLayout().SetSize(size.GetValueOrDefault());
         }
 
         cursor = cursor.ResolveExpression(picture).ujh();
@@ -899,7 +899,7 @@ sealed partial class DocumentBuilder
         if (sizeMissing)
         {
             // Without a given size the picture's own size is used for the layout.
-            size = new global::System.Nullable<Size2>(picture.aigh().alwr());
+            size = new global::System.Nullable<Size2>(picture.GetLayout().GetSize());
         }
 
         ImageLayout layout = new ImageLayout(position, wrap, size.GetValueOrDefault());
@@ -926,7 +926,7 @@ sealed partial class DocumentBuilder
 
     public Shape2 InsertTextBox(FillOrigin fill, Size2 size)
     {
-        Shape2 shape = new Shape2(document, Anchor.alws(size));
+        Shape2 shape = new Shape2(document, new ImageSource(size));
         shape.lta(CurrentContext().alcc());
         shape.GetFill().kon(fill);
         this.cursor = this.cursor.ResolveExpression(shape).ujh();
@@ -958,7 +958,7 @@ sealed partial class DocumentBuilder
         ElementGroup emptyParagraph = null;
         // When the cursor is on an empty paragraph the TOC is put before it, and the cursor then
         // goes back to that same paragraph.
-        bool inEmptyParagraph = cursor.GetTarget() is ElementGroup && ((ElementGroup)cursor.GetTarget()).wbe().Count == 0;
+        bool inEmptyParagraph = cursor.GetTarget() is ElementGroup && ((ElementGroup)cursor.GetTarget()).GetInlines().Count == 0;
         if (inEmptyParagraph)
         {
             emptyParagraph = (ElementGroup)cursor.GetTarget();
@@ -1025,7 +1025,7 @@ sealed partial class DocumentBuilder
 
     public bool FormatBookmark(string name, bool toStart, bool after)
     {
-        Bookmark bookmark = document.alqn().ktv(name);
+        Bookmark bookmark = document.GetBookmarks().Find(name);
         bool notFound = bookmark == null;
         bool moved;
         if (notFound)
@@ -1129,7 +1129,7 @@ sealed partial class DocumentBuilder
             characterIndex = int.MaxValue;
         }
 
-        RegexResults search = new RegexResults(cell.ahlc().CreateView());
+        RegexResults search = new RegexResults(cell.GetChildren().CreateView());
         SyntaxQueryResult position = search.afql(characterIndex, 1);
         this.MoveCursor(position.ujg());
     }
@@ -1201,7 +1201,7 @@ sealed partial class DocumentBuilder
             {
                 // With insideResult set, the cursor goes into the control's result and the after
                 // flag has no effect.
-                MoveCursor(control.sqt().ajvd(string.Empty).ujg());
+                MoveCursor(control.GetResult().CreateView().ujg());
             }
             else
             {

@@ -5,7 +5,7 @@ using System;
 /// table, and the date system (aeal 1 for the 1904 system). It reads, evaluates, compiles and
 /// prints its formulas.
 /// </summary>
-internal sealed class DocumentHost
+internal sealed partial class DocumentHost
 {
     /// <summary>The shared strings.</summary>
     internal SymbolTable aeah = new SymbolTable();

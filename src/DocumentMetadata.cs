@@ -10,6 +10,7 @@ internal sealed class DocumentMetadata
     private PageVerticalAlign orientation;
     private SectionBreak sectionStart;
     private TableGrid columns;
+    private BulletKind numberStyle = BulletKind.Decimal;
 
     /// <summary>
     /// A Letter page (8.5 × 11 inches) with margins of one inch and headers and footers half an
@@ -129,6 +130,17 @@ internal sealed class DocumentMetadata
         columns = value;
     }
 
+    /// <summary>How the section's pages are numbered (PAGE fields).</summary>
+    public BulletKind GetNumberStyle()
+    {
+        return numberStyle;
+    }
+
+    public void SetNumberStyle(BulletKind value)
+    {
+        numberStyle = value;
+    }
+
     /// <summary>The bottom of the text area, which a laid-out page may move.</summary>
     public Cursor GetCursor()
     {
@@ -146,6 +158,7 @@ internal sealed class DocumentMetadata
         copy.margins = margins.Clone();
         copy.orientation = orientation;
         copy.sectionStart = sectionStart;
+        copy.numberStyle = numberStyle;
         copy.columns = new TableGrid(columns.Count);
         copy.columns.SetAutoWidth(columns.GetAutoWidth());
         for (int i = 0; i < columns.Count; i++)

@@ -10,6 +10,10 @@ internal sealed class DocumentSettings
     private readonly GroupList footnoteContinuationSeparator;
     private readonly GroupList endnoteSeparator;
     private readonly GroupList endnoteContinuationSeparator;
+    private int compatibilityVersion = 15;
+    private bool compatibilityMode;
+    private double defaultTabStop = 36d;
+    private bool htmlAutoSpacing;
 
     internal DocumentSettings(DocumentModel document)
     {
@@ -53,5 +57,49 @@ internal sealed class DocumentSettings
     public GroupList alsp()
     {
         return endnoteContinuationSeparator;
+    }
+
+    /// <summary>The Word version whose layout rules the document follows (15: Word 2013 and later).</summary>
+    public int GetCompatibilityVersion()
+    {
+        return compatibilityVersion;
+    }
+
+    public void SetCompatibilityVersion(int value)
+    {
+        compatibilityVersion = value;
+    }
+
+    /// <summary>True where the document is kept in an earlier Word's compatibility mode.</summary>
+    public bool IsCompatibilityMode()
+    {
+        return compatibilityMode;
+    }
+
+    public void SetCompatibilityMode(bool value)
+    {
+        compatibilityMode = value;
+    }
+
+    /// <summary>The distance between the default tab stops (points).</summary>
+    public double GetDefaultTabStop()
+    {
+        return defaultTabStop;
+    }
+
+    public void SetDefaultTabStop(double value)
+    {
+        defaultTabStop = value > 0d ? value : 36d;
+    }
+
+    /// <summary>True where automatic paragraph spacing follows HTML (14 points) rather than Word (5).</summary>
+    public bool UsesHtmlAutoSpacing()
+    {
+        return htmlAutoSpacing;
+    }
+
+    public void SetHtmlAutoSpacing(bool value)
+    {
+        htmlAutoSpacing = value;
     }
 }

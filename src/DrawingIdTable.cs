@@ -79,7 +79,7 @@ internal sealed class DrawingIdTable : anl
         if (size > 0)
         {
             // The length written in the record header leaves out the 8-byte header itself.
-            csj.zbt(builder, 0, 0, 61446, (uint)(size - 8));
+            RecordReader2.zbt(builder, 0, 0, 61446, (uint)(size - 8));
             builder.aehq(maxSlot + 1);
             builder.aehp(GetEntryCount() + 1);
             builder.aehq(slotCount);
@@ -89,9 +89,9 @@ internal sealed class DrawingIdTable : anl
         return 1;
     }
 
-    internal override int __ncde6289b8bb4943e94595a36(csj header, RecordWriter writer, uint offset, uint length)
+    internal override int __ncde6289b8bb4943e94595a36(RecordReader2 header, RecordWriter writer, uint offset, uint length)
     {
-        msx = new csj(header);
+        msx = new RecordReader2(header);
         // The first 16 bytes of the body are fixed fields, so the entries start after them.
         int result = entries.LoadItems(writer, offset + 16u, length - 16u);
         return result;
@@ -110,14 +110,14 @@ internal sealed class DrawingIdTable : anl
         uint slot;
         if (index < 0)
         {
-            dmr entry = new dmr(id);
+            PartItem entry = new PartItem(id);
             index = GetEntryCount();
             entries.Add(entry);
         }
         // Slot equals (position + 1) * 1024 plus the count used so far; entry 0 with 3 used gives
         // 1027.
         slot = (uint)((index + 1) * 1024) + entries[index].adgg();
-        dmr current = entries[index];
+        PartItem current = entries[index];
         uint used = current.adgg();
         current.adgf(used + 1);
         if (slot > maxSlot)

@@ -92,6 +92,12 @@ internal class ElementAdapter : ElementBase3
         }
     }
 
+    /// <summary>Shows or hides the shape (IsActive).</summary>
+    public void SetVisible(bool visible)
+    {
+        this.IsActive = visible;
+    }
+
     internal Device device;
 
     private ElementHost host;

@@ -8,7 +8,7 @@ internal sealed partial class ElementCollector
     /// </summary>
     internal IEnumerable<XmlElement2> Elements()
     {
-        for (XmlElement2 element = first; element != null; element = element.Following() as XmlElement2)
+        for (XmlElement2 element = first; element != null; element = element.GetNextSibling() as XmlElement2)
         {
             yield return element;
         }

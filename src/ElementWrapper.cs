@@ -11,6 +11,7 @@ internal sealed class ElementWrapper : ContainerNode2, IChildContainer
     private readonly ChildElementCollection result;
     private ViewSettings format;
     private bool locked;
+    private PropertyHolderBase formField;
 
     public ElementWrapper(DocumentModel document, FieldType fieldType)
         : base(document)
@@ -46,6 +47,32 @@ internal sealed class ElementWrapper : ContainerNode2, IChildContainer
     public void SetFieldType(FieldType value)
     {
         fieldType = value;
+    }
+
+    /// <summary>
+    /// The properties of a form field (check box, drop-down or text input), made for the field's
+    /// type on first use; null for a field of another type.
+    /// </summary>
+    public PropertyHolderBase akrp()
+    {
+        switch (fieldType)
+        {
+            case FieldType.FormCheckBox:
+                if (!(formField is CheckBoxProperties))
+                    formField = new CheckBoxProperties(this);
+                break;
+            case FieldType.FormDropDown:
+                if (!(formField is ComboBoxProperties))
+                    formField = new ComboBoxProperties(this);
+                break;
+            case FieldType.FormText:
+                if (!(formField is CommentInfo))
+                    formField = new CommentInfo(this);
+                break;
+            default:
+                return null;
+        }
+        return formField;
     }
 
     /// <summary>
@@ -113,6 +140,8 @@ internal sealed class ElementWrapper : ContainerNode2, IChildContainer
         copy.yme(format.alcc());
         copy.locked = locked;
         copy.SetNote(GetNote());
+        if (akrp() != null)
+            copy.akrp().CopyFrom(akrp());
         if (deep)
         {
             foreach (ContainerNode2 inline in instruction)
@@ -129,6 +158,8 @@ internal sealed class ElementWrapper : ContainerNode2, IChildContainer
         copy.yme((ViewSettings)format.__n369c87a471c32213af35e42d(context));
         copy.locked = locked;
         copy.SetNote(GetNote());
+        if (akrp() != null)
+            copy.akrp().CopyFrom(akrp());
         if (deep)
         {
             foreach (ContainerNode2 inline in instruction)

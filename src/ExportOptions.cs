@@ -3,4 +3,13 @@
 /// </summary>
 internal abstract class ExportOptions
 {
+    /// <summary>
+    /// A writer that writes a document with these options.
+    /// </summary>
+    internal abstract DocumentWriterBase CreateNode();
+
+    /// <summary>
+    /// The media type of what the writer writes.
+    /// </summary>
+    public abstract string Label();
 }

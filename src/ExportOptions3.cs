@@ -56,4 +56,14 @@ internal sealed class ExportOptions3 : ExportOptions2
     /// <summary>Handed each page file before it is written; may rename it or give a stream.</summary>
     public IVisitor GetSavingCallback() { return savingCallback; }
     public void SetSavingCallback(IVisitor value) { savingCallback = value; }
+
+    internal override DocumentWriterBase CreateNode()
+    {
+        return new HtmlExporter();
+    }
+
+    public override string Label()
+    {
+        return "text/html";
+    }
 }

@@ -30,13 +30,16 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
 
     public override TreeNode Source()
     {
-        return GetLayoutParent().Source();
+        return GetContainer().Source();
     }
 
-    public override bool Bounds()
+    public override bool IsContinued
     {
+        get
+        {
         // A line ending in an end marker closes its paragraph, so only other lines report true.
         return !(LastChild() is PageFieldNode);
+        }
     }
 
     private IListItem FindLastVisibleItem()
@@ -78,10 +81,10 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                 if (context.FieldCache != null && !context.FieldCache.GetPendingFields().ContainsKey(field))
                 {
                     context.FieldCache.GetPendingFields().Add(field, null);
-                    ViewSettings pageSettings = field.GetResultSettings();
+                    ViewSettings pageSettings = field.GetFormatting();
                     field.GetResult().Clear();
                     Area pagePlaceholder = new Area(context.Document, StringTable.GetString2(1267860148));
-                    pagePlaceholder.SetSettings(pageSettings.Clone());
+                    pagePlaceholder.SetSettings(pageSettings.alcc());
                     field.GetResult().Add(pagePlaceholder);
                 }
                 break;
@@ -103,31 +106,31 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                     // Section page counts are recorded against the current section and need one to
                     // be present.
                     context.FieldCache.GetPendingFields().Add(field, context.Section);
-                    ViewSettings sectionSettings = field.GetResultSettings();
+                    ViewSettings sectionSettings = field.GetFormatting();
                     field.GetResult().Clear();
                     Area sectionPlaceholder = new Area(context.Document, StringTable.GetString2(1267860148));
-                    sectionPlaceholder.SetSettings(sectionSettings.Clone());
+                    sectionPlaceholder.SetSettings(sectionSettings.alcc());
                     field.GetResult().Add(sectionPlaceholder);
                 }
                 break;
             case FieldType.FormCheckBox:
-                ViewSettings checkBoxSettings = field.GetResultSettings();
+                ViewSettings checkBoxSettings = field.GetFormatting();
                 field.GetResult().Clear();
-                CheckBoxProperties checkBox = (CheckBoxProperties)field.GetFormField();
+                CheckBoxProperties checkBox = (CheckBoxProperties)field.akrp();
                 // An unset checked state falls back to the checkbox's default state.
                 char symbol = checkBox.GetChecked().GetValueOrDefault(checkBox.GetDefault()) ? '☒' : '☐';
                 Area box = new Area(context.Document, symbol);
-                box.SetSettings(checkBoxSettings.Clone());
+                box.SetSettings(checkBoxSettings.alcc());
                 // A dedicated font is forced so the box glyph renders, whatever the surrounding
                 // run's font is.
-                box.GetSettings().SetFontName(StringTable.GetString2(1268152054));
+                box.GetFormatting().SetFontName(StringTable.GetString2(1268152054));
                 field.GetResult().Add(box);
                 break;
             case FieldType.FormDropDown:
-                ViewSettings dropDownSettings = field.GetResultSettings();
+                ViewSettings dropDownSettings = field.GetFormatting();
                 field.GetResult().Clear();
-                Area selection = new Area(context.Document, (field.GetFormField() as ComboBoxProperties).GetSelectedText());
-                selection.SetSettings(dropDownSettings.Clone());
+                Area selection = new Area(context.Document, (field.akrp() as ComboBoxProperties).GetSelectedText());
+                selection.SetSettings(dropDownSettings.alcc());
                 field.GetResult().Add(selection);
                 break;
             case FieldType.Date:
@@ -174,7 +177,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                 case SequenceKind.PerPage:
                     // Per-page restart begins again when the previous node is under a different
                     // body or was recorded on a different page.
-                    if (!ReferenceEquals(previous.GetLayoutParent().GetLayoutParent(), body) || !ReferenceEquals(previous.GetEntry().Page, context.Page))
+                    if (!ReferenceEquals(previous.GetContainer().GetContainer(), body) || !ReferenceEquals(previous.GetEntry().Page, context.Page))
                     {
                         number = section.GetTargetSet().GetStartNumber();
                     }
@@ -215,7 +218,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         field.GetResult().Clear();
         ChildElementCollection result = field.GetResult();
         Area run = new Area(context.Document, text);
-        run.SetSettings(field.GetFieldSettings().Clone());
+        run.SetSettings(field.GetFormatting().alcc());
         result.Add(run);
     }
 
@@ -267,7 +270,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         field.GetResult().Clear();
         ChildElementCollection result = field.GetResult();
         Area run = new Area(context.Document, text);
-        run.SetSettings(field.GetFieldSettings().Clone());
+        run.SetSettings(field.GetFormatting().alcc());
         result.Add(run);
         // The entry is added only after the number is computed, so the "last entry" lookups above
         // never see the field itself.
@@ -282,15 +285,15 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         context.Flags &= ~(LayoutFlags2.HasSequenceFields | LayoutFlags2.PageDependent);
         if (context.Node != null)
         {
-            if (context.Node.GetParent() is ElementWrapper)
+            if (context.Node.ajnl() is ElementWrapper)
             {
-                ElementWrapper parentField = (ElementWrapper)context.Node.GetParent();
+                ElementWrapper parentField = (ElementWrapper)context.Node.ajnl();
                 if (parentField.GetFieldType() == FieldType.PageRef || parentField.GetFieldType() == FieldType.NumPages || parentField.GetFieldType() == FieldType.SectionPages)
                 {
                     context.Flags |= LayoutFlags2.PageDependent;
                 }
             }
-            if (context.Node.GetParent() is AttributeNode)
+            if (context.Node.ajnl() is AttributeNode)
             {
                 context.Flags |= LayoutFlags2.HasSequenceFields;
             }
@@ -310,12 +313,12 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             if (context.Node is Area)
             {
                 Area run = (Area)context.Node;
-                CharacterFormatting format = run.GetSettings().Resolve(true, true);
-                if ((context.Options.ShowHidden() || !format.Hidden.Value) && (context.Options.ShowRevisions() || run.IsInserted() || run.IsMovedTo() || !run.IsDeleted() && !run.IsMovedFrom()))
+                CharacterFormatting format = run.GetFormatting().Resolve(true, true);
+                if ((context.Options.ShowHidden() || !format.ima.Value) && (context.Options.ShowRevisions() || run.IsInserted() || run.IsMovedTo() || !run.IsDeleted() && !run.IsMovedFrom()))
                 {
-                    format.Hidden = false;
-                    int length = run.GetText().GetLength();
-                    char[] chars = run.GetText().GetChars();
+                    format.ima = false;
+                    int length = run.GetText().Length;
+                    char[] chars = run.GetText().ToCharArray();
                     for (; context.CharIndex < length; context.CharIndex++)
                     {
                         // StopAt lets a re-layout end exactly where the next line already begins,
@@ -353,7 +356,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                             else
                             {
                                 context.CharIndex = 0;
-                                context.Node = context.Node.GetNext();
+                                context.Node = context.Node.sqv();
                             }
                             return pending;
                         }
@@ -368,7 +371,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                             wordPending = false;
                             hasContent = true;
                         }
-                        else if (CodePointConverter.IsHyphen(codePoint) && context.Node.GetAncestors(false).Any(IsHyphenationAncestor))
+                        else if (CodePointConverter.IsHyphen(codePoint) && context.Node.squ(false).Any(IsHyphenationAncestor))
                         {
                             if (wordPending && !afterSpace)
                             {
@@ -441,8 +444,8 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             else if (context.Node is ShapeBase2)
             {
                 ShapeBase2 shape = (ShapeBase2)context.Node;
-                CharacterFormatting shapeFormat = shape.GetShapeSettings().Resolve(true, true);
-                if ((context.Options.ShowHidden() || !shapeFormat.Hidden.Value) && (context.Options.ShowRevisions() || shape.IsInserted() || shape.IsMovedTo() || !shape.IsDeleted() && !shape.IsMovedFrom()))
+                CharacterFormatting shapeFormat = shape.GetFormatting().Resolve(true, true);
+                if ((context.Options.ShowHidden() || !shapeFormat.ima.Value) && (context.Options.ShowRevisions() || shape.IsInserted() || shape.IsMovedTo() || !shape.IsDeleted() && !shape.IsMovedFrom()))
                 {
                     if (context.StopAt != null && context.StopAt.Node == context.Node)
                     {
@@ -475,8 +478,8 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             else if (context.Node is FrameElement)
             {
                 FrameElement frame = (FrameElement)context.Node;
-                CharacterFormatting frameFormat = frame.GetCharSettings().Resolve(true, true);
-                if ((context.Options.ShowHidden() || !frameFormat.Hidden.Value) && (context.Options.ShowRevisions() || frame.IsInserted() || frame.IsMovedTo() || !frame.IsDeleted() && !frame.IsMovedFrom()))
+                CharacterFormatting frameFormat = frame.GetFormatting().Resolve(true, true);
+                if ((context.Options.ShowHidden() || !frameFormat.ima.Value) && (context.Options.ShowRevisions() || frame.IsInserted() || frame.IsMovedTo() || !frame.IsDeleted() && !frame.IsMovedFrom()))
                 {
                     if (context.StopAt != null && context.StopAt.Node == context.Node)
                     {
@@ -496,11 +499,11 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                             // end marker for the paragraph here. The exception is when the
                             // paragraph is the last one before a Continuous, EvenPage or OddPage
                             // section.
-                            if (!frame.GetInlines(false, false).Any(IsVisibleInline))
+                            if (!frame.GetNextSiblings(false).Any(IsVisibleInline))
                             {
-                                ElementGroup paragraph = (ElementGroup)frame.GetAncestors(false).First(IsParagraph);
-                                NodeGroup nextSection = context.Section.GetNext() as NodeGroup;
-                                if (paragraph.GetNext() == null && nextSection != null && (nextSection.GetStyleSheet().GetBreakKind() == SectionStartKind.Continuous || nextSection.GetStyleSheet().GetBreakKind() == SectionStartKind.EvenPage || nextSection.GetStyleSheet().GetBreakKind() == SectionStartKind.OddPage))
+                                ElementGroup paragraph = (ElementGroup)frame.squ(false).First(IsParagraph);
+                                NodeGroup nextSection = context.Section.sqv() as NodeGroup;
+                                if (paragraph.sqv() == null && nextSection != null && (nextSection.GetStyleSheet().GetSectionStart() == SectionBreak.Continuous || nextSection.GetStyleSheet().GetSectionStart() == SectionBreak.EvenPage || nextSection.GetStyleSheet().GetSectionStart() == SectionBreak.OddPage))
                                 {
                                     break;
                                 }
@@ -509,7 +512,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                                 pageNode.Arrange(context);
                             }
                             return ArrangeResult.PageBreak;
-                        case BreakKind2.ColumnBreak:
+                        case BreakKind2.Column:
                             if (!context.AllowPageBreaks)
                             {
                                 break;
@@ -519,8 +522,8 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                         case BreakKind2.LineBreak:
                             ArrangeNextChild(context);
                             return ArrangeResult.LineEnd;
-                        case BreakKind2.ParagraphEnd:
-                        case BreakKind2.CellEnd:
+                        case BreakKind2.Tab:
+                            // A tab ends the part of the line before it.
                             return pending;
                         case BreakKind2.NonBreakingHyphen:
                         case BreakKind2.OptionalHyphen:
@@ -535,7 +538,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                             afterSpace = wordPending = false;
                             hasContent = true;
                             break;
-                        case BreakKind2.SequenceResult:
+                        case BreakKind2.Custom:
                             // A sequence result placeholder copies the result runs of the field
                             // recorded on the nearest enclosing sequence node, then takes the
                             // frame's own formatting, and layout descends into the copies.
@@ -545,8 +548,8 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                                 frame.GetResult().Clear();
                                 foreach (ContainerNode2 inline in sequenceNode.GetEntry().Field.GetResult())
                                 {
-                                    Area copy = (Area)inline.CloneNode(true);
-                                    copy.SetSettings(frame.GetCharSettings().Clone());
+                                    Area copy = (Area)inline.Clone(true);
+                                    copy.SetSettings(frame.GetFormatting().alcc());
                                     frame.GetResult().Add(copy);
                                 }
                                 NodeCollection frameResult = frame.GetResult();
@@ -569,7 +572,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                         // out inline.
                         context.FieldCache.GetComments()[comment] = null;
                     }
-                    NodeCollection content = comment.GetContent();
+                    NodeCollection content = comment.aiot();
                     context.Nodes = content;
                     context.Node = content.GetFirst();
                     continue;
@@ -590,7 +593,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                         {
                             return pending;
                         }
-                        ChainNode2 formField = new FormFieldNode(this, field.GetFormField());
+                        ChainNode2 formField = new FormFieldNode(this, field.akrp());
                         Append(formField);
                         if (formField.Arrange(context) == ArrangeResult.Overflow)
                         {
@@ -634,7 +637,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                         return ArrangeResult.LineEnd;
                     }
                     context.Flags |= LayoutFlags2.HasSequenceFields;
-                    if (sequenceField.GetKind() == HyperlinkTarget.Sequence)
+                    if (sequenceField.GetNoteKind() == HyperlinkTarget.Header)
                     {
                         if (context.Links != null)
                         {
@@ -660,7 +663,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                 // At the end of a node list, layout climbs back to the owner's next sibling. It
                 // stops at the end of a list label or at a paragraph, which receives an end
                 // marker. Flags are reset because the node climbed out of has been left.
-                if (owner == null || (context.Flags & LayoutFlags2.InListLabel) == LayoutFlags2.InListLabel || owner.GetParentCollection() == null)
+                if (owner == null || (context.Flags & LayoutFlags2.InListLabel) == LayoutFlags2.InListLabel || owner.ajnm() == null)
                 {
                     return ArrangeResult.LineEnd;
                 }
@@ -672,12 +675,12 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                     return ArrangeResult.LineEnd;
                 }
                 context.Flags = LayoutFlags2.None;
-                context.Nodes = owner.GetParentCollection();
-                context.Node = owner.GetNext();
+                context.Nodes = owner.ajnm();
+                context.Node = owner.sqv();
                 continue;
             }
 
-            context.Node = context.Node.GetNext();
+            context.Node = context.Node.sqv();
         }
     }
 
@@ -705,7 +708,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             if (context.Node is FrameElement)
             {
                 BreakKind2 kind = (context.Node as FrameElement).GetBreakKind();
-                if (kind == BreakKind2.ParagraphEnd || kind == BreakKind2.CellEnd)
+                if (kind == BreakKind2.Tab)
                 {
                     break;
                 }
@@ -773,7 +776,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
     private ArrangeResult ArrangeLeftTab(ArrangeContext context, Breakpoint tab)
     {
         IListItem tabItem = (IListItem)LastChild();
-        LayoutRect reference = GetBoundsRelativeTo(IsLeftTabReference);
+        LayoutRect reference = GetBounds(IsLeftTabReference);
         double offset = tab.GetPosition() - reference.Left;
         LayoutRect bounds = tabItem.GetBounds();
         // A left tab whose stop lies beyond the line width is stretched to the right edge, and
@@ -796,7 +799,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             return ArrangeResult.Overflow;
         }
 
-        LayoutRect reference = GetBoundsRelativeTo(IsCenterTabReference);
+        LayoutRect reference = GetBounds(IsCenterTabReference);
         double position = context.UnlimitedWidth
             ? tab.GetPosition() - reference.Left
             : Math.Min(tab.GetPosition() - reference.Left, GetBounds().Width);
@@ -847,7 +850,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             return ArrangeResult.Overflow;
         }
 
-        LayoutRect reference = GetBoundsRelativeTo(IsRightTabReference);
+        LayoutRect reference = GetBounds(IsRightTabReference);
         double position = context.UnlimitedWidth
             ? tab.GetPosition() - reference.Left
             : Math.Min(tab.GetPosition() - reference.Left, GetBounds().Width);
@@ -881,7 +884,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             return ArrangeResult.Overflow;
         }
 
-        LayoutRect reference = GetBoundsRelativeTo(IsDecimalTabReference);
+        LayoutRect reference = GetBounds(IsDecimalTabReference);
         double position = context.UnlimitedWidth
             ? tab.GetPosition() - reference.Left
             : Math.Min(tab.GetPosition() - reference.Left, GetBounds().Width);
@@ -931,19 +934,19 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         }
 
         IListItem tabItem = (IListItem)LastChild();
-        context.Node = context.Node.GetNext();
-        ConnectorLayoutNode line = (ConnectorLayoutNode)GetLayoutParent().GetLayoutParent();
+        context.Node = context.Node.sqv();
+        ConnectorLayoutNode line = (ConnectorLayoutNode)GetContainer().GetContainer();
         Source();
-        LayoutRect reference = GetBoundsRelativeTo(IsTabReference);
+        LayoutRect reference = GetBounds(IsTabReference);
 
         Breakpoint? indentStop = null;
         bool useHangingIndent = false;
-        if (line.LayoutState().FirstLineIndent.Value < 0 && (GetLayoutParent().IsFirst() || !GetLayoutParent().GetPreviousSiblings(false).Any(IsContentLine)))
+        if (line.LayoutState().FirstLineIndent.Value < 0 && (GetContainer().IsFirstFragment() || !GetContainer().GetPreviousSiblings(false).Any(IsContentLine)))
         {
             // The hanging indent acts as an implicit tab stop only on the paragraph's first
             // content line. In list labels it applies only under compatibility mode or
             // compatibility version 15 and above.
-            useHangingIndent = context.Document.GetSettings().IsCompatibilityMode() || context.Document.GetSettings().GetCompatibilityVersion() >= 15 || (context.Flags & LayoutFlags2.InListLabel) != LayoutFlags2.InListLabel;
+            useHangingIndent = context.Document.alqp().IsCompatibilityMode() || context.Document.alqp().GetCompatibilityVersion() >= 15 || (context.Flags & LayoutFlags2.InListLabel) != LayoutFlags2.InListLabel;
         }
         if (useHangingIndent)
         {
@@ -961,10 +964,10 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         {
             Anchor2 anchor = (Anchor2)tabItem.Source();
             LayoutRect area;
-            if (anchor.GetKind() == AnchorKind.Container)
+            if (anchor.GetRelativeTo() == AnchorKind.Container)
             {
                 ContainerNode3 container = (ContainerNode3)GetAncestors(false).First(IsContainerCell);
-                area = container.GetBoundsRelativeTo(IsCellReference);
+                area = container.GetBounds(IsCellReference);
             }
             else
             {
@@ -973,10 +976,10 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             }
             switch (anchor.GetAlignment())
             {
-                case TabAlignment.Center:
+                case Alignment3.Center:
                     stop = new Breakpoint(area.Left + area.Width / 2, BreakKind.Center, anchor.GetLeader());
                     break;
-                case TabAlignment.Right:
+                case Alignment3.Right:
                     stop = new Breakpoint(area.GetRight(), BreakKind.Right, anchor.GetLeader());
                     break;
                 default:
@@ -992,7 +995,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         Breakpoint tab;
         if (!indentStop.HasValue && !stop.HasValue)
         {
-            double defaultStop = context.Document.GetSettings().GetDefaultTabStop();
+            double defaultStop = context.Document.alqp().GetDefaultTabStop();
             double start = reference.Left + tabItem.GetBounds().Left;
             // For a negative start, truncation toward zero already rounds up, so the extra step is
             // only added for non-negative starts. A start of -10 with a stop of 36 gives 0, while
@@ -1016,7 +1019,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             tab = indentStop.HasValue ? indentStop.Value : stop.Value;
         }
 
-        (tabItem as SpecialCharNode).SetTabStop(tab);
+        (tabItem as TrackLayout).SetSelection(tab);
         switch (tab.GetKind())
         {
             case BreakKind.Center:
@@ -1055,7 +1058,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         {
             offset = GetBounds().Width;
         }
-        foreach (ChainNode2 node in GetChildren())
+        foreach (ChainNode2 node in GetDirectChildren())
         {
             LayoutRect bounds = node.GetBounds();
             node.SetBounds(new LayoutRect(bounds.Left + offset, bounds.Top, bounds.Width, bounds.Height));
@@ -1074,7 +1077,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         {
             offset = GetBounds().Width / 2;
         }
-        foreach (ChainNode2 node in GetChildren())
+        foreach (ChainNode2 node in GetDirectChildren())
         {
             LayoutRect bounds = node.GetBounds();
             node.SetBounds(new LayoutRect(bounds.Left + offset, bounds.Top, bounds.Width, bounds.Height));
@@ -1089,7 +1092,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         {
             return;
         }
-        ChainNode2 firstWord = GetChildren().FirstOrDefault(IsFirstWord);
+        ChainNode2 firstWord = GetDirectChildren().FirstOrDefault(IsFirstWord);
         if (firstWord == null)
         {
             return;
@@ -1188,14 +1191,14 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                     if (last is IndexedRun)
                     {
                         Area run = (Area)last.Source();
-                        if (context.CharIndex + 1 < run.GetText().GetLength())
+                        if (context.CharIndex + 1 < run.GetText().Length)
                         {
                             context.CharIndex++;
                             continue;
                         }
                     }
                     context.CharIndex = 0;
-                    context.Node = context.Node.GetNext();
+                    context.Node = context.Node.sqv();
                     continue;
                 }
                 // A trailing breakable item or an overflowing item is dropped so the line ends on
@@ -1228,7 +1231,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             case Alignment3.Justify:
                 // Justification is skipped for the paragraph's final line unless that line ends in
                 // a manual line break.
-                if (!(LastChild() as IListItem).IsParagraphMark() || LastChild() is SpecialCharNode && (LastChild() as SpecialCharNode).GetBreakKind() == BreakKind2.LineBreak)
+                if (!(LastChild() as IListItem).IsParagraphMark() || LastChild() is TrackLayout && (LastChild() as TrackLayout).CurrentMode() == BreakKind2.LineBreak)
                 {
                     JustifyLine(context);
                 }
@@ -1239,7 +1242,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
 
     public double MeasureContentHeight()
     {
-        BorderInfo line = (GetLayoutParent().GetLayoutParent() as ConnectorLayoutNode).LayoutState();
+        BorderInfo line = (GetContainer().GetContainer() as ConnectorLayoutNode).LayoutState();
         // With the Multiple rule, a factor up to 1 scales ascent and descent directly. Anything
         // above 1 is moved entirely into the line gap: a factor of 1.5 keeps the glyph extents at
         // scale 1 and adds half of each item's line gap. The 0.06 floor stops a zero or negative
@@ -1259,7 +1262,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         double markDescent = 0;
         double markGap = 0;
         bool hasText = false;
-        foreach (IListItem item in GetChildren().Where(IsMeasurableItem))
+        foreach (IListItem item in GetDirectChildren().Where(IsMeasurableItem))
         {
             CharacterFormatting format = item.GetFormatting();
             BindingHelper metrics = item.GetMetrics();
@@ -1288,21 +1291,21 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                 hasText = true;
                 // Character borders add their width to both ascent and descent and twice their
                 // width to the gap, so bordered text is not clipped by neighbouring lines.
-                itemGap = itemGap + extraScale * format.Border.Value.GetWidth() * 2;
-                itemAscent = itemAscent + scale * format.Border.Value.GetWidth();
-                itemDescent = itemDescent - scale * format.Border.Value.GetWidth();
+                itemGap = itemGap + extraScale * format.ils.Value.GetWidth() * 2;
+                itemAscent = itemAscent + scale * format.ils.Value.GetWidth();
+                itemDescent = itemDescent - scale * format.ils.Value.GetWidth();
                 if (item is InlineObjectNode)
                 {
-                    double objectHeight = item.GetBounds().Height + format.Border.Value.GetWidth() * scale;
+                    double objectHeight = item.GetBounds().Height + format.ils.Value.GetWidth() * scale;
                     // An inline object sits on the baseline. Its full height, including the
                     // border, becomes the ascent when that is taller than the text ascent, and its
                     // descent is only the border.
                     itemAscent = objectHeight > itemAscent ? objectHeight : itemAscent - scale * metrics.Descent;
-                    itemDescent = -format.Border.Value.GetWidth() * scale;
+                    itemDescent = -format.ils.Value.GetWidth() * scale;
                 }
                 gap = Math.Max(gap, itemGap);
-                ascent = Math.Max(ascent, itemAscent + format.BaselineOffset.Value);
-                descent = Math.Min(descent, itemDescent + format.BaselineOffset.Value);
+                ascent = Math.Max(ascent, itemAscent + (format.imi.Value / 2d));
+                descent = Math.Min(descent, itemDescent + (format.imi.Value / 2d));
             }
         }
 
@@ -1345,8 +1348,8 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         context.StopAtFirstBreak = false;
         context.Nodes = paragraph.GetListLabel().GetFormatters();
         context.Flags |= LayoutFlags2.InListLabel;
-        ParagraphFormat level = paragraph.GetFormat().GetListLevel().Resolve(true);
-        Alignment3 alignment = level.Alignment.Value;
+        StyleValues level = paragraph.GetListFormat().GetLevel().SnapshotStyles(true);
+        Alignment3 alignment = level.kqf.Value;
         if (alignment == Alignment3.Left)
         {
             context.Node = paragraph.GetListLabel().GetFormatters().FirstOrDefault<ContainerNode2>();
@@ -1359,7 +1362,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             // For centered and right-aligned labels, the suffix is detached while the label is
             // laid out and aligned, so the alignment offset covers only the number text. It is
             // then re-added and laid out after the shifted label.
-            if (!(level.Suffix.Value == TabLeader.None))
+            if (!(level.kqn.Value == TabLeader.Nothing))
             {
                 suffix = label.GetFormatters().LastOrDefault<ContainerNode2>();
                 if (suffix != null)
@@ -1383,7 +1386,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                         offset = -LastChild().GetBounds().GetRight();
                         break;
                 }
-                foreach (ChainNode2 node in GetChildren())
+                foreach (ChainNode2 node in GetDirectChildren())
                 {
                     LayoutRect bounds = node.GetBounds();
                     node.SetBounds(new LayoutRect(bounds.Left + offset, bounds.Top, bounds.Width, bounds.Height));
@@ -1404,25 +1407,25 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         context.CharIndex = 0;
         if (resumeAfter != null)
         {
-            context.Nodes = resumeAfter.Source().GetParentCollection();
+            context.Nodes = resumeAfter.Source().ajnm();
             if (resumeAfter is IndexedRun)
             {
                 IndexedRun indexed = (IndexedRun)resumeAfter;
                 // Resumption continues inside the same run when the last arranged character was
                 // not the run's final one. Otherwise it moves to the next node.
-                if (indexed.GetIndex() + 1 < (indexed.Source() as Area).GetText().GetLength())
+                if (indexed.GetIndex() + 1 < (indexed.Source() as Area).GetText().Length)
                 {
                     context.Node = indexed.Source();
                     context.CharIndex = indexed.GetIndex() + 1;
                 }
                 else
                 {
-                    context.Node = resumeAfter.Source().GetNext();
+                    context.Node = resumeAfter.Source().sqv();
                 }
             }
             else
             {
-                context.Node = resumeAfter.Source().GetNext();
+                context.Node = resumeAfter.Source().sqv();
             }
         }
         else
@@ -1441,9 +1444,9 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         bool arrangeLabel = false;
         // The list label is drawn only on the paragraph's first non-empty line, and not when that
         // line starts with a page or column break.
-        if ((IsFirst() || !GetLayoutParent().GetPreviousSiblings(true).Any(IsNonEmptyLine)) && (Source() as ElementGroup).GetFormat().HasNumbering())
+        if ((IsFirstFragment() || !GetContainer().GetPreviousSiblings(true).Any(IsNonEmptyLine)) && (Source() as ElementGroup).GetListFormat().HasNumbering())
         {
-            arrangeLabel = !(context.Node is FrameElement) || (context.Node as FrameElement).GetBreakKind() != BreakKind2.ColumnBreak && !((context.Node as FrameElement).GetBreakKind() == BreakKind2.PageBreak);
+            arrangeLabel = !(context.Node is FrameElement) || (context.Node as FrameElement).GetBreakKind() != BreakKind2.Column && !((context.Node as FrameElement).GetBreakKind() == BreakKind2.PageBreak);
         }
         if (arrangeLabel)
         {
@@ -1453,7 +1456,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         result = ArrangeLine(context);
         // When the line ends with something other than a paragraph end marker, LineEnd becomes
         // Continue so the paragraph carries on to the next line.
-        if (result == ArrangeResult.LineEnd && Bounds())
+        if (result == ArrangeResult.LineEnd && IsContinued)
         {
             result = ArrangeResult.Continue;
         }
@@ -1485,7 +1488,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                     AlignRight(context);
                     break;
                 case Alignment3.Justify:
-                    if (!(LastChild() as IListItem).IsParagraphMark() || LastChild() is SpecialCharNode && (LastChild() as SpecialCharNode).GetBreakKind() == BreakKind2.LineBreak)
+                    if (!(LastChild() as IListItem).IsParagraphMark() || LastChild() is TrackLayout && (LastChild() as TrackLayout).CurrentMode() == BreakKind2.LineBreak)
                     {
                         JustifyLine(context);
                     }
@@ -1499,7 +1502,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
     {
         // The border outline is drawn half its width outside the area, so the stroke does not
         // cover the text.
-        double half = format.Border.Value.GetWidth() / 2;
+        double half = format.ils.Value.GetWidth() / 2;
         Point3[] points = new Point3[]
         {
             new Point3(area.Left - half, area.Top + half),
@@ -1508,12 +1511,12 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             new Point3(area.Left - half, area.GetBottom() - half),
             new Point3(area.Left - half, area.Top + half)
         };
-        Color2 color = format.Border.Value.GetColor();
+        Color2 color = format.ils.Value.GetColor();
         // An empty or automatic border color is drawn in black.
         BorderStyle pen = new BorderStyle(color.IsEmpty() || color.IsAuto() ? Color2.Black : color);
-        pen.Width = format.Border.Value.GetWidth();
+        pen.Width = format.ils.Value.GetWidth();
         pen.SetFill(ArrowStyle.None);
-        canvas.Draw(points, pen, null, transform);
+        canvas.Emit(points, pen, null, transform);
     }
 
     private void DrawUnderline(Canvas canvas, LayoutRect area, double thickness, CharacterFormatting format, Matrix2D transform)
@@ -1523,20 +1526,20 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             new Point3(area.Left, area.Top + thickness / 2),
             new Point3(area.GetRight(), area.Top + thickness / 2)
         };
-        Color2 textColor = !format.Color.Value.IsEmpty() && !format.Color.Value.IsAuto() ? format.Color.Value : Color2.Black;
+        Color2 textColor = !format.ilq.Value.IsEmpty() && !format.ilq.Value.IsAuto() ? format.ilq.Value : Color2.Black;
         // An automatic underline color follows the text color, which itself falls back to black.
-        Color2 lineColor = !format.UnderlineColor.Value.IsEmpty() && !format.UnderlineColor.Value.IsAuto() ? format.UnderlineColor.Value : textColor;
+        Color2 lineColor = !format.imp.Value.IsEmpty() && !format.imp.Value.IsAuto() ? format.imp.Value : textColor;
         BorderStyle pen = new BorderStyle(lineColor) { Width = thickness };
         pen.SetFill(ArrowStyle.None);
-        canvas.Draw(points, pen, null, transform);
+        canvas.Emit(points, pen, null, transform);
     }
 
     private void DrawStrikethrough(Canvas canvas, LayoutRect area, double thickness, CharacterFormatting format, Matrix2D transform)
     {
-        Color2 color = !format.Color.Value.IsEmpty() && !format.Color.Value.IsAuto() ? format.Color.Value : Color2.Black;
+        Color2 color = !format.ilq.Value.IsEmpty() && !format.ilq.Value.IsAuto() ? format.ilq.Value : Color2.Black;
         BorderStyle pen = new BorderStyle(color) { Width = thickness };
         pen.SetFill(ArrowStyle.None);
-        if (format.DoubleStrikethrough.Value)
+        if (format.imm.Value)
         {
             Point3[] upper = new Point3[]
             {
@@ -1550,8 +1553,8 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                 new Point3(area.Left, area.Top + thickness * 1.5),
                 new Point3(area.GetRight(), area.Top + thickness * 1.5)
             };
-            canvas.Draw(upper, pen, null, transform);
-            canvas.Draw(lower, pen, null, transform);
+            canvas.Emit(upper, pen, null, transform);
+            canvas.Emit(lower, pen, null, transform);
         }
         else
         {
@@ -1560,14 +1563,14 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                 new Point3(area.Left, area.Top + thickness / 2),
                 new Point3(area.GetRight(), area.Top + thickness / 2)
             };
-            canvas.Draw(points, pen, null, transform);
+            canvas.Emit(points, pen, null, transform);
         }
     }
 
     private void Relayout(PaintArgs args)
     {
         ArrangeContext context = new ArrangeContext();
-        ArrangeOptions options = new ArrangeOptions();
+        BuildOptions options = new BuildOptions();
         options.UpdateFields(true);
         context.Options = options;
         context.Document = args.Document;
@@ -1617,7 +1620,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         transform.Translate(GetBounds().Left, GetBounds().Top);
         // Page-dependent fields only get their final values at paint time, so the line is laid out
         // again before it is drawn.
-        if (hasPageDependentFields && GetChildren().Any(IsPageDependentNode))
+        if (hasPageDependentFields && GetDirectChildren().Any(IsPageDependentNode))
         {
             Relayout(args);
         }
@@ -1634,7 +1637,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         // Trailing nodes at the end of the line are found up front, and painting stops at them.
         IListItem trailing = LastChild().GetPrecedingNodes(true).TakeWhile(IsTrailingNode).LastOrDefault() as IListItem;
 
-        foreach (IListItem item in GetChildren().Where(IsPaintableItem))
+        foreach (IListItem item in GetDirectChildren().Where(IsPaintableItem))
         {
             if (item == trailing)
             {
@@ -1643,26 +1646,26 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
 
             CharacterFormatting format = item.GetFormatting();
             BindingHelper metrics = item.GetMetrics();
-            double baseline = lineHeight - format.BaselineOffset.Value;
-            FontHint underline = format.Underline.Value;
+            double baseline = lineHeight - (format.imi.Value / 2d);
+            FontHint underline = format.imq.Value;
 
-            if (item.Source().GetParent() is Comment)
+            if (item.Source().ajnl() is Comment)
             {
-                Comment itemComment = (Comment)item.Source().GetParent();
+                Comment itemComment = (Comment)item.Source().ajnl();
                 if (itemComment != comment)
                 {
                     if (comment != null)
                     {
-                        canvas.Draw(commentArea.Value, transform);
+                        canvas.Emit(commentArea.Value, transform);
                     }
                     commentArea = null;
-                    canvas.Draw(itemComment);
+                    canvas.Emit(itemComment);
                 }
                 comment = itemComment;
                 // Decoration bounds are clamped so they never shrink below the baseline or extend
                 // outside the line box.
-                double commentTop = Math.Min(Math.Max(0, baseline - metrics.Ascent - format.Border.Value.GetWidth()), lineHeight);
-                double commentBottom = Math.Max(Math.Min(GetBounds().Height, baseline - metrics.Descent + format.Border.Value.GetWidth()), lineHeight);
+                double commentTop = Math.Min(Math.Max(0, baseline - metrics.Ascent - format.ils.Value.GetWidth()), lineHeight);
+                double commentBottom = Math.Max(Math.Min(GetBounds().Height, baseline - metrics.Descent + format.ils.Value.GetWidth()), lineHeight);
                 if (commentArea.HasValue)
                 {
                     LayoutRect area = commentArea.Value;
@@ -1677,24 +1680,24 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             }
             else if (comment != null)
             {
-                canvas.Draw(commentArea.Value, transform);
+                canvas.Emit(commentArea.Value, transform);
                 comment = null;
             }
 
             // Runs of identical border, underline or strikethrough are merged into one span and
             // drawn when the format changes, instead of once per item.
-            bool borderChanged = borderArea.HasValue && format.Border != previousFormat.Border;
+            bool borderChanged = borderArea.HasValue && format.ils != previousFormat.ils;
             if (borderChanged)
             {
                 DrawBorder(canvas, borderArea.Value, previousFormat, transform);
                 borderArea = null;
             }
 
-            bool hasBorder = format.Border.Value.GetStyle() != DashStyle3.None && format.Border.Value.GetStyle() != DashStyle3.Nil;
+            bool hasBorder = format.ils.Value.GetStyle() != DashStyle3.None && format.ils.Value.GetStyle() != DashStyle3.Nil;
             if (hasBorder)
             {
-                double borderTop = Math.Min(Math.Max(0, baseline - metrics.Ascent - format.Border.Value.GetWidth()), lineHeight);
-                double borderBottom = Math.Max(Math.Min(GetBounds().Height, baseline - metrics.Descent + format.Border.Value.GetWidth()), lineHeight);
+                double borderTop = Math.Min(Math.Max(0, baseline - metrics.Ascent - format.ils.Value.GetWidth()), lineHeight);
+                double borderBottom = Math.Max(Math.Min(GetBounds().Height, baseline - metrics.Descent + format.ils.Value.GetWidth()), lineHeight);
                 if (borderArea.HasValue)
                 {
                     LayoutRect area = borderArea.Value;
@@ -1712,7 +1715,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
 
             // With word-only underlining, spaces break the underline into separate spans.
             bool underlineChanged = underlineArea.HasValue
-                && (format.Underline != previousFormat.Underline || format.UnderlineColor != previousFormat.UnderlineColor || underline == FontHint.Words && item.IsSpace());
+                && (format.imq != previousFormat.imq || format.imp != previousFormat.imp || underline == FontHint.Words && item.IsSpace());
             if (underlineChanged)
             {
                 DrawUnderline(canvas, underlineArea.Value, underlineThickness, previousFormat, transform);
@@ -1722,8 +1725,8 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
 
             if (underline != FontHint.None && (underline != FontHint.Words || !item.IsSpace()))
             {
-                double underlineTop = baseline - metrics.Decoration.GetUnderlinePosition() * metrics.FontSize;
-                double thickness = metrics.Decoration.GetUnderlineThickness() * metrics.FontSize;
+                double underlineTop = baseline - metrics.Font.GetUnderlinePosition() * metrics.FontSize;
+                double thickness = metrics.Font.GetUnderlineThickness() * metrics.FontSize;
                 if (!underlineArea.HasValue)
                 {
                     underlineArea = new LayoutRect(item.GetBounds().Left, underlineTop, item.GetBounds().Width, 0);
@@ -1751,7 +1754,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             }
 
             bool strikeChanged = strikeArea.HasValue
-                && (format.Strikethrough != previousFormat.Strikethrough || format.DoubleStrikethrough != previousFormat.DoubleStrikethrough || format.Color != previousFormat.Color);
+                && (format.ilt != previousFormat.ilt || format.imm != previousFormat.imm || format.ilq != previousFormat.ilq);
             if (strikeChanged)
             {
                 DrawStrikethrough(canvas, strikeArea.Value, strikeThickness, previousFormat, transform);
@@ -1759,10 +1762,10 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                 strikeThickness = 0;
             }
 
-            if (format.Strikethrough.Value || format.DoubleStrikethrough.Value)
+            if (format.ilt.Value || format.imm.Value)
             {
-                double strikeTop = baseline - metrics.Decoration.GetStrikeoutPosition() * metrics.FontSize;
-                double thickness = metrics.Decoration.GetStrikeoutThickness() * metrics.FontSize;
+                double strikeTop = baseline - metrics.Font.GetStrikeoutPosition() * metrics.FontSize;
+                double thickness = metrics.Font.GetStrikeoutThickness() * metrics.FontSize;
                 if (!strikeArea.HasValue)
                 {
                     strikeArea = new LayoutRect(item.GetBounds().Left, strikeTop, item.GetBounds().Width, 0);
@@ -1805,7 +1808,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         }
         if (comment != null)
         {
-            canvas.Draw(commentArea.Value, transform);
+            canvas.Emit(commentArea.Value, transform);
         }
         // The paragraph mark is painted last, outside the loop, because it can be one of the
         // trailing nodes where painting stopped.

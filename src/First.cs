@@ -21,12 +21,12 @@ internal sealed class ComboBoxProperties : PropertyHolderBase
         return index;
     }
 
-    public void Index(int value)
+    public void rxm(int value)
     {
         index = value;
     }
 
-    public IList<string> Items()
+    public IList<string> ajit()
     {
         return items;
     }
@@ -36,12 +36,12 @@ internal sealed class ComboBoxProperties : PropertyHolderBase
         return optionalIndex;
     }
 
-    public void OptionalIndex(int? value)
+    public void rxm(int? value)
     {
         optionalIndex = value;
     }
 
-    protected override object GetValueCore()
+    protected override object GetRawValueCore()
     {
         var result = GetSelectedItem();
         return result;
@@ -68,7 +68,7 @@ internal sealed class ComboBoxProperties : PropertyHolderBase
 
     protected override object GetDisplayValueCore()
     {
-        var result = GetSelectedOrDefault();
+        var result = GetSelectedText();
         return result;
     }
 
@@ -76,7 +76,7 @@ internal sealed class ComboBoxProperties : PropertyHolderBase
     /// Tries the override index first, then Index. Returns an empty string when neither points
     /// inside the items.
     /// </summary>
-    public string GetSelectedOrDefault()
+    public string GetSelectedText()
     {
         if (OptionalIndex().HasValue)
         {
@@ -104,9 +104,9 @@ internal sealed class ComboBoxProperties : PropertyHolderBase
         optionalIndex = default(int?);
     }
 
-    internal override void CopyValuesFrom(PropertyHolderBase baseline)
+    internal override void CopyFrom(PropertyHolderBase baseline)
     {
-        base.CopyValuesFrom(baseline);
+        base.CopyFrom(baseline);
         var properties = (ComboBoxProperties)(object)baseline;
         index = properties.index;
         // Items are appended to the current list rather than replacing it.

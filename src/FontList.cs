@@ -1,15 +1,15 @@
 internal sealed class FontList : FontListBase
 {
-    private readonly FontSource[] fonts;
+    private readonly LayoutResult[] fonts;
 
-    internal FontList(FontSource[] fonts)
+    internal FontList(LayoutResult[] fonts)
     {
         this.fonts = fonts;
     }
 
-    internal FontSource[] GetFonts()
+    internal LayoutResult[] GetFonts()
     {
-        FontSource[] retVal = fonts;
+        LayoutResult[] retVal = fonts;
         return retVal;
     }
 }

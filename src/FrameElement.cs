@@ -5,6 +5,7 @@ internal sealed class FrameElement : ContainerNode2
 {
     private readonly BreakKind2 kind;
     private ViewSettings format;
+    private ChildElementCollection result;
 
     public FrameElement(DocumentModel document, BreakKind2 kind)
         : base(document)
@@ -21,6 +22,19 @@ internal sealed class FrameElement : ContainerNode2
     public BreakKind2 GetBreakKind()
     {
         return kind;
+    }
+
+    /// <summary>
+    /// The runs the character shows where it stands for text given at layout (a note's reference
+    /// mark repeated in the note).
+    /// </summary>
+    public ChildElementCollection GetResult()
+    {
+        if (result == null)
+        {
+            result = new ChildElementCollection(this);
+        }
+        return result;
     }
 
     public override ViewSettings GetFormatting()
@@ -57,5 +71,13 @@ internal sealed class FrameElement : ContainerNode2
         copy.adzv((ViewSettings)format.__n369c87a471c32213af35e42d(context));
         copy.SetNote(GetNote());
         return copy;
+    }
+
+    /// <summary>
+    /// The break or tab laid out as a mark in the line.
+    /// </summary>
+    internal override ChainNode2 CreateView(ContainerNodeBase container, ArrangeContext context)
+    {
+        return new TrackLayout(container, this, context);
     }
 }

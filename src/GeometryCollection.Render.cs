@@ -6,23 +6,23 @@ internal sealed partial class GeometryCollection
     internal override void Render(Canvas canvas, Matrix2D transform, bool outlineOnly) {
         foreach (PathSegmentList path in paths) {
             if (outlineOnly) {
-                canvas.DrawPath(path, transform);
+                canvas.Emit(path, transform);
                 continue;
             }
             // When both the outline's owner and the fill are placeholders, a unit square is drawn
             // in place of the real path geometry.
-            if (Host2.GetOutline().GetOwner().IsPlaceholder() && Host2.GetFill().IsPlaceholder()) {
+            if (kol.GetOutline().GetOwner().IsNone() && kol.aigk().IsNone()) {
                 Point3[] square = new Point3[]{new Point3(0d, 0d), new Point3(0d, 1d), new Point3(1d, 1d), new Point3(1d, 0d)};
-                canvas.DrawPath(square, Host2.GetOutline(), Host2.GetFill(), transform);
+                canvas.Emit(square, kol.GetOutline(), kol.aigk(), transform);
                 continue;
             }
-            BrushInfo fill = Host2.GetFill();
+            BrushInfo fill = kol.aigk();
             // A line cap of None drops the fill entirely, so only the outline is stroked.
             if (path.GetLineCap() == ElementKind.None) {
                 fill = null;
             } else if (fill is GradientFill && path.GetLineCap() != ElementKind.Normal) {
                 Color2 baseColor = ((GradientFill)fill).GetColor();
-                GradientFill shaded = new GradientFill(Host2);
+                GradientFill shaded = new GradientFill(kol);
                 fill = shaded;
                 // Shade factors scale the base colour: 0.5 and 0.75 darken, 1.25 and 1.5 lighten.
                 // A cap value outside these four cases leaves the new gradient at its default
@@ -44,10 +44,10 @@ internal sealed partial class GeometryCollection
             }
             // Arrowheads are only considered for auto-closed paths. GetDash drives the start arrow
             // and GetStartArrow drives the end arrow, matching the two blocks below.
-            bool hasArrows = path.GetAutoClose() && (Host2.GetOutline().GetDash() != 0 || Host2.GetOutline().GetStartArrow() != 0);
+            bool hasArrows = path.GetAutoClose() && (kol.GetOutline().GetDash() != 0 || kol.GetOutline().GetStartArrow() != 0);
             if (!hasArrows) {
                 // Without auto-close the outline is passed as null, so only the fill is painted.
-                canvas.DrawPath(path, path.GetAutoClose() ? Host2.GetOutline() : null, fill, transform);
+                canvas.Emit(path, path.GetAutoClose() ? kol.GetOutline() : null, fill, transform);
                 continue;
             }
             Size2 size = path.GetContext();
@@ -67,23 +67,23 @@ internal sealed partial class GeometryCollection
             }
             double startInset = 0d;
             double endInset = 0d;
-            if (Host2.GetOutline().GetDash() != 0) {
+            if (kol.GetOutline().GetDash() != 0) {
                 // CreateArrowHead reports through the inset how far the line must be shortened so
                 // that it ends at the arrow's base.
-                PathSegmentList startArrow = ImageScaler.CreateArrowHead(true, Host2.GetOutline(), out startInset);
+                PathSegmentList startArrow = ImageScaler.CreateArrowHead(true, kol.GetOutline(), out startInset);
                 Matrix2D startTransform = ImageScaler.GetStartArrowTransform(points, startInset);
                 Matrix2D scaledStart = startTransform;
                 Size2 startSize = startArrow.GetContext();
                 scaledStart.Scale(startSize.Width, startSize.Height);
-                canvas.DrawPath(startArrow, (BorderStyle)null, Host2.GetOutline().GetOwner(), startTransform);
+                canvas.Emit(startArrow, (BorderStyle)null, kol.GetOutline().GetOwner(), startTransform);
             }
-            if (Host2.GetOutline().GetStartArrow() != 0) {
-                PathSegmentList endArrow = ImageScaler.CreateArrowHead(false, Host2.GetOutline(), out endInset);
+            if (kol.GetOutline().GetStartArrow() != 0) {
+                PathSegmentList endArrow = ImageScaler.CreateArrowHead(false, kol.GetOutline(), out endInset);
                 Matrix2D endTransform = ImageScaler.GetEndArrowTransform(points, endInset);
                 Matrix2D scaledEnd = endTransform;
                 Size2 endSize = endArrow.GetContext();
                 scaledEnd.Scale(endSize.Width, endSize.Height);
-                canvas.DrawPath(endArrow, (BorderStyle)null, Host2.GetOutline().GetOwner(), endTransform);
+                canvas.Emit(endArrow, (BorderStyle)null, kol.GetOutline().GetOwner(), endTransform);
             }
             // Trimming runs after both arrow transforms are computed, so each arrow is still
             // placed against the untrimmed end points.
@@ -106,7 +106,7 @@ internal sealed partial class GeometryCollection
             PathSegmentList trimmed = new PathSegmentList(new Size2(1d, 1d), points, closed);
             trimmed.SetAutoClose(true);
             trimmed.SetLineCap(path.GetLineCap());
-            canvas.DrawPath(trimmed, Host2.GetOutline(), fill, new Matrix2D());
+            canvas.Emit(trimmed, kol.GetOutline(), fill, new Matrix2D());
         }
     }
 }

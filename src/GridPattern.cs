@@ -6,11 +6,11 @@ internal sealed class GridPattern : SlotSource
 	/// Without a spec the grid is filled from the source's per-cell kinds; with one, tokens assign
 	/// fills and every cell is then checked against the source marks.
 	/// </summary>
-	public GridPattern(int rows, int columns, byte kind, cdg source, bse options)
+	public GridPattern(int rows, int columns, byte kind, cdg source, ParameterList options)
 		: base(rows, columns, kind)
 	{
-		options.__n38df3a1fb27ec2e3551e35c1('F', bse.txd(Slot.pri()));
-		string spec = options.__n38df3a1fb27ec2e3551e35c1(StringTable.GetString2(1267952711));
+		options.CheckList('F', ParameterList.ToNameArray(Slot.pri()));
+		string spec = options.Get(StringTable.GetString2(1267952711));
 		// Strict only when a spec is given: a cell whose blankness disagrees with the source mark
 		// then throws instead of being overwritten.
 		bool strict = true;
@@ -18,7 +18,7 @@ internal sealed class GridPattern : SlotSource
 		if (noSpec)
 		{
 			strict = false;
-			bool fillAll = options.__n149d95dbb0a0d0900c27bd15(StringTable.GetString2(1267920581));
+			bool fillAll = options.GetBoolean(StringTable.GetString2(1267920581));
 			if (fillAll)
 			{
 				__nbd73bbb574f5140f0b3a4c28(CreateFill(StringTable.GetString2(1267953306)));
@@ -29,7 +29,7 @@ internal sealed class GridPattern : SlotSource
 				{
 					for (int j = columns - 1; j >= 0; j--)
 					{
-						byte cellKind = source.__nbd73bbb574f5140f0b3a4c28(i, j);
+						byte cellKind = source.GetSpecValType(i, j);
 						// Kind 0 uses the grid default, 1 a column entry, 2 a row entry, 3 a
 						// single-cell entry; any other kind throws.
 						switch (cellKind)
@@ -40,7 +40,7 @@ internal sealed class GridPattern : SlotSource
 							bool noDefault = __nbd73bbb574f5140f0b3a4c28() == null;
 							if (noDefault)
 							{
-								bool fill = options.__n149d95dbb0a0d0900c27bd15(StringTable.GetString2(1267920581));
+								bool fill = options.GetBoolean(StringTable.GetString2(1267920581));
 								if (fill)
 								{
 									__nbd73bbb574f5140f0b3a4c28(CreateFill(StringTable.GetString2(1267953306)));
@@ -60,7 +60,7 @@ internal sealed class GridPattern : SlotSource
 						}
 						case 1:
 						{
-							bool missing = !__nbd73bbb574f5140f0b3a4c28(j);
+							bool missing = !IsCompSpecified(j);
 							if (missing)
 							{
 								bool marked = ((string)source.__nbd73bbb574f5140f0b3a4c28(j)).Equals(StringTable.GetString2(1267912319));
@@ -78,7 +78,7 @@ internal sealed class GridPattern : SlotSource
 						}
 						case 2:
 						{
-							bool missing = !__n53d36e870937ed7c116eaf18(i);
+							bool missing = !IsTileSpecified(i);
 							if (missing)
 							{
 								bool marked = ((string)source.__n53d36e870937ed7c116eaf18(i)).Equals(StringTable.GetString2(1267912319));
@@ -96,7 +96,7 @@ internal sealed class GridPattern : SlotSource
 						}
 						case 3:
 						{
-							bool missing = !__nbd73bbb574f5140f0b3a4c28(i, j);
+							bool missing = !IsTileCompSpecified(i, j);
 							if (missing)
 							{
 								bool marked = ((string)source.__nbd73bbb574f5140f0b3a4c28(i, j)).Equals(StringTable.GetString2(1267912319));
@@ -153,7 +153,7 @@ internal sealed class GridPattern : SlotSource
 				case 'W':
 				{
 					// This fill kind is refused when the fill-all option is set.
-					bool forbidden = options.__n149d95dbb0a0d0900c27bd15(StringTable.GetString2(1267920581)) && token.ToUpper().Equals(StringTable.GetString2(1267953325).ToUpper());
+					bool forbidden = options.GetBoolean(StringTable.GetString2(1267920581)) && token.ToUpper().Equals(StringTable.GetString2(1267953325).ToUpper());
 					if (forbidden)
 					{
 						throw new ArgumentException(StringTable.GetString2(1267953258));

@@ -13,7 +13,7 @@ internal abstract class HtmlWriterBase
 		protected NumberFormatInfo PreciseFormat;
 		protected TextBuffer StyleBuffer;
 		protected TextBuffer Header;
-		protected Renderer catalog;
+		protected Catalog catalog;
 		protected string FullPath;
 		protected string RelativePath;
 		protected string imageDirectory;
@@ -63,7 +63,7 @@ internal abstract class HtmlWriterBase
 			this.PreciseFormat = new NumberFormatInfo();
 			this.PreciseFormat.NumberDecimalDigits = 9;
 			this.PreciseFormat.NumberDecimalSeparator = StringTable.GetString2(1267862275);
-			this.catalog = new Renderer();
+			this.catalog = new Catalog();
 			this.styleClasses = new Dictionary<int, string>();
 			this.savedImages = new Dictionary<string, byte[]>();
 			this.StyleBuffer = new TextBuffer();

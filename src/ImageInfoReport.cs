@@ -13,14 +13,14 @@ internal sealed class ImageInfoReport : PdfObjectBase
         this.comment = comment;
     }
 
-    public override void WriteDetails(PdfWriter writer)
+    public override void WriteTo(PdfWriter writer)
     {
         writer.BeginObject(GetObjectNumber());
         writer.BeginDictionary();
         writer.WriteLine(StringTable.GetString2(1268129893));
         writer.WriteLine(StringTable.GetString2(1268130521));
         // The extra entry is written only when the writer's options say the output is tagged.
-        bool tagged = writer.GetOptions().IsTagged();
+        bool tagged = writer.GetOptions().IsEnabled();
         if (tagged) {
             writer.WriteLine(StringTable.GetString2(1268129801));
         }
@@ -32,7 +32,7 @@ internal sealed class ImageInfoReport : PdfObjectBase
         writer.WriteLine(StringTable.GetString2(1268130465));
         writer.WriteLine(StringTable.GetString2(1268131819));
         writer.WriteLine(StringTable.GetString2(1268130460));
-        bool isPageReference = comment.IsPageReference();
+        bool isPageReference = comment.IsLocal();
         if (isPageReference) {
             // No page link is written while no page objects exist yet.
             bool hasPages = writer.GetPageObjects().Count > 0;

@@ -13,7 +13,7 @@ internal abstract class IndexMapBase : LayoutBase, IDualMetric, IMetricReader, I
 
     private ShapeBase3 subsamplingSource;
 
-    private IPredicate rowPredicate;
+    private FilterPairSpec rowPredicate;
 
     private static readonly string[][] names;
 
@@ -111,7 +111,7 @@ internal abstract class IndexMapBase : LayoutBase, IDualMetric, IMetricReader, I
         }
     }
 
-    public IndexMapBase(ITileRenderer source, int[] map, MapOptions options) : base(source)
+    public IndexMapBase(ITileRenderer source, int[] map, dug options) : base(source)
     {
         if (map.Length != ((IBaseMetric)source).Average())
         {

@@ -6,7 +6,3 @@ internal interface IDocumentVisitor
     void Visit(Credential credential);
     ISigner Translate(ElementNode2 element);
 }
-internal interface IDataProvider
-{
-    DataSource2 GetSource();
-}

@@ -49,7 +49,7 @@ sealed class ItemCollection
 		this.items = new System.Collections.ArrayList();
 	}
 
-	public void RemoveWhere(ChildList list)
+	public void RemoveWhere(RangeParser list)
 	{
 		// A null list means "everything", so every item is cleared.
 		if(list == null)
@@ -62,7 +62,7 @@ sealed class ItemCollection
 			}
 	}
 
-	public int CountMatching(ChildList list)
+	public int CountMatching(RangeParser list)
 	{
 		int count = 0;
 		if(list == null)
@@ -76,7 +76,7 @@ sealed class ItemCollection
 		return count;
 	}
 
-	public Item AddItem(ChildList list, string first, string second, string third, string fourth)
+	public Item AddItem(RangeParser list, string first, string second, string third, string fourth)
 	{
 		Item item = new Item(this,list,first,second,third,fourth);
 		// ArrayList.Add returns a 0-based slot, so position+1 keeps the 1-based numbering.
@@ -86,7 +86,7 @@ sealed class ItemCollection
 	}
 
 	//get the nth item that matches the list
-	public Item FindMatch(ChildList list, int nth)
+	public Item FindMatch(RangeParser list, int nth)
 	{
 		Item match = null;
 		// With a null list this is plain 1-based indexing. An nth of 0 or less gives null.
@@ -294,8 +294,8 @@ sealed class ItemCollection
 		int endColumn = reader.alwn(8);
 		// The shared record applies only when its 0-based row and column range matches the last
 		// item's 1-based start and size exactly.
-		if(last.__nc091ccff81e3d60985d926c3().Row == startRow + 1 && last.__nc091ccff81e3d60985d926c3().__n97244e0ee6c7c9b3a5ae3e9c().__n97244e0ee6c7c9b3a5ae3e9c() == endRow - startRow + 1
-			&& last.__nc091ccff81e3d60985d926c3().Column == startColumn + 1 && last.__nc091ccff81e3d60985d926c3().__n97244e0ee6c7c9b3a5ae3e9c().__n97244e0ee6c7c9b3a5ae3e9c() == endColumn - startColumn + 1)
+		if(last.__nc091ccff81e3d60985d926c3().Row == startRow + 1 && last.__nc091ccff81e3d60985d926c3().GetRowCount() == endRow - startRow + 1
+			&& last.__nc091ccff81e3d60985d926c3().Column == startColumn + 1 && last.__nc091ccff81e3d60985d926c3().GetColumnCount() == endColumn - startColumn + 1)
 		{
 			// The 12 bytes of header and trailer are excluded, and the text starts at byte 10.
 			int length=(int)reader.aehq()-12; 

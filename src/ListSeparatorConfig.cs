@@ -10,7 +10,7 @@ internal sealed class ListSeparatorConfig
     }
 
     /// <summary>
-    /// One instance shared by every caller of GetSharedContext.
+    /// One instance shared by every caller of GetCurrent.
     /// </summary>
     private static ProviderContext sharedContext = new ProviderContext();
 
@@ -63,7 +63,7 @@ internal sealed class ListSeparatorConfig
         return host;
     }
 
-    public static ProviderContext GetSharedContext()
+    public static ProviderContext GetCurrent()
     {
         return sharedContext;
     }

@@ -90,4 +90,12 @@ internal sealed class ListState : FormatBase
     {
         return levelNumber;
     }
+
+    /// <summary>
+    /// True where the paragraph is a list item (it has a list).
+    /// </summary>
+    public bool HasNumbering()
+    {
+        return GetTemplate() != null;
+    }
 }

@@ -538,7 +538,7 @@ internal sealed class MarkupReader {
                                                 if (element.Count() == 0) {
                                                         element = null;
                                                 } else {
-                                                        element.Break = BreakKind.GroupEnd;
+                                                        element.Break = ChunkBreak.GroupEnd;
                                                 }
                                                 break;
                                         }
@@ -551,15 +551,15 @@ internal sealed class MarkupReader {
                                                 FlushText(element, text);
 
                                                 if (currentOption == ConfigOption.PageBreak) {
-                                                        element.Break = BreakKind.PageBreak;
+                                                        element.Break = ChunkBreak.PageBreak;
                                                 } else if (currentOption == ConfigOption.Paragraph) {
-                                                        element.Break = BreakKind.Paragraph;
+                                                        element.Break = ChunkBreak.Paragraph;
                                                 } else if (currentOption == ConfigOption.Row) {
-                                                        element.Break = BreakKind.Row;
+                                                        element.Break = ChunkBreak.Row;
                                                 } else if (currentOption == ConfigOption.Cell) {
-                                                        element.Break = BreakKind.Cell;
+                                                        element.Break = ChunkBreak.Cell;
                                                 } else if (currentOption == ConfigOption.SectionBreak) {
-                                                        element.Break = BreakKind.SectionBreak;
+                                                        element.Break = ChunkBreak.SectionBreak;
                                                 }
                                         }
 

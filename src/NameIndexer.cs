@@ -9,19 +9,19 @@ internal sealed partial class NameIndexer
     internal IEnumerable<TreeNode> UniqueNames()
     {
         Dictionary<string, TreeNode> seenNames = new Dictionary<string, TreeNode>();
-        foreach (var entry in nodeSource.Tail(true))
+        foreach (var entry in nodeSource.GetDescendants(true))
         {
-            if (!seenNames.ContainsKey(entry.GetNode().GetType().Name))
+            if (!seenNames.ContainsKey(entry.Source().GetType().Name))
             {
                 // A null placeholder ensures that the first node of each type name is yielded
                 // below.
-                seenNames.Add(entry.GetNode().GetType().Name, null);
+                seenNames.Add(entry.Source().GetType().Name, null);
             }
-            if (seenNames.ContainsKey(entry.GetNode().GetType().Name)
-                && !object.ReferenceEquals(seenNames[entry.GetNode().GetType().Name], entry.GetNode()))
+            if (seenNames.ContainsKey(entry.Source().GetType().Name)
+                && !object.ReferenceEquals(seenNames[entry.Source().GetType().Name], entry.Source()))
             {
-                seenNames[entry.GetNode().GetType().Name] = entry.GetNode();
-                yield return entry.GetNode();
+                seenNames[entry.Source().GetType().Name] = entry.Source();
+                yield return entry.Source();
             }
         }
     }

@@ -4,5 +4,5 @@
 internal interface NodeKey {
     Padding CreateParagraph();
     Alignment2 CreateAlignment();
-    cod CreateList();
+    Direction2 CreateList();
 }

@@ -910,26 +910,26 @@ using System.Windows.Interop;
         /// </summary>
         internal void WriteGridlines(RecordWriter pb, BiffVersion dt)
         {
-            RecordBuilder br = pb.CreateRecord(6);
-            br.Write(130, 2);
-            br.WriteValue(this.printHeadings ? 0 : 1);
-            pb.WriteRecord(br);
+            RecordBuilder br = pb.hrl(6);
+            br.aehp(130, 2);
+            br.aehq(this.printHeadings ? 0 : 1);
+            pb.ahmm(br);
         }
 
         internal void WriteHeadings(RecordWriter pb, BiffVersion dt)
         {
-            RecordBuilder br = pb.CreateRecord(6);
-            br.Write(43, 2);
-            br.WriteValue(this.printHeadings ? 1 : 0);
-            pb.WriteRecord(br);
+            RecordBuilder br = pb.hrl(6);
+            br.aehp(43, 2);
+            br.aehq(this.printHeadings ? 1 : 0);
+            pb.ahmm(br);
         }
 
         internal void WriteBlackAndWhite(RecordWriter pb, BiffVersion dt)
         {
-            RecordBuilder br = pb.CreateRecord(6);
-            br.Write(42, 2);
-            br.WriteValue(this.blackAndWhite ? 1 : 0);
-            pb.WriteRecord(br);
+            RecordBuilder br = pb.hrl(6);
+            br.aehp(42, 2);
+            br.aehq(this.blackAndWhite ? 1 : 0);
+            pb.ahmm(br);
         }
 
         /// <summary>
@@ -938,10 +938,10 @@ using System.Windows.Interop;
         /// </summary>
         private void WriteMargin(RecordWriter pb, double dt, ushort ul)
         {
-            RecordBuilder ps = pb.CreateRecord(12);
-            ps.Write((int)ul, 8);
-            ps.Write(dt);
-            pb.WriteRecord(ps);
+            RecordBuilder ps = pb.hrl(12);
+            ps.aehp((int)ul, 8);
+            ps.aehp(dt);
+            pb.ahmm(ps);
         }
 
         private void WriteBottomMargin(RecordWriter pb, BiffVersion dt)
@@ -966,18 +966,18 @@ using System.Windows.Interop;
 
         private void WriteVerticalCenter(RecordWriter pb, BiffVersion dt)
         {
-            RecordBuilder br = pb.CreateRecord(6);
-            br.Write(132, 2);
-            br.WriteValue(this.centerVertically ? 1 : 0);
-            pb.WriteRecord(br);
+            RecordBuilder br = pb.hrl(6);
+            br.aehp(132, 2);
+            br.aehq(this.centerVertically ? 1 : 0);
+            pb.ahmm(br);
         }
 
         private void WriteHorizontalCenter(RecordWriter pb, BiffVersion dt)
         {
-            RecordBuilder br = pb.CreateRecord(6);
-            br.Write(131, 2);
-            br.WriteValue(this.centerHorizontally ? 1 : 0);
-            pb.WriteRecord(br);
+            RecordBuilder br = pb.hrl(6);
+            br.aehp(131, 2);
+            br.aehq(this.centerHorizontally ? 1 : 0);
+            pb.ahmm(br);
 
         }
 
@@ -1033,26 +1033,26 @@ using System.Windows.Interop;
                 len2 = 7 + len1 * 2;
             }
 
-            RecordBuilder br1 = pb.CreateRecord(len2);
+            RecordBuilder br1 = pb.hrl(len2);
             // The body length passed is the total minus the 4-byte record header.
-            br1.Write(21, len2 - 4);
+            br1.aehp(21, len2 - 4);
 
             if (dt == BiffVersion.Biff5)
             {
                 // The Biff5 length is cast to a byte, so texts longer than 255 characters wrap the
                 // stored length.
-                br1.Write((byte)len1);
-                br1.WriteAnsi(s);
+                br1.aehp((byte)len1);
+                br1.alvz(s);
             }
             else
             {
-                br1.Write((ushort)len1);
+                br1.aehp((ushort)len1);
                 // A flag byte of 1 marks the text that follows as two bytes per character, which
                 // matches the len1 * 2 used in the size.
-                br1.Write((byte)1);
-                br1.WriteValue(s);
+                br1.aehp((byte)1);
+                br1.aehq(s);
             }
-            pb.WriteRecord(br1);
+            pb.ahmm(br1);
 
         }
 
@@ -1070,21 +1070,21 @@ using System.Windows.Interop;
                 len2 = 7 + len1 * 2;
             }
 
-            RecordBuilder br = pb.CreateRecord(len2);
-            br.Write(20, len2 - 4);
+            RecordBuilder br = pb.hrl(len2);
+            br.aehp(20, len2 - 4);
 
             if (dt == BiffVersion.Biff5)
             {
-                br.Write((byte)len1);
-                br.WriteAnsi(s);
+                br.aehp((byte)len1);
+                br.alvz(s);
             }
             else
             {
-                br.Write((ushort)len1);
-                br.Write((byte)1);
-                br.WriteValue(s);
+                br.aehp((ushort)len1);
+                br.aehp((byte)1);
+                br.aehq(s);
             }
-            pb.WriteRecord(br);
+            pb.ahmm(br);
 
         }
 
@@ -1094,28 +1094,28 @@ using System.Windows.Interop;
         /// </summary>
         internal void WritePageSetupRecord(RecordWriter pb, BiffVersion dt)
         {
-            RecordBuilder br = pb.CreateRecord(38);
+            RecordBuilder br = pb.hrl(38);
             // 34 is the body size after the 4-byte record header, so 38 in all. Every field added
             // or removed below must keep the fields summing to 34 bytes.
-            br.Write(161, 34);
-            br.WriteValue((int)this.firstPage);
-            br.WriteValue((int)this.zoom);
-            br.WriteValue(1);
-            br.Write(this.fitWidth);
-            br.Write(this.fitHeight);
+            br.aehp(161, 34);
+            br.aehq((int)this.firstPage);
+            br.aehq((int)this.zoom);
+            br.aehq(1);
+            br.aehp(this.fitWidth);
+            br.aehp(this.fitHeight);
             // The option word packs scaling into bit 0, orientation from bit 1, no-colour into bit
             // 3, draft into bit 4 and notes into bit 5. For example, orientation 1 with draft set
             // and nothing else gives 1<<1 | 1<<4 = 18.
-            br.WriteValue((int)this.scaling | (int)this.orientation << 1
+            br.aehq((int)this.scaling | (int)this.orientation << 1
             | (this.noColor ? 1 : 0) << 3
             | (this.draftQuality ? 1 : 0) << 4
             | (this.printNotes ? 1 : 0) << 5);
-            br.WriteValue(600);
-            br.WriteValue(600);
-            br.Write(this.headerMargin);
-            br.Write(this.footerMargin);
-            br.WriteValue(1);
-            pb.WriteRecord(br);
+            br.aehq(600);
+            br.aehq(600);
+            br.aehp(this.headerMargin);
+            br.aehp(this.footerMargin);
+            br.aehq(1);
+            pb.ahmm(br);
 
         }
 
@@ -1135,6 +1135,49 @@ using System.Windows.Interop;
             this.WriteFooter(pb, dt);
             this.WriteHeader(pb, dt);
         }
+        #endregion
+
+        #region PrintSettingsBase
+        // The contract's members are the setters of the properties above, taken by type in the
+        // order the properties stand: the three enums, the six margins, the six header and footer
+        // parts, the centring, the fit sizes and zoom, the other print flags, the print titles
+        // and their helpers; IsEnabled and IsVisible read whether titles are set.
+        void PrintSettingsBase.SetValue(PaperOrientation value) { Orientation = value; }
+        void PrintSettingsBase.SetValue(PrintScaling value) { Scaling = value; }
+        void PrintSettingsBase.SetValue(FirstPageNumber value) { FirstPage = value; }
+        void PrintSettingsBase.SetValue(double value) { BottomMargin = value; }
+        void PrintSettingsBase.SetRange(double value) { TopMargin = value; }
+        void PrintSettingsBase.SetOffset(double value) { LeftMargin = value; }
+        void PrintSettingsBase.SetAlignment(double value) { RightMargin = value; }
+        void PrintSettingsBase.SetMargin(double value) { HeaderMargin = value; }
+        void PrintSettingsBase.SetEnabled(double value) { FooterMargin = value; }
+        void PrintSettingsBase.SetValue(string value) { RightHeader = value; }
+        void PrintSettingsBase.SetRange(string value) { PrintArea = value; }
+        void PrintSettingsBase.SetOffset(string value) { LeftHeader = value; }
+        void PrintSettingsBase.SetAlignment(string value) { Header = value; }
+        void PrintSettingsBase.SetMargin(string value) { CenterFooter = value; }
+        void PrintSettingsBase.SetEnabled(string value) { LeftFooter = value; }
+        void PrintSettingsBase.SetValue(bool value) { CenterHorizontally = value; }
+        void PrintSettingsBase.SetRange(bool value) { CenterVertically = value; }
+        void PrintSettingsBase.SetValue(int value) { FitToPagesTall = value; }
+        void PrintSettingsBase.SetRange(int value) { FitToPagesWide = value; }
+        void PrintSettingsBase.SetOffset(int value) { Zoom = value; }
+        void PrintSettingsBase.SetOffset(bool value) { PrintHeadings = value; }
+        void PrintSettingsBase.SetAlignment(bool value) { BlackAndWhite = value; }
+        void PrintSettingsBase.SetMargin(bool value) { NoColor = value; }
+        void PrintSettingsBase.SetHeader(string value) { PrintTitleColumns = value; }
+        void PrintSettingsBase.SetLabel(string value) { FooterText = value; }
+        void PrintSettingsBase.SetText(string value) { PrintTitles = value; }
+        void PrintSettingsBase.SetAlignment(int value) { SetPrintTitleColumns(value); }
+        void PrintSettingsBase.SetValue(int first, int second) { SetPrintTitleColumns(first, second); }
+        void PrintSettingsBase.SetMargin(int value) { SetPrintTitleRows(value); }
+        void PrintSettingsBase.SetRange(int first, int second) { SetPrintTitleRows(first, second); }
+        void PrintSettingsBase.SetValue(int left, int top, int right, int bottom) { SetPrintTitles(left, top, right, bottom); }
+        void PrintSettingsBase.SetEnabled(bool value) { DraftQuality = value; }
+        bool PrintSettingsBase.IsEnabled() { return HasPrintTitles; }
+        void PrintSettingsBase.SetHeader(bool value) { PrintNotes = value; }
+        bool PrintSettingsBase.IsVisible() { return HasPrintTitleColumns; }
+        void PrintSettingsBase.SetLabel(bool value) { FitToPage = value; }
         #endregion
     }
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Named string parameters, with a list of defaults that answers for names not set here.
 /// </summary>
-internal sealed class ParameterList
+internal sealed partial class ParameterList
 {
     private readonly Dictionary<string, string> values = new Dictionary<string, string>();
     private readonly ParameterList defaults;

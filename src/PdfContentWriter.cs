@@ -17,7 +17,7 @@ internal sealed class PdfContentWriter : Canvas
 	private Dictionary<RecordBase2, string> fontNames;
 	private Dictionary<int, TransparencyState> fillAlphaStates;
 	private Dictionary<int, TransparencyState> strokeAlphaStates;
-	private List<IndirectObject> annotations;
+	private List<PdfObjectBase> annotations;
 	private Stack<TreeNode> nodes;
 	private bool suppressed;
 	private bool inText;
@@ -42,7 +42,7 @@ internal sealed class PdfContentWriter : Canvas
 		this.fontNames = new Dictionary<RecordBase2, string>();
 		this.fillAlphaStates = new Dictionary<int, TransparencyState>();
 		this.strokeAlphaStates = new Dictionary<int, TransparencyState>();
-		this.annotations = new List<IndirectObject>();
+		this.annotations = new List<PdfObjectBase>();
 
 		this.nodes = new Stack<TreeNode>();
 		this.groupDepth = 0;
@@ -56,7 +56,7 @@ internal sealed class PdfContentWriter : Canvas
 
 	public void WriteString(string value)
 	{
-		byte[] bytes = PdfEncoding.GetBytes(value);
+		byte[] bytes = ByteConverter.ToBytes(value);
 		this.content.Write(bytes, 0, bytes.Length);
 	}
 
@@ -180,7 +180,7 @@ internal sealed class PdfContentWriter : Canvas
 		}
 	}
 
-	public void DrawGlyph(int code, CharacterFormatting format, BindingHelper font, LayoutRect bounds, Matrix2D matrix)
+	public void Emit(int code, CharacterFormatting format, BindingHelper font, LayoutRect bounds, Matrix2D matrix)
 	{
 		// Content suppressed?
 		if (suppressed)
@@ -197,13 +197,13 @@ internal sealed class PdfContentWriter : Canvas
 		{
 			// Color operators are written only when the color changes, and always for the first
 			// format in a text object.
-			if (lastFormat == null || format.Color != lastFormat.Color)
+			if (lastFormat == null || format.ilq != lastFormat.ilq)
 			{
 				CloseTextArray();
-				Color2 color = format.Color.Value.IsAuto() || format.Color.Value.IsEmpty() ? Color2.Black : format.Color.Value;
+				Color2 color = format.ilq.Value.IsAuto() || format.ilq.Value.IsEmpty() ? Color2.Black : format.ilq.Value;
 
 				// Color with alpha.
-				if (format.Filled.Value == true)
+				if (format.imc.Value == false)
 				{
 					WriteLine(string.Format(StringTable.GetString2(1268131292), PdfWriter.FormatLongReal(color.GetRed() / 255.0), PdfWriter.FormatLongReal(color.GetGreen() / 255.0), PdfWriter.FormatLongReal(color.GetBlue() / 255.0)));
 					// Transparency state.
@@ -234,12 +234,12 @@ internal sealed class PdfContentWriter : Canvas
 			}
 
 			// Text rendering mode.
-			if (lastFormat == null || format.Hidden != lastFormat.Hidden || format.Filled != lastFormat.Filled)
+			if (lastFormat == null || format.ima != lastFormat.ima || format.imc != lastFormat.imc)
 			{
 				CloseTextArray();
-				if (format.Hidden.Value == true)
+				if (format.ima.Value == true)
 					WriteLine(StringTable.GetString2(1268131226));
-				else if (format.Filled.Value == true)
+				else if (format.imc.Value == false)
 					WriteLine(StringTable.GetString2(1268131223));
 				else
 					WriteLine(StringTable.GetString2(1268131212));
@@ -256,7 +256,7 @@ internal sealed class PdfContentWriter : Canvas
 		bool embedded = font.Font is ArchiveEntry && (font.Font.GetEmbedding() == null || font.Font.GetEmbedding());
 		// A subset resource is requested for codes above 255, Unicode needs or forced options, but
 		// only when the font can be embedded.
-		bool subset = (embedded || code > 255 || font.Font.NeedsUnicode() || this.writer.GetOptions().GetForceUnicode() || this.writer.GetOptions().GetForceEmbedding()) && font.Font.CanEmbed();
+		bool subset = (embedded || code > 255 || font.Font.NeedsUnicode() || this.writer.GetOptions().IsLocked() || this.writer.GetOptions().IsReadOnly()) && font.Font.CanEmbed();
 		RecordBase2 resource = this.writer.GetObjects().GetFontResource(font.Font, subset, this.writer.GetOptions().GetFontEmbedding());
 
 		string fontName = null;
@@ -279,7 +279,7 @@ internal sealed class PdfContentWriter : Canvas
 		matrix = matrix.Clone();
 		// This scales by font size, flips y through the negative vertical size and moves the
 		// origin to bounds.Top.
-		matrix.Multiply(new Matrix2D(font.Size, 0, 0, -font.VerticalSize, 0, bounds.Top), false);
+		matrix.Multiply(new Matrix2D(font.FontSize, 0, 0, -font.FontSize, 0, bounds.Top), false);
 		if (matrix.Equals(lastMatrix) == false)
 		{
 			CloseTextArray();
@@ -294,7 +294,7 @@ internal sealed class PdfContentWriter : Canvas
 		{
 			// The gap from the previous glyph is turned into thousandths of the font size and
 			// negated. A gap of 2 at size 10 gives -200.
-			int kerning = (int)((bounds.Left - lastRight) * 1000 / font.Size) * -1;
+			int kerning = (int)((bounds.Left - lastRight) * 1000 / font.FontSize) * -1;
 			if (System.Math.Abs(kerning) > 0)
 			{
 				// Gaps of 1000 units or more close the array, so the next glyph starts a new
@@ -314,7 +314,7 @@ internal sealed class PdfContentWriter : Canvas
 		{
 			// The offset is relative to the running position. At size 10, Left 50 moves 5, then
 			// Left 80 moves 3, and lastTextX becomes 8.
-			double offset = (bounds.Left / font.Size) - this.lastTextX;
+			double offset = (bounds.Left / font.FontSize) - this.lastTextX;
 			this.lastTextX += offset;
 			WriteLine(PdfWriter.FormatShortReal(offset) + StringTable.GetString2(1268131167));
 
@@ -424,7 +424,7 @@ internal sealed class PdfContentWriter : Canvas
 		{
 			PictureBrush pictureBrush = brush as PictureBrush;
 			// The picture is drawn into the unit square mapped by the path matrix.
-			this.DrawImage(pictureBrush.GetPicture(), new LayoutRect(0, 0, 1, 1), matrix);
+			this.Emit(pictureBrush.GetPicture(), new LayoutRect(0, 0, 1, 1), matrix);
 		}
 
 		// With neither pen nor brush, the default case ends the path without painting it.
@@ -503,7 +503,7 @@ internal sealed class PdfContentWriter : Canvas
 
 					// arc
 					Thickness arc = (Thickness)segment;
-					Point3[] curve = ImageScaler.ArcToBeziers(arc.GetCenter(), arc.GetRadii(), arc.GetStartAngle(), arc.GetSweepAngle());
+					Point3[] curve = ImageScaler.ArcToBeziers(new Point3(0, 0), new Size2(arc.GetLeft(), arc.GetTop()), arc.GetRight(), arc.GetBottom());
 					if (curve.Length > 0)
 					{
 						Matrix2D shift = new Matrix2D();
@@ -548,7 +548,7 @@ internal sealed class PdfContentWriter : Canvas
 		}
 	}
 
-	public void DrawPath(Point3[] points, BorderStyle border, BrushInfo brush, Matrix2D matrix)
+	public void Emit(Point3[] points, BorderStyle border, BrushInfo brush, Matrix2D matrix)
 	{
 		// Fewer than two points cannot form a path, so nothing is written.
 		if (suppressed || points.Length < 2)
@@ -563,7 +563,7 @@ internal sealed class PdfContentWriter : Canvas
 		WriteLine(StringTable.GetString2(1268153831));
 	}
 
-	public void DrawGeometry(PathSegmentList path, BorderStyle border, BrushInfo brush, Matrix2D matrix)
+	public void Emit(PathSegmentList path, BorderStyle border, BrushInfo brush, Matrix2D matrix)
 	{
 		if (suppressed)
 			return;
@@ -577,7 +577,7 @@ internal sealed class PdfContentWriter : Canvas
 		WriteLine(StringTable.GetString2(1268153831));
 	}
 
-	public void DrawImage(PictureData picture, LayoutRect bounds, Matrix2D matrix)
+	public void Emit(PictureData picture, LayoutRect bounds, Matrix2D matrix)
 	{
 		if (suppressed || picture.GetFormat() == PictureFormat.Unknown)
 			return;
@@ -645,13 +645,13 @@ internal sealed class PdfContentWriter : Canvas
 		WriteLine(StringTable.GetString2(1268153831));
 	}
 
-	void Canvas.BeginElement(TreeNode node)
+	void Canvas.Emit(TreeNode node)
 	{
 		// Every node is pushed so that EndElement can pop it in matching order.
 		nodes.Push(node);
 
 		// Form fields are not painted.
-		if (writer.GetOptions().GetFormFields().IsEnabled() && node is ElementWrapper && graphicsState is PageContext)
+		if (writer.GetOptions().Options().RenderFormFields() && node is ElementWrapper && graphicsState is PageObject)
 		{
 			ElementWrapper element = (ElementWrapper)node;
 			// Content inside check box, drop-down and text form fields is hidden, because those
@@ -675,14 +675,14 @@ internal sealed class PdfContentWriter : Canvas
 		return flipped;
 	}
 
-	void Canvas.EndElement(LayoutRect bounds, Matrix2D matrix)
+	void Canvas.Emit(LayoutRect bounds, Matrix2D matrix)
 	{
 		// Just pop.
 		TreeNode node = nodes.Pop();
 
 		// Annotations are collected only when drawing to a page context. The node is still popped
 		// first to keep the stack balanced.
-		if (!(graphicsState is PageContext))
+		if (!(graphicsState is PageObject))
 			return;
 
 		// Comment.
@@ -690,20 +690,20 @@ internal sealed class PdfContentWriter : Canvas
 		{
 			Comment comment = (Comment)node;
 			bounds = TransformRect(bounds, matrix);
-			IndirectObject report = new ImageInfoReport(this.writer.NextObjectNumber(), bounds, comment);
+			PdfObjectBase report = new ImageInfoReport(this.writer.NextObjectNumber(), bounds, comment);
 			annotations.Add(report);
 			writer.GetAnnotations().Add(report);
 		}
-		else if (writer.GetOptions().GetCropping().GetNode() == node && writer.GetOptions().GetCropping().GetShape() != null && writer.GetOptions().GetCropping().IsEnabled())
+		else if (writer.GetOptions().Tuner().GetNode() == node && writer.GetOptions().Tuner().GetShape() != null && writer.GetOptions().Tuner().IsEnabled())
 		{
 			_ = (ShapeBase2)node;
-			ShapeBase2 shape = writer.GetOptions().GetCropping().GetShape();
+			ShapeBase2 shape = writer.GetOptions().Tuner().GetShape();
 			bounds = TransformRect(bounds, matrix);
-			BoundsCalculator calculator = new BoundsCalculator();
-			calculator.Measure(shape, new Matrix2D());
-			LayoutRect measured = calculator.GetBounds();
+			ExtentCollector calculator = new ExtentCollector();
+			calculator.Collect(shape, new PaintArgs(), new Matrix2D());
+			LayoutRect measured = calculator.GetExtent();
 
-			if (shape.GetContent() is ImageSource)
+			if (shape.GetLayout() is ImageSource)
 			{
 				// The height is negated to stay consistent with the flipped rectangles from
 				// TransformRect.
@@ -711,9 +711,9 @@ internal sealed class PdfContentWriter : Canvas
 			}
 			else
 			{
-				ImageLayout layout = (ImageLayout)(shape.GetContent());
+				ImageLayout layout = (ImageLayout)(shape.GetLayout());
 				double x;
-				switch (layout.GetHorizontalPosition().GetAlignment())
+				switch (layout.GetHorizontalPosition().kkn())
 				{
 					case LengthRule.Left:
 						x = bounds.Left;
@@ -725,28 +725,28 @@ internal sealed class PdfContentWriter : Canvas
 						x = bounds.GetRight() - measured.Width;
 						break;
 					default:
-						x = bounds.Left + layout.GetHorizontalPosition().GetOffset();
+						x = bounds.Left + layout.GetHorizontalPosition().aiaj();
 						break;
 				}
 
 				double y;
-				switch (layout.GetVerticalPosition().GetAlignment())
+				switch (layout.GetVerticalPosition().afkh())
 				{
 					case LineRule.Top:
-					case LineRule.TopLine:
+					case LineRule.Inside:
 						y = bounds.Top;
 						break;
-					case LineRule.Middle:
+					case LineRule.Center:
 						// Heights here are negative, so adding them moves the point the way the
 						// flip expects.
 						y = bounds.Top + (bounds.Height + measured.Height) / 2.0;
 						break;
 					case LineRule.Bottom:
-					case LineRule.BottomLine:
+					case LineRule.Outside:
 						y = bounds.GetBottom() + measured.Height;
 						break;
 					default:
-						y = bounds.Top - layout.GetVerticalPosition().GetOffset();
+						y = bounds.Top - layout.GetVerticalPosition().amcu();
 						break;
 				}
 
@@ -757,14 +757,14 @@ internal sealed class PdfContentWriter : Canvas
 
 			// The content size is scaled to the measured size. When a measured dimension is zero,
 			// the scale falls back to 1.
-			transform.Scale((measured.Width != 0 ? shape.GetContent().GetSize().Width / measured.Width : 1), (measured.Height != 0 ? System.Math.Abs(shape.GetContent().GetSize().Height / measured.Height) : 1));
+			transform.Scale((measured.Width != 0 ? shape.GetLayout().GetSize().Width / measured.Width : 1), (measured.Height != 0 ? System.Math.Abs(shape.GetLayout().GetSize().Height / measured.Height) : 1));
 			transform.Translate(-measured.Left, -measured.Top);
 
-			IndirectObject croppedImage = new CroppedImage(this.writer.NextObjectNumber(), bounds, graphicsState as PageContext, transform);
+			PdfObjectBase croppedImage = new CroppedImage(this.writer.NextObjectNumber(), bounds, graphicsState as PageObject, transform);
 			annotations.Add(croppedImage);
 			writer.GetResources().Add(croppedImage);
 		}
-		else if (writer.GetOptions().GetFormFields().IsEnabled() && node is ElementWrapper)
+		else if (writer.GetOptions().Options().RenderFormFields() && node is ElementWrapper)
 		{
 			ElementWrapper element = (ElementWrapper)node;
 			if (element.GetFieldType() == FieldType.FormCheckBox || element.GetFieldType() == FieldType.FormDropDown || element.GetFieldType() == FieldType.FormText)
@@ -772,11 +772,11 @@ internal sealed class PdfContentWriter : Canvas
 				// Suppression ends with the form field, so later content is painted again.
 				suppressed = false;
 				bounds = TransformRect(bounds, matrix);
-				IndirectObject widget = new FormWidget(
+				PdfObjectBase widget = new FormWidget(
 				    this.writer.NextObjectNumber(),
 				    element,
 				    bounds,
-				    graphicsState as PageContext
+				    graphicsState as PageObject
 				);
 				annotations.Add(widget);
 				writer.GetResources().Add(widget);
@@ -784,7 +784,7 @@ internal sealed class PdfContentWriter : Canvas
 		}
 	}
 
-	public void BeginPathGroup(Point3[] points, Matrix2D matrix)
+	public void Emit(Point3[] points, Matrix2D matrix)
 	{
 		if (suppressed)
 			return;
@@ -798,7 +798,7 @@ internal sealed class PdfContentWriter : Canvas
 		WriteLine(StringTable.GetString2(1268131406));
 	}
 
-	public void BeginGeometryGroup(PathSegmentList path, Matrix2D matrix)
+	public void Emit(PathSegmentList path, Matrix2D matrix)
 	{
 		if (suppressed)
 			return;
@@ -810,7 +810,7 @@ internal sealed class PdfContentWriter : Canvas
 		WriteLine(StringTable.GetString2(1268131406));
 	}
 
-	public void EndGroup()
+	public void Emit()
 	{
 		if (suppressed)
 			return;
@@ -905,7 +905,7 @@ internal sealed class PdfContentWriter : Canvas
 		{
 			writer.WriteText(StringTable.GetString2(1268131686));
 
-			foreach (IndirectObject annotation in annotations)
+			foreach (PdfObjectBase annotation in annotations)
 				writer.WriteText(annotation.GetObjectNumber().ToString() + StringTable.GetString2(1268131669));
 
 			writer.WriteLine(StringTable.GetString2(1267922171));
@@ -917,12 +917,12 @@ internal sealed class PdfContentWriter : Canvas
 		// Images and transparency states are written here, using the object numbers reserved while
 		// drawing.
 		foreach (ImageXObject image in images)
-			image.Write(writer);
+			image.WriteTo(writer);
 
 		foreach (KeyValuePair<int, TransparencyState> state in fillAlphaStates)
-			state.Value.WriteTransparency(writer);
+			state.Value.WriteTo(writer);
 
 		foreach (KeyValuePair<int, TransparencyState> state in strokeAlphaStates)
-			state.Value.WriteTransparency(writer);
+			state.Value.WriteTo(writer);
 	}
 }

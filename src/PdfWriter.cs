@@ -18,7 +18,7 @@ internal sealed partial class PdfWriter : DocumentWriterBase
 
     private List<int> objectNumbers;
 
-    private PdfExportOptions options;
+    private PlotSettings options;
 
     private PdfEncryptor encryptor;
 
@@ -75,9 +75,9 @@ internal sealed partial class PdfWriter : DocumentWriterBase
         objectNumbers = numbers;
     }
 
-    public PdfExportOptions GetOptions()
+    public PlotSettings GetOptions()
     {
-        PdfExportOptions result = options;
+        PlotSettings result = options;
         return result;
     }
 
@@ -332,9 +332,9 @@ internal sealed partial class PdfWriter : DocumentWriterBase
         byte[] result;
         try
         {
-            DeflateOutputStream deflater = new DeflateOutputStream(stream, -1);
+            DeflaterStream deflater = new DeflaterStream(stream, -1);
             deflater.Write(data, 0, data.Length);
-            deflater.Finish();
+            deflater.Close();
             result = stream.ToArray();
         }
         finally
@@ -350,7 +350,7 @@ internal sealed partial class PdfWriter : DocumentWriterBase
     public void WriteStreamObject(int number, byte[] data)
     {
         this.BeginObject(number);
-        if (this.GetOptions().UseCompression())
+        if (this.GetOptions().ShowGrid())
         {
             byte[] compressed = PdfWriter.CompressBytes(data);
             BeginDictionary();
@@ -453,7 +453,7 @@ internal sealed partial class PdfWriter : DocumentWriterBase
     /// </summary>
     private void WriteHeader()
     {
-        switch (options.GetConformance())
+        switch (options.Mode())
         {
             case PdfConformance.PdfA1a:
             case PdfConformance.PdfA1b:
@@ -570,9 +570,9 @@ internal sealed partial class PdfWriter : DocumentWriterBase
         int metadataNumber = -1;
         // For PDF/A, part and conformance letter come from the level, for example PdfA2b gives
         // part 2 and letter B. Three more object numbers are reserved in a fixed order.
-        if (options.IsPdfA())
+        if (options.IsAdvancedMode())
         {
-            switch (options.GetConformance())
+            switch (options.Mode())
             {
                 case PdfConformance.PdfA1a:
                     part = 1;
@@ -784,7 +784,7 @@ internal sealed partial class PdfWriter : DocumentWriterBase
         this.WriteLine(string.Format(StringTable.GetString2(1268126307), this.FormatByteArray(encryptor.OwnerKey, false, true)));
         this.WriteLine(string.Format(StringTable.GetString2(1268126302), this.FormatByteArray(encryptor.UserKey, false, true)));
         this.WriteLine(string.Format(StringTable.GetString2(1268126281), (int)encryptor.Permissions));
-        if (options.GetEncryption().GetAlgorithm() == EncryptionAlgorithm.Rc4)
+        if (options.Renderer().GetAlgorithm() == EncryptionAlgorithm.Rc4)
         {
             this.WriteLine(StringTable.GetString2(1268126276));
             this.WriteLine(StringTable.GetString2(1268126257));
@@ -805,7 +805,7 @@ internal sealed partial class PdfWriter : DocumentWriterBase
     /// </summary>
     private void AddSignatureField()
     {
-        if (options.GetSignature().IsEnabled())
+        if (options.Tuner().IsEnabled())
         {
             if (!resources.Any(DelegateCache.ResourceFilter ?? (DelegateCache.ResourceFilter = new Func<PdfObjectBase, bool>(DelegateCache.Instance.MatchResource))))
             {
@@ -891,9 +891,9 @@ internal sealed partial class PdfWriter : DocumentWriterBase
     /// </summary>
     private void InitializeEncryption()
     {
-        if (!options.IsPdfA() && !string.IsNullOrEmpty(options.GetEncryption().GetUserPassword()))
+        if (!options.IsAdvancedMode() && !string.IsNullOrEmpty(options.Renderer().GetUserPassword()))
         {
-            EncryptionSettings settings = options.GetEncryption();
+            EncryptionSettings settings = options.Renderer();
             this.encryptor = new PdfEncryptor();
             int useAes = (settings.GetAlgorithm() == EncryptionAlgorithm.Aes) ? 1 : 0;
             this.encryptor.Initialize(useAes, 0);
@@ -909,8 +909,8 @@ internal sealed partial class PdfWriter : DocumentWriterBase
     /// </summary>
     public void WriteDocument(XmlElement2 root, Stream target, ExportOptions exportOptions)
     {
-        this.document = ((ChainNode2)root).GetRoot().GetDocumentModel();
-        this.options = (PdfExportOptions)exportOptions;
+        this.document = ((ChainNode2)root).GetRoot().squ();
+        this.options = (PlotSettings)exportOptions;
         this.lastObjectNumber = 3;
         InitializeEncryption();
         using (output = new MemoryStream())
@@ -941,39 +941,39 @@ internal sealed partial class PdfWriter : DocumentWriterBase
     /// Writes a page range. When no explicit indexes are given, the last page is exclusive:
     /// PageIndex 2 with PageCount 3 gives pages 2, 3 and 4, with lastPage 5.
     /// </summary>
-    public void WriteDocumentSubset(DocumentModel model, Stream target, ExportOptions exportOptions)
+    public void WriteDocument(DocumentModel model, Stream target, ExportOptions exportOptions)
     {
         this.document = model;
-        this.options = (PdfExportOptions)exportOptions;
+        this.options = (PlotSettings)exportOptions;
         this.lastObjectNumber = 3;
         InitializeEncryption();
         using (output = new MemoryStream())
         {
             int firstPage;
             int lastPage;
-            if (options.GetPageIndexes().Length == 0)
+            if (options.Weights().Length == 0)
             {
-                firstPage = options.GetPageIndex();
-                lastPage = options.GetPageIndex() + options.GetPageCount();
+                firstPage = options.Padding();
+                lastPage = options.Padding() + options.Divisions();
             }
             else
             {
                 // With explicit indexes {1, 4}, the range runs from 1 to 5, and the loop skips
                 // pages 2 and 3.
-                firstPage = options.GetPageIndexes().Min();
-                lastPage = options.GetPageIndexes().Max() + 1;
+                firstPage = options.Weights().Min();
+                lastPage = options.Weights().Max() + 1;
             }
-            DocumentPaginator paginator = new DocumentPaginator(model, options.GetPaginatorOptions(), lastPage);
+            BackgroundLoader paginator = new BackgroundLoader(model, options.Options(), lastPage);
             WriteHeader();
             // The loop is bounded by the pages actually produced, so a shorter document yields
             // fewer pages than requested.
-            for (int i = firstPage; i < paginator.GetPages().Count; i++)
+            for (int i = firstPage; i < paginator.GetResults().Count; i++)
             {
                 // Skips a page only when explicit indexes are given and this index is not among
                 // them.
-                if (!(options.GetPageIndexes().Length != 0 && !options.GetPageIndexes().Any((int j) => j == i)))
+                if (!(options.Weights().Length != 0 && !options.Weights().Any((int j) => j == i)))
                 {
-                    PageObject page = new PageObject(NextObjectNumber(), paginator.GetPages()[i].GetElement());
+                    PageObject page = new PageObject(NextObjectNumber(), paginator.GetResults()[i].GetElement());
                     page.WriteTo(this);
                     pageObjects.Add(page.GetObjectNumber());
                 }

@@ -9,25 +9,25 @@ internal sealed partial class PictureShape
 		if (!this.aigg())
 		{
 			Size2 extent;
-			if (this.aigf().use().Width == 0d && this.aigf().use().Height == 0d)
+			if (this.aigf().GetChildSize().Width == 0d && this.aigf().GetChildSize().Height == 0d)
 			{
-				extent = this.aigf().usf();
+				extent = this.aigf().GetLayout().GetSize();
 			}
 			else
 			{
-				extent = this.aigf().use();
+				extent = this.aigf().GetChildSize();
 			}
-			DocumentContext context = (DocumentContext)this.aigh();
-			double offsetX = extent.Width == 0d ? 0d : size.Width * context.kuc().afri() / extent.Width;
-			double offsetY = extent.Height == 0d ? 0d : size.Height * context.kuc().afrj() / extent.Height;
+			DocumentContext context = (DocumentContext)this.GetLayout();
+			double offsetX = extent.Width == 0d ? 0d : size.Width * context.kuc().GetX() / extent.Width;
+			double offsetY = extent.Height == 0d ? 0d : size.Height * context.kuc().GetY() / extent.Height;
 			transform.Translate(offsetX, offsetY);
-			double width = extent.Width == 0d ? 0d : size.Width * context.aibt().Width / extent.Width;
-			double height = extent.Height == 0d ? 0d : size.Height * context.aibt().Height / extent.Height;
+			double width = extent.Width == 0d ? 0d : size.Width * context.GetSize().Width / extent.Width;
+			double height = extent.Height == 0d ? 0d : size.Height * context.GetSize().Height / extent.Height;
 			size = new Size2(width, height);
 		}
 		else
 		{
-			canvas.__nb8ac1c62b3ae7fb265fe1909(this);
+			canvas.Emit(this);
 		}
 		Group group = null;
 		if (this.GetGeometry().alkf().Count > 0)
@@ -38,19 +38,19 @@ internal sealed partial class PictureShape
 		this.lta(transform, size, true, true);
 		Matrix2D fillTransform = transform.Clone();
 		fillTransform.Scale(size.Width, size.Height);
-		this.GetFill().__n1760f8063459d8e830fcff7d(canvas, fillTransform, true);
-		canvas.__nb8ac1c62b3ae7fb265fe1909(this.GetImageData(), new LayoutRect(0d, 0d, size.Width, size.Height), transform);
-		canvas.__nb8ac1c62b3ae7fb265fe1909();
-		if (!this.aigk().__n0d6518fb510ff3b012c20d58())
+		this.GetFill().Render(canvas, fillTransform, true);
+		canvas.Emit(this.GetImageData(), new LayoutRect(0d, 0d, size.Width, size.Height), transform);
+		canvas.Emit();
+		if (!this.aigk().IsNone())
 		{
 			BrushInfo savedBrush = this.aigk();
 			this.aigk().hje();
-			this.GetFill().__n1760f8063459d8e830fcff7d(canvas, fillTransform, false);
+			this.GetFill().Render(canvas, fillTransform, false);
 			this.lta(savedBrush);
 		}
 		else
 		{
-			this.GetFill().__n1760f8063459d8e830fcff7d(canvas, fillTransform, false);
+			this.GetFill().Render(canvas, fillTransform, false);
 		}
 		if (group != null)
 		{
@@ -62,7 +62,7 @@ internal sealed partial class PictureShape
 		}
 		if (this.aigg())
 		{
-			canvas.__nb8ac1c62b3ae7fb265fe1909(new LayoutRect(0d, 0d, size.Width, size.Height), transform);
+			canvas.Emit(new LayoutRect(0d, 0d, size.Width, size.Height), transform);
 		}
 	}
 }

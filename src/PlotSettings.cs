@@ -4,9 +4,9 @@ using System.Runtime.CompilerServices;
 
 internal sealed partial class PlotSettings : ExportOptions
 {
-  private pr renderer;
-  private axa tuner;
-  private cyt mode;
+  private EncryptionSettings renderer;
+  private SignatureSettings tuner;
+  private PdfConformance mode;
   private bool enabled;
   private bool showGrid;
   private bool locked;
@@ -26,10 +26,10 @@ internal sealed partial class PlotSettings : ExportOptions
   /// </summary>
   public PlotSettings()
   {
-    this.renderer = new pr();
-    this.tuner = new axa();
+    this.renderer = new EncryptionSettings();
+    this.tuner = new SignatureSettings();
     this.SetEnabled(false);
-    this.SetMode(cyt.XPAR24);
+    this.SetMode(PdfConformance.None);
     this.SetShowGrid(true);
     this.SetLocked(false);
     this.SetReadOnly(false);
@@ -53,7 +53,7 @@ internal sealed partial class PlotSettings : ExportOptions
   /// </summary>
   internal bool IsAdvancedMode()
   {
-    bool rotated = this.mode == cyt.rotcw270XPAR24Size || this.mode == cyt.rotcw270Span96Size || this.mode == cyt.rotcw270XPAR18Size || this.mode == cyt.rotcw270XPAR19Size || this.mode == cyt.rotcw270XPAR21Size || this.mode == cyt.rotcw270XPAR23Size || this.mode == cyt.rotcw270XPAR26Size || this.mode == cyt.rotcw270XPAR28Size;
+    bool rotated = this.mode == PdfConformance.PdfA1a || this.mode == PdfConformance.PdfA1b || this.mode == PdfConformance.PdfA2a || this.mode == PdfConformance.PdfA2b || this.mode == PdfConformance.PdfA2u || this.mode == PdfConformance.PdfA3a || this.mode == PdfConformance.PdfA3b || this.mode == PdfConformance.PdfA3u;
     bool result;
     if (rotated)
     {
@@ -72,25 +72,25 @@ internal sealed partial class PlotSettings : ExportOptions
     return StringTable.GetString2(1268128978);
   }
 
-  public pr Renderer()
+  public EncryptionSettings Renderer()
   {
-    pr value = this.renderer;
+    EncryptionSettings value = this.renderer;
     return value;
   }
 
-  public axa Tuner()
+  public SignatureSettings Tuner()
   {
-    axa value = this.tuner;
+    SignatureSettings value = this.tuner;
     return value;
   }
 
-  public cyt Mode()
+  public PdfConformance Mode()
   {
-    cyt value = this.mode;
+    PdfConformance value = this.mode;
     return value;
   }
 
-  public void SetMode(cyt value)
+  public void SetMode(PdfConformance value)
   {
     this.mode = value;
   }

@@ -25,6 +25,16 @@ internal struct Point3 : IEquatable<Point3>
         return y;
     }
 
+    public static bool operator ==(Point3 left, Point3 right)
+    {
+        return left.Equals(right);
+    }
+
+    public static bool operator !=(Point3 left, Point3 right)
+    {
+        return !left.Equals(right);
+    }
+
     public bool Equals(Point3 other)
     {
         return x == other.x && y == other.y;

@@ -383,7 +383,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
             format = SautinSoft.Document.Drawing.PictureFormat.Png;
             data = new MemoryStream();
             int dpi = 200;
-            using (Bitmap bitmap = catalog.RenderBitmap(shape, dpi, Color2.White))
+            using (Bitmap bitmap = catalog.RenderDocumentToBitmap(shape, dpi, Color2.White))
             {
                 bitmap.Save(data, ImageFormat.Png);
                 // Pixel size comes back from the 200 dpi bitmap: 400 px wide is 2 inches, then

@@ -137,7 +137,7 @@ internal sealed class RangeListWriter : RecordBase2 {
             var text = StringTable.GetString2(1267884061) + chansel[pos1] + 
             StringTable.GetString2(1268132023);
             for (int i = pos1; i < pos2; i++) {
-                text += GetSource().GetEntry(charMap[chansel[i]]);
+                text += GetSource().GetCharacterWidth(charMap[chansel[i]]);
                 if (i == pos2 - 1) {
                     text += StringTable.GetString2(1267922171);
                 } else {
@@ -193,7 +193,7 @@ internal sealed class RangeListWriter : RecordBase2 {
     /// </summary> 
     /// <param name="fi">output to write to
     /// </param>
-    public override void WriteDocument(PdfWriter fi) {
+    public override void WriteTo(PdfWriter fi) {
         fi.BeginObject(GetObjectNumber());
         fi.BeginDictionary();
         if (!IsSubset()) {
@@ -265,9 +265,9 @@ internal sealed class RangeListWriter : RecordBase2 {
         string.Format(StringTable.GetString2(1268133481), new Object[] { (int) (reptile.Left * 1000),(int) (reptile.GetBottom() * 1000),(int) (reptile.GetRight() * 1000),(int) (reptile.Top * 1000) }) +
         StringTable.GetString2(1267922171));
         fi.WriteLine(
-        StringTable.GetString2(1268133459) + ((int) (GetSource().GetAscent()*1000)));
+        StringTable.GetString2(1268133459) + ((int) (GetSource().Ascent()*1000)));
         fi.WriteLine(
-        StringTable.GetString2(1268133452) + ((int) (GetSource().GetDescent()*1000)));
+        StringTable.GetString2(1268133452) + ((int) (GetSource().Descent()*1000)));
         fi.WriteLine(
         StringTable.GetString2(1268133436) + ((int) (GetSource().GetCapHeight()*1000)));
         fi.WriteLine(

@@ -4,7 +4,7 @@ using System.Drawing;
 /// A rectangular block of cells of a worksheet: the sheet, its first row and column (0-based) and
 /// its numbers of rows and columns. Its borders (Borders[index]) are kept in the cells' formats.
 /// </summary>
-internal sealed class RangeParser
+internal sealed partial class RangeParser
 {
     private readonly Cell2 sheet;
 

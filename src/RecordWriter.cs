@@ -29,9 +29,46 @@ internal sealed class RecordWriter
         }
     }
 
+    /// <summary>
+    /// Adds a copy of record, so that a caller may clear its builder and fill it again for the next
+    /// record.
+    /// </summary>
     public void ahmm(RecordBuilder record)
     {
-        records.Add(record);
+        RecordBuilder copy = new RecordBuilder((int)record.aehq());
+        foreach (byte b in record.ToArray())
+        {
+            copy.aehp(b);
+        }
+        records.Add(copy);
+    }
+
+    /// <summary>
+    /// The length bytes at offset of the records' bodies taken one after another (a body that its
+    /// continuations carry on).
+    /// </summary>
+    public void Fetch(uint offset, uint length, out RecordBuilder result)
+    {
+        result = new RecordBuilder((int)length);
+        long skip = offset;
+        foreach (RecordBuilder record in records)
+        {
+            byte[] bytes = record.ToArray();
+            if (skip >= bytes.Length)
+            {
+                skip -= bytes.Length;
+                continue;
+            }
+            for (long i = skip; i < bytes.Length && result.aehq() < length; i++)
+            {
+                result.aehp(bytes[i]);
+            }
+            skip = 0;
+            if (result.aehq() >= length)
+            {
+                break;
+            }
+        }
     }
 
     public int hrm()

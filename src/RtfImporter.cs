@@ -748,7 +748,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
             properties.SetEnabled(this.enabled);
             // Stored as "not locked", so locking applies unless the document clears it.
             properties.SetLocked(!this.notLocked);
-            properties.SetLabel(this.label);
+            properties.mtx(this.label);
             properties.SetDescription(this.description);
             properties.SetTitle(this.title);
             // Hidden and read-only also default to true until the matching flag keywords appear.
@@ -5178,7 +5178,7 @@ internal sealed partial class RtfImporter : DocumentReaderBase
             bool copyProperties = this.properties != null && field.akrp() != null && this.properties.GetType() == field.akrp().GetType();
             if (copyProperties)
             {
-                field.akrp().__ne785b75f322620ad8aadfe10(this.properties);
+                field.akrp().CopyFrom(this.properties);
             }
 
             return field;

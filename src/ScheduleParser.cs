@@ -27,7 +27,7 @@ internal sealed class ScheduleParser : SlotSource
     int depth,
     aqn info,
     byte kind,
-    bse settings)
+    ParameterList settings)
     : base(rows, columns, kind)
   {
     int value;
@@ -46,7 +46,7 @@ internal sealed class ScheduleParser : SlotSource
     int emptyCount;
     int row;
     int column;
-    string spec = settings.__n38df3a1fb27ec2e3551e35c1(StringTable.GetString2(1267902339));
+    string spec = settings.Get(StringTable.GetString2(1267902339));
     paneKind = -1;
     // Without a specification the sheet is one pane covering every column, rows up to the info
     // value plus one, and the full depth. Its kind is 1 unless the second setting is present, then
@@ -54,7 +54,7 @@ internal sealed class ScheduleParser : SlotSource
     bool noSpec = spec == null;
     if (noSpec)
     {
-      bool noAlternative = settings.__n38df3a1fb27ec2e3551e35c1(StringTable.GetString2(1267902334)) == null;
+      bool noAlternative = settings.Get(StringTable.GetString2(1267902334)) == null;
       if (noAlternative)
       {
         paneKind = this.ParseKind(StringTable.GetString2(1267922900));
@@ -254,7 +254,7 @@ internal sealed class ScheduleParser : SlotSource
     bool noPanes = list.Count == 0;
     if (noPanes)
     {
-      bool noAlternative = settings.__n38df3a1fb27ec2e3551e35c1(StringTable.GetString2(1267902334)) == null;
+      bool noAlternative = settings.Get(StringTable.GetString2(1267902334)) == null;
       if (noAlternative)
       {
         paneKind = this.ParseKind(StringTable.GetString2(1267922900));
@@ -327,7 +327,7 @@ internal sealed class ScheduleParser : SlotSource
       bool hasEmpty = emptyCount != 0;
       if (hasEmpty)
       {
-        bool noAlternative = settings.__n38df3a1fb27ec2e3551e35c1(StringTable.GetString2(1267902334)) == null;
+        bool noAlternative = settings.Get(StringTable.GetString2(1267902334)) == null;
         if (noAlternative)
         {
           paneKind = this.ParseKind(StringTable.GetString2(1267922900));

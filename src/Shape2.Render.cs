@@ -12,23 +12,23 @@ internal partial class Shape2
 		{
 			// An explicit size of zero by zero falls back to the second size. A zero base
 			// dimension gives 0 scale instead of dividing by zero.
-			if(this.aigf().use().Width == 0 && this.aigf().use().Height == 0)
-				baseSize = this.aigf().usf();
+			if(this.aigf().GetChildSize().Width == 0 && this.aigf().GetChildSize().Height == 0)
+				baseSize = this.aigf().GetLayout().GetSize();
 			else
-				baseSize = this.aigf().use();
+				baseSize = this.aigf().GetChildSize();
 
-			DocumentContext context = (DocumentContext)this.aigh();
+			DocumentContext context = (DocumentContext)this.GetLayout();
 			Matrix2D transform = matrix;
-			double dx = baseSize.Width == 0 ? 0 : size.Width * context.kuc().afri() / baseSize.Width;
-			double dy = baseSize.Height == 0 ? 0 : size.Height * context.kuc().afrj() / baseSize.Height;
+			double dx = baseSize.Width == 0 ? 0 : size.Width * context.kuc().GetX() / baseSize.Width;
+			double dy = baseSize.Height == 0 ? 0 : size.Height * context.kuc().GetY() / baseSize.Height;
 
 			transform.Translate(dx, dy);
-			double width = baseSize.Width == 0 ? 0 : size.Width * context.aibt().Width / baseSize.Width;
-			double height = baseSize.Height == 0 ? 0 : size.Height * context.aibt().Height / baseSize.Height;
+			double width = baseSize.Width == 0 ? 0 : size.Width * context.GetSize().Width / baseSize.Width;
+			double height = baseSize.Height == 0 ? 0 : size.Height * context.GetSize().Height / baseSize.Height;
 			size = new Size2(width, height);
 		}
 		else
-			canvas.__nb8ac1c62b3ae7fb265fe1909(this);
+			canvas.Emit(this);
 
 		Group group = null;
 		if(this.GetGeometry().alkf().Count > 0)
@@ -53,6 +53,6 @@ internal partial class Shape2
 		}
 
 		if(this.aigg())
-			canvas.__nb8ac1c62b3ae7fb265fe1909(new LayoutRect(0, 0, size.Width, size.Height), matrix);
+			canvas.Emit(new LayoutRect(0, 0, size.Width, size.Height), matrix);
 	}
 }

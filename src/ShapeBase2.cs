@@ -104,4 +104,17 @@ internal abstract partial class ShapeBase2 : ContainerNode2, Shape
         lta((ViewSettings)source.format.__n369c87a471c32213af35e42d(context));
         SetNote(source.GetNote());
     }
+
+    /// <summary>
+    /// A floating shape is placed apart from the text (AnchoredPopup); an inline one is laid out
+    /// like a character.
+    /// </summary>
+    internal override ChainNode2 CreateView(ContainerNodeBase container, ArrangeContext context)
+    {
+        if (GetLayout() is ImageLayout)
+        {
+            return new AnchoredPopup(container, this, context);
+        }
+        return new InlineObjectNode(container, this, context);
+    }
 }

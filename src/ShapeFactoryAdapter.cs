@@ -3,9 +3,9 @@
 /// </summary>
 internal sealed class ShapeFactoryAdapter : IParentProvider, IStreamProvider
 {
-    private readonly FactoryContext context = null;
+    private readonly SourceReader context = null;
 
-    internal ShapeFactoryAdapter(FactoryContext context)
+    internal ShapeFactoryAdapter(SourceReader context)
     {
         this.context = context;
     }

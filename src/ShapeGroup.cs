@@ -73,4 +73,25 @@ internal sealed class ShapeGroup : ShapeBase2, IChildContainer
         }
         return copy;
     }
+
+    /// <summary>
+    /// Draws the shapes of the group, each placed in the group's space scaled to the size.
+    /// </summary>
+    internal override void Render(Canvas canvas, PaintArgs args, Size2 size, Matrix2D transform)
+    {
+        transform = transform.Clone();
+        if (aigg())
+        {
+            canvas.Emit(this);
+        }
+        lta(transform, size, true, true);
+        foreach (ShapeBase2 shape in shapes)
+        {
+            shape.Render(canvas, args, size, transform);
+        }
+        if (aigg())
+        {
+            canvas.Emit(new LayoutRect(0d, 0d, size.Width, size.Height), transform);
+        }
+    }
 }

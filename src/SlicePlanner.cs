@@ -50,9 +50,9 @@ sealed class SlicePlanner :
         {
             do_.Add(
                 new ScaledPoint(
-                    (long)(is_.afri() * Scale), 
+                    (long)(is_.GetX() * Scale), 
                     (long)(
-                        is_.afrj() * 
+                        is_.GetY() * 
                         Scale)));
         }
         List<ScaledPoint> in_ = do_;
@@ -72,7 +72,7 @@ sealed class SlicePlanner :
         Padding in_ = do_.CreateParagraph();
         double is_ = amhh - 
             in_.GetRight();
-        double amhi = as_.lwe();
+        double amhi = as_.GetRight();
         in_ = do_.CreateParagraph();
         double on = amhi + 
             in_.Left;
@@ -82,7 +82,7 @@ sealed class SlicePlanner :
         double for_ = amhj - 
             in_.GetBottom();
         double amhl = as_
-            .lwf();
+            .GetBottom();
         in_ = do_.CreateParagraph();
         double cue = amhl + 
             in_.Top;
@@ -90,18 +90,18 @@ sealed class SlicePlanner :
         // Objects whose box misses the margin-widened line vertically block nothing. Null means no
         // span from this object, and TryPlace skips it.
         if (!(by.Second.Top <= cue && 
-            by.Second.lwf() >= for_))
+            by.Second.GetBottom() >= for_))
         {
             return null;
         }
         switch (
-            do_.__ncaecca7cfc2163cb6bffaa87())
+            do_.CreateAlignment())
         {
         case Alignment2.Square:
             if (
                 by.Second.Left < 
                     on && 
-                by.Second.lwe() > 
+                by.Second.GetRight() > 
                     is_)
             {
                 double amhm = 
@@ -115,9 +115,9 @@ sealed class SlicePlanner :
                     amhn - 
                         in_.Left);
                 double amho = as_
-                    .lwe();
+                    .GetRight();
                 double amhp = by.Second
-                    .lwe();
+                    .GetRight();
                 in_ = do_
                     .CreateParagraph();
                 double srp_ = Math.Min(
@@ -147,7 +147,7 @@ sealed class SlicePlanner :
             if (
                 by.Second.Left < 
                     on && 
-                by.Second.lwe() > 
+                by.Second.GetRight() > 
                     is_)
             {
                 _clipper.__n0eeeb508002f4ede77608d2d();
@@ -204,7 +204,7 @@ sealed class SlicePlanner :
                             Scale - 
                                 in_.Left);
                     double amhz = as_
-                        .lwe();
+                        .GetRight();
                     long amia = amhv;
                     in_ = do_
                         .CreateParagraph();
@@ -251,7 +251,7 @@ sealed class SlicePlanner :
             if_ = new LayoutRect[] { new 
                 LayoutRect(
                 amic, 0.0, 
-                as_.lwe() - 
+                as_.GetRight() - 
                     amic, 
                 as_.Height)
             };
@@ -261,7 +261,7 @@ sealed class SlicePlanner :
             {
                 if (
                     on <= 
-                        by.Second.lwe())
+                        by.Second.GetRight())
                 {
                     if_ = new LayoutRect[] { as_ };
                 }
@@ -269,7 +269,7 @@ sealed class SlicePlanner :
             }
             double amid = 
                 if_.Max(
-                    rect => rect.lwe());
+                    rect => rect.GetRight());
             if_ = new LayoutRect[] { new 
                 LayoutRect(
                 as_.Left, 0.0, 
@@ -288,7 +288,7 @@ sealed class SlicePlanner :
         List<LayoutRect> by)
     {
         if (by.Count != 
-            as_.ajvp().Count())
+            as_.GetDirectChildren().Count())
         {
             return false;
         }
@@ -297,10 +297,10 @@ sealed class SlicePlanner :
             int do_ = 0;
             foreach (
                 FieldLayoutPass @is in 
-                as_.ajvp())
+                as_.GetDirectChildren())
             {
                 if (
-                    @is.xuc() != by[do_])
+                    @is.GetBounds() != by[do_])
                 {
                     return false;
                 }
@@ -322,21 +322,21 @@ sealed class SlicePlanner :
         }
         else
         {
-            LayoutRect is_ = as_.xuc(
+            LayoutRect is_ = as_.GetBounds(
                 node => node != null);
             // For a connector node the box grows upward by the connector's top while its bottom
             // stays fixed. Top 50 with offset 8 gives top 42 and height plus 8.
-            if (as_.akpu())
+            if (as_.IsFirstFragment())
             {
                 ConnectorLayoutNode @on = 
-                    (ConnectorLayoutNode)(object)as_.akps();
+                    (ConnectorLayoutNode)(object)as_.GetContainer();
                 is_ = new LayoutRect(
                     is_.Left, 
                     is_.Top - 
-                        @on.Bounds().Top, 
+                        @on.GetMargins().Top, 
                     is_.Width, 
                     is_.Height + 
-                        @on.Bounds().Top);
+                        @on.GetMargins().Top);
             }
             // by is taken off the bottom of the box before any obstacle is tested.
             is_ = new LayoutRect(is_.Left, 
@@ -352,7 +352,7 @@ sealed class SlicePlanner :
                 // Hidden objects never block text.
                 if (
                     cue.Value.Visibility == 
-                        FlagValue.False)
+                        FlagValue.Hidden)
                 {
                     continue;
                 }
@@ -387,9 +387,9 @@ sealed class SlicePlanner :
             {
                 double
                     amhl = for_[@int - 1]
-                    .lwe();
+                    .GetRight();
                 double amhm = 
-                    for_[@int].lwe();
+                    for_[@int].GetRight();
                 if (amhl >= amhm)
                 {
                     for_.RemoveAt(@int--);
@@ -414,7 +414,7 @@ sealed class SlicePlanner :
             {
                 double @for = for_[@int + 1].Left;
                 double amhn = 
-                    for_[@int].lwe();
+                    for_[@int].GetRight();
                 double not_ = 
                     @for - 
                     amhn;
@@ -429,32 +429,32 @@ sealed class SlicePlanner :
                     not_, 
                     is_.Height));
             }
-            if (is_.lwe() - 
-                for_[@new - 1].lwe() >= 
+            if (is_.GetRight() - 
+                for_[@new - 1].GetRight() >= 
                 MinGap)
             {
                 @get.Add(new LayoutRect(
                     for_[@new - 1]
-                    .lwe() - 
+                    .GetRight() - 
                         is_.Left, 
                     0.0, 
-                    is_.lwe() - 
+                    is_.GetRight() - 
                         for_[@new - 1]
-                    .lwe(), 
+                    .GetRight(), 
                     is_.Height));
             }
             // Slots are cleared and rebuilt only when the count or any rectangle differs in order.
             // Otherwise they are kept and Unchanged is returned.
             if (!HasSameColumns(as_, @get))
             {
-                as_.ajvs();
+                as_.ClearChildren();
                 foreach (LayoutRect @object 
                     in @get)
                 {
                     FieldLayoutPass obj = 
                         new FieldLayoutPass(as_);
-                    obj.xuc(@object);
-                    as_.uod(obj);
+                    obj.SetBounds(@object);
+                    as_.Append(obj);
                 }
                 do_ = FitResult.Changed;
             }

@@ -2,7 +2,7 @@ using System.IO;
 
 
 
-internal sealed class StreamWrapper:DataSource, IDataSource
+internal sealed class StreamWrapper : ICounted
 {
 	private bool encrypted;
 	private int position;
@@ -26,7 +26,7 @@ internal sealed class StreamWrapper:DataSource, IDataSource
 		return encrypted;
 	}
 	[System.Runtime.CompilerServices.SpecialName]
-	public int Length()
+	public int GetCount()
 	{
 		return position;
 	}
@@ -34,7 +34,7 @@ internal sealed class StreamWrapper:DataSource, IDataSource
 	/// With rd false the reader opens a stream at pos. With rd true a decoded stream is opened, and
 	/// only when encrypted is set; otherwise it throws.
 	/// </summary>
-	public IDataSource OpenStream(int pos, bool rd)
+	public IStreamProvider GetItem(int pos, bool rd)
 	{
 		if (!rd)
 		{
@@ -46,13 +46,13 @@ internal sealed class StreamWrapper:DataSource, IDataSource
 			{
 				throw new System.IO.IOException(StringTable.GetString2(1267938194));
 			}
-			return reader.OpenDecoded();
+			return reader.__n6776d609ad09e1c65cc6f2d5();
 		}
 	}
 	/// <summary>
 	/// IO failures are rethrown as FormatErrorException carrying only the message.
 	/// </summary>
-	public Node2 ReadBlock()
+	public Node2 GetStreamSource()
 	{
 		try
 		{

@@ -1,36 +1,4 @@
 
-internal sealed class BackgroundLoader
-{
-	private System.Collections.ObjectModel.ReadOnlyCollection<NameIndexer> results;
-
-	/// <summary>
-	/// The worker is joined at once, so the constructor blocks, and the collector is read only
-	/// after it has finished.
-	/// </summary>
-	internal BackgroundLoader(DocumentModel document, BuildOptions options, int flags)
-	{
-		ElementCollector collector = new ElementCollector(document, options, flags);
-		System.Threading.Thread thread = new System.Threading.Thread(collector.ajhq);
-		thread.Start();
-		thread.Join();
-		thread = null;
-		var temp = new System.Collections.Generic.List<NameIndexer>();
-		foreach (XmlElement2 item in collector.rrh())
-		{
-			temp.Add(new NameIndexer(item));
-		}
-
-		results = new System.Collections.ObjectModel.ReadOnlyCollection<NameIndexer>(temp);
-	}
-
-	public System.Collections.ObjectModel.ReadOnlyCollection<NameIndexer> GetResults()
-	{
-		System.Collections.ObjectModel.ReadOnlyCollection<NameIndexer> result = results;
-		return result;
-	}
-
-}
-
 internal sealed class SegmentList
 {
 	private SegmentRange bounds;
@@ -376,7 +344,7 @@ internal sealed class SegmentList
 				tl += (vsc * 8);
 				RecordBuilder v1 = new RecordBuilder(tl);
 
-				v1.aehp(432);
+				v1.aehq(432);
 				v1.aehq(tl - 4);
 				v1.aehq(blockCount);
 				v1.aehp(flags);

@@ -5,12 +5,13 @@ using System.Threading;
 /// A table: its rows, the widths of its grid columns and its table format (whose style gives the
 /// table's conditional formatting).
 /// </summary>
-internal sealed class TableElement2 : ChainNode, IChildContainer
+internal sealed class TableElement2 : ChainNode, IChildContainer, NodeKey
 {
     private readonly ScopedCollection rows;
     private readonly List<bnl> columns = new List<bnl>();
     private readonly ThreadLocal<double[]> columnWidths = new ThreadLocal<double[]>();
     private ImageGraphicsState format;
+    private readonly TablePlacement placement = new TablePlacement();
 
     public TableElement2(DocumentModel document)
         : base(document)
@@ -54,6 +55,31 @@ internal sealed class TableElement2 : ChainNode, IChildContainer
     internal ThreadLocal<double[]> altl()
     {
         return columnWidths;
+    }
+
+    /// <summary>
+    /// Where the table is placed where it floats.
+    /// </summary>
+    public TablePlacement altp()
+    {
+        return placement;
+    }
+
+    /// <summary>The distances text keeps from the floating table.</summary>
+    Padding NodeKey.CreateParagraph()
+    {
+        return placement.GetDistance();
+    }
+
+    /// <summary>Text flows beside a floating table.</summary>
+    Alignment2 NodeKey.CreateAlignment()
+    {
+        return Alignment2.Square;
+    }
+
+    Direction2 NodeKey.CreateList()
+    {
+        return Direction2.Both;
     }
 
     public ImageGraphicsState GetFormat()
@@ -121,5 +147,13 @@ internal sealed class TableElement2 : ChainNode, IChildContainer
         value = default(T);
         TableElement style = format.ImageData();
         return style != null && row != null && style.TryResolveRule(target, resolver, this, row, cell, out value, arguments);
+    }
+
+    /// <summary>
+    /// The table laid out in its area.
+    /// </summary>
+    internal override ChainNode2 CreateView(ContainerNodeBase container, ArrangeContext context)
+    {
+        return new TableFramer(container, this);
     }
 }

@@ -11,10 +11,10 @@ internal sealed class TableFramer : ContainerNodeBase
   public TableFramer(ContainerNodeBase framerOwner, TableElement2 table) : base(framerOwner)
   {
     this.tableElement = table;
-    this.tableLayout = table.alto().aegw(true);
+    this.tableLayout = table.GetFormat().GetStateForThread(true);
   }
 
-  public override TreeNode __nf63a52dccad22b1929cd42f6()
+  public override TreeNode Source()
   {
     return tableElement;
   }
@@ -26,23 +26,23 @@ internal sealed class TableFramer : ContainerNodeBase
 
   internal bool IsLegacyLayout()
   {
-    return ((ChainNode2)this).__nf63a52dccad22b1929cd42f6().squ().alqp().also() < 15;
+    return ((ChainNode2)this).Source().squ().alqp().GetCompatibilityVersion() < 15;
   }
 
-  public override bool __n314d414f48196921868d270f()
+  public override bool IsContinued
   {
-    return tableElement.altn().Count == 0 ? false : this.uoc() == null || ((object)this.uoc().__nf63a52dccad22b1929cd42f6() as CellElement).sqv() != null || this.uoc().__n314d414f48196921868d270f();
+    get { return tableElement.altn().Count == 0 ? false : this.LastChild() == null || ((object)this.LastChild().Source() as CellElement).sqv() != null || this.LastChild().IsContinued; }
   }
 
-  public override Padding __n108c6b45f51f23cd86b76cd4()
+  public override Padding GetMargins()
   {
     Padding returnBounds = new Padding(3, 0, 3, 0);
-    if (this.xuc(false).Any(node => node is TextNodeCollector))
+    if (this.GetAncestors(false).Any(node => node is TextNodeCollector))
     {
-      Cell5 parentCell = ((ChainNode2)this).__nf63a52dccad22b1929cd42f6().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
+      Cell5 parentCell = ((ChainNode2)this).Source().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
       if (parentCell != null)
       {
-        returnBounds = new Padding(returnBounds.Left + parentCell.ahld().ocw(true).wjr.Value.Left, 0,
+        returnBounds = new Padding(returnBounds.Left + parentCell.GetFill().ocw(true).Padding.Value.Left, 0,
            returnBounds.GetRight(), 0);
       }
     }
@@ -197,7 +197,7 @@ internal sealed class TableFramer : ContainerNodeBase
 
     Padding cellMargins = this.GetTableLayout().hqg.Value;
     double defaultMargins = cellMargins.Left + cellMargins.GetRight();
-    Group hostGroup = (Group)this.xuc(false).First(node => node is Group);
+    Group hostGroup = (Group)this.GetAncestors(false).First(node => node is Group);
 
     double availableWidth = 0;
     double preferredWidth = 0;
@@ -205,40 +205,40 @@ internal sealed class TableFramer : ContainerNodeBase
 
     // When the parent is a GroupView, the narrowest sibling sets the width limit, so the table
     // fits in every one of them.
-    if (hostGroup.akps() is GroupView)
+    if (hostGroup.GetContainer() is GroupView)
     {
-      availableWidth = hostGroup.akps().ajvp().Min(sibling => sibling.xuc().Width);
+      availableWidth = hostGroup.GetContainer().GetDirectChildren().Min(sibling => sibling.GetBounds().Width);
     }
-    else if (hostGroup.akps() is XmlElement2)
+    else if (hostGroup.GetContainer() is XmlElement2)
     {
-      availableWidth = hostGroup.xuc().Width;
+      availableWidth = hostGroup.GetBounds().Width;
     }
-    else if (hostGroup.akps() != null)
+    else if (hostGroup.GetContainer() != null)
     {
-      availableWidth = hostGroup.akps().xuc().Width;
+      availableWidth = hostGroup.GetContainer().GetBounds().Width;
     }
 
     // In legacy layout (compatibility level below 15), a nested table may reach into the enclosing
     // cell's left and right margins.
     if (this.IsLegacyLayout())
     {
-      Cell5 firstCell = ((ChainNode2)this).__nf63a52dccad22b1929cd42f6().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
-      CellElement parentRow = ((ChainNode2)this).__nf63a52dccad22b1929cd42f6().sqw(true).FirstOrDefault(node => node is CellElement) as CellElement;
+      Cell5 firstCell = ((ChainNode2)this).Source().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
+      CellElement parentRow = ((ChainNode2)this).Source().sqw(true).FirstOrDefault(node => node is CellElement) as CellElement;
       // parentRow is dereferenced without a null check. In legacy layout this path expects the
       // table to sit inside a row whenever it sits inside a cell.
       Cell5 lastCell = parentRow.sqw(true).LastOrDefault(node => node is Cell5) as Cell5;
       if (firstCell != null)
       {
-        availableWidth += firstCell.ahld().ocw(true).wjr.Value.Left;
-        availableWidth += lastCell.ahld().ocw(true).wjr.Value.GetRight();
+        availableWidth += firstCell.GetFill().ocw(true).Padding.Value.Left;
+        availableWidth += lastCell.GetFill().ocw(true).Padding.Value.GetRight();
       }
     }
 
     CellSize preferredSize = this.GetTableLayout().hqj.Value;
-    switch (preferredSize.aeue())
+    switch (preferredSize.GetUnit())
     {
-      case DimensionUnit.Fixed:
-        preferredWidth = preferredSize.alzc();
+      case DimensionUnit.Point:
+        preferredWidth = preferredSize.GetValue();
         if (availableWidth < preferredWidth)
           exceedsAvailable = true;
         break;
@@ -247,9 +247,9 @@ internal sealed class TableFramer : ContainerNodeBase
         // Outside legacy layout, the indent hqi comes out of the percent width. For example, 50%
         // of 600 with an indent of 10 gives 290.
         if (this.IsLegacyLayout())
-          preferredWidth = preferredSize.alzc() / 100 * availableWidth;
+          preferredWidth = preferredSize.GetValue() / 100 * availableWidth;
         else
-          preferredWidth = preferredSize.alzc() / 100 * availableWidth - this.GetTableLayout().hqi.Value;
+          preferredWidth = preferredSize.GetValue() / 100 * availableWidth - this.GetTableLayout().hqi.Value;
         if (availableWidth < preferredWidth)
           exceedsAvailable = true;
         break;
@@ -274,8 +274,8 @@ internal sealed class TableFramer : ContainerNodeBase
         for (int cellIndex = 0; cellIndex < row.oir().Count; cellIndex++, column++)
         {
           Cell5 cell = row.oir()[cellIndex];
-          CellProperties properties = cell.ahld().ocw(true);
-          Alignment4[] borders = cell.ahld().aive(true);
+          CellValues properties = cell.GetFill().ocw(true);
+          Alignment4[] borders = cell.GetFill().aive(true);
 
           // Grows the column lists on demand, so rows with more cells or trailing grid columns
           // (ajqg) still have an entry.
@@ -329,7 +329,7 @@ internal sealed class TableFramer : ContainerNodeBase
           double rightInset = borders[2].GetStyle() == DashStyle3.None ? 0.0 : borders[2].GetWidth() * 0.5;
           double leftInset = borders[0].GetStyle() == DashStyle3.None ? 0.0 : borders[0].GetWidth() * 0.5;
           // Each side's inset is the larger of half the border width and the cell margin.
-          double cellInsets = Math.Max(rightInset, properties.wjr.Value.GetRight()) + Math.Max(leftInset, properties.wjr.Value.Left);
+          double cellInsets = Math.Max(rightInset, properties.Padding.Value.GetRight()) + Math.Max(leftInset, properties.Padding.Value.Left);
 
           foreach (int index in openColumns)
           {
@@ -352,24 +352,24 @@ internal sealed class TableFramer : ContainerNodeBase
             }
           }
 
-          CellSize cellWidth = properties.wjs.Value;
-          if (cellWidth.aeue() == DimensionUnit.Fixed)
+          CellSize cellWidth = properties.Width.Value;
+          if (cellWidth.GetUnit() == DimensionUnit.Point)
           {
             foreach (int index in openColumns)
             {
               // The fixed width is split the same way. It never goes below that column's margin
               // width.
-              fixedWidths[index] = Math.Max(fixedWidths[index], (cellWidth.alzc() - spannedFixed + fixedWidths[index]) / openColumns.Count);
+              fixedWidths[index] = Math.Max(fixedWidths[index], (cellWidth.GetValue() - spannedFixed + fixedWidths[index]) / openColumns.Count);
               fixedWidths[index] = Math.Max(fixedWidths[index], marginWidths[index]);
               autoColumns[index] = false;
             }
           }
 
-          if (cellWidth.aeue() == DimensionUnit.Percent)
+          if (cellWidth.GetUnit() == DimensionUnit.Percent)
           {
             foreach (int index in openColumns)
             {
-              percentWidths[index] = Math.Max(percentWidths[index], cellWidth.alzc() / 100 - spannedPercent);
+              percentWidths[index] = Math.Max(percentWidths[index], cellWidth.GetValue() / 100 - spannedPercent);
               autoColumns[index] = false;
             }
           }
@@ -436,36 +436,36 @@ internal sealed class TableFramer : ContainerNodeBase
 
       // A measuring pass: rows are laid out in a copied context with vac set. This pass only reads
       // content widths and does not fix positions.
-      ArrangeContext measureContext = context.vai();
-      measureContext.vac = true;
-      measureContext.uzu = true;
-      measureContext.uzv = true;
-      measureContext.uzx = false;
-      measureContext.uzy = false;
-      measureContext.vae = this.tableElement.altn();
-      measureContext.vaf = this.tableElement.altn().sxm();
+      ArrangeContext measureContext = context.Clone();
+      measureContext.CollapseWidth = true;
+      measureContext.UnlimitedWidth = true;
+      measureContext.UnboundedHeight = true;
+      measureContext.PaginateBlocks = false;
+      measureContext.AllowPageBreaks = false;
+      measureContext.Nodes = this.tableElement.altn();
+      measureContext.Node = this.tableElement.altn().GetFirst();
 
-      while (measureContext.vaf != null)
+      while (measureContext.Node != null)
       {
-        ChainNode2 measured = measureContext.vaf.__ne5aa651c5b7af1a1f44d3cd4(this, measureContext);
-        measured.__nf63a52dccad22b1929cd42f6(measureContext);
+        ChainNode2 measured = measureContext.Node.CreateView(this, measureContext);
+        measured.Arrange(measureContext);
         dnf rowLayout = measured as dnf;
-        int column = ((CellElement)((ChainNode2)rowLayout).__nf63a52dccad22b1929cd42f6()).aivz().ajqd();
+        int column = ((CellElement)((ChainNode2)rowLayout).Source()).aivz().ajqd();
 
-        foreach (ChainNode2 child in rowLayout.ajvp())
+        foreach (ChainNode2 child in rowLayout.GetDirectChildren())
         {
           TextNodeCollector cellLayout = child as TextNodeCollector;
-          Cell5 cell = (Cell5)((ChainNode2)cellLayout).__nf63a52dccad22b1929cd42f6();
-          CellProperties properties = cell.ahld().ocw(true);
+          Cell5 cell = (Cell5)((ChainNode2)cellLayout).Source();
+          CellValues properties = cell.GetFill().ocw(true);
           double minimumContent = 0.0;
           double maximumContent = 0.0;
 
-          if (cellLayout.ajji().ajvp().Any())
+          if (cellLayout.GetInnerContainer().GetDirectChildren().Any())
           {
             // Maximum content is the widest child plus the cell's left and right margins. Minimum
             // content is the widest child alone.
-            maximumContent = cellLayout.ajji().ajvp().Max(item => item.xuc().Width) + properties.wjr.Value.Left + properties.wjr.Value.GetRight();
-            minimumContent = cellLayout.ajji().ajvp().Max(item => item.xuc().Width);
+            maximumContent = cellLayout.GetInnerContainer().GetDirectChildren().Max(item => item.GetBounds().Width) + properties.Padding.Value.Left + properties.Padding.Value.GetRight();
+            minimumContent = cellLayout.GetInnerContainer().GetDirectChildren().Max(item => item.GetBounds().Width);
           }
 
           double spanWidth = 0.0;
@@ -488,7 +488,7 @@ internal sealed class TableFramer : ContainerNodeBase
           }
         }
 
-        measureContext.vaf = measureContext.vaf.sqv();
+        measureContext.Node = measureContext.Node.sqv();
       }
 
       for (int i = 0; i < naturalWidths.Count; i++)
@@ -551,7 +551,7 @@ internal sealed class TableFramer : ContainerNodeBase
       }
 
       TableLayout layout = this.GetTableLayout();
-      switch (layout.hqj.Value.aeue())
+      switch (layout.hqj.Value.GetUnit())
       {
         case DimensionUnit.Auto:
           // An auto width takes the natural total if it fits beside the indent. Otherwise it is
@@ -566,7 +566,7 @@ internal sealed class TableFramer : ContainerNodeBase
           }
           break;
 
-        case DimensionUnit.Fixed:
+        case DimensionUnit.Point:
           if (exceedsAvailable && maximumWidths.Sum() >= preferredWidth)
           {
             preferredWidth = maximumWidths.Sum();
@@ -578,13 +578,13 @@ internal sealed class TableFramer : ContainerNodeBase
               preferredWidth = availableWidth - layout.hqi.Value;
             }
           }
-          else if (maximumWidths.Sum() >= naturalTotal && layout.hqj.Value.alzc() >= naturalTotal)
+          else if (maximumWidths.Sum() >= naturalTotal && layout.hqj.Value.GetValue() >= naturalTotal)
           {
             preferredWidth = maximumWidths.Sum();
           }
           else
           {
-            preferredWidth = layout.hqj.Value.alzc();
+            preferredWidth = layout.hqj.Value.GetValue();
           }
           break;
 
@@ -599,17 +599,17 @@ internal sealed class TableFramer : ContainerNodeBase
             // The percent is re-applied to the width including the indent, and then the indent is
             // removed, matching how preferredWidth was first derived.
             if (maximumWidths.Sum() >= naturalTotal
-                && layout.hqj.Value.alzc() / 100 * (preferredWidth + layout.hqi) - layout.hqi >= naturalTotal)
+                && layout.hqj.Value.GetValue() / 100 * (preferredWidth + layout.hqi) - layout.hqi >= naturalTotal)
             {
               preferredWidth = maximumWidths.Sum();
             }
             else if (this.IsLegacyLayout())
             {
-              preferredWidth = layout.hqj.Value.alzc() / 100 * preferredWidth;
+              preferredWidth = layout.hqj.Value.GetValue() / 100 * preferredWidth;
             }
             else
             {
-              preferredWidth = layout.hqj.Value.alzc() / 100 * (preferredWidth + layout.hqi.Value) - layout.hqi.Value;
+              preferredWidth = layout.hqj.Value.GetValue() / 100 * (preferredWidth + layout.hqi.Value) - layout.hqi.Value;
             }
           }
           break;
@@ -728,95 +728,95 @@ internal sealed class TableFramer : ContainerNodeBase
   /// </summary>
   public void AlignCellContents()
   {
-    if (this.uoc() == null)
+    if (this.LastChild() == null)
       return;
 
-    foreach (dnf row in this.ajvp())
+    foreach (dnf row in this.GetDirectChildren())
     {
-      foreach (TextNodeCollector cell in row.ajvp())
+      foreach (TextNodeCollector cell in row.GetDirectChildren())
       {
-        if (cell.ajjj().wju.Value == CellAlignment.Top
-            || (cell.ajjh() != null && (object)cell.ajjh() != (object)cell))
+        if (cell.ajjj().VerticalAlignment.Value == cyw.Top
+            || (cell.GetOwner() != null && (object)cell.GetOwner() != (object)cell))
         {
           continue;
         }
 
         // wjt of Top marks normal horizontal text. The other branch handles rotated text, where
         // the cell's width acts as the vertical extent.
-        if (cell.ajjj().wjt.Value == LabelSide.Top)
+        if (cell.ajjj().TextDirection.Value == CellTextDirection.Horizontal)
         {
-          if (cell.ajjh() != null)
+          if (cell.GetOwner() != null)
           {
             LayoutRect mergedBounds;
-            Padding lastRowPadding = (cell.rzb(out mergedBounds).akps() as dnf).alpi();
-            DetailNode content = cell.ajji();
-            LayoutRect position = cell.ajji().xuc();
+            Padding lastRowPadding = (cell.rzb(out mergedBounds).GetContainer() as dnf).alpi();
+            DetailNode content = cell.GetInnerContainer();
+            LayoutRect position = cell.GetInnerContainer().GetBounds();
             double newTop;
 
-            if (cell.ajjh().ajjj().wju.Value != CellAlignment.Center)
+            if (cell.GetOwner().ajjj().VerticalAlignment.Value != cyw.Center)
             {
-              newTop = mergedBounds.Height - lastRowPadding.GetBottom() - cell.ajji().xuc().Height;
+              newTop = mergedBounds.Height - lastRowPadding.GetBottom() - cell.GetInnerContainer().GetBounds().Height;
             }
             else
             {
-              newTop = (mergedBounds.Height - lastRowPadding.GetBottom() - cell.ajji().xuc().Height) / 2;
+              newTop = (mergedBounds.Height - lastRowPadding.GetBottom() - cell.GetInnerContainer().GetBounds().Height) / 2;
             }
 
             // The top is clamped at 0, so content taller than the cell stays anchored at the top
             // rather than shifting upward.
-            content.xuc(new LayoutRect(position.Left, Math.Max(0, newTop), cell.ajji().xuc().Width, cell.ajji().xuc().Height));
+            content.SetBounds(new LayoutRect(position.Left, Math.Max(0, newTop), cell.GetInnerContainer().GetBounds().Width, cell.GetInnerContainer().GetBounds().Height));
           }
           else
           {
-            DetailNode content = cell.ajji();
-            LayoutRect position = cell.ajji().xuc();
+            DetailNode content = cell.GetInnerContainer();
+            LayoutRect position = cell.GetInnerContainer().GetBounds();
             double newTop;
 
-            if (cell.ajjj().wju.Value != CellAlignment.Center)
+            if (cell.ajjj().VerticalAlignment.Value != cyw.Center)
             {
-              Padding rowPadding = (cell.akps() as dnf).alpi();
-              newTop = cell.xuc().Height - rowPadding.GetBottom() - cell.ajji().xuc().Height;
+              Padding rowPadding = (cell.GetContainer() as dnf).alpi();
+              newTop = cell.GetBounds().Height - rowPadding.GetBottom() - cell.GetInnerContainer().GetBounds().Height;
             }
             else
             {
-              Padding rowPadding = (cell.akps() as dnf).alpi();
-              double insetHeight = cell.xuc().Height - rowPadding.GetBottom() - rowPadding.Top;
-              newTop = rowPadding.Top + (insetHeight - cell.ajji().xuc().Height) / 2;
+              Padding rowPadding = (cell.GetContainer() as dnf).alpi();
+              double insetHeight = cell.GetBounds().Height - rowPadding.GetBottom() - rowPadding.Top;
+              newTop = rowPadding.Top + (insetHeight - cell.GetInnerContainer().GetBounds().Height) / 2;
             }
 
-            content.xuc(new LayoutRect(position.Left, Math.Max(0, newTop), cell.ajji().xuc().Width, cell.ajji().xuc().Height));
+            content.SetBounds(new LayoutRect(position.Left, Math.Max(0, newTop), cell.GetInnerContainer().GetBounds().Width, cell.GetInnerContainer().GetBounds().Height));
           }
         }
         else
         {
           // A rotated cell merged into its parent takes its alignment from the merge owner.
-          bool mergedIntoParent = cell.ajjh() != null && (object)cell.ajjh() == (object)cell.akps();
+          bool mergedIntoParent = cell.GetOwner() != null && (object)cell.GetOwner() == (object)cell.GetContainer();
 
           double inset;
-          if (cell.ajjj().wjt.Value != LabelSide.Left)
+          if (cell.ajjj().TextDirection.Value != CellTextDirection.Left)
           {
-            inset = Math.Max(cell.ajjk()[2].GetWidth() * 0.5, cell.ajjj().wjr.Value.GetRight());
+            inset = Math.Max(cell.ajjk()[2].GetWidth() * 0.5, cell.ajjj().Padding.Value.GetRight());
           }
           else
           {
-            inset = Math.Max(cell.ajjk()[0].GetWidth() * 0.5, cell.ajjj().wjr.Value.Left);
+            inset = Math.Max(cell.ajjk()[0].GetWidth() * 0.5, cell.ajjj().Padding.Value.Left);
           }
 
-          CellAlignment alignment = mergedIntoParent ? cell.ajjh().ajjj().wju.Value : cell.ajjj().wju.Value;
-          DetailNode content = cell.ajji();
-          LayoutRect position = cell.ajji().xuc();
+          cyw alignment = mergedIntoParent ? cell.GetOwner().ajjj().VerticalAlignment.Value : cell.ajjj().VerticalAlignment.Value;
+          DetailNode content = cell.GetInnerContainer();
+          LayoutRect position = cell.GetInnerContainer().GetBounds();
           double newTop;
 
-          if (alignment != CellAlignment.Center)
+          if (alignment != cyw.Center)
           {
-            newTop = cell.xuc().Width - inset - cell.ajji().xuc().Height;
+            newTop = cell.GetBounds().Width - inset - cell.GetInnerContainer().GetBounds().Height;
           }
           else
           {
-            newTop = (cell.xuc().Width - inset - cell.ajji().xuc().Height) / 2;
+            newTop = (cell.GetBounds().Width - inset - cell.GetInnerContainer().GetBounds().Height) / 2;
           }
 
-          content.xuc(new LayoutRect(position.Left, Math.Max(0, newTop), cell.ajji().xuc().Width, cell.ajji().xuc().Height));
+          content.SetBounds(new LayoutRect(position.Left, Math.Max(0, newTop), cell.GetInnerContainer().GetBounds().Width, cell.GetInnerContainer().GetBounds().Height));
         }
       }
     }
@@ -828,39 +828,39 @@ internal sealed class TableFramer : ContainerNodeBase
   /// </summary>
   public void ArrangeCellContents(ArrangeContext context)
   {
-    if (this.uoc() == null)
+    if (this.LastChild() == null)
       return;
 
-    foreach (dnf row in this.ajvp())
+    foreach (dnf row in this.GetDirectChildren())
     {
-      foreach (TextNodeCollector cell in row.ajvp().Where(node => node is TextNodeCollector))
+      foreach (TextNodeCollector cell in row.GetDirectChildren().Where(node => node is TextNodeCollector))
       {
-        if (cell.ajjh() != null && (object)cell != (object)cell.ajjh())
+        if (cell.GetOwner() != null && (object)cell != (object)cell.GetOwner())
         {
           continue;
         }
 
-        ArrangeContext cellContext = context.vai();
-        cellContext.uzx = false;
-        cellContext.uzp = cell;
+        ArrangeContext cellContext = context.Clone();
+        cellContext.PaginateBlocks = false;
+        cellContext.Frame = cell;
 
-        DetailNode content = cell.ajji();
-        LayoutRect position = cell.ajji().xuc();
+        DetailNode content = cell.GetInnerContainer();
+        LayoutRect position = cell.GetInnerContainer().GetBounds();
 
-        if (cell.ajjh() != null && (object)cell == (object)cell.ajjh())
+        if (cell.GetOwner() != null && (object)cell == (object)cell.GetOwner())
         {
           LayoutRect mergedBounds;
-          Padding lastRowPadding = (cell.rzb(out mergedBounds).akps() as dnf).alpi();
-          Padding rowPadding = (cell.akps() as dnf).alpi();
-          content.xuc(new LayoutRect(position.Left, position.Top, position.Width, mergedBounds.Height - rowPadding.Top - lastRowPadding.GetBottom()));
+          Padding lastRowPadding = (cell.rzb(out mergedBounds).GetContainer() as dnf).alpi();
+          Padding rowPadding = (cell.GetContainer() as dnf).alpi();
+          content.SetBounds(new LayoutRect(position.Left, position.Top, position.Width, mergedBounds.Height - rowPadding.Top - lastRowPadding.GetBottom()));
         }
         else
         {
-          Padding rowPadding = (cell.akps() as dnf).alpi();
-          content.xuc(new LayoutRect(position.Left, position.Top, position.Width, cell.xuc().Height - rowPadding.Top - rowPadding.GetBottom()));
+          Padding rowPadding = (cell.GetContainer() as dnf).alpi();
+          content.SetBounds(new LayoutRect(position.Left, position.Top, position.Width, cell.GetBounds().Height - rowPadding.Top - rowPadding.GetBottom()));
         }
 
-        cell.ajji().__nf63a52dccad22b1929cd42f6(cellContext);
+        cell.GetInnerContainer().Arrange(cellContext);
       }
     }
   }
@@ -870,58 +870,58 @@ internal sealed class TableFramer : ContainerNodeBase
   /// pass records their position in uzq and returns Deferred. The second pass reuses that recorded
   /// region.
   /// </summary>
-  public override ArrangeResult __nf63a52dccad22b1929cd42f6(ArrangeContext context)
+  public override ArrangeResult Arrange(ArrangeContext context)
   {
-    ArrangeContext childContext = context.vai();
+    ArrangeContext childContext = context.Clone();
     RegionData cached = null;
-    childContext.uzw = false;
+    childContext.ExpandToContent = false;
 
     ArrangeResult result;
 
     // Column widths are computed once per table. They are never computed in a measuring context
     // (vac), so a measuring pass cannot store provisional widths.
-    if (!this.tableElement.altl().IsValueCreated && !childContext.vac)
+    if (!this.tableElement.altl().IsValueCreated && !childContext.CollapseWidth)
     {
       this.tableElement.altl().Value = this.ComputeColumnWidths(childContext);
     }
 
-    double top = this.xud() == null ? 0 : this.xud().xuc().lwf();
+    double top = this.GetPrevious() == null ? 0 : this.GetPrevious().GetBounds().GetBottom();
     double left = this.GetTableLayout().hqi.Value;
-    TableElement2 table = ((ChainNode2)this).__nf63a52dccad22b1929cd42f6() as TableElement2;
+    TableElement2 table = ((ChainNode2)this).Source() as TableElement2;
 
     if (table.altp().akws())
     {
       // A floating table already marked Blocked is refused outright.
-      if (context.uzq != null && context.uzq.TryGetValue((NodeKey)this.tableElement, out cached)
+      if (context.Regions != null && context.Regions.TryGetValue((NodeKey)this.tableElement, out cached)
           && cached.Visibility == FlagValue.Blocked)
       {
-        return ArrangeResult.Rejected;
+        return ArrangeResult.DoesNotFit;
       }
 
       if (cached != null)
       {
-        cached.Visibility = FlagValue.Active;
+        cached.Visibility = FlagValue.Set;
       }
 
       // The host group is temporarily made taller, so a floating table is not cut off while its
       // rows are laid out. The same amount is taken back after the row loop, and the two must stay
       // in step.
-      if (context.uzn.aktd().amcd().Count > 1)
+      if (context.Document.alqi().Count > 1)
       {
-        Group hostGroup = (Group)this.xuc(false).First(node => node is Group);
-        LayoutRect position = hostGroup.xuc();
-        hostGroup.xuc(new LayoutRect(position.Left, position.Top, position.Width, position.Height + 5000));
+        Group hostGroup = (Group)this.GetAncestors(false).First(node => node is Group);
+        LayoutRect position = hostGroup.GetBounds();
+        hostGroup.SetBounds(new LayoutRect(position.Left, position.Top, position.Width, position.Height + 5000));
       }
       else if (cached == null)
       {
-        Group hostGroup = (Group)this.xuc(false).First(node => node is Group);
-        LayoutRect position = hostGroup.xuc();
-        hostGroup.xuc(new LayoutRect(position.Left, position.Top, position.Width, position.Height + context.uzo.ajyf().ambx().aaug()));
+        Group hostGroup = (Group)this.GetAncestors(false).First(node => node is Group);
+        LayoutRect position = hostGroup.GetBounds();
+        hostGroup.SetBounds(new LayoutRect(position.Left, position.Top, position.Width, position.Height + context.Page.GetPageSetup().ambx().GetBottom()));
       }
 
       if (cached == null)
       {
-        if (!childContext.vac)
+        if (!childContext.CollapseWidth)
         {
           PositionMode horizontal = table.altp().akwq();
           double width;
@@ -929,32 +929,32 @@ internal sealed class TableFramer : ContainerNodeBase
           switch (horizontal.kkn())
           {
             case LengthRule.Absolute:
-              if (this.akps() is DetailNode)
+              if (this.GetContainer() is DetailNode)
               {
                 // A Page reference is expressed relative to the container by subtracting the
                 // container's own left offset.
-                left = horizontal.aiai() != asq.Page ? 0 : -this.akps().xuc().Left;
+                left = horizontal.aiai() != HorizontalAnchor.Page ? 0 : -this.GetContainer().GetBounds().Left;
               }
               else
               {
-                left = horizontal.aiai() != asq.Page ? 0 : -this.akps().xuc(container => container.akps() == null).Left;
+                left = horizontal.aiai() != HorizontalAnchor.Page ? 0 : -this.GetContainer().GetBounds(container => container.GetContainer() == null).Left;
               }
               left += horizontal.aiaj();
               break;
 
             case LengthRule.Left:
             case LengthRule.Inside:
-              if (this.akps() is DetailNode)
+              if (this.GetContainer() is DetailNode)
               {
-                left = horizontal.aiai() != asq.Page ? 0 : -this.akps().xuc().Left;
+                left = horizontal.aiai() != HorizontalAnchor.Page ? 0 : -this.GetContainer().GetBounds().Left;
               }
-              else if (horizontal.aiai() == asq.Page)
+              else if (horizontal.aiai() == HorizontalAnchor.Page)
               {
-                left = -this.akps().xuc(container => container.akps() == null).Left;
+                left = -this.GetContainer().GetBounds(container => container.GetContainer() == null).Left;
               }
-              else if (horizontal.aiai() == asq.Margin)
+              else if (horizontal.aiai() == HorizontalAnchor.Margin)
               {
-                left = this.akps().xuc(container => container is Group).Left;
+                left = this.GetContainer().GetBounds(container => container is Group).Left;
               }
               else
               {
@@ -963,24 +963,24 @@ internal sealed class TableFramer : ContainerNodeBase
               break;
 
             case LengthRule.Center:
-              if (this.akps() is DetailNode)
+              if (this.GetContainer() is DetailNode)
               {
-                if (horizontal.aiai() == asq.Margin)
-                  left = this.xuc(container => container is Group).Left;
-                else if (horizontal.aiai() == asq.Column)
-                  left = this.xuc(container => container is DetailNode).Left;
+                if (horizontal.aiai() == HorizontalAnchor.Margin)
+                  left = this.GetBounds(container => container is Group).Left;
+                else if (horizontal.aiai() == HorizontalAnchor.Column)
+                  left = this.GetBounds(container => container is DetailNode).Left;
                 else
                   left = 0;
               }
               else
               {
-                left = horizontal.aiai() == asq.Page ? -this.akps().xuc(container => container.akps() == null).Left : 0;
+                left = horizontal.aiai() == HorizontalAnchor.Page ? -this.GetContainer().GetBounds(container => container.GetContainer() == null).Left : 0;
               }
 
-              if (horizontal.aiai() == asq.Page)
-                width = context.uzo.xuc().Width;
-              else if (horizontal.aiai() == asq.Margin || horizontal.aiai() == asq.Column)
-                width = this.akps().xuc().Width;
+              if (horizontal.aiai() == HorizontalAnchor.Page)
+                width = context.Page.GetBounds().Width;
+              else if (horizontal.aiai() == HorizontalAnchor.Margin || horizontal.aiai() == HorizontalAnchor.Column)
+                width = this.GetContainer().GetBounds().Width;
               else
                 width = 0;
 
@@ -989,24 +989,24 @@ internal sealed class TableFramer : ContainerNodeBase
 
             case LengthRule.Right:
             case LengthRule.Outside:
-              if (this.akps() is DetailNode)
+              if (this.GetContainer() is DetailNode)
               {
-                if (horizontal.aiai() == asq.Margin)
-                  left = this.xuc(container => container is Group).Left;
-                else if (horizontal.aiai() == asq.Column)
-                  left = this.xuc(container => container is DetailNode).Left;
+                if (horizontal.aiai() == HorizontalAnchor.Margin)
+                  left = this.GetBounds(container => container is Group).Left;
+                else if (horizontal.aiai() == HorizontalAnchor.Column)
+                  left = this.GetBounds(container => container is DetailNode).Left;
                 else
                   left = 0;
               }
               else
               {
-                left = horizontal.aiai() == asq.Page ? -this.akps().xuc(container => container.akps() == null).Left : 0;
+                left = horizontal.aiai() == HorizontalAnchor.Page ? -this.GetContainer().GetBounds(container => container.GetContainer() == null).Left : 0;
               }
 
-              if (horizontal.aiai() == asq.Page)
-                width = context.uzo.xuc().Width - this.akps().xuc(container => container.akps() == null).Left;
-              else if (horizontal.aiai() == asq.Margin || horizontal.aiai() == asq.Column)
-                width = this.akps().xuc().Width;
+              if (horizontal.aiai() == HorizontalAnchor.Page)
+                width = context.Page.GetBounds().Width - this.GetContainer().GetBounds(container => container.GetContainer() == null).Left;
+              else if (horizontal.aiai() == HorizontalAnchor.Margin || horizontal.aiai() == HorizontalAnchor.Column)
+                width = this.GetContainer().GetBounds().Width;
               else
                 width = 0;
 
@@ -1019,9 +1019,9 @@ internal sealed class TableFramer : ContainerNodeBase
         switch (vertical.afkh())
         {
           case LineRule.Absolute:
-            if (vertical.amct() == sg.Paragraph)
+            if (vertical.amct() == VerticalAnchor.Paragraph)
             {
-              top = (this.xud() == null ? 0 : this.xud().xuc().lwf()) + vertical.amcu();
+              top = (this.GetPrevious() == null ? 0 : this.GetPrevious().GetBounds().GetBottom()) + vertical.amcu();
             }
             else
             {
@@ -1030,17 +1030,17 @@ internal sealed class TableFramer : ContainerNodeBase
             break;
 
           case LineRule.Top:
-            if (vertical.amct() == sg.Page)
+            if (vertical.amct() == VerticalAnchor.Page)
             {
               top = vertical.amcu();
             }
-            else if (vertical.amct() == sg.Paragraph)
+            else if (vertical.amct() == VerticalAnchor.Paragraph)
             {
-              top = this.xuc(container => container is Group).Top;
+              top = this.GetBounds(container => container is Group).Top;
             }
-            else if (vertical.amct() == sg.Margin)
+            else if (vertical.amct() == VerticalAnchor.Margin)
             {
-              top = this.akps().xuc(container => container.akps() == null).Top;
+              top = this.GetContainer().GetBounds(container => container.GetContainer() == null).Top;
             }
             else
             {
@@ -1050,13 +1050,13 @@ internal sealed class TableFramer : ContainerNodeBase
 
           case LineRule.Center:
           case LineRule.Bottom:
-            top = this.xud() == null ? 0 : this.xud().xuc().lwf() + context.uzo.ajyf().ambx().aaug();
+            top = this.GetPrevious() == null ? 0 : this.GetPrevious().GetBounds().GetBottom() + context.Page.GetPageSetup().ambx().GetBottom();
             break;
         }
 
         // A table that continues from an earlier frame (no previous sibling, but xue set) starts
         // at the top.
-        if (this.xud() == null && this.xue() != null)
+        if (this.GetPrevious() == null && this.GetPreviousSibling() != null)
         {
           top = 0;
         }
@@ -1065,147 +1065,147 @@ internal sealed class TableFramer : ContainerNodeBase
       {
         this.calcBounds = cached.First;
         cached.Second = default(LayoutRect);
-        this.xuc(new LayoutRect(cached.First.Left, cached.First.Top, 0, 0));
+        this.SetBounds(new LayoutRect(cached.First.Left, cached.First.Top, 0, 0));
       }
     }
 
     if (cached == null)
     {
-      if (this.IsLegacyLayout() && !(this.akps() is DetailNode))
+      if (this.IsLegacyLayout() && !(this.GetContainer() is DetailNode))
       {
-        Cell5 parentCell = ((ChainNode2)this).__nf63a52dccad22b1929cd42f6().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
+        Cell5 parentCell = ((ChainNode2)this).Source().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
         if (parentCell != null)
         {
-          left -= parentCell.ahld().ocw(true).wjr.Value.Left;
+          left -= parentCell.GetFill().ocw(true).Padding.Value.Left;
         }
       }
 
-      if (this.xuc(false).Any(node => node is TextNodeCollector))
+      if (this.GetAncestors(false).Any(node => node is TextNodeCollector))
       {
-        Cell5 parentCell = ((ChainNode2)this).__nf63a52dccad22b1929cd42f6().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
+        Cell5 parentCell = ((ChainNode2)this).Source().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
         if (parentCell != null)
         {
-          left -= parentCell.ahld().ocw(true).wjr.Value.Left;
+          left -= parentCell.GetFill().ocw(true).Padding.Value.Left;
         }
       }
 
-      this.xuc(new LayoutRect(left, top, 0, 0));
+      this.SetBounds(new LayoutRect(left, top, 0, 0));
     }
 
-    ChainNode2 resumeFrom = this.uod();
+    ChainNode2 resumeFrom = this.LastAppended();
     if (resumeFrom != null)
     {
-      childContext.vae = resumeFrom.__nf63a52dccad22b1929cd42f6().ajnm();
-      childContext.vaf = resumeFrom.__n314d414f48196921868d270f() ? resumeFrom.__nf63a52dccad22b1929cd42f6() : resumeFrom.__nf63a52dccad22b1929cd42f6().sqv();
+      childContext.Nodes = resumeFrom.Source().ajnm();
+      childContext.Node = resumeFrom.IsContinued ? resumeFrom.Source() : resumeFrom.Source().sqv();
     }
     else
     {
-      childContext.vae = this.tableElement.altn();
-      childContext.vaf = childContext.vae.sxm();
+      childContext.Nodes = this.tableElement.altn();
+      childContext.Node = childContext.Nodes.GetFirst();
     }
 
-    result = ArrangeResult.Fitted;
+    result = ArrangeResult.Continue;
 
-    while (childContext.vaf != null)
+    while (childContext.Node != null)
     {
-      ChainNode2 rowLayout = childContext.vaf.__ne5aa651c5b7af1a1f44d3cd4(this, childContext);
-      this.uod(rowLayout);
-      result = rowLayout.__nf63a52dccad22b1929cd42f6(childContext);
+      ChainNode2 rowLayout = childContext.Node.CreateView(this, childContext);
+      this.Append(rowLayout);
+      result = rowLayout.Arrange(childContext);
 
-      if (result == ArrangeResult.Deferred)
+      if (result == ArrangeResult.Changed)
       {
-        return ArrangeResult.Deferred;
+        return ArrangeResult.Changed;
       }
 
       // A rejected row, or an overflowing row that cannot break across pages (ajqc false), is
       // dropped. Layout then resumes from the last placed row. uzz lets one such row through.
-      if (result == ArrangeResult.Rejected
-          || (result == ArrangeResult.Overflow
-           && !(rowLayout.__nf63a52dccad22b1929cd42f6() as CellElement).aivz().ajqc()
-           && !childContext.uzz))
+      if (result == ArrangeResult.DoesNotFit
+          || (result == ArrangeResult.PageFull
+           && !(rowLayout.Source() as CellElement).aivz().ajqc()
+           && !childContext.ForceFit))
       {
-        rowLayout.__ne76023a041776bbe36a4be4c();
-        if (this.uoc() != null)
+        rowLayout.Remove();
+        if (this.LastChild() != null)
         {
-          childContext.vaf = this.uoc().__nf63a52dccad22b1929cd42f6();
-          this.uoc().__nf63a52dccad22b1929cd42f6(childContext);
+          childContext.Node = this.LastChild().Source();
+          this.LastChild().Arrange(childContext);
         }
 
         break;
       }
 
-      childContext.uzz = false;
-      childContext.vab = false;
-      if (result == ArrangeResult.Overflow)
+      childContext.ForceFit = false;
+      childContext.BreakApplied = false;
+      if (result == ArrangeResult.PageFull)
       {
-        if (this.uoc() != null)
+        if (this.LastChild() != null)
         {
-          this.uoc().__nf63a52dccad22b1929cd42f6(childContext);
+          this.LastChild().Arrange(childContext);
         }
         break;
       }
 
-      childContext.vaf = childContext.vaf.sqv();
+      childContext.Node = childContext.Node.sqv();
     }
 
     if (table.altp().akws())
     {
-      if (context.uzn.aktd().amcd().Count > 1)
+      if (context.Document.alqi().Count > 1)
       {
-        Group hostGroup = (Group)this.xuc(false).First(node => node is Group);
-        LayoutRect position = hostGroup.xuc();
-        hostGroup.xuc(new LayoutRect(position.Left, position.Top, position.Width, position.Height - 5000));
+        Group hostGroup = (Group)this.GetAncestors(false).First(node => node is Group);
+        LayoutRect position = hostGroup.GetBounds();
+        hostGroup.SetBounds(new LayoutRect(position.Left, position.Top, position.Width, position.Height - 5000));
       }
       else if (cached == null)
       {
-        Group hostGroup = (Group)this.xuc(false).First(node => node is Group);
-        LayoutRect position = hostGroup.xuc();
-        hostGroup.xuc(new LayoutRect(position.Left, position.Top, position.Width, position.Height - context.uzo.ajyf().ambx().aaug()));
+        Group hostGroup = (Group)this.GetAncestors(false).First(node => node is Group);
+        LayoutRect position = hostGroup.GetBounds();
+        hostGroup.SetBounds(new LayoutRect(position.Left, position.Top, position.Width, position.Height - context.Page.GetPageSetup().ambx().GetBottom()));
       }
     }
 
     double lastRowPadding = 0.0;
-    if (this.uoc() != null)
+    if (this.LastChild() != null)
     {
-      lastRowPadding = (this.uoc() as dnf).alpi().GetRight();
+      lastRowPadding = (this.LastChild() as dnf).alpi().GetRight();
     }
 
-    LayoutRect contentBounds = this.ajvr();
+    LayoutRect contentBounds = this.GetChildrenBounds();
     if (this.tableElement.altl().IsValueCreated)
     {
       // For non-left alignment, the spare width is added to the left. The full amount is added for
       // Right and half for Center.
       if (this.GetTableLayout().hqc.Value != Alignment3.Left)
       {
-        Group hostGroup = (Group)this.xuc(false).First(node => node is Group);
+        Group hostGroup = (Group)this.GetAncestors(false).First(node => node is Group);
 
         double spacing;
-        if (hostGroup.akps() is GroupView)
+        if (hostGroup.GetContainer() is GroupView)
         {
-          spacing = hostGroup.akps().ajvp().Min(sibling => sibling.xuc().Width);
+          spacing = hostGroup.GetContainer().GetDirectChildren().Min(sibling => sibling.GetBounds().Width);
         }
-        else if (hostGroup.akps() is XmlElement2)
+        else if (hostGroup.GetContainer() is XmlElement2)
         {
-          spacing = (hostGroup.akps() as XmlElement2).ajyi().Width;
+          spacing = (hostGroup.GetContainer() as XmlElement2).GetContentBounds().Width;
         }
-        else if (hostGroup.akps() == null)
+        else if (hostGroup.GetContainer() == null)
         {
           spacing = this.tableElement.altl().Value.Sum();
 
-          if (((ChainNode2)this).__nf63a52dccad22b1929cd42f6().ajnl() is Shape2)
+          if (((ChainNode2)this).Source().ajnl() is Shape2)
           {
-            Shape2 shape = ((ChainNode2)this).__nf63a52dccad22b1929cd42f6().ajnl() as Shape2;
-            spacing = shape.aigh().alwr().Width;
-            if (shape.aigh() is ImageLayout)
+            Shape2 shape = ((ChainNode2)this).Source().ajnl() as Shape2;
+            spacing = shape.GetLayout().GetSize().Width;
+            if (shape.GetLayout() is ImageLayout)
             {
-              spacing = spacing - (shape.aigh() as ImageLayout).hsk().Left;
-              spacing = spacing - (shape.aigh() as ImageLayout).hsk().GetRight();
+              spacing = spacing - (shape.GetLayout() as ImageLayout).GetWrapDistance().Left;
+              spacing = spacing - (shape.GetLayout() as ImageLayout).GetWrapDistance().GetRight();
             }
           }
         }
         else
         {
-          spacing = hostGroup.akps().xuc().Width;
+          spacing = hostGroup.GetContainer().GetBounds().Width;
         }
 
         double spacingAdjustment = spacing - this.tableElement.altl().Value.Sum();
@@ -1213,136 +1213,136 @@ internal sealed class TableFramer : ContainerNodeBase
         {
           spacingAdjustment = spacingAdjustment / 2;
         }
-        this.xuc(new LayoutRect(spacingAdjustment, this.xuc().Top, contentBounds.Width, contentBounds.lwf() + lastRowPadding));
+        this.SetBounds(new LayoutRect(spacingAdjustment, this.GetBounds().Top, contentBounds.Width, contentBounds.GetBottom() + lastRowPadding));
       }
       else
       {
-        this.xuc(new LayoutRect(this.xuc().Left, this.xuc().Top, contentBounds.Width, contentBounds.lwf() + lastRowPadding));
+        this.SetBounds(new LayoutRect(this.GetBounds().Left, this.GetBounds().Top, contentBounds.Width, contentBounds.GetBottom() + lastRowPadding));
       }
       this.ArrangeCellContents(childContext);
       this.AlignCellContents();
     }
     else
     {
-      double rowsWidth = this.ajvp().Max(row => row.xuc().Width);
-      this.xuc(new LayoutRect(this.xuc().Left, this.xuc().Top, rowsWidth, this.xuc().Height));
+      double rowsWidth = this.GetDirectChildren().Max(row => row.GetBounds().Width);
+      this.SetBounds(new LayoutRect(this.GetBounds().Left, this.GetBounds().Top, rowsWidth, this.GetBounds().Height));
     }
 
     // Rejected becomes Overflow when ajvq is true, so rows that were already placed are kept.
-    if (result == ArrangeResult.Rejected && this.ajvq())
-      result = ArrangeResult.Overflow;
+    if (result == ArrangeResult.DoesNotFit && this.HasChildren())
+      result = ArrangeResult.PageFull;
 
-    if (table.altp().akws() && !context.vac)
+    if (table.altp().akws() && !context.CollapseWidth)
     {
-      if (context.uzq != null && cached == null)
+      if (context.Regions != null && cached == null)
       {
-        if (context.uzn.aktd().amcd().Count > 1)
+        if (context.Document.alqi().Count > 1)
         {
-          Padding pagePadding = ((ChainNode2)context.uzo).__n108c6b45f51f23cd86b76cd4();
-          double pageBottom = context.uzo.ajyf().amch() - pagePadding.Top;
+          Padding pagePadding = ((ChainNode2)context.Page).GetMargins();
+          double pageBottom = context.Page.GetPageSetup().GetPageHeight() - pagePadding.Top;
           // On multi-section documents, a floating table that crosses the page bottom is moved up.
           // It never goes higher than minus the top padding.
-          if (this.xuc().Top + this.xuc().Height > pageBottom)
+          if (this.GetBounds().Top + this.GetBounds().Height > pageBottom)
           {
-            this.xuc(new LayoutRect(this.xuc().Left, Math.Max(-pagePadding.Top, pageBottom - this.xuc().Height),
-                this.xuc().Width, this.xuc().Height));
+            this.SetBounds(new LayoutRect(this.GetBounds().Left, Math.Max(-pagePadding.Top, pageBottom - this.GetBounds().Height),
+                this.GetBounds().Width, this.GetBounds().Height));
           }
           else
           {
-            this.xuc(new LayoutRect(this.xuc().Left, this.xuc().Top, this.xuc().Width, this.xuc().Height));
+            this.SetBounds(new LayoutRect(this.GetBounds().Left, this.GetBounds().Top, this.GetBounds().Width, this.GetBounds().Height));
           }
         }
 
-        if (this.xue() == null)
+        if (this.GetPreviousSibling() == null)
         {
           WrapStyle tablePositionSettings = table.altp().akwr();
 
           if (tablePositionSettings.afkh() == LineRule.Bottom || tablePositionSettings.afkh() == LineRule.Center)
           {
-            LayoutRect anchorBounds = this.xuc(container => container is Group);
+            LayoutRect anchorBounds = this.GetBounds(container => container is Group);
             double offset = anchorBounds.Top;
-            double pageHeight = context.uzo.ajyf().amch();
+            double pageHeight = context.Page.GetPageSetup().GetPageHeight();
 
-            if (tablePositionSettings.amct() == sg.Page)
+            if (tablePositionSettings.amct() == VerticalAnchor.Page)
             {
-              offset = pageHeight - anchorBounds.Height - context.uzo.ajyf().ambx().Top;
+              offset = pageHeight - anchorBounds.Height - context.Page.GetPageSetup().ambx().Top;
             }
 
-            if (tablePositionSettings.amct() == sg.Margin)
+            if (tablePositionSettings.amct() == VerticalAnchor.Margin)
             {
-              offset = context.uzo.ajyf().amch() - context.uzo.ajyf().ambx().aaug() - context.uzo.ajyf().ambx().Top - this.xuc().lwf();
+              offset = context.Page.GetPageSetup().GetPageHeight() - context.Page.GetPageSetup().ambx().GetBottom() - context.Page.GetPageSetup().ambx().Top - this.GetBounds().GetBottom();
             }
 
             if (tablePositionSettings.afkh() == LineRule.Center)
             {
-              offset = (offset - context.uzo.ajyf().ambx().Top) / 2;
+              offset = (offset - context.Page.GetPageSetup().ambx().Top) / 2;
               // A centered floating table that overflows is refused rather than split.
-              if (result == ArrangeResult.Overflow)
+              if (result == ArrangeResult.PageFull)
               {
-                return ArrangeResult.Rejected;
+                return ArrangeResult.DoesNotFit;
               }
             }
 
-            this.xuc(new LayoutRect(this.xuc().Left, offset, this.xuc().Width, this.xuc().Height));
+            this.SetBounds(new LayoutRect(this.GetBounds().Left, offset, this.GetBounds().Width, this.GetBounds().Height));
           }
         }
 
         var newRegion = new RegionData();
-        newRegion.First = this.xuc();
-        newRegion.Second = this.xuc(container => container is Group);
+        newRegion.First = this.GetBounds();
+        newRegion.Second = this.GetBounds(container => container is Group);
 
-        context.uzq.Add((NodeKey)this.tableElement, newRegion);
+        context.Regions.Add((NodeKey)this.tableElement, newRegion);
 
         // Returning Deferred asks the caller to run layout again. On that run the table is placed
         // from the region just stored.
-        return ArrangeResult.Deferred;
+        return ArrangeResult.Changed;
       }
 
-      if (context.uzq != null && cached != null)
+      if (context.Regions != null && cached != null)
       {
-        this.xuc(this.calcBounds);
-        cached.Second = this.xuc(container => container is Group);
+        this.SetBounds(this.calcBounds);
+        cached.Second = this.GetBounds(container => container is Group);
         double yPosition;
-        if (this.xud() == null)
+        if (this.GetPrevious() == null)
           yPosition = 0;
         else
-          yPosition = this.xud().xuc().lwf();
-        this.xuc(new LayoutRect(0, yPosition, 0, 0));
+          yPosition = this.GetPrevious().GetBounds().GetBottom();
+        this.SetBounds(new LayoutRect(0, yPosition, 0, 0));
       }
     }
 
     return result;
   }
 
-  public override void __nf63a52dccad22b1929cd42f6(Canvas canvas, PaintArgs args, Matrix2D transform)
+  public override void Paint(Canvas canvas, PaintArgs args, Matrix2D transform)
   {
     // Floating tables paint at the bounds saved during layout, moved into the coordinates of their
     // container.
     if (this.tableElement.altp().akws())
     {
-      this.xuc(this.calcBounds);
-      if (this.akps() is DetailNode)
-        this.xuc(this.xuc(container => container is DetailNode));
+      this.SetBounds(this.calcBounds);
+      if (this.GetContainer() is DetailNode)
+        this.SetBounds(this.GetBounds(container => container is DetailNode));
       else
-        this.xuc(this.xuc(container => container is Group));
+        this.SetBounds(this.GetBounds(container => container is Group));
     }
 
     transform = transform.Clone();
 
-    transform.Translate(this.xuc().Left, this.xuc().Top);
+    transform.Translate(this.GetBounds().Left, this.GetBounds().Top);
 
-    TableElement2 table = ((ChainNode2)this).__nf63a52dccad22b1929cd42f6() as TableElement2;
+    TableElement2 table = ((ChainNode2)this).Source() as TableElement2;
     // When a non-floating table continues on a later frame and its first row is a header, the
     // header rows are painted again on that frame.
     if (!this.tableElement.altp().akws()
        && table.altn().Count > 0
        && table.altn()[0].aivz().tmn())
     {
-      if (this.xue() != null)
+      if (this.GetPreviousSibling() != null)
       {
         var rowsToRepeat = 1;
 
-        var framer = (this.xuf(true).FirstOrDefault(node => node is TableFramer) as TableFramer).uob() as dnf;
+        var framer = (this.GetFragments(true).FirstOrDefault(node => node is TableFramer) as TableFramer).FirstChild() as dnf;
 
         for (var pageInsertPosition = 0; pageInsertPosition < rowsToRepeat || table.altn()[pageInsertPosition].aivz().tmn(); pageInsertPosition++)
         {
@@ -1351,13 +1351,13 @@ internal sealed class TableFramer : ContainerNodeBase
           // example, a header cell with RowSpan 2 in row 0 repeats rows 0 and 1.
           rowsToRepeat = Math.Max(rowsToRepeat, pageInsertPosition + headerRow.oir().Max(cell => cell.RowSpan));
 
-          framer.__nf63a52dccad22b1929cd42f6(canvas, args, transform);
-          framer = framer.xug() as dnf;
+          framer.Paint(canvas, args, transform);
+          framer = framer.GetNext() as dnf;
           if (framer == null)
             break;
         }
       }
     }
-    base.__nf63a52dccad22b1929cd42f6(canvas, args, transform);
+    base.Paint(canvas, args, transform);
   }
 }

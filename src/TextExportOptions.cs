@@ -47,4 +47,14 @@ internal sealed class TextExportOptions : ExportOptions
     {
         lineLength = Math.Max(0, value);
     }
+
+    internal override DocumentWriterBase CreateNode()
+    {
+        return new ArmorWriter();
+    }
+
+    public override string Label()
+    {
+        return "text/plain";
+    }
 }

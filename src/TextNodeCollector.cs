@@ -12,7 +12,7 @@ internal sealed partial class TextNodeCollector : ContainerNodeBase
         if (content != null && (GetOwner() == null || object.ReferenceEquals(GetOwner(), this)))
         {
             yield return content;
-            foreach (ChainNode2 node in content.GetChain(false))
+            foreach (ChainNode2 node in content.GetDescendants(false))
             {
                 yield return node;
             }

@@ -353,7 +353,7 @@ internal abstract class TileGridLayout : IBlockMetric, IMetricReader, IBaseMetri
         return TilesPerRow * TilesPerColumn;
     }
 
-    public ParameterSet GetSubbandTree(int tIdx, int c)
+    public ParameterSet GetTileParameters(int tIdx, int c)
     {
         // Only the current tile is accepted. c is bounded by TileCount, not by the component
         // count.
@@ -370,10 +370,10 @@ internal abstract class TileGridLayout : IBlockMetric, IMetricReader, IBaseMetri
         return Tiles[c];
     }
 
-    public static TileGridLayout Create(IStreamCodec stem, aum src, bse ht, dug crm, bool useROI, cup roi)
+    public static TileGridLayout Create(IStreamCodec stem, aum src, ParameterList ht, dug crm, bool useROI, cup roi)
     {
         // Registers the name table before constructing the concrete layout.
-        ht.__n38df3a1fb27ec2e3551e35c1('B', bse.txd(TileGridLayout.TileNameTable()));
+        ht.CheckList('B', ParameterList.ToNameArray(TileGridLayout.TileNameTable()));
         return new acx(src, stem, crm, ht, useROI, roi);
     }
 
@@ -483,23 +483,27 @@ internal abstract class TileGridLayout : IBlockMetric, IMetricReader, IBaseMetri
             {
                 // Uses the first level's entry adjusted by the level drop, instead of looking up
                 // by level and orientation.
-                mb.adai = TileOffsets[c] + (TileBlocks[c].wjx[0][0] - (TileLevels[c] - mb.pli)) - 1;
+                mb.Level = TileOffsets[c] + (TileBlocks[c].wjx[0][0] - (TileLevels[c] - mb.pli)) - 1;
             }
             else
             {
-                mb.adai = TileOffsets[c] + TileBlocks[c].wjx[mb.plj][mb.plm] - 1;
+                mb.Level = TileOffsets[c] + TileBlocks[c].wjx[mb.plj][mb.plm] - 1;
             }
         }
         else
         {
-            this.InitializeSubband(c, (ParameterSet)((aym)mb).__na3ef21e0d9e88b0ab6728b2e());
-            this.InitializeSubband(c, (ParameterSet)mb.__nfbca32fd9e2ba3160954650c());
-            this.InitializeSubband(c, (ParameterSet)mb.__nd1fb203c4043abbbfabb34a1());
-            this.InitializeSubband(c, (ParameterSet)mb.__naaddede1379c34177f8a4e3a());
+            this.InitializeSubband(c, (ParameterSet)mb.Left);
+            this.InitializeSubband(c, (ParameterSet)mb.Right);
+            this.InitializeSubband(c, (ParameterSet)mb.Top);
+            this.InitializeSubband(c, (ParameterSet)mb.Bottom);
         }
     }
 
     public abstract BlockResult ComputeBlock(int signalStatus, int nextSignal, int mainIdx, ParameterSet mbHand, int code, int certifiedBits, BlockResult data);
+
+    public abstract void SelectTile(int x, int y);
+
+    public abstract void RefreshMap();
 
     protected internal bool[] TileUsed = null;
 

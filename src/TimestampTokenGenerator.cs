@@ -16,9 +16,9 @@ internal sealed class TimestampTokenGenerator
 
     private string digestAlgorithm;
 
-    private cby signedAttributes;
+    private EntryLookup signedAttributes;
 
-    private cby unsignedAttributes;
+    private EntryLookup unsignedAttributes;
 
     private tz primaryChain;
 
@@ -35,11 +35,11 @@ internal sealed class TimestampTokenGenerator
     private Element3 extensions;
 
     public TimestampTokenGenerator(HashAlgorithm hashAlgorithm, wr certificate, string digestAlgorithm, string policy)
-        : this(hashAlgorithm, certificate, digestAlgorithm, policy, (cby)null, (cby)null)
+        : this(hashAlgorithm, certificate, digestAlgorithm, policy, (EntryLookup)null, (EntryLookup)null)
     {
     }
 
-    public TimestampTokenGenerator(HashAlgorithm hashAlgorithm, wr certificate, string digestAlgorithm, string policy, cby signedAttributes, cby unsignedAttributes)
+    public TimestampTokenGenerator(HashAlgorithm hashAlgorithm, wr certificate, string digestAlgorithm, string policy, EntryLookup signedAttributes, EntryLookup unsignedAttributes)
     {
         this.hashAlgorithm = hashAlgorithm;
         this.certificate = certificate;
@@ -53,7 +53,7 @@ internal sealed class TimestampTokenGenerator
         {
             // Attributes passed in are copied into a dictionary, and the certificate-digest
             // attribute is then added to it, replacing any entry under the same key.
-            dictionary = signedAttributes.vxy();
+            dictionary = signedAttributes.AsDictionary();
         }
         else
         {
@@ -65,8 +65,8 @@ internal sealed class TimestampTokenGenerator
             // a signed attribute tying the token to this signer.
             byte[] encoded = azq.prl(StringTable.GetString2(1267750762), certificate.__nb350063410ec169665f944ff());
             adl digest = new adl(encoded);
-            aqx attribute = new aqx(AlgorithmIds.tbx, (Annotation)new wq((Expression)new cya(digest)));
-            dictionary[attribute.nub()] = attribute;
+            czj attribute = new czj(AlgorithmIds.LookupKey078, (Annotation)new SetWrapper((Expression)new cya(digest)));
+            dictionary[attribute.aamv()] = attribute;
         }
         catch (ckt ex)
         {
@@ -76,7 +76,7 @@ internal sealed class TimestampTokenGenerator
         {
             throw new xx(StringTable.GetString2(1267770245), (System.Exception)ex2);
         }
-        this.signedAttributes = new cby(dictionary);
+        this.signedAttributes = new EntryLookup(dictionary);
     }
 
     public void SetPrimaryChain(tz chain)
@@ -172,7 +172,7 @@ internal sealed class TimestampTokenGenerator
             }
             builder.wvh(secondaryChain);
             builder.tqh(hashAlgorithm, certificate, digestAlgorithm, signedAttributes, unsignedAttributes);
-            token = builder.tqh(AlgorithmIds.tbj.jlx(), (IStreamHolder)new dsp(content), true);
+            token = builder.tqh(AlgorithmIds.LookupKey064.GetId(), (IStreamHolder)new dsp(content), true);
             return new bhz(token);
         }
         catch (gs ex)

@@ -6,8 +6,8 @@ internal sealed class TransparencyState : GraphicsState {
     public TransparencyState(int capacity) : base(capacity) {
     }
 
-    public override void WriteTransparency(PdfWriter stream) {
-        stream.BeginObject(wjh());
+    public override void WriteTo(PdfWriter stream) {
+        stream.BeginObject(GetObjectNumber());
         stream.BeginDictionary();
         stream.WriteLine(StringTable.GetString2(1268131649));
         bool flag = FillAlpha.HasValue;

@@ -86,37 +86,37 @@ internal static partial class ValueConverters
       else if (val.EndsWith(StringTable.GetString2(1267767990)))
       {
         double.TryParse(val.Substring(0, val.Length - 2), NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
-        return UnitConverter.ToPoints(temp, UnitKind.Millimeter);
+        return UnitConverter.adwy(temp, UnitKind.Millimeter);
       }
       else if (val.EndsWith(StringTable.GetString2(1267767981)))
       {
         double.TryParse(val.Substring(0, val.Length - 2), NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
-        return UnitConverter.ToPoints(temp, UnitKind.Centimeter);
+        return UnitConverter.adwy(temp, UnitKind.Centimeter);
       }
       else if (val.EndsWith(StringTable.GetString2(1267945516)))
       {
         double.TryParse(val.Substring(0, val.Length - 2), NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
-        return UnitConverter.ToPoints(temp, UnitKind.Pixel);
+        return UnitConverter.adwy(temp, UnitKind.Pixel);
       }
       else if (val.EndsWith(StringTable.GetString2(1267767972)))
       {
         double.TryParse(val.Substring(0, val.Length - 2), NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
-        return UnitConverter.ToPoints(temp, UnitKind.Inch);
+        return UnitConverter.adwy(temp, UnitKind.Inch);
       }
       else if (val.EndsWith(StringTable.GetString2(1267767955)))
       {
         double.TryParse(val.Substring(0, val.Length - 2), NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
-        return UnitConverter.ToPoints(temp, UnitKind.Inch);
+        return UnitConverter.adwy(temp, UnitKind.Inch);
       }
       else if (val.EndsWith(StringTable.GetString2(1267767946)))
       {
         double.TryParse(val.Substring(0, val.Length - 2), NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
-        return UnitConverter.ToPoints(temp, UnitKind.Didot);
+        return UnitConverter.adwy(temp, UnitKind.Didot);
       }
       else if (val.EndsWith(StringTable.GetString2(1267767937)))
       {
         double.TryParse(val.Substring(0, val.Length - 2), NumberStyles.Any, CultureInfo.InvariantCulture, out temp);
-        return UnitConverter.ToPoints(temp, UnitKind.Twip);
+        return UnitConverter.adwy(temp, UnitKind.Twip);
       }
       else if (val.EndsWith(StringTable.GetString2(1267767928)))
       {
@@ -1511,17 +1511,17 @@ internal static partial class ValueConverters
   private static FillOrigin? ParseFillOrigin(string type)
   {
     // Parsing is delegated entirely to FillOriginNames.
-    return FillOriginNames.Parse(type);
+    return AlgorithmNameMap.FindKind(type);
   }
 
   private static string Format(FillOrigin? val)
   {
-    string result = FillOriginNames.ToName(val.GetValueOrDefault(FillOrigin.Default));
+    string result = AlgorithmNameMap.FindName(val.GetValueOrDefault(FillOrigin.Default));
     // Falls back to the Default name when FillOriginNames has no name for the value, so a
     // non-empty string is written.
     if (string.IsNullOrEmpty(result))
     {
-      result = FillOriginNames.ToName(FillOrigin.Default);
+      result = AlgorithmNameMap.FindName(FillOrigin.Default);
     }
     return result;
   }

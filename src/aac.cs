@@ -150,7 +150,3 @@ public interface IDocumentAutomation
 }
 
 
-internal interface ISelectionResolver
-{
-	object Resolve(DataSource2 p0);
-}

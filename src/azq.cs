@@ -35,7 +35,7 @@ internal static class azq
 		case "1.3.36.3.2.1":
 			return SystemDigest.Ripemd160();
 		}
-		throw new ArgumentException("Digest " + algorithm + " not recognised.");
+		throw new alw("Digest " + algorithm + " not recognised.");
 	}
 
 	/// <summary>

@@ -60,7 +60,8 @@ internal abstract class PropertyHolderBase
         return value;
     }
 
-    public void SetLabel(string value)
+    /// <summary>Sets the form field's name.</summary>
+    public void mtx(string value)
     {
         label = value == null ? string.Empty : value;
     }
@@ -191,7 +192,7 @@ internal abstract class PropertyHolderBase
     {
         SetEnabled(source.GetEnabled());
         SetLocked(source.GetLocked());
-        SetLabel(source.GetLabel());
+        mtx(source.GetLabel());
         SetDescription(source.GetDescription());
         SetTitle(source.GetTitle());
         SetHidden(source.GetHidden());

@@ -6,6 +6,8 @@ using System;
 /// </summary>
 internal sealed class bid
 {
+	private readonly ArgumentList crl;
+
 	private readonly Relation tbsCertList;
 
 	public bid(ArgumentList crl)
@@ -14,6 +16,7 @@ internal sealed class bid
 		{
 			throw new ArgumentException("sequence wrong size for CertificateList");
 		}
+		this.crl = crl;
 		tbsCertList = Relation.FromObject(crl[0]);
 		AlgorithmParameters.GetInstance(crl[1]);
 		ByteBlock.GetInstance(crl[2]);
@@ -25,5 +28,13 @@ internal sealed class bid
 	public byte[] __n5bf5d1aafe1891513ab0cb35()
 	{
 		return tbsCertList.GetEncoded();
+	}
+
+	/// <summary>
+	/// The DER encoding of the whole list.
+	/// </summary>
+	public byte[] GetEncoded()
+	{
+		return crl.GetEncoded();
 	}
 }

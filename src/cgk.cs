@@ -67,6 +67,22 @@ internal sealed class cgk : Expression
 		return new cgk(ArgumentList.GetInstance(obj));
 	}
 
+	/// <summary>
+	/// The version: 0 for v1, 2 for v3.
+	/// </summary>
+	public CountValue GetVersion()
+	{
+		return version;
+	}
+
+	/// <summary>
+	/// The extensions, or null.
+	/// </summary>
+	public ExtensionData GetExtensions()
+	{
+		return extensions;
+	}
+
 	public CountValue GetSerialNumber()
 	{
 		return serialNumber;

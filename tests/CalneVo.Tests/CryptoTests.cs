@@ -189,4 +189,47 @@ public class CryptoTests
         ulong n = (uint)p.xkv();
         for (ulong d = 3; d * d <= n; d += 2) Assert.NotEqual(0UL, n % d);
     }
+
+    [Fact]
+    public void GcmDecryptsTheSpecVectorsAndRejectsATamperedTag()
+    {
+        // Test cases 4 (96-bit IV) and 6 (60-byte IV, so J0 comes from GHASH) of the GCM specification.
+        byte[] key = Bytes("feffe9928665731c6d6a8f9467308308"), aad = Bytes("feedfacedeadbeeffeedfacedeadbeefabaddad2");
+        byte[] iv6 = Bytes("9313225df88406e555909c5aff5269aa6a7a9538534f7da1e4c303d2a318a728c3c0c95156809539fcf0e2429a6b525416aedbf5a0de6a57a637b39b");
+        const string plain = "d9313225f88406e5a55909c5aff5269a86a7a9531534f7da2e4c303d8a318a721c3c0c95956809532fcf0e2449a6b525b16aedf5aa0de657ba637b39";
+        var gcm = new GcmCipher(new RawEngine());
+        Assert.Equal(plain, Hex(gcm.Decrypt(key, Bytes("cafebabefacedbaddecaf888"), aad, Bytes("42831ec2217774244b7221b784d0d49ce3aa212f2c02a4e035c17e2329aca12e21d514b25466931c7d8f6a5aac84aa051ba30b396a0aac973d58e0915bc94fbc3221a5db94fae95ae7121a47"), 16)));
+        byte[] input = Bytes("8ce24998625615b603a033aca13fb894be9112a5c3a211a8ba262a3cca7e2ca701e4a9a4fba43c90ccdcb281d48c7c6fd62875d2aca417034c34aee5619cc5aefffe0bfa462af43c1699d050");
+        Assert.Equal(plain, Hex(gcm.Decrypt(key, iv6, aad, input, 16)));
+        input[input.Length - 1] ^= 1;
+        Assert.Throws<PaddingException>(() => gcm.Decrypt(key, iv6, aad, input, 16));
+    }
+
+    [Fact]
+    public void CcmDecryptsTheSp80038cExamplesAndRejectsATamperedTag()
+    {
+        // Examples 1 and 3 of SP 800-38C, appendix C (example 3: 12-byte nonce, two payload blocks).
+        byte[] key = Bytes("404142434445464748494a4b4c4d4e4f"), nonce = Bytes("101112131415161718191a1b"), aad = Bytes("000102030405060708090a0b0c0d0e0f10111213");
+        var ccm = new CcmCipher(new RawEngine());
+        Assert.Equal("20212223", Hex(ccm.Decrypt(key, Bytes("10111213141516"), Bytes("0001020304050607"), Bytes("7162015b4dac255d"), 4)));
+        byte[] input = Bytes("e3b201a9f5b71a7a9b1ceaeccd97e70b6176aad9a4428aa5484392fbc1b09951");
+        Assert.Equal("202122232425262728292a2b2c2d2e2f3031323334353637", Hex(ccm.Decrypt(key, nonce, aad, input, 8)));
+        input[0] ^= 1;
+        Assert.Throws<PaddingException>(() => ccm.Decrypt(key, nonce, aad, input, 8));
+    }
+
+    [Fact]
+    public void TstInfoRoundTripsThroughDer()
+    {
+        // RFC 3161, 2.4.2: accuracy with micros under an implicit [1], the TSA name under an explicit
+        // [0], ordering written only when true; millis and micros must lie in 1..999.
+        var imprint = new SignedBlob(new AlgorithmParameters("2.16.840.1.101.3.4.2.1"), new byte[32]);
+        var time = new bwn(new System.DateTime(2024, 1, 2, 3, 4, 5, System.DateTimeKind.Utc));
+        byte[] der = new ayy(new Expression2("1.2.3.4"), imprint, new CountValue(42), time, new daq(new CountValue(1), null, new CountValue(5)), del.abhn(true), new CountValue(7), new Element3(6, new PlainName("http://tsa")), null).ttx();
+        Assert.Equal(Hex(der), Hex(ayy.GetInstance(Node2.FromBytes(der)).ttx()));
+        Assert.Contains("30060201018101050101ff020107a00c860a687474703a2f2f747361", Hex(der));
+        Assert.Equal(Hex(new ayy(new Expression2("1.2.3.4"), imprint, new CountValue(42), time, null, null, null, null, null).ttx()),
+            Hex(new ayy(new Expression2("1.2.3.4"), imprint, new CountValue(42), time, null, del.abhn(false), null, null, null).ttx()));
+        Assert.Throws<System.ArgumentException>(() => new daq(null, new CountValue(1000), null));
+    }
 }

@@ -1,0 +1,6 @@
+internal struct CellPosition
+{
+    public int Row;
+    public int Column;
+    public CellContent Content;
+}

@@ -1,0 +1,4 @@
+internal interface DocumentSourceBase
+{
+    IStreamSource CreateSource(KeyMaterial key);
+}

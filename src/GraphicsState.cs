@@ -1,0 +1,23 @@
+/// <summary>
+/// An indirect object of a PDF file being written: its object number, handed out by the writer,
+/// and how it writes itself (WriteTo, once the writer gets to it).
+/// </summary>
+internal abstract class GraphicsState
+{
+    private readonly int objectNumber;
+
+    protected GraphicsState(int objectNumber)
+    {
+        this.objectNumber = objectNumber;
+    }
+
+    public int GetObjectNumber()
+    {
+        return objectNumber;
+    }
+
+    /// <summary>
+    /// Writes the object (and the objects only it refers to) to the file.
+    /// </summary>
+    public abstract void WriteTo(PdfWriter writer);
+}

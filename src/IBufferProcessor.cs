@@ -1,0 +1,6 @@
+internal interface IBufferProcessor
+{
+    void Process(ProcessorParameters parameters);
+    IByteSink Process();
+    int Process(byte[] buffer, int offset, int count);
+}

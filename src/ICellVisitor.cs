@@ -1,0 +1,5 @@
+internal interface ICellVisitor
+{
+    void Visit(CellNode node);
+    void Visit(RowNode node);
+}

@@ -1,0 +1,4 @@
+internal interface IDataProvider
+{
+    DataSource2 GetSource();
+}

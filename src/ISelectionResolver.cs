@@ -1,0 +1,4 @@
+internal interface ISelectionResolver
+{
+	object Resolve(DataSource2 p0);
+}

@@ -1,0 +1,6 @@
+using System.Drawing;
+
+internal interface IShape : ElementBase3
+{
+	void SetColor(Color p0);
+}

@@ -1,0 +1,5 @@
+internal interface IStreamHolder2
+{
+    void Source(SourceDescriptor descriptor);
+    SourceHandle Source();
+}

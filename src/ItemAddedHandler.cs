@@ -1,0 +1,1 @@
+internal delegate void ItemAddedHandler(RecordReader2 item, RecordBuilder builder);

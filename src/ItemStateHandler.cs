@@ -1,0 +1,1 @@
+internal delegate void ItemStateHandler(RecordReader2 item, bool state);

@@ -1,0 +1,6 @@
+internal enum ReadingOrder : byte
+{
+    xlContext = 0,
+    xlLTR = 1,
+    xlRTL = 2,
+}

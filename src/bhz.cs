@@ -1,0 +1,25 @@
+/// <summary>
+/// An RFC 3161 time-stamp token: the TSA's CMS SignedData, whose content is the TSTInfo.
+/// </summary>
+internal sealed class bhz
+{
+	private readonly avk token;
+
+	private readonly ayy info;
+
+	public bhz(avk token)
+	{
+		this.token = token;
+		info = ayy.GetInstance(Node2.FromBytes(token.GetSignedContent()));
+	}
+
+	public ayy GetTimeStampInfo()
+	{
+		return info;
+	}
+
+	public byte[] GetEncoded()
+	{
+		return token.GetEncoded();
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Thrown where a certificate or revocation-list store holds what it must not.
+/// </summary>
+internal sealed class bwl : Exception
+{
+	public bwl(string message) : base(message)
+	{
+	}
+}
