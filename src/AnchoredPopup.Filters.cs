@@ -22,10 +22,10 @@ internal sealed partial class AnchoredPopup
             return ToPage(container);
         }
 
-        /// <summary>The text column the object is in.</summary>
+        /// <summary>The text column (or header, footer or text box) the object is in.</summary>
         public bool MatchColumn(ChainNode2 node)
         {
-            return node is Group && node.GetContainer() is GroupView;
+            return node is Group;
         }
 
         public bool MatchColumn(ContainerNodeBase container)

@@ -22,10 +22,12 @@ internal static class BlockFlow
         {
             next = blocks.GetFirst();
         }
-        bool forceFirst = context.ForceFit || !context.PaginateBlocks;
+        // The first block of a text column is placed even where it does not fit, so that layout
+        // goes on; in a cell only where the row is forced in (the first row on the page).
+        bool force = context.ForceFit || area is Group && area.GetContainer() is GroupView;
         while (next != null)
         {
-            context.ForceFit = forceFirst && !area.HasChildren();
+            context.ForceFit = force && !area.HasChildren();
             ChainNode2 view = next.CreateView(area, context);
             area.Append(view);
             ArrangeResult result = view.Arrange(context);

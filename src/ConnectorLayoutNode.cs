@@ -188,10 +188,10 @@ internal sealed partial class ConnectorLayoutNode : ContainerNodeBase
     /// </summary>
     public override ArrangeResult Arrange(ArrangeContext context)
     {
-        // When the next section exists and this is the last non-empty paragraph of the current
-        // section, the node takes up zero height at the previous bottom and reports the page full,
-        // so the paragraph moves to the following page.
-        if (context.PaginateBlocks && context.Frame == null && context.Section.sqv() != null && element.sqv() == null && !element.IsEmpty(false))
+        // When the next section exists and this is the empty last paragraph of the current
+        // section (the one that holds the section break), the node takes up zero height at the
+        // previous bottom and reports the page full, so the next section starts on a new page.
+        if (context.PaginateBlocks && context.Frame == null && context.Section.sqv() != null && element.sqv() == null && element.IsEmpty(false))
         {
             double emptyTop = GetPrevious() == null ? 0d : GetPrevious().GetBounds().GetBottom();
             SetBounds(new LayoutRect(0d, emptyTop, GetContainer().GetBounds().Width, 0d));

@@ -17,12 +17,14 @@ internal sealed class ContainerNode3 : ContainerNodeBase
     }
 
     /// <summary>
-    /// The line's area in the coordinates of the paragraph's container, whose height bounds it.
+    /// True where the line, down to bottom (in the paragraph), fits in the height of the
+    /// paragraph's area; always where blocks are not broken into pages, the height is not bounded
+    /// or the content is only measured.
     /// </summary>
     private bool FitsVertically(ArrangeContext context, double bottom)
     {
         ContainerNodeBase area = GetParagraph().GetContainer();
-        if (context.UnboundedHeight || area == null)
+        if (context.UnboundedHeight || context.CollapseWidth || !context.PaginateBlocks || area == null)
         {
             return true;
         }
@@ -74,13 +76,7 @@ internal sealed class ContainerNode3 : ContainerNodeBase
         foreach (ChainNode2 node in GetDirectChildren())
         {
             FieldLayoutPass slot = (FieldLayoutPass)node;
-            ArrangeContext slotContext = context.Clone();
-            slotContext.Frame = context.Frame;
-            result = slot.Arrange(slotContext);
-            context.CharIndex = slotContext.CharIndex;
-            context.Node = slotContext.Node;
-            context.Nodes = slotContext.Nodes;
-            context.Flags = slotContext.Flags;
+            result = ArrangeSlot(slot, context);
             if (result == ArrangeResult.Overflow)
             {
                 // Nothing fitted in this slot: the content goes on in the next one.
@@ -115,6 +111,43 @@ internal sealed class ContainerNode3 : ContainerNodeBase
     }
 
     /// <summary>
+    /// Lays the content out in the slot. Where it runs past the slot's end, the line is broken
+    /// after the last white space in it (in a word too long for the slot, before the item that did
+    /// not fit): the slot is laid out again up to there, and the next line starts there.
+    /// Overflow: not even one item fits.
+    /// </summary>
+    private static ArrangeResult ArrangeSlot(FieldLayoutPass slot, ArrangeContext context)
+    {
+        ArrangeResult result = slot.Arrange(context.Clone());
+        if (result != ArrangeResult.Overflow || !slot.HasChildren())
+        {
+            return result;
+        }
+        ChainNode2 last = slot.LastChild();
+        ChainNode2 breakAt = last;
+        for (ChainNode2 node = last.GetPrevious(); node != null; node = node.GetPrevious())
+        {
+            IListItem item = node as IListItem;
+            if (item != null && item.IsBreakable())
+            {
+                breakAt = node.GetNext();
+                break;
+            }
+        }
+        if (breakAt == slot.FirstChild())
+        {
+            return ArrangeResult.Overflow;
+        }
+        StopPosition stop = new StopPosition();
+        stop.Node = breakAt.Source();
+        stop.CharIndex = breakAt is IndexedRun ? ((IndexedRun)breakAt).GetIndex() : 0;
+        slot.ClearChildren();
+        ArrangeContext again = context.Clone();
+        again.StopAt = stop;
+        return slot.Arrange(again);
+    }
+
+    /// <summary>
     /// Ends the line: measures each slot's height, stacks the line below the one before and checks
     /// that it fits in the area; then places the objects anchored in it. DoesNotFit where the line
     /// reaches below the area (or dropped is set); Changed where an anchored object was placed anew
@@ -141,9 +174,17 @@ internal sealed class ContainerNode3 : ContainerNodeBase
             height = Math.Max(height, format.LineSpacing.GetValueOrDefault());
         }
         LayoutRect line = GetBounds();
-        SetBounds(new LayoutRect(line.Left, line.Top, line.Width, height));
-        if (!FitsVertically(context, line.Top + height) && !context.ForceFit)
+        double width = line.Width;
+        foreach (ChainNode2 node in GetDirectChildren())
         {
+            // A line without a width limit grows with its content.
+            width = Math.Max(width, node.GetBounds().GetRight());
+        }
+        SetBounds(new LayoutRect(line.Left, line.Top, context.UnlimitedWidth ? width : line.Width, height));
+        if (!FitsVertically(context, line.Top + height))
+        {
+            // The paragraph keeps a line that does not fit only where it must (its first line at
+            // the top of an area).
             return ArrangeResult.DoesNotFit;
         }
 

@@ -139,7 +139,7 @@ internal sealed class ContentStream2
         double width = System.Math.Max(0d, size.Width - margins.Left - margins.GetRight());
         frame.SetBounds(new LayoutRect(margins.Left, margins.Top, width, double.MaxValue / 4d));
         ArrangeContext context = new ArrangeContext();
-        context.Document = args.Document;
+        context.Document = args.Document ?? (blocks.GetOwner() != null ? blocks.GetOwner().squ() : null);
         context.Options = args.Options ?? new BuildOptions();
         if (args.Page == null && context.Options.UpdateFields())
         {

@@ -44,7 +44,7 @@ internal sealed class CroppedImage : SignatureField
         writer.BeginDictionary();
         writer.WriteLine("/Type /XObject");
         writer.WriteLine("/Subtype /Form");
-        writer.WriteLine("/BBox [0 0 " + PdfWriter.FormatLongReal(width) + " " + PdfWriter.FormatLongReal(height) + "]");
+        writer.WriteLine("/BBox [0 0 " + Number(width) + " " + Number(height) + "]");
         writer.WriteLine("/Length " + data.Length);
         content.WriteResourceDictionary(false);
         writer.EndDictionary();

@@ -22,6 +22,7 @@ internal sealed class DetailNode : ContainerNodeBase
     /// </summary>
     public override ArrangeResult Arrange(ArrangeContext context)
     {
+        ClearChildren();
         ArrangeResult result = BlockFlow.Arrange(this, cell.GetChildren(), context);
         LayoutRect bounds = GetBounds();
         ChainNode2 last = LastChild();

@@ -7,11 +7,11 @@ using System.Text;
 /// </summary>
 internal class ElementBinding
 {
-    private DocumentNode root;
+    private Envelope root;
     private NodeCursor cursor;
     private HashAlgorithm settings;
 
-    public ElementBinding(DocumentNode root, NodeCursor cursor, HashAlgorithm settings)
+    public ElementBinding(Envelope root, NodeCursor cursor, HashAlgorithm settings)
     {
         if (settings == null)
             throw new NullReferenceException(StringTable.GetString2(1267790487));
@@ -27,7 +27,7 @@ internal class ElementBinding
         return cursor;
     }
 
-    public DocumentNode GetRootElement()
+    public Envelope GetRootElement()
     {
         return root;
     }

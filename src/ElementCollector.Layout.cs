@@ -67,6 +67,57 @@ internal sealed partial class ElementCollector
             }
         }
         ResolveLinks(context.FieldCache);
+        ResolveFields(context.FieldCache, number);
+    }
+
+    /// <summary>
+    /// Gives the fields that wait for the whole layout their results: the page count, the pages
+    /// of the field's section, the page a bookmark is on (the lines that hold them are laid out
+    /// again when they are drawn).
+    /// </summary>
+    private void ResolveFields(FieldCache cache, int pageCount)
+    {
+        Dictionary<NodeGroup, int> sectionPages = new Dictionary<NodeGroup, int>();
+        for (XmlElement2 page = first; page != null; page = page.GetNextSibling() as XmlElement2)
+        {
+            int count;
+            sectionPages.TryGetValue(page.GetSection(), out count);
+            sectionPages[page.GetSection()] = count + 1;
+        }
+        foreach (KeyValuePair<TreeNode, NodeGroup> pending in cache.GetPendingFields())
+        {
+            ElementWrapper field = pending.Key as ElementWrapper;
+            if (field == null)
+            {
+                continue;
+            }
+            BulletKind style = pending.Value != null ? pending.Value.GetStyleSheet().GetNumberStyle() : BulletKind.Decimal;
+            switch (field.GetFieldType())
+            {
+                case SautinSoft.Document.FieldType.NumPages:
+                    FieldFormatter.Format(field, pageCount, BulletKind.Decimal);
+                    break;
+                case SautinSoft.Document.FieldType.SectionPages:
+                {
+                    int count;
+                    if (pending.Value != null && sectionPages.TryGetValue(pending.Value, out count))
+                    {
+                        FieldFormatter.Format(field, count, style);
+                    }
+                    break;
+                }
+                case SautinSoft.Document.FieldType.PageRef:
+                {
+                    string[] parts = field.GetCode().Trim().Split(new[] { ' ', '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
+                    int page;
+                    if (parts.Length > 1 && cache.GetBookmarkPages().TryGetValue(parts[1], out page))
+                    {
+                        FieldFormatter.Format(field, page, BulletKind.Decimal);
+                    }
+                    break;
+                }
+            }
+        }
     }
 
     /// <summary>

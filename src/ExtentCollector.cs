@@ -17,6 +17,10 @@ internal sealed class ExtentCollector : Canvas
     /// </summary>
     public void Collect(ShapeBase2 shape, PaintArgs args, Matrix2D transform)
     {
+        if (args.Document == null)
+        {
+            args.Document = shape.squ();
+        }
         shape.Render(this, args, shape.GetLayout().GetSize(), transform);
     }
 

@@ -323,7 +323,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
                     {
                         // StopAt lets a re-layout end exactly where the next line already begins,
                         // so the same characters are not laid out on two lines.
-                        if (context.StopAt != null && context.StopAt.Node == run && !(context.StopAt.CharIndex < context.CharIndex))
+                        if (context.StopAt != null && context.StopAt.Node == run && !(context.StopAt.CharIndex > context.CharIndex))
                         {
                             return ArrangeResult.LineEnd;
                         }

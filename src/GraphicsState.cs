@@ -20,4 +20,10 @@ internal abstract class GraphicsState
     /// Writes the object (and the objects only it refers to) to the file.
     /// </summary>
     public abstract void WriteTo(PdfWriter writer);
+
+    /// <summary>A number as PDF syntax writes it (a dot for decimals, at most four of them).</summary>
+    protected static string Number(double value)
+    {
+        return value.ToString("0.####", System.Globalization.CultureInfo.InvariantCulture);
+    }
 }

@@ -33,7 +33,7 @@ internal sealed class PageObject : GraphicsState
         writer.BeginDictionary();
         writer.WriteLine("/Type /Page");
         writer.WriteLine("/Parent 2 0 R");
-        writer.WriteLine("/MediaBox [0 0 " + PdfWriter.FormatLongReal(bounds.Width) + " " + PdfWriter.FormatLongReal(bounds.Height) + "]");
+        writer.WriteLine("/MediaBox [0 0 " + Number(bounds.Width) + " " + Number(bounds.Height) + "]");
         writer.WriteLine("/Contents " + contents + " 0 R");
         content.WriteResourceDictionary(true);
         content.WriteAnnotations();

@@ -21,6 +21,6 @@ internal abstract class PdfObjectBase : GraphicsState
         double right = System.Math.Max(Bounds.Left, Bounds.GetRight());
         double bottom = System.Math.Min(Bounds.Top, Bounds.GetBottom());
         double top = System.Math.Max(Bounds.Top, Bounds.GetBottom());
-        return "[" + PdfWriter.FormatLongReal(left) + " " + PdfWriter.FormatLongReal(bottom) + " " + PdfWriter.FormatLongReal(right) + " " + PdfWriter.FormatLongReal(top) + "]";
+        return "[" + Number(left) + " " + Number(bottom) + " " + Number(right) + " " + Number(top) + "]";
     }
 }

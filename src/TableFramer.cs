@@ -439,8 +439,8 @@ internal sealed class TableFramer : ContainerNodeBase
       ArrangeContext measureContext = context.Clone();
       measureContext.CollapseWidth = true;
       measureContext.UnlimitedWidth = true;
-      measureContext.UnboundedHeight = true;
-      measureContext.PaginateBlocks = false;
+      measureContext.ExpandToContent = true;
+      measureContext.UpdateSequences = false;
       measureContext.AllowPageBreaks = false;
       measureContext.Nodes = this.tableElement.altn();
       measureContext.Node = this.tableElement.altn().GetFirst();
@@ -841,7 +841,7 @@ internal sealed class TableFramer : ContainerNodeBase
         }
 
         ArrangeContext cellContext = context.Clone();
-        cellContext.PaginateBlocks = false;
+        cellContext.UpdateSequences = false;
         cellContext.Frame = cell;
 
         DetailNode content = cell.GetInnerContainer();
@@ -874,7 +874,7 @@ internal sealed class TableFramer : ContainerNodeBase
   {
     ArrangeContext childContext = context.Clone();
     RegionData cached = null;
-    childContext.ExpandToContent = false;
+    childContext.UnboundedHeight = false;
 
     ArrangeResult result;
 

@@ -81,6 +81,7 @@ internal sealed partial class TextNodeCollector
     /// </summary>
     public override ArrangeResult Arrange(ArrangeContext context)
     {
+        ClearChildren();
         Padding margins = ajjj().Padding.Value;
         LayoutRect bounds = GetBounds();
         content = new DetailNode(this, cell);
@@ -97,10 +98,6 @@ internal sealed partial class TextNodeCollector
     /// </summary>
     public override void Paint(Canvas canvas, PaintArgs args, Matrix2D transform)
     {
-        if (GetOwner() == null && rowSpan > 1)
-        {
-            return;
-        }
         LayoutRect box = GetBounds();
         if (rowSpan > 1)
         {

@@ -61,6 +61,9 @@ internal sealed class dnf : ContainerNodeBase
     /// </summary>
     public override ArrangeResult Arrange(ArrangeContext context)
     {
+        // A row laid out again (the last one placed, once the row after it was refused) starts
+        // from its cells anew.
+        ClearChildren();
         ContainerNodeBase framer = GetContainer();
         TableElement2 table = row.aivx();
         double[] widths = GetColumnWidths(table, context);
@@ -70,7 +73,7 @@ internal sealed class dnf : ContainerNodeBase
         // The room left below the row's top, in the area the table is laid out in.
         double room = double.MaxValue;
         ContainerNodeBase area = framer != null ? framer.GetContainer() : null;
-        if (!context.UnboundedHeight && area != null)
+        if (!context.UnboundedHeight && !context.CollapseWidth && context.PaginateBlocks && area != null)
         {
             room = area.GetBounds().Height - framer.GetBounds().Top - top;
         }
@@ -133,7 +136,7 @@ internal sealed class dnf : ContainerNodeBase
             cellView.SetBounds(new LayoutRect(bounds.Left, 0d, bounds.Width, height));
         }
         SetBounds(new LayoutRect(0d, top, x, height));
-        if (result == ArrangeResult.Continue && !context.ForceFit && top + height > room + top + 0.01d)
+        if (result == ArrangeResult.Continue && !context.ForceFit && height > room + 0.01d)
         {
             return ArrangeResult.DoesNotFit;
         }
