@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+public class PaginatorTests
+{
+    /// <summary>A font whose characters are all half an em wide.</summary>
+    private sealed class TestFont : FontMetrics
+    {
+        public override string FamilyName() { return "Test"; }
+        public override string StyledName() { return "Test"; }
+        public override double Ascent() { return 0.8; }
+        public override double Descent() { return -0.2; }
+        public override double LineSpacing() { return 1.15; }
+        public override bool IsItalic() { return false; }
+        public override bool IsBold() { return false; }
+        public override int[] CharacterWidths(int code) { return new[] { 0, 500 }; }
+        public override int GetCharacterWidth(int code) { return 500; }
+    }
+
+    /// <summary>
+    /// A document longer than a page is laid out on pages one after the other: every character
+    /// is placed once, in reading order (a paragraph or a table broken at a page goes on where it
+    /// stopped; the cells of a row that may not break row by row), and no line reaches below the
+    /// page's text area.
+    /// </summary>
+    [Fact]
+    public void LaysLongTextOutOnPagesOnceInOrder()
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont(), true);
+        document.alqj().SetFontName("Test");
+        var section = new NodeGroup(document);
+        document.alqi().Add(section);
+        var expected = new StringBuilder();
+        for (int i = 0; i < 40; i++)
+        {
+            string text = "Paragraph " + i + " " + string.Concat(Enumerable.Repeat("word ", 20 + i * 37 % 90));
+            var paragraph = new ElementGroup(document);
+            paragraph.GetInlines().Add(new Area(document, text));
+            section.GetChildren().Add(paragraph);
+            expected.Append(text);
+            if (i == 3)
+            {
+                var table = new TableElement2(document);
+                table.GetFormat().SetAutoFit(true);
+                for (int row = 0; row < 30; row++)
+                {
+                    var cells = new CellElement(document);
+                    cells.aivz().SetAllowBreak(false);
+                    foreach (string column in new[] { "A", "B", "C" })
+                    {
+                        string cellText = column + row + " " + string.Concat(Enumerable.Repeat("cell ", row % 5 * 8));
+                        var cellParagraph = new ElementGroup(document);
+                        cellParagraph.GetInlines().Add(new Area(document, cellText));
+                        cells.oir().Add(new Cell5(document, cellParagraph));
+                        expected.Append(cellText);
+                    }
+                    table.altn().Add(cells);
+                }
+                section.GetChildren().Add(table);
+            }
+        }
+
+        var pages = new BackgroundLoader(document, new BuildOptions(), 0).GetResults();
+
+        Assert.True(pages.Count > 1);
+        var laidOut = new StringBuilder();
+        foreach (NameIndexer page in pages)
+        {
+            XmlElement2 element = page.GetElement();
+            double bottom = element.GetContentBounds().GetBottom();
+            foreach (ChainNode2 node in element.GetDescendants(false))
+            {
+                IndexedRun glyph = node as IndexedRun;
+                if (glyph != null)
+                {
+                    laidOut.Append(((Area)glyph.Source()).GetText()[glyph.GetIndex()]);
+                }
+                if (node is ContainerNode3)
+                {
+                    Assert.True(node.GetBounds(c => !(c is XmlElement2)).GetBottom() <= bottom + 0.01);
+                }
+            }
+        }
+        Assert.Equal(expected.ToString(), laidOut.ToString());
+    }
+}
