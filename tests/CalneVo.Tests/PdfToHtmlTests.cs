@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using RegistrationApp;
 using Xunit;
 
@@ -34,35 +32,7 @@ public class PdfToHtmlTests : IDisposable
             + "1 w 0 G 40 180 m 240 180 l S 40 150 m 240 150 l S 40 120 m 240 120 l S\n"
             + "40 120 m 40 180 l S 140 120 m 140 180 l S 240 120 m 240 180 l S\n"
             + "BT /F1 12 Tf 50 160 Td (Alpha) Tj 100 0 Td (Beta) Tj -100 -30 Td (Gamma) Tj 100 0 Td (Delta) Tj ET\n";
-        var objects = new List<byte[]>
-        {
-            Encoding.ASCII.GetBytes("<< /Type /Catalog /Pages 2 0 R >>"),
-            Encoding.ASCII.GetBytes("<< /Type /Pages /Kids [3 0 R] /Count 1 >>"),
-            Encoding.ASCII.GetBytes("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 300 300] /Resources << /Font << /F1 5 0 R >> >> /Contents 4 0 R >>"),
-            Encoding.ASCII.GetBytes("<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream"),
-            Encoding.ASCII.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>"),
-        };
-        var pdf = new MemoryStream();
-        var offsets = new List<long>();
-        Write(pdf, "%PDF-1.4\n");
-        for (int i = 0; i < objects.Count; i++)
-        {
-            offsets.Add(pdf.Position);
-            Write(pdf, (i + 1) + " 0 obj\n");
-            pdf.Write(objects[i], 0, objects[i].Length);
-            Write(pdf, "\nendobj\n");
-        }
-        long xref = pdf.Position;
-        Write(pdf, "xref\n0 " + (objects.Count + 1) + "\n0000000000 65535 f \n");
-        foreach (long offset in offsets) Write(pdf, offset.ToString("D10") + " 00000 n \n");
-        Write(pdf, "trailer\n<< /Size " + (objects.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-        return pdf.ToArray();
-    }
-
-    private static void Write(Stream stream, string text)
-    {
-        byte[] bytes = Encoding.ASCII.GetBytes(text);
-        stream.Write(bytes, 0, bytes.Length);
+        return TestPdf.Make(300, 300, "", content);
     }
 
     private string Convert(ExportFormat format, ConversionSettings settings)

@@ -1,8 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Text;
 using RegistrationApp;
 using Xunit;
 
@@ -26,48 +24,7 @@ public class PdfToImageTests : IDisposable
     /// </summary>
     private static byte[] MakePdf(string pageExtra = "")
     {
-        string content = "1 0 0 rg 20 20 60 40 re f\n0 g BT /F1 12 Tf 100 70 Td (Hello) Tj ET\nq 30 0 0 30 150 10 cm /Im1 Do Q\n";
-        var objects = new List<byte[]>
-        {
-            Encoding.ASCII.GetBytes("<< /Type /Catalog /Pages 2 0 R >>"),
-            Encoding.ASCII.GetBytes("<< /Type /Pages /Kids [3 0 R] /Count 1 >>"),
-            Encoding.ASCII.GetBytes("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 100] " + pageExtra
-                + "/Resources << /Font << /F1 5 0 R >> /XObject << /Im1 6 0 R >> >> /Contents 4 0 R >>"),
-            Stream("", Encoding.ASCII.GetBytes(content)),
-            Encoding.ASCII.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>"),
-            Stream("/Type /XObject /Subtype /Image /Width 2 /Height 2 /ColorSpace /DeviceRGB /BitsPerComponent 8 ",
-                new byte[] { 0, 0, 255, 0, 0, 255, 0, 0, 255, 0, 0, 255 }),
-        };
-        var pdf = new MemoryStream();
-        Write(pdf, "%PDF-1.4\n");
-        var offsets = new List<long>();
-        for (int i = 0; i < objects.Count; i++)
-        {
-            offsets.Add(pdf.Position);
-            Write(pdf, (i + 1) + " 0 obj\n");
-            pdf.Write(objects[i], 0, objects[i].Length);
-            Write(pdf, "\nendobj\n");
-        }
-        long xref = pdf.Position;
-        Write(pdf, "xref\n0 " + (objects.Count + 1) + "\n0000000000 65535 f \n");
-        foreach (long offset in offsets) Write(pdf, offset.ToString("D10") + " 00000 n \n");
-        Write(pdf, "trailer\n<< /Size " + (objects.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
-        return pdf.ToArray();
-    }
-
-    private static byte[] Stream(string entries, byte[] data)
-    {
-        var stream = new MemoryStream();
-        Write(stream, "<< " + entries + "/Length " + data.Length + " >>\nstream\n");
-        stream.Write(data, 0, data.Length);
-        Write(stream, "\nendstream");
-        return stream.ToArray();
-    }
-
-    private static void Write(Stream stream, string text)
-    {
-        byte[] bytes = Encoding.ASCII.GetBytes(text);
-        stream.Write(bytes, 0, bytes.Length);
+        return TestPdf.Make(200, 100, pageExtra, "1 0 0 rg 20 20 60 40 re f\n0 g BT /F1 12 Tf 100 70 Td (Hello) Tj ET\nq 30 0 0 30 150 10 cm /Im1 Do Q\n");
     }
 
     private Bitmap Convert(byte[] pdf, ConversionSettings settings)

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+/// <summary>
+/// Writes the small PDF files that the tests convert: a page for each content stream, with the
+/// fonts F1 (Helvetica) and F2 (Times-Bold) and the image Im1 (2 × 2 pixels, blue) as resources.
+/// </summary>
+internal static class TestPdf
+{
+    /// <summary>
+    /// A PDF of width × height point pages, one for each content stream; pageExtra is put into
+    /// each page's dictionary (such as "/Rotate 90 ").
+    /// </summary>
+    public static byte[] Make(int width, int height, string pageExtra, params string[] contents)
+    {
+        var kids = new StringBuilder();
+        for (int i = 0; i < contents.Length; i++) kids.Append(6 + 2 * i).Append(" 0 R ");
+        var objects = new List<byte[]>
+        {
+            Encoding.ASCII.GetBytes("<< /Type /Catalog /Pages 2 0 R >>"),
+            Encoding.ASCII.GetBytes("<< /Type /Pages /Kids [" + kids + "] /Count " + contents.Length + " >>"),
+            Encoding.ASCII.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>"),
+            Encoding.ASCII.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Times-Bold >>"),
+            Stream("/Type /XObject /Subtype /Image /Width 2 /Height 2 /ColorSpace /DeviceRGB /BitsPerComponent 8 ",
+                new byte[] { 0, 0, 255, 0, 0, 255, 0, 0, 255, 0, 0, 255 }),
+        };
+        for (int i = 0; i < contents.Length; i++)
+        {
+            objects.Add(Encoding.ASCII.GetBytes("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 " + width + " " + height + "] " + pageExtra
+                + "/Resources << /Font << /F1 3 0 R /F2 4 0 R >> /XObject << /Im1 5 0 R >> >> /Contents " + (7 + 2 * i) + " 0 R >>"));
+            objects.Add(Stream("", Encoding.ASCII.GetBytes(contents[i])));
+        }
+        var pdf = new MemoryStream();
+        Write(pdf, "%PDF-1.4\n");
+        var offsets = new List<long>();
+        for (int i = 0; i < objects.Count; i++)
+        {
+            offsets.Add(pdf.Position);
+            Write(pdf, (i + 1) + " 0 obj\n");
+            pdf.Write(objects[i], 0, objects[i].Length);
+            Write(pdf, "\nendobj\n");
+        }
+        long xref = pdf.Position;
+        Write(pdf, "xref\n0 " + (objects.Count + 1) + "\n0000000000 65535 f \n");
+        foreach (long offset in offsets) Write(pdf, offset.ToString("D10") + " 00000 n \n");
+        Write(pdf, "trailer\n<< /Size " + (objects.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
+        return pdf.ToArray();
+    }
+
+    private static byte[] Stream(string entries, byte[] data)
+    {
+        var stream = new MemoryStream();
+        Write(stream, "<< " + entries + "/Length " + data.Length + " >>\nstream\n");
+        stream.Write(data, 0, data.Length);
+        Write(stream, "\nendstream");
+        return stream.ToArray();
+    }
+
+    private static void Write(Stream stream, string text)
+    {
+        byte[] bytes = Encoding.ASCII.GetBytes(text);
+        stream.Write(bytes, 0, bytes.Length);
+    }
+}
