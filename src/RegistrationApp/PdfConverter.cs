@@ -45,6 +45,8 @@ namespace RegistrationApp
                     return ConvertToHtml(sourceFile, selectedPages, outputFolder);
                 case ExportFormat.ToText:
                     return ConvertToText(sourceFile, selectedPages, outputFolder);
+                case ExportFormat.ToXML:
+                    return ConvertToXml(sourceFile, selectedPages, outputFolder);
                 default:
                     throw new NotSupportedException(format.ToString());
             }
@@ -137,6 +139,21 @@ namespace RegistrationApp
             using (FileStream output = File.Create(fileName))
             {
                 new ArmorWriter().WriteDocument(document, output, options);
+            }
+            return fileName;
+        }
+
+        /// <summary>
+        /// Writes the PDF's structure (pages, paragraphs, tables with their rows and cells), read
+        /// with the flowing layout, into a UTF-8 XML file named after it; returns its full name.
+        /// </summary>
+        private string ConvertToXml(string sourceFile, int[][] selectedPages, string outputFolder)
+        {
+            DocumentModel document = ReadDocument(sourceFile, selectedPages, false);
+            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".xml");
+            using (FileStream output = File.Create(fileName))
+            {
+                new XmlDocumentWriter().WriteDocument(document, output, new XmlExportOptions());
             }
             return fileName;
         }
