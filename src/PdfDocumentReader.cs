@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using SautinSoft.Document;
 
 /// <summary>
 /// Reads a PDF into a document: each page is interpreted and laid out into a section of its own,
@@ -14,7 +15,15 @@ internal sealed class PdfDocumentReader : DocumentReaderBase
         MemoryStream data = new MemoryStream();
         input.CopyTo(data);
         DocumentModel document = new DocumentModel();
-        ReadPages(document, data.ToArray(), handler as RenderOptions ?? new RenderOptions());
+        PageSource source = new PageSource(data.ToArray());
+        ReadPages(document, source, handler as RenderOptions ?? new RenderOptions());
+        // The file's Info dictionary gives the document's title, author, subject and keywords.
+        UglyToad.PdfPig.Content.DocumentInformation info = source.GetInformation();
+        Dictionary<BuiltInDocumentProperty, string> properties = document.GetProperties().GetBuiltIn();
+        properties[BuiltInDocumentProperty.Title] = info.Title ?? string.Empty;
+        properties[BuiltInDocumentProperty.Author] = info.Author ?? string.Empty;
+        properties[BuiltInDocumentProperty.Subject] = info.Subject ?? string.Empty;
+        properties[BuiltInDocumentProperty.Keywords] = info.Keywords ?? string.Empty;
         return document;
     }
 
@@ -22,13 +31,12 @@ internal sealed class PdfDocumentReader : DocumentReaderBase
     public IEnumerable<TreeNode> ReadEntries(DocumentModel document, string path, ContentHandler handler)
     {
         int before = document.alqi().Count;
-        ReadPages(document, File.ReadAllBytes(path), handler as RenderOptions ?? new RenderOptions());
+        ReadPages(document, new PageSource(File.ReadAllBytes(path)), handler as RenderOptions ?? new RenderOptions());
         return document.alqi().Skip(before).Cast<TreeNode>().ToList();
     }
 
-    private static void ReadPages(DocumentModel document, byte[] data, RenderOptions options)
+    private static void ReadPages(DocumentModel document, PageSource source, RenderOptions options)
     {
-        PageSource source = new PageSource(data);
         IList<int> pages = options.GetPages();
         if (pages == null)
             pages = Enumerable.Range(1, source.GetPageCount()).ToList();

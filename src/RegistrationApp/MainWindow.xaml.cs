@@ -221,7 +221,7 @@ namespace RegistrationApp
                 string folder = settings.Output.Folder.Length > 0 ? settings.Output.Folder : Path.GetDirectoryName(source);
                 try
                 {
-                    item.OutputFullName = await Task.Run(() => converter.Convert(source, item.SelectedPages, format, folder));
+                    item.OutputFullName = await Task.Run(() => converter.Convert(source, item.SourceKind, item.SelectedPages, format, folder));
                     item.ConvertingProgess = 100;
                     item.FileStatus = ConversionState.Ready;
                     trial.ConvertedFiles++;

@@ -1,9 +1,12 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Threading;
+using SautinSoft.Document;
 
 namespace RegistrationApp
 {
@@ -31,20 +34,27 @@ namespace RegistrationApp
         }
 
         /// <summary>
-        /// Converts sourceFile (its selected page ranges, or every page where selectedPages is
-        /// null) into outputFolder and returns the full name of what it wrote. A format that
-        /// cannot be converted throws.
+        /// Converts sourceFile, a file of the queued kind (a PDF, a picture, a text or an XPS
+        /// file), with its selected page ranges (or every page where selectedPages is null) into
+        /// outputFolder and returns the full name of what it wrote. A format that cannot be
+        /// converted throws; image output takes a PDF only.
         /// </summary>
-        public string Convert(string sourceFile, int[][] selectedPages, ExportFormat format, string outputFolder)
+        public string Convert(string sourceFile, NotificationMessage.EDocumentType kind, int[][] selectedPages, ExportFormat format, string outputFolder)
         {
             switch (format)
             {
                 case ExportFormat.ToImage:
+                    if (kind != NotificationMessage.EDocumentType.Unknown)
+                    {
+                        throw new NotSupportedException(kind.ToString());
+                    }
                     return ConvertToImages(sourceFile, selectedPages, outputFolder);
+                case ExportFormat.ToPdf:
+                    return ConvertToPdf(sourceFile, kind, selectedPages, outputFolder);
                 case ExportFormat.ToHTML:
-                    return ConvertToHtml(sourceFile, selectedPages, outputFolder);
+                    return ConvertToHtml(sourceFile, kind, selectedPages, outputFolder);
                 case ExportFormat.ToText:
-                    return ConvertToText(sourceFile, selectedPages, outputFolder);
+                    return ConvertToText(sourceFile, kind, selectedPages, outputFolder);
                 default:
                     throw new NotSupportedException(format.ToString());
             }
@@ -82,11 +92,25 @@ namespace RegistrationApp
         }
 
         /// <summary>
-        /// Reads the PDF (its selected pages) into a document, laid out as text boxes where the
-        /// page had its text (exact) or as flowing paragraphs and tables.
+        /// Reads the source by its kind into a document: a PDF (its selected pages) laid out as text
+        /// boxes where the page had its text (exact) or as flowing paragraphs and tables; a text
+        /// file a paragraph a line; a picture a page a picture (a page each frame of a multi-page
+        /// TIFF); an XPS file as its pages rendered into pictures.
         /// </summary>
-        private static DocumentModel ReadDocument(string sourceFile, int[][] selectedPages, bool exact)
+        private static DocumentModel ReadDocument(string sourceFile, NotificationMessage.EDocumentType kind, int[][] selectedPages, bool exact)
         {
+            switch (kind)
+            {
+                case NotificationMessage.EDocumentType.TextFile:
+                    using (FileStream input = File.OpenRead(sourceFile))
+                    {
+                        return new PlainTextReader().ReadDocument(input, null);
+                    }
+                case NotificationMessage.EDocumentType.ImagesFile:
+                    return ReadPictures(PictureFrames(sourceFile), selectedPages);
+                case NotificationMessage.EDocumentType.XPSFile:
+                    return ReadPictures(XpsPages(sourceFile), selectedPages);
+            }
             global::RenderOptions options = new global::RenderOptions();
             options.SetExactLayout(exact);
             options.SetJustifyText(false);
@@ -106,12 +130,183 @@ namespace RegistrationApp
         }
 
         /// <summary>
-        /// Writes the PDF as an HTML file named after it (pictures in a folder beside it), laid
+        /// A document of the pictures (the selected ones), a page each, each scaled down to fit
+        /// within the page's margins where it is larger.
+        /// </summary>
+        private static DocumentModel ReadPictures(List<byte[]> pictures, int[][] selectedPages)
+        {
+            List<int> pages = PagesOf(selectedPages, pictures.Count);
+            if (pages.Count == 0)
+            {
+                throw new InvalidDataException();
+            }
+            DocumentModel document = new DocumentModel();
+            NodeGroup section = new NodeGroup(document);
+            document.alqi().Add(section);
+            section.GetChildren().Add(new ElementGroup(document));
+            DocumentMetadata page = section.GetStyleSheet();
+            double width = page.GetPageWidth() - page.ambx().Left - page.ambx().GetRight();
+            double height = page.GetPageHeight() - page.ambx().Top - page.ambx().GetBottom();
+            DocumentBuilder builder = new DocumentBuilder(document);
+            foreach (int number in pages)
+            {
+                if (number != pages[0])
+                {
+                    builder.InsertImageSource(BreakKind2.PageBreak);
+                }
+                PictureShape picture = builder.InsertImageFromBytes(pictures[number - 1], null);
+                Size2 size = picture.GetLayout().GetSize();
+                double scale = Math.Min(1, Math.Min(width / size.Width, height / size.Height));
+                picture.GetLayout().SetSize(new Size2(size.Width * scale, size.Height * scale));
+            }
+            return document;
+        }
+
+        /// <summary>
+        /// The picture file's pictures: the file itself, or each frame of a multi-page TIFF as a
+        /// PNG picture.
+        /// </summary>
+        private static List<byte[]> PictureFrames(string sourceFile)
+        {
+            byte[] data = File.ReadAllBytes(sourceFile);
+            List<byte[]> frames = new List<byte[]>();
+            using (Image image = Image.FromStream(new MemoryStream(data)))
+            {
+                int count = image.RawFormat.Equals(ImageFormat.Tiff) ? image.GetFrameCount(FrameDimension.Page) : 1;
+                if (count == 1)
+                {
+                    frames.Add(data);
+                    return frames;
+                }
+                for (int i = 0; i < count; i++)
+                {
+                    image.SelectActiveFrame(FrameDimension.Page, i);
+                    MemoryStream frame = new MemoryStream();
+                    image.Save(frame, ImageFormat.Png);
+                    frames.Add(frame.ToArray());
+                }
+            }
+            return frames;
+        }
+
+        /// <summary>
+        /// The XPS file's pages rendered by WPF into PNG pictures at 150 dots an inch (so each
+        /// keeps its page's size). WPF renders on an STA thread only, so this runs on one.
+        /// </summary>
+        private static List<byte[]> XpsPages(string sourceFile)
+        {
+            List<byte[]> pages = new List<byte[]>();
+            Exception failure = null;
+            Thread thread = new Thread(() =>
+            {
+                try
+                {
+                    RenderXpsPages(sourceFile, pages);
+                }
+                catch (Exception e)
+                {
+                    failure = e;
+                }
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            thread.Join();
+            if (failure != null)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
+            }
+            return pages;
+        }
+
+        private static void RenderXpsPages(string sourceFile, List<byte[]> pages)
+        {
+            const double dpi = 150;
+            using (System.Windows.Xps.Packaging.XpsDocument xps = new System.Windows.Xps.Packaging.XpsDocument(sourceFile, FileAccess.Read))
+            {
+                System.Windows.Documents.DocumentPaginator paginator = xps.GetFixedDocumentSequence().DocumentPaginator;
+                paginator.ComputePageCount();
+                for (int i = 0; i < paginator.PageCount; i++)
+                {
+                    System.Windows.Documents.DocumentPage page = paginator.GetPage(i);
+                    System.Windows.Media.Imaging.RenderTargetBitmap bitmap = new System.Windows.Media.Imaging.RenderTargetBitmap(
+                        (int)Math.Ceiling(page.Size.Width * dpi / 96), (int)Math.Ceiling(page.Size.Height * dpi / 96), dpi, dpi, System.Windows.Media.PixelFormats.Pbgra32);
+                    bitmap.Render(page.Visual);
+                    System.Windows.Media.Imaging.PngBitmapEncoder encoder = new System.Windows.Media.Imaging.PngBitmapEncoder();
+                    encoder.Frames.Add(System.Windows.Media.Imaging.BitmapFrame.Create(bitmap));
+                    MemoryStream picture = new MemoryStream();
+                    encoder.Save(picture);
+                    pages.Add(picture.ToArray());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Writes the source as a PDF file named after it: a text file's lines laid out on pages by
+        /// PageRenderer2 (which marks them while its licence check fails); a PDF or pictures
+        /// through the document, whose properties take the Metadata options, and PdfWriter.
+        /// Returns the file's full name.
+        /// </summary>
+        private string ConvertToPdf(string sourceFile, NotificationMessage.EDocumentType kind, int[][] selectedPages, string outputFolder)
+        {
+            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".pdf");
+            if (kind == NotificationMessage.EDocumentType.TextFile)
+            {
+                ArrayList lines = new ArrayList(File.ReadAllLines(sourceFile));
+                using (FileStream output = File.Create(fileName))
+                {
+                    RenderContext context = new RenderContext(output);
+                    LayoutOptions layout = new LayoutOptions();
+                    TextPageSettings pageSettings = new TextPageSettings();
+                    PageRenderer2 renderer = new PageRenderer2(context, layout, string.Empty);
+                    renderer.RenderDocument(context, lines, new PageInfo(), layout, pageSettings);
+                    renderer.EmitPageTexts(pageSettings);
+                    context.Finish();
+                }
+                return fileName;
+            }
+            if (string.Equals(Path.GetFullPath(fileName), Path.GetFullPath(sourceFile), StringComparison.OrdinalIgnoreCase))
+            {
+                // A PDF written into its own folder would take the source's place.
+                throw new IOException(fileName);
+            }
+            DocumentModel document = ReadPdfDocument(sourceFile, kind, selectedPages);
+            using (FileStream output = File.Create(fileName))
+            {
+                new PdfWriter().WriteDocument(document, output, new PlotSettings());
+            }
+            return fileName;
+        }
+
+        /// <summary>
+        /// The document that PDF output writes: the source read as it stands on its pages, its
+        /// title, author, subject and keywords as the Metadata options say. With use-source-metadata
+        /// on, the source's own values stay and the options' values fill those that are empty (or
+        /// replace them with overwrite on); with it off, the options' values stand.
+        /// </summary>
+        internal DocumentModel ReadPdfDocument(string sourceFile, NotificationMessage.EDocumentType kind, int[][] selectedPages)
+        {
+            DocumentModel document = ReadDocument(sourceFile, kind, selectedPages, true);
+            Dictionary<BuiltInDocumentProperty, string> properties = document.GetProperties().GetBuiltIn();
+            MetadataOptions metadata = settings.Metadata;
+            string[] values = { metadata.GetTitle(), metadata.GetAuthor(), metadata.GetSubject(), metadata.GetKeywords() };
+            BuiltInDocumentProperty[] names = { BuiltInDocumentProperty.Title, BuiltInDocumentProperty.Author, BuiltInDocumentProperty.Subject, BuiltInDocumentProperty.Keywords };
+            for (int i = 0; i < names.Length; i++)
+            {
+                if (!metadata.GetUseSourceMetadata() || (values[i].Length > 0 && (metadata.GetOverwriteMetadata() || properties[names[i]].Length == 0)))
+                {
+                    properties[names[i]] = values[i];
+                }
+            }
+            return document;
+        }
+
+        /// <summary>
+        /// Writes the source as an HTML file named after it (pictures in a folder beside it), laid
         /// out as the Word layout option says; returns the file's full name.
         /// </summary>
-        private string ConvertToHtml(string sourceFile, int[][] selectedPages, string outputFolder)
+        private string ConvertToHtml(string sourceFile, NotificationMessage.EDocumentType kind, int[][] selectedPages, string outputFolder)
         {
-            DocumentModel document = ReadDocument(sourceFile, selectedPages, settings.Word.GetLayout() == WordOptions.WordLayout.Exact);
+            DocumentModel document = ReadDocument(sourceFile, kind, selectedPages, settings.Word.GetLayout() == WordOptions.WordLayout.Exact);
             string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".html");
             ExportOptions3 options = new ExportOptions3();
             options.SetFileName(fileName);
@@ -124,12 +319,12 @@ namespace RegistrationApp
         }
 
         /// <summary>
-        /// Writes the PDF's text into a text file named after it, in the encoding and line length
-        /// of the Text options; keep layout keeps the page's lines as they stand.
+        /// Writes the source's text into a text file named after it, in the encoding and line
+        /// length of the Text options; keep layout keeps a PDF page's lines as they stand.
         /// </summary>
-        private string ConvertToText(string sourceFile, int[][] selectedPages, string outputFolder)
+        private string ConvertToText(string sourceFile, NotificationMessage.EDocumentType kind, int[][] selectedPages, string outputFolder)
         {
-            DocumentModel document = ReadDocument(sourceFile, selectedPages, settings.Text.GetKeepLayout());
+            DocumentModel document = ReadDocument(sourceFile, kind, selectedPages, settings.Text.GetKeepLayout());
             string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".txt");
             TextExportOptions options = new TextExportOptions();
             options.SetEncoding(System.Text.Encoding.GetEncoding(settings.Text.GetEncoding()));

@@ -39,7 +39,7 @@ public class PdfToHtmlTests : IDisposable
     {
         string source = Path.Combine(folder, "page.pdf");
         File.WriteAllBytes(source, MakePdf());
-        return File.ReadAllText(new PdfConverter(settings).Convert(source, null, format, folder));
+        return File.ReadAllText(new PdfConverter(settings).Convert(source, NotificationMessage.EDocumentType.Unknown, null, format, folder));
     }
 
     /// <summary>Each word is found once, and each after the one before it.</summary>

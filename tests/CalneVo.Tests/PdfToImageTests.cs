@@ -31,7 +31,7 @@ public class PdfToImageTests : IDisposable
     {
         string source = Path.Combine(folder, "page.pdf");
         File.WriteAllBytes(source, pdf);
-        string output = new PdfConverter(settings).Convert(source, null, ExportFormat.ToImage, folder);
+        string output = new PdfConverter(settings).Convert(source, NotificationMessage.EDocumentType.Unknown, null, ExportFormat.ToImage, folder);
         Assert.Equal(Path.Combine(folder, "page.png"), output);
         using (var stream = new MemoryStream(File.ReadAllBytes(output)))
         {
@@ -122,7 +122,7 @@ public class PdfToImageTests : IDisposable
     {
         string source = Path.Combine(folder, "notes.pdf");
         File.WriteAllText(source, "These are notes, not a PDF.");
-        Assert.ThrowsAny<Exception>(() => new PdfConverter(new ConversionSettings()).Convert(source, null, ExportFormat.ToImage, folder));
+        Assert.ThrowsAny<Exception>(() => new PdfConverter(new ConversionSettings()).Convert(source, NotificationMessage.EDocumentType.Unknown, null, ExportFormat.ToImage, folder));
         Assert.Empty(Directory.GetFiles(folder, "*.png"));
     }
 }

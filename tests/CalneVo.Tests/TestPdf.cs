@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Writes the small PDF files that the tests convert: a page for each content stream, with the
@@ -46,6 +47,24 @@ internal static class TestPdf
         foreach (long offset in offsets) Write(pdf, offset.ToString("D10") + " 00000 n \n");
         Write(pdf, "trailer\n<< /Size " + (objects.Count + 1) + " /Root 1 0 R >>\nstartxref\n" + xref + "\n%%EOF\n");
         return pdf.ToArray();
+    }
+
+    /// <summary>
+    /// The PDF with an Info dictionary of the given entries (such as "/Title (T) "), added as an
+    /// update at its end.
+    /// </summary>
+    public static byte[] WithInfo(byte[] pdf, string entries)
+    {
+        string text = Encoding.ASCII.GetString(pdf);
+        int size = int.Parse(Regex.Match(text, @"/Size (\d+)").Groups[1].Value);
+        string previous = Regex.Match(text, @"startxref\n(\d+)").Groups[1].Value;
+        var update = new MemoryStream();
+        update.Write(pdf, 0, pdf.Length);
+        Write(update, size + " 0 obj\n<< " + entries + ">>\nendobj\n");
+        long xref = update.Position;
+        Write(update, "xref\n" + size + " 1\n" + pdf.Length.ToString("D10") + " 00000 n \ntrailer\n<< /Size " + (size + 1) + " /Root 1 0 R /Info "
+            + size + " 0 R /Prev " + previous + " >>\nstartxref\n" + xref + "\n%%EOF\n");
+        return update.ToArray();
     }
 
     private static byte[] Stream(string entries, byte[] data)
