@@ -34,7 +34,7 @@ public class PdfToXmlTests : IDisposable
         string source = Path.Combine(folder, "doc.pdf");
         File.WriteAllBytes(source, TestPdf.Make(300, 300, "", first, second));
 
-        string output = new PdfConverter(new ConversionSettings()).Convert(source, null, ExportFormat.ToXML, folder);
+        string output = new PdfConverter(new ConversionSettings()).Convert(source, NotificationMessage.EDocumentType.Unknown, null, ExportFormat.ToXML, folder);
 
         Assert.Equal(Path.Combine(folder, "doc.xml"), output);
         XDocument xml = XDocument.Load(output);
