@@ -29,9 +29,12 @@ internal sealed partial class Cell2 : IPropertyBag
 
     private CellStyle2 style = new CellStyle2();
 
+    private readonly PageSetup2 pageSetup;
+
     public Cell2(DocumentHost host, int position, string name, int id)
     {
         wls = host;
+        pageSetup = new PageSetup2(this);
         this.position = position;
         this.name = name;
         this.id = id;
@@ -276,8 +279,9 @@ internal sealed partial class Cell2 : IPropertyBag
     }
 
     /// <summary>
-    /// The sheet's substream in the current format: BOF, the default row height and column width,
-    /// DIMENSIONS, a ROW record for each row with cells, the cells, WINDOW2 and EOF.
+    /// The sheet's substream in the current format: BOF, the default row height, the page setup,
+    /// the default column width, DIMENSIONS, a ROW record for each row with cells, the cells,
+    /// WINDOW2, the merged areas (BIFF8) and EOF.
     /// </summary>
     public void WriteTo(RecordWriter writer)
     {
@@ -300,6 +304,8 @@ internal sealed partial class Cell2 : IPropertyBag
         record.aehq(0);
         record.aehq(style.RowHeight);
         writer.ahmm(record);
+        pageSetup.WriteAllRecords(writer, encoding);
+        pageSetup.WritePageSetupRecord(writer, encoding);
 
         record = writer.hrl(6);
         record.aehp(0x55, 2);
@@ -378,6 +384,17 @@ internal sealed partial class Cell2 : IPropertyBag
             record.aehp(0);
         }
         writer.ahmm(record);
+
+        foreach (int row in cells.GetRows())
+        {
+            foreach (Cell cell in cells.GetCells(row))
+            {
+                if (!biff5 && cell.IsShared() && cell.CanWrite())
+                {
+                    cell.WriteMergeArea(writer, encoding, this);
+                }
+            }
+        }
 
         record = writer.hrl(4);
         record.aehp(0x0A, 0);

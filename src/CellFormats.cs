@@ -97,6 +97,12 @@ internal sealed class CellFormats
         return format >= 0 && format < entries.Count ? entries[format] : entries[0];
     }
 
+    /// <summary>The number of formats.</summary>
+    public int Count
+    {
+        get { return entries.Count; }
+    }
+
     /// <summary>The font table.</summary>
     public ContextMap hst()
     {

@@ -3,8 +3,8 @@ using System.IO;
 
 /// <summary>
 /// The workbook as a file (IFileHandler): it opens .xls files (WorkbookReader) from a path or a
-/// stream, with or without a password, starts anew and closes. Each open first empties the
-/// workbook; one that fails leaves it empty and reports false.
+/// stream, with or without a password, saves them (WorkbookWriter), starts anew and closes. Each
+/// open first empties the workbook; one that fails leaves it empty and reports false.
 /// </summary>
 internal sealed partial class DocumentHost : IFileHandler
 {
@@ -84,6 +84,12 @@ internal sealed partial class DocumentHost : IFileHandler
             Clear();
         }
         return status == 1;
+    }
+
+    /// <summary>Saves the workbook into stream as an .xls file.</summary>
+    public void Save(Stream stream)
+    {
+        WorkbookWriter.Write(this, stream);
     }
 
     /// <summary>Sets the reference style (A1 or R1C1) of the workbook.</summary>

@@ -37,7 +37,9 @@ internal sealed class RenderOptions : ContentHandler
     public bool GetExtractRegions() { return extractRegions; }
     public bool GetGroupShapes() { return groupShapes; }
     public bool GetWrapInCells() { return wrapInCells; }
+    /// <summary>Whether the flowing layout makes tables of the grids that a page's lines draw.</summary>
     public bool DetectOverlaps() { return detectOverlaps; }
+    public void SetDetectOverlaps(bool value) { detectOverlaps = value; }
     public bool EmbedShapes() { return embedShapes; }
     public bool UseVectorShapes() { return useVectorShapes; }
 

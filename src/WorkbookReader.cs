@@ -10,8 +10,8 @@ using System.Text;
 /// decrypted with the password (BIFF8's RC4 scheme, DigestStream; Excel's own default password when
 /// none is given). The globals give the date system, protection, fonts, cell formats (font and
 /// borders), sheets, shared strings, external sheets and defined names; each worksheet's substream
-/// gives its cells: values, formulas (with their last result where the tokens cannot be rebuilt)
-/// and formats.
+/// gives its cells: values, formulas (with their last result where the tokens cannot be rebuilt),
+/// formats and merged areas.
 /// </summary>
 internal sealed class WorkbookReader
 {
@@ -21,7 +21,7 @@ internal sealed class WorkbookReader
     private const int Bof = 0x809, Eof = 0x0A, ContinueRecord = 0x3C, FilePass = 0x2F;
 
     /// <summary>The line styles of a BIFF border (0 to 13) as a style and a weight.</summary>
-    private static readonly int[,] LineStyles =
+    internal static readonly int[,] LineStyles =
     {
         { (int)PrimaryPayload.xlLineStyleNone, (int)SecondaryPayload.xlThin },
         { (int)PrimaryPayload.xlContinuous, (int)SecondaryPayload.xlThin },
@@ -717,6 +717,9 @@ internal sealed class WorkbookReader
                 case 0x06:
                     i = ReadFormula(sheet, body, i);
                     break;
+                case 0xE5:
+                    ReadMergedCells(sheet, body);
+                    break;
                 case 0x23E:
                     if ((body.alwn(0) & 0x200) != 0)
                     {
@@ -799,6 +802,27 @@ internal sealed class WorkbookReader
         for (int i = 0; i < count; i++)
         {
             SetFormat(sheet, row, column + i, body.alwn(4 + i * 2));
+        }
+    }
+
+    /// <summary>
+    /// A MERGECELLS record: each area (first and last row, first and last column) becomes a merged
+    /// area, its first cell the one that holds the value.
+    /// </summary>
+    private static void ReadMergedCells(Cell2 sheet, RecordBuilder body)
+    {
+        for (int i = 0; i < body.alwn(0); i++)
+        {
+            int firstRow = body.alwn(2 + i * 8), lastRow = body.alwn(4 + i * 8);
+            int firstColumn = body.alwn(6 + i * 8), lastColumn = body.alwn(8 + i * 8);
+            Cell owner = sheet.akis().ped(firstRow, firstColumn);
+            for (int row = firstRow; row <= lastRow; row++)
+            {
+                for (int column = firstColumn; column <= lastColumn; column++)
+                {
+                    sheet.akis().ped(row, column).JoinShared(owner, lastRow - firstRow + 1, lastColumn - firstColumn + 1);
+                }
+            }
         }
     }
 

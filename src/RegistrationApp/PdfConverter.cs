@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Globalization;
 using System.IO;
 using System.Runtime.InteropServices;
 
@@ -45,6 +46,8 @@ namespace RegistrationApp
                     return ConvertToHtml(sourceFile, selectedPages, outputFolder);
                 case ExportFormat.ToText:
                     return ConvertToText(sourceFile, selectedPages, outputFolder);
+                case ExportFormat.ToExcel:
+                    return ConvertToExcel(sourceFile, selectedPages, outputFolder);
                 default:
                     throw new NotSupportedException(format.ToString());
             }
@@ -83,12 +86,14 @@ namespace RegistrationApp
 
         /// <summary>
         /// Reads the PDF (its selected pages) into a document, laid out as text boxes where the
-        /// page had its text (exact) or as flowing paragraphs and tables.
+        /// page had its text (exact) or as flowing paragraphs and tables (found from the page's
+        /// lines where detectTables).
         /// </summary>
-        private static DocumentModel ReadDocument(string sourceFile, int[][] selectedPages, bool exact)
+        private static DocumentModel ReadDocument(string sourceFile, int[][] selectedPages, bool exact, bool detectTables = true)
         {
             global::RenderOptions options = new global::RenderOptions();
             options.SetExactLayout(exact);
+            options.SetDetectOverlaps(detectTables);
             options.SetJustifyText(false);
             if (selectedPages != null && selectedPages.Length > 0)
             {
@@ -139,6 +144,125 @@ namespace RegistrationApp
                 new ArmorWriter().WriteDocument(document, output, options);
             }
             return fileName;
+        }
+
+        /// <summary>
+        /// Writes the PDF as an Excel workbook (.xls) named after it, laid out as flowing paragraphs
+        /// and tables (found as the Excel options say): a sheet a page, or one sheet for all pages
+        /// with page spacing empty rows between them, each after the row and column offsets; returns
+        /// the file's full name.
+        /// </summary>
+        private string ConvertToExcel(string sourceFile, int[][] selectedPages, string outputFolder)
+        {
+            DocumentModel document = ReadDocument(sourceFile, selectedPages, false, settings.Excel.GetDetectTables());
+            DocumentHost workbook = new DocumentHost();
+            Cell2 sheet = null;
+            int row = 0;
+            foreach (NodeGroup section in document.alqi())
+            {
+                // A page begins a section of its own; the sections of a page's columns go on.
+                if (sheet == null || section.GetStyleSheet().GetSectionStart() == SectionBreak.NewPage)
+                {
+                    if (sheet == null || !settings.Excel.GetMergeSheets())
+                    {
+                        sheet = workbook.Sheets.AddItem();
+                        row = settings.Excel.GetRowOffset();
+                    }
+                    else
+                    {
+                        row += settings.Excel.GetPageSpacing();
+                    }
+                }
+                row = FillRows(sheet, section.GetChildren(), row, settings.Excel.GetColumnOffset());
+            }
+            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".xls");
+            using (FileStream output = File.Create(fileName))
+            {
+                workbook.Save(output);
+            }
+            return fileName;
+        }
+
+        /// <summary>
+        /// Puts the blocks into the sheet from row on, column being the first: each table's cells
+        /// into cells, each paragraph with text a row; returns the row after them.
+        /// </summary>
+        private static int FillRows(Cell2 sheet, GroupList blocks, int row, int column)
+        {
+            foreach (ChainNode node in blocks)
+            {
+                if (node is TableElement2)
+                {
+                    row = FillTable(sheet, (TableElement2)node, row, column);
+                }
+                else if (node is ContentRunBuilder)
+                {
+                    row = FillRows(sheet, ((ContentRunBuilder)node).wec(), row, column);
+                }
+                else if (node is ElementGroup && TextOf(node).Length > 0)
+                {
+                    SetCell(sheet, row++, column, TextOf(node));
+                }
+            }
+            return row;
+        }
+
+        /// <summary>
+        /// Puts the table's rows into the rows from top on and its grid columns into the columns
+        /// from left on; a cell that spans columns or rows becomes a merged area. The cells a
+        /// vertical merge covers are skipped, as the HTML writer does. Returns the row after it.
+        /// </summary>
+        private static int FillTable(Cell2 sheet, TableElement2 table, int top, int left)
+        {
+            Dictionary<int, int> coveredUntil = new Dictionary<int, int>();
+            for (int rowIndex = 0; rowIndex < table.altn().Count; rowIndex++)
+            {
+                CellElement row = table.altn()[rowIndex];
+                int column = row.aivz().ajqd();
+                foreach (Cell5 cell in row.oir())
+                {
+                    int until;
+                    if (!coveredUntil.TryGetValue(column, out until) || until <= rowIndex)
+                    {
+                        coveredUntil[column] = rowIndex + cell.RowSpan;
+                        SetCell(sheet, top + rowIndex, left + column, TextOf(cell));
+                        if (cell.ColumnSpan > 1 || cell.RowSpan > 1)
+                        {
+                            Cell owner = sheet.akis().ped(top + rowIndex, left + column);
+                            for (int r = 0; r < cell.RowSpan; r++)
+                            {
+                                for (int c = 0; c < cell.ColumnSpan; c++)
+                                {
+                                    sheet.akis().ped(top + rowIndex + r, left + column + c).JoinShared(owner, cell.RowSpan, cell.ColumnSpan);
+                                }
+                            }
+                        }
+                    }
+                    column += cell.ColumnSpan;
+                }
+            }
+            return top + table.altn().Count;
+        }
+
+        /// <summary>The text of a paragraph or a cell, its paragraphs on lines of their own.</summary>
+        private static string TextOf(TreeNode node)
+        {
+            return node.sqt().ToText("\n", true, true, true, false).Trim();
+        }
+
+        /// <summary>A number as a number, anything else as the text it is.</summary>
+        private static void SetCell(Cell2 sheet, int row, int column, string text)
+        {
+            Cell cell = sheet.akis().ped(row, column);
+            double number;
+            if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number) && !double.IsNaN(number) && !double.IsInfinity(number))
+            {
+                cell.SetValue(sheet, number);
+            }
+            else
+            {
+                cell.SetSharedString(sheet, new TrackedString(text));
+            }
         }
 
         /// <summary>
