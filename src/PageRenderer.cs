@@ -699,19 +699,17 @@ internal sealed class PageRenderer : IItemSink
       System.Drawing.Drawing2D.Matrix mat = new System.Drawing.Drawing2D.Matrix(textMatrix[0], textMatrix[1], -textMatrix[3], -textMatrix[4], textMatrix[6], textMatrix[7]);
 
       int emHeight = font.FontFamily.GetEmHeight(font.Style);
-      int cellDescent = font.FontFamily.GetCellDescent(font.Style);
-      int lineSpace = font.FontFamily.GetLineSpacing(font.Style);
+      int cellAscent = font.FontFamily.GetCellAscent(font.Style);
 
       // Converts font design units to text-space units. For example, size 12 with em height 2048
       // gives about 0.00586 per unit.
       float factor = state.FontSize / emHeight;
 
-      float descent = cellDescent * factor;
-      float ascent = lineSpace * factor;
+      float ascent = cellAscent * factor;
 
-      // Moves from GDI+'s top-of-cell drawing origin to the baseline and applies the state's
-      // vertical offset (aerv).
-      mat.Translate(0.0f, -ascent + descent - state.Rise);
+      // Moves from GDI+'s top-of-cell drawing origin to the baseline (the cell ascent below it)
+      // and applies the state's vertical offset (aerv).
+      mat.Translate(0.0f, -ascent - state.Rise);
 
       float healdedGlySpacing = state.Font.GetProgram().GetCharacterWidth((int)glyph) / 1000.0f;
 
@@ -725,19 +723,22 @@ internal sealed class PageRenderer : IItemSink
       // advance of 0.6 against a glyph width of 0.5 gives sx = 1.2.
       float sx = ((float)healdedGlySpacing != 0.0) ? factorTrans / (float)healdedGlySpacing : 1.0f;
 
+      // The glyph is drawn as its outline, made at the em height in font units (whole units, as
+      // libgdiplus rounds text metrics to them) and scaled to the font size: libgdiplus's
+      // DrawString leaves the page's resolution out of a glyph's size and its place.
+      GraphicsPath path = new GraphicsPath(FillMode.Winding);
+      path.AddString(glyph.ToString(), font.FontFamily, (int)font.Style, emHeight, new PointF(0.0f, 0.0f), StringFormat.GenericTypographic);
+
+      //	apply transforms to path
+      System.Drawing.Drawing2D.Matrix matPath = new System.Drawing.Drawing2D.Matrix();
+      matPath.Multiply(mat);
+      matPath.Scale(sx * factor, factor);
+      path.Transform(matPath);
+
       // Modes above 3 also collect the glyph outline into textClipPath, and Emit later intersects
       // it into the clip.
       if (state.RenderMode > 3)
       {
-         GraphicsPath path = new GraphicsPath(FillMode.Winding);
-         path.AddString(glyph.ToString(), font.FontFamily, (int)font.Style, 1.0f, new PointF(0.0f, 0.0f), StringFormat.GenericTypographic);
-
-         //	apply transforms to path
-         System.Drawing.Drawing2D.Matrix matPath = new System.Drawing.Drawing2D.Matrix();
-         matPath.Multiply(mat);
-         matPath.Scale(sx * state.FontSize, state.FontSize);
-         path.Transform(matPath);
-
          if (path.PointCount > 0)
             this.textClipPath.AddPath(path, false);
 
@@ -748,9 +749,11 @@ internal sealed class PageRenderer : IItemSink
          }
       }
 
-      this.graphics.Transform = mat;
-      this.graphics.ScaleTransform((sx * state.FontSize), state.FontSize);
-      this.graphics.DrawString(glyph.ToString(), font, fillTextBrush, 0, 0, StringFormat.GenericTypographic);
+      this.graphics.ResetTransform();
+      SmoothingMode smoothing = this.graphics.SmoothingMode;
+      this.graphics.SmoothingMode = SmoothingMode.AntiAlias;
+      this.graphics.FillPath(fillTextBrush, path);
+      this.graphics.SmoothingMode = smoothing;
       if (fillTextBrush != null) fillTextBrush.Dispose();
 
       this.graphics.ResetTransform();

@@ -39,7 +39,23 @@ namespace RegistrationApp
             settings.Output.Folder = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
             settings.Output.Targets.Add(settings.Output.Folder);
             settings.Output.SelectedTarget = settings.Output.Folder;
-            Loaded += (sender, e) => new TrialDialog(this).ShowDialog();
+            Loaded += (sender, e) => ShowTrialDialog();
+        }
+
+        /// <summary>
+        /// Shows the trial dialog; where it cannot be created or shown, tells the user why and
+        /// goes on.
+        /// </summary>
+        private void ShowTrialDialog()
+        {
+            try
+            {
+                new TrialDialog(this).ShowDialog();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, "The trial dialog could not be opened: " + ex.Message, Title);
+            }
         }
 
         public int TrialPeriodRemainFiles
@@ -212,7 +228,7 @@ namespace RegistrationApp
             {
                 if (!agil())
                 {
-                    new TrialDialog(this).ShowDialog();
+                    ShowTrialDialog();
                     return;
                 }
                 item.ConvertingProgess = 0;

@@ -67,6 +67,27 @@ public class PdfToImageTests : IDisposable
     }
 
     [Fact]
+    public void TextSitsOnItsBaseline()
+    {
+        var settings = new ConversionSettings();
+        settings.Image.SetResolution(72);
+        using (Bitmap image = Convert(TestPdf.Make(200, 100, "", "0 g BT /F2 40 Tf 20 30 Td (Hg) Tj ET\n"), settings))
+        {
+            // The baseline is at y = 30, pixel row 70; the descent is under a quarter of the size.
+            Func<int, int, int> dark = (top, bottom) =>
+            {
+                int count = 0;
+                for (int x = 0; x < 200; x++)
+                    for (int y = top; y < bottom; y++)
+                        if (image.GetPixel(x, y).GetBrightness() < 0.5f) count++;
+                return count;
+            };
+            Assert.True(dark(64, 70) > 40, "no ink just above the baseline");
+            Assert.Equal(0, dark(80, 100));
+        }
+    }
+
+    [Fact]
     public void TheImageSizeModesSetTheSizeAndKeepAspectRatioCentresThePageInsteadOfStretchingIt()
     {
         var settings = new ConversionSettings();
