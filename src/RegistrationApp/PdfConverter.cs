@@ -45,6 +45,8 @@ namespace RegistrationApp
                     return ConvertToHtml(sourceFile, selectedPages, outputFolder);
                 case ExportFormat.ToText:
                     return ConvertToText(sourceFile, selectedPages, outputFolder);
+                case ExportFormat.ToWord:
+                    return ConvertToWord(sourceFile, selectedPages, outputFolder);
                 default:
                     throw new NotSupportedException(format.ToString());
             }
@@ -119,6 +121,32 @@ namespace RegistrationApp
             using (FileStream output = File.Create(fileName))
             {
                 new HtmlExporter().WriteDocument(document, output, options);
+            }
+            return fileName;
+        }
+
+        /// <summary>
+        /// Writes the PDF as a Word file named after it, in the format of the Word options, laid out
+        /// as their layout says (exact: text boxes; continuous: the pages run together), with or
+        /// without pictures, hyperlinks and headers and footers; returns the file's full name.
+        /// </summary>
+        private string ConvertToWord(string sourceFile, int[][] selectedPages, string outputFolder)
+        {
+            DocumentModel document = ReadDocument(sourceFile, selectedPages, settings.Word.GetLayout() == WordOptions.WordLayout.Exact);
+            if (settings.Word.GetFormat() != WordOptions.WordFormat.Rtf)
+            {
+                // DOCX: joined at merge
+                throw new NotSupportedException();
+            }
+            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".rtf");
+            RtfWriterOptions options = new RtfWriterOptions();
+            options.SetKeepImages(settings.Word.GetKeepImages());
+            options.SetKeepHyperlinks(settings.Word.GetKeepHyperlinks());
+            options.SetKeepHeaders(settings.Word.GetKeepHeaders());
+            options.SetContinuous(settings.Word.GetLayout() == WordOptions.WordLayout.Continuous);
+            using (FileStream output = File.Create(fileName))
+            {
+                options.CreateNode().WriteDocument(document, output, options);
             }
             return fileName;
         }
