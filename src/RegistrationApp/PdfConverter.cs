@@ -60,6 +60,8 @@ namespace RegistrationApp
                     return ConvertToXml(sourceFile, kind, selectedPages, outputFolder);
                 case ExportFormat.ToExcel:
                     return ConvertToExcel(sourceFile, kind, selectedPages, outputFolder);
+                case ExportFormat.ToWord:
+                    return ConvertToWord(sourceFile, kind, selectedPages, outputFolder);
                 default:
                     throw new NotSupportedException(format.ToString());
             }
@@ -321,6 +323,32 @@ namespace RegistrationApp
             using (FileStream output = File.Create(fileName))
             {
                 new HtmlExporter().WriteDocument(document, output, options);
+            }
+            return fileName;
+        }
+
+        /// <summary>
+        /// Writes the source as a Word file named after it, in the format of the Word options, laid out
+        /// as their layout says (exact: text boxes; continuous: the pages run together), with or
+        /// without pictures, hyperlinks and headers and footers; returns the file's full name.
+        /// </summary>
+        private string ConvertToWord(string sourceFile, NotificationMessage.EDocumentType kind, int[][] selectedPages, string outputFolder)
+        {
+            DocumentModel document = ReadDocument(sourceFile, kind, selectedPages, settings.Word.GetLayout() == WordOptions.WordLayout.Exact);
+            if (settings.Word.GetFormat() != WordOptions.WordFormat.Rtf)
+            {
+                // DOCX: joined at merge
+                throw new NotSupportedException();
+            }
+            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".rtf");
+            RtfWriterOptions options = new RtfWriterOptions();
+            options.SetKeepImages(settings.Word.GetKeepImages());
+            options.SetKeepHyperlinks(settings.Word.GetKeepHyperlinks());
+            options.SetKeepHeaders(settings.Word.GetKeepHeaders());
+            options.SetContinuous(settings.Word.GetLayout() == WordOptions.WordLayout.Continuous);
+            using (FileStream output = File.Create(fileName))
+            {
+                options.CreateNode().WriteDocument(document, output, options);
             }
             return fileName;
         }
