@@ -3,7 +3,7 @@ internal partial class LayoutBuilder : IItemSink
 {
     /// <summary>
     /// Turns the blocks of a container into paragraphs and tables in target. Vertical gaps between
-    /// blocks become spacing or empty paragraphs. A pending page break is emitted once, at the
+    /// blocks become spacing or empty paragraphs. A pending column break is emitted once, at the
     /// first chance, and then cleared.
     /// </summary>
     protected void LayoutBlocks(GroupList target, Container container, bool insert_break)
@@ -30,12 +30,12 @@ internal partial class LayoutBuilder : IItemSink
                 {
                     split_count = AppendSegments(target, ref top_space, 12, 6, insert_break || !(el is BoxSegment));
 
-                    // Inside a cell, the page break goes into the first filler paragraph just
+                    // Inside a cell, the column break goes into the first filler paragraph just
                     // added rather than into a new one.
                     if (insert_break && split_count > 0)
                     {
                         ElementGroup cc = (ElementGroup)target[target.Count - split_count];
-                        cc.GetInlines().Add(new FrameElement(Document, BreakKind2.PageBreak));
+                        cc.GetInlines().Add(new FrameElement(Document, BreakKind2.Column));
                         insert_break = false;
                     }
                 }
@@ -64,7 +64,7 @@ internal partial class LayoutBuilder : IItemSink
 
                 if (insert_break)
                 {
-                    s.GetInlines().Add(new FrameElement(Document, BreakKind2.PageBreak));
+                    s.GetInlines().Add(new FrameElement(Document, BreakKind2.Column));
                     insert_break = false;
                 }
 
@@ -119,7 +119,7 @@ internal partial class LayoutBuilder : IItemSink
                     cc.GetParagraphFormat().SetLineSpacing(1);
                     cc.GetParagraphFormat().SetSpaceBefore(0);
                     cc.GetParagraphFormat().SetSpaceAfter(0);
-                    cc.GetInlines().Add(new FrameElement(Document, BreakKind2.PageBreak));
+                    cc.GetInlines().Add(new FrameElement(Document, BreakKind2.Column));
 
                     insert_break = false;
                 }

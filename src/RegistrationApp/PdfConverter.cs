@@ -45,6 +45,8 @@ namespace RegistrationApp
                     return ConvertToHtml(sourceFile, selectedPages, outputFolder);
                 case ExportFormat.ToText:
                     return ConvertToText(sourceFile, selectedPages, outputFolder);
+                case ExportFormat.ToWord:
+                    return ConvertToWord(sourceFile, selectedPages, outputFolder);
                 default:
                     throw new NotSupportedException(format.ToString());
             }
@@ -137,6 +139,38 @@ namespace RegistrationApp
             using (FileStream output = File.Create(fileName))
             {
                 new ArmorWriter().WriteDocument(document, output, options);
+            }
+            return fileName;
+        }
+
+        /// <summary>
+        /// Writes the PDF as a Word file named after it, DOCX or RTF as the Word options say,
+        /// laid out as the Word layout option says (Continuous: no break between the pages), with
+        /// or without its pictures, hyperlinks and headers and footers; returns its full name.
+        /// </summary>
+        private string ConvertToWord(string sourceFile, int[][] selectedPages, string outputFolder)
+        {
+            WordOptions word = settings.Word;
+            DocumentModel document = ReadDocument(sourceFile, selectedPages, word.GetLayout() == WordOptions.WordLayout.Exact);
+            bool rtf = word.GetFormat() == WordOptions.WordFormat.Rtf;
+            ExportOptions options;
+            if (rtf)
+            {
+                throw new NotSupportedException(); // RTF: joined at merge
+            }
+            else
+            {
+                DocxExportOptions docx = new DocxExportOptions();
+                docx.SetKeepImages(word.GetKeepImages());
+                docx.SetKeepHyperlinks(word.GetKeepHyperlinks());
+                docx.SetKeepHeaders(word.GetKeepHeaders());
+                docx.SetContinuous(word.GetLayout() == WordOptions.WordLayout.Continuous);
+                options = docx;
+            }
+            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + (rtf ? ".rtf" : ".docx"));
+            using (FileStream output = File.Create(fileName))
+            {
+                options.CreateNode().WriteDocument(document, output, options);
             }
             return fileName;
         }

@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Xml.Linq;
+using RegistrationApp;
+using Xunit;
+
+// Run apart from the other classes: conversions started at once in several threads can make
+// Mono's libgdiplus initialise fontconfig twice at a time, which aborts the test run.
+[Collection(nameof(PdfToWordTests))]
+[CollectionDefinition(nameof(PdfToWordTests), DisableParallelization = true)]
+public class PdfToWordTests : IDisposable
+{
+    private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2word-" + Guid.NewGuid().ToString("N"));
+
+    public PdfToWordTests()
+    {
+        Directory.CreateDirectory(folder);
+    }
+
+    public void Dispose()
+    {
+        Directory.Delete(folder, true);
+    }
+
+    #region DOCX
+
+    private static readonly XNamespace W = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
+    private static readonly XNamespace Wp = "http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing";
+
+    /// <summary>
+    /// A 300 × 300 point page in Helvetica 12: a paragraph of two lines, a paragraph, a 2 × 2
+    /// table of stroked lines with a word in each cell, and the blue image Im1 under it.
+    /// </summary>
+    private string MakePdf()
+    {
+        string content = "BT /F1 12 Tf 40 260 Td (Amber foxes jumped over lazy) Tj 0 -14 Td (brown hedgehogs quietly.) Tj ET\n"
+            + "BT /F1 12 Tf 40 210 Td (Second paragraph stands alone.) Tj ET\n"
+            + "1 w 0 G 40 180 m 240 180 l S 40 150 m 240 150 l S 40 120 m 240 120 l S\n"
+            + "40 120 m 40 180 l S 140 120 m 140 180 l S 240 120 m 240 180 l S\n"
+            + "BT /F1 12 Tf 50 160 Td (Alpha) Tj 100 0 Td (Beta) Tj -100 -30 Td (Gamma) Tj 100 0 Td (Delta) Tj ET\n"
+            + "q 40 0 0 40 40 40 cm /Im1 Do Q\n";
+        string source = Path.Combine(folder, "page.pdf");
+        File.WriteAllBytes(source, TestPdf.Make(300, 300, "", content));
+        return source;
+    }
+
+    /// <summary>Converts the page to DOCX; returns the package's entry names and word/document.xml.</summary>
+    private XDocument ConvertToDocx(ConversionSettings settings, out string[] entries)
+    {
+        string docx = new PdfConverter(settings).Convert(MakePdf(), null, ExportFormat.ToWord, folder);
+        Assert.Equal(Path.Combine(folder, "page.docx"), docx);
+        using (ZipArchive package = new ZipArchive(File.OpenRead(docx)))
+        {
+            entries = package.Entries.Select(entry => entry.FullName).ToArray();
+            using (Stream document = package.GetEntry("word/document.xml").Open())
+                return XDocument.Load(document);
+        }
+    }
+
+    private static string TextOf(XElement element)
+    {
+        return string.Join(" ", element.Descendants(W + "t").Select(text => text.Value.Trim()));
+    }
+
+    [Fact]
+    public void DocxHasTheWordsInOrderTheTableByRowsAndThePicture()
+    {
+        string[] entries;
+        XDocument document = ConvertToDocx(new ConversionSettings(), out entries);
+        Assert.Contains("Amber foxes jumped over lazy brown hedgehogs quietly. Second paragraph stands alone. Alpha Beta Gamma Delta", TextOf(document.Root));
+        XElement table = Assert.Single(document.Descendants(W + "tbl"));
+        Assert.Equal(new[] { "Alpha|Beta", "Gamma|Delta" },
+            table.Elements(W + "tr").Select(row => string.Join("|", row.Elements(W + "tc").Select(TextOf))));
+        Assert.Single(entries, entry => entry.StartsWith("word/media/"));
+        Assert.Contains("[Content_Types].xml", entries);
+        Assert.Contains("word/_rels/document.xml.rels", entries);
+    }
+
+    [Fact]
+    public void KeepImagesOffWritesNoPicture()
+    {
+        var settings = new ConversionSettings();
+        settings.Word.SetKeepImages(false);
+        string[] entries;
+        XDocument document = ConvertToDocx(settings, out entries);
+        Assert.DoesNotContain(entries, entry => entry.StartsWith("word/media/"));
+        Assert.Empty(document.Descendants(W + "drawing"));
+    }
+
+    /// <summary>The exact layout writes each line as a text box anchored where it stood on the page.</summary>
+    [Fact]
+    public void ExactWritesTextBoxesAtTheirPlace()
+    {
+        var settings = new ConversionSettings();
+        settings.Word.SetLayout(PdfConverter.WordOptions.WordLayout.Exact);
+        string[] entries;
+        XDocument document = ConvertToDocx(settings, out entries);
+        XElement box = document.Descendants(Wp + "anchor").Single(anchor => TextOf(anchor) == "Second paragraph stands alone.");
+        XElement across = box.Element(Wp + "positionH");
+        XElement down = box.Element(Wp + "positionV");
+        Assert.Equal("page", (string)across.Attribute("relativeFrom"));
+        Assert.Equal("page", (string)down.Attribute("relativeFrom"));
+        // 40 points from the left, the top of the 12 point line whose baseline is 90 points from the top.
+        Assert.Equal(40 * 12700, (long)across.Element(Wp + "posOffset"));
+        double top = (long)down.Element(Wp + "posOffset") / 12700d;
+        Assert.InRange(top, 90 - 12, 90 - 6);
+    }
+
+    /// <summary>Two columns of lines make a two-column section; the second column starts at a column break, not a page break.</summary>
+    [Fact]
+    public void ColumnsBreakAtAColumnBreak()
+    {
+        var content = new System.Text.StringBuilder("BT /F1 10 Tf\n");
+        for (int i = 0; i < 12; i++)
+            content.Append("1 0 0 1 40 " + (260 - i * 12) + " Tm (Left column line " + i + ") Tj 1 0 0 1 170 " + (260 - i * 12) + " Tm (Right side text " + i + ") Tj\n");
+        string source = Path.Combine(folder, "columns.pdf");
+        File.WriteAllBytes(source, TestPdf.Make(300, 300, "", content.Append("ET\n").ToString()));
+        string docx = new PdfConverter(new ConversionSettings()).Convert(source, null, ExportFormat.ToWord, folder);
+        XDocument document;
+        using (ZipArchive package = new ZipArchive(File.OpenRead(docx)))
+        using (Stream part = package.GetEntry("word/document.xml").Open())
+            document = XDocument.Load(part);
+        Assert.Equal("2", (string)Assert.Single(document.Descendants(W + "cols")).Attribute(W + "num"));
+        Assert.Equal(new[] { "column" }, document.Descendants(W + "br").Select(br => (string)br.Attribute(W + "type")));
+    }
+
+    [Fact]
+    public void AFileThatIsNotAPdfFails()
+    {
+        string source = Path.Combine(folder, "notes.pdf");
+        File.WriteAllText(source, "These are notes, not a PDF.");
+        Assert.ThrowsAny<Exception>(() => new PdfConverter(new ConversionSettings()).Convert(source, null, ExportFormat.ToWord, folder));
+        Assert.Empty(Directory.GetFiles(folder, "*.docx"));
+    }
+
+    #endregion
+}
