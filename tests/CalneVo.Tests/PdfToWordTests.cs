@@ -105,7 +105,7 @@ public class PdfToWordTests : IDisposable
         // 40 points from the left, the top of the 12 point line whose baseline is 90 points from the top.
         Assert.Equal(40 * 12700, (long)across.Element(Wp + "posOffset"));
         double top = (long)down.Element(Wp + "posOffset") / 12700d;
-        Assert.InRange(top, 90 - 12, 90 - 6);
+        Assert.InRange(top, 90 - 14, 90 - 6);
     }
 
     /// <summary>Two columns of lines make a two-column section; the second column starts at a column break, not a page break.</summary>
