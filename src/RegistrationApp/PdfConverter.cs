@@ -328,24 +328,22 @@ namespace RegistrationApp
         }
 
         /// <summary>
-        /// Writes the source as a Word file named after it, in the format of the Word options, laid out
-        /// as their layout says (exact: text boxes; continuous: the pages run together), with or
-        /// without pictures, hyperlinks and headers and footers; returns the file's full name.
+        /// Writes the source as a Word file named after it, DOCX or RTF as the Word options say,
+        /// laid out as the Word layout option says (exact: text boxes; continuous: no break between
+        /// the pages), with or without its pictures, hyperlinks and headers and footers; returns
+        /// its full name.
         /// </summary>
         private string ConvertToWord(string sourceFile, NotificationMessage.EDocumentType kind, int[][] selectedPages, string outputFolder)
         {
-            DocumentModel document = ReadDocument(sourceFile, kind, selectedPages, settings.Word.GetLayout() == WordOptions.WordLayout.Exact);
-            if (settings.Word.GetFormat() != WordOptions.WordFormat.Rtf)
-            {
-                // DOCX: joined at merge
-                throw new NotSupportedException();
-            }
-            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + ".rtf");
-            RtfWriterOptions options = new RtfWriterOptions();
-            options.SetKeepImages(settings.Word.GetKeepImages());
-            options.SetKeepHyperlinks(settings.Word.GetKeepHyperlinks());
-            options.SetKeepHeaders(settings.Word.GetKeepHeaders());
-            options.SetContinuous(settings.Word.GetLayout() == WordOptions.WordLayout.Continuous);
+            WordOptions word = settings.Word;
+            DocumentModel document = ReadDocument(sourceFile, kind, selectedPages, word.GetLayout() == WordOptions.WordLayout.Exact);
+            bool rtf = word.GetFormat() == WordOptions.WordFormat.Rtf;
+            WordExportOptions options = rtf ? (WordExportOptions)new RtfWriterOptions() : new DocxExportOptions();
+            options.SetKeepImages(word.GetKeepImages());
+            options.SetKeepHyperlinks(word.GetKeepHyperlinks());
+            options.SetKeepHeaders(word.GetKeepHeaders());
+            options.SetContinuous(word.GetLayout() == WordOptions.WordLayout.Continuous);
+            string fileName = Path.Combine(outputFolder, Path.GetFileNameWithoutExtension(sourceFile) + (rtf ? ".rtf" : ".docx"));
             using (FileStream output = File.Create(fileName))
             {
                 options.CreateNode().WriteDocument(document, output, options);

@@ -21,24 +21,10 @@ public class PdfToHtmlTests : IDisposable
         Directory.Delete(folder, true);
     }
 
-    /// <summary>
-    /// A 300 × 300 point page in Helvetica 12: two lines 14 points apart (one paragraph), a
-    /// paragraph under a gap, and a 2 × 2 table of stroked lines with a word in each cell.
-    /// </summary>
-    private static byte[] MakePdf()
-    {
-        string content = "BT /F1 12 Tf 40 260 Td (Amber foxes jumped over lazy) Tj 0 -14 Td (brown hedgehogs quietly.) Tj ET\n"
-            + "BT /F1 12 Tf 40 210 Td (Second paragraph stands alone.) Tj ET\n"
-            + "1 w 0 G 40 180 m 240 180 l S 40 150 m 240 150 l S 40 120 m 240 120 l S\n"
-            + "40 120 m 40 180 l S 140 120 m 140 180 l S 240 120 m 240 180 l S\n"
-            + "BT /F1 12 Tf 50 160 Td (Alpha) Tj 100 0 Td (Beta) Tj -100 -30 Td (Gamma) Tj 100 0 Td (Delta) Tj ET\n";
-        return TestPdf.Make(300, 300, "", content);
-    }
-
     private string Convert(ExportFormat format, ConversionSettings settings)
     {
         string source = Path.Combine(folder, "page.pdf");
-        File.WriteAllBytes(source, MakePdf());
+        File.WriteAllBytes(source, TestPdf.Make(300, 300, "", TestPdf.Sample));
         return File.ReadAllText(new PdfConverter(settings).Convert(source, NotificationMessage.EDocumentType.Unknown, null, format, folder));
     }
 

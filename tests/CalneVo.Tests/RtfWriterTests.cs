@@ -10,15 +10,9 @@ public class RtfWriterTests : IDisposable
     private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2rtf-" + Guid.NewGuid().ToString("N"));
 
     /// <summary>
-    /// A 300 × 300 point page: a paragraph of two lines, a paragraph, a 2 × 2 table of stroked
-    /// lines with a word in each cell, and the image drawn 40 × 30 points.
+    /// The sample page with the image drawn 40 × 30 points.
     /// </summary>
-    private const string Page = "BT /F1 12 Tf 40 260 Td (Amber foxes jumped over lazy) Tj 0 -14 Td (brown hedgehogs quietly.) Tj ET\n"
-        + "BT /F1 12 Tf 40 210 Td (Second paragraph stands alone.) Tj ET\n"
-        + "1 w 0 G 40 180 m 240 180 l S 40 150 m 240 150 l S 40 120 m 240 120 l S\n"
-        + "40 120 m 40 180 l S 140 120 m 140 180 l S 240 120 m 240 180 l S\n"
-        + "BT /F1 12 Tf 50 160 Td (Alpha) Tj 100 0 Td (Beta) Tj -100 -30 Td (Gamma) Tj 100 0 Td (Delta) Tj ET\n"
-        + "q 40 0 0 30 40 40 cm /Im1 Do Q\n";
+    private const string Page = TestPdf.Sample + "q 40 0 0 30 40 40 cm /Im1 Do Q\n";
 
     private const string PageTwo = "BT /F1 12 Tf 40 200 Td (Page two) Tj ET\n";
 

@@ -10,15 +10,6 @@ using RegistrationApp;
 using SautinSoft.Document;
 using Xunit;
 
-/// <summary>
-/// The tests that hand the engine their own fonts (the process's font catalogue) run alone.
-/// </summary>
-[CollectionDefinition("Fonts", DisableParallelization = true)]
-public class FontsCollection
-{
-}
-
-[Collection("Fonts")]
 public class SourcesAndPdfTests : IDisposable
 {
     private readonly string folder = Path.Combine(Path.GetTempPath(), "sources-" + Guid.NewGuid().ToString("N"));

@@ -3,12 +3,28 @@ using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
 
+// The conversions of several threads at once can make Mono's libgdiplus set fontconfig up twice
+// at a time, which aborts the run; and some tests hand the engine fonts of their own. The tests
+// run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Writes the small PDF files that the tests convert: a page for each content stream, with the
 /// fonts F1 (Helvetica) and F2 (Times-Bold) and the image Im1 (2 × 2 pixels, blue) as resources.
 /// </summary>
 internal static class TestPdf
 {
+    /// <summary>
+    /// A 300 × 300 point page's content in Helvetica 12: two lines 14 points apart (one
+    /// paragraph), a paragraph under a gap, and a 2 × 2 table of stroked lines with a word in
+    /// each cell (Alpha, Beta; Gamma, Delta).
+    /// </summary>
+    public const string Sample = "BT /F1 12 Tf 40 260 Td (Amber foxes jumped over lazy) Tj 0 -14 Td (brown hedgehogs quietly.) Tj ET\n"
+        + "BT /F1 12 Tf 40 210 Td (Second paragraph stands alone.) Tj ET\n"
+        + "1 w 0 G 40 180 m 240 180 l S 40 150 m 240 150 l S 40 120 m 240 120 l S\n"
+        + "40 120 m 40 180 l S 140 120 m 140 180 l S 240 120 m 240 180 l S\n"
+        + "BT /F1 12 Tf 50 160 Td (Alpha) Tj 100 0 Td (Beta) Tj -100 -30 Td (Gamma) Tj 100 0 Td (Delta) Tj ET\n";
+
     /// <summary>
     /// A PDF of width × height point pages, one for each content stream; pageExtra is put into
     /// each page's dictionary (such as "/Rotate 90 ").
