@@ -32,7 +32,7 @@ internal sealed class CharacterFormatting : StateNode
     internal Color2? imb;
     /// <summary>Outline.</summary>
     internal bool? imc;
-    /// <summary>Size in points.</summary>
+    /// <summary>What SetFontSize sets (0 to 1638).</summary>
     internal double? imd;
     /// <summary>Language (culture name).</summary>
     internal string ime;
@@ -44,7 +44,7 @@ internal sealed class CharacterFormatting : StateNode
     internal bool? imh;
     /// <summary>Raised (positive) or lowered position in half points.</summary>
     internal int? imi;
-    /// <summary>Horizontal scale in percent.</summary>
+    /// <summary>Size in points (the layout builder and the RTF reader set it here).</summary>
     internal double? imj;
     /// <summary>All capitals.</summary>
     internal bool? imk;

@@ -91,7 +91,7 @@ internal abstract class IListItem : ChainNode2
         {
             font = BindingHelper.osi(DefaultFamily, format, true, true, DocumentModel.adoc());
         }
-        double size = format.imd.GetValueOrDefault(10d);
+        double size = format.imj.GetValueOrDefault(10d);
         double shift = 0d;
         if (format.imn.GetValueOrDefault())
         {

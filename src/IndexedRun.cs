@@ -68,9 +68,8 @@ internal sealed class IndexedRun : IListItem
 
     /// <summary>
     /// Places the glyph after the item before it: its advance (in thousandths of the em, scaled to
-    /// the size and the horizontal scale) plus the letter spacing. A glyph that reaches past the
-    /// line's width overflows, unless it is white space (which may hang past the end) or the line
-    /// has no width limit.
+    /// the size) plus the letter spacing. A glyph that reaches past the line's width overflows,
+    /// unless it is white space (which may hang past the end) or the line has no width limit.
     /// </summary>
     public override ArrangeResult Arrange(ArrangeContext context)
     {
@@ -80,7 +79,7 @@ internal sealed class IndexedRun : IListItem
         if (!IsEmpty() && metrics.Font != null)
         {
             int advance = metrics.Font.GetCharacterWidth(CodePointConverter.IsTab(codePoint) ? ' ' : codePoint);
-            width = advance * metrics.FontSize / 1000d * format.imj.GetValueOrDefault(100d) / 100d + format.imf.GetValueOrDefault();
+            width = advance * metrics.FontSize / 1000d + format.imf.GetValueOrDefault();
         }
         double left = GetStart();
         SetBounds(new LayoutRect(left, -metrics.Ascent, width, metrics.Ascent - metrics.Descent));

@@ -136,7 +136,7 @@ internal sealed partial class TrackLayout : IListItem{
 					// width 30 with dot width 4 gives 30 / 4 / 1.5 = 5 dots, placed 6 apart.
 					var handleRange = (int)Math.Round(GetBounds().Width / dotWidth / 1.5, 1);
 					for(var i = 0; i < handleRange; i++){
-						panel.Emit(46, GetFormatting(), configurePolicyTable, new LayoutRect(GetBounds().Left + i * dotWidth * 1.5, lack, GetBounds().Width, (double)GetFormatting().imd.Value), page);
+						panel.Emit(46, GetFormatting(), configurePolicyTable, new LayoutRect(GetBounds().Left + i * dotWidth * 1.5, lack, GetBounds().Width, (double)GetFormatting().imj.Value), page);
 					}
 				}else{
 					panel.Emit(table, legacy, null, page);

@@ -79,10 +79,10 @@ internal sealed partial class ViewSettings
         return this.tui(new PropertyResolver<int?>(ViewSettings.ResolvePosition), Array.Empty<object>()).GetValueOrDefault(0);
     }
 
-    /// <summary>Horizontal scale in percent; 100 where none is set.</summary>
+    /// <summary>Size in points, as the layout builder and the RTF reader set it; 10 where none is set.</summary>
     public double alci()
     {
-        return this.tui(new PropertyResolver<double?>(ViewSettings.ResolveScale), Array.Empty<object>()).GetValueOrDefault(100d);
+        return this.tui(new PropertyResolver<double?>(ViewSettings.ResolveScale), Array.Empty<object>()).GetValueOrDefault(10d);
     }
 
     /// <summary>Size in points from which the text is kerned; 0 (no kerning) where none is set.</summary>

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using RegistrationApp;
@@ -85,6 +86,12 @@ public class SourcesAndPdfTests : IDisposable
         Assert.Equal(new[] { "first line", "second line", "third line" }, text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries));
 
         Assert.Throws<NotSupportedException>(() => converter.Convert(source, NotificationMessage.EDocumentType.TextFile, null, ExportFormat.ToImage, folder));
+
+        // A run with no size of its own is written at the default size, 10 points.
+        var settings = new ConversionSettings();
+        settings.Word.SetFormat(PdfConverter.WordOptions.WordFormat.Rtf);
+        string rtf = File.ReadAllText(new PdfConverter(settings).Convert(source, NotificationMessage.EDocumentType.TextFile, null, ExportFormat.ToWord, folder));
+        Assert.Contains("\\fs20 first line}", rtf);
     }
 
     /// <summary>The RGB samples of each width × height image of the PDF, inflated.</summary>
@@ -106,7 +113,7 @@ public class SourcesAndPdfTests : IDisposable
         return samples;
     }
 
-    /// <summary>A picture becomes a PDF page that holds its pixels.</summary>
+    /// <summary>A picture becomes a PDF page that holds its pixels, and a Word picture of its own bytes.</summary>
     [Fact]
     public void PicturesToPdf()
     {
@@ -121,6 +128,12 @@ public class SourcesAndPdfTests : IDisposable
         var converter = new PdfConverter(new ConversionSettings());
         byte[] pdf = File.ReadAllBytes(converter.Convert(png, NotificationMessage.EDocumentType.ImagesFile, null, ExportFormat.ToPdf, folder));
         Assert.Equal(new byte[] { 255, 0, 0, 0, 255, 0, 0, 0, 255 }, Assert.Single(ImageSamples(pdf, 3, 1)));
+        using (var package = new ZipArchive(File.OpenRead(converter.Convert(png, NotificationMessage.EDocumentType.ImagesFile, null, ExportFormat.ToWord, folder))))
+        using (var media = new MemoryStream())
+        {
+            package.Entries.Single(entry => entry.FullName.StartsWith("word/media/")).Open().CopyTo(media);
+            Assert.Equal(File.ReadAllBytes(png), media.ToArray());
+        }
 
         // The pages are laid out on a thread of their own: what fails there reaches the caller
         // (and the item shows Error) instead of ending the program.
