@@ -5,20 +5,6 @@ using Xunit;
 
 public class PaginatorTests
 {
-    /// <summary>A font whose characters are all half an em wide.</summary>
-    private sealed class TestFont : FontMetrics
-    {
-        public override string FamilyName() { return "Test"; }
-        public override string StyledName() { return "Test"; }
-        public override double Ascent() { return 0.8; }
-        public override double Descent() { return -0.2; }
-        public override double LineSpacing() { return 1.15; }
-        public override bool IsItalic() { return false; }
-        public override bool IsBold() { return false; }
-        public override int[] CharacterWidths(int code) { return new[] { 0, 500 }; }
-        public override int GetCharacterWidth(int code) { return 500; }
-    }
-
     /// <summary>
     /// A document longer than a page is laid out on pages one after the other: every character
     /// is placed once, in reading order (a paragraph or a table broken at a page goes on where it
@@ -29,7 +15,7 @@ public class PaginatorTests
     public void LaysLongTextOutOnPagesOnceInOrder()
     {
         var document = new DocumentModel();
-        document.alqw().adbc(new TestFont(), true);
+        document.alqw().adbc(new TestFont("Test"), true);
         document.alqj().SetFontName("Test");
         var section = new NodeGroup(document);
         document.alqi().Add(section);

@@ -22,7 +22,7 @@ public class SourcesAndPdfTests : IDisposable
     public SourcesAndPdfTests()
     {
         Directory.CreateDirectory(folder);
-        SetFont(new TestFont());
+        SetFont(new TestFont("Times New Roman"));
     }
 
     private static void SetFont(TestFont font)
@@ -37,21 +37,10 @@ public class SourcesAndPdfTests : IDisposable
         Directory.Delete(folder, true);
     }
 
-    private class TestFont : FontMetrics
-    {
-        public override string FamilyName() { return "Times New Roman"; }
-        public override string StyledName() { return "Times New Roman"; }
-        public override double Ascent() { return 0.8; }
-        public override double Descent() { return -0.2; }
-        public override double LineSpacing() { return 1.15; }
-        public override bool IsItalic() { return false; }
-        public override bool IsBold() { return false; }
-        public override int[] CharacterWidths(int code) { return new[] { 0, 500 }; }
-        public override int GetCharacterWidth(int code) { return 500; }
-    }
-
     private sealed class BrokenFont : TestFont
     {
+        public BrokenFont() : base("Times New Roman") { }
+
         public override double Ascent() { throw new InvalidOperationException("broken font"); }
     }
 
@@ -144,7 +133,7 @@ public class SourcesAndPdfTests : IDisposable
         }
         finally
         {
-            SetFont(new TestFont());
+            SetFont(new TestFont("Times New Roman"));
         }
     }
 
