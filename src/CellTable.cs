@@ -38,6 +38,22 @@ internal sealed class CellTable
         return cell;
     }
 
+    /// <summary>
+    /// Joins the rows × columns cells from row and column on into one merged area, whose first
+    /// cell holds the value.
+    /// </summary>
+    public void Merge(int row, int column, int rowCount, int columnCount)
+    {
+        Cell owner = ped(row, column);
+        for (int r = row; r < row + rowCount; r++)
+        {
+            for (int c = column; c < column + columnCount; c++)
+            {
+                ped(r, c).JoinShared(owner, rowCount, columnCount);
+            }
+        }
+    }
+
     public IEnumerable<int> GetRows()
     {
         return rows.Keys;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.IO.Compression;
@@ -16,7 +14,7 @@ using System.Text;
 /// them: ilv the font, imj the size, ilr bold, imc italic, imq the underline, imm (or ilt)
 /// strikethrough, ilu the colour.
 /// </summary>
-internal sealed class DocxWriter : DocumentWriterBase
+internal sealed class DocxWriter : WordWriterBase, DocumentWriterBase
 {
     private const string Namespaces = " xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\""
         + " xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\""
@@ -26,8 +24,6 @@ internal sealed class DocxWriter : DocumentWriterBase
         + " xmlns:wps=\"http://schemas.microsoft.com/office/word/2010/wordprocessingShape\"";
     private const string Relationships = "http://schemas.openxmlformats.org/officeDocument/2006/relationships/";
     private const string XmlDeclaration = "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?>\r\n";
-    /// <summary>Drawn shapes are written as pictures rendered at this resolution.</summary>
-    private const int DrawingResolution = 200;
     private static readonly string[] SectionStarts = { "continuous", "nextColumn", "nextPage", "evenPage", "oddPage" };
     private static readonly string[] Alignments = { "left", "center", "right", "both" };
 
@@ -41,7 +37,6 @@ internal sealed class DocxWriter : DocumentWriterBase
     private int shapeCount;
     private int textBoxDepth;
     private bool inLink;
-    private Catalog catalog;
 
     public void WriteDocument(DocumentModel document, Stream output, ExportOptions options)
     {
@@ -217,10 +212,7 @@ internal sealed class DocxWriter : DocumentWriterBase
         }
     }
 
-    /// <summary>
-    /// A run with what its own format sets: the readers set each run's format whole, and resolving
-    /// it would give an unset size the default of another field (100).
-    /// </summary>
+    /// <summary>A run with what its own format sets: the readers set each run's format whole.</summary>
     private void WriteRun(ViewSettings format, string content)
     {
         part.Xml.Append("<w:r>" + RunProperties(format.GetFormatting()) + content + "</w:r>");
@@ -310,33 +302,8 @@ internal sealed class DocxWriter : DocumentWriterBase
         if (layout == null)
             WriteDrawing(shape, null, 0d, 0d, shape.GetLayout().GetSize());
         else
-            WriteFloating(shape, layout, layout.GetHorizontalPosition().aiaj(), layout.GetVerticalPosition().amcu(), layout.GetSize());
-    }
-
-    private void WriteFloating(ShapeBase2 shape, ImageLayout layout, double x, double y, Size2 size)
-    {
-        ShapeGroup group = shape as ShapeGroup;
-        if (group == null || !HoldsTextOrPicture(group))
-        {
-            WriteDrawing(shape, layout, x, y, size);
-            return;
-        }
-        double scaleX = group.GetChildSize().Width > 0d ? size.Width / group.GetChildSize().Width : 1d;
-        double scaleY = group.GetChildSize().Height > 0d ? size.Height / group.GetChildSize().Height : 1d;
-        foreach (ShapeBase2 child in group.GetShapes())
-        {
-            DocumentContext place = child.GetLayout() as DocumentContext;
-            Point3 at = place != null ? place.kuc() : new Point3(0d, 0d);
-            Size2 childSize = child.GetLayout().GetSize();
-            WriteFloating(child, layout, x + at.GetX() * scaleX, y + at.GetY() * scaleY, new Size2(childSize.Width * scaleX, childSize.Height * scaleY));
-        }
-    }
-
-    private static bool HoldsTextOrPicture(ShapeBase2 shape)
-    {
-        if (shape is ShapeGroup)
-            return ((ShapeGroup)shape).GetShapes().Cast<ShapeBase2>().Any(HoldsTextOrPicture);
-        return shape is PictureShape || shape is Shape2 && ((Shape2)shape).GetGeometry().alkf().Count > 0;
+            SplitGroup(shape, layout.GetHorizontalPosition().aiaj(), layout.GetVerticalPosition().amcu(), layout.GetSize(),
+                (child, x, y, size) => WriteDrawing(child, layout, x, y, size));
     }
 
     /// <summary>
@@ -346,13 +313,13 @@ internal sealed class DocxWriter : DocumentWriterBase
     /// </summary>
     private void WriteDrawing(ShapeBase2 shape, ImageLayout layout, double x, double y, Size2 size)
     {
-        Shape2 box = shape as Shape2;
-        if (box != null && !(shape is PictureShape) && box.GetGeometry().alkf().Count > 0)
+        GroupList text = TextOf(shape);
+        if (text != null)
         {
             if (textBoxDepth > 0)
             {
                 // A text box inside a text box: its paragraphs' text goes into this paragraph.
-                foreach (ChainNode block in box.GetGeometry().alkf())
+                foreach (ChainNode block in text)
                 {
                     if (block is ElementGroup)
                         WriteInlines(((ElementGroup)block).GetInlines());
@@ -363,7 +330,7 @@ internal sealed class DocxWriter : DocumentWriterBase
             part.Xml.Append("<a:graphic><a:graphicData uri=\"http://schemas.microsoft.com/office/word/2010/wordprocessingShape\"><wps:wsp><wps:cNvSpPr txBox=\"1\"/><wps:spPr>"
                 + Transform(size, shape.aigi()) + "<a:prstGeom prst=\"rect\"><a:avLst/></a:prstGeom><a:noFill/><a:ln><a:noFill/></a:ln></wps:spPr><wps:txbx><w:txbxContent>");
             textBoxDepth++;
-            WriteBlocks(box.GetGeometry().alkf(), null);
+            WriteBlocks(text, null);
             textBoxDepth--;
             part.Xml.Append("</w:txbxContent></wps:txbx><wps:bodyPr wrap=\"none\" lIns=\"0\" tIns=\"0\" rIns=\"0\" bIns=\"0\"><a:noAutofit/></wps:bodyPr></wps:wsp></a:graphicData></a:graphic>");
             WriteFrame(layout, x, y, size, false);
@@ -371,30 +338,11 @@ internal sealed class DocxWriter : DocumentWriterBase
         }
         if (!options.GetKeepImages())
             return;
-        byte[] data;
-        string extension;
         double rotation = shape.aigi();
-        if (shape is PictureShape)
-        {
-            data = ((PictureShape)shape).GetImageData().GetData();
-            extension = Lower(((PictureShape)shape).GetImageData().GetFormat());
-            if (data.Length == 0 || extension == "unknown")
-                return;
-        }
-        else
-        {
-            catalog = catalog ?? new Catalog();
-            using (Bitmap bitmap = catalog.RenderDocumentToBitmap(shape, DrawingResolution, Color2.Empty))
-            using (MemoryStream png = new MemoryStream())
-            {
-                bitmap.Save(png, ImageFormat.Png);
-                data = png.ToArray();
-                extension = "png";
-                // The rendering is turned already and measured with its outline.
-                rotation = 0d;
-                size = new Size2(bitmap.Width * 72d / DrawingResolution, bitmap.Height * 72d / DrawingResolution);
-            }
-        }
+        byte[] data = PictureOf(shape, ref size, ref rotation);
+        string extension = shape is PictureShape ? Lower(((PictureShape)shape).GetImageData().GetFormat()) : "png";
+        if (data.Length == 0 || extension == "unknown")
+            return;
         string name = "image" + (++mediaCount) + "." + extension;
         using (Stream entry = package.CreateEntry("word/media/" + name).Open())
             entry.Write(data, 0, data.Length);
@@ -494,21 +442,15 @@ internal sealed class DocxWriter : DocumentWriterBase
             int column = rowFormat.ajqd();
             foreach (Cell5 cell in row.oir())
             {
-                int end = Math.Min(columns.Length, column + Math.Max(1, cell.ColumnSpan));
-                bool continued = column < columns.Length && coveredUntil[column] > rowIndex;
-                if (!continued && cell.RowSpan > 1 && column < columns.Length)
+                int span = Math.Max(1, cell.ColumnSpan);
+                bool continued = coveredUntil[column] > rowIndex;
+                if (!continued)
                     coveredUntil[column] = rowIndex + cell.RowSpan;
                 BorderFormat cellFormat = cell.GetFill();
-                double cellWidth = 0d;
-                for (int c = column; c < end; c++)
-                    cellWidth += columns[c];
-                part.Xml.Append("<w:tc><w:tcPr><w:tcW w:w=\"" + Twips(cellWidth) + "\" w:type=\"dxa\"/>");
+                part.Xml.Append("<w:tc><w:tcPr><w:tcW w:w=\"" + Twips(columns.Skip(column).Take(span).Sum()) + "\" w:type=\"dxa\"/>");
                 if (cell.ColumnSpan > 1)
                     part.Xml.Append("<w:gridSpan w:val=\"" + cell.ColumnSpan + "\"/>");
-                if (continued)
-                    part.Xml.Append("<w:vMerge/>");
-                else if (cell.RowSpan > 1)
-                    part.Xml.Append("<w:vMerge w:val=\"restart\"/>");
+                part.Xml.Append(continued ? "<w:vMerge/>" : cell.RowSpan > 1 ? "<w:vMerge w:val=\"restart\"/>" : "");
                 Alignment4[] borders = cellFormat.GetBorders().ajrf();
                 part.Xml.Append("<w:tcBorders>" + Border("top", borders[1]) + Border("left", borders[0]) + Border("bottom", borders[3]) + Border("right", borders[2]) + "</w:tcBorders>");
                 if (Visible(cellFormat.GetShading()))
@@ -521,52 +463,11 @@ internal sealed class DocxWriter : DocumentWriterBase
                 part.Xml.Append("</w:tcPr>");
                 WriteBlocks(cell.GetChildren(), null);
                 part.Xml.Append("</w:tc>");
-                column += Math.Max(1, cell.ColumnSpan);
+                column += span;
             }
             part.Xml.Append("</w:tr>");
         }
         part.Xml.Append("</w:tbl>");
-    }
-
-    /// <summary>
-    /// The widths of the table's grid columns: the table's own grid where it fits the rows, else
-    /// the widths of the cells that span one column, and what the spanning cells leave to the
-    /// columns no single cell gives.
-    /// </summary>
-    private static double[] GridOf(TableElement2 table)
-    {
-        int count = 0;
-        foreach (CellElement row in table.altn())
-            count = Math.Max(count, row.aivz().ajqd() + row.aivz().ajqg() + row.oir().Cast<Cell5>().Sum(cell => Math.Max(1, cell.ColumnSpan)));
-        if (table.adyp().Count == count)
-            return table.adyp().Select(column => column.swc()).ToArray();
-        double[] widths = new double[count];
-        for (int pass = 0; pass < 2; pass++)
-        {
-            foreach (CellElement row in table.altn())
-            {
-                int column = row.aivz().ajqd();
-                foreach (Cell5 cell in row.oir())
-                {
-                    int span = Math.Max(1, cell.ColumnSpan);
-                    CellSize width = cell.GetFill().GetWidth();
-                    if (width.GetUnit() == DimensionUnit.Point)
-                    {
-                        if (pass == 0 && span == 1 && widths[column] == 0d)
-                            widths[column] = width.GetValue();
-                        int unknown = widths.Skip(column).Take(span).Count(w => w == 0d);
-                        if (pass == 1 && unknown > 0)
-                        {
-                            double share = Math.Max(0d, width.GetValue() - widths.Skip(column).Take(span).Sum()) / unknown;
-                            for (int c = column; c < column + span; c++)
-                                widths[c] = widths[c] == 0d ? share : widths[c];
-                        }
-                    }
-                    column += span;
-                }
-            }
-        }
-        return widths;
     }
 
     private static string Margins(Padding padding)
@@ -632,24 +533,9 @@ internal sealed class DocxWriter : DocumentWriterBase
         return char.ToLowerInvariant(name[0]) + name.Substring(1);
     }
 
-    private static bool Visible(Color2? color)
-    {
-        return color.HasValue && !color.Value.IsEmpty() && !color.Value.IsAuto();
-    }
-
     private static string Hex(Color2 color)
     {
         return color.GetRed().ToString("X2") + color.GetGreen().ToString("X2") + color.GetBlue().ToString("X2");
-    }
-
-    private static string Twips(double points)
-    {
-        return Math.Round(points * 20d).ToString(CultureInfo.InvariantCulture);
-    }
-
-    private static string Emu(double points)
-    {
-        return Math.Round(points * 12700d).ToString(CultureInfo.InvariantCulture);
     }
 
     /// <summary>A part of the package being written, with its relationships.</summary>

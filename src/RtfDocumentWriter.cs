@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 /// <summary>
@@ -11,7 +12,7 @@ using System.Text;
 /// headers and footers) with its paragraphs, tables, pictures, floating text boxes and pictures,
 /// and hyperlinks. Every character past ASCII is written as a \u escape, so the file is ASCII.
 /// </summary>
-internal sealed class RtfDocumentWriter : DocumentWriterBase
+internal sealed class RtfDocumentWriter : WordWriterBase, DocumentWriterBase
 {
     private static readonly string[] SectionBreaks = { "\\sbknone", "\\sbkcol", "\\sbkpage", "\\sbkeven", "\\sbkodd" };
     private static readonly string[] Parts = { "\\header", "\\headerf", "\\headerl", "\\footer", "\\footerf", "\\footerl" };
@@ -94,11 +95,8 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
         rtf.AppendLine();
         if (!options.GetKeepHeaders())
             return;
-        foreach (BodyPart part in section.GetAnchor())
-        {
-            if (part.GetFooterKind() == FooterKind.HeaderFirst || part.GetFooterKind() == FooterKind.FooterFirst)
-                rtf.Append("\\titlepg");
-        }
+        if (section.GetAnchor()[FooterKind.HeaderFirst] != null || section.GetAnchor()[FooterKind.FooterFirst] != null)
+            rtf.Append("\\titlepg");
         foreach (BodyPart part in section.GetAnchor())
         {
             rtf.Append('{').Append(Parts[(int)part.GetFooterKind()]).Append(' ');
@@ -184,7 +182,7 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
         rtf.Append(Underlines[(int)format.imq.Value]);
         if (format.imm.Value || format.ilt.Value)
             rtf.Append("\\strike");
-        if (!format.ilu.Value.IsEmpty() && !format.ilu.Value.IsAuto())
+        if (Visible(format.ilu))
             rtf.Append("\\cf").Append(ColorIndex(format.ilu.Value));
     }
 
@@ -240,7 +238,8 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
                 ShapeBase2 shape = (ShapeBase2)node;
                 ImageLayout layout = shape.GetLayout() as ImageLayout;
                 if (layout != null)
-                    WriteFloating(shape, layout, layout.GetHorizontalPosition().aiaj(), layout.GetVerticalPosition().amcu(), 1d, 1d);
+                    SplitGroup(shape, layout.GetHorizontalPosition().aiaj(), layout.GetVerticalPosition().amcu(), layout.GetSize(),
+                        (child, left, top, size) => WriteFloating(child, layout, left, top, size));
                 else if (shape is PictureShape && options.GetKeepImages())
                     WritePicture(((PictureShape)shape).GetImageData().GetData(), shape.GetLayout().GetSize().Width, shape.GetLayout().GetSize().Height);
             }
@@ -248,76 +247,43 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
     }
 
     /// <summary>
-    /// Writes a floating shape at its place (left and top in points from its anchors): a picture,
-    /// a text box with its paragraphs, or a drawing drawn into a picture. A group's shapes are
-    /// written one by one at their places in it, scaled from the group's own units.
+    /// Writes a floating shape at its place (left and top in points from its anchors) and size: a
+    /// picture, a text box with its paragraphs, or a drawing drawn into a picture.
     /// </summary>
-    private void WriteFloating(ShapeBase2 shape, ImageLayout layout, double left, double top, double scaleX, double scaleY)
+    private void WriteFloating(ShapeBase2 shape, ImageLayout layout, double left, double top, Size2 size)
     {
-        Size2 size = shape.GetLayout().GetSize();
-        if (shape is ShapeGroup)
-        {
-            ShapeGroup group = (ShapeGroup)shape;
-            double unitsX = scaleX * size.Width / group.GetChildSize().Width;
-            double unitsY = scaleY * size.Height / group.GetChildSize().Height;
-            foreach (ShapeBase2 child in group.GetShapes())
-            {
-                Point3 at = child.GetLayout() is DocumentContext ? ((DocumentContext)child.GetLayout()).kuc() : new Point3(0d, 0d);
-                WriteFloating(child, layout, left + at.GetX() * unitsX, top + at.GetY() * unitsY, unitsX, unitsY);
-            }
+        GroupList text = TextOf(shape);
+        if (text == null && !options.GetKeepImages())
             return;
-        }
-        double width = size.Width * scaleX;
-        double height = size.Height * scaleY;
-        byte[] picture = null;
-        GroupList text = shape is Shape2 ? ((Shape2)shape).GetGeometry().alkf() : null;
-        if (shape is PictureShape)
-        {
-            if (!options.GetKeepImages())
-                return;
-            picture = ((PictureShape)shape).GetImageData().GetData();
-        }
-        else if (text == null || text.Count == 0)
-        {
-            if (!options.GetKeepImages())
-                return;
-            // A drawing is drawn into a picture of its size, as HtmlExporter does.
-            using (Bitmap bitmap = new Catalog().RenderDocumentToBitmap(shape, 200, Color2.Empty))
-            using (MemoryStream png = new MemoryStream())
-            {
-                bitmap.Save(png, ImageFormat.Png);
-                picture = png.ToArray();
-                width = bitmap.Width * 72d / 200d;
-                height = bitmap.Height * 72d / 200d;
-            }
-        }
+        double rotation = shape.aigi();
+        byte[] picture = text == null ? PictureOf(shape, ref size, ref rotation) : null;
         HorizontalAnchor across = layout.GetHorizontalPosition().aiai();
         VerticalAnchor down = layout.GetVerticalPosition().amct();
         rtf.Append("{\\shp{\\*\\shpinst\\shpleft").Append(Twips(left)).Append("\\shptop").Append(Twips(top))
-            .Append("\\shpright").Append(Twips(left + width)).Append("\\shpbottom").Append(Twips(top + height))
+            .Append("\\shpright").Append(Twips(left + size.Width)).Append("\\shpbottom").Append(Twips(top + size.Height))
             .Append("\\shpfhdr").Append(inHeader ? 1 : 0)
             .Append(across == HorizontalAnchor.Margin ? "\\shpbxmargin" : across == HorizontalAnchor.Column ? "\\shpbxcolumn" : "\\shpbxpage")
             .Append(down == VerticalAnchor.Margin ? "\\shpbymargin" : down == VerticalAnchor.Paragraph || down == VerticalAnchor.Line ? "\\shpbypara" : "\\shpbypage")
             .Append("\\shpwr").Append(Wraps[(int)layout.GetWrapping()]).Append("\\shpfblwtxt").Append(layout.GetWrapping() == Alignment2.BehindText ? 1 : 0)
             .Append("\\shpz").Append(layout.GetZOrder()).Append("\\shplid").Append(++shapeCount);
-        Property("shapeType", picture != null ? 75 : 202);
+        Property("shapeType", text == null ? 75 : 202);
         Property("fFilled", 0);
         Property("fLine", 0);
-        if (shape.aigi() % 360d != 0d)
-            Property("rotation", (int)Math.Round(shape.aigi() * 65536d));
-        if (picture != null)
+        if (rotation % 360d != 0d)
+            Property("rotation", (int)Math.Round(rotation * 65536d));
+        if (text == null)
         {
             rtf.Append("{\\sp{\\sn pib}{\\sv ");
-            WritePicture(picture, width, height);
+            WritePicture(picture, size.Width, size.Height);
             rtf.Append("}}");
         }
         else
         {
             Padding inset = ((Shape2)shape).GetGeometry().abib();
-            Property("dxTextLeft", (int)Math.Round(inset.Left * 12700d));
-            Property("dyTextTop", (int)Math.Round(inset.Top * 12700d));
-            Property("dxTextRight", (int)Math.Round(inset.GetRight() * 12700d));
-            Property("dyTextBottom", (int)Math.Round(inset.GetBottom() * 12700d));
+            Property("dxTextLeft", Emu(inset.Left));
+            Property("dyTextTop", Emu(inset.Top));
+            Property("dxTextRight", Emu(inset.GetRight()));
+            Property("dyTextBottom", Emu(inset.GetBottom()));
             rtf.Append("{\\shptxt ");
             WriteBlocks(text, 0, null);
             rtf.Append('}');
@@ -325,7 +291,7 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
         rtf.Append("}}").AppendLine();
     }
 
-    private void Property(string name, int value)
+    private void Property(string name, object value)
     {
         rtf.Append("{\\sp{\\sn ").Append(name).Append("}{\\sv ").Append(value).Append("}}");
     }
@@ -373,16 +339,9 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
     private void WriteTable(TableElement2 table, int depth)
     {
         ImageGraphicsState format = table.GetFormat();
-        int columns = 0;
-        foreach (CellElement row in table.altn())
-        {
-            int count = row.aivz().ajqd() + row.aivz().ajqg();
-            foreach (Cell5 cell in row.oir())
-                count += cell.ColumnSpan;
-            columns = Math.Max(columns, count);
-        }
+        double[] columns = GridOf(table);
         // For each grid column, the first row no longer under a row span started in it.
-        int[] spanUntil = new int[columns];
+        int[] spanUntil = new int[columns.Length];
         for (int rowIndex = 0; rowIndex < table.altn().Count; rowIndex++)
         {
             CellElement row = table.altn()[rowIndex];
@@ -392,20 +351,14 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
             if (row.aivz().GetHeight() > 0d)
                 properties.Append("\\trrh").Append(Twips(row.aivz().GetHeight()));
             int column = row.aivz().ajqd();
-            double right = format.alvs() + ColumnsWidth(table, 0, column);
+            double right = format.alvs() + columns.Take(column).Sum();
             foreach (Cell5 cell in row.oir())
             {
                 BorderFormat fill = cell.GetFill();
-                if (spanUntil[column] > rowIndex)
-                {
-                    properties.Append("\\clvmrg");
-                }
-                else
-                {
+                bool continued = spanUntil[column] > rowIndex;
+                if (!continued)
                     spanUntil[column] = rowIndex + cell.RowSpan;
-                    if (cell.RowSpan > 1)
-                        properties.Append("\\clvmgf");
-                }
+                properties.Append(continued ? "\\clvmrg" : cell.RowSpan > 1 ? "\\clvmgf" : "");
                 properties.Append(VerticalAlignments[(int)fill.GetVerticalAlignment()]);
                 Alignment4[] borders = fill.GetBorders().ajrf();
                 for (int side = 0; side < 4; side++)
@@ -415,13 +368,13 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
                     int style = (int)borders[side].GetStyle() - 1;
                     properties.Append(CellBorders[side]).Append(style < BorderLines.Length ? BorderLines[style] : "\\brdrs")
                         .Append("\\brdrw").Append(Twips(borders[side].GetWidth()));
-                    if (!borders[side].GetColor().IsEmpty() && !borders[side].GetColor().IsAuto())
+                    if (Visible(borders[side].GetColor()))
                         properties.Append("\\brdrcf").Append(ColorIndex(borders[side].GetColor()));
                 }
-                if (!fill.GetShading().IsEmpty() && !fill.GetShading().IsAuto())
+                if (Visible(fill.GetShading()))
                     properties.Append("\\clcbpat").Append(ColorIndex(fill.GetShading()));
                 // The grid columns the cell spans, else its own width, else an inch a column.
-                double width = ColumnsWidth(table, column, cell.ColumnSpan);
+                double width = columns.Skip(column).Take(cell.ColumnSpan).Sum();
                 if (width <= 0d && fill.GetWidth().GetUnit() == DimensionUnit.Point)
                     width = fill.GetWidth().GetValue();
                 right += width > 0d ? width : 72d * cell.ColumnSpan;
@@ -440,14 +393,6 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
         }
     }
 
-    private static double ColumnsWidth(TableElement2 table, int first, int count)
-    {
-        double width = 0d;
-        for (int c = first; c < first + count && c < table.adyp().Count; c++)
-            width += table.adyp()[c].swc();
-        return width;
-    }
-
     /// <summary>
     /// The colour's number in the colour table (from 1; 0 is the automatic colour).
     /// </summary>
@@ -461,11 +406,6 @@ internal sealed class RtfDocumentWriter : DocumentWriterBase
             colors.Add(opaque);
         }
         return index + 1;
-    }
-
-    private static string Twips(double points)
-    {
-        return ((long)Math.Round(points * 20d)).ToString(CultureInfo.InvariantCulture);
     }
 
     /// <summary>

@@ -815,14 +815,7 @@ internal sealed class WorkbookReader
         {
             int firstRow = body.alwn(2 + i * 8), lastRow = body.alwn(4 + i * 8);
             int firstColumn = body.alwn(6 + i * 8), lastColumn = body.alwn(8 + i * 8);
-            Cell owner = sheet.akis().ped(firstRow, firstColumn);
-            for (int row = firstRow; row <= lastRow; row++)
-            {
-                for (int column = firstColumn; column <= lastColumn; column++)
-                {
-                    sheet.akis().ped(row, column).JoinShared(owner, lastRow - firstRow + 1, lastColumn - firstColumn + 1);
-                }
-            }
+            sheet.akis().Merge(firstRow, firstColumn, lastRow - firstRow + 1, lastColumn - firstColumn + 1);
         }
     }
 

@@ -1,4 +1,4 @@
-using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -62,17 +62,8 @@ internal sealed class XmlDocumentWriter : DocumentWriterBase
     /// </summary>
     private static void WriteTable(XmlWriter writer, TableElement2 table)
     {
-        int columnCount = 0;
-        foreach (CellElement row in table.altn())
-        {
-            int count = row.aivz().ajqd() + row.aivz().ajqg();
-            foreach (Cell5 cell in row.oir())
-                count += cell.ColumnSpan;
-            columnCount = Math.Max(columnCount, count);
-        }
-
         writer.WriteStartElement("table");
-        int[] rowSpanUntil = new int[columnCount];
+        Dictionary<int, int> rowSpanUntil = new Dictionary<int, int>();
         for (int rowIndex = 0; rowIndex < table.altn().Count; rowIndex++)
         {
             CellElement row = table.altn()[rowIndex];
@@ -80,7 +71,8 @@ internal sealed class XmlDocumentWriter : DocumentWriterBase
             int column = row.aivz().ajqd();
             foreach (Cell5 cell in row.oir())
             {
-                if (rowSpanUntil[column] <= rowIndex)
+                int until;
+                if (!rowSpanUntil.TryGetValue(column, out until) || until <= rowIndex)
                 {
                     rowSpanUntil[column] = rowIndex + cell.RowSpan;
                     writer.WriteStartElement("cell");

@@ -466,14 +466,7 @@ namespace RegistrationApp
                         SetCell(sheet, top + rowIndex, left + column, TextOf(cell));
                         if (cell.ColumnSpan > 1 || cell.RowSpan > 1)
                         {
-                            Cell owner = sheet.akis().ped(top + rowIndex, left + column);
-                            for (int r = 0; r < cell.RowSpan; r++)
-                            {
-                                for (int c = 0; c < cell.ColumnSpan; c++)
-                                {
-                                    sheet.akis().ped(top + rowIndex + r, left + column + c).JoinShared(owner, cell.RowSpan, cell.ColumnSpan);
-                                }
-                            }
+                            sheet.akis().Merge(top + rowIndex, left + column, cell.RowSpan, cell.ColumnSpan);
                         }
                     }
                     column += cell.ColumnSpan;

@@ -3,20 +3,8 @@ using System.IO;
 using RegistrationApp;
 using Xunit;
 
-public class PdfToExcelTests : IDisposable
+public class PdfToExcelTests : ConversionTests
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2xls-" + Guid.NewGuid().ToString("N"));
-
-    public PdfToExcelTests()
-    {
-        Directory.CreateDirectory(folder);
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(folder, true);
-    }
-
     /// <summary>
     /// A paragraph, a table of stroked lines (Apples 12, Pears 7.5, and a last row whose one cell
     /// spans both columns), and a paragraph under it; a second page holds one paragraph.

@@ -4,22 +4,10 @@ using System.Linq;
 using RegistrationApp;
 using Xunit;
 
-public class PdfToHtmlTests : IDisposable
+public class PdfToHtmlTests : ConversionTests
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2html-" + Guid.NewGuid().ToString("N"));
-
     /// <summary>The page's words in reading order: a paragraph of two lines, a paragraph, a 2 × 2 table by rows.</summary>
     private static readonly string[] Words = { "Amber", "foxes", "jumped", "over", "lazy", "brown", "hedgehogs", "quietly", "Second", "paragraph", "stands", "alone", "Alpha", "Beta", "Gamma", "Delta" };
-
-    public PdfToHtmlTests()
-    {
-        Directory.CreateDirectory(folder);
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(folder, true);
-    }
 
     private string Convert(ExportFormat format, ConversionSettings settings)
     {

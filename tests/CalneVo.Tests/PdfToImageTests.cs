@@ -4,20 +4,8 @@ using System.IO;
 using RegistrationApp;
 using Xunit;
 
-public class PdfToImageTests : IDisposable
+public class PdfToImageTests : ConversionTests
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2image-" + Guid.NewGuid().ToString("N"));
-
-    public PdfToImageTests()
-    {
-        Directory.CreateDirectory(folder);
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(folder, true);
-    }
-
     /// <summary>
     /// A one-page PDF of 200 × 100 points: a red rectangle at (20, 20) of 60 × 40, a line of
     /// black Helvetica text, and a blue 2 × 2 RGB image drawn at (150, 10) of 30 × 30.

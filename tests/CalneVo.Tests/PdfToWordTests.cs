@@ -6,20 +6,8 @@ using System.Xml.Linq;
 using RegistrationApp;
 using Xunit;
 
-public class PdfToWordTests : IDisposable
+public class PdfToWordTests : ConversionTests
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2word-" + Guid.NewGuid().ToString("N"));
-
-    public PdfToWordTests()
-    {
-        Directory.CreateDirectory(folder);
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(folder, true);
-    }
-
     #region DOCX
 
     private static readonly XNamespace W = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";

@@ -5,20 +5,8 @@ using System.Xml.Linq;
 using RegistrationApp;
 using Xunit;
 
-public class PdfToXmlTests : IDisposable
+public class PdfToXmlTests : ConversionTests
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2xml-" + Guid.NewGuid().ToString("N"));
-
-    public PdfToXmlTests()
-    {
-        Directory.CreateDirectory(folder);
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(folder, true);
-    }
-
     /// <summary>
     /// Page 1 holds two paragraphs in Helvetica 12; page 2 a 2 × 2 table of stroked lines whose
     /// left column has no middle line, so its two cells are one cell spanning both rows.

@@ -5,26 +5,14 @@ using System.Text.RegularExpressions;
 using RegistrationApp;
 using Xunit;
 
-public class RtfWriterTests : IDisposable
+public class RtfWriterTests : ConversionTests
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "pdf2rtf-" + Guid.NewGuid().ToString("N"));
-
     /// <summary>
     /// The sample page with the image drawn 40 × 30 points.
     /// </summary>
     private const string Page = TestPdf.Sample + "q 40 0 0 30 40 40 cm /Im1 Do Q\n";
 
     private const string PageTwo = "BT /F1 12 Tf 40 200 Td (Page two) Tj ET\n";
-
-    public RtfWriterTests()
-    {
-        Directory.CreateDirectory(folder);
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(folder, true);
-    }
 
     private string Convert(Action<PdfConverter.WordOptions> set, params string[] pages)
     {

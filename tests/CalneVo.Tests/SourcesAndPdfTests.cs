@@ -11,17 +11,14 @@ using RegistrationApp;
 using SautinSoft.Document;
 using Xunit;
 
-public class SourcesAndPdfTests : IDisposable
+public class SourcesAndPdfTests : ConversionTests
 {
-    private readonly string folder = Path.Combine(Path.GetTempPath(), "sources-" + Guid.NewGuid().ToString("N"));
-
     /// <summary>
     /// Mono has no WPF, whose fonts the system font catalogue reads: the layout of PDF output
     /// gets a catalogue of one test font instead.
     /// </summary>
     public SourcesAndPdfTests()
     {
-        Directory.CreateDirectory(folder);
         SetFont(new TestFont("Times New Roman"));
     }
 
@@ -30,11 +27,6 @@ public class SourcesAndPdfTests : IDisposable
         var fonts = new CombinationSearcher();
         fonts.adbc(font, true);
         typeof(DocumentModel).GetField("systemFonts", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, fonts);
-    }
-
-    public void Dispose()
-    {
-        Directory.Delete(folder, true);
     }
 
     private sealed class BrokenFont : TestFont
