@@ -30,7 +30,12 @@ internal sealed partial class AttributeList : System.Collections.Generic.IList<A
             return era[index];
         }
         set {
+            eqy.Remove(era[index].amfa());
+            eqy[value.amfa()] = value;
+            value.afti = eqz;
             era[index] = value;
+            eqz.lzn = true;
+            eqz.lzy = true;
         }
     }
     public int Count {
