@@ -92,7 +92,8 @@ internal class BitOutputBuffer {
     public void Reset() {
         readPos = 0;
         writePos = 0;
-        // Pending bits are not cleared here, so stale bits can be ORed into the next write.
+        // Pending bits are cleared here, so no stale bits are ORed into the next write.
+        pendingBits = 0;
         pendingBitCount = 0; // Clear pending bits
     }
 
