@@ -58,7 +58,7 @@ internal sealed class BitReader4
 				count -= 8 - bitIndex;
 				bitIndex = 0;
 				byteIndex++;
-				while (count > 8 && !IsAtEnd())
+				while (count >= 8 && !IsAtEnd())
 				{
 					num = (num << 8) | ReadByte();
 					count -= 8;
