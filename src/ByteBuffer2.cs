@@ -57,7 +57,7 @@ internal sealed class ByteBuffer2
 	{
 		lock (this)
 		{
-			if (A_3 < 0 || A_2 < 0 || A_3 + A_2 > this.buffer.Length)
+			if (A_3 < 0 || A_2 < 0 || A_3 + A_2 > A_1.Length)
 			{
 				throw new ArgumentException();
 			}
