@@ -1034,8 +1034,9 @@ namespace CalneVo
         }
         else
         {
-          using (MemoryStream ms = new MemoryStream(value))
-            Flag = new Bitmap(ms);
+          // GDI+ reads from the source stream for the bitmap's whole lifetime, so the stream is
+          // left open and is collected together with the bitmap.
+          Flag = new Bitmap(new MemoryStream(value));
         }
       }
     }
