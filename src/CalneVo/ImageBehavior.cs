@@ -162,13 +162,23 @@ namespace CalneVo
 
             using (var dc = visual.RenderOpen())
             {
-                // Only with None is the previous composed frame kept underneath. Every other
-                // disposal value starts the frame from a transparent canvas.
-                if (previousFrameParams != null && srcBitmap != null &&
-                    previousFrameParams.Disposal == FrameDisposal.None)
+                // With None or Unspecified the previous composed frame is kept underneath. With
+                // RestoreBackground it is kept except for the area the previous frame covered.
+                // RestorePrevious starts the frame from a transparent canvas.
+                if (previousFrameParams != null && srcBitmap != null)
                 {
                     var rect = new Rect(0, 0, fullImage.PixelWidth, fullImage.PixelHeight);
-                    dc.DrawImage(srcBitmap, rect);
+                    if (previousFrameParams.Disposal == FrameDisposal.None ||
+                        previousFrameParams.Disposal == FrameDisposal.Unspecified)
+                    {
+                        dc.DrawImage(srcBitmap, rect);
+                    }
+                    else if (previousFrameParams.Disposal == FrameDisposal.RestoreBackground)
+                    {
+                        dc.PushClip(new CombinedGeometry(GeometryCombineMode.Exclude, new RectangleGeometry(rect), new RectangleGeometry(previousFrameParams.OffsetRect)));
+                        dc.DrawImage(srcBitmap, rect);
+                        dc.Pop();
+                    }
                 }
 
                 // A frame may cover only part of the picture, so it is drawn at its own offset and
