@@ -192,7 +192,7 @@ internal sealed class Catalog : Canvas {
                 break;
         }
         switch (pen.GetJoin()) {
-            case LineJoin2.Miter:
+            case LineJoin2.Bevel:
                 output.LineJoin = System.Drawing.Drawing2D.LineJoin.Bevel;
                 break;
             case LineJoin2.Round:
