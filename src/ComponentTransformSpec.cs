@@ -85,9 +85,9 @@ internal sealed class ComponentTransformSpec : ShapeBase3, IShapeRules
                 }
 
                 bool tileMixed = false;
-                // This compares up to jzy components while only three were filled, so with more
-                // than three components the zero entries can mark a tile as mixed.
-                for (int component = 1; component < jzy; component++)
+                // This compares only the three components that were filled, matching the default
+                // decision.
+                for (int component = 1; component < 3; component++)
                 {
                     if (tileTypes[component] != tileTypes[0])
                     {
@@ -230,7 +230,7 @@ internal sealed class ComponentTransformSpec : ShapeBase3, IShapeRules
                 }
 
                 int[] tileTypes = new int[jzy];
-                for (int component = 0; component < 3; component++)
+                for (int component = 0; component < jzy; component++)
                 {
                     Slot[][] slots = (Slot[][])((SlotSource)filters).__nbd73bbb574f5140f0b3a4c28(tile, component);
                     tileTypes[component] = slots[0][0].__n55bea3635e960c5feabe4a83();
