@@ -374,6 +374,8 @@ internal sealed class RtfTextProperties : FormatBase2
 		// to ConfigOption.FontSize's default to decide whether the prefix repeats it.
 		fontSize = 24;
 		fontEntry = null;
+		outline = false;
+		allCaps = false;
 		borderKind = BorderKind.None;
 		superscript = false;
 		subscript = false;
