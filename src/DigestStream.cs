@@ -36,8 +36,7 @@ internal sealed class DigestStream : Stream2
         byte[] data = new byte[64];
         byte[] digest = new byte[16];
         byte[] keyDigest = new byte[16];
-        // A limit of 31 UTF-16 characters keeps the password bytes and the 0x80 marker inside the
-        // first 56 bytes of the 64-byte block.
+        // A limit of 31 UTF-16 characters keeps the padded password within two 64-byte blocks.
         if (length > 31)
         {
             result = -1004;
@@ -48,13 +47,28 @@ internal sealed class DigestStream : Stream2
             Buffer.BlockCopy(header, 22, verifier, 0, 16);
             Buffer.BlockCopy(header, 38, verifierHash, 0, 16);
             Array.Clear(data, 0, 64);
-            Buffer.BlockCopy(Encoding.Unicode.GetBytes(password), 0, data, 0, length * 2);
-            data[length * 2] = 128;
+            byte[] message = new byte[128];
+            Buffer.BlockCopy(Encoding.Unicode.GetBytes(password), 0, message, 0, length * 2);
+            message[length * 2] = 128;
+            int end = length > 27 ? 120 : 56;
             // The bit length is stored low byte first: 10 characters give 160 bits, so byte 56 is
             // 0xA0 and byte 57 is 0.
-            data[56] = (byte)(length << 4);
-            data[57] = (byte)(length >> 4);
-            Hash.ajbo(data, 64, digest);
+            message[end] = (byte)(length << 4);
+            message[end + 1] = (byte)(length >> 4);
+            if (end == 56)
+            {
+                Buffer.BlockCopy(message, 0, data, 0, 64);
+                Hash.ajbo(data, 64, digest);
+            }
+            else
+            {
+                Hash block = new Hash();
+                Buffer.BlockCopy(message, 0, data, 0, 64);
+                block.poq(data, 64);
+                Buffer.BlockCopy(message, 64, data, 0, 64);
+                block.poq(data, 64);
+                block.por(digest);
+            }
 
             int offset = 0;
             int source = 0;
