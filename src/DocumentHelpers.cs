@@ -18,12 +18,12 @@ internal sealed class DocumentHelpers
     }
 
     /// <summary>
-    /// Serials 0 to 59 are shifted up one because the spreadsheet count includes a nonexistent 29
-    /// Feb 1900. For example, 1 becomes OA day 2, 1 Jan 1900.
+    /// In the 1900 system, serials 0 to 59 are shifted up one because the spreadsheet count
+    /// includes a nonexistent 29 Feb 1900. For example, 1 becomes OA day 2, 1 Jan 1900.
     /// </summary>
     public static DateTime DateFromSerial(double serial, bool use1904)
     {
-        if (serial >= 0d && serial < 60d)
+        if (!use1904 && serial >= 0d && serial < 60d)
         {
             serial++;
         }
