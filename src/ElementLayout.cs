@@ -440,13 +440,15 @@ internal class ElementLayout : ElementBase2
             || ReferenceEquals(option, ConfigOption.HorizontalMargin)
             || ReferenceEquals(option, ConfigOption.HorizontalColumn))
         {
-            SetBorderStyle((FrameShape)value);
+            SetBorderStyle(ReferenceEquals(option, ConfigOption.HorizontalPage) ? FrameShape.Page
+                : ReferenceEquals(option, ConfigOption.HorizontalMargin) ? FrameShape.Margin : FrameShape.Column);
         }
         else if (ReferenceEquals(option, ConfigOption.VerticalPage)
             || ReferenceEquals(option, ConfigOption.VerticalMargin)
             || ReferenceEquals(option, ConfigOption.VerticalParagraph))
         {
-            SetLineStyle((LineStyle)value);
+            SetLineStyle(ReferenceEquals(option, ConfigOption.VerticalPage) ? LineStyle.Page
+                : ReferenceEquals(option, ConfigOption.VerticalMargin) ? LineStyle.Margin : LineStyle.Paragraph);
         }
         else if (ReferenceEquals(option, ConfigOption.ShapeWrap))
         {
