@@ -314,6 +314,11 @@ internal sealed class ElementState : FormatBase2
     this.margin = new ValueList();
     HeightValue = 0;
     LeftOffset = 0;
+    this.StartIndex = 0;
+    this.EndIndex = 0;
+    this.IsFlagged = false;
+    this.IsMarked = false;
+    this.Rule = default(RuleKind);
     this.Direction = Direction.Left;
     SetWidth(0);
     SetDepth(0);
@@ -687,7 +692,7 @@ internal sealed class ElementState : FormatBase2
     {
       ConfigOption.qjg.AppendTo(builder, -GetOffset());
     }
-    // Wrap values not listed here, None included, write no keyword.
+    // Wrap values with no matching keyword, None included, write no keyword.
     switch (GetWrap())
     {
       case Wrap.Left:
@@ -701,6 +706,12 @@ internal sealed class ElementState : FormatBase2
         break;
       case Wrap.Outside:
         ConfigOption.qjl.AppendTo(builder);
+        break;
+      default:
+        if (GetWrap() == (Wrap)ConfigOption.qjj.GetDefaultValue())
+        {
+          ConfigOption.qjj.AppendTo(builder);
+        }
         break;
     }
     if (GetSpacing() >= 0)
@@ -727,6 +738,12 @@ internal sealed class ElementState : FormatBase2
         break;
       case Justify.Inside:
         ConfigOption.qjs.AppendTo(builder);
+        break;
+      default:
+        if (GetJustify() == (Justify)ConfigOption.qjt.GetDefaultValue())
+        {
+          ConfigOption.qjt.AppendTo(builder);
+        }
         break;
     }
     // Anchor3 values not listed here, None included, write no keyword.
