@@ -341,10 +341,10 @@ internal sealed class ExpressionVm : MappingBase
                         {
                             float right = PopNumber();
                             float left = PopNumber();
-                            // Computes atan(left/right) in degrees, folded into the range 0 to
-                            // 360. For example, 1 and -1 give -45, which becomes 315. Only the
-                            // quotient is used, so 1,-1 and -1,1 give the same result.
-                            left = (float)(Math.Atan(left/right)*180.0/Math.PI);
+                            // Computes atan2(left, right) in degrees, folded into the range 0 to
+                            // 360. For example, -1 and 1 give -45, which becomes 315. The signs
+                            // of both operands choose the quadrant, so 1,-1 gives 135.
+                            left = (float)(Math.Atan2(left, right)*180.0/Math.PI);
                             if(left < 0)
                             {
                                 left += 360;
@@ -540,6 +540,11 @@ internal sealed class ExpressionVm : MappingBase
                         // ne
                         case Operator.Ne:
                         {
+                            if(stackSize > 0 && stack[stackSize-1].Kind == ValueKind.Boolean)
+                            {
+                                Push(PopBool() != PopBool());
+                                break;
+                            }
                             float right = PopNumber();
                             float left = PopNumber();
                             Push(!(left == right));
