@@ -372,11 +372,11 @@ abstract class FieldIndex {
 	}
 
 	/// <summary>
-	/// Depends only on the name, which is set once in the constructor, so the hash stays stable
+	/// Depends only on the kind, which Equals also requires to match, so the hash stays stable
 	/// while values change.
 	/// </summary>
 	public override int GetHashCode() {
-		return name.GetHashCode();
+		return valueKind.GetHashCode();
 	}
 	public PropertyType GetPropertyType() {
 		return valueKind;
