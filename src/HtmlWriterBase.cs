@@ -183,6 +183,15 @@ internal abstract class HtmlWriterBase
 			char[] array = text.ToCharArray();
 			for (int i = 0; i < array.Length; i++)
 			{
+				if (this.Options.alli() && char.IsSurrogatePair(text, i))
+				{
+					buffer.Append('&');
+					buffer.Append('#');
+					buffer.Append(char.ConvertToUtf32(text, i).ToString());
+					buffer.Append(';');
+					i++;
+					continue;
+				}
 				this.WriteEscapedChar(buffer, array[i]);
 			}
 		}
@@ -558,7 +567,7 @@ internal abstract class HtmlWriterBase
 					finally
 					{
 						context.GetStream().Flush();
-						bool flag4 = !context.GetIsReady();
+						bool flag4 = !context.GetIsReady() && context.GetStream() != stream;
 						if (flag4)
 						{
 							context.GetStream().Dispose();
