@@ -97,7 +97,7 @@ internal sealed class ImageDecoder
 		}
 		else
 		{
-			maxComponentValue = (1 << bitsPerComponent) - 1;
+			maxComponentValue = (1 << Math.Min(bitsPerComponent, 8)) - 1;
 		}
 		bytesPerRow = checked((width * bitsPerComponent * componentCount + 7) / 8);
 		matteArray = source.GetArray(ColorTables.fxm);
@@ -200,6 +200,9 @@ internal sealed class ImageDecoder
 		case 8:
 			value = data[y + x + component];
 			break;
+		case 16:
+			value = data[y + (x + component) * 2];
+			break;
 		case 2:
 			bitOffset = (x + component) * 2;
 			value = (byte)((data[y + bitOffset / 8] >> 6 - bitOffset % 8) & 3);
@@ -245,9 +248,9 @@ internal sealed class ImageDecoder
 			int matteRed = (int)(matteColor[0] * 255f);
 			int matteGreen = (int)(matteColor[1] * 255f);
 			int matteBlue = (int)(matteColor[2] * 255f);
-			int red = matteRed + (baseColor.R - matteRed) / alpha;
-			int green = matteGreen + (baseColor.G - matteGreen) / alpha;
-			int blue = matteBlue + (baseColor.B - matteBlue) / alpha;
+			int red = Math.Max(0, Math.Min(255, matteRed + (int)((baseColor.R - matteRed) / (alpha / 255f))));
+			int green = Math.Max(0, Math.Min(255, matteGreen + (int)((baseColor.G - matteGreen) / (alpha / 255f))));
+			int blue = Math.Max(0, Math.Min(255, matteBlue + (int)((baseColor.B - matteBlue) / (alpha / 255f))));
 			result = System.Drawing.Color.FromArgb(red, green, blue);
 		}
 		else
@@ -299,9 +302,9 @@ internal sealed class ImageDecoder
 						maskValue = maskDecoder.GetComponentValue(0, maskX, maskY);
 					}
 					byte alpha;
-					if (maskDecoder.bitsPerComponent == 1)
+					if (maskDecoder.bitsPerComponent < 8)
 					{
-						byte scaled = (byte)(maskValue * 255);
+						byte scaled = (byte)(maskValue * 255 / maskDecoder.maxComponentValue);
 						alpha = scaled;
 					}
 					else
@@ -345,8 +348,8 @@ internal sealed class ImageDecoder
 					int[,] ranges = new int[colorSpace.zuf(), 2];
 					for (int c = 0; c < colorSpace.zuf(); c++)
 					{
-						ranges[c, 0] = keyArray.GetNumber(c * 2).IntValue();
-						ranges[c, 1] = keyArray.GetNumber(c * 2 + 1).IntValue();
+						ranges[c, 0] = keyArray.GetNumber(c * 2).IntValue() >> (bitsPerComponent == 16 ? 8 : 0);
+						ranges[c, 1] = keyArray.GetNumber(c * 2 + 1).IntValue() >> (bitsPerComponent == 16 ? 8 : 0);
 					}
 					pixels = new byte[checked(height * width * 4)];
 					for (int y = 0; y < height; y++)
@@ -459,7 +462,7 @@ internal sealed class ImageDecoder
 			{
 				if ((bitsPerComponent == 1 || bitsPerComponent == 8 || bitsPerComponent == 16) && defaultDecode)
 				{
-					if (colorSpace is RgbColorSpace || colorSpace is CmykColorSpace)
+					if (colorSpace is RgbColorSpace)
 					{
 						return CreateBitmap(width, height, bitsPerComponent, componentCount, componentCount - 1, null, null, data);
 					}

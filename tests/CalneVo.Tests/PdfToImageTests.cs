@@ -55,6 +55,21 @@ public class PdfToImageTests : ConversionTests
     }
 
     [Fact]
+    public void CmykAndSixteenBitImagesAreDrawnInTheirColours()
+    {
+        var settings = new ConversionSettings();
+        settings.Image.SetResolution(72);
+        // Two 2 × 2 inline images of 40 × 40 points: 8-bit CMYK at half cyan, 16-bit grey at 0x6000.
+        string cmyk = "q 40 0 0 40 20 20 cm BI /W 2 /H 2 /CS /DeviceCMYK /BPC 8 ID \u007F\0\0\0\u007F\0\0\0\u007F\0\0\0\u007F\0\0\0 EI Q\n";
+        string gray = "q 40 0 0 40 120 20 cm BI /W 2 /H 2 /CS /DeviceGray /BPC 16 ID `\0`\0`\0`\0 EI Q\n";
+        using (Bitmap image = Convert(TestPdf.Make(200, 100, "", cmyk + gray), settings))
+        {
+            AssertColor(Color.FromArgb(128, 255, 255), image.GetPixel(40, 60));
+            AssertColor(Color.FromArgb(96, 96, 96), image.GetPixel(140, 60));
+        }
+    }
+
+    [Fact]
     public void TextSitsOnItsBaseline()
     {
         var settings = new ConversionSettings();
