@@ -446,7 +446,10 @@ internal sealed class InstructionDecoder
             return -1;
         }
 
+        OperandStack outer = stack;
+        stack = new OperandStack();
         inner = ParseTokens(ref position, -1);
+        stack = outer;
         if (inner == null)
         {
             return -1;
@@ -903,9 +906,8 @@ internal sealed class InstructionDecoder
                 {
                     value.adho(-(((value.adho() ^ 0x3FFF) & 0x3FFF) + 1));
                 }
-                // Unlike the newer branch, which checks the end-column flag through adhr, this
-                // check uses the start-column flag.
-                if (!value.alpb() && (value.alpc() & 0x80) == 0x80)
+                // As in the newer branch, this check uses the end-column flag through adhr.
+                if (!value.adhr() && (value.alpc() & 0x80) == 0x80)
                 {
                     value.adhq(-(((value.alpc() ^ 0xFF) & 0xFF) + 1));
                 }

@@ -75,6 +75,8 @@ public class SpreadsheetTests
         Assert.Equal(50.0, Tokens(host, area + " 17 03 00 3E 31 35 42 02 59 01"));
         Assert.Equal(3u, Tokens(host, area + " 24 00 00 02 C0 42 02 00 00"));
         Assert.Equal(20.0, Tokens(host, area + " 42 01 05 00"));
+        // SUM(5, A1:A3) = 65, the area inside a memory function (0x29) read after another argument.
+        Assert.Equal(65.0, Tokens(host, "1E 05 00 29 09 00 " + area + " 42 02 04 00"));
     }
 
     [Fact]
