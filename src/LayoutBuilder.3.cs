@@ -120,6 +120,7 @@ internal partial class LayoutBuilder : IItemSink
                 cell.Width = right.Position - left.Position;
                 // Only the vertical span below the top line's drawn width counts as the cell's
                 // inside, so the top stroke does not count as content.
+                runs.Clear( );
                 left.CollectRuns( runs, bottom.Position, top.Position - top.Width );
                 LabelRun topRun = null;
                 // If shapes overlap the cell, the one with the highest Layer sets its fill and
