@@ -706,13 +706,15 @@ internal partial class LayoutBuilder : IItemSink
     protected void RasterizePictures()
     {
         // Collects the picture tiles to rasterize and, in parallel, each tile's rotation snapped
-        // to a multiple of 90 degrees; index k in angles always matches index k in temp.
+        // to a multiple of 90 degrees; index k in angles matches index k in temp as collected.
         var temp = new BlockGroup();
         var angles = new System.Collections.Generic.List<int>();
 
         for (int k = 0; k < MiddleContainer.Count(); k++)
         {
             var el = MiddleContainer.GetItem(k) as BitmapTile;
+            if (el == null)
+                continue;
 
             int ang = 0;
             // An angle counts as upright or quarter-turned only within 3 degrees, so 92 becomes 90
@@ -783,8 +785,11 @@ internal partial class LayoutBuilder : IItemSink
             gg.CompositingQuality = System.Drawing.Drawing2D.CompositingQuality.HighSpeed;
             gg.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
 
-            // After sorting, temp is reordered but angles is not. Paired lookups by index rely on
-            // Sort keeping the order the tiles were added in.
+            // After sorting, temp is reordered but angles is not, so each tile's angle is looked
+            // up by the tile itself.
+            var tile_angles = new System.Collections.Generic.Dictionary<Block, int>();
+            for (int k = 0; k < temp.Count(); k++)
+                tile_angles[temp.GetItem(k)] = angles[k];
             temp.Sort();
 
             for (int k = 0; k < temp.Count(); k++)
@@ -793,7 +798,7 @@ internal partial class LayoutBuilder : IItemSink
 
                 var img = el.GetImage();
 
-                int ang = angles[k];
+                int ang = tile_angles[el];
                 if (ang != 0)
                 {
                     // Rotation works on a copy, so the tile's own image stays unrotated.
