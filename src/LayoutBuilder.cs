@@ -443,9 +443,9 @@ internal partial class LayoutBuilder : IItemSink
 							}
 							else
 							{
-								// A row that starts with a non word item keeps only that first
-								// item.
-								current.Items.Add(row.Items[0]);
+								// A row that starts with a non word item keeps all of its
+								// items as they are.
+								current.Items.AddRange(row.Items);
 							}
 							row.Items.Clear();
 						}

@@ -56,4 +56,23 @@ public class PdfToHtmlTests : ConversionTests
         Assert.All(lines, line => Assert.True(line.Length <= 20, line));
         Assert.Contains("over lazy brown", lines);
     }
+
+    /// <summary>
+    /// Short words beside a table and under it join the table's column; the words level with the
+    /// table stay in the text.
+    /// </summary>
+    [Fact]
+    public void WordsBesideATableAreKept()
+    {
+        string content = "1 w 0 G 40 200 m 140 200 l S 40 170 m 140 170 l S 40 140 m 140 140 l S\n"
+            + "40 140 m 40 200 l S 90 140 m 90 200 l S 140 140 m 140 200 l S\n"
+            + "BT /F1 10 Tf 45 182 Td (a1) Tj 50 0 Td (b1) Tj -50 -30 Td (a2) Tj 50 0 Td (b2) Tj ET\n"
+            + "BT /F1 10 Tf 150 185 Td (Red) Tj 0 -30 Td (Blue) Tj ET\n"
+            + "BT /F1 10 Tf 40 125 Td (Note) Tj 0 -12 Td (More) Tj 110 12 Td (Green) Tj 0 -12 Td (Gold) Tj ET\n";
+        string source = Path.Combine(folder, "page.pdf");
+        File.WriteAllBytes(source, TestPdf.Make(300, 300, "", content));
+        string text = File.ReadAllText(new PdfConverter(new ConversionSettings()).Convert(source, NotificationMessage.EDocumentType.Unknown, null, ExportFormat.ToText, folder));
+        Assert.Contains("Red", text);
+        Assert.Contains("Blue", text);
+    }
 }
