@@ -193,7 +193,7 @@ internal sealed class MarkupReader {
         public string ReadQuotedText() {
                 StringBuilder name_builder = new StringBuilder();
 
-                char want_to_read;
+                int want_to_read;
 
                 if (pushedBack) {
                         name_builder.Append((char)tokenValue);
@@ -201,13 +201,15 @@ internal sealed class MarkupReader {
                 }
 
                 do {
-                        want_to_read = (char)ReadRawByte();
+                        want_to_read = ReadRawByte();
                         if (want_to_read == -1 || want_to_read == '}') {
-                                input.Unread((byte)want_to_read);
+                                if (want_to_read != -1) {
+                                        input.Unread((byte)want_to_read);
+                                }
                                 break;
                         }
 
-                        name_builder.Append(want_to_read);
+                        name_builder.Append((char)want_to_read);
                 } while (want_to_read != '"');
 
                 return name_builder.ToString();
@@ -296,7 +298,7 @@ internal sealed class MarkupReader {
                         }
 
                         if (currentOption == ConfigOption.Bin) {
-                                this.PushChar(tokenValue);
+                                this.ReadBytes(tokenValue);
                         } else if (currentOption == ConfigOption.OpenGroup) {
                                 ++bracket_counter;
                         } else if (currentOption == ConfigOption.CloseGroup) {
