@@ -76,14 +76,14 @@ internal sealed partial class NodeCollection4 : IList<NavigableNode>
         }
         set
         {
-            jiu[index] = value;
+            ReplaceAt(index, value);
         }
     }
 
 
     public void Add(NavigableNode node)
     {
-        jiu.Add(node);
+        AppendNode(node);
     }
 
 
