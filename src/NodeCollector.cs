@@ -882,9 +882,9 @@ internal sealed partial class NodeCollector : DocumentReaderBase
                                 break;
                         }
 
-                        // The column advances by the span as read, before the horizontal-merge
+                        // The column advances by the stored span, before the horizontal-merge
                         // check, so skipped cells still move the grid position.
-                        column += cellProperties.GetColumnSpan();
+                        column += cell.ColumnSpan;
 
                         // A horizontal continue right after a restart is dropped entirely, so it
                         // is not added to the row.
