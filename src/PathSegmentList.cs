@@ -40,7 +40,7 @@ internal sealed class PathSegmentList : System.Collections.Generic.IEnumerable<C
 		this.context = context;
 		segments = new System.Collections.Generic.List<Child>( );
 		// New lists start with auto close on and the mki line cap; Clone goes through this
-		// constructor, so a copy keeps these defaults, not the source's settings.
+		// constructor and then copies the source's settings.
 		lineCap = ElementKind.Normal;
 		autoClose = true;
 	}
@@ -233,9 +233,11 @@ internal sealed class PathSegmentList : System.Collections.Generic.IEnumerable<C
 	 */
 	internal PathSegmentList Clone()
 	{
-		// Only the context size and the segments are carried over; each segment is cloned so
-		// editing the copy leaves this list unchanged.
+		// The context size, line cap, auto close flag and the segments are carried over; each
+		// segment is cloned so editing the copy leaves this list unchanged.
 		var copy = new PathSegmentList( GetContext() );
+		copy.lineCap = lineCap;
+		copy.autoClose = autoClose;
 		foreach( Child segment in this )
 			copy.segments.Add( segment.Clone() );
 		return copy;
