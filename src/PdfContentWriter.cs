@@ -592,7 +592,7 @@ internal sealed class PdfContentWriter : Canvas
 		matrix = matrix.Clone();
 		// This maps the image's unit square onto the bounds and flips y so the image is not drawn
 		// upside down.
-		matrix.Multiply(new Matrix2D(bounds.Width, 0, 0, -bounds.Height, 0, bounds.Height), false);
+		matrix.Multiply(new Matrix2D(bounds.Width, 0, 0, -bounds.Height, bounds.Left, bounds.Top + bounds.Height), false);
 
 		// Zoom + Move.
 		string transform = PdfWriter.FormatFixedPoint(matrix[0]) + StringTable.GetString2(1267884061) + PdfWriter.FormatFixedPoint(matrix[1]) + StringTable.GetString2(1267884061) + PdfWriter.FormatFixedPoint(matrix[2]) + StringTable.GetString2(1267884061) + PdfWriter.FormatFixedPoint(matrix[3]) + StringTable.GetString2(1267884061) + PdfWriter.FormatFixedPoint(matrix[4]) + StringTable.GetString2(1267884061) + PdfWriter.FormatFixedPoint(matrix[5]);
