@@ -45,11 +45,12 @@ internal sealed class CroppedImage : SignatureField
         writer.WriteLine("/Type /XObject");
         writer.WriteLine("/Subtype /Form");
         writer.WriteLine("/BBox [0 0 " + Number(width) + " " + Number(height) + "]");
+        data = writer.GetEncryptor() == null ? data : writer.GetEncryptor().Encrypt(data);
         writer.WriteLine("/Length " + data.Length);
         content.WriteResourceDictionary(false);
         writer.EndDictionary();
         writer.BeginStream();
-        writer.WriteBytes(data, true);
+        writer.WriteBytes(data, false);
         writer.EndStream();
         writer.EndObject();
         content.RegisterResources();

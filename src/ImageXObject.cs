@@ -115,10 +115,11 @@ internal sealed class ImageXObject : GraphicsState
         }
         writer.WriteLine("/BitsPerComponent 8");
         writer.WriteLine("/Filter /DCTDecode");
+        data = writer.GetEncryptor() == null ? data : writer.GetEncryptor().Encrypt(data);
         writer.WriteLine("/Length " + data.Length);
         writer.EndDictionary();
         writer.BeginStream();
-        writer.WriteBytes(data, true);
+        writer.WriteBytes(data, false);
         writer.EndStream();
         writer.EndObject();
     }
@@ -173,10 +174,11 @@ internal sealed class ImageXObject : GraphicsState
             {
                 writer.WriteLine("/SMask " + mask + " 0 R");
             }
+            compressed = writer.GetEncryptor() == null ? compressed : writer.GetEncryptor().Encrypt(compressed);
             writer.WriteLine("/Length " + compressed.Length);
             writer.EndDictionary();
             writer.BeginStream();
-            writer.WriteBytes(compressed, true);
+            writer.WriteBytes(compressed, false);
             writer.EndStream();
             writer.EndObject();
             if (mask > 0)
@@ -191,10 +193,11 @@ internal sealed class ImageXObject : GraphicsState
                 writer.WriteLine("/ColorSpace /DeviceGray");
                 writer.WriteLine("/BitsPerComponent 8");
                 writer.WriteLine("/Filter /FlateDecode");
+                maskData = writer.GetEncryptor() == null ? maskData : writer.GetEncryptor().Encrypt(maskData);
                 writer.WriteLine("/Length " + maskData.Length);
                 writer.EndDictionary();
                 writer.BeginStream();
-                writer.WriteBytes(maskData, true);
+                writer.WriteBytes(maskData, false);
                 writer.EndStream();
                 writer.EndObject();
             }

@@ -353,6 +353,10 @@ internal sealed partial class PdfWriter : DocumentWriterBase
         if (this.GetOptions().ShowGrid())
         {
             byte[] compressed = PdfWriter.CompressBytes(data);
+            if (encryptor != null)
+            {
+                compressed = encryptor.Encrypt(compressed);
+            }
             BeginDictionary();
             this.WriteLine(StringTable.GetString2(1268129944));
             // Writes the compressed length first, then the uncompressed length of the original
@@ -364,13 +368,17 @@ internal sealed partial class PdfWriter : DocumentWriterBase
         }
         else
         {
+            if (encryptor != null)
+            {
+                data = encryptor.Encrypt(data);
+            }
             BeginDictionary();
             this.WriteLine(StringTable.GetString2(1268129925) + data.Length);
             this.EndDictionary();
         }
         BeginStream();
-        // Writes the stream body with encryption, under the object key set by BeginObject.
-        this.WriteBytes(data, true);
+        // Writes the stream body, already encrypted above under the object key set by BeginObject.
+        this.WriteBytes(data, false);
         EndStream();
         EndObject();
     }
