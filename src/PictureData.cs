@@ -440,10 +440,17 @@ internal sealed class PictureData
         else
         {
             cArray = new byte[stream.Length];
-            // Read can return fewer bytes than asked for and its result is not checked, so the
-            // array may be only partly filled from a stream that is not at its start; streams over
-            // 2 GB will not fit the int cast.
-            stream.Read(cArray, 0, (int)stream.Length);
+            // The whole stream is read from its start, as for a memory stream, looping because Read
+            // can return fewer bytes than asked for; streams over 2 GB will not fit the array.
+            stream.Position = 0;
+            int offset = 0;
+            while (offset < cArray.Length)
+            {
+                int read = stream.Read(cArray, offset, cArray.Length - offset);
+                if (read <= 0)
+                    break;
+                offset += read;
+            }
         }
 
         var bmp = ParseFromMemory(cArray, picFormat);

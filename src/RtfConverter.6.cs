@@ -392,7 +392,9 @@ internal sealed partial class RtfConverter
         using (System.IO.FileStream fstream = new System.IO.FileStream(s, System.IO.FileMode.Open, System.IO.FileAccess.Read))
         {
             byte[] b = new byte[fstream.Length];
-            fstream.Read(b, 0, b.Length);
+            int offset = 0, read;
+            while (offset < b.Length && (read = fstream.Read(b, offset, b.Length - offset)) > 0)
+                offset += read;
             temp = Image.FromStream(new MemoryStream(b));
             b = null;
         }
