@@ -58,6 +58,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         }
         // From here on Header points into this page's buffer, so all body writes land on the
         // current page until the next StartPage.
+        page.Section = currentSection;
         Header = page.Buffer;
         return page;
     }
@@ -212,7 +213,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         if (start != 1)
         {
             StyleBuffer.Append(' ');
-            StyleBuffer.Append(start.ToString());
+            StyleBuffer.Append((start - 1).ToString());
         }
         StyleBuffer.Append(StringTable.GetString2(1267794506));
         StyleBuffer.Append(StringTable.GetString2(1267796993) + className);
@@ -1003,7 +1004,7 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
         string numberFormat = paragraph.GetListFormat().GetLevel().alva();
         int levelIndex = paragraph.GetListFormat().GetLevel().aluv();
 
-        if (kind == BulletKind.Bullet)
+        if (kind == BulletKind.Bullet || kind == BulletKind.None)
         {
             if (numberFormat == StringTable.GetString2(1267921478))
                 Header.Append(StringTable.GetString2(1267796522));
@@ -1186,6 +1187,12 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                                 if (openValues[openLevel] + 1 != list.GetValues()[openLevel])
                                 {
                                     CloseLists(openLists, openLevel - 1);
+                                    if (openLists.Count > 0)
+                                    {
+                                        indent = openLists.Peek().GetContext().GetParagraphFormat().GetLeftIndent();
+                                        OpenList(paragraph, customMarker);
+                                        openLists.Push(list);
+                                    }
                                 }
                                 else
                                 {
