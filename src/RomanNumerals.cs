@@ -220,7 +220,7 @@ internal static class RomanNumerals
         }
         else
         {
-            text += AppendWords(number % 1000, AppendWords(number / 1000, string.Empty, scale + 1), 0);
+            return text + AppendWords(number % 1000, AppendWords(number / 1000, string.Empty, scale + 1), scale);
         }
 
         return text + Scales[scale];
