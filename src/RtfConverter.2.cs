@@ -259,7 +259,7 @@ internal sealed partial class RtfConverter
     private void ScanNestedTags(TextBuffer2 text, ref int pos, ref ColorTable colors)
     {
         int depth = 1;
-        int scan = pos;
+        int scan = pos + 1;
         ElementList2 element = new ElementList2();
         SkipTag(text, ref pos);
 
@@ -320,7 +320,7 @@ internal sealed partial class RtfConverter
                 // Blanks every byte from just after '<' up to the byte before '>', leaving the '<'
                 // and '>' in place. The tag becomes "<   >" but the buffer keeps its length, so
                 // offsets held by callers stay valid.
-                while (text.Data[pos + 1] != (byte) '>' && pos < end)
+                while (text.Data[pos] != (byte) '>' && pos < end)
                     text.Data[pos++] = (byte) ' ';
             }
             else if ((text.Data[pos] == (byte) '<' && text.Data[pos + 1] == (byte) '/' && (text.Data[pos + 2] == (byte) 't' || text.Data[pos + 2] == (byte) 'T') && (text.Data[pos + 3] == (byte) 'r' || text.Data[pos + 3] == (byte) 'R') && text.Data[pos + 4] == (byte) '>')
@@ -328,21 +328,21 @@ internal sealed partial class RtfConverter
             {
                 pos++;
 
-                while (text.Data[pos + 1] != (byte) '>' && pos < end)
+                while (text.Data[pos] != (byte) '>' && pos < end)
                     text.Data[pos++] = (byte) ' ';
             }
             else if (text.Data[pos] == (byte) '<' && (text.Data[pos + 1] == (byte) 't' || text.Data[pos + 1] == (byte) 'T') && (text.Data[pos + 2] == (byte) 'd' || text.Data[pos + 2] == (byte) 'D' || text.Data[pos + 2] == (byte) 'h' || text.Data[pos + 2] == (byte) 'H') && (text.Data[pos + 3] == (byte) '>' || IsWhitespaceOrNewline(text.Data[pos + 3])))
             {
                 pos++;
 
-                while (text.Data[pos + 1] != (byte) '>' && pos < end)
+                while (text.Data[pos] != (byte) '>' && pos < end)
                     text.Data[pos++] = (byte) ' ';
             }
             else if (text.Data[pos] == (byte) '<' && text.Data[pos + 1] == (byte) '/' && (text.Data[pos + 2] == (byte) 't' || text.Data[pos + 2] == (byte) 'T') && (text.Data[pos + 3] == (byte) 'd' || text.Data[pos + 3] == (byte) 'D' || text.Data[pos + 3] == (byte) 'h' || text.Data[pos + 3] == (byte) 'H') && text.Data[pos + 4] == (byte) '>')
             {
                 pos++;
 
-                while (text.Data[pos + 1] != (byte) '>' && pos < end)
+                while (text.Data[pos] != (byte) '>' && pos < end)
                     text.Data[pos++] = (byte) ' ';
             }
             else
@@ -613,8 +613,9 @@ internal sealed partial class RtfConverter
         if (column > 0)
         {
             // The ?? applies only when slot column + 1 is null, which is the unfilled last slot.
-            // It then falls back to the first cell's value minus this column's value.
-            span = columns.Layout.cells[row, column + 1]?.firstIndex ?? columns.Layout.cells[row, 1].firstIndex - columns.Layout.cells[row, column].firstIndex;
+            // It then falls back to the first cell's value; this column's value is subtracted
+            // from either.
+            span = (columns.Layout.cells[row, column + 1]?.firstIndex ?? columns.Layout.cells[row, 1].firstIndex) - columns.Layout.cells[row, column].firstIndex;
         }
         else
         {
