@@ -89,7 +89,7 @@ internal sealed partial class RtfConverter
         }
 
         Location = System.IO.Path.GetDirectoryName(s);
-        if (Location[Location.Length - 1] != '\\')
+        if ((Location.Length > 0) && (Location[Location.Length - 1] != '\\'))
             Location += @"\";
 
         try
@@ -209,7 +209,10 @@ internal sealed partial class RtfConverter
 
         try
         {
-            temp = Image.FromStream(sm);
+            MemoryStream ms = new MemoryStream();
+            sm.CopyTo(ms);
+            ms.Position = 0;
+            temp = Image.FromStream(ms);
             sm.Dispose();
         }
         catch
@@ -736,7 +739,7 @@ internal sealed partial class RtfConverter
         }
 
 
-        else if (href_flag)
+        else if (href_flag && !flag2)
         {
             if (!AllowEmpty) { return false; }
 
@@ -872,7 +875,10 @@ internal sealed partial class RtfConverter
         {
             try
             {
-                img = Image.FromStream(sr);
+                MemoryStream ms = new MemoryStream();
+                sr.CopyTo(ms);
+                ms.Position = 0;
+                img = Image.FromStream(ms);
 
                 if (webResponse != null)
                     webResponse.Close();
