@@ -69,7 +69,7 @@ internal sealed partial class RtfConverter
 
         if (s.Length > 6)
         {
-            if (s.ToLower().StartsWith("http://"))
+            if (s.ToLower().StartsWith("http://") || s.ToLower().StartsWith("https://"))
             {
                 temp = FetchUrl(s, GetCookieContainer());
                 Location = GetUrlDirectory(s);
@@ -198,7 +198,7 @@ internal sealed partial class RtfConverter
         Stream sm = null;
         try
         {
-            sm = new FileStream(s, FileMode.Open);
+            sm = new FileStream(s, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         }
         catch
         {
@@ -783,7 +783,7 @@ internal sealed partial class RtfConverter
             }
             try
             {
-                sr = new System.IO.FileStream(record.veq, FileMode.Open);
+                sr = new System.IO.FileStream(record.veq, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 opened = true;
 
                 if (IsDirty)

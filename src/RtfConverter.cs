@@ -34,12 +34,11 @@ internal sealed partial class RtfConverter
             else if (pattern.wst[patternIndex] == (byte)'*')
             {
                 inWildcard = true;
-                // A trailing '*' matches the rest of the text. patternIndex is set to text.wsu so
-                // the end check can accept it, and that check succeeds only when this equals
-                // pattern.wsu.
+                // A trailing '*' matches the rest of the text. patternIndex is set to pattern.wsu so
+                // the end check accepts it.
                 if (pattern.wsu - 1 == patternIndex)
                 {
-                    patternIndex = text.wsu;
+                    patternIndex = pattern.wsu;
                     break;
                 }
             }
@@ -635,7 +634,8 @@ internal sealed partial class RtfConverter
 
     private static string ReadSourceText(string source, CookieContainer cookies)
     {
-        if (source.Length > 6 && source.StartsWith("http://", StringComparison.OrdinalIgnoreCase))
+        if (source.Length > 6 && (source.StartsWith("http://", StringComparison.OrdinalIgnoreCase) ||
+                                  source.StartsWith("https://", StringComparison.OrdinalIgnoreCase)))
             return FetchUrl(source, cookies);
         return ReadFileText(source);
     }
@@ -644,7 +644,7 @@ internal sealed partial class RtfConverter
     {
         try
         {
-            using (FileStream stream = new FileStream(path, FileMode.Open))
+            using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             {
                 // The buffer is sized from the stream length. A single Read fills it, and wsu
                 // records how many bytes actually arrived.
