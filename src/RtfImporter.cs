@@ -2642,9 +2642,16 @@ internal sealed partial class RtfImporter : DocumentReaderBase
                 int day = (packedDate >> 11) & 31;
                 int month = (packedDate >> 16) & 15;
                 int year = ((packedDate >> 20) & 511) + 1900;
-                // A zero month or day, as in an all-zero token, makes the DateTime constructor
-                // throw.
-                this.date = new System.DateTime(year, month, day, hour, minute, 0);
+                // A zero month or day, as in an all-zero token, is not a valid date, so the date
+                // falls back to its minimum value.
+                try
+                {
+                    this.date = new System.DateTime(year, month, day, hour, minute, 0);
+                }
+                catch (System.ArgumentOutOfRangeException)
+                {
+                    this.date = System.DateTime.MinValue;
+                }
             }
 
             this.almn();
