@@ -200,7 +200,7 @@ sealed class SlicePlanner :
                     double amhy = 
                         Math.Max(
                             amhw, 
-                            amhx / 
+                            (double)amhx / 
                             Scale - 
                                 in_.Left);
                     double amhz = as_
@@ -210,7 +210,7 @@ sealed class SlicePlanner :
                         .CreateParagraph();
                     double amib = Math.Min(
                         amhz, 
-                        amia / 
+                        (double)amia / 
                         Scale + 
                             in_.GetRight());
                     if_[amht] = new 
