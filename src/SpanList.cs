@@ -304,7 +304,7 @@ internal sealed class SpanList : ICloneable
 
         int previous = defaultValue;
         int current = defaultValue;
-        int lastStart = 0;
+        int lastStart = -1;
         int spanCount = GetSpanCount();
         int index = 0;
         int end = position + count;
@@ -357,8 +357,8 @@ internal sealed class SpanList : ICloneable
                     spans.Insert(index, new SymbolDefinition(position, current));
                     changed = true;
                     spanCount++;
+                    index++;
                 }
-                index++;
             }
             else if (span.GetPosition() < end)
             {
@@ -500,8 +500,9 @@ internal sealed class SpanList : ICloneable
                 {
                     spans.Insert(i, new SymbolDefinition(position, value));
                     count++;
+                    i++;
                 }
-                return i < count - 1 ? this[i + 1].GetPosition() : -1;
+                return this[i].GetPosition();
             }
         }
 
