@@ -120,7 +120,7 @@ internal sealed class SegmentList
 
 			if (
 				col_from >= 0 &&
-				col_from >= col1 &&
+				col_from > col1 &&
 				row1 <= row2 &&
 				col1 <= col2
 			)
