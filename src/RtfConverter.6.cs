@@ -69,7 +69,7 @@ internal sealed partial class RtfConverter
 
         if (s.Length > 6)
         {
-            if (s.ToLower().StartsWith("http://"))
+            if (s.ToLower().StartsWith("http://") || s.ToLower().StartsWith("https://"))
             {
                 temp = FetchUrl(s, GetCookieContainer());
                 Location = GetUrlDirectory(s);
@@ -89,7 +89,7 @@ internal sealed partial class RtfConverter
         }
 
         Location = System.IO.Path.GetDirectoryName(s);
-        if (Location[Location.Length - 1] != '\\')
+        if ((Location.Length > 0) && (Location[Location.Length - 1] != '\\'))
             Location += @"\";
 
         try
@@ -198,7 +198,7 @@ internal sealed partial class RtfConverter
         Stream sm = null;
         try
         {
-            sm = new FileStream(s, FileMode.Open);
+            sm = new FileStream(s, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
         }
         catch
         {
@@ -209,7 +209,10 @@ internal sealed partial class RtfConverter
 
         try
         {
-            temp = Image.FromStream(sm);
+            MemoryStream ms = new MemoryStream();
+            sm.CopyTo(ms);
+            ms.Position = 0;
+            temp = Image.FromStream(ms);
             sm.Dispose();
         }
         catch
@@ -392,7 +395,9 @@ internal sealed partial class RtfConverter
         using (System.IO.FileStream fstream = new System.IO.FileStream(s, System.IO.FileMode.Open, System.IO.FileAccess.Read))
         {
             byte[] b = new byte[fstream.Length];
-            fstream.Read(b, 0, b.Length);
+            int offset = 0, read;
+            while (offset < b.Length && (read = fstream.Read(b, offset, b.Length - offset)) > 0)
+                offset += read;
             temp = Image.FromStream(new MemoryStream(b));
             b = null;
         }
@@ -734,7 +739,7 @@ internal sealed partial class RtfConverter
         }
 
 
-        else if (href_flag)
+        else if (href_flag && !flag2)
         {
             if (!AllowEmpty) { return false; }
 
@@ -778,7 +783,7 @@ internal sealed partial class RtfConverter
             }
             try
             {
-                sr = new System.IO.FileStream(record.veq, FileMode.Open);
+                sr = new System.IO.FileStream(record.veq, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 opened = true;
 
                 if (IsDirty)
@@ -870,7 +875,10 @@ internal sealed partial class RtfConverter
         {
             try
             {
-                img = Image.FromStream(sr);
+                MemoryStream ms = new MemoryStream();
+                sr.CopyTo(ms);
+                ms.Position = 0;
+                img = Image.FromStream(ms);
 
                 if (webResponse != null)
                     webResponse.Close();
