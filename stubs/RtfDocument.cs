@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 
 /// <summary>
 /// Stand-in for the outside HTML-to-PDF library that the HTML converter's glue calls
-/// (RtfConverter.7.cs). It is not rebuilt: it lays the text of the HTML (tags removed, entities
+/// (RtfConverter.Pdf.cs). It is not rebuilt: it lays the text of the HTML (tags removed, entities
 /// decoded) out in lines of one core font and writes a plain PDF of those lines, one character a
 /// byte. The second input (abqr) is added after the first.
 /// </summary>
