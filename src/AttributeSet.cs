@@ -9,7 +9,7 @@ internal class AttributeSet : Expression, IDescribable
 
 	public AttributeSet(Node2 time)
 	{
-		if (!(time is UtcTimeValue) && !(time is bwn))
+		if (!(time is UtcTimeValue) && !(time is GeneralizedTimeValue))
 		{
 			throw new ArgumentException("unknown object passed to Time", "time");
 		}
@@ -19,7 +19,7 @@ internal class AttributeSet : Expression, IDescribable
 	public AttributeSet(DateTime date)
 	{
 		int year = date.ToUniversalTime().Year;
-		time = year < 1950 || year > 2049 ? (Node2)new bwn(date) : new UtcTimeValue(date);
+		time = year < 1950 || year > 2049 ? (Node2)new GeneralizedTimeValue(date) : new UtcTimeValue(date);
 	}
 
 	public static AttributeSet tpv(object obj)
@@ -28,7 +28,7 @@ internal class AttributeSet : Expression, IDescribable
 		{
 			return (AttributeSet)obj;
 		}
-		if (obj is UtcTimeValue || obj is bwn)
+		if (obj is UtcTimeValue || obj is GeneralizedTimeValue)
 		{
 			return new AttributeSet((Node2)obj);
 		}
@@ -40,7 +40,7 @@ internal class AttributeSet : Expression, IDescribable
 	/// </summary>
 	public DateTime ajqu()
 	{
-		return time is bwn ? ((bwn)time).ajww() : ((UtcTimeValue)time).ToDateTime();
+		return time is GeneralizedTimeValue ? ((GeneralizedTimeValue)time).ajww() : ((UtcTimeValue)time).ToDateTime();
 	}
 
 	public override Node2 ToAsn1Object()

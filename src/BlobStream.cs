@@ -59,11 +59,11 @@ internal class BlobStream
 		{
 			if (tag == 0x30)
 			{
-				return __nd0692596b55aa6abac9a4f6c(new cmi(contents));
+				return __nd0692596b55aa6abac9a4f6c(new ContentsOctets(contents));
 			}
 			if (tag == 0x31)
 			{
-				return __nb3312c907a16ae79dfc7acff(new cmi(contents));
+				return __nb3312c907a16ae79dfc7acff(new ContentsOctets(contents));
 			}
 			return BuildConstructed(tag, tagNo, ReadAll(contents), false);
 		}
@@ -73,7 +73,7 @@ internal class BlobStream
 	/// <summary>
 	/// Builds a definite-length SEQUENCE from its contents; a subclass may build it otherwise.
 	/// </summary>
-	internal virtual NodeWrapper __nd0692596b55aa6abac9a4f6c(cmi contents)
+	internal virtual NodeWrapper __nd0692596b55aa6abac9a4f6c(ContentsOctets contents)
 	{
 		return new NodeWrapper(ReadAll(contents.akpz()));
 	}
@@ -81,7 +81,7 @@ internal class BlobStream
 	/// <summary>
 	/// Builds a definite-length SET from its contents, in the order read.
 	/// </summary>
-	internal virtual SetWrapper __nb3312c907a16ae79dfc7acff(cmi contents)
+	internal virtual SetWrapper __nb3312c907a16ae79dfc7acff(ContentsOctets contents)
 	{
 		return new SetWrapper(ReadAll(contents.akpz()), false);
 	}
@@ -146,7 +146,7 @@ internal class BlobStream
 		switch (tagNo)
 		{
 			case 1:
-				return del.FromContents(contents);
+				return BooleanValue.FromContents(contents);
 			case 2:
 				return new CountValue(contents);
 			case 3:
@@ -170,7 +170,7 @@ internal class BlobStream
 			case 23:
 				return new UtcTimeValue(contents);
 			case 24:
-				return new bwn(contents);
+				return new GeneralizedTimeValue(contents);
 			case 26:
 				return new Utf16Name(contents);
 			case 28:

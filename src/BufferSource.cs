@@ -13,15 +13,15 @@ internal sealed class BufferSource : BlobStream
     {
     }
 
-    internal override NodeWrapper __nd0692596b55aa6abac9a4f6c(cmi namedParameters)
+    internal override NodeWrapper __nd0692596b55aa6abac9a4f6c(ContentsOctets namedParameters)
     {
-        NodeWrapper result = new aiu(namedParameters.akpz());
+        NodeWrapper result = new DerSequenceFromContents(namedParameters.akpz());
         return result;
     }
 
-    internal override SetWrapper __nb3312c907a16ae79dfc7acff(cmi namedParameters)
+    internal override SetWrapper __nb3312c907a16ae79dfc7acff(ContentsOctets namedParameters)
     {
-        SetWrapper result = new bar(namedParameters.akpz());
+        SetWrapper result = new DerSetFromContents(namedParameters.akpz());
         return result;
     }
 }

@@ -1,6 +1,6 @@
 using System.IO;
 
-internal sealed class BufferedPassthroughStream : akj
+internal sealed class BufferedPassthroughStream : BerGenerator
 {
     public BufferedPassthroughStream(Stream stream)
         : base(stream)

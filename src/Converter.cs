@@ -13,9 +13,9 @@ internal sealed class Converter : Expression
 
 	private readonly ExternalRef certStatus;
 
-	private readonly bwn thisUpdate;
+	private readonly GeneralizedTimeValue thisUpdate;
 
-	private readonly bwn nextUpdate;
+	private readonly GeneralizedTimeValue nextUpdate;
 
 	private readonly ExtensionData singleExtensions;
 
@@ -24,13 +24,13 @@ internal sealed class Converter : Expression
 		this.seq = seq;
 		certID = CertIdentifier.GetInstance(seq[0]);
 		certStatus = ExternalRef.GetInstance(seq[1]);
-		thisUpdate = bwn.GetInstance(seq[2]);
+		thisUpdate = GeneralizedTimeValue.GetInstance(seq[2]);
 		for (int i = 3; i < seq.GetCount(); i++)
 		{
 			ExternalRef tagged = ExternalRef.GetInstance(seq[i]);
 			if (tagged.GetTagNo() == 0)
 			{
-				nextUpdate = bwn.GetInstance(tagged.GetObject());
+				nextUpdate = GeneralizedTimeValue.GetInstance(tagged.GetObject());
 			}
 			else if (tagged.GetTagNo() == 1)
 			{

@@ -47,7 +47,7 @@ internal static class DataAdapter
 		}
 	}
 
-	private sealed class OctetGenerator : akj
+	private sealed class OctetGenerator : BerGenerator
 	{
 		internal OctetGenerator(Stream output, int tagNo, bool isExplicit) : base(output, tagNo, isExplicit)
 		{
@@ -57,7 +57,7 @@ internal static class DataAdapter
 
 	private sealed class OctetStream : BaseOutputStream
 	{
-		private readonly akj generator;
+		private readonly BerGenerator generator;
 
 		private readonly CipherState writer;
 
@@ -67,7 +67,7 @@ internal static class DataAdapter
 
 		private bool closed;
 
-		internal OctetStream(akj generator, int size)
+		internal OctetStream(BerGenerator generator, int size)
 		{
 			this.generator = generator;
 			writer = new CipherState(generator.Contents());

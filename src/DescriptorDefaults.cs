@@ -1,7 +1,7 @@
 /// <summary>
 /// The DER NULL, written as 05 00. Empty2 is the one shared instance.
 /// </summary>
-internal sealed class DescriptorDefaults : bsh
+internal sealed class DescriptorDefaults : NullValue
 {
 	public static readonly DescriptorDefaults Empty2 = new DescriptorDefaults();
 

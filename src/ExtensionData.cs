@@ -33,7 +33,7 @@ internal class ExtensionData : Expression
 				throw new ArgumentException("Bad sequence size: " + extension.GetCount());
 			}
 			Expression2 oid = Expression2.GetInstance(extension[0].ToAsn1Object());
-			bool critical = extension.GetCount() == 3 && del.GetInstance(extension[1].ToAsn1Object()).IsTrue();
+			bool critical = extension.GetCount() == 3 && BooleanValue.GetInstance(extension[1].ToAsn1Object()).IsTrue();
 			ByteSource value = ByteSource.GetInstance(extension[extension.GetCount() - 1].ToAsn1Object());
 			if (extensions.Contains(oid))
 			{
@@ -86,7 +86,7 @@ internal class ExtensionData : Expression
 			ags extension = (ags)extensions[oid];
 			if (extension.lnj())
 			{
-				items.Add(new NodeWrapper(oid, del.True, extension.aifn()));
+				items.Add(new NodeWrapper(oid, BooleanValue.True, extension.aifn()));
 			}
 			else
 			{

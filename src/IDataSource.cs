@@ -11,7 +11,7 @@ internal sealed class IDataSource : Expression
     private readonly bool explicitOptions;
     private readonly CountValue options;
     private readonly ReferenceWrapper key;
-    private readonly bwn value;
+    private readonly GeneralizedTimeValue value;
     private readonly ArgumentList children;
     private readonly ExtensionData extra;
 
@@ -22,7 +22,7 @@ internal sealed class IDataSource : Expression
     public IDataSource(
         CountValue options,
         ReferenceWrapper key,
-        bwn value,
+        GeneralizedTimeValue value,
         ArgumentList children,
         ExtensionData extra)
     {
@@ -35,7 +35,7 @@ internal sealed class IDataSource : Expression
 
     public IDataSource(
         ReferenceWrapper key,
-        bwn value,
+        GeneralizedTimeValue value,
         ArgumentList children,
         ExtensionData extra)
         : this(DefaultOptions, key, value, children, extra)
@@ -66,7 +66,7 @@ internal sealed class IDataSource : Expression
         }
 
         key = ReferenceWrapper.FromObject(args[index++]);
-        value = (bwn)(object)args[index++];
+        value = (GeneralizedTimeValue)(object)args[index++];
         children = (ArgumentList)(object)args[index++];
 
         // Extra data is read only when an argument remains after children. Otherwise it stays null
@@ -117,7 +117,7 @@ internal sealed class IDataSource : Expression
         return key;
     }
 
-    public bwn GetValue()
+    public GeneralizedTimeValue GetValue()
     {
         return value;
     }

@@ -1,6 +1,6 @@
 using System.IO;
 
-internal sealed class MemoryBufferWriter : bev
+internal sealed class MemoryBufferWriter : DerGenerator
 {
     private readonly MemoryStream buffer = new MemoryStream();
 

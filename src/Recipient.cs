@@ -6,11 +6,11 @@ internal sealed class Recipient : Expression
 {
 	private readonly ByteSource keyIdentifier;
 
-	private readonly bwn date;
+	private readonly GeneralizedTimeValue date;
 
 	private readonly NameReference3 other;
 
-	public Recipient(byte[] keyIdentifier, bwn date, NameReference3 other)
+	public Recipient(byte[] keyIdentifier, GeneralizedTimeValue date, NameReference3 other)
 	{
 		this.keyIdentifier = new CellRefHandle(keyIdentifier);
 		this.date = date;

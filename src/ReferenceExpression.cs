@@ -7,11 +7,11 @@ internal sealed class ReferenceExpression : Expression
 {
 	private ByteSource sheetRef;
 
-	private bwn areaRef;
+	private GeneralizedTimeValue areaRef;
 
 	private NameReference3 nameRef;
 
-	public ReferenceExpression(ByteSource sheetRef, bwn areaRef, NameReference3 nameRef)
+	public ReferenceExpression(ByteSource sheetRef, GeneralizedTimeValue areaRef, NameReference3 nameRef)
 	{
 		this.sheetRef = sheetRef;
 		this.areaRef = areaRef;
@@ -28,9 +28,9 @@ internal sealed class ReferenceExpression : Expression
 		case 1:
 			break;
 		case 2:
-			if (sequence[1] is bwn)
+			if (sequence[1] is GeneralizedTimeValue)
 			{
-				areaRef = (bwn)sequence[1];
+				areaRef = (GeneralizedTimeValue)sequence[1];
 			}
 			else
 			{
@@ -38,7 +38,7 @@ internal sealed class ReferenceExpression : Expression
 			}
 			break;
 		case 3:
-			areaRef = (bwn)sequence[1];
+			areaRef = (GeneralizedTimeValue)sequence[1];
 			nameRef = NameReference3.orz(sequence[2]);
 			break;
 		default:
@@ -71,7 +71,7 @@ internal sealed class ReferenceExpression : Expression
 		return sheetRef;
 	}
 
-	public bwn GetAreaRef()
+	public GeneralizedTimeValue GetAreaRef()
 	{
 		return areaRef;
 	}

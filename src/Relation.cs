@@ -36,7 +36,7 @@ internal class Relation : Expression
 		signature = AlgorithmParameters.GetInstance(seq[i++]);
 		issuer = NameReference2.GetInstance(seq[i++]);
 		thisUpdate = AttributeSet.tpv(seq[i++]);
-		if (i < seq.GetCount() && (seq[i] is UtcTimeValue || seq[i] is bwn || seq[i] is AttributeSet))
+		if (i < seq.GetCount() && (seq[i] is UtcTimeValue || seq[i] is GeneralizedTimeValue || seq[i] is AttributeSet))
 		{
 			nextUpdate = AttributeSet.tpv(seq[i++]);
 		}

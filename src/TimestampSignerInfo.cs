@@ -146,7 +146,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
                             else
                             {
                                 stringBuilder.Append(oid.GetId());
-                                stringBuilder.Append(StringTable.GetString2(1267766295)).Append(clf.xsu((Expression)node));
+                                stringBuilder.Append(StringTable.GetString2(1267766295)).Append(Asn1Dump.xsu((Expression)node));
                             }
                             stringBuilder.Append(newLine);
                         }

@@ -141,11 +141,11 @@ internal sealed class TimestampTokenGenerator
             }
             lengths = new daq(hashValue, nonceValue, policyValue);
         }
-        del flag = null;
+        BooleanValue flag = null;
         if (requestCertificate)
         {
             // The flag is written only when true, so false is shown by its absence.
-            flag = del.abhn(requestCertificate);
+            flag = BooleanValue.abhn(requestCertificate);
         }
         CountValue nonce = null;
         if (request.ahfm() != null)
@@ -158,7 +158,7 @@ internal sealed class TimestampTokenGenerator
         {
             policyId = new Expression2(request.feq());
         }
-        ayy info = new ayy(policyId, imprint, new CountValue(serialNumber), new bwn(time), lengths, flag, nonce, extensions, request.ahfo());
+        ayy info = new ayy(policyId, imprint, new CountValue(serialNumber), new GeneralizedTimeValue(time), lengths, flag, nonce, extensions, request.ahfo());
         try
         {
             bqk builder = new bqk();

@@ -22,7 +22,7 @@ internal class UtcTimeValue : Node2
 
 	public DateTime ToDateTime()
 	{
-		return bwn.ParseTime(time, 2);
+		return GeneralizedTimeValue.ParseTime(time, 2);
 	}
 
 	internal override void EncodeTo(CipherState output)

@@ -42,13 +42,13 @@ internal sealed class WrappedReference : Expression, IDescribable
 	public static WrappedReference FromObject( object obj )
 	{
 		WrappedReference reference;
-		// Null is passed through as a null reference rather than raising; a bsh value maps to an
+		// Null is passed through as a null reference rather than raising; a NullValue value maps to an
 		// empty reference and any other type throws.
 		if( obj == null || obj is WrappedReference )
 			reference = (WrappedReference)obj;
 		else if( obj is PolicyIdentifier )
 			reference = new WrappedReference( (PolicyIdentifier)obj );
-		else if( obj is bsh )
+		else if( obj is NullValue )
 			reference = new WrappedReference( );
 		else
 			throw new ArgumentException(StringTable.GetString2(1267926140) + obj.GetType().Name, 

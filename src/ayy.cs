@@ -16,11 +16,11 @@ internal sealed class ayy : Expression
 
 	private readonly CountValue serialNumber;
 
-	private readonly bwn genTime;
+	private readonly GeneralizedTimeValue genTime;
 
 	private readonly daq accuracy;
 
-	private readonly del ordering;
+	private readonly BooleanValue ordering;
 
 	private readonly CountValue nonce;
 
@@ -28,7 +28,7 @@ internal sealed class ayy : Expression
 
 	private readonly ExtensionData extensions;
 
-	public ayy(Expression2 policy, SignedBlob messageImprint, CountValue serialNumber, bwn genTime, daq accuracy, del ordering, CountValue nonce, Element3 tsa, ExtensionData extensions)
+	public ayy(Expression2 policy, SignedBlob messageImprint, CountValue serialNumber, GeneralizedTimeValue genTime, daq accuracy, BooleanValue ordering, CountValue nonce, Element3 tsa, ExtensionData extensions)
 	{
 		version = new CountValue(1);
 		this.policy = policy;
@@ -48,7 +48,7 @@ internal sealed class ayy : Expression
 		policy = Expression2.GetInstance(seq[1]);
 		messageImprint = SignedBlob.FromObject(seq[2]);
 		serialNumber = CountValue.GetInstance(seq[3]);
-		genTime = bwn.GetInstance(seq[4]);
+		genTime = GeneralizedTimeValue.GetInstance(seq[4]);
 		for (int i = 5; i < seq.GetCount(); i++)
 		{
 			Expression item = seq[i];
@@ -72,9 +72,9 @@ internal sealed class ayy : Expression
 			{
 				accuracy = daq.GetInstance(item);
 			}
-			else if (item is del)
+			else if (item is BooleanValue)
 			{
-				ordering = (del)item;
+				ordering = (BooleanValue)item;
 			}
 			else
 			{

@@ -32,9 +32,9 @@ internal sealed class ew
 			{
 				nonce = (CountValue)item;
 			}
-			else if (item is del)
+			else if (item is BooleanValue)
 			{
-				certReq = ((del)item).IsTrue();
+				certReq = ((BooleanValue)item).IsTrue();
 			}
 			else if (item is ExternalRef && ((ExternalRef)item).GetTagNo() == 0)
 			{

@@ -1,11 +1,11 @@
 /// <summary>
 /// An ASN.1 NULL: no contents; all NULLs are equal.
 /// </summary>
-internal abstract class bsh : Node2
+internal abstract class NullValue : Node2
 {
 	protected override bool ContentEquals(Node2 other)
 	{
-		return other is bsh;
+		return other is NullValue;
 	}
 
 	protected override int ComputeHashCode()

@@ -5,27 +5,27 @@ using System.Globalization;
 /// An ASN.1 GeneralizedTime: YYYYMMDDHH[MM[SS[.fff]]] then Z, an offset +HHMM or -HHMM, or
 /// nothing for local time. Written from a DateTime in UTC, with milliseconds when not zero.
 /// </summary>
-internal class bwn : Node2
+internal class GeneralizedTimeValue : Node2
 {
 	private readonly string time;
 
-	public bwn(DateTime time)
+	public GeneralizedTimeValue(DateTime time)
 	{
 		this.time = time.ToUniversalTime().ToString(@"yyyyMMddHHmmss.FFF\Z", DateTimeFormatInfo.InvariantInfo);
 	}
 
-	internal bwn(byte[] contents)
+	internal GeneralizedTimeValue(byte[] contents)
 	{
 		time = Latin1.GetString(contents);
 	}
 
 	private static readonly System.Text.Encoding Latin1 = System.Text.Encoding.GetEncoding(28591);
 
-	public static bwn GetInstance(object obj)
+	public static GeneralizedTimeValue GetInstance(object obj)
 	{
-		if (obj == null || obj is bwn)
+		if (obj == null || obj is GeneralizedTimeValue)
 		{
-			return (bwn)obj;
+			return (GeneralizedTimeValue)obj;
 		}
 		throw new ArgumentException("illegal object in GetInstance: " + obj.GetType().Name, "obj");
 	}
@@ -112,7 +112,7 @@ internal class bwn : Node2
 
 	protected override bool ContentEquals(Node2 other)
 	{
-		bwn that = other as bwn;
+		GeneralizedTimeValue that = other as GeneralizedTimeValue;
 		return that != null && time == that.time;
 	}
 

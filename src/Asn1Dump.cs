@@ -3,7 +3,7 @@ using System.Text;
 /// <summary>
 /// Writes an ASN.1 object as indented text, one line per element, for diagnostics.
 /// </summary>
-internal static class clf
+internal static class Asn1Dump
 {
 	public static string xsu(Expression obj)
 	{
@@ -45,9 +45,9 @@ internal static class clf
 			else if (obj is CountValue) name = "Integer";
 			else if (obj is ByteSource) name = "OctetString";
 			else if (obj is ByteBlock) name = "BitString";
-			else if (obj is del) name = "Boolean";
+			else if (obj is BooleanValue) name = "Boolean";
 			else if (obj is ITextStore) name = "String";
-			else if (obj is bwn || obj is UtcTimeValue) name = "Time";
+			else if (obj is GeneralizedTimeValue || obj is UtcTimeValue) name = "Time";
 			text.Append(indent).Append(name).Append('(').Append(obj).Append(')').Append(Platform.NewLine);
 		}
 	}

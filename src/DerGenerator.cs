@@ -4,7 +4,7 @@ using System.IO;
 /// Base of the generators that gather a value's contents first and then write it in DER, with its
 /// definite length.
 /// </summary>
-internal abstract class bev
+internal abstract class DerGenerator
 {
 	protected readonly Stream output;
 
@@ -14,7 +14,7 @@ internal abstract class bev
 
 	private readonly int tagNo;
 
-	protected bev(Stream output)
+	protected DerGenerator(Stream output)
 	{
 		this.output = output;
 	}
@@ -22,7 +22,7 @@ internal abstract class bev
 	/// <summary>
 	/// Wraps the value in the context tag [tagNo], explicitly or in place of its own tag.
 	/// </summary>
-	protected bev(Stream output, int tagNo, bool isExplicit)
+	protected DerGenerator(Stream output, int tagNo, bool isExplicit)
 	{
 		this.output = output;
 		tagged = true;

@@ -5,7 +5,7 @@ using System.IO;
 /// header with the length byte 0x80, the contents, then two zero bytes (four when the value is
 /// wrapped in an explicit tag).
 /// </summary>
-internal class akj
+internal class BerGenerator
 {
 	protected readonly Stream output;
 
@@ -15,7 +15,7 @@ internal class akj
 
 	private readonly int tagNo;
 
-	public akj(Stream output)
+	public BerGenerator(Stream output)
 	{
 		this.output = output;
 	}
@@ -23,7 +23,7 @@ internal class akj
 	/// <summary>
 	/// Wraps the value in the context tag [tagNo], explicitly or in place of its own tag.
 	/// </summary>
-	public akj(Stream output, int tagNo, bool isExplicit)
+	public BerGenerator(Stream output, int tagNo, bool isExplicit)
 	{
 		this.output = output;
 		tagged = true;

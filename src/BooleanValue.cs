@@ -3,20 +3,20 @@ using System;
 /// <summary>
 /// An ASN.1 BOOLEAN. DER writes true as FF and false as 00; BER reads any non-zero byte as true.
 /// </summary>
-internal sealed class del : Node2
+internal sealed class BooleanValue : Node2
 {
-	public static readonly del False = new del(false);
+	public static readonly BooleanValue False = new BooleanValue(false);
 
-	public static readonly del True = new del(true);
+	public static readonly BooleanValue True = new BooleanValue(true);
 
 	private readonly bool value;
 
-	private del(bool value)
+	private BooleanValue(bool value)
 	{
 		this.value = value;
 	}
 
-	internal static del FromContents(byte[] contents)
+	internal static BooleanValue FromContents(byte[] contents)
 	{
 		if (contents.Length != 1)
 		{
@@ -25,16 +25,16 @@ internal sealed class del : Node2
 		return contents[0] != 0 ? True : False;
 	}
 
-	public static del abhn(bool value)
+	public static BooleanValue abhn(bool value)
 	{
 		return value ? True : False;
 	}
 
-	public static del GetInstance(object obj)
+	public static BooleanValue GetInstance(object obj)
 	{
-		if (obj == null || obj is del)
+		if (obj == null || obj is BooleanValue)
 		{
-			return (del)obj;
+			return (BooleanValue)obj;
 		}
 		throw new ArgumentException("illegal object in GetInstance: " + obj.GetType().Name, "obj");
 	}
@@ -51,7 +51,7 @@ internal sealed class del : Node2
 
 	protected override bool ContentEquals(Node2 other)
 	{
-		del that = other as del;
+		BooleanValue that = other as BooleanValue;
 		return that != null && value == that.value;
 	}
 

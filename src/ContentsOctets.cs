@@ -2,11 +2,11 @@
 /// The contents octets of one definite-length encoding, as the reader hands them to the
 /// factories that build sequences and sets.
 /// </summary>
-internal sealed class cmi
+internal sealed class ContentsOctets
 {
 	private readonly byte[] contents;
 
-	public cmi(byte[] contents)
+	public ContentsOctets(byte[] contents)
 	{
 		this.contents = contents;
 	}
