@@ -22,17 +22,17 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
         this.Handle = new ChoiceNode2(new Handle(this.CreateLiteral(issuerName), new CountValue(date)));
     }
 
-    public CertificateHolder(wr issuer)
+    public CertificateHolder(X509Certificate issuer)
     {
         NameReference2 issuerName;
-        // Any failure converting the issuer is rethrown as dxa, keeping only the message.
+        // Any failure converting the issuer is rethrown as CertificateParsingException, keeping only the message.
         try
         {
             issuerName = TypeConverters.ToBstFromHandle(issuer);
         }
         catch (Exception inner)
         {
-            throw new dxa(inner.Message);
+            throw new CertificateParsingException(inner.Message);
         }
         this.Handle = new ChoiceNode2(new Handle(this.CreateLiteral(issuerName), new CountValue(issuer.__n834b139c8c889c3ebc007639())));
     }
@@ -220,7 +220,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
     /// equal the issuer's and an issuer name to match. The secondary form returns true on a name
     /// match. Otherwise the tertiary digest is checked.
     /// </summary>
-    public bool Matches(wr issuer)
+    public bool Matches(X509Certificate issuer)
     {
         try
         {
@@ -277,9 +277,9 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
                 }
             }
         }
-        catch (ckt)
+        catch (CertificateEncodingException)
         {
-            // A ckt thrown anywhere in the checks counts as no match.
+            // A CertificateEncodingException thrown anywhere in the checks counts as no match.
             bool result = false;
             return result;
         }
@@ -320,14 +320,14 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
     public bool IsSameAs(object issuer)
     {
         bool result;
-        // Objects that are not wr never match.
-        if (!(issuer is wr))
+        // Objects that are not X509Certificate never match.
+        if (!(issuer is X509Certificate))
         {
             result = false;
         }
         else
         {
-            result = this.Matches((wr)issuer);
+            result = this.Matches((X509Certificate)issuer);
         }
         return result;
     }

@@ -4,9 +4,9 @@
 /// </summary>
 internal sealed class Credential
 {
-	internal readonly wr[] vcn;
+	internal readonly X509Certificate[] vcn;
 
-	public Credential(wr[] certificates)
+	public Credential(X509Certificate[] certificates)
 	{
 		if (certificates == null)
 		{

@@ -18,7 +18,7 @@ internal sealed class EntryLookup
 
 		foreach (Expression v in collection)
 		{
-			var entry = czj.aamv(v);
+			var entry = X509Attribute.aamv(v);
 			AddEntry(entry);
 		}
 	}
@@ -29,7 +29,7 @@ internal sealed class EntryLookup
 
 		for (int i = 0; i != annotation.ElementCount(); i++)
 		{
-			var entry = czj.aamv(annotation[i]);
+			var entry = X509Attribute.aamv(annotation[i]);
 			AddEntry(entry);
 		}
 	}
@@ -38,7 +38,7 @@ internal sealed class EntryLookup
 	/// The first entry for a key is stored bare. A second turns the slot into a list, in insertion
 	/// order, so readers must handle both shapes.
 	/// </summary>
-	private void AddEntry(czj entry)
+	private void AddEntry(X509Attribute entry)
 	{
 		Expression2 key = entry.aamv();
 		var el = entries[key];
@@ -50,7 +50,7 @@ internal sealed class EntryLookup
 		{
 			System.Collections.IList list;
 
-			if (el is czj)
+			if (el is X509Attribute)
 			{
 				list = Platform.CreateArrayList();
 				list.Add(el);
@@ -66,31 +66,31 @@ internal sealed class EntryLookup
 	}
 
 	[System.Runtime.CompilerServices.IndexerName("agza")]
-	public czj this[Expression2 key]
+	public X509Attribute this[Expression2 key]
 	{
 		get
 		{
 			// With duplicates, the first one added wins. A null slot casts to null.
 			var el = entries[key];
 
-			czj entry;
+			X509Attribute entry;
 
 			if (el is System.Collections.IList)
 			{
-				entry = (czj)((System.Collections.IList)el)[0];
+				entry = (X509Attribute)((System.Collections.IList)el)[0];
 			}
 			else
 			{
-				entry = (czj)el;
+				entry = (X509Attribute)el;
 			}
 
 			return entry;
 		}
 	}
 
-	public czj GetFirst(Expression2 key)
+	public X509Attribute GetFirst(Expression2 key)
 	{
-		czj entry = this[key];
+		X509Attribute entry = this[key];
 		return entry;
 	}
 
@@ -105,14 +105,14 @@ internal sealed class EntryLookup
 
 		if (el is System.Collections.IList)
 		{
-			foreach (czj entry in (System.Collections.IList)el)
+			foreach (X509Attribute entry in (System.Collections.IList)el)
 			{
 				result.Add(entry);
 			}
 		}
 		else if (el != null)
 		{
-			result.Add((czj)el);
+			result.Add((X509Attribute)el);
 		}
 		return result;
 	}
@@ -140,12 +140,12 @@ internal sealed class EntryLookup
 			{
 				foreach (object item in ((System.Collections.IList)value))
 				{
-					result.Add(czj.aamv(item));
+					result.Add(X509Attribute.aamv(item));
 				}
 			}
 			else
 			{
-				result.Add(czj.aamv(value));
+				result.Add(X509Attribute.aamv(value));
 			}
 		}
 
@@ -159,7 +159,7 @@ internal sealed class EntryLookup
 	public EntryLookup WithEntry(Expression2 key, Expression value)
 	{
 		EntryLookup copy = new EntryLookup(entries);
-		copy.AddEntry(new czj(key, new SetWrapper(value)));
+		copy.AddEntry(new X509Attribute(key, new SetWrapper(value)));
 		return copy;
 	}
 

@@ -7,7 +7,7 @@ internal sealed class Envelope
 	/// Exactly one form is filled in. The endpoint constructor sets only reference. The other two
 	/// constructors set sourceKey, sourceName and source and leave reference null.
 	/// </summary>
-	public Envelope(wr A_1, byte[] A_2)
+	public Envelope(X509Certificate A_1, byte[] A_2)
 	{
 		if (A_1 == null)
 		{
@@ -60,7 +60,7 @@ internal sealed class Envelope
 		this.SetData(A_3);
 	}
 
-	public wr GetReference()
+	public X509Certificate GetReference()
 	{
 		return this.reference;
 	}
@@ -130,7 +130,7 @@ internal sealed class Envelope
 
 	private readonly NameReference2 sourceKey;
 
-	private readonly wr reference;
+	private readonly X509Certificate reference;
 
 	private byte[] data;
 

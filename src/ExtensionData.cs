@@ -39,7 +39,7 @@ internal class ExtensionData : Expression
 			{
 				throw new ArgumentException("repeated extension found: " + oid);
 			}
-			extensions.Add(oid, new ags(critical, value));
+			extensions.Add(oid, new X509Extension(critical, value));
 			ordering.Add(oid);
 		}
 	}
@@ -73,9 +73,9 @@ internal class ExtensionData : Expression
 	/// <summary>
 	/// The extension with that identifier, or null.
 	/// </summary>
-	public ags pin(Expression2 oid)
+	public X509Extension pin(Expression2 oid)
 	{
-		return (ags)extensions[oid];
+		return (X509Extension)extensions[oid];
 	}
 
 	public override Node2 ToAsn1Object()
@@ -83,7 +83,7 @@ internal class ExtensionData : Expression
 		NodeCollection2 items = new NodeCollection2();
 		foreach (Expression2 oid in ordering)
 		{
-			ags extension = (ags)extensions[oid];
+			X509Extension extension = (X509Extension)extensions[oid];
 			if (extension.lnj())
 			{
 				items.Add(new NodeWrapper(oid, BooleanValue.True, extension.aifn()));

@@ -2,7 +2,7 @@
 /// FindItems returns an array per key, so one key may match several items.
 /// </summary>
 internal interface ISectionsLookup : IRangeProvider {
-    czj[] FindItems(string key);
+    X509Attribute[] FindItems(string key);
     void AddItem(HashAlgorithm item);
     BigNumber GetSerialNumber();
     CertificateHolder GetHolder();

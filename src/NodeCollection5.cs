@@ -1,22 +1,22 @@
 internal sealed class NodeCollection5 : Expression
 {
-    private readonly czj inner;
+    private readonly X509Attribute inner;
 
     internal NodeCollection5(Expression expression)
     {
         // Wraps the given expression; the other constructors build the name and value pair
         // themselves.
-        inner = czj.aamv(expression);
+        inner = X509Attribute.aamv(expression);
     }
 
     public NodeCollection5(string name, Expression value)
     {
-        inner = new czj(new Expression2(name), new SetWrapper(value));
+        inner = new X509Attribute(new Expression2(name), new SetWrapper(value));
     }
 
     public NodeCollection5(string name, NodeCollection2 values)
     {
-        inner = new czj(new Expression2(name), new SetWrapper(values));
+        inner = new X509Attribute(new Expression2(name), new SetWrapper(values));
     }
 
     public string Name()

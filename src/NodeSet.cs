@@ -86,12 +86,12 @@ internal sealed class NodeSet : Expression
             }
             else
             {
-                bool flag3 = ac_ob is ags;
+                bool flag3 = ac_ob is X509Extension;
                 if (flag3)
                 {
                     // An extension is unwrapped first, and its contents then pass through the same
                     // type checks.
-                    result = NodeSet.CreateFrom(ags.lnj((ags)ac_ob));
+                    result = NodeSet.CreateFrom(X509Extension.lnj((X509Extension)ac_ob));
                 }
                 else
                 {

@@ -14,7 +14,7 @@ internal abstract class SignerBase2
 		ExtensionData extensions = GetSettingsCore();
 		if (extensions != null)
 		{
-			ags extension = extensions.pin(oid);
+			X509Extension extension = extensions.pin(oid);
 			if (extension != null)
 			{
 				return extension.aifn();

@@ -47,7 +47,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
         }
         try
         {
-            Element3[] names = Literal.GetInstance((object)buz.urm(value)).GetNames();
+            Element3[] names = Literal.GetInstance((object)X509ExtensionUtilities.urm(value)).GetNames();
             for (int i = 0; i < names.Length; i++)
             {
                 // Only names of kind 4 are accepted.
@@ -83,9 +83,9 @@ internal sealed class TimestampSignerInfo : SignerBase2
         }
         catch (Exception e)
         {
-            // Encoding failures are re-thrown as si with only the exception text; the original is
+            // Encoding failures are re-thrown as CrlException with only the exception text; the original is
             // not kept as an inner exception.
-            throw new si(e.ToString());
+            throw new CrlException(e.ToString());
         }
     }
 
@@ -126,7 +126,7 @@ internal sealed class TimestampSignerInfo : SignerBase2
                 while (true)
                 {
                     Expression2 oid = (Expression2)enumerator.Current;
-                    ags extension = certificate.pin(oid);
+                    X509Extension extension = certificate.pin(oid);
                     if (extension.aifn() != null)
                     {
                         Node2 node = Node2.FromBytes(extension.aifn().GetOctets());

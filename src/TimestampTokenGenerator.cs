@@ -12,7 +12,7 @@ internal sealed class TimestampTokenGenerator
 
     private HashAlgorithm hashAlgorithm;
 
-    private wr certificate;
+    private X509Certificate certificate;
 
     private string digestAlgorithm;
 
@@ -20,9 +20,9 @@ internal sealed class TimestampTokenGenerator
 
     private EntryLookup unsignedAttributes;
 
-    private tz primaryChain;
+    private X509CollectionStore primaryChain;
 
-    private tz secondaryChain;
+    private X509CollectionStore secondaryChain;
 
     private int hashLength = -1;
 
@@ -34,12 +34,12 @@ internal sealed class TimestampTokenGenerator
 
     private Element3 extensions;
 
-    public TimestampTokenGenerator(HashAlgorithm hashAlgorithm, wr certificate, string digestAlgorithm, string policy)
+    public TimestampTokenGenerator(HashAlgorithm hashAlgorithm, X509Certificate certificate, string digestAlgorithm, string policy)
         : this(hashAlgorithm, certificate, digestAlgorithm, policy, (EntryLookup)null, (EntryLookup)null)
     {
     }
 
-    public TimestampTokenGenerator(HashAlgorithm hashAlgorithm, wr certificate, string digestAlgorithm, string policy, EntryLookup signedAttributes, EntryLookup unsignedAttributes)
+    public TimestampTokenGenerator(HashAlgorithm hashAlgorithm, X509Certificate certificate, string digestAlgorithm, string policy, EntryLookup signedAttributes, EntryLookup unsignedAttributes)
     {
         this.hashAlgorithm = hashAlgorithm;
         this.certificate = certificate;
@@ -65,10 +65,10 @@ internal sealed class TimestampTokenGenerator
             // a signed attribute tying the token to this signer.
             byte[] encoded = azq.prl(StringTable.GetString2(1267750762), certificate.__nb350063410ec169665f944ff());
             adl digest = new adl(encoded);
-            czj attribute = new czj(AlgorithmIds.LookupKey078, (Annotation)new SetWrapper((Expression)new cya(digest)));
+            X509Attribute attribute = new X509Attribute(AlgorithmIds.LookupKey078, (Annotation)new SetWrapper((Expression)new cya(digest)));
             dictionary[attribute.aamv()] = attribute;
         }
-        catch (ckt ex)
+        catch (CertificateEncodingException ex)
         {
             throw new xx(StringTable.GetString2(1267770285), (System.Exception)ex);
         }
@@ -79,12 +79,12 @@ internal sealed class TimestampTokenGenerator
         this.signedAttributes = new EntryLookup(dictionary);
     }
 
-    public void SetPrimaryChain(tz chain)
+    public void SetPrimaryChain(X509CollectionStore chain)
     {
         primaryChain = chain;
     }
 
-    public void SetSecondaryChain(tz chain)
+    public void SetSecondaryChain(X509CollectionStore chain)
     {
         secondaryChain = chain;
     }

@@ -10,33 +10,33 @@ internal sealed class TypeConverters
 	/// Any failure in reading is rethrown wrapped with a message, keeping the original as the inner
 	/// exception.
 	/// </summary>
-	public static NameReference2 ToBstFromHandle(wr handle)
+	public static NameReference2 ToBstFromHandle(X509Certificate handle)
 	{
 		try
 		{
-			cgk reader = cgk.wtv(Node2.FromBytes(handle.__nb8307d91194a38fb54331a00()));
+			TbsCertificate reader = TbsCertificate.wtv(Node2.FromBytes(handle.__nb8307d91194a38fb54331a00()));
 			return reader.aklh();
 		}
 		catch (Exception inner)
 		{
-			throw new ckt(StringTable.GetString2(1267771498), inner);
+			throw new CertificateEncodingException(StringTable.GetString2(1267771498), inner);
 		}
 	}
 
-	public static NameReference2 ToBstFromLookup(wr handle)
+	public static NameReference2 ToBstFromLookup(X509Certificate handle)
 	{
 		try
 		{
-			cgk reader = cgk.wtv(Node2.FromBytes(handle.__nb8307d91194a38fb54331a00()));
+			TbsCertificate reader = TbsCertificate.wtv(Node2.FromBytes(handle.__nb8307d91194a38fb54331a00()));
 			return reader.akln();
 		}
 		catch (Exception inner)
 		{
-			throw new ckt(StringTable.GetString2(1267771467), inner);
+			throw new CertificateEncodingException(StringTable.GetString2(1267771467), inner);
 		}
 	}
 
-	public static NameReference2 ToBstFromBid(bid item)
+	public static NameReference2 ToBstFromBid(X509Crl item)
 	{
 		try
 		{
@@ -46,7 +46,7 @@ internal sealed class TypeConverters
 		catch (Exception inner)
 		{
 			// Same message as the handle case but a different exception type.
-			throw new si(StringTable.GetString2(1267771498), inner);
+			throw new CrlException(StringTable.GetString2(1267771498), inner);
 		}
 	}
 }

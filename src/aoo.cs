@@ -11,18 +11,18 @@ internal static class aoo
 	private static readonly Expression2 TimeStamping = new Expression2("1.3.6.1.5.5.7.3.8");
 
 	/// <summary>
-	/// A time-stamping authority's certificate (a wr) must be of version 3 and carry a critical
+	/// A time-stamping authority's certificate (an X509Certificate) must be of version 3 and carry a critical
 	/// extended key usage extension whose one purpose is time stamping (RFC 3161, 2.3); otherwise
 	/// this throws.
 	/// </summary>
 	public static void mzp(object certificate)
 	{
-		cgk tbs = ((wr)certificate).GetTbsCertificate();
+		TbsCertificate tbs = ((X509Certificate)certificate).GetTbsCertificate();
 		if (tbs.GetVersion().GetValue().xkv() != 2)
 		{
 			throw new ArgumentException("Certificate must have an ExtendedKeyUsage extension.");
 		}
-		ags usage = tbs.GetExtensions() == null ? null : tbs.GetExtensions().pin(ExtensionData.ExtendedKeyUsage);
+		X509Extension usage = tbs.GetExtensions() == null ? null : tbs.GetExtensions().pin(ExtensionData.ExtendedKeyUsage);
 		if (usage == null)
 		{
 			throw new xx("Certificate must have an ExtendedKeyUsage extension.");

@@ -17,9 +17,9 @@ internal sealed class bqk
 	private readonly IList signers = Platform.CreateArrayList();
 
 	/// <summary>
-	/// Adds the certificates (wr) of the store; null adds none.
+	/// Adds the certificates (X509Certificate) of the store; null adds none.
 	/// </summary>
-	public void wvg(tz store)
+	public void wvg(X509CollectionStore store)
 	{
 		if (store == null)
 		{
@@ -27,18 +27,18 @@ internal sealed class bqk
 		}
 		foreach (object item in store.GetMatches())
 		{
-			if (!(item is wr))
+			if (!(item is X509Certificate))
 			{
 				throw new bwl("certificate store holds a " + item.GetType().Name);
 			}
-			certificates.Add(Node2.FromBytes(((wr)item).__nb350063410ec169665f944ff()));
+			certificates.Add(Node2.FromBytes(((X509Certificate)item).__nb350063410ec169665f944ff()));
 		}
 	}
 
 	/// <summary>
-	/// Adds the revocation lists (bid) of the store; null adds none.
+	/// Adds the revocation lists (X509Crl) of the store; null adds none.
 	/// </summary>
-	public void wvh(tz store)
+	public void wvh(X509CollectionStore store)
 	{
 		if (store == null)
 		{
@@ -46,11 +46,11 @@ internal sealed class bqk
 		}
 		foreach (object item in store.GetMatches())
 		{
-			if (!(item is bid))
+			if (!(item is X509Crl))
 			{
 				throw new bwl("CRL store holds a " + item.GetType().Name);
 			}
-			crls.Add(Node2.FromBytes(((bid)item).GetEncoded()));
+			crls.Add(Node2.FromBytes(((X509Crl)item).GetEncoded()));
 		}
 	}
 
@@ -58,7 +58,7 @@ internal sealed class bqk
 	/// Adds a signer: its private RSA key, its certificate, the digest algorithm (an object
 	/// identifier) and the attributes to sign and to leave unsigned (each may be null).
 	/// </summary>
-	public void tqh(HashAlgorithm key, wr certificate, string digestOid, EntryLookup signedAttributes, EntryLookup unsignedAttributes)
+	public void tqh(HashAlgorithm key, X509Certificate certificate, string digestOid, EntryLookup signedAttributes, EntryLookup unsignedAttributes)
 	{
 		if (!(key is RsaKey) || !key.IsPrivate())
 		{
@@ -103,7 +103,7 @@ internal sealed class bqk
 	{
 		private readonly HashAlgorithm key;
 
-		private readonly wr certificate;
+		private readonly X509Certificate certificate;
 
 		private readonly string digestOid;
 
@@ -113,7 +113,7 @@ internal sealed class bqk
 
 		private readonly EntryLookup unsignedAttributes;
 
-		internal SignerEntry(HashAlgorithm key, wr certificate, string digestOid, EntryLookup signedAttributes, EntryLookup unsignedAttributes)
+		internal SignerEntry(HashAlgorithm key, X509Certificate certificate, string digestOid, EntryLookup signedAttributes, EntryLookup unsignedAttributes)
 		{
 			this.key = key;
 			this.certificate = certificate;
@@ -139,7 +139,7 @@ internal sealed class bqk
 			Pkcs1Encoding cipher = new Pkcs1Encoding(new RsaEngine());
 			cipher.Initialize(true, key);
 			byte[] signature = cipher.ReadBytes(digestInfo, 0, digestInfo.Length);
-			cgk tbs = certificate.GetTbsCertificate();
+			TbsCertificate tbs = certificate.GetTbsCertificate();
 			NodeCollection2 items = new NodeCollection2(new CountValue(1), new NodeWrapper(tbs.aklh(), tbs.GetSerialNumber()), digestAlgorithm, new Descriptor(false, 0, signed), new AlgorithmParameters(AlgorithmIds.LookupKey001, DescriptorDefaults.Empty2), new CellRefHandle(signature));
 			if (unsignedAttributes != null)
 			{
@@ -152,7 +152,7 @@ internal sealed class bqk
 		{
 			if (!attributes.Contains(type))
 			{
-				attributes[type] = new czj(type, new SetWrapper(value));
+				attributes[type] = new X509Attribute(type, new SetWrapper(value));
 			}
 		}
 	}

@@ -3,19 +3,19 @@ using System;
 /// <summary>
 /// An X.509 attribute: its type and a set of values.
 /// </summary>
-internal class czj : Expression
+internal class X509Attribute : Expression
 {
 	private readonly Expression2 attrType;
 
 	private readonly Annotation attrValues;
 
-	public czj(Expression2 attrType, Annotation attrValues)
+	public X509Attribute(Expression2 attrType, Annotation attrValues)
 	{
 		this.attrType = attrType;
 		this.attrValues = attrValues;
 	}
 
-	private czj(ArgumentList seq)
+	private X509Attribute(ArgumentList seq)
 	{
 		if (seq.GetCount() != 2)
 		{
@@ -25,13 +25,13 @@ internal class czj : Expression
 		attrValues = Annotation.CastToSet(seq[1]);
 	}
 
-	public static czj aamv(object obj)
+	public static X509Attribute aamv(object obj)
 	{
-		if (obj == null || obj is czj)
+		if (obj == null || obj is X509Attribute)
 		{
-			return (czj)obj;
+			return (X509Attribute)obj;
 		}
-		return new czj(ArgumentList.GetInstance(obj));
+		return new X509Attribute(ArgumentList.GetInstance(obj));
 	}
 
 	public Expression2 aamv()

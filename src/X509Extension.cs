@@ -2,13 +2,13 @@
 /// One X.509 extension's criticality and value; the value is the DER encoding of the extension's
 /// own structure, kept in an octet string.
 /// </summary>
-internal class ags
+internal class X509Extension
 {
 	private readonly bool critical;
 
 	private readonly ByteSource value;
 
-	public ags(bool critical, ByteSource value)
+	public X509Extension(bool critical, ByteSource value)
 	{
 		this.critical = critical;
 		this.value = value;
@@ -27,14 +27,14 @@ internal class ags
 	/// <summary>
 	/// The extension's structure, parsed from its value.
 	/// </summary>
-	public static Node2 lnj(ags extension)
+	public static Node2 lnj(X509Extension extension)
 	{
 		return Node2.FromBytes(extension.aifn().GetOctets());
 	}
 
 	public override bool Equals(object obj)
 	{
-		ags that = obj as ags;
+		X509Extension that = obj as X509Extension;
 		return that != null && critical == that.critical && value.Equals(that.value);
 	}
 

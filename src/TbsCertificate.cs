@@ -6,7 +6,7 @@ using System;
 /// subject, the subject's public key, the optional unique identifiers [1] and [2] and the
 /// extensions under an explicit [3].
 /// </summary>
-internal sealed class cgk : Expression
+internal sealed class TbsCertificate : Expression
 {
 	private readonly ArgumentList seq;
 
@@ -28,7 +28,7 @@ internal sealed class cgk : Expression
 
 	private readonly ExtensionData extensions;
 
-	private cgk(ArgumentList seq)
+	private TbsCertificate(ArgumentList seq)
 	{
 		this.seq = seq;
 		int i = 0;
@@ -58,13 +58,13 @@ internal sealed class cgk : Expression
 		}
 	}
 
-	public static cgk wtv(object obj)
+	public static TbsCertificate wtv(object obj)
 	{
-		if (obj == null || obj is cgk)
+		if (obj == null || obj is TbsCertificate)
 		{
-			return (cgk)obj;
+			return (TbsCertificate)obj;
 		}
-		return new cgk(ArgumentList.GetInstance(obj));
+		return new TbsCertificate(ArgumentList.GetInstance(obj));
 	}
 
 	/// <summary>

@@ -4,29 +4,29 @@ using System;
 /// An X.509 certificate (RFC 5280, 4.1): its signed part, the signature algorithm and the
 /// signature, read from the DER encoding.
 /// </summary>
-internal sealed class wr
+internal sealed class X509Certificate
 {
 	private readonly ArgumentList certificate;
 
-	private readonly cgk tbsCertificate;
+	private readonly TbsCertificate tbsCertificate;
 
-	public wr(ArgumentList certificate)
+	public X509Certificate(ArgumentList certificate)
 	{
 		if (certificate.GetCount() != 3)
 		{
 			throw new ArgumentException("sequence wrong size for a certificate");
 		}
 		this.certificate = certificate;
-		tbsCertificate = cgk.wtv(certificate[0]);
+		tbsCertificate = TbsCertificate.wtv(certificate[0]);
 		AlgorithmParameters.GetInstance(certificate[1]);
 		ByteBlock.GetInstance(certificate[2]);
 	}
 
-	public wr(byte[] encoded) : this(ArgumentList.GetInstance(Node2.FromBytes(encoded)))
+	public X509Certificate(byte[] encoded) : this(ArgumentList.GetInstance(Node2.FromBytes(encoded)))
 	{
 	}
 
-	public cgk GetTbsCertificate()
+	public TbsCertificate GetTbsCertificate()
 	{
 		return tbsCertificate;
 	}
@@ -65,7 +65,7 @@ internal sealed class wr
 
 	public override bool Equals(object obj)
 	{
-		wr other = obj as wr;
+		X509Certificate other = obj as X509Certificate;
 		return other != null && certificate.Equals(other.certificate);
 	}
 

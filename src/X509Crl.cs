@@ -4,13 +4,13 @@ using System;
 /// An X.509 certificate revocation list (RFC 5280, 5.1): its signed part (a Relation), the
 /// signature algorithm and the signature.
 /// </summary>
-internal sealed class bid
+internal sealed class X509Crl
 {
 	private readonly ArgumentList crl;
 
 	private readonly Relation tbsCertList;
 
-	public bid(ArgumentList crl)
+	public X509Crl(ArgumentList crl)
 	{
 		if (crl.GetCount() != 3)
 		{

@@ -1,14 +1,14 @@
 using System.Collections;
 
 /// <summary>
-/// A store of certificates (wr) or of revocation lists (bid) for a CMS generator to add to the
+/// A store of certificates (X509Certificate) or of revocation lists (X509Crl) for a CMS generator to add to the
 /// message.
 /// </summary>
-internal sealed class tz
+internal sealed class X509CollectionStore
 {
 	private readonly IList items;
 
-	public tz(ICollection items)
+	public X509CollectionStore(ICollection items)
 	{
 		this.items = Platform.CreateArrayList(items);
 	}

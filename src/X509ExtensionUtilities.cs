@@ -1,7 +1,7 @@
 /// <summary>
 /// Reads the structure that an extension's value holds.
 /// </summary>
-internal static class buz
+internal static class X509ExtensionUtilities
 {
 	public static Node2 urm(ByteSource extensionValue)
 	{
