@@ -25,7 +25,7 @@ internal static class DataAdapter
 	}
 
 	/// <summary>
-	/// The CMS ContentInfo read from input; a malformed one throws gs.
+	/// The CMS ContentInfo read from input; a malformed one throws CmsException.
 	/// </summary>
 	public static DataSource tvm(Stream input)
 	{
@@ -35,15 +35,15 @@ internal static class DataAdapter
 		}
 		catch (IOException e)
 		{
-			throw new gs("IOException reading content.", e);
+			throw new CmsException("IOException reading content.", e);
 		}
 		catch (InvalidCastException e)
 		{
-			throw new gs("Malformed content.", e);
+			throw new CmsException("Malformed content.", e);
 		}
 		catch (ArgumentException e)
 		{
-			throw new gs("Malformed content.", e);
+			throw new CmsException("Malformed content.", e);
 		}
 	}
 

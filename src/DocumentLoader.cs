@@ -54,7 +54,7 @@ internal sealed class DocumentLoader
             int tagLength = gcmParameters.GetCount() > 1 ? CountValue.GetInstance(gcmParameters[1]).GetValue().xkv() : 12;
             if (tagLength != owner.signatureBytes.Length)
             {
-                throw new gs("mac length does not match the algorithm parameters");
+                throw new CmsException("mac length does not match the algorithm parameters");
             }
             byte[] content = PackageHeader.skk(owner.Source.akxf()).ajmd().GetEncryptedContent().GetOctets();
             byte[] input = new byte[content.Length + tagLength];
@@ -73,7 +73,7 @@ internal sealed class DocumentLoader
             }
             else
             {
-                throw new gs("authenticated encryption algorithm " + algorithm.GetId() + " not supported");
+                throw new CmsException("authenticated encryption algorithm " + algorithm.GetId() + " not supported");
             }
             return new SingleUseStreamHolder(new MemoryStream(plain, false));
         }

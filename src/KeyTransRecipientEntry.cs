@@ -13,7 +13,7 @@ internal sealed class KeyTransRecipientEntry : RecipientEntry
 		Expression2 algorithm = keyEncryptionAlgorithm.__n5cc03a4a7e5cb668b35e20a2();
 		if (!algorithm.Equals(AlgorithmIds.LookupKey001))
 		{
-			throw new gs("key transport algorithm " + algorithm.GetId() + " not supported");
+			throw new CmsException("key transport algorithm " + algorithm.GetId() + " not supported");
 		}
 		Pkcs1Encoding cipher = new Pkcs1Encoding(new RsaEngine());
 		cipher.Initialize(false, key);

@@ -64,8 +64,8 @@ internal sealed class TimestampTokenGenerator
             // The certificate's encoding is hashed with a fixed algorithm, and that digest becomes
             // a signed attribute tying the token to this signer.
             byte[] encoded = azq.prl(StringTable.GetString2(1267750762), certificate.__nb350063410ec169665f944ff());
-            adl digest = new adl(encoded);
-            X509Attribute attribute = new X509Attribute(AlgorithmIds.LookupKey078, (Annotation)new SetWrapper((Expression)new cya(digest)));
+            EssCertId digest = new EssCertId(encoded);
+            X509Attribute attribute = new X509Attribute(AlgorithmIds.LookupKey078, (Annotation)new SetWrapper((Expression)new SigningCertificate(digest)));
             dictionary[attribute.aamv()] = attribute;
         }
         catch (CertificateEncodingException ex)
@@ -161,9 +161,9 @@ internal sealed class TimestampTokenGenerator
         ayy info = new ayy(policyId, imprint, new CountValue(serialNumber), new GeneralizedTimeValue(time), lengths, flag, nonce, extensions, request.ahfo());
         try
         {
-            bqk builder = new bqk();
+            CmsSignedDataGenerator builder = new CmsSignedDataGenerator();
             byte[] content = info.ttx();
-            avk token;
+            CmsSignedData token;
             if (request.ahfn())
             {
                 // The primary chain goes in only when the request asks for it; the secondary chain
@@ -172,10 +172,10 @@ internal sealed class TimestampTokenGenerator
             }
             builder.wvh(secondaryChain);
             builder.tqh(hashAlgorithm, certificate, digestAlgorithm, signedAttributes, unsignedAttributes);
-            token = builder.tqh(AlgorithmIds.LookupKey064.GetId(), (IStreamHolder)new dsp(content), true);
+            token = builder.tqh(AlgorithmIds.LookupKey064.GetId(), (IStreamHolder)new CmsByteArrayContent(content), true);
             return new bhz(token);
         }
-        catch (gs ex)
+        catch (CmsException ex)
         {
             throw new xx(StringTable.GetString2(1267770204), ex);
         }
@@ -183,7 +183,7 @@ internal sealed class TimestampTokenGenerator
         {
             throw new xx(StringTable.GetString2(1267770164), ex2);
         }
-        catch (bwl ex3)
+        catch (CertStoreException ex3)
         {
             throw new xx(StringTable.GetString2(1267770134), ex3);
         }

@@ -3,11 +3,11 @@
 /// </summary>
 internal sealed class bhz
 {
-	private readonly avk token;
+	private readonly CmsSignedData token;
 
 	private readonly ayy info;
 
-	public bhz(avk token)
+	public bhz(CmsSignedData token)
 	{
 		this.token = token;
 		info = ayy.GetInstance(Node2.FromBytes(token.GetSignedContent()));

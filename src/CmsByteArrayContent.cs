@@ -3,11 +3,11 @@ using System.IO;
 /// <summary>
 /// Content for a CMS generator held as bytes: it can be read or written any number of times.
 /// </summary>
-internal sealed class dsp : IStreamHolder
+internal sealed class CmsByteArrayContent : IStreamHolder
 {
 	private readonly byte[] bytes;
 
-	public dsp(byte[] bytes)
+	public CmsByteArrayContent(byte[] bytes)
 	{
 		this.bytes = bytes;
 	}

@@ -1,11 +1,11 @@
 /// <summary>
-/// A CMS SignedData message (RFC 5652, 5) in its ContentInfo, as bqk makes it.
+/// A CMS SignedData message (RFC 5652, 5) in its ContentInfo, as CmsSignedDataGenerator makes it.
 /// </summary>
-internal sealed class avk
+internal sealed class CmsSignedData
 {
 	private readonly DataSource contentInfo;
 
-	public avk(DataSource contentInfo)
+	public CmsSignedData(DataSource contentInfo)
 	{
 		this.contentInfo = contentInfo;
 	}

@@ -8,7 +8,7 @@ using System.IO;
 /// signature by the signer's RSA key (PKCS #1 v1.5) and the unsigned attributes; with the
 /// certificates and revocation lists added, all in a ContentInfo.
 /// </summary>
-internal sealed class bqk
+internal sealed class CmsSignedDataGenerator
 {
 	private readonly NodeCollection2 certificates = new NodeCollection2();
 
@@ -29,7 +29,7 @@ internal sealed class bqk
 		{
 			if (!(item is X509Certificate))
 			{
-				throw new bwl("certificate store holds a " + item.GetType().Name);
+				throw new CertStoreException("certificate store holds a " + item.GetType().Name);
 			}
 			certificates.Add(Node2.FromBytes(((X509Certificate)item).__nb350063410ec169665f944ff()));
 		}
@@ -48,7 +48,7 @@ internal sealed class bqk
 		{
 			if (!(item is X509Crl))
 			{
-				throw new bwl("CRL store holds a " + item.GetType().Name);
+				throw new CertStoreException("CRL store holds a " + item.GetType().Name);
 			}
 			crls.Add(Node2.FromBytes(((X509Crl)item).GetEncoded()));
 		}
@@ -71,7 +71,7 @@ internal sealed class bqk
 	/// The SignedData of content, whose type is contentType (an object identifier); the content goes
 	/// inside where encapsulate is set.
 	/// </summary>
-	public avk tqh(string contentType, IStreamHolder content, bool encapsulate)
+	public CmsSignedData tqh(string contentType, IStreamHolder content, bool encapsulate)
 	{
 		MemoryStream buffer = new MemoryStream();
 		content.SetStream(buffer);
@@ -96,7 +96,7 @@ internal sealed class bqk
 			items.Add(new Descriptor(false, 1, new SetWrapper(crls)));
 		}
 		items.Add(new SetWrapper(signerInfos));
-		return new avk(new DataSource(AlgorithmIds.LookupKey035, new NodeWrapper(items)));
+		return new CmsSignedData(new DataSource(AlgorithmIds.LookupKey035, new NodeWrapper(items)));
 	}
 
 	private sealed class SignerEntry

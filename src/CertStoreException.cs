@@ -3,9 +3,9 @@ using System;
 /// <summary>
 /// Thrown where a certificate or revocation-list store holds what it must not.
 /// </summary>
-internal sealed class bwl : Exception
+internal sealed class CertStoreException : Exception
 {
-	public bwl(string message) : base(message)
+	public CertStoreException(string message) : base(message)
 	{
 	}
 }

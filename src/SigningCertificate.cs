@@ -2,11 +2,11 @@
 /// A SigningCertificate attribute value (RFC 2634, 5.4): the ESSCertIDs of the signer's
 /// certificate, here one, without policies.
 /// </summary>
-internal sealed class cya : Expression
+internal sealed class SigningCertificate : Expression
 {
-	private readonly adl certId;
+	private readonly EssCertId certId;
 
-	public cya(adl certId)
+	public SigningCertificate(EssCertId certId)
 	{
 		this.certId = certId;
 	}
