@@ -1,8 +1,8 @@
 internal sealed class CountSummary
 {
-    private daq source;
+    private TimeStampAccuracy source;
 
-    public CountSummary(daq source)
+    public CountSummary(TimeStampAccuracy source)
     {
         this.source = source;
     }

@@ -47,7 +47,7 @@ internal sealed class TimestampTokenGenerator
         this.policy = policy;
         this.unsignedAttributes = unsignedAttributes;
         // The certificate is checked before any attributes are built.
-        aoo.mzp((object)certificate);
+        TspUtil.mzp((object)certificate);
         System.Collections.IDictionary dictionary;
         if (signedAttributes != null)
         {
@@ -70,11 +70,11 @@ internal sealed class TimestampTokenGenerator
         }
         catch (CertificateEncodingException ex)
         {
-            throw new xx(StringTable.GetString2(1267770285), (System.Exception)ex);
+            throw new TspException(StringTable.GetString2(1267770285), (System.Exception)ex);
         }
         catch (alw ex2)
         {
-            throw new xx(StringTable.GetString2(1267770245), (System.Exception)ex2);
+            throw new TspException(StringTable.GetString2(1267770245), (System.Exception)ex2);
         }
         this.signedAttributes = new EntryLookup(dictionary);
     }
@@ -114,12 +114,12 @@ internal sealed class TimestampTokenGenerator
         extensions = value;
     }
 
-    public bhz RequestTimestamp(ew request, BigNumber serialNumber, System.DateTime time)
+    public TimeStampToken RequestTimestamp(TimeStampRequest request, BigNumber serialNumber, System.DateTime time)
     {
         Expression2 algorithmId = new Expression2(request.ahfk());
         AlgorithmParameters algorithm = new AlgorithmParameters(algorithmId, (Expression)DescriptorDefaults.Empty2);
         SignedBlob imprint = new SignedBlob(algorithm, request.ahfl());
-        daq lengths = null;
+        TimeStampAccuracy lengths = null;
         // The length block is sent only if at least one length is positive; a non-positive length
         // is left out and not written as zero.
         if (hashLength > 0 || nonceLength > 0 || policyLength > 0)
@@ -139,7 +139,7 @@ internal sealed class TimestampTokenGenerator
             {
                 policyValue = new CountValue(policyLength);
             }
-            lengths = new daq(hashValue, nonceValue, policyValue);
+            lengths = new TimeStampAccuracy(hashValue, nonceValue, policyValue);
         }
         BooleanValue flag = null;
         if (requestCertificate)
@@ -158,7 +158,7 @@ internal sealed class TimestampTokenGenerator
         {
             policyId = new Expression2(request.feq());
         }
-        ayy info = new ayy(policyId, imprint, new CountValue(serialNumber), new GeneralizedTimeValue(time), lengths, flag, nonce, extensions, request.ahfo());
+        TstInfo info = new TstInfo(policyId, imprint, new CountValue(serialNumber), new GeneralizedTimeValue(time), lengths, flag, nonce, extensions, request.ahfo());
         try
         {
             CmsSignedDataGenerator builder = new CmsSignedDataGenerator();
@@ -173,19 +173,19 @@ internal sealed class TimestampTokenGenerator
             builder.wvh(secondaryChain);
             builder.tqh(hashAlgorithm, certificate, digestAlgorithm, signedAttributes, unsignedAttributes);
             token = builder.tqh(AlgorithmIds.LookupKey064.GetId(), (IStreamHolder)new CmsByteArrayContent(content), true);
-            return new bhz(token);
+            return new TimeStampToken(token);
         }
         catch (CmsException ex)
         {
-            throw new xx(StringTable.GetString2(1267770204), ex);
+            throw new TspException(StringTable.GetString2(1267770204), ex);
         }
         catch (System.IO.IOException ex2)
         {
-            throw new xx(StringTable.GetString2(1267770164), ex2);
+            throw new TspException(StringTable.GetString2(1267770164), ex2);
         }
         catch (CertStoreException ex3)
         {
-            throw new xx(StringTable.GetString2(1267770134), ex3);
+            throw new TspException(StringTable.GetString2(1267770134), ex3);
         }
     }
 }

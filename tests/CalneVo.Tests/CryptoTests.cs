@@ -225,11 +225,11 @@ public class CryptoTests
         // [0], ordering written only when true; millis and micros must lie in 1..999.
         var imprint = new SignedBlob(new AlgorithmParameters("2.16.840.1.101.3.4.2.1"), new byte[32]);
         var time = new GeneralizedTimeValue(new System.DateTime(2024, 1, 2, 3, 4, 5, System.DateTimeKind.Utc));
-        byte[] der = new ayy(new Expression2("1.2.3.4"), imprint, new CountValue(42), time, new daq(new CountValue(1), null, new CountValue(5)), BooleanValue.abhn(true), new CountValue(7), new Element3(6, new PlainName("http://tsa")), null).ttx();
-        Assert.Equal(Hex(der), Hex(ayy.GetInstance(Node2.FromBytes(der)).ttx()));
+        byte[] der = new TstInfo(new Expression2("1.2.3.4"), imprint, new CountValue(42), time, new TimeStampAccuracy(new CountValue(1), null, new CountValue(5)), BooleanValue.abhn(true), new CountValue(7), new Element3(6, new PlainName("http://tsa")), null).ttx();
+        Assert.Equal(Hex(der), Hex(TstInfo.GetInstance(Node2.FromBytes(der)).ttx()));
         Assert.Contains("30060201018101050101ff020107a00c860a687474703a2f2f747361", Hex(der));
-        Assert.Equal(Hex(new ayy(new Expression2("1.2.3.4"), imprint, new CountValue(42), time, null, null, null, null, null).ttx()),
-            Hex(new ayy(new Expression2("1.2.3.4"), imprint, new CountValue(42), time, null, BooleanValue.abhn(false), null, null, null).ttx()));
-        Assert.Throws<System.ArgumentException>(() => new daq(null, new CountValue(1000), null));
+        Assert.Equal(Hex(new TstInfo(new Expression2("1.2.3.4"), imprint, new CountValue(42), time, null, null, null, null, null).ttx()),
+            Hex(new TstInfo(new Expression2("1.2.3.4"), imprint, new CountValue(42), time, null, BooleanValue.abhn(false), null, null, null).ttx()));
+        Assert.Throws<System.ArgumentException>(() => new TimeStampAccuracy(null, new CountValue(1000), null));
     }
 }

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Checks of the time-stamp protocol (RFC 3161).
 /// </summary>
-internal static class aoo
+internal static class TspUtil
 {
 	/// <summary>
 	/// id-kp-timeStamping (RFC 3161, 2.3).
@@ -25,16 +25,16 @@ internal static class aoo
 		X509Extension usage = tbs.GetExtensions() == null ? null : tbs.GetExtensions().pin(ExtensionData.ExtendedKeyUsage);
 		if (usage == null)
 		{
-			throw new xx("Certificate must have an ExtendedKeyUsage extension.");
+			throw new TspException("Certificate must have an ExtendedKeyUsage extension.");
 		}
 		if (!usage.lnj())
 		{
-			throw new xx("Certificate must have an ExtendedKeyUsage extension marked as critical.");
+			throw new TspException("Certificate must have an ExtendedKeyUsage extension marked as critical.");
 		}
 		ArgumentList purposes = ArgumentList.GetInstance(Node2.FromBytes(usage.aifn().GetOctets()));
 		if (purposes.GetCount() != 1 || !TimeStamping.Equals(purposes[0]))
 		{
-			throw new xx("ExtendedKeyUsage not solely time stamping.");
+			throw new TspException("ExtendedKeyUsage not solely time stamping.");
 		}
 	}
 }

@@ -5,7 +5,7 @@ using System;
 /// [0] and microseconds under an implicit [1], each optional; milliseconds and microseconds lie in
 /// 1..999.
 /// </summary>
-internal sealed class daq : Expression
+internal sealed class TimeStampAccuracy : Expression
 {
 	private readonly CountValue seconds;
 
@@ -13,14 +13,14 @@ internal sealed class daq : Expression
 
 	private readonly CountValue micros;
 
-	public daq(CountValue seconds, CountValue millis, CountValue micros)
+	public TimeStampAccuracy(CountValue seconds, CountValue millis, CountValue micros)
 	{
 		this.seconds = seconds;
 		this.millis = CheckRange(millis);
 		this.micros = CheckRange(micros);
 	}
 
-	private daq(ArgumentList seq)
+	private TimeStampAccuracy(ArgumentList seq)
 	{
 		foreach (Expression item in seq)
 		{
@@ -54,13 +54,13 @@ internal sealed class daq : Expression
 		return value;
 	}
 
-	public static daq GetInstance(object obj)
+	public static TimeStampAccuracy GetInstance(object obj)
 	{
-		if (obj == null || obj is daq)
+		if (obj == null || obj is TimeStampAccuracy)
 		{
-			return (daq)obj;
+			return (TimeStampAccuracy)obj;
 		}
-		return new daq(ArgumentList.GetInstance(obj));
+		return new TimeStampAccuracy(ArgumentList.GetInstance(obj));
 	}
 
 	/// <summary>

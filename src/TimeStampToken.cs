@@ -1,19 +1,19 @@
 /// <summary>
 /// An RFC 3161 time-stamp token: the TSA's CMS SignedData, whose content is the TSTInfo.
 /// </summary>
-internal sealed class bhz
+internal sealed class TimeStampToken
 {
 	private readonly CmsSignedData token;
 
-	private readonly ayy info;
+	private readonly TstInfo info;
 
-	public bhz(CmsSignedData token)
+	public TimeStampToken(CmsSignedData token)
 	{
 		this.token = token;
-		info = ayy.GetInstance(Node2.FromBytes(token.GetSignedContent()));
+		info = TstInfo.GetInstance(Node2.FromBytes(token.GetSignedContent()));
 	}
 
-	public ayy GetTimeStampInfo()
+	public TstInfo GetTimeStampInfo()
 	{
 		return info;
 	}

@@ -5,7 +5,7 @@ using System;
 /// optionally the policy asked for, a nonce, whether the TSA's certificate is wanted (false when
 /// left out) and extensions under an implicit [0].
 /// </summary>
-internal sealed class ew
+internal sealed class TimeStampRequest
 {
 	private readonly SignedBlob messageImprint;
 
@@ -17,7 +17,7 @@ internal sealed class ew
 
 	private readonly ExtensionData extensions;
 
-	public ew(byte[] encoded)
+	public TimeStampRequest(byte[] encoded)
 	{
 		ArgumentList seq = ArgumentList.GetInstance(Node2.FromBytes(encoded));
 		messageImprint = SignedBlob.FromObject(seq[1]);

@@ -6,7 +6,7 @@ using System;
 /// only when true), the nonce, the TSA's name under an explicit [0] and extensions under an
 /// implicit [1].
 /// </summary>
-internal sealed class ayy : Expression
+internal sealed class TstInfo : Expression
 {
 	private readonly CountValue version;
 
@@ -18,7 +18,7 @@ internal sealed class ayy : Expression
 
 	private readonly GeneralizedTimeValue genTime;
 
-	private readonly daq accuracy;
+	private readonly TimeStampAccuracy accuracy;
 
 	private readonly BooleanValue ordering;
 
@@ -28,7 +28,7 @@ internal sealed class ayy : Expression
 
 	private readonly ExtensionData extensions;
 
-	public ayy(Expression2 policy, SignedBlob messageImprint, CountValue serialNumber, GeneralizedTimeValue genTime, daq accuracy, BooleanValue ordering, CountValue nonce, Element3 tsa, ExtensionData extensions)
+	public TstInfo(Expression2 policy, SignedBlob messageImprint, CountValue serialNumber, GeneralizedTimeValue genTime, TimeStampAccuracy accuracy, BooleanValue ordering, CountValue nonce, Element3 tsa, ExtensionData extensions)
 	{
 		version = new CountValue(1);
 		this.policy = policy;
@@ -42,7 +42,7 @@ internal sealed class ayy : Expression
 		this.extensions = extensions;
 	}
 
-	private ayy(ArgumentList seq)
+	private TstInfo(ArgumentList seq)
 	{
 		version = CountValue.GetInstance(seq[0]);
 		policy = Expression2.GetInstance(seq[1]);
@@ -70,7 +70,7 @@ internal sealed class ayy : Expression
 			}
 			else if (item is ArgumentList)
 			{
-				accuracy = daq.GetInstance(item);
+				accuracy = TimeStampAccuracy.GetInstance(item);
 			}
 			else if (item is BooleanValue)
 			{
@@ -83,13 +83,13 @@ internal sealed class ayy : Expression
 		}
 	}
 
-	public static ayy GetInstance(object obj)
+	public static TstInfo GetInstance(object obj)
 	{
-		if (obj == null || obj is ayy)
+		if (obj == null || obj is TstInfo)
 		{
-			return (ayy)obj;
+			return (TstInfo)obj;
 		}
-		return new ayy(ArgumentList.GetInstance(obj));
+		return new TstInfo(ArgumentList.GetInstance(obj));
 	}
 
 	/// <summary>
