@@ -3,9 +3,9 @@
 /// </summary>
 internal sealed class ContentWrapper
 {
-	private readonly dw response;
+	private readonly BasicOcspResponse response;
 
-	public ContentWrapper(dw response)
+	public ContentWrapper(BasicOcspResponse response)
 	{
 		this.response = response;
 	}

@@ -60,11 +60,11 @@ internal sealed class SignatureContainer
         {
             try
             {
-                result = new ContentWrapper(dw.eya((object)Node2.FromBytes(handle.GetSecond().GetOctets())));
+                result = new ContentWrapper(BasicOcspResponse.eya((object)Node2.FromBytes(handle.GetSecond().GetOctets())));
             }
             catch (System.Exception ex)
             {
-                throw new ane(StringTable.GetString2(1267735428) + ex, ex);
+                throw new OcspException(StringTable.GetString2(1267735428) + ex, ex);
             }
         }
         else

@@ -2,7 +2,7 @@
 /// The basic OCSP response (RFC 6960, 4.2.1): the signed response data, the signature algorithm,
 /// the signature, and optionally [0] the certificates that help to check it.
 /// </summary>
-internal sealed class dw : Expression
+internal sealed class BasicOcspResponse : Expression
 {
 	private readonly IDataSource responseData;
 
@@ -12,7 +12,7 @@ internal sealed class dw : Expression
 
 	private readonly ArgumentList certificates;
 
-	private dw(ArgumentList sequence)
+	private BasicOcspResponse(ArgumentList sequence)
 	{
 		responseData = IDataSource.From(sequence[0]);
 		signatureAlgorithm = AlgorithmParameters.GetInstance(sequence[1]);
@@ -24,15 +24,15 @@ internal sealed class dw : Expression
 	}
 
 	/// <summary>
-	/// A dw as it is, or one read from its SEQUENCE; null stays null.
+	/// A BasicOcspResponse as it is, or one read from its SEQUENCE; null stays null.
 	/// </summary>
-	public static dw eya(object obj)
+	public static BasicOcspResponse eya(object obj)
 	{
-		if (obj == null || obj is dw)
+		if (obj == null || obj is BasicOcspResponse)
 		{
-			return (dw)obj;
+			return (BasicOcspResponse)obj;
 		}
-		return new dw(ArgumentList.GetInstance(obj));
+		return new BasicOcspResponse(ArgumentList.GetInstance(obj));
 	}
 
 	public override Node2 ToAsn1Object()
