@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// The names and key sizes of OpenPGP's algorithms, as CipherUtilities and azq know them.
+/// The names and key sizes of OpenPGP's algorithms, as CipherUtilities and DigestUtilities know them.
 /// </summary>
 internal static class AlgorithmNames
 {

@@ -245,7 +245,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
                 try
                 {
                     // If no sink can be created for the stored name, the entry does not match.
-                    sink = azq.ajca(this.GetName());
+                    sink = DigestUtilities.ajca(this.GetName());
                 }
                 catch (Exception)
                 {
@@ -269,7 +269,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
                     break;
                 }
                 }
-                bool flag5 = !ArrayCopier.AreEqual(azq.prl(sink), this.GetHash());
+                bool flag5 = !ArrayCopier.AreEqual(DigestUtilities.prl(sink), this.GetHash());
                 if (flag5)
                 {
                     bool result = false;

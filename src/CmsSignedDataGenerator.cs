@@ -133,9 +133,9 @@ internal sealed class CmsSignedDataGenerator
 			IDictionary attributes = signedAttributes == null ? Platform.alzg() : signedAttributes.AsDictionary();
 			AddMissing(attributes, AlgorithmIds.LookupKey042, contentType);
 			AddMissing(attributes, AlgorithmIds.LookupKey044, new AttributeSet(DateTime.UtcNow));
-			AddMissing(attributes, AlgorithmIds.LookupKey043, new CellRefHandle(azq.prl(digestOid, data)));
+			AddMissing(attributes, AlgorithmIds.LookupKey043, new CellRefHandle(DigestUtilities.prl(digestOid, data)));
 			SetWrapper signed = new SetWrapper(new EntryLookup(attributes).AllValues());
-			byte[] digestInfo = new SignedBlob(digestAlgorithm, azq.prl(digestOid, signed.GetEncoded())).GetEncoded();
+			byte[] digestInfo = new SignedBlob(digestAlgorithm, DigestUtilities.prl(digestOid, signed.GetEncoded())).GetEncoded();
 			Pkcs1Encoding cipher = new Pkcs1Encoding(new RsaEngine());
 			cipher.Initialize(true, key);
 			byte[] signature = cipher.ReadBytes(digestInfo, 0, digestInfo.Length);

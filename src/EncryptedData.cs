@@ -41,7 +41,7 @@ internal abstract class EncryptedData
 		byte[] lookAhead = truncStream.GetLookAhead();
 		IByteSink hash = ((HashingStream)encStream).ReadDigest();
 		hash.WriteRange(lookAhead, 0, 2);
-		byte[] digest = azq.prl(hash);
+		byte[] digest = DigestUtilities.prl(hash);
 		int difference = digest.Length == lookAhead.Length - 2 ? 0 : 1;
 		for (int i = 0; i < digest.Length && i + 2 < lookAhead.Length; i++)
 		{

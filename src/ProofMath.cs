@@ -52,7 +52,7 @@ internal static class ProofMath
 		byte[] b = Pad(second, length);
 		digest.WriteRange(a, 0, a.Length);
 		digest.WriteRange(b, 0, b.Length);
-		return new BigNumber(1, azq.prl(digest));
+		return new BigNumber(1, DigestUtilities.prl(digest));
 	}
 
 	private static byte[] Pad(BigNumber value, int length)

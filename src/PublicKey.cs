@@ -63,7 +63,7 @@ internal sealed class PublicKey
 			sha1.Write((byte)(body.Length >> 8));
 			sha1.Write((byte)body.Length);
 			sha1.WriteRange(body, 0, body.Length);
-			bytes = azq.prl(sha1);
+			bytes = DigestUtilities.prl(sha1);
 		}
 		long id = 0;
 		for (int i = Math.Max(0, bytes.Length - 8); i < bytes.Length; i++)

@@ -102,7 +102,7 @@ sealed class PublicKeyEncryptedData : EncryptedData {
 			if (this.encData is IntegrityPacket) {
 				this.truncStream = new TruncatedStream(this.encStream);
 				string text2 = AlgorithmNames.GetName(DigestAlgorithm.Sha1);
-				IByteSink enc = azq.ajca(text2);
+				IByteSink enc = DigestUtilities.ajca(text2);
 				this.encStream = new HashingStream(this.truncStream, enc);
 			}
 

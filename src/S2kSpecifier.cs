@@ -112,7 +112,7 @@ internal sealed class S2kSpecifier
 	{
 		byte[] key = new byte[(AlgorithmNames.GetKeySize(algorithm) + 7) / 8];
 		byte[] pass = Encoding.UTF8.GetBytes(passPhrase);
-		IByteSink digest = azq.ajca(s2k == null ? "MD5" : AlgorithmNames.GetName(s2k.algorithm));
+		IByteSink digest = DigestUtilities.ajca(s2k == null ? "MD5" : AlgorithmNames.GetName(s2k.algorithm));
 		int generated = 0;
 		for (int loop = 0; generated < key.Length; loop++)
 		{
@@ -146,7 +146,7 @@ internal sealed class S2kSpecifier
 			{
 				throw new MissingPropertyException("unknown S2K type: " + s2k.type);
 			}
-			byte[] hash = azq.prl(digest);
+			byte[] hash = DigestUtilities.prl(digest);
 			int length = Math.Min(hash.Length, key.Length - generated);
 			Array.Copy(hash, 0, key, generated, length);
 			generated += length;

@@ -170,7 +170,7 @@ internal sealed class SecretKey
 		{
 			IByteSink sha1 = SystemDigest.Sha1();
 			sha1.WriteRange(bytes, 0, length);
-			return azq.prl(sha1);
+			return DigestUtilities.prl(sha1);
 		}
 		int sum = 0;
 		for (int i = 0; i != length; i++)

@@ -23,10 +23,10 @@ internal sealed class SegmentBuilder
 
 	public ConfigSource Build()
 	{
-		BigNumber[] array = dox.adsa(size, certainty, context);
+		BigNumber[] array = DhParametersHelper.adsa(size, certainty, context);
 		BigNumber first = array[0];
 		BigNumber second = array[1];
-		BigNumber third = dox.adsa(first, second, context);
+		BigNumber third = DhParametersHelper.adsa(first, second, context);
 		return new ConfigSource(first, third, second, BigNumber.Two, null);
 	}
 }

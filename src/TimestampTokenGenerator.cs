@@ -63,7 +63,7 @@ internal sealed class TimestampTokenGenerator
         {
             // The certificate's encoding is hashed with a fixed algorithm, and that digest becomes
             // a signed attribute tying the token to this signer.
-            byte[] encoded = azq.prl(StringTable.GetString2(1267750762), certificate.__nb350063410ec169665f944ff());
+            byte[] encoded = DigestUtilities.prl(StringTable.GetString2(1267750762), certificate.__nb350063410ec169665f944ff());
             EssCertId digest = new EssCertId(encoded);
             X509Attribute attribute = new X509Attribute(AlgorithmIds.LookupKey078, (Annotation)new SetWrapper((Expression)new SigningCertificate(digest)));
             dictionary[attribute.aamv()] = attribute;
@@ -72,7 +72,7 @@ internal sealed class TimestampTokenGenerator
         {
             throw new TspException(StringTable.GetString2(1267770285), (System.Exception)ex);
         }
-        catch (alw ex2)
+        catch (UnknownAlgorithmException ex2)
         {
             throw new TspException(StringTable.GetString2(1267770245), (System.Exception)ex2);
         }

@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Digests by name or object identifier, and the helpers that finish them.
 /// </summary>
-internal static class azq
+internal static class DigestUtilities
 {
 	/// <summary>
 	/// A new digest for a name such as SHA-256 (case and the hyphen do not matter) or for its
@@ -35,7 +35,7 @@ internal static class azq
 		case "1.3.36.3.2.1":
 			return SystemDigest.Ripemd160();
 		}
-		throw new alw("Digest " + algorithm + " not recognised.");
+		throw new UnknownAlgorithmException("Digest " + algorithm + " not recognised.");
 	}
 
 	/// <summary>

@@ -4,7 +4,7 @@ using System;
 /// Helpers of Diffie-Hellman parameter generation: safe primes and a generator (RFC 2631,
 /// 2.2.1.2), with the Miller-Rabin test for primality.
 /// </summary>
-internal static class dox
+internal static class DhParametersHelper
 {
 	/// <summary>
 	/// A safe prime p of size bits and q = (p - 1) / 2, both prime with certainty (the chance of
