@@ -22,14 +22,14 @@ internal static class ArrayUtil2
         switch (transform)
         {
             case 1:
-                result[0] = duj.aeuf((1 << depths[0]) + (2 << depths[1]) + (1 << depths[2]) - 1) - 2 + 1;
-                result[1] = duj.aeuf((1 << depths[2]) + (1 << depths[1]) - 1) + 1;
-                result[2] = duj.aeuf((1 << depths[0]) + (1 << depths[1]) - 1) + 1;
+                result[0] = IntMath.aeuf((1 << depths[0]) + (2 << depths[1]) + (1 << depths[2]) - 1) - 2 + 1;
+                result[1] = IntMath.aeuf((1 << depths[2]) + (1 << depths[1]) - 1) + 1;
+                result[2] = IntMath.aeuf((1 << depths[0]) + (1 << depths[1]) - 1) + 1;
                 break;
             case 2:
-                result[0] = duj.aeuf((int)Math.Floor((1 << depths[0]) * 0.299072 + (1 << depths[1]) * 0.586914 + (1 << depths[2]) * 0.114014) - 1) + 1;
-                result[1] = duj.aeuf((int)Math.Floor((1 << depths[0]) * 0.168701 + (1 << depths[1]) * 0.331299 + (1 << depths[2]) * 0.5) - 1) + 1;
-                result[2] = duj.aeuf((int)Math.Floor((1 << depths[0]) * 0.5 + (1 << depths[1]) * 0.418701 + (1 << depths[2]) * 0.081299) - 1) + 1;
+                result[0] = IntMath.aeuf((int)Math.Floor((1 << depths[0]) * 0.299072 + (1 << depths[1]) * 0.586914 + (1 << depths[2]) * 0.114014) - 1) + 1;
+                result[1] = IntMath.aeuf((int)Math.Floor((1 << depths[0]) * 0.168701 + (1 << depths[1]) * 0.331299 + (1 << depths[2]) * 0.5) - 1) + 1;
+                result[2] = IntMath.aeuf((int)Math.Floor((1 << depths[0]) * 0.5 + (1 << depths[1]) * 0.418701 + (1 << depths[2]) * 0.081299) - 1) + 1;
                 break;
         }
         return result;

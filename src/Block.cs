@@ -4,7 +4,7 @@
 /// error in one of its coefficients weighs in the image) and the weight of its quantization
 /// step in the squared error (StepWmse, 0 until the quantizer sets it).
 /// </summary>
-internal sealed class Block : aym
+internal sealed class Block : SubbandNode
 {
     private Block parent;
     private Block ll;
@@ -27,15 +27,15 @@ internal sealed class Block : aym
         ComputeNorms(this);
     }
 
-    public override aym Parent { get { return parent; } }
-    public override aym Left { get { return ll; } }
-    public override aym Right { get { return hl; } }
-    public override aym Top { get { return lh; } }
-    public override aym Bottom { get { return hh; } }
+    public override SubbandNode Parent { get { return parent; } }
+    public override SubbandNode Left { get { return ll; } }
+    public override SubbandNode Right { get { return hl; } }
+    public override SubbandNode Top { get { return lh; } }
+    public override SubbandNode Bottom { get { return hh; } }
     public override IPageMetrics ParentMetrics { get { return HorizontalFilter; } }
     public override IPageMetrics LeftMetrics { get { return VerticalFilter; } }
 
-    protected internal override aym Split(IPageMetrics first, IPageMetrics second)
+    protected internal override SubbandNode Split(IPageMetrics first, IPageMetrics second)
     {
         if (plg)
         {

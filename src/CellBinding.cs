@@ -5,7 +5,7 @@ internal abstract class CellBinding : ComponentBase
 {
 	protected internal dec Owner;
 
-	protected internal ps Profile;
+	protected internal EncoderSpecs Profile;
 
 	protected internal int Index;
 
@@ -35,7 +35,7 @@ internal abstract class CellBinding : ComponentBase
 
 	public abstract void Update();
 
-	public CellBinding(dec owner, int index, aes layout, ps profile)
+	public CellBinding(dec owner, int index, aes layout, EncoderSpecs profile)
 		: base(owner)
 	{
 		Owner = owner;
@@ -59,7 +59,7 @@ internal abstract class CellBinding : ComponentBase
 		return Keys;
 	}
 
-	public static CellBinding Create(dec owner, bse options, float size, aes layout, ps profile)
+	public static CellBinding Create(dec owner, bse options, float size, aes layout, EncoderSpecs profile)
 	{
 		// Options are checked against Keys before any value is read from them.
 		options.__n38df3a1fb27ec2e3551e35c1('A', bse.txd(Keys));

@@ -9,7 +9,7 @@ internal sealed class CellBorderMap : QuadTreeNode
     public int[] leftEdges;
     public int[] rightEdges;
 
-    public CellBorderMap(aym region, int[] top, int[] bottom, int[] left, int[] right, int count)
+    public CellBorderMap(SubbandNode region, int[] top, int[] bottom, int[] left, int[] right, int count)
         : base(region.plp, region.plq, region.plr, region.pls)
     {
         topEdges = top;

@@ -14,11 +14,11 @@ internal sealed class CipherTransform : TransformFilter
     private const int MaxMantissa = (1 << MantissaBits) - 1;
     private const int MaxExponent = (1 << 5) - 1;
 
-    private readonly ps specs;
+    private readonly EncoderSpecs specs;
 
     private Fragment2 floatBlock;
 
-    public CipherTransform(IFilterNode inner, ps specs)
+    public CipherTransform(IFilterNode inner, EncoderSpecs specs)
         : base(inner)
     {
         this.specs = specs;
@@ -84,7 +84,7 @@ internal sealed class CipherTransform : TransformFilter
         return MaxMagnitudeBits(GetSlice(tile, component), tile, component);
     }
 
-    private int MaxMagnitudeBits(aym band, int tile, int component)
+    private int MaxMagnitudeBits(SubbandNode band, int tile, int component)
     {
         if (band.plg)
         {

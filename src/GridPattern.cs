@@ -6,7 +6,7 @@ internal sealed class GridPattern : SlotSource
 	/// Without a spec the grid is filled from the source's per-cell kinds; with one, tokens assign
 	/// fills and every cell is then checked against the source marks.
 	/// </summary>
-	public GridPattern(int rows, int columns, byte kind, cdg source, ParameterList options)
+	public GridPattern(int rows, int columns, byte kind, QuantizationTypeSpec source, ParameterList options)
 		: base(rows, columns, kind)
 	{
 		options.CheckList('F', ParameterList.ToNameArray(Slot.pri()));
@@ -342,8 +342,8 @@ internal sealed class GridPattern : SlotSource
 		Slot[][] result;
 		if (isFirst)
 		{
-			array[0][0] = new dyq();
-			array[1][0] = new dyq();
+			array[0][0] = new AnalysisFilter53();
+			array[1][0] = new AnalysisFilter53();
 			result = array;
 		}
 		else
@@ -351,8 +351,8 @@ internal sealed class GridPattern : SlotSource
 			bool isSecond = kind.ToUpper().Equals(StringTable.GetString2(1267953325).ToUpper());
 			if (isSecond)
 			{
-				array[0][0] = new buv();
-				array[1][0] = new buv();
+				array[0][0] = new AnalysisFilter97();
+				array[1][0] = new AnalysisFilter97();
 				result = array;
 			}
 			else

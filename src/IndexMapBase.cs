@@ -111,7 +111,7 @@ internal abstract class IndexMapBase : LayoutBase, IDualMetric, IMetricReader, I
         }
     }
 
-    public IndexMapBase(ITileRenderer source, int[] map, dug options) : base(source)
+    public IndexMapBase(ITileRenderer source, int[] map, DecoderSpecs options) : base(source)
     {
         if (map.Length != ((IBaseMetric)source).Average())
         {

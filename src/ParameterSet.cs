@@ -1,6 +1,6 @@
 using System;
 
-internal sealed class ParameterSet : aym
+internal sealed class ParameterSet : SubbandNode
 {
     private ParameterSet parent;
 
@@ -27,47 +27,47 @@ internal sealed class ParameterSet : aym
     {
     }
 
-    public override aym Parent
+    public override SubbandNode Parent
     {
         get
         {
-            aym node = parent;
+            SubbandNode node = parent;
             return node;
         }
     }
 
-    public override aym Left
+    public override SubbandNode Left
     {
         get
         {
-            aym node = left;
+            SubbandNode node = left;
             return node;
         }
     }
 
-    public override aym Right
+    public override SubbandNode Right
     {
         get
         {
-            aym node = right;
+            SubbandNode node = right;
             return node;
         }
     }
 
-    public override aym Top
+    public override SubbandNode Top
     {
         get
         {
-            aym node = top;
+            SubbandNode node = top;
             return node;
         }
     }
 
-    public override aym Bottom
+    public override SubbandNode Bottom
     {
         get
         {
-            aym node = bottom;
+            SubbandNode node = bottom;
             return node;
         }
     }
@@ -97,7 +97,7 @@ internal sealed class ParameterSet : aym
     /// A node can be split only once; a second call throws ArgumentException. Creates four children
     /// parented to this node and returns the left one.
     /// </summary>
-    protected internal override aym Split(IPageMetrics first, IPageMetrics second)
+    protected internal override SubbandNode Split(IPageMetrics first, IPageMetrics second)
     {
         bool alreadySplit = plg;
         if (alreadySplit) {
@@ -119,7 +119,7 @@ internal sealed class ParameterSet : aym
         top.parent = this;
         bottom.parent = this;
         __nb41d8586174903a8768d2bc1();
-        aym result = left;
+        SubbandNode result = left;
         return result;
     }
 }

@@ -25,15 +25,15 @@ internal sealed class ScheduleParser : SlotSource
     int rows,
     int columns,
     int depth,
-    aqn info,
+    IntegerSpec info,
     byte kind,
     ParameterList settings)
     : base(rows, columns, kind)
   {
     int value;
-    bsb[] panes;
+    Progression[] panes;
     int paneKind;
-    bsb current;
+    Progression current;
     string message;
     ArrayList list;
     byte mode;
@@ -69,8 +69,8 @@ internal sealed class ScheduleParser : SlotSource
         message = StringTable.GetString2(1267902311) + spec + StringTable.GetString2(1267902276);
         throw new ArgumentException(message);
       }
-      panes = new bsb[1];
-      panes[0] = new bsb(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
+      panes = new Progression[1];
+      panes[0] = new Progression(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
       this.__nbd73bbb574f5140f0b3a4c28((object) panes);
       return;
     }
@@ -84,7 +84,7 @@ internal sealed class ScheduleParser : SlotSource
     field = 0;
     list = ArrayList.Synchronized(new ArrayList(10));
     value = 0;
-    current = (bsb) null;
+    current = (Progression) null;
     while (reader.ajff())
     {
       token = reader.rdb();
@@ -98,7 +98,7 @@ internal sealed class ScheduleParser : SlotSource
           current.tws = columns;
           current.twv = depth;
           current.twu = info.__n6f1c17ab2e2e146075996aaf() + 1;
-          panes = new bsb[list.Count];
+          panes = new Progression[list.Count];
           list.CopyTo((Array) panes);
           // Mode is 0 only before the first 't' token. After that, each group goes to the slots
           // flagged true, highest index first.
@@ -240,11 +240,11 @@ internal sealed class ScheduleParser : SlotSource
         bool firstPane = list.Count == 0;
         if (firstPane)
         {
-          current = new bsb(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
+          current = new Progression(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
         }
         else
         {
-          current = new bsb(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
+          current = new Progression(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
         }
         list.Add((object) current);
       }
@@ -269,8 +269,8 @@ internal sealed class ScheduleParser : SlotSource
         message = StringTable.GetString2(1267902311) + spec + StringTable.GetString2(1267902276);
         throw new ArgumentException(message);
       }
-      panes = new bsb[1];
-      panes[0] = new bsb(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
+      panes = new Progression[1];
+      panes[0] = new Progression(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
       this.__nbd73bbb574f5140f0b3a4c28((object) panes);
       return;
     }
@@ -278,7 +278,7 @@ internal sealed class ScheduleParser : SlotSource
     current.tws = columns;
     current.twv = depth;
     current.twu = info.__n6f1c17ab2e2e146075996aaf() + 1;
-    panes = new bsb[list.Count];
+    panes = new Progression[list.Count];
     list.CopyTo((Array) panes);
     bool plainMode = (int) mode == 0;
     if (plainMode)
@@ -342,8 +342,8 @@ internal sealed class ScheduleParser : SlotSource
           message = StringTable.GetString2(1267902311) + spec + StringTable.GetString2(1267902276);
           throw new ArgumentException(message);
         }
-        panes = new bsb[1];
-        panes[0] = new bsb(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
+        panes = new Progression[1];
+        panes[0] = new Progression(paneKind, 0, columns, 0, info.__n6f1c17ab2e2e146075996aaf() + 1, depth);
         this.__nbd73bbb574f5140f0b3a4c28((object) panes);
         return;
       }

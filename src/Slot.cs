@@ -90,7 +90,7 @@ internal abstract class Slot : IPageMetrics
 }
 
 /// <summary>The reversible 5-3 analysis filter (integer lifting, ISO/IEC 15444-1 F.4.8.1).</summary>
-internal sealed class dyq : Slot
+internal sealed class AnalysisFilter53 : Slot
 {
     private static readonly float[] LowPass = { 0.5f, 1f, 0.5f };
     private static readonly float[] HighPass = { -0.125f, -0.25f, 0.75f, -0.25f, -0.125f };
@@ -167,7 +167,7 @@ internal sealed class dyq : Slot
 }
 
 /// <summary>The irreversible 9-7 analysis filter (float lifting, ISO/IEC 15444-1 F.4.8.2).</summary>
-internal sealed class buv : Slot
+internal sealed class AnalysisFilter97 : Slot
 {
     private const float Alpha = -1.586134342f;
     private const float Beta = -0.05298011854f;

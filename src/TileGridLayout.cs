@@ -6,7 +6,7 @@ internal abstract class TileGridLayout : IBlockMetric, IMetricReader, IBaseMetri
     /// Reads all geometry from the source once, so later calls use these values and not live ones.
     /// The index and offset arrays are sized by TileCount.
     /// </summary>
-    protected internal TileGridLayout(aum source, dug context)
+    protected internal TileGridLayout(CodestreamHeader source, DecoderSpecs context)
     {
         Context = context;
         Source = source;
@@ -370,11 +370,11 @@ internal abstract class TileGridLayout : IBlockMetric, IMetricReader, IBaseMetri
         return Tiles[c];
     }
 
-    public static TileGridLayout Create(IStreamCodec stem, aum src, ParameterList ht, dug crm, bool useROI, cup roi)
+    public static TileGridLayout Create(IStreamCodec stem, CodestreamHeader src, ParameterList ht, DecoderSpecs crm, bool useROI, HeaderSegments roi)
     {
         // Registers the name table before constructing the concrete layout.
         ht.CheckList('B', ParameterList.ToNameArray(TileGridLayout.TileNameTable()));
-        return new acx(src, stem, crm, ht, useROI, roi);
+        return new CodestreamReader(src, stem, crm, ht, useROI, roi);
     }
 
     public int QuantizeStep(int tLvl, int cmpLow, int cmpHigh)
@@ -402,10 +402,10 @@ internal abstract class TileGridLayout : IBlockMetric, IMetricReader, IBaseMetri
             bool flag2 = Source.aivu();
             if (flag2)
             {
-                int stepX = duj.aeuf(this.QuantizeStep(num, c, cmpLvl));
-                int stepY = duj.aeuf(this.QuantizeStepAlt(num, c, cmpLvl));
-                int blockX = duj.aeuf(a);
-                int blockY = duj.aeuf(a2);
+                int stepX = IntMath.aeuf(this.QuantizeStep(num, c, cmpLvl));
+                int stepY = IntMath.aeuf(this.QuantizeStepAlt(num, c, cmpLvl));
+                int blockX = IntMath.aeuf(a);
+                int blockY = IntMath.aeuf(a2);
                 int level = mb.plj;
                 // At nonzero levels the block exponent is capped one below the step. At level 0 it
                 // is capped at the step itself.
@@ -509,7 +509,7 @@ internal abstract class TileGridLayout : IBlockMetric, IMetricReader, IBaseMetri
 
     protected internal int[] TileOffsets = null;
 
-    protected internal cen[] TileBlocks = null;
+    protected internal QuantizationParams[] TileBlocks = null;
 
     private static readonly string[][] TileNames;
 
@@ -555,7 +555,7 @@ internal abstract class TileGridLayout : IBlockMetric, IMetricReader, IBaseMetri
 
     protected internal int TileRow;
 
-    protected internal aum Source;
+    protected internal CodestreamHeader Source;
 
     protected internal int Channels;
 
@@ -565,5 +565,5 @@ internal abstract class TileGridLayout : IBlockMetric, IMetricReader, IBaseMetri
 
     protected internal float BitsPerPixel;
 
-    protected internal dug Context;
+    protected internal DecoderSpecs Context;
 }

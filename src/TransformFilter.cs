@@ -82,7 +82,7 @@ internal abstract class TransformFilter : ComponentBase, IRangeMetricSet, IFrame
     
     public abstract Fragment2 Clamp(int index, Fragment2 fragment);
     
-    public static TransformFilter Create(IFilterNode inner, ps mode)
+    public static TransformFilter Create(IFilterNode inner, EncoderSpecs mode)
     {
         // Always yields a CipherTransform, whatever the mode.
         TransformFilter filter = new CipherTransform(inner, mode);

@@ -5,7 +5,7 @@
 /// (1 + Steps) / 2^exponent of the subband's nominal range). Derived quantization gives only the
 /// LL band's values.
 /// </summary>
-internal sealed class cen
+internal sealed class QuantizationParams
 {
     public int[][] wjx;
     public float[][] Steps;

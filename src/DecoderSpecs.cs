@@ -3,39 +3,39 @@
 /// tile-part headers set them (ISO/IEC 15444-1 A.6): aetf the synthesis wavelet filters
 /// (Cell3[2][]: horizontal, vertical), aetg the numbers of decomposition levels, aetk the
 /// component transforms (0 none, 1 RCT, 2 ICT), aetn the precinct sizes, aetq the code-block
-/// sizes; the number of layers, the progression order (bsb's kinds), the code-block coding style
+/// sizes; the number of layers, the progression order (Progression's kinds), the code-block coding style
 /// (COD's SPcod bits), whether packets carry SOP and EPH markers, the guard bits, the
-/// quantization (cen) and whether it is derived.
+/// quantization (QuantizationParams) and whether it is derived.
 /// </summary>
-internal sealed class dug
+internal sealed class DecoderSpecs
 {
     public FilterPairSpec aetf;
-    public aqn aetg;
+    public IntegerSpec aetg;
     public ShapeBase3 aetk;
     public PrecinctSizeSpec aetn;
     public CodeBlockSizeSpec aetq;
-    public aqn Layers;
-    public aqn Progressions;
-    public aqn CodeBlockStyles;
+    public IntegerSpec Layers;
+    public IntegerSpec Progressions;
+    public IntegerSpec CodeBlockStyles;
     public SlotSource Sop;
     public SlotSource Eph;
-    public aqn GuardBits;
+    public IntegerSpec GuardBits;
     public SlotSource Quantization;
     public SlotSource Derived;
 
-    public dug(int tileCount, int componentCount)
+    public DecoderSpecs(int tileCount, int componentCount)
     {
         aetf = new FilterPairSpec(tileCount, componentCount, SlotSource.SpecTypeTileComp);
-        aetg = new aqn(tileCount, componentCount, SlotSource.SpecTypeTileComp);
+        aetg = new IntegerSpec(tileCount, componentCount, SlotSource.SpecTypeTileComp);
         aetk = new ShapeBase3(tileCount, componentCount, SlotSource.SpecTypeTile);
         aetn = new PrecinctSizeSpec(tileCount, componentCount, SlotSource.SpecTypeTileComp);
         aetq = new CodeBlockSizeSpec(tileCount, componentCount, SlotSource.SpecTypeTileComp);
-        Layers = new aqn(tileCount, componentCount, SlotSource.SpecTypeTile);
-        Progressions = new aqn(tileCount, componentCount, SlotSource.SpecTypeTile);
-        CodeBlockStyles = new aqn(tileCount, componentCount, SlotSource.SpecTypeTileComp);
+        Layers = new IntegerSpec(tileCount, componentCount, SlotSource.SpecTypeTile);
+        Progressions = new IntegerSpec(tileCount, componentCount, SlotSource.SpecTypeTile);
+        CodeBlockStyles = new IntegerSpec(tileCount, componentCount, SlotSource.SpecTypeTileComp);
         Sop = new SlotSource(tileCount, componentCount, SlotSource.SpecTypeTile);
         Eph = new SlotSource(tileCount, componentCount, SlotSource.SpecTypeTile);
-        GuardBits = new aqn(tileCount, componentCount, SlotSource.SpecTypeTileComp);
+        GuardBits = new IntegerSpec(tileCount, componentCount, SlotSource.SpecTypeTileComp);
         Quantization = new SlotSource(tileCount, componentCount, SlotSource.SpecTypeTileComp);
         Derived = new SlotSource(tileCount, componentCount, SlotSource.SpecTypeTileComp);
     }

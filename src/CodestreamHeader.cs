@@ -3,11 +3,11 @@ using System;
 /// <summary>
 /// The main header of a JPEG 2000 codestream (ISO/IEC 15444-1 A.4-A.6): the image and tile
 /// geometry of its SIZ segment and the coding options of its COD, COC, QCD and QCC segments,
-/// gathered per tile and component in a dug (Specs). A tile-part header's segments are applied
+/// gathered per tile and component in a DecoderSpecs (Specs). A tile-part header's segments are applied
 /// to the same options, for its tile, by ApplySegment. TilePartsStart is where the first
 /// tile-part starts and CodestreamEnd where the data ends.
 /// </summary>
-internal sealed class aum
+internal sealed class CodestreamHeader
 {
     public const int MarkerSoc = 0xFF4F;
     public const int MarkerSiz = 0xFF51;
@@ -27,12 +27,12 @@ internal sealed class aum
     private readonly HeaderDecoder siz;
     private bool precinctsUsed;
 
-    public readonly dug Specs;
+    public readonly DecoderSpecs Specs;
     public readonly int TilePartsStart;
     public readonly int CodestreamEnd;
 
     /// <summary>Reads the main header of the codestream that starts (SOC) at start in data.</summary>
-    public aum(byte[] data, int start, cup info)
+    public CodestreamHeader(byte[] data, int start, HeaderSegments info)
     {
         if (ReadMarker(data, start) != MarkerSoc || ReadMarker(data, start + 2) != MarkerSiz)
         {
@@ -40,7 +40,7 @@ internal sealed class aum
         }
         siz = new HeaderDecoder(data, start + 2);
         CodestreamEnd = data.Length;
-        Specs = new dug(TileCount(), __n7403315a2432116e496716dc());
+        Specs = new DecoderSpecs(TileCount(), __n7403315a2432116e496716dc());
         int position = start + 2;
         while (true)
         {
@@ -216,7 +216,7 @@ internal sealed class aum
         int count = style == 0 ? length - 1 : (length - 1) / 2;
         int bands = style == 1 ? 1 : count;
         int levels = (bands - 1) / 3;
-        cen parameters = new cen();
+        QuantizationParams parameters = new QuantizationParams();
         parameters.wjx = new int[levels + 1][];
         parameters.Steps = new float[levels + 1][];
         for (int r = 0; r <= levels; r++)

@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>Integer arithmetic of the JPEG 2000 coder.</summary>
-internal static class duj
+internal static class IntMath
 {
     /// <summary>The base-2 logarithm of a positive number, rounded down.</summary>
     public static int aeuf(int value)

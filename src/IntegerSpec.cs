@@ -2,9 +2,9 @@
 /// A JPEG 2000 option whose values are integers (such as the number of decomposition levels),
 /// with its extremes over the whole image, a component or a tile.
 /// </summary>
-internal sealed class aqn : SlotSource
+internal sealed class IntegerSpec : SlotSource
 {
-    public aqn(int tileCount, int componentCount, byte specType)
+    public IntegerSpec(int tileCount, int componentCount, byte specType)
         : base(tileCount, componentCount, specType)
     {
     }

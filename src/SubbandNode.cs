@@ -8,7 +8,7 @@
 /// upper-left corner on the canvas, plp/plq the upper-left corner within the transformed
 /// tile-component, plr/pls the width and height, plt/plu the nominal code-block size.
 /// </summary>
-internal abstract class aym
+internal abstract class SubbandNode
 {
     public const int OrientLL = 0;
     public const int OrientHL = 1;
@@ -31,18 +31,18 @@ internal abstract class aym
     public int plt;
     public int plu;
 
-    public abstract aym Parent { get; }
-    public abstract aym Left { get; }
-    public abstract aym Right { get; }
-    public abstract aym Top { get; }
-    public abstract aym Bottom { get; }
+    public abstract SubbandNode Parent { get; }
+    public abstract SubbandNode Left { get; }
+    public abstract SubbandNode Right { get; }
+    public abstract SubbandNode Top { get; }
+    public abstract SubbandNode Bottom { get; }
     public abstract IPageMetrics ParentMetrics { get; }
     public abstract IPageMetrics LeftMetrics { get; }
 
     /// <summary>Splits this node by the two filters and returns its LL child.</summary>
-    protected internal abstract aym Split(IPageMetrics first, IPageMetrics second);
+    protected internal abstract SubbandNode Split(IPageMetrics first, IPageMetrics second);
 
-    protected aym()
+    protected SubbandNode()
     {
     }
 
@@ -51,14 +51,14 @@ internal abstract class aym
     /// decomposed levels times; the filters of each level are taken from the end of the arrays
     /// (the last one serving the deeper levels).
     /// </summary>
-    protected aym(int width, int height, int x, int y, int levels, IPageMetrics[] horizontal, IPageMetrics[] vertical)
+    protected SubbandNode(int width, int height, int x, int y, int levels, IPageMetrics[] horizontal, IPageMetrics[] vertical)
     {
         plr = width;
         pls = height;
         pln = x;
         plo = y;
         plj = levels;
-        aym current = this;
+        SubbandNode current = this;
         for (int i = 0; i < levels; i++)
         {
             int h = current.plj <= horizontal.Length ? current.plj - 1 : horizontal.Length - 1;
@@ -70,10 +70,10 @@ internal abstract class aym
     /// <summary>Sets the geometry, levels and gains of the four children of a split node.</summary>
     protected void __nb41d8586174903a8768d2bc1()
     {
-        aym ll = Left;
-        aym hl = Right;
-        aym lh = Top;
-        aym hh = Bottom;
+        SubbandNode ll = Left;
+        SubbandNode hl = Right;
+        SubbandNode lh = Top;
+        SubbandNode hh = Bottom;
 
         ll.pli = pli + 1;
         ll.pln = (pln + 1) >> 1;

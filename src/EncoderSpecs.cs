@@ -4,17 +4,17 @@
 /// quantization options: the quantization types (QuantTypes), the base step sizes (StepSizes,
 /// float values) and the numbers of guard bits (GuardBits, int values).
 /// </summary>
-internal sealed class ps
+internal sealed class EncoderSpecs
 {
     public int ike;
     public int ikf;
-    public aqn ijr;
+    public IntegerSpec ijr;
     public ScheduleParser ikd;
-    public cdg QuantTypes;
+    public QuantizationTypeSpec QuantTypes;
     public SlotSource StepSizes;
     public SlotSource GuardBits;
 
-    public ps(int tileCount, int componentCount)
+    public EncoderSpecs(int tileCount, int componentCount)
     {
         ike = tileCount;
         ikf = componentCount;

@@ -5,7 +5,7 @@
 /// 4 component-position-resolution-layer) over components twr to tws, resolution levels twt
 /// to twu (ends excluded) and layers up to twv.
 /// </summary>
-internal sealed class bsb
+internal sealed class Progression
 {
     public int twq;
     public int twr;
@@ -14,7 +14,7 @@ internal sealed class bsb
     public int twu;
     public int twv;
 
-    public bsb(int type, int componentStart, int componentEnd, int resolutionStart, int resolutionEnd, int layerEnd)
+    public Progression(int type, int componentStart, int componentEnd, int resolutionStart, int resolutionEnd, int layerEnd)
     {
         twq = type;
         twr = componentStart;

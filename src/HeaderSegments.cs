@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// marker, the tile whose tile-part header holds it (-1 for the main header), its position and
 /// its length.
 /// </summary>
-internal sealed class cup
+internal sealed class HeaderSegments
 {
     public struct Segment
     {

@@ -8,13 +8,13 @@ using System.IO;
 /// passes, lengths) and bodies, so that each code-block's coded data is at hand by layer.
 /// Progression order changes and packed packet headers are not read.
 /// </summary>
-internal sealed class acx : TileGridLayout
+internal sealed class CodestreamReader : TileGridLayout
 {
     private readonly byte[] data;
     private readonly int dataStart;
     private readonly List<byte[]>[] tileBodies;
-    private readonly cup info;
-    private readonly Dictionary<aym, CodeBlock[,]> bandBlocks = new Dictionary<aym, CodeBlock[,]>();
+    private readonly HeaderSegments info;
+    private readonly Dictionary<SubbandNode, CodeBlock[,]> bandBlocks = new Dictionary<SubbandNode, CodeBlock[,]>();
     private int layerCount;
     private int codeBlockStyle;
 
@@ -22,7 +22,7 @@ internal sealed class acx : TileGridLayout
     /// Reads the tile-parts that follow the main header of src from stem; reportHeaders asks
     /// that the tile-part header segments be added to info too.
     /// </summary>
-    public acx(aum src, IStreamCodec stem, dug specs, ParameterList options, bool reportHeaders, cup info)
+    public CodestreamReader(CodestreamHeader src, IStreamCodec stem, DecoderSpecs specs, ParameterList options, bool reportHeaders, HeaderSegments info)
         : base(src, specs)
     {
         this.info = reportHeaders ? info : null;
@@ -53,23 +53,23 @@ internal sealed class acx : TileGridLayout
         while (position + 2 <= data.Length)
         {
             int marker = U16(position);
-            if (marker == aum.MarkerEoc)
+            if (marker == CodestreamHeader.MarkerEoc)
             {
                 break;
             }
-            if (marker != aum.MarkerSot)
+            if (marker != CodestreamHeader.MarkerSot)
             {
                 throw new MatrixException("tile-part expected");
             }
             int tile = U16(position + 4);
             long length = ((long)U16(position + 6) << 16) | (uint)U16(position + 8);
-            int end = length == 0 ? data.Length - (U16(data.Length - 2) == aum.MarkerEoc ? 2 : 0) : (int)Math.Min(data.Length, position + length);
+            int end = length == 0 ? data.Length - (U16(data.Length - 2) == CodestreamHeader.MarkerEoc ? 2 : 0) : (int)Math.Min(data.Length, position + length);
             if (tile >= TileTotal)
             {
                 throw new MatrixException("tile index out of range");
             }
             int p = position + 2 + U16(position + 2);
-            while (U16(p) != aum.MarkerSod)
+            while (U16(p) != CodestreamHeader.MarkerSod)
             {
                 int segment = U16(p + 2);
                 if (info != null)
@@ -104,7 +104,7 @@ internal sealed class acx : TileGridLayout
         TileLevels = new int[TileCount];
         TileUsed = new bool[TileCount];
         TileOffsets = new int[TileCount];
-        TileBlocks = new cen[TileCount];
+        TileBlocks = new QuantizationParams[TileCount];
         bandBlocks.Clear();
         for (int c = 0; c < TileCount; c++)
         {
@@ -119,7 +119,7 @@ internal sealed class acx : TileGridLayout
             TileLevels[c] = (int)Context.aetg.__nbd73bbb574f5140f0b3a4c28(t, c);
             TileUsed[c] = (bool)Context.Derived.__nbd73bbb574f5140f0b3a4c28(t, c);
             TileOffsets[c] = (int)Context.GuardBits.__nbd73bbb574f5140f0b3a4c28(t, c);
-            TileBlocks[c] = (cen)Context.Quantization.__nbd73bbb574f5140f0b3a4c28(t, c);
+            TileBlocks[c] = (QuantizationParams)Context.Quantization.__nbd73bbb574f5140f0b3a4c28(t, c);
             Tiles[c] = new ParameterSet(CeilDiv(tx1, sx) - cx0, CeilDiv(ty1, sy) - cy0, cx0, cy0, TileLevels[c],
                 Context.aetf.GetPrimaryRow(t, c), Context.aetf.GetSecondaryRow(t, c));
             InitializeSubband(c, Tiles[c]);
@@ -251,8 +251,8 @@ internal sealed class acx : TileGridLayout
         {
             return;
         }
-        int ppx = duj.aeuf(Context.aetn.__naf61f181a85f8c22a76530a6(t, c, r));
-        int ppy = duj.aeuf(Context.aetn.__nad1d822ec11cd24d51a3bb75(t, c, r));
+        int ppx = IntMath.aeuf(Context.aetn.__naf61f181a85f8c22a76530a6(t, c, r));
+        int ppy = IntMath.aeuf(Context.aetn.__nad1d822ec11cd24d51a3bb75(t, c, r));
         int kx0 = rx0 >> ppx;
         int ky0 = ry0 >> ppy;
         int kx1 = CeilDiv(rx1, 1L << ppx);
@@ -292,7 +292,7 @@ internal sealed class acx : TileGridLayout
         }
     }
 
-    private static void CollectBands(aym node, int resolution, List<ParameterSet> bands)
+    private static void CollectBands(SubbandNode node, int resolution, List<ParameterSet> bands)
     {
         if (node.plg)
         {
@@ -407,7 +407,7 @@ internal sealed class acx : TileGridLayout
                                     break;
                                 }
                             }
-                            parts.Add(bits.Bits(block.Lblock + duj.aeuf(k)));
+                            parts.Add(bits.Bits(block.Lblock + IntMath.aeuf(k)));
                             parts.Add(pass + k - 1);
                             pass += k;
                             left -= k;

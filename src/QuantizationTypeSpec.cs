@@ -3,9 +3,9 @@
 /// (no quantization, the 5-3 filter), derived (one step size scaled per subband) or expounded
 /// (a step size per subband), held as the option's words.
 /// </summary>
-internal sealed class cdg : SlotSource
+internal sealed class QuantizationTypeSpec : SlotSource
 {
-    public cdg(int tileCount, int componentCount, byte specType)
+    public QuantizationTypeSpec(int tileCount, int componentCount, byte specType)
         : base(tileCount, componentCount, specType)
     {
     }

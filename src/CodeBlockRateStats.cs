@@ -6,7 +6,7 @@
 /// rate-distortion curve are the only useful truncation points: ValidPasses lists them and
 /// Slopes holds their distortion-rate slopes, decreasing.
 /// </summary>
-internal sealed class clz
+internal sealed class CodeBlockRateStats
 {
     public int Column;
     public int Row;
@@ -18,7 +18,7 @@ internal sealed class clz
     public int[] ValidPasses;
     public float[] Slopes;
 
-    public clz(int column, int row, int zeroBitPlanes, byte[] data, int[] rates, double[] distortions, bool[] terminated)
+    public CodeBlockRateStats(int column, int row, int zeroBitPlanes, byte[] data, int[] rates, double[] distortions, bool[] terminated)
     {
         Column = column;
         Row = row;
