@@ -10,7 +10,7 @@ internal sealed class CellValues : StateNode
     /// <summary>Preferred width.</summary>
     internal CellSize? Width;
     /// <summary>Where the content sits between the cell's top and bottom.</summary>
-    internal cyw? VerticalAlignment;
+    internal TableCellVerticalAlignment? VerticalAlignment;
     /// <summary>How the content's text runs.</summary>
     internal CellTextDirection? TextDirection;
 
@@ -95,8 +95,8 @@ internal sealed class BorderFormat : FormatBase
     public Padding GetPadding() { return Get(v => v.Padding, new Padding(null)); }
     public void SetPadding(Padding value) { Change(v => v.Padding = value); }
 
-    public cyw GetVerticalAlignment() { return Get(v => v.VerticalAlignment, cyw.Top); }
-    public void SetVerticalAlignment(cyw value) { Change(v => v.VerticalAlignment = value); }
+    public TableCellVerticalAlignment GetVerticalAlignment() { return Get(v => v.VerticalAlignment, TableCellVerticalAlignment.Top); }
+    public void SetVerticalAlignment(TableCellVerticalAlignment value) { Change(v => v.VerticalAlignment = value); }
 
     public CellSize GetWidth() { return Get(v => v.Width, new CellSize(0d, DimensionUnit.Auto)); }
     public void SetWidth(CellSize value) { Change(v => v.Width = value); }

@@ -138,6 +138,6 @@ internal sealed class CellElement : TreeNode, IChildContainer
     /// </summary>
     internal override ChainNode2 CreateView(ContainerNodeBase container, ArrangeContext context)
     {
-        return new dnf(container, this);
+        return new TableRowLayout(container, this);
     }
 }

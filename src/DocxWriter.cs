@@ -458,8 +458,8 @@ internal sealed class DocxWriter : WordWriterBase, DocumentWriterBase
                 Padding padding = cellFormat.GetPadding();
                 if (!padding.ajub())
                     part.Xml.Append("<w:tcMar>" + Margins(padding) + "</w:tcMar>");
-                if (cellFormat.GetVerticalAlignment() != cyw.Top)
-                    part.Xml.Append("<w:vAlign w:val=\"" + (cellFormat.GetVerticalAlignment() == cyw.Center ? "center" : "bottom") + "\"/>");
+                if (cellFormat.GetVerticalAlignment() != TableCellVerticalAlignment.Top)
+                    part.Xml.Append("<w:vAlign w:val=\"" + (cellFormat.GetVerticalAlignment() == TableCellVerticalAlignment.Center ? "center" : "bottom") + "\"/>");
                 part.Xml.Append("</w:tcPr>");
                 WriteBlocks(cell.GetChildren(), null);
                 part.Xml.Append("</w:tc>");

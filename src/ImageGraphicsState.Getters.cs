@@ -25,7 +25,7 @@ internal sealed class TableLayout : StateNode
     /// <summary>Columns in a band of the style's banded columns.</summary>
     internal int? hqk;
     /// <summary>Where the cells' content sits between top and bottom.</summary>
-    internal cyw? hql;
+    internal TableCellVerticalAlignment? hql;
     /// <summary>Which conditional formats of the style the table shows.</summary>
     internal TableLook? Look;
 
@@ -97,9 +97,9 @@ internal sealed partial class ImageGraphicsState
         return Get(new PropertyResolver<int?>(ResolveRowSpan), 1);
     }
 
-    public cyw alvu()
+    public TableCellVerticalAlignment alvu()
     {
-        return Get(new PropertyResolver<cyw?>(ResolveVerticalAlignment), cyw.Top);
+        return Get(new PropertyResolver<TableCellVerticalAlignment?>(ResolveVerticalAlignment), TableCellVerticalAlignment.Top);
     }
 
     private static bool ResolveLook(FormatBase target, out TableLook? value, object[] args)

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 
-internal sealed partial class ImageGraphicsState : FormatBase, crl
+internal sealed partial class ImageGraphicsState : FormatBase, ITableFormat
 {
     public ImageGraphicsState()
         : base()
@@ -329,13 +329,13 @@ internal sealed partial class ImageGraphicsState : FormatBase, crl
         }
     }
 
-    private static bool ResolveVerticalAlignment(FormatBase anTarget, out cyw? aelVerticalAlignment, object[] auoArgs)
+    private static bool ResolveVerticalAlignment(FormatBase anTarget, out TableCellVerticalAlignment? aelVerticalAlignment, object[] auoArgs)
     {
         aelVerticalAlignment = ((ImageGraphicsState)anTarget).state.hql;
         return aelVerticalAlignment.HasValue;
     }
 
-    public void SetVerticalAlignment(cyw aelVerticalAlignment)
+    public void SetVerticalAlignment(TableCellVerticalAlignment aelVerticalAlignment)
     {
         if (this.state.aevf() == null)
         {

@@ -1142,7 +1142,7 @@ internal partial class LayoutBuilder
         public BorderStyle TopBorder;
         public BorderStyle BottomBorder;
         public LabelSide Side;
-        public cyw VerticalAlignment = cyw.Top;
+        public TableCellVerticalAlignment VerticalAlignment = TableCellVerticalAlignment.Top;
         private Container content;
 
         public LabelBlock()

@@ -842,13 +842,13 @@ internal sealed class HtmlExporter : HtmlWriterBase, DocumentWriterBase
                 Header.Append(StringTable.GetString2(1267795234));
                 switch (properties.GetVerticalAlignment())
                 {
-                    case cyw.Top:
+                    case TableCellVerticalAlignment.Top:
                         Header.Append(StringTable.GetString2(1267796016));
                         break;
-                    case cyw.Center:
+                    case TableCellVerticalAlignment.Center:
                         Header.Append(StringTable.GetString2(1267795998));
                         break;
-                    case cyw.Bottom:
+                    case TableCellVerticalAlignment.Bottom:
                         Header.Append(StringTable.GetString2(1267796473));
                         break;
                 }

@@ -7,9 +7,9 @@ internal sealed partial class SolidFill
     {
         var geometry = new GeometryCollection(this.kol, this.kom);
         var filter = this.filter;
-        // Geometry is rendered only when dbf.aavp accepts this fill origin for it. Otherwise
+        // Geometry is rendered only when PresetShapeOutlines.aavp accepts this fill origin for it. Otherwise
         // nothing is emitted.
-        if (dbf.aavp(filter, geometry))
+        if (PresetShapeOutlines.aavp(filter, geometry))
         {
             geometry.Render(builder, outer, isExplicit);
         }

@@ -8,7 +8,7 @@ using System.Threading;
 internal sealed class TableElement2 : ChainNode, IChildContainer, NodeKey
 {
     private readonly ScopedCollection rows;
-    private readonly List<bnl> columns = new List<bnl>();
+    private readonly List<TableGridColumn> columns = new List<TableGridColumn>();
     private readonly ThreadLocal<double[]> columnWidths = new ThreadLocal<double[]>();
     private ImageGraphicsState format;
     private readonly TablePlacement placement = new TablePlacement();
@@ -43,7 +43,7 @@ internal sealed class TableElement2 : ChainNode, IChildContainer, NodeKey
     /// <summary>
     /// The columns of the table's grid.
     /// </summary>
-    public List<bnl> adyp()
+    public List<TableGridColumn> adyp()
     {
         return columns;
     }

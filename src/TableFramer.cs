@@ -449,7 +449,7 @@ internal sealed class TableFramer : ContainerNodeBase
       {
         ChainNode2 measured = measureContext.Node.CreateView(this, measureContext);
         measured.Arrange(measureContext);
-        dnf rowLayout = measured as dnf;
+        TableRowLayout rowLayout = measured as TableRowLayout;
         int column = ((CellElement)((ChainNode2)rowLayout).Source()).aivz().ajqd();
 
         foreach (ChainNode2 child in rowLayout.GetDirectChildren())
@@ -731,11 +731,11 @@ internal sealed class TableFramer : ContainerNodeBase
     if (this.LastChild() == null)
       return;
 
-    foreach (dnf row in this.GetDirectChildren())
+    foreach (TableRowLayout row in this.GetDirectChildren())
     {
       foreach (TextNodeCollector cell in row.GetDirectChildren())
       {
-        if (cell.ajjj().VerticalAlignment.Value == cyw.Top
+        if (cell.ajjj().VerticalAlignment.Value == TableCellVerticalAlignment.Top
             || (cell.GetOwner() != null && (object)cell.GetOwner() != (object)cell))
         {
           continue;
@@ -748,12 +748,12 @@ internal sealed class TableFramer : ContainerNodeBase
           if (cell.GetOwner() != null)
           {
             LayoutRect mergedBounds;
-            Padding lastRowPadding = (cell.rzb(out mergedBounds).GetContainer() as dnf).alpi();
+            Padding lastRowPadding = (cell.rzb(out mergedBounds).GetContainer() as TableRowLayout).alpi();
             DetailNode content = cell.GetInnerContainer();
             LayoutRect position = cell.GetInnerContainer().GetBounds();
             double newTop;
 
-            if (cell.GetOwner().ajjj().VerticalAlignment.Value != cyw.Center)
+            if (cell.GetOwner().ajjj().VerticalAlignment.Value != TableCellVerticalAlignment.Center)
             {
               newTop = mergedBounds.Height - lastRowPadding.GetBottom() - cell.GetInnerContainer().GetBounds().Height;
             }
@@ -772,14 +772,14 @@ internal sealed class TableFramer : ContainerNodeBase
             LayoutRect position = cell.GetInnerContainer().GetBounds();
             double newTop;
 
-            if (cell.ajjj().VerticalAlignment.Value != cyw.Center)
+            if (cell.ajjj().VerticalAlignment.Value != TableCellVerticalAlignment.Center)
             {
-              Padding rowPadding = (cell.GetContainer() as dnf).alpi();
+              Padding rowPadding = (cell.GetContainer() as TableRowLayout).alpi();
               newTop = cell.GetBounds().Height - rowPadding.GetBottom() - cell.GetInnerContainer().GetBounds().Height;
             }
             else
             {
-              Padding rowPadding = (cell.GetContainer() as dnf).alpi();
+              Padding rowPadding = (cell.GetContainer() as TableRowLayout).alpi();
               double insetHeight = cell.GetBounds().Height - rowPadding.GetBottom() - rowPadding.Top;
               newTop = rowPadding.Top + (insetHeight - cell.GetInnerContainer().GetBounds().Height) / 2;
             }
@@ -802,12 +802,12 @@ internal sealed class TableFramer : ContainerNodeBase
             inset = Math.Max(cell.ajjk()[0].GetWidth() * 0.5, cell.ajjj().Padding.Value.Left);
           }
 
-          cyw alignment = mergedIntoParent ? cell.GetOwner().ajjj().VerticalAlignment.Value : cell.ajjj().VerticalAlignment.Value;
+          TableCellVerticalAlignment alignment = mergedIntoParent ? cell.GetOwner().ajjj().VerticalAlignment.Value : cell.ajjj().VerticalAlignment.Value;
           DetailNode content = cell.GetInnerContainer();
           LayoutRect position = cell.GetInnerContainer().GetBounds();
           double newTop;
 
-          if (alignment != cyw.Center)
+          if (alignment != TableCellVerticalAlignment.Center)
           {
             newTop = cell.GetBounds().Width - inset - cell.GetInnerContainer().GetBounds().Height;
           }
@@ -831,7 +831,7 @@ internal sealed class TableFramer : ContainerNodeBase
     if (this.LastChild() == null)
       return;
 
-    foreach (dnf row in this.GetDirectChildren())
+    foreach (TableRowLayout row in this.GetDirectChildren())
     {
       foreach (TextNodeCollector cell in row.GetDirectChildren().Where(node => node is TextNodeCollector))
       {
@@ -850,13 +850,13 @@ internal sealed class TableFramer : ContainerNodeBase
         if (cell.GetOwner() != null && (object)cell == (object)cell.GetOwner())
         {
           LayoutRect mergedBounds;
-          Padding lastRowPadding = (cell.rzb(out mergedBounds).GetContainer() as dnf).alpi();
-          Padding rowPadding = (cell.GetContainer() as dnf).alpi();
+          Padding lastRowPadding = (cell.rzb(out mergedBounds).GetContainer() as TableRowLayout).alpi();
+          Padding rowPadding = (cell.GetContainer() as TableRowLayout).alpi();
           content.SetBounds(new LayoutRect(position.Left, position.Top, position.Width, mergedBounds.Height - rowPadding.Top - lastRowPadding.GetBottom()));
         }
         else
         {
-          Padding rowPadding = (cell.GetContainer() as dnf).alpi();
+          Padding rowPadding = (cell.GetContainer() as TableRowLayout).alpi();
           content.SetBounds(new LayoutRect(position.Left, position.Top, position.Width, cell.GetBounds().Height - rowPadding.Top - rowPadding.GetBottom()));
         }
 
@@ -1167,7 +1167,7 @@ internal sealed class TableFramer : ContainerNodeBase
     double lastRowPadding = 0.0;
     if (this.LastChild() != null)
     {
-      lastRowPadding = (this.LastChild() as dnf).alpi().GetRight();
+      lastRowPadding = (this.LastChild() as TableRowLayout).alpi().GetRight();
     }
 
     LayoutRect contentBounds = this.GetChildrenBounds();
@@ -1342,7 +1342,7 @@ internal sealed class TableFramer : ContainerNodeBase
       {
         var rowsToRepeat = 1;
 
-        var framer = (this.GetFragments(true).FirstOrDefault(node => node is TableFramer) as TableFramer).FirstChild() as dnf;
+        var framer = (this.GetFragments(true).FirstOrDefault(node => node is TableFramer) as TableFramer).FirstChild() as TableRowLayout;
 
         for (var pageInsertPosition = 0; pageInsertPosition < rowsToRepeat || table.altn()[pageInsertPosition].aivz().tmn(); pageInsertPosition++)
         {
@@ -1352,7 +1352,7 @@ internal sealed class TableFramer : ContainerNodeBase
           rowsToRepeat = Math.Max(rowsToRepeat, pageInsertPosition + headerRow.oir().Max(cell => cell.RowSpan));
 
           framer.Paint(canvas, args, transform);
-          framer = framer.GetNext() as dnf;
+          framer = framer.GetNext() as TableRowLayout;
           if (framer == null)
             break;
         }

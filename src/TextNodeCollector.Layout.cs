@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// A table cell laid out in a row (dnf): its box (as high as the row, or as the rows it spans
+/// A table cell laid out in a row (TableRowLayout): its box (as high as the row, or as the rows it spans
 /// down), its borders and shading, and its content (a DetailNode inside the cell's margins).
 /// </summary>
 internal sealed partial class TextNodeCollector

@@ -299,7 +299,7 @@ internal sealed class GroupList: TypedList<ChainNode>
                             // so the cell's table layout carries over while only this cell goes
                             // into the new table.
                             tableCopy = parentTable.adyp(false);
-                            foreach (bnl item in parentTable.adyp())
+                            foreach (TableGridColumn item in parentTable.adyp())
                             {
                                 tableCopy.adyp().Add(item);
                             }
@@ -330,7 +330,7 @@ internal sealed class GroupList: TypedList<ChainNode>
                             {
                                 cellTable = (object)node.ajnl() as TableElement2;
                                 cellTableCopy = cellTable.adyp(false);
-                                foreach (bnl item in cellTable.adyp())
+                                foreach (TableGridColumn item in cellTable.adyp())
                                 {
                                     cellTableCopy.adyp().Add(item);
                                 }

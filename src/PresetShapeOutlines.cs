@@ -5,7 +5,7 @@ using System;
 /// presets' default adjustments. FillOrigin's kinds are the shape types of the binary format less
 /// one (Kind0 the rectangle).
 /// </summary>
-internal static class dbf
+internal static class PresetShapeOutlines
 {
     private static readonly Size2 Unit = new Size2(1d, 1d);
 

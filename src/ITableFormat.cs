@@ -1,6 +1,6 @@
 /// <summary>
 /// Marks a table format (ImageGraphicsState).
 /// </summary>
-internal interface crl
+internal interface ITableFormat
 {
 }

@@ -4,12 +4,12 @@ using System;
 /// A table row laid out in its table (TableFramer): its cells side by side in the table's column
 /// widths, as high as the highest cell (at least the row's set height), below the row before.
 /// </summary>
-internal sealed class dnf : ContainerNodeBase
+internal sealed class TableRowLayout : ContainerNodeBase
 {
     private readonly CellElement row;
     private Padding padding;
 
-    public dnf(ContainerNodeBase table, CellElement row) : base(table)
+    public TableRowLayout(ContainerNodeBase table, CellElement row) : base(table)
     {
         this.row = row;
     }

@@ -1,11 +1,11 @@
 /// <summary>
 /// A column of a table's grid: its width in points.
 /// </summary>
-internal sealed class bnl
+internal sealed class TableGridColumn
 {
     private readonly double width;
 
-    public bnl(double width)
+    public TableGridColumn(double width)
     {
         this.width = width;
     }
