@@ -4,7 +4,7 @@
 /// </summary>
 internal sealed class AttributeNode2 : NavigableNode
 {
-	private readonly bef ownerDocument;
+	private readonly HtmlDocumentModel ownerDocument;
 
 	private readonly string name;
 
@@ -15,14 +15,14 @@ internal sealed class AttributeNode2 : NavigableNode
 	/// </summary>
 	internal NavigableNode afti;
 
-	internal AttributeNode2(bef ownerDocument, string name)
+	internal AttributeNode2(HtmlDocumentModel ownerDocument, string name)
 		: base(NodeType.Attribute, ownerDocument, -1, name)
 	{
 		this.ownerDocument = ownerDocument;
 		this.name = name;
 	}
 
-	internal bef OwnerDocument()
+	internal HtmlDocumentModel OwnerDocument()
 	{
 		return ownerDocument;
 	}

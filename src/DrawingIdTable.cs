@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Hands out drawing shape ids and slots of 1024 per entry, and writes the table record.
 /// </summary>
-internal sealed class DrawingIdTable : anl
+internal sealed class DrawingIdTable : DrawingGroupRecord
 {
     private PartCollection entries;
 

@@ -27,7 +27,7 @@ internal sealed class ImageXObject : GraphicsState
         byte[] data = picture.GetData();
         bool jpeg = IsJpeg(data);
         PlotSettings options = writer.GetOptions();
-        if (!jpeg && options != null && options.Layout() == PlotSettings.daa.IT01)
+        if (!jpeg && options != null && options.Layout() == PlotSettings.PictureCompression.IT01)
         {
             data = ToJpeg(data, options.Angle());
             jpeg = data != null;

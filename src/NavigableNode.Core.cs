@@ -41,7 +41,7 @@ internal partial class NavigableNode
 	/// <summary>
 	/// The document the node belongs to.
 	/// </summary>
-	internal bef mac;
+	internal HtmlDocumentModel mac;
 
 	/// <summary>
 	/// The parent.
@@ -53,12 +53,12 @@ internal partial class NavigableNode
 	/// </summary>
 	internal NavigableNode mae;
 
-	internal NavigableNode(NodeType type, bef ownerDocument, int index)
+	internal NavigableNode(NodeType type, HtmlDocumentModel ownerDocument, int index)
 		: this(type, ownerDocument, index, NameOf(type))
 	{
 	}
 
-	protected NavigableNode(NodeType type, bef ownerDocument, int index, string name)
+	protected NavigableNode(NodeType type, HtmlDocumentModel ownerDocument, int index, string name)
 	{
 		nodeType = type;
 		mac = ownerDocument;

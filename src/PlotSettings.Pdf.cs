@@ -8,7 +8,7 @@
 internal sealed partial class PlotSettings
 {
     /// <summary>How pictures are written.</summary>
-    internal enum daa
+    internal enum PictureCompression
     {
         /// <summary>As they are: JPEG pictures as JPEG, others without loss.</summary>
         IT00 = 0,

@@ -18,7 +18,7 @@ internal sealed partial class PlotSettings : ExportOptions
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   private int angle;
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-  private PlotSettings.daa layout;
+  private PlotSettings.PictureCompression layout;
 
   /// <summary>
   /// Defaults go through the setters, so padding and divisions are clamped and weights start as an
@@ -36,7 +36,7 @@ internal sealed partial class PlotSettings : ExportOptions
     this.SetPadding(0);
     this.SetDivisions(int.MaxValue);
     this.SetAngle(90);
-    this.SetLayout(PlotSettings.daa.IT00);
+    this.SetLayout(PlotSettings.PictureCompression.IT00);
     this.SetOptions(new BuildOptions());
   }
 
@@ -221,12 +221,12 @@ internal sealed partial class PlotSettings : ExportOptions
     this.angle = value;
   }
 
-  public PlotSettings.daa Layout()
+  public PlotSettings.PictureCompression Layout()
   {
     return this.layout;
   }
 
-  public void SetLayout(PlotSettings.daa value)
+  public void SetLayout(PlotSettings.PictureCompression value)
   {
     this.layout = value;
   }

@@ -2,7 +2,7 @@ internal sealed class TextNode : NavigableNode
 {
     private string overrideText;
 
-    internal TextNode(bef owner, int index)
+    internal TextNode(HtmlDocumentModel owner, int index)
         : base(NodeType.Text, owner, index)
     {
     }

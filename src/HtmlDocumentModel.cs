@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// An HTML document, which makes the attributes of its elements.
 /// </summary>
-internal sealed class bef
+internal sealed class HtmlDocumentModel
 {
 	/// <summary>
 	/// A new attribute with the given name and no value.

@@ -3,7 +3,7 @@
 /// from the group's records ([MS-ODRAW] records of the OfficeArtDggContainer). msx is the header
 /// it was read under.
 /// </summary>
-internal abstract class anl
+internal abstract class DrawingGroupRecord
 {
     internal RecordReader2 msx;
 
