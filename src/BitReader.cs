@@ -9,7 +9,7 @@ using System.Text;
 /// </summary>
 internal sealed class BitReader
 {
-    public enum bvt
+    public enum TokenKind
     {
         Number,
         String,
@@ -27,7 +27,7 @@ internal sealed class BitReader
 
     private readonly byte[] data;
     private int position;
-    private bvt kind;
+    private TokenKind kind;
     private string text;
     private double number;
     private byte[] bytes;
@@ -71,45 +71,45 @@ internal sealed class BitReader
         int first = data[position];
         switch (first)
         {
-            case '[': position++; kind = bvt.ArrayStart; text = "["; return true;
-            case ']': position++; kind = bvt.ArrayEnd; text = "]"; return true;
-            case '{': position++; kind = bvt.BlockStart; text = "{"; return true;
-            case '}': position++; kind = bvt.BlockEnd; text = "}"; return true;
+            case '[': position++; kind = TokenKind.ArrayStart; text = "["; return true;
+            case ']': position++; kind = TokenKind.ArrayEnd; text = "]"; return true;
+            case '{': position++; kind = TokenKind.BlockStart; text = "{"; return true;
+            case '}': position++; kind = TokenKind.BlockEnd; text = "}"; return true;
             case '(': ReadLiteralString(); return true;
             case '/':
                 position++;
-                kind = bvt.LiteralName;
+                kind = TokenKind.LiteralName;
                 text = ColorTables.DecodeName(ReadWord());
                 return true;
             case '<':
                 if (position + 1 < data.Length && data[position + 1] == '<')
                 {
-                    position += 2; kind = bvt.DictStart; text = "<<"; return true;
+                    position += 2; kind = TokenKind.DictStart; text = "<<"; return true;
                 }
                 ReadHexString();
                 return true;
             case '>':
                 position += position + 1 < data.Length && data[position + 1] == '>' ? 2 : 1;
-                kind = bvt.DictEnd; text = ">>";
+                kind = TokenKind.DictEnd; text = ">>";
                 return true;
             case ')':
-                position++; kind = bvt.Name; text = ")"; return true;
+                position++; kind = TokenKind.Name; text = ")"; return true;
         }
 
         text = ReadWord();
         if ((char.IsDigit((char)first) || first == '-' || first == '+' || first == '.')
             && double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
         {
-            kind = bvt.Number;
+            kind = TokenKind.Number;
         }
         else
         {
-            kind = bvt.Name;
+            kind = TokenKind.Name;
         }
         return true;
     }
 
-    public bvt __nfff0bb3b3070c64d2773dcc0()
+    public TokenKind __nfff0bb3b3070c64d2773dcc0()
     {
         return kind;
     }
@@ -189,7 +189,7 @@ internal sealed class BitReader
             }
             result.Add(c);
         }
-        kind = bvt.String;
+        kind = TokenKind.String;
         bytes = result.ToArray();
         text = Encoding.GetEncoding(28591).GetString(bytes);
     }
@@ -215,7 +215,7 @@ internal sealed class BitReader
         }
         if (high >= 0) result.Add((byte)(high * 16));
         position++;
-        kind = bvt.String;
+        kind = TokenKind.String;
         bytes = result.ToArray();
         text = Encoding.GetEncoding(28591).GetString(bytes);
     }

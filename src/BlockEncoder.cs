@@ -18,7 +18,7 @@ internal sealed class BlockEncoder : IFormatSink
 
 	private Coefficient[][] blockBuffer = new Coefficient[10][];
 
-	private bqq<Coefficient>[] wholeImage = new bqq<Coefficient>[10];
+	private WholeImageArray<Coefficient>[] wholeImage = new WholeImageArray<Coefficient>[10];
 
 	public BlockEncoder(DecodeContext A_0, bool A_1)
 	{

@@ -15,8 +15,8 @@ internal static class BufferFactory
     }
 
     /// <summary>A whole-image coefficient array of height rows of width blocks.</summary>
-    internal static bqq<Coefficient> ajpy(int width, int height)
+    internal static WholeImageArray<Coefficient> ajpy(int width, int height)
     {
-        return new bqq<Coefficient>(width, height);
+        return new WholeImageArray<Coefficient>(width, height);
     }
 }

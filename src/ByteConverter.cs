@@ -53,7 +53,7 @@ internal static class ByteConverter
     /// character as itself. White space separates tokens; '/' starts a comment to the line end;
     /// '"' and '\'' quote strings (ren = the quote, text in sval).
     /// </summary>
-    internal sealed class ber
+    internal sealed class StreamTokenizer
     {
         public const int TT_EOF = -1;
         public const int TT_EOL = 10;
@@ -73,7 +73,7 @@ internal static class ByteConverter
         /// <summary>The text of the last word or quoted string read.</summary>
         public string sval;
 
-        public ber(System.IO.TextReader reader)
+        public StreamTokenizer(System.IO.TextReader reader)
         {
             this.reader = reader;
         }
@@ -227,7 +227,7 @@ internal static class ByteConverter
     /// Opens files by an access mode: a mode with 'w' ("rw") reads and writes, creating the file
     /// where it is missing; any other ("r") reads an existing file.
     /// </summary>
-    internal static class beo
+    internal static class FileOpener
     {
         public static FileStream rdq(string path, string mode)
         {

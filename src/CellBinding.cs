@@ -77,7 +77,7 @@ internal abstract class CellBinding : ComponentBase
 	private static bwe ParseStops(string spec, float size)
 	{
 		bwe stops = new bwe(size);
-		ByteConverter.ber tokenizer = new ByteConverter.ber(new StringReader(spec));
+		ByteConverter.StreamTokenizer tokenizer = new ByteConverter.StreamTokenizer(new StringReader(spec));
 		tokenizer.__nfabe36fe42aef97b0adc3a53(false);
 		try
 		{

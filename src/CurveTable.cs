@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// Resamples the source curve into count scaled short values.
 /// </summary>
-internal sealed class CurveTable : cip
+internal sealed class CurveTable : LookupTable16
 {
   public CurveTable(SourceStream2 source, int count, int scale)
     : base(source, count, scale)

@@ -50,7 +50,7 @@ internal sealed class ExpressionVm : MappingBase
         {
             switch(reader.__nfff0bb3b3070c64d2773dcc0())
             {
-                case BitReader.bvt.Number:
+                case BitReader.TokenKind.Number:
                 {
                     EnsureCapacity(position);
                     instructions[position].Operation = InstructionKind.Number;
@@ -60,7 +60,7 @@ internal sealed class ExpressionVm : MappingBase
                 }
                 // Reserves one slot for the If or IfElse before the nested block is written, then
                 // fills in its targets once the block lengths are known.
-                case BitReader.bvt.BlockStart:
+                case BitReader.TokenKind.BlockStart:
                 {
                     EnsureCapacity(position);
                     int start = position;
@@ -69,7 +69,7 @@ internal sealed class ExpressionVm : MappingBase
                     // Advances to the token after the first block. If that token opens another
                     // block, the pair forms an if/else.
                     reader.__nb102feecc1b5e94abbbc696c();
-                    if(reader.__nfff0bb3b3070c64d2773dcc0() == BitReader.bvt.BlockStart)
+                    if(reader.__nfff0bb3b3070c64d2773dcc0() == BitReader.TokenKind.BlockStart)
                     {
                         instructions[start].Operation = InstructionKind.IfElse;
                         // The else block starts right after the first block's Return, so the false
@@ -87,14 +87,14 @@ internal sealed class ExpressionVm : MappingBase
                     instructions[start].EndTarget = position;
                     break;
                 }
-                case BitReader.bvt.BlockEnd:
+                case BitReader.TokenKind.BlockEnd:
                 {
                     EnsureCapacity(position);
                     instructions[position].Operation = InstructionKind.Return;
                     position++;
                     return;
                 }
-                case BitReader.bvt.Name:
+                case BitReader.TokenKind.Name:
                 {
                     // A name that matches no operator emits nothing and is ignored.
                     for(int i=0; i<OperatorNames.Length; i++)

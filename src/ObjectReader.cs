@@ -29,28 +29,28 @@ internal sealed class ObjectReader
     {
         switch (reader.__nfff0bb3b3070c64d2773dcc0())
         {
-            case BitReader.bvt.Number:
+            case BitReader.TokenKind.Number:
                 return new PdfNumber(reader.uto());
-            case BitReader.bvt.String:
+            case BitReader.TokenKind.String:
                 return new PdfStream(reader.GetBytes());
-            case BitReader.bvt.LiteralName:
+            case BitReader.TokenKind.LiteralName:
                 return new ColorTables(reader.__n6f2283d51752b1180651cd30());
-            case BitReader.bvt.ArrayStart:
+            case BitReader.TokenKind.ArrayStart:
             {
                 List<ColorImage> items = new List<ColorImage>();
-                while (reader.__nb102feecc1b5e94abbbc696c() && reader.__nfff0bb3b3070c64d2773dcc0() != BitReader.bvt.ArrayEnd)
+                while (reader.__nb102feecc1b5e94abbbc696c() && reader.__nfff0bb3b3070c64d2773dcc0() != BitReader.TokenKind.ArrayEnd)
                 {
                     items.Add(ReadCurrent());
                 }
                 return new ArrayObject(items);
             }
-            case BitReader.bvt.DictStart:
+            case BitReader.TokenKind.DictStart:
             {
                 Dictionary<string, ColorImage> entries = new Dictionary<string, ColorImage>();
-                while (reader.__nb102feecc1b5e94abbbc696c() && reader.__nfff0bb3b3070c64d2773dcc0() != BitReader.bvt.DictEnd)
+                while (reader.__nb102feecc1b5e94abbbc696c() && reader.__nfff0bb3b3070c64d2773dcc0() != BitReader.TokenKind.DictEnd)
                 {
                     string key = reader.__n6f2283d51752b1180651cd30();
-                    if (!reader.__nb102feecc1b5e94abbbc696c() || reader.__nfff0bb3b3070c64d2773dcc0() == BitReader.bvt.DictEnd) break;
+                    if (!reader.__nb102feecc1b5e94abbbc696c() || reader.__nfff0bb3b3070c64d2773dcc0() == BitReader.TokenKind.DictEnd) break;
                     entries[key] = ReadCurrent();
                 }
                 return new Host(entries);

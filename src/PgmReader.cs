@@ -17,10 +17,10 @@ internal sealed class PgmReader : ImageReaderBase {
 
 	public static int ZeroLevel = 128;
 
-	public PgmReader(FileInfo fileInfo) : this(ByteConverter.beo.rdq(fileInfo, StringTable.GetString2(1267894870))) {
+	public PgmReader(FileInfo fileInfo) : this(ByteConverter.FileOpener.rdq(fileInfo, StringTable.GetString2(1267894870))) {
 	}
 
-	public PgmReader(string path) : this(ByteConverter.beo.rdq(path, StringTable.GetString2(1267894870))) {
+	public PgmReader(string path) : this(ByteConverter.FileOpener.rdq(path, StringTable.GetString2(1267894870))) {
 	}
 
 	/// <summary>

@@ -2,12 +2,12 @@
 /// A whole-image array of rows of T (the coefficient blocks of one component), accessed a band of
 /// rows at a time. trh names the compression state that range faults are reported to.
 /// </summary>
-internal sealed class bqq<T> where T : new()
+internal sealed class WholeImageArray<T> where T : new()
 {
     private readonly T[][] rows;
     private DecodeContext owner;
 
-    public bqq(int width, int height)
+    public WholeImageArray(int width, int height)
     {
         rows = new T[height][];
         for (int i = 0; i < height; i++)
