@@ -21,7 +21,7 @@ internal sealed class CellBorderMap : QuadTreeNode
         if (!region.plg)
             return;
 
-        IsLeaf = true;
+        HasChildren = true;
         int parityX = region.pln % 2;
         int parityY = region.plo % 2;
         IPageMetrics horizontal = region.ParentMetrics;

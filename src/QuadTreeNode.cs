@@ -9,7 +9,7 @@ internal abstract class QuadTreeNode {
     protected internal QuadTreeNode NorthEast;
     protected internal QuadTreeNode SouthWest;
     protected internal QuadTreeNode SouthEast;
-    protected internal bool IsLeaf;
+    protected internal bool HasChildren;
     // Location and size of region represented by this node
     public int X;
     public int Y;
@@ -31,8 +31,8 @@ internal abstract class QuadTreeNode {
             throw new System.ArgumentException();
         }
         var tmp = this;
-        // The loop descends while IsLeaf is set, so IsLeaf marks nodes that have children.
-        while (tmp.IsLeaf) {
+        // The loop descends while the node has children.
+        while (tmp.HasChildren) {
             var ref_Renamed = tmp.SouthEast;
             // The SouthEast child's corner is used as the split point for choosing among the four
             // children.
