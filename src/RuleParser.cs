@@ -1852,8 +1852,8 @@ internal sealed class RuleParser
 		
 		bool blnDone = false;
 		
-		// iRead is not reset between tokens, so each test starts from where the previous test
-		// stopped, not from the start of the new token.
+		// iRead is not reset between tokens: uyo moves it only when a test passes, and the loop
+		// then ends, so each test starts from the start of its token.
 		int iRead = 0;
 		while (true)
 		{
