@@ -45,7 +45,7 @@ internal sealed class CroppedImage : SignatureField
         writer.WriteLine("/Type /XObject");
         writer.WriteLine("/Subtype /Form");
         writer.WriteLine("/BBox [0 0 " + Number(width) + " " + Number(height) + "]");
-        data = writer.GetEncryptor() == null ? data : writer.GetEncryptor().Encrypt(data);
+        data = writer.EncryptStream(data);
         writer.WriteLine("/Length " + data.Length);
         content.WriteResourceDictionary(false);
         writer.EndDictionary();

@@ -115,7 +115,7 @@ internal sealed class ImageXObject : GraphicsState
         }
         writer.WriteLine("/BitsPerComponent 8");
         writer.WriteLine("/Filter /DCTDecode");
-        data = writer.GetEncryptor() == null ? data : writer.GetEncryptor().Encrypt(data);
+        data = writer.EncryptStream(data);
         writer.WriteLine("/Length " + data.Length);
         writer.EndDictionary();
         writer.BeginStream();
@@ -174,7 +174,7 @@ internal sealed class ImageXObject : GraphicsState
             {
                 writer.WriteLine("/SMask " + mask + " 0 R");
             }
-            compressed = writer.GetEncryptor() == null ? compressed : writer.GetEncryptor().Encrypt(compressed);
+            compressed = writer.EncryptStream(compressed);
             writer.WriteLine("/Length " + compressed.Length);
             writer.EndDictionary();
             writer.BeginStream();
@@ -193,7 +193,7 @@ internal sealed class ImageXObject : GraphicsState
                 writer.WriteLine("/ColorSpace /DeviceGray");
                 writer.WriteLine("/BitsPerComponent 8");
                 writer.WriteLine("/Filter /FlateDecode");
-                maskData = writer.GetEncryptor() == null ? maskData : writer.GetEncryptor().Encrypt(maskData);
+                maskData = writer.EncryptStream(maskData);
                 writer.WriteLine("/Length " + maskData.Length);
                 writer.EndDictionary();
                 writer.BeginStream();

@@ -310,6 +310,15 @@ internal sealed partial class PdfWriter : DocumentWriterBase
     }
 
     /// <summary>
+    /// A stream's body as it is written: encrypted under the current object's key when an
+    /// encryptor exists, so that the Length written before it is the body's own.
+    /// </summary>
+    public byte[] EncryptStream(byte[] data)
+    {
+        return encryptor == null ? data : encryptor.Encrypt(data);
+    }
+
+    /// <summary>
     /// Encrypts whenever an encryptor exists and encrypt is true. Unlike FormatByteArray, it does
     /// not check for suspension.
     /// </summary>
@@ -352,11 +361,7 @@ internal sealed partial class PdfWriter : DocumentWriterBase
         this.BeginObject(number);
         if (this.GetOptions().ShowGrid())
         {
-            byte[] compressed = PdfWriter.CompressBytes(data);
-            if (encryptor != null)
-            {
-                compressed = encryptor.Encrypt(compressed);
-            }
+            byte[] compressed = EncryptStream(PdfWriter.CompressBytes(data));
             BeginDictionary();
             this.WriteLine(StringTable.GetString2(1268129944));
             // Writes the compressed length first, then the uncompressed length of the original
@@ -368,10 +373,7 @@ internal sealed partial class PdfWriter : DocumentWriterBase
         }
         else
         {
-            if (encryptor != null)
-            {
-                data = encryptor.Encrypt(data);
-            }
+            data = EncryptStream(data);
             BeginDictionary();
             this.WriteLine(StringTable.GetString2(1268129925) + data.Length);
             this.EndDictionary();
