@@ -218,7 +218,8 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
     /// <summary>
     /// The forms are tried in order. The primary form is decisive: it needs both the number to
     /// equal the issuer's and an issuer name to match. The secondary form returns true on a name
-    /// match. Otherwise the tertiary digest is checked.
+    /// match. Otherwise the tertiary digest decides: it matches when the issuer's digest equals the
+    /// stored hash.
     /// </summary>
     public bool Matches(X509Certificate issuer)
     {
@@ -275,6 +276,7 @@ internal sealed class CertificateHolder : ICopyable, System.ICloneable
                     bool result = false;
                     return result;
                 }
+                return true;
             }
         }
         catch (CertificateEncodingException)

@@ -219,6 +219,23 @@ public class CryptoTests
     }
 
     [Fact]
+    public void HolderWithADigestMatchesTheCertificateItWasTakenFrom()
+    {
+        // A v1 certificate (serial 1, issuer and subject CN=a) and holders of the SHA-1 digest of
+        // its whole encoding (kind 1), as taken and with one bit changed.
+        var algorithm = new AlgorithmParameters("1.2.840.113549.1.1.5");
+        var name = new NameReference2("CN=a");
+        var time = new UtcTimeValue(new System.DateTime(2024, 1, 1, 0, 0, 0, System.DateTimeKind.Utc));
+        var key = new NodeWrapper(new AlgorithmParameters("1.2.840.113549.1.1.1"), new ByteBlock(new byte[] { 0 }));
+        var tbs = new NodeWrapper(new CountValue(1), algorithm, name, new NodeWrapper(time, time), name, key);
+        var certificate = new X509Certificate(new NodeWrapper(tbs, algorithm, new ByteBlock(new byte[] { 0 })).GetEncoded());
+        byte[] digest = DigestUtilities.prl("SHA1", certificate.__nb350063410ec169665f944ff());
+        Assert.True(new CertificateHolder(1, "1.3.14.3.2.26", null, digest).IsSameAs(certificate));
+        digest[0] ^= 1;
+        Assert.False(new CertificateHolder(1, "1.3.14.3.2.26", null, digest).IsSameAs(certificate));
+    }
+
+    [Fact]
     public void TstInfoRoundTripsThroughDer()
     {
         // RFC 3161, 2.4.2: accuracy with micros under an implicit [1], the TSA name under an explicit
