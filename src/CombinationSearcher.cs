@@ -121,10 +121,9 @@ internal partial class CombinationSearcher
 
     public IEnumerable<FontMetrics> almr(string prefix)
     {
-        // A prefix starting with 'b' searches the bold cache, 'i' the italic cache, anything else
-        // the regular cache. An empty or null prefix throws.
-        ConcurrentDictionary<string, FontMetrics> cache = SelectCache(prefix.ToLowerInvariant()[0] == 'b', prefix.ToLowerInvariant()[0] == 'i');
-        foreach (KeyValuePair<string, FontMetrics> item in cache) {
+        // The caches of all four styles are searched, so every style of a matching family is
+        // returned.
+        foreach (KeyValuePair<string, FontMetrics> item in adbb.SelectMany(cache => cache)) {
             bool matches = item.Key.Length >= prefix.Length && item.Key.Substring(0, prefix.Length).ToLowerInvariant() == prefix.ToLowerInvariant();
             if (matches) {
                 yield return item.Value;

@@ -46,6 +46,26 @@ public class ReaderTests
         Assert.IsType<FrameElement>(paragraphs[paragraphs.Count - 2].GetInlines()[1]);
     }
 
+    private sealed class BoldFont : TestFont
+    {
+        public BoldFont(string family) : base(family) { }
+
+        public override bool IsBold() { return true; }
+    }
+
+    [Fact]
+    public void ACopiedDocumentBringsEveryStyleOfTheFontItNames()
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont("Test"), true);
+        document.alqw().adbc(new BoldFont("Test"), true);
+        document.alqj().SetFontName("Test");
+        // The copy takes every style of the family its default format names into its own fonts.
+        DocumentModel copy = document.Clone(false);
+        Assert.True(copy.alqw().adbc("Test", false, false));
+        Assert.True(copy.alqw().adbc("Test", true, false));
+    }
+
     [Fact]
     public void TheBuilderFindsAPlaceByCharacterCount()
     {
