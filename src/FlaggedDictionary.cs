@@ -63,6 +63,11 @@ internal abstract class FlaggedDictionary<TKey, TValue> : IDictionary<TKey, TVal
                 throw new ArgumentNullException();
             }
 
+            if (this.isReadOnly)
+            {
+                throw new NotSupportedException(StringTable.GetString2(1267768654));
+            }
+
             if (!this.ValidateEntry(key, value))
             {
                 throw new ArgumentException(StringTable.GetString2(1267768697));
