@@ -14,6 +14,6 @@ internal sealed class PacketHeader : RecordBase
 	{
 		FirstWord = ByteReader.aixk(data, offset);
 		SecondWord = ByteReader.aixk(data, offset + 4);
-		ThirdWord = ByteReader.aixk(data, offset + 4);
+		ThirdWord = ByteReader.aixk(data, offset + 8);
 	}
 }
