@@ -80,11 +80,11 @@ internal sealed class ResourcePool
 		{
 			this.items[this.count] = A_1;
 			this.count++;
-			// Waiters only sleep while count is 0, so a pulse is sent when the pool goes from
-			// empty to one item.
+			// Waiters only sleep while count is 0, so they are woken when the pool goes from
+			// empty to one item; all of them, as more items may come back before the first runs.
 			if (this.count == 1)
 			{
-				Monitor.Pulse(this.items);
+				Monitor.PulseAll(this.items);
 			}
 		}
 	}
