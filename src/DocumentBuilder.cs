@@ -1136,12 +1136,12 @@ sealed partial class DocumentBuilder
 
     public void MoveToStart()
     {
-        MoveCursor(document.sqt().ujh());
+        MoveCursor(document.sqt().ujg());
     }
 
     public void MoveToEnd()
     {
-        MoveCursor(document.sqt().ujg());
+        MoveCursor(document.sqt().ujh());
     }
 
     public void MoveToControl(ElementWrapper control, bool after)

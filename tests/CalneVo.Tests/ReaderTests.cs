@@ -61,4 +61,21 @@ public class ReaderTests
         builder.MoveToParagraphRange(-1, -1);
         Assert.NotEqual(MatchOutcome.InsideText, builder.GetCursor().GetRefMode());
     }
+
+    [Fact]
+    public void ABuilderOnADocumentStartsAtItsStartAndMovesToItsEnd()
+    {
+        var builder = new DocumentBuilder();
+        builder.InsertText("first");
+        builder.AddSection();
+        builder.InsertText("last");
+
+        var again = new DocumentBuilder(builder.GetDocument());
+        again.InsertText("start");
+        again.MoveToEnd();
+        again.InsertText("end");
+        var sections = builder.GetDocument().alqi();
+        Assert.Equal("start", Text(sections[0].GetChildren().OfType<ElementGroup>().First()));
+        Assert.Equal("end", Text(sections[sections.Count - 1].GetChildren().OfType<ElementGroup>().Last()));
+    }
 }
