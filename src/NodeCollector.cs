@@ -820,7 +820,7 @@ internal sealed partial class NodeCollector : DocumentReaderBase
                         StyleContext cellContext = new StyleContext(this, cellElement);
                         CellProperties cellProperties = cellContext.GetCellProperties() ?? new CellProperties();
 
-                        cell.SetShading(cellProperties.GetFormat().GetShading());
+                        cell.SetFormat(cellProperties.GetFormat());
 
                         // A span of 0 or less is stored as 1.
                         cell.ColumnSpan = Math.Max(1, cellProperties.GetColumnSpan());
