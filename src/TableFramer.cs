@@ -224,9 +224,8 @@ internal sealed class TableFramer : ContainerNodeBase
     {
       Cell5 firstCell = ((ChainNode2)this).Source().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
       CellElement parentRow = ((ChainNode2)this).Source().sqw(true).FirstOrDefault(node => node is CellElement) as CellElement;
-      // parentRow is dereferenced without a null check. In legacy layout this path expects the
-      // table to sit inside a row whenever it sits inside a cell.
-      Cell5 lastCell = parentRow.sqw(true).LastOrDefault(node => node is Cell5) as Cell5;
+      // A table without rows has neither a first row nor a first cell, and nothing is added.
+      Cell5 lastCell = parentRow == null ? null : parentRow.sqw(true).LastOrDefault(node => node is Cell5) as Cell5;
       if (firstCell != null)
       {
         availableWidth += firstCell.GetFill().ocw(true).Padding.Value.Left;

@@ -72,4 +72,27 @@ public class PaginatorTests
         }
         Assert.Equal(expected.ToString(), laidOut.ToString());
     }
+
+    /// <summary>
+    /// A table without rows in a document kept for an earlier Word (compatibility below 15) is
+    /// laid out as in a current one: the text after it is placed.
+    /// </summary>
+    [Fact]
+    public void LaysOutAnEmptyTableOfAnEarlierWord()
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont("Test"), true);
+        document.alqj().SetFontName("Test");
+        document.alqp().SetCompatibilityVersion(14);
+        var section = new NodeGroup(document);
+        document.alqi().Add(section);
+        section.GetChildren().Add(new TableElement2(document));
+        var paragraph = new ElementGroup(document);
+        paragraph.GetInlines().Add(new Area(document, "After"));
+        section.GetChildren().Add(paragraph);
+
+        var pages = new BackgroundLoader(document, new BuildOptions(), 0).GetResults();
+
+        Assert.Equal(5, pages[0].GetElement().GetDescendants(false).OfType<IndexedRun>().Count());
+    }
 }
