@@ -810,7 +810,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
             // For a centered tab, the gap is chosen so the midpoint of the text after the tab
             // lands on the stop. For text spanning 100 to 140 with a stop at 150, the center is
             // 120, so the tab gets width 30.
-            double center = ((tabItem.GetPrevious() as IListItem).GetBounds().Left + lastVisible.GetBounds().GetRight()) / 2;
+            double center = (tabItem.GetBounds().GetRight() + lastVisible.GetBounds().GetRight()) / 2;
             if (context.UnlimitedWidth)
             {
                 width = Math.Max(0, position - center);

@@ -95,4 +95,39 @@ public class PaginatorTests
 
         Assert.Equal(5, pages[0].GetElement().GetDescendants(false).OfType<IndexedRun>().Count());
     }
+
+    /// <summary>
+    /// At a center tab stop the text after the tab is centred on the stop, whether the tab starts
+    /// the line or follows text.
+    /// </summary>
+    [Fact]
+    public void CentresTheTextAfterACenterTabOnTheStop()
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont("Test"), true);
+        document.alqj().SetFontName("Test");
+        var section = new NodeGroup(document);
+        document.alqi().Add(section);
+        var titles = new List<Area>();
+        foreach (string before in new[] { "", "Name" })
+        {
+            var paragraph = new ElementGroup(document);
+            paragraph.GetParagraphFormat().ajmm().nxl(new Breakpoint(200, BreakKind.Center));
+            paragraph.GetInlines().Add(new Area(document, before));
+            paragraph.GetInlines().Add(new FrameElement(document, BreakKind2.Tab));
+            var title = new Area(document, "Title");
+            paragraph.GetInlines().Add(title);
+            section.GetChildren().Add(paragraph);
+            titles.Add(title);
+        }
+
+        XmlElement2 page = new BackgroundLoader(document, new BuildOptions(), 0).GetResults()[0].GetElement();
+
+        foreach (Area title in titles)
+        {
+            LayoutRect[] glyphs = page.GetDescendants(false).OfType<IndexedRun>().Where(glyph => glyph.Source() == title)
+                .Select(glyph => glyph.GetBounds(c => !(c is XmlElement2))).ToArray();
+            Assert.Equal(200, (glyphs.First().Left + glyphs.Last().GetRight()) / 2 - page.GetContentBounds().Left, 2);
+        }
+    }
 }
