@@ -68,7 +68,7 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         switch (field.GetFieldType())
         {
             case FieldType.Page:
-                FieldFormatter.Format(field, context.Page.GetNumber(), context.Page == null ? BulletKind.Decimal : context.Page.GetPageSetup().GetNumberStyle());
+                FieldFormatter.Format(field, context.Page == null ? 1 : context.Page.GetNumber(), context.Page == null ? BulletKind.Decimal : context.Page.GetPageSetup().GetNumberStyle());
                 break;
             case FieldType.NumPages:
             case FieldType.PageRef:

@@ -130,4 +130,27 @@ public class PaginatorTests
             Assert.Equal(200, (glyphs.First().Left + glyphs.Last().GetRight()) / 2 - page.GetContentBounds().Left, 2);
         }
     }
+
+    /// <summary>
+    /// A page field laid out with no page reads 1 (in digits), as a section field with no section
+    /// reads section 1.
+    /// </summary>
+    [Fact]
+    public void NumbersAPageFieldWithoutAPageAsOne()
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont("Test"), true);
+        document.alqj().SetFontName("Test");
+        var paragraph = new ElementGroup(document);
+        var field = new ElementWrapper(document, SautinSoft.Document.FieldType.Page, "PAGE", new[] { new Area(document, "9") });
+        paragraph.GetInlines().Add(field);
+        var section = new NodeGroup(document);
+        section.GetChildren().Add(paragraph);
+        var frame = new Group(null, section.GetChildren());
+        frame.SetBounds(new LayoutRect(0, 0, 300, double.MaxValue / 4));
+
+        frame.Arrange(new ArrangeContext { Document = document, Options = new BuildOptions(), UnboundedHeight = true });
+
+        Assert.Equal("1", ((Area)field.GetResult().GetFirst()).GetText());
+    }
 }
