@@ -28,15 +28,15 @@ internal sealed partial class ViewSettings : FormatBase
     /// <summary>
     /// Builds a flat formatting object holding the final value of every property after inheritance.
     /// With useCache true the result is kept per thread, and later calls on that thread return the
-    /// same instance until the cache is replaced.
+    /// same instance until a setter changes the format and drops the cache.
     /// </summary>
     internal CharacterFormatting Resolve(bool useCache, bool bindFonts)
     {
         CharacterFormatting resolved;
         if (useCache)
         {
-            // Once a thread has a cached result it is returned as is; bindFonts on later calls has
-            // no effect on that thread.
+            // While a thread has a cached result it is returned as is; bindFonts on later calls has
+            // no effect on it.
             if (this.resolvedCache.IsValueCreated)
             {
                 CharacterFormatting cached = this.resolvedCache.Value;
@@ -104,6 +104,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetOwner(OwnerBinding owner)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         this.__n369c87a471c32213af35e42d(owner);
     }
 
@@ -134,6 +135,7 @@ internal sealed partial class ViewSettings : FormatBase
     /// </summary>
     public void SetBold(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -161,6 +163,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetForeColor(Color2 value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -193,6 +196,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetItalic(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -218,6 +222,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetAlignment(Alignment4 value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -250,6 +255,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetUnderline(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -275,6 +281,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetHighlightColor(Color2 value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -304,6 +311,7 @@ internal sealed partial class ViewSettings : FormatBase
     {
         // Blank names are stored as an empty string so the resolver above reads them as unset.
         value = (string.IsNullOrWhiteSpace(value) ? string.Empty : value);
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -330,6 +338,7 @@ internal sealed partial class ViewSettings : FormatBase
     public void SetEastAsiaFont(string value)
     {
         value = (string.IsNullOrWhiteSpace(value) ? string.Empty : value);
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -356,6 +365,7 @@ internal sealed partial class ViewSettings : FormatBase
     public void SetComplexFont(string value)
     {
         value = (string.IsNullOrWhiteSpace(value) ? string.Empty : value);
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -382,6 +392,7 @@ internal sealed partial class ViewSettings : FormatBase
     public void SetHighAnsiFont(string value)
     {
         value = (string.IsNullOrWhiteSpace(value) ? string.Empty : value);
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -414,6 +425,7 @@ internal sealed partial class ViewSettings : FormatBase
     public void SetFontName(string value)
     {
         value = (string.IsNullOrWhiteSpace(value) ? string.Empty : value);
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -445,6 +457,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     internal void SetTheme(ThemeKind value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -477,6 +490,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetHidden(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -502,6 +516,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetShadingColor(Color2 value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -534,6 +549,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetOutline(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -563,6 +579,7 @@ internal sealed partial class ViewSettings : FormatBase
     /// </summary>
     public void SetFontSize(double value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -597,6 +614,7 @@ internal sealed partial class ViewSettings : FormatBase
         }
         set
         {
+            this.resolvedCache = new ThreadLocal<CharacterFormatting>();
             bool flag = this.formatting.aevf() == null;
             if (flag)
             {
@@ -632,6 +650,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetRightToLeft(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -657,6 +676,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetSpacing(double value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -689,6 +709,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetSmallCaps(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -714,6 +735,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetPosition(int value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -742,6 +764,7 @@ internal sealed partial class ViewSettings : FormatBase
     /// </summary>
     public void SetScale(double value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -774,6 +797,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetAllCaps(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -799,6 +823,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetKerning(double value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -831,6 +856,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetDoubleStrikeout(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -867,6 +893,7 @@ internal sealed partial class ViewSettings : FormatBase
     /// </summary>
     public void SetSuperscript(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -907,6 +934,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetSubscript(bool value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -940,6 +968,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetUnderlineColor(Color2 value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -965,6 +994,7 @@ internal sealed partial class ViewSettings : FormatBase
 
     public void SetFontHint(FontHint value)
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = this.formatting.aevf() == null;
         if (flag)
         {
@@ -1052,6 +1082,7 @@ internal sealed partial class ViewSettings : FormatBase
     /// </summary>
     internal override void __nc589e28db2bff07aaaeabc74()
     {
+        this.resolvedCache = new ThreadLocal<CharacterFormatting>();
         bool flag = base.ajro() != null;
         if (flag)
         {

@@ -153,4 +153,18 @@ public class PaginatorTests
 
         Assert.Equal("1", ((Area)field.GetResult().GetFirst()).GetText());
     }
+
+    /// <summary>
+    /// The character format that layout resolves once and keeps gives the values set after that.
+    /// </summary>
+    [Fact]
+    public void ResolvesACharacterFormatAnewOnceItIsSet()
+    {
+        var settings = new ViewSettings();
+        Assert.False(settings.Resolve(true, false).ilp.Value);
+
+        settings.SetBold(true);
+
+        Assert.True(settings.Resolve(true, false).ilp.Value);
+    }
 }
