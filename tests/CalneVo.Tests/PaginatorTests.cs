@@ -72,4 +72,99 @@ public class PaginatorTests
         }
         Assert.Equal(expected.ToString(), laidOut.ToString());
     }
+
+    /// <summary>
+    /// A table without rows in a document kept for an earlier Word (compatibility below 15) is
+    /// laid out as in a current one: the text after it is placed.
+    /// </summary>
+    [Fact]
+    public void LaysOutAnEmptyTableOfAnEarlierWord()
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont("Test"), true);
+        document.alqj().SetFontName("Test");
+        document.alqp().SetCompatibilityVersion(14);
+        var section = new NodeGroup(document);
+        document.alqi().Add(section);
+        section.GetChildren().Add(new TableElement2(document));
+        var paragraph = new ElementGroup(document);
+        paragraph.GetInlines().Add(new Area(document, "After"));
+        section.GetChildren().Add(paragraph);
+
+        var pages = new BackgroundLoader(document, new BuildOptions(), 0).GetResults();
+
+        Assert.Equal(5, pages[0].GetElement().GetDescendants(false).OfType<IndexedRun>().Count());
+    }
+
+    /// <summary>
+    /// At a center tab stop the text after the tab is centred on the stop, whether the tab starts
+    /// the line or follows text.
+    /// </summary>
+    [Fact]
+    public void CentresTheTextAfterACenterTabOnTheStop()
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont("Test"), true);
+        document.alqj().SetFontName("Test");
+        var section = new NodeGroup(document);
+        document.alqi().Add(section);
+        var titles = new List<Area>();
+        foreach (string before in new[] { "", "Name" })
+        {
+            var paragraph = new ElementGroup(document);
+            paragraph.GetParagraphFormat().ajmm().nxl(new Breakpoint(200, BreakKind.Center));
+            paragraph.GetInlines().Add(new Area(document, before));
+            paragraph.GetInlines().Add(new FrameElement(document, BreakKind2.Tab));
+            var title = new Area(document, "Title");
+            paragraph.GetInlines().Add(title);
+            section.GetChildren().Add(paragraph);
+            titles.Add(title);
+        }
+
+        XmlElement2 page = new BackgroundLoader(document, new BuildOptions(), 0).GetResults()[0].GetElement();
+
+        foreach (Area title in titles)
+        {
+            LayoutRect[] glyphs = page.GetDescendants(false).OfType<IndexedRun>().Where(glyph => glyph.Source() == title)
+                .Select(glyph => glyph.GetBounds(c => !(c is XmlElement2))).ToArray();
+            Assert.Equal(200, (glyphs.First().Left + glyphs.Last().GetRight()) / 2 - page.GetContentBounds().Left, 2);
+        }
+    }
+
+    /// <summary>
+    /// A page field laid out with no page reads 1 (in digits), as a section field with no section
+    /// reads section 1.
+    /// </summary>
+    [Fact]
+    public void NumbersAPageFieldWithoutAPageAsOne()
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont("Test"), true);
+        document.alqj().SetFontName("Test");
+        var paragraph = new ElementGroup(document);
+        var field = new ElementWrapper(document, SautinSoft.Document.FieldType.Page, "PAGE", new[] { new Area(document, "9") });
+        paragraph.GetInlines().Add(field);
+        var section = new NodeGroup(document);
+        section.GetChildren().Add(paragraph);
+        var frame = new Group(null, section.GetChildren());
+        frame.SetBounds(new LayoutRect(0, 0, 300, double.MaxValue / 4));
+
+        frame.Arrange(new ArrangeContext { Document = document, Options = new BuildOptions(), UnboundedHeight = true });
+
+        Assert.Equal("1", ((Area)field.GetResult().GetFirst()).GetText());
+    }
+
+    /// <summary>
+    /// The character format that layout resolves once and keeps gives the values set after that.
+    /// </summary>
+    [Fact]
+    public void ResolvesACharacterFormatAnewOnceItIsSet()
+    {
+        var settings = new ViewSettings();
+        Assert.False(settings.Resolve(true, false).ilp.Value);
+
+        settings.SetBold(true);
+
+        Assert.True(settings.Resolve(true, false).ilp.Value);
+    }
 }
