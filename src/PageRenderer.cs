@@ -929,7 +929,7 @@ internal sealed class PageRenderer : IItemSink
          // Fill current path
          case (PathCommand.PathOp.FillWinding):
             {
-               this.currentPath.FillMode = FillMode.Alternate;
+               this.currentPath.FillMode = FillMode.Winding;
 
                bool convert = state.alyy();
                // Convert to image
@@ -945,7 +945,7 @@ internal sealed class PageRenderer : IItemSink
             }
             this.currentPath.Reset();
             break;
-         // Fill current path, same as Fill
+         // Fill current path by the even-odd rule
          case (PathCommand.PathOp.FillAlternate):
             {
                this.currentPath.FillMode = FillMode.Alternate;
