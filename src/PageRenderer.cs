@@ -1033,7 +1033,7 @@ internal sealed class PageRenderer : IItemSink
             {
                this.currentPath.CloseFigure();
 
-               this.currentPath.FillMode = FillMode.Winding;
+               this.currentPath.FillMode = FillMode.Alternate;
 
                bool convert = state.alyy();
                // Convert to image

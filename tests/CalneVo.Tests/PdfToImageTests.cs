@@ -90,6 +90,24 @@ public class PdfToImageTests : ConversionTests
         }
     }
 
+    /// <summary>
+    /// Two squares, each with a smaller square inside it drawn the same way round: f fills the inner
+    /// square by the nonzero rule, b* leaves it empty by the even-odd rule.
+    /// </summary>
+    [Fact]
+    public void FillsFollowTheirOperatorsFillRule()
+    {
+        var settings = new ConversionSettings();
+        settings.Image.SetResolution(72);
+        string content = "1 0 0 rg 10 10 80 80 re 30 30 40 40 re f\n110 10 80 80 re 130 30 40 40 re b*\n";
+        using (Bitmap image = Convert(TestPdf.Make(200, 100, "", content), settings))
+        {
+            AssertColor(Color.Red, image.GetPixel(50, 50));
+            AssertColor(Color.Red, image.GetPixel(120, 50));
+            AssertColor(Color.White, image.GetPixel(150, 50));
+        }
+    }
+
     [Fact]
     public void TheImageSizeModesSetTheSizeAndKeepAspectRatioCentresThePageInsteadOfStretchingIt()
     {
