@@ -512,11 +512,10 @@ internal partial class LayoutBuilder : IItemSink
             }
 
             // flag tiles
+            found.Clear();
             bool hasTiles = (Options.IncludeGraphics()) && (MiddleContainer.CollectIn(found, Cells[cell].bounds, true, true, 0.95f, 0.95f) > 0);
             if (hasTiles)
             {
-                // The list may still hold glyphs from the text search; the cast here expects only
-                // tiles.
                 foreach (LayoutBuilder.BitmapTile tile in found)
                 {
                     tile.Cell = Cells[cell];
