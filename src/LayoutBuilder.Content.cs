@@ -523,6 +523,7 @@ internal partial class LayoutBuilder : IItemSink
             }
 
             // flag images
+            found.Clear();
             bool hasImages = (Options.IncludeGraphics()) && (Blocks.CollectIn(found, Cells[cell].bounds, true, true, 0.95f, 0.95f) > 0);
             if (hasImages)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -111,6 +112,50 @@ public class PdfToWordTests : ConversionTests
         File.WriteAllText(source, "These are notes, not a PDF.");
         Assert.ThrowsAny<Exception>(() => new PdfConverter(new ConversionSettings()).Convert(source, NotificationMessage.EDocumentType.Unknown, null, ExportFormat.ToWord, folder));
         Assert.Empty(Directory.GetFiles(folder, "*.docx"));
+    }
+
+    #endregion
+
+    #region Layout
+
+    /// <summary>A page's layout, its steps open to the tests.</summary>
+    private sealed class Layout : LayoutBuilder
+    {
+        public Layout() : base(new DocumentModel(), new RenderOptions()) { }
+
+        /// <summary>A black square of the given side with its lower left corner at (x, y), painted as the order-th item.</summary>
+        public static LabelRun Square(float x, float y, float side, uint order)
+        {
+            var run = new LabelRun { Points = new[] { new PointF(x, y), new PointF(x + side, y), new PointF(x + side, y + side), new PointF(x, y + side) }, Color = Color.Black, Order = order };
+            run.UpdateBounds();
+            return run;
+        }
+
+        /// <summary>Puts the glyph, the tile and the shape on the page and gives them the cells they lie in.</summary>
+        public void AssignCells(Cell4 cell, Glyph glyph, BitmapTile tile, LabelRun shape)
+        {
+            Cells = new[] { cell };
+            MainArea.Add(glyph);
+            MiddleContainer.Add(tile);
+            Blocks.Add(shape);
+            AssignImageSources();
+        }
+    }
+
+    /// <summary>A cell that holds text, a picture and a shape gives each of them the cell.</summary>
+    [Fact]
+    public void TextPicturesAndShapesInACellAreGivenTheCell()
+    {
+        var cell = new Cell4 { bounds = new RectangleF(0, 100, 100, -100) };
+        var glyph = new LayoutBuilder.Glyph();
+        glyph.SetBounds(new RectangleF(10, 90, 10, -10));
+        var tile = new LayoutBuilder.BitmapTile(new Bitmap(1, 1));
+        tile.SetBounds(new RectangleF(30, 90, 10, -10));
+        LayoutBuilder.LabelRun shape = Layout.Square(50, 50, 10, 3);
+        new Layout().AssignCells(cell, glyph, tile, shape);
+        Assert.Same(cell, glyph.Cell);
+        Assert.Same(cell, tile.Cell);
+        Assert.Same(cell, shape.Cell);
     }
 
     #endregion
