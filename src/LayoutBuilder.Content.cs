@@ -241,8 +241,8 @@ internal partial class LayoutBuilder : IItemSink
                     // per 80 square units; for an area of 40000 that is 500.
                     if (large.CountFilledPixels() < (int)(large.Area / 400f * 5f))
                     {
-                        // The sparse block ends the run and is not added here, but index still
-                        // steps past it at the end of the outer loop.
+                        // The sparse block ends the run and is not added; index steps past it.
+                        index++;
                         break;
                     }
                 }
@@ -286,9 +286,6 @@ internal partial class LayoutBuilder : IItemSink
                 }
             }
             candidates.Clear();
-            // This skips the block that broke the run; when the run ended by an order gap, the
-            // block that started the next run is skipped too.
-            index++;
         }
 
         // The source keeps only blocks that did not become part of a tile.

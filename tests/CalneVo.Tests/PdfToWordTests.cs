@@ -131,6 +131,8 @@ public class PdfToWordTests : ConversionTests
             return run;
         }
 
+        public BlockGroup Tiles(BlockGroup source) { return ExtractRegionGroups(source); }
+
         /// <summary>Puts the glyph, the tile and the shape on the page and gives them the cells they lie in.</summary>
         public void AssignCells(Cell4 cell, Glyph glyph, BitmapTile tile, LabelRun shape)
         {
@@ -140,6 +142,19 @@ public class PdfToWordTests : ConversionTests
             Blocks.Add(shape);
             AssignImageSources();
         }
+    }
+
+    /// <summary>Each run of shapes painted one after another becomes a tile, the first shape of the second run too.</summary>
+    [Fact]
+    public void EachRunOfShapesInPaintOrderBecomesATile()
+    {
+        var source = new LayoutBuilder.BlockGroup();
+        source.Add(Layout.Square(10, 10, 10, 1));
+        source.Add(Layout.Square(20, 10, 10, 2));
+        source.Add(Layout.Square(100, 100, 10, 5));
+        LayoutBuilder.BlockGroup tiles = new Layout().Tiles(source);
+        Assert.Equal(2, tiles.Count());
+        Assert.Equal(0, source.Count());
     }
 
     /// <summary>A cell that holds text, a picture and a shape gives each of them the cell.</summary>
