@@ -476,7 +476,7 @@ internal sealed class PageRenderer : IItemSink
             // translation is then extended with the shading and caller matrices to place the axis
             // and bounding box.
             matrix.Translate(-boundsRect.Left, -boundsRect.Top);
-            GraphicsPath pathRectCopy = new GraphicsPath();
+            GraphicsPath pathRectCopy = new GraphicsPath(pathRectangle.FillMode);
             pathRectCopy.AddPath(pathRectangle, false);
             pathRectCopy.Transform(matrix);   // reuse, to restore clipping path later
 
@@ -566,7 +566,7 @@ internal sealed class PageRenderer : IItemSink
 
             System.Drawing.Drawing2D.Matrix matrix = new System.Drawing.Drawing2D.Matrix();
             matrix.Translate(-boundsRect.Left, -boundsRect.Top);
-            GraphicsPath pathRectCopy = new GraphicsPath();
+            GraphicsPath pathRectCopy = new GraphicsPath(pathRectangle.FillMode);
             pathRectCopy.AddPath(pathRectangle, false);
             pathRectCopy.Transform(matrix);   // reuse, to restore clipping path later
 
@@ -650,7 +650,7 @@ internal sealed class PageRenderer : IItemSink
    private void FillPatternPath(ExportTarget state, System.Drawing.Drawing2D.Matrix matrix)
    {
 
-      GraphicsPath graphicsPath = new GraphicsPath();
+      GraphicsPath graphicsPath = new GraphicsPath(this.currentPath.FillMode);
       graphicsPath.AddPath(this.currentPath, false);
       graphicsPath.Transform(matrix);
 

@@ -10,10 +10,15 @@ using System.Text.RegularExpressions;
 
 /// <summary>
 /// Writes the small PDF files that the tests convert: a page for each content stream, with the
-/// fonts F1 (Helvetica) and F2 (Times-Bold) and the image Im1 (2 × 2 pixels, blue) as resources.
+/// fonts F1 (Helvetica) and F2 (Times-Bold), the image Im1 (2 × 2 pixels, blue), the shading Sh0
+/// and the shading patterns P0 (axial) and P1 (radial), all three plain blue, as resources.
 /// </summary>
 internal static class TestPdf
 {
+    private const string Blue = "/ColorSpace /DeviceRGB /Function << /FunctionType 2 /Domain [0 1] /C0 [0 0 1] /C1 [0 0 1] /N 1 >> /Extend [true true] ";
+    private const string Axial = "<< /ShadingType 2 /Coords [0 0 300 0] " + Blue + ">>";
+    private const string Radial = "<< /ShadingType 3 /Coords [150 50 0 150 50 100] " + Blue + ">>";
+
     /// <summary>
     /// A 300 × 300 point page's content in Helvetica 12: two lines 14 points apart (one
     /// paragraph), a paragraph under a gap, and a 2 × 2 table of stroked lines with a word in
@@ -45,7 +50,8 @@ internal static class TestPdf
         for (int i = 0; i < contents.Length; i++)
         {
             objects.Add(Encoding.ASCII.GetBytes("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 " + width + " " + height + "] " + pageExtra
-                + "/Resources << /Font << /F1 3 0 R /F2 4 0 R >> /XObject << /Im1 5 0 R >> >> /Contents " + (7 + 2 * i) + " 0 R >>"));
+                + "/Resources << /Font << /F1 3 0 R /F2 4 0 R >> /XObject << /Im1 5 0 R >> /Shading << /Sh0 " + Axial + " >> /Pattern << /P0 << /PatternType 2 /Shading "
+                + Axial + " >> /P1 << /PatternType 2 /Shading " + Radial + " >> >> >> /Contents " + (7 + 2 * i) + " 0 R >>"));
             objects.Add(Stream("", Encoding.ASCII.GetBytes(contents[i])));
         }
         var pdf = new MemoryStream();
