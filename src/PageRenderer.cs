@@ -1077,9 +1077,6 @@ internal sealed class PageRenderer : IItemSink
                if (this.currentPath.PointCount > 0)
                {
                   clipRegion.Intersect(this.currentPath);
-                  // The clip region above already used the nonzero rule. The polygon clipper is
-                  // then handed an Alternate path.
-                  this.currentPath.FillMode = FillMode.Alternate;
                   this.IntersectClip(state, this.currentPath);
                }
             }

@@ -110,18 +110,21 @@ public class PdfToImageTests : ConversionTests
 
     /// <summary>
     /// Squares with a smaller square inside drawn the same way round, filled by f in an axial and
-    /// a radial shading pattern: each fills its inner square by the nonzero rule.
+    /// a radial shading pattern, and clipped by W for sh: each fills its inner square by the
+    /// nonzero rule.
     /// </summary>
     [Fact]
-    public void ShadingFillsFollowTheNonzeroRule()
+    public void ShadingFillsAndClipsFollowTheNonzeroRule()
     {
         var settings = new ConversionSettings();
         settings.Image.SetResolution(72);
-        string content = "/Pattern cs /P0 scn 10 10 80 80 re 30 30 40 40 re f\n/P1 scn 110 10 80 80 re 130 30 40 40 re f\n";
-        using (Bitmap image = Convert(TestPdf.Make(200, 100, "", content), settings))
+        string content = "/Pattern cs /P0 scn 10 10 80 80 re 30 30 40 40 re f\n/P1 scn 110 10 80 80 re 130 30 40 40 re f\n"
+            + "q 210 10 80 80 re 230 30 40 40 re W n /Sh0 sh Q\n";
+        using (Bitmap image = Convert(TestPdf.Make(300, 100, "", content), settings))
         {
             AssertColor(Color.Blue, image.GetPixel(50, 50));
             AssertColor(Color.Blue, image.GetPixel(150, 50));
+            AssertColor(Color.Blue, image.GetPixel(250, 50));
         }
     }
 
