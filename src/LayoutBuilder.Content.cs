@@ -241,8 +241,8 @@ internal partial class LayoutBuilder : IItemSink
                     // per 80 square units; for an area of 40000 that is 500.
                     if (large.CountFilledPixels() < (int)(large.Area / 400f * 5f))
                     {
-                        // The sparse block ends the run and is not added here, but index still
-                        // steps past it at the end of the outer loop.
+                        // The sparse block ends the run and is not added; index steps past it.
+                        index++;
                         break;
                     }
                 }
@@ -286,9 +286,6 @@ internal partial class LayoutBuilder : IItemSink
                 }
             }
             candidates.Clear();
-            // This skips the block that broke the run; when the run ended by an order gap, the
-            // block that started the next run is skipped too.
-            index++;
         }
 
         // The source keeps only blocks that did not become part of a tile.
@@ -512,11 +509,10 @@ internal partial class LayoutBuilder : IItemSink
             }
 
             // flag tiles
+            found.Clear();
             bool hasTiles = (Options.IncludeGraphics()) && (MiddleContainer.CollectIn(found, Cells[cell].bounds, true, true, 0.95f, 0.95f) > 0);
             if (hasTiles)
             {
-                // The list may still hold glyphs from the text search; the cast here expects only
-                // tiles.
                 foreach (LayoutBuilder.BitmapTile tile in found)
                 {
                     tile.Cell = Cells[cell];
@@ -524,6 +520,7 @@ internal partial class LayoutBuilder : IItemSink
             }
 
             // flag images
+            found.Clear();
             bool hasImages = (Options.IncludeGraphics()) && (Blocks.CollectIn(found, Cells[cell].bounds, true, true, 0.95f, 0.95f) > 0);
             if (hasImages)
             {

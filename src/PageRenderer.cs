@@ -476,7 +476,7 @@ internal sealed class PageRenderer : IItemSink
             // translation is then extended with the shading and caller matrices to place the axis
             // and bounding box.
             matrix.Translate(-boundsRect.Left, -boundsRect.Top);
-            GraphicsPath pathRectCopy = new GraphicsPath();
+            GraphicsPath pathRectCopy = new GraphicsPath(pathRectangle.FillMode);
             pathRectCopy.AddPath(pathRectangle, false);
             pathRectCopy.Transform(matrix);   // reuse, to restore clipping path later
 
@@ -566,7 +566,7 @@ internal sealed class PageRenderer : IItemSink
 
             System.Drawing.Drawing2D.Matrix matrix = new System.Drawing.Drawing2D.Matrix();
             matrix.Translate(-boundsRect.Left, -boundsRect.Top);
-            GraphicsPath pathRectCopy = new GraphicsPath();
+            GraphicsPath pathRectCopy = new GraphicsPath(pathRectangle.FillMode);
             pathRectCopy.AddPath(pathRectangle, false);
             pathRectCopy.Transform(matrix);   // reuse, to restore clipping path later
 
@@ -650,7 +650,7 @@ internal sealed class PageRenderer : IItemSink
    private void FillPatternPath(ExportTarget state, System.Drawing.Drawing2D.Matrix matrix)
    {
 
-      GraphicsPath graphicsPath = new GraphicsPath();
+      GraphicsPath graphicsPath = new GraphicsPath(this.currentPath.FillMode);
       graphicsPath.AddPath(this.currentPath, false);
       graphicsPath.Transform(matrix);
 
@@ -929,7 +929,7 @@ internal sealed class PageRenderer : IItemSink
          // Fill current path
          case (PathCommand.PathOp.FillWinding):
             {
-               this.currentPath.FillMode = FillMode.Alternate;
+               this.currentPath.FillMode = FillMode.Winding;
 
                bool convert = state.alyy();
                // Convert to image
@@ -945,7 +945,7 @@ internal sealed class PageRenderer : IItemSink
             }
             this.currentPath.Reset();
             break;
-         // Fill current path, same as Fill
+         // Fill current path by the even-odd rule
          case (PathCommand.PathOp.FillAlternate):
             {
                this.currentPath.FillMode = FillMode.Alternate;
@@ -1033,7 +1033,7 @@ internal sealed class PageRenderer : IItemSink
             {
                this.currentPath.CloseFigure();
 
-               this.currentPath.FillMode = FillMode.Winding;
+               this.currentPath.FillMode = FillMode.Alternate;
 
                bool convert = state.alyy();
                // Convert to image
@@ -1077,9 +1077,6 @@ internal sealed class PageRenderer : IItemSink
                if (this.currentPath.PointCount > 0)
                {
                   clipRegion.Intersect(this.currentPath);
-                  // The clip region above already used the nonzero rule. The polygon clipper is
-                  // then handed an Alternate path.
-                  this.currentPath.FillMode = FillMode.Alternate;
                   this.IntersectClip(state, this.currentPath);
                }
             }
