@@ -3970,7 +3970,7 @@ internal sealed class WorksheetFunctions
 
         if (probability < 0.02425)
         {
-            q = System.Math.Sqrt(-2d * System.Math.Log(probability, 10d));
+            q = System.Math.Sqrt(-2d * System.Math.Log(probability));
             x = (((((-0.00778489400243029 * q + -0.322396458041136) * q + -2.40075827716184) * q + -2.54973253934373) * q + 4.37466414146497) * q + 2.93816398269878) / ((((0.00778469570904146 * q + 0.32246712907004) * q + 2.445134137143) * q + 3.75440866190742) * q + 1d);
         }
         else if (probability <= 0.97575)
@@ -3981,7 +3981,7 @@ internal sealed class WorksheetFunctions
         }
         else
         {
-            q = System.Math.Sqrt(-2d * System.Math.Log(1d - probability, 10d));
+            q = System.Math.Sqrt(-2d * System.Math.Log(1d - probability));
             x = -(((((-0.00778489400243029 * q + -0.322396458041136) * q + -2.40075827716184) * q + -2.54973253934373) * q + 4.37466414146497) * q + 2.93816398269878) / ((((0.00778469570904146 * q + 0.32246712907004) * q + 2.445134137143) * q + 3.75440866190742) * q + 1d);
         }
 

@@ -80,6 +80,15 @@ public class SpreadsheetTests
     }
 
     [Fact]
+    public void NormsinvGivesTheTailQuantiles()
+    {
+        DocumentHost host = Workbook(out Cell2 sheet);
+        // NORMSINV (296) of 0.01 and 0.99, below and above the central region.
+        Assert.Equal(-2.32634787, (double)Tokens(host, "1F 7B 14 AE 47 E1 7A 84 3F 41 28 01"), 6);
+        Assert.Equal(2.32634787, (double)Tokens(host, "1F AE 47 E1 7A 14 AE EF 3F 41 28 01"), 6);
+    }
+
+    [Fact]
     public void CharacterRunsAndBordersApplyToTheirCellsOnly()
     {
         DocumentHost host = Workbook(out Cell2 sheet);
