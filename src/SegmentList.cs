@@ -199,13 +199,13 @@ internal sealed class SegmentList
 
 	internal void DeleteColumn(int uic)
 	{
-		// Passes -1 as col_from and col_to, so only the first and third bounds limit the region.
-		DeleteRegion(uic, -1, uic, -1);
+		// Passes -1 as row_from and row_to, so only the second and fourth bounds limit the region.
+		DeleteRegion(-1, uic, -1, uic);
 	}
 
 	internal void DeleteRow(int sic)
 	{
-		DeleteRegion(-1, sic, -1, sic);
+		DeleteRegion(sic, -1, sic, -1);
 	}
 
 	internal void DeleteRegion(

@@ -89,6 +89,24 @@ public class SpreadsheetTests
     }
 
     [Fact]
+    public void ConditionalFormatRangesLoseTheDeletedColumnOrRow()
+    {
+        // A CONDFMT body: no blocks, flags 0, bounds and one range, A1:C3 (rows 0-2, columns 0-2).
+        var record = new RecordBuilder(22);
+        foreach (int word in new[] { 0, 0, 0, 2, 0, 2, 1, 0, 2, 0, 2 }) record.aehq(word);
+        var group = new RecordWriter();
+        group.ahmm(record);
+        var list = new SegmentList();
+        list.Read(group);
+        Func<int, string> range = i => list[i].advk() + "-" + list[i].advl() + "/" + list[i].advm() + "-" + list[i].advn();
+
+        list.DeleteColumn(1);
+        Assert.Equal("0-2/2-2 0-2/0-0", range(0) + " " + range(1));
+        list.DeleteRow(0);
+        Assert.Equal("1-2/0-0 1-2/2-2", range(0) + " " + range(1));
+    }
+
+    [Fact]
     public void CharacterRunsAndBordersApplyToTheirCellsOnly()
     {
         DocumentHost host = Workbook(out Cell2 sheet);
