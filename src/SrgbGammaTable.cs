@@ -90,13 +90,13 @@ sealed class SrgbGammaTable
         {
             destData = new float[data.Length];
             to.Values(destData);
-            to.ykn = from.ykn;
-            to.yko = from.yko;
-            to.ykp = from.ykp;
-            to.ykq = from.ykq;
-            to.ykr = from.ykr;
-            to.yks = from.yks;
         }
+        to.ykn = from.ykn;
+        to.yko = from.yko;
+        to.ykp = from.ykp;
+        to.ykq = from.ykq;
+        to.ykr = from.ykr;
+        to.yks = from.yks;
 
         int size = from.ykp * from.ykq;
         for (int pixel = 0; pixel < size; ++pixel)
