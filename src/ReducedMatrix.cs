@@ -108,10 +108,10 @@ internal sealed class ReducedMatrix : MatrixBase {
 			
 			// Calculate region inside source image that
 			// covers desired region to be generated in 'this'
-			int rsa_ulx = blk_ulx / vsteps;
-			int rsa_uly = blk_uly / hsteps;
-			int rsa_lrx = bx / vsteps;
-			int rsa_lry = by / hsteps;
+			int rsa_ulx = blk_ulx / hsteps;
+			int rsa_uly = blk_uly / vsteps;
+			int rsa_lrx = bx / hsteps;
+			int rsa_lry = by / vsteps;
 
 			// The source region is inclusive at both ends, so width and height add one back after
 			// subtracting corners.
@@ -126,7 +126,7 @@ internal sealed class ReducedMatrix : MatrixBase {
 
 			if (srcstype == 3)
 			{
-				header_src = new SubMatrixView(rsa_uly, rsa_ulx, rsa_h, rsa_w);
+				header_src = new SubMatrixView(rsa_ulx, rsa_uly, rsa_w, rsa_h);
 				header_src = (SubMatrixView)source.ScanValue(header_src, c);
 
 				// Keep a reference to the integer data
@@ -142,19 +142,19 @@ internal sealed class ReducedMatrix : MatrixBase {
 					blk.Payload = intData;
 				}
 
-				// The outer loop walks positions along the first coordinate and advances the
-				// destination by ScanWidth, while the inner pass fills H consecutive samples.
-				for (i = blk_ulx; i <= bx; i++)
+				// The outer loop walks the rows and advances the destination by the block's stride,
+				// while the inner pass fills the W consecutive samples of a row.
+				for (i = blk_uly; i <= by; i++)
 				{
 					// Position in original source component
 					k = i / vsteps;
 					// Position in source data
-					src_pos = header_src.ykr + (k - rsa_ulx) * header_src.yks;
+					src_pos = header_src.ykr + (k - rsa_uly) * header_src.yks;
 
 					// Starting position in 'this'
-					x0rsc = blk.ykr + (i - blk_ulx) * blk.yks;
+					x0rsc = blk.ykr + (i - blk_uly) * blk.yks;
 					// Maximum position in 'this'
-					maxdst = x0rsc + blk.ykq;
+					maxdst = x0rsc + blk.ykp;
 
 					// Starting position in source data
 					srcstart = src_pos;
@@ -162,14 +162,14 @@ internal sealed class ReducedMatrix : MatrixBase {
 					dst_pos = x0rsc;
 				
 					// Deal with odd first sample
-					if ((blk_uly & 0x1) == 1)
+					if ((blk_ulx & 0x1) == 1)
 					{
 						// An odd start coordinate means the first output sample is the second copy
 						// of its source sample, so it is written once and the source advances.
 						intData[dst_pos++] = IntBuffers[c][srcstart++];
 					}
 					// Deal with odd last sample
-					if ((by & 0x01) == 0)
+					if ((bx & 0x01) == 0)
 					{
 						// An even last coordinate means the final source sample appears only once;
 						// the pair loop stops one short and the single copy is written after it.
@@ -186,7 +186,7 @@ internal sealed class ReducedMatrix : MatrixBase {
 					}
 				
 					// Deal with odd last sample
-					if ((by & 0x01) == 0)
+					if ((bx & 0x01) == 0)
 					{
 						intData[dst_pos++] = IntBuffers[c][srcstart];
 					}
@@ -198,7 +198,7 @@ internal sealed class ReducedMatrix : MatrixBase {
 			else if (srcstype == 4)
 			{
 				// Same expansion as the integer branch, applied to float samples.
-				header_src2 = new SubMatrixViewFloat(rsa_uly, rsa_ulx, rsa_h, rsa_w);
+				header_src2 = new SubMatrixViewFloat(rsa_ulx, rsa_uly, rsa_w, rsa_h);
 				header_src2 = (SubMatrixViewFloat) source.ScanValue(header_src2, c);
 
 				// Keep a reference to the float data
@@ -212,24 +212,24 @@ internal sealed class ReducedMatrix : MatrixBase {
 					blk.Payload = floatData;
 				}
 			
-				for (i = blk_ulx; i <= bx; i++)
+				for (i = blk_uly; i <= by; i++)
 				{
 					k = i / vsteps;
-					src_pos = header_src2.ykr + (k - rsa_ulx) * header_src2.yks;
+					src_pos = header_src2.ykr + (k - rsa_uly) * header_src2.yks;
 				
-					x0rsc = blk.ykr + (i - blk_ulx) * blk.yks;
-					maxdst = x0rsc + blk.ykq;
+					x0rsc = blk.ykr + (i - blk_uly) * blk.yks;
+					maxdst = x0rsc + blk.ykp;
 				
 					srcstart = src_pos;
 					dst_pos = x0rsc;
 				
 					// Deal with odd first sample
-					if ((blk_uly & 0x01) == 1)
+					if ((blk_ulx & 0x01) == 1)
 					{
 						floatData[dst_pos++] = FloatBuffers[c][srcstart++];
 					}
 					// Deal with odd last sample
-					if ((by & 0x01) == 0)
+					if ((bx & 0x01) == 0)
 					{
 						maxdst--;
 					}
@@ -242,7 +242,7 @@ internal sealed class ReducedMatrix : MatrixBase {
 					}
 				
 					// Deal with odd last sample
-					if ((by & 0x01) == 0)
+					if ((bx & 0x01) == 0)
 					{
 						floatData[dst_pos++] = FloatBuffers[c][srcstart];
 					}
