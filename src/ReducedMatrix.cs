@@ -165,23 +165,28 @@ internal sealed class ReducedMatrix : MatrixBase {
 					if ((blk_ulx & 0x1) == 1)
 					{
 						// An odd start coordinate means the first output sample is the second copy
-						// of its source sample, so it is written once and the source advances.
+						// of its source sample (at a step of one its only copy), so it is written
+						// once and the source advances.
 						intData[dst_pos++] = IntBuffers[c][srcstart++];
 					}
 					// Deal with odd last sample
 					if ((bx & 0x01) == 0)
 					{
 						// An even last coordinate means the final source sample appears only once;
-						// the pair loop stops one short and the single copy is written after it.
+						// the loop stops one short and the single copy is written after it.
 						maxdst--;
 					}
 				
 					// Loop on data
 					while (dst_pos < maxdst)
 					{
-						// Each source sample is written twice in a row and only the second write
-						// advances the source, which doubles the samples along this run.
-						intData[dst_pos++] = IntBuffers[c][srcstart];
+						// At a horizontal step of two each source sample is written twice in a row
+						// and only the second write advances the source, which doubles the samples
+						// along this run; at a step of one each is written once.
+						if (hsteps == 2)
+						{
+							intData[dst_pos++] = IntBuffers[c][srcstart];
+						}
 						intData[dst_pos++] = IntBuffers[c][srcstart++];
 					}
 				
@@ -237,7 +242,10 @@ internal sealed class ReducedMatrix : MatrixBase {
 					// Loop on data
 					while (dst_pos < maxdst)
 					{
-						floatData[dst_pos++] = FloatBuffers[c][srcstart];
+						if (hsteps == 2)
+						{
+							floatData[dst_pos++] = FloatBuffers[c][srcstart];
+						}
 						floatData[dst_pos++] = FloatBuffers[c][srcstart++];
 					}
 				
