@@ -225,7 +225,7 @@ internal sealed class TableFramer : ContainerNodeBase
       Cell5 firstCell = ((ChainNode2)this).Source().sqw(true).FirstOrDefault(node => node is Cell5) as Cell5;
       CellElement parentRow = ((ChainNode2)this).Source().sqw(true).FirstOrDefault(node => node is CellElement) as CellElement;
       // A table without rows has neither a first row nor a first cell, and nothing is added.
-      Cell5 lastCell = parentRow == null ? null : parentRow.sqw(true).LastOrDefault(node => node is Cell5) as Cell5;
+      Cell5 lastCell = parentRow == null ? null : parentRow.sqw(false).LastOrDefault(node => node is Cell5) as Cell5;
       if (firstCell != null)
       {
         availableWidth += firstCell.GetFill().ocw(true).Padding.Value.Left;

@@ -97,6 +97,40 @@ public class PaginatorTests
     }
 
     /// <summary>
+    /// A table of an earlier Word (compatibility below 15) at 100% reaches into its first cell's
+    /// left margin and its first row's last cell's right margin, not that of a cell of a table
+    /// nested in it.
+    /// </summary>
+    [Fact]
+    public void WidensATableOfAnEarlierWordByTheMarginsOfItsOwnCells()
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont("Test"), true);
+        document.alqj().SetFontName("Test");
+        document.alqp().SetCompatibilityVersion(14);
+        var section = new NodeGroup(document);
+        document.alqi().Add(section);
+        var nestedRow = new CellElement(document);
+        nestedRow.oir().Add(new Cell5(document, new ElementGroup(document)));
+        var nested = new TableElement2(document);
+        nested.altn().Add(nestedRow);
+        var cell = new Cell5(document, nested);
+        cell.GetFill().SetPadding(new Padding(5.4, 0, 20, 0));
+        var row = new CellElement(document);
+        row.oir().Add(cell);
+        var table = new TableElement2(document);
+        table.GetFormat().SetCellSize(new CellSize(100, DimensionUnit.Percent));
+        table.altn().Add(row);
+        section.GetChildren().Add(table);
+
+        var pages = new BackgroundLoader(document, new BuildOptions(), 0).GetResults();
+
+        XmlElement2 page = pages[0].GetElement();
+        double width = page.GetDescendants(false).OfType<TableFramer>().First().GetBounds().Width;
+        Assert.Equal(page.GetContentBounds().Width + 5.4 + 20, width, 6);
+    }
+
+    /// <summary>
     /// At a center tab stop the text after the tab is centred on the stop, whether the tab starts
     /// the line or follows text.
     /// </summary>
