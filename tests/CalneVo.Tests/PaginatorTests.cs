@@ -73,6 +73,17 @@ public class PaginatorTests
         Assert.Equal(expected.ToString(), laidOut.ToString());
     }
 
+    /// <summary>A document in the test font with one empty section.</summary>
+    private static DocumentModel TestDocument(out NodeGroup section)
+    {
+        var document = new DocumentModel();
+        document.alqw().adbc(new TestFont("Test"), true);
+        document.alqj().SetFontName("Test");
+        section = new NodeGroup(document);
+        document.alqi().Add(section);
+        return document;
+    }
+
     /// <summary>
     /// A table without rows in a document kept for an earlier Word (compatibility below 15) is
     /// laid out as in a current one: the text after it is placed.
@@ -80,12 +91,8 @@ public class PaginatorTests
     [Fact]
     public void LaysOutAnEmptyTableOfAnEarlierWord()
     {
-        var document = new DocumentModel();
-        document.alqw().adbc(new TestFont("Test"), true);
-        document.alqj().SetFontName("Test");
+        DocumentModel document = TestDocument(out NodeGroup section);
         document.alqp().SetCompatibilityVersion(14);
-        var section = new NodeGroup(document);
-        document.alqi().Add(section);
         section.GetChildren().Add(new TableElement2(document));
         var paragraph = new ElementGroup(document);
         paragraph.GetInlines().Add(new Area(document, "After"));
@@ -104,12 +111,8 @@ public class PaginatorTests
     [Fact]
     public void WidensATableOfAnEarlierWordByTheMarginsOfItsOwnCells()
     {
-        var document = new DocumentModel();
-        document.alqw().adbc(new TestFont("Test"), true);
-        document.alqj().SetFontName("Test");
+        DocumentModel document = TestDocument(out NodeGroup section);
         document.alqp().SetCompatibilityVersion(14);
-        var section = new NodeGroup(document);
-        document.alqi().Add(section);
         var nestedRow = new CellElement(document);
         nestedRow.oir().Add(new Cell5(document, new ElementGroup(document)));
         var nested = new TableElement2(document);
@@ -137,11 +140,7 @@ public class PaginatorTests
     [Fact]
     public void CentresTheTextAfterACenterTabOnTheStop()
     {
-        var document = new DocumentModel();
-        document.alqw().adbc(new TestFont("Test"), true);
-        document.alqj().SetFontName("Test");
-        var section = new NodeGroup(document);
-        document.alqi().Add(section);
+        DocumentModel document = TestDocument(out NodeGroup section);
         var titles = new List<Area>();
         foreach (string before in new[] { "", "Name" })
         {
@@ -172,13 +171,10 @@ public class PaginatorTests
     [Fact]
     public void NumbersAPageFieldWithoutAPageAsOne()
     {
-        var document = new DocumentModel();
-        document.alqw().adbc(new TestFont("Test"), true);
-        document.alqj().SetFontName("Test");
+        DocumentModel document = TestDocument(out NodeGroup section);
         var paragraph = new ElementGroup(document);
         var field = new ElementWrapper(document, SautinSoft.Document.FieldType.Page, "PAGE", new[] { new Area(document, "9") });
         paragraph.GetInlines().Add(field);
-        var section = new NodeGroup(document);
         section.GetChildren().Add(paragraph);
         var frame = new Group(null, section.GetChildren());
         frame.SetBounds(new LayoutRect(0, 0, 300, double.MaxValue / 4));

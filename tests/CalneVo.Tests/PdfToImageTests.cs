@@ -91,40 +91,26 @@ public class PdfToImageTests : ConversionTests
     }
 
     /// <summary>
-    /// Two squares, each with a smaller square inside it drawn the same way round: f fills the inner
-    /// square by the nonzero rule, b* leaves it empty by the even-odd rule.
+    /// Squares, each with a smaller square inside it drawn the same way round: f fills the inner
+    /// square by the nonzero rule, in a colour or in an axial or a radial shading pattern, and so
+    /// does a W clip for sh; b* leaves it empty by the even-odd rule.
     /// </summary>
     [Fact]
-    public void FillsFollowTheirOperatorsFillRule()
+    public void FillsAndClipsFollowTheirOperatorsFillRule()
     {
         var settings = new ConversionSettings();
         settings.Image.SetResolution(72);
-        string content = "1 0 0 rg 10 10 80 80 re 30 30 40 40 re f\n110 10 80 80 re 130 30 40 40 re b*\n";
-        using (Bitmap image = Convert(TestPdf.Make(200, 100, "", content), settings))
+        string content = "1 0 0 rg 10 10 80 80 re 30 30 40 40 re f\n110 10 80 80 re 130 30 40 40 re b*\n"
+            + "/Pattern cs /P0 scn 210 10 80 80 re 230 30 40 40 re f\n/P1 scn 310 10 80 80 re 330 30 40 40 re f\n"
+            + "q 410 10 80 80 re 430 30 40 40 re W n /Sh0 sh Q\n";
+        using (Bitmap image = Convert(TestPdf.Make(500, 100, "", content), settings))
         {
             AssertColor(Color.Red, image.GetPixel(50, 50));
             AssertColor(Color.Red, image.GetPixel(120, 50));
             AssertColor(Color.White, image.GetPixel(150, 50));
-        }
-    }
-
-    /// <summary>
-    /// Squares with a smaller square inside drawn the same way round, filled by f in an axial and
-    /// a radial shading pattern, and clipped by W for sh: each fills its inner square by the
-    /// nonzero rule.
-    /// </summary>
-    [Fact]
-    public void ShadingFillsAndClipsFollowTheNonzeroRule()
-    {
-        var settings = new ConversionSettings();
-        settings.Image.SetResolution(72);
-        string content = "/Pattern cs /P0 scn 10 10 80 80 re 30 30 40 40 re f\n/P1 scn 110 10 80 80 re 130 30 40 40 re f\n"
-            + "q 210 10 80 80 re 230 30 40 40 re W n /Sh0 sh Q\n";
-        using (Bitmap image = Convert(TestPdf.Make(300, 100, "", content), settings))
-        {
-            AssertColor(Color.Blue, image.GetPixel(50, 50));
-            AssertColor(Color.Blue, image.GetPixel(150, 50));
             AssertColor(Color.Blue, image.GetPixel(250, 50));
+            AssertColor(Color.Blue, image.GetPixel(350, 50));
+            AssertColor(Color.Blue, image.GetPixel(450, 50));
         }
     }
 
