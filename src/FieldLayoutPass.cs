@@ -1151,15 +1151,15 @@ internal sealed partial class FieldLayoutPass : ContainerNodeBase
         IListItem restart = null;
         ArrangeResult result;
         // This walks back from the end to the last item that still fits within the width, stopping
-        // at a break mark, and re-layout resumes from there. Without a break mark, the earliest
-        // item reached is the restart point.
+        // at a break mark, which stays on the line, and re-layout resumes from there. Without a
+        // break mark, the earliest item reached is the restart point.
         foreach (IListItem item in LastChild().GetPrecedingNodes(true).Where(IsLayoutItem))
         {
+            restart = item;
             if (item.IsBreakMark())
             {
                 break;
             }
-            restart = item;
             if (item.GetContentBounds().GetRight() <= GetBounds().Width)
             {
                 restart = item;

@@ -165,6 +165,32 @@ public class PaginatorTests
     }
 
     /// <summary>
+    /// In a frame narrower than any word, a word ended by a line break keeps the break on its line,
+    /// and the text after the break goes on the next line.
+    /// </summary>
+    [Fact]
+    public void EndsALineThatNothingFitsInAtItsLineBreak()
+    {
+        DocumentModel document = TestDocument(out NodeGroup section);
+        var paragraph = new ElementGroup(document);
+        var word = new Area(document, "W");
+        var after = new Area(document, "x");
+        paragraph.GetInlines().Add(word);
+        paragraph.GetInlines().Add(new FrameElement(document, BreakKind2.LineBreak));
+        paragraph.GetInlines().Add(after);
+        section.GetChildren().Add(paragraph);
+        var frame = new Group(null, section.GetChildren());
+        frame.SetBounds(new LayoutRect(0, 0, 1, double.MaxValue / 4));
+
+        frame.Arrange(new ArrangeContext { Document = document, Options = new BuildOptions(), UnboundedHeight = true });
+
+        IndexedRun[] glyphs = frame.GetDescendants(false).OfType<IndexedRun>().ToArray();
+        Assert.Equal(2, glyphs.Length);
+        Assert.True(glyphs.Single(glyph => glyph.Source() == after).GetBounds(c => true).Top
+            > glyphs.Single(glyph => glyph.Source() == word).GetBounds(c => true).Top);
+    }
+
+    /// <summary>
     /// A page field laid out with no page reads 1 (in digits), as a section field with no section
     /// reads section 1.
     /// </summary>
