@@ -6,7 +6,6 @@ using FieldType = SautinSoft.Document.FieldType;
 
 internal sealed partial class FieldLayoutPass : ContainerNodeBase
 {
-    [ThreadStatic]
     private static readonly char DecimalSeparator;
 
     private double lineHeight;

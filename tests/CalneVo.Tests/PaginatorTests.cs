@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Text;
 using Xunit;
 
@@ -188,6 +190,28 @@ public class PaginatorTests
         Assert.Equal(2, glyphs.Length);
         Assert.True(glyphs.Single(glyph => glyph.Source() == after).GetBounds(c => true).Top
             > glyphs.Single(glyph => glyph.Source() == word).GetBounds(c => true).Top);
+    }
+
+    /// <summary>
+    /// At a decimal tab stop the decimal separator starts on the stop, also where the page is laid
+    /// out on another thread than the one that first used the layout.
+    /// </summary>
+    [Fact]
+    public void PutsTheDecimalSeparatorOnADecimalTabStop()
+    {
+        RuntimeHelpers.RunClassConstructor(typeof(FieldLayoutPass).TypeHandle);
+        DocumentModel document = TestDocument(out NodeGroup section);
+        var paragraph = new ElementGroup(document);
+        paragraph.GetParagraphFormat().ajmm().nxl(new Breakpoint(200, BreakKind.Decimal));
+        paragraph.GetInlines().Add(new FrameElement(document, BreakKind2.Tab));
+        var number = new Area(document, "12" + CultureInfo.CurrentUICulture.NumberFormat.NumberDecimalSeparator[0] + "5");
+        paragraph.GetInlines().Add(number);
+        section.GetChildren().Add(paragraph);
+
+        XmlElement2 page = new BackgroundLoader(document, new BuildOptions(), 0).GetResults()[0].GetElement();
+
+        IndexedRun separator = page.GetDescendants(false).OfType<IndexedRun>().Single(glyph => glyph.Source() == number && glyph.GetIndex() == 2);
+        Assert.Equal(200, separator.GetBounds(c => !(c is XmlElement2)).Left - page.GetContentBounds().Left, 2);
     }
 
     /// <summary>
