@@ -1166,7 +1166,7 @@ internal sealed class TableFramer : ContainerNodeBase
     double lastRowPadding = 0.0;
     if (this.LastChild() != null)
     {
-      lastRowPadding = (this.LastChild() as TableRowLayout).alpi().GetRight();
+      lastRowPadding = (this.LastChild() as TableRowLayout).alpi().GetBottom();
     }
 
     LayoutRect contentBounds = this.GetChildrenBounds();

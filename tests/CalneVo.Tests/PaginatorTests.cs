@@ -136,6 +136,27 @@ public class PaginatorTests
     }
 
     /// <summary>
+    /// A table ends its last row's bottom margin below that row, whatever the row's right margin.
+    /// </summary>
+    [Fact]
+    public void EndsATableTheLastRowsBottomMarginBelowIt()
+    {
+        DocumentModel document = TestDocument(out NodeGroup section);
+        var cell = new Cell5(document, new ElementGroup(document));
+        cell.GetFill().SetPadding(new Padding(0, 0, 30, 2));
+        var row = new CellElement(document);
+        row.oir().Add(cell);
+        var table = new TableElement2(document);
+        table.altn().Add(row);
+        section.GetChildren().Add(table);
+
+        XmlElement2 page = new BackgroundLoader(document, new BuildOptions(), 0).GetResults()[0].GetElement();
+
+        TableFramer framer = page.GetDescendants(false).OfType<TableFramer>().Single();
+        Assert.Equal(framer.LastChild().GetBounds().GetBottom() + 2, framer.GetBounds().Height, 6);
+    }
+
+    /// <summary>
     /// At a center tab stop the text after the tab is centred on the stop, whether the tab starts
     /// the line or follows text.
     /// </summary>
