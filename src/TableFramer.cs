@@ -126,9 +126,9 @@ internal sealed class TableFramer : ContainerNodeBase
         scalars.Add(percentScalars[i]);
       else if (fixedWidths[i] == 0 && extra > 0)
       {
-        // Free columns take the extra width weighted by their natural widths. Dividing by scale
-        // turns it back into a fraction of the table.
-        scalars.Add((extra + naturalWidths[i]) / scale * (naturalWidths[i] / freeTotal));
+        // Free columns take their natural width and a share of the extra width weighted by their
+        // natural widths. Dividing by scale turns it back into a fraction of the table.
+        scalars.Add((naturalWidths[i] + extra * (naturalWidths[i] / freeTotal)) / scale);
       }
       else if (fixedWidths[i] != 0 && extra > 0)
       {

@@ -157,6 +157,36 @@ public class PaginatorTests
     }
 
     /// <summary>
+    /// A table wider than its content shares its width over columns of no set width in proportion
+    /// to their content.
+    /// </summary>
+    [Fact]
+    public void SharesATablesWidthOverFreeColumnsByTheirContent()
+    {
+        DocumentModel document = TestDocument(out NodeGroup section);
+        var row = new CellElement(document);
+        foreach (string text in new[] { "A", "AAAA" })
+        {
+            var paragraph = new ElementGroup(document);
+            paragraph.GetInlines().Add(new Area(document, text));
+            var cell = new Cell5(document, paragraph);
+            cell.GetFill().SetPadding(new Padding(0));
+            row.oir().Add(cell);
+        }
+        var table = new TableElement2(document);
+        table.GetFormat().SetCellSize(new CellSize(300, DimensionUnit.Point));
+        table.altn().Add(row);
+        section.GetChildren().Add(table);
+
+        XmlElement2 page = new BackgroundLoader(document, new BuildOptions(), 0).GetResults()[0].GetElement();
+
+        TableFramer framer = page.GetDescendants(false).OfType<TableFramer>().Single();
+        double[] widths = ((ContainerNodeBase)framer.FirstChild()).GetDirectChildren().Select(cell => cell.GetBounds().Width).ToArray();
+        Assert.Equal(60, widths[0], 6);
+        Assert.Equal(240, widths[1], 6);
+    }
+
+    /// <summary>
     /// At a center tab stop the text after the tab is centred on the stop, whether the tab starts
     /// the line or follows text.
     /// </summary>
