@@ -2166,8 +2166,8 @@ internal sealed class WorksheetFunctions
     }
 
     /// <summary>
-    /// MOD. The C# remainder keeps the sign of the dividend, so −7 mod 3 gives −1. A zero divisor
-    /// is turned into DivisionByZero through the throw and catch below.
+    /// MOD. The result takes the sign of the divisor, so −7 mod 3 gives 2. A zero divisor is
+    /// turned into DivisionByZero through the throw and catch below.
     /// </summary>
     private EvalResult Mod(FormulaNode node, int sheet, int row, int column, out object result)
     {
@@ -2196,7 +2196,7 @@ internal sealed class WorksheetFunctions
                     throw new System.Exception(StringTable.GetString2(1268173314));
                 }
 
-                result = number % divisor;
+                result = number - divisor * System.Math.Floor(number / divisor);
             }
             catch
             {

@@ -89,6 +89,15 @@ public class SpreadsheetTests
     }
 
     [Fact]
+    public void ModTakesTheSignOfTheDivisor()
+    {
+        DocumentHost host = Workbook(out Cell2 sheet);
+        // MOD (39) of -7 and 3, then of 7 and -3.
+        Assert.Equal(2.0, Tokens(host, "1F 00 00 00 00 00 00 1C C0 1E 03 00 41 27 00"));
+        Assert.Equal(-2.0, Tokens(host, "1E 07 00 1F 00 00 00 00 00 00 08 C0 41 27 00"));
+    }
+
+    [Fact]
     public void ConditionalFormatRangesLoseTheDeletedColumnOrRow()
     {
         // A CONDFMT body: no blocks, flags 0, bounds and one range, A1:C3 (rows 0-2, columns 0-2).
