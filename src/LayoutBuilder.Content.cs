@@ -311,10 +311,14 @@ internal partial class LayoutBuilder : IItemSink
                 int start = index;
                 do
                 {
-                    // A rotated tile ends the column it falls in and is not merged.
+                    // A rotated tile ends the column it falls in and is not merged: it stands alone
+                    // in a range of its own.
                     if ((source.GetItem(index) as LayoutBuilder.BitmapTile).Angle != 0)
                     {
-                        index++;
+                        if (index == start)
+                        {
+                            index++;
+                        }
                         break;
                     }
                     index++;
@@ -409,7 +413,10 @@ internal partial class LayoutBuilder : IItemSink
                 {
                     if ((source.GetItem(index) as LayoutBuilder.BitmapTile).Angle != 0)
                     {
-                        index++;
+                        if (index == start)
+                        {
+                            index++;
+                        }
                         break;
                     }
                     index++;

@@ -133,6 +133,8 @@ public class PdfToWordTests : ConversionTests
 
         public BlockGroup Tiles(BlockGroup source) { return ExtractRegionGroups(source); }
 
+        public void Merge(BlockGroup tiles) { MergeAdjacentRuns(tiles); }
+
         /// <summary>Puts the glyph, the tile and the shape on the page and gives them the cells they lie in.</summary>
         public void AssignCells(Cell4 cell, Glyph glyph, BitmapTile tile, LabelRun shape)
         {
@@ -155,6 +157,21 @@ public class PdfToWordTests : ConversionTests
         LayoutBuilder.BlockGroup tiles = new Layout().Tiles(source);
         Assert.Equal(2, tiles.Count());
         Assert.Equal(0, source.Count());
+    }
+
+    /// <summary>A rotated picture on an upright one of the same width stays apart from it.</summary>
+    [Fact]
+    public void ARotatedPictureIsNotMergedWithAnUprightOne()
+    {
+        var tiles = new LayoutBuilder.BlockGroup();
+        foreach (float angle in new[] { 0f, 90f })
+        {
+            var tile = new LayoutBuilder.BitmapTile(new Bitmap(1, 1)) { Angle = angle };
+            tile.SetBounds(new RectangleF(10, angle == 0 ? 20 : 30, 10, -10));
+            tiles.Add(tile);
+        }
+        new Layout().Merge(tiles);
+        Assert.Equal(2, tiles.Count());
     }
 
     /// <summary>A cell that holds text, a picture and a shape gives each of them the cell.</summary>
