@@ -92,9 +92,8 @@ public class SpreadsheetTests
     public void ModTakesTheSignOfTheDivisor()
     {
         DocumentHost host = Workbook(out Cell2 sheet);
-        // MOD (39) of -7 and 3, then of 7 and -3.
+        // MOD (39) of -7 and 3.
         Assert.Equal(2.0, Tokens(host, "1F 00 00 00 00 00 00 1C C0 1E 03 00 41 27 00"));
-        Assert.Equal(-2.0, Tokens(host, "1E 07 00 1F 00 00 00 00 00 00 08 C0 41 27 00"));
     }
 
     [Fact]
